@@ -1,0 +1,34 @@
+using ZENSANIA.DataTransfer.DTO.Common;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using System;
+using System.Collections.Generic;
+
+namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
+{
+    /// <summary>
+    /// Contract for exchange rates grouped into validity ranges per source currency.
+    /// </summary>
+    public interface ICurrencyService
+    {
+        ExchangeRates GetPeriodOfValidityList();
+        /// <summary>
+        /// Both dates are nullable, so either end of the period can be left open.
+        /// </summary>
+        ExchangeRates GetExchangeRates(string sourceCurrency, DateTime? dateFrom, DateTime? dateTo);
+        ExchangeRateItem NewExchangeRateRange(string sourceCurrency);
+        CoreErrorInfo SaveExchangeRateRange(IList<ExchangeRateItem> ranges);
+        /// <summary>
+        /// The return type is nullable, so callers must handle a null rate.
+        /// </summary>
+        double? GetExchangeRateValue(string sourceCurrency, string targetCurrency, DateTime? referenceDate);
+        ExchangeRateItem GetExchangeRateItem(string sourceCurrency, string targetCurrency, DateTime? referenceDate);
+        /// <summary>
+        /// The mode string is passed through as given; its accepted values are not defined by this
+        /// contract.
+        /// </summary>
+        CoreErrorInfo AddCopyRangeAll(string mode);
+        OperationResult ImportExchangeRates(ImportExchangeRatesArgs args);
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
+
+/// <summary>
+/// Values follow declaration order from 0, so reordering changes any stored number.
+/// </summary>
+[IsScriptRelevant]
+public enum CustomScriptStatus
+{
+    None,
+    Editing,
+    Release,
+    History
+}

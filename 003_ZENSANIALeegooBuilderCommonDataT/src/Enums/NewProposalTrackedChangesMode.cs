@@ -1,0 +1,24 @@
+namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
+{
+	/// <summary>
+	/// Disabled (0) is the default.
+	/// </summary>
+	[IsScriptRelevant]
+	public enum NewProposalTrackedChangesMode
+	{
+		/// <summary>
+		/// Tracked Changes deaktiviert (Default)
+		/// </summary>
+		Disabled = 0,
+
+		/// <summary>
+		/// Nur aktuelle Revision änderbar
+		/// </summary>
+		MarkOnlyTheCurrentRevisionChanges = 1,
+
+		/// <summary>
+		/// History kann nachverfolgt werden
+		/// </summary>
+		TrackChangeHistory = 2
+	}
+}

@@ -1,0 +1,21 @@
+namespace ZENSANIA.LeegooBuilder.Server.Entities
+{
+    using System;
+    
+    public partial class FO_MERKMALGRPDICTIONARY
+    {
+        /// <summary>
+        /// Translated name of a characteristic group, one row per language.
+        /// </summary>
+        public System.Guid FO_MERKMALGRPDICTIONARY_ID { get; set; }
+        public Nullable<System.Guid> FO_MERKMALGRP_ID { get; set; }
+        public string SPRACHE { get; set; }
+        public string OBJTEXT { get; set; }
+        public Nullable<System.DateTime> REC_DATE { get; set; }
+        public Nullable<System.DateTime> CHG_DATE { get; set; }
+        public Nullable<System.Guid> REC_USER { get; set; }
+        public Nullable<System.Guid> CHG_USER { get; set; }
+    
+        public virtual FO_MERKMALGRP FO_MERKMALGRP { get; set; }
+    }
+}

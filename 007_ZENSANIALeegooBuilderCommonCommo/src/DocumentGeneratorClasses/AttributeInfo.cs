@@ -1,0 +1,43 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
+{
+	using System;
+
+	public class AttributeInfo
+	{
+		public string Name { get; set; }
+
+		public string Description { get; set; }
+
+		public string DescriptionLanguage { get; set; }
+
+		public string DatType { get; set; }
+
+		public Guid ConfiguratorKPID { get; set; }
+
+		public string ConfiguratorName { get; set; }
+
+		public string ConfiguratorDescription { get; set; }
+
+		/// <summary>
+		/// Joins the configurator name and attribute name with a dot. A null part becomes empty,
+		/// for example ".Width".
+		/// </summary>
+		public string AttributeFullName
+		{
+			get { return this.ConfiguratorName + "." + this.Name; }
+		}
+
+		public string DisplayText
+		{
+			get
+			{
+				// Only null drops the separator. An empty description still gives "Name - ".
+				if (this.Description == null)
+				{
+					return this.Name;
+				}
+				return this.Name + " - " + this.Description;
+			}
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
+
+public class DocumentGeneratedReturnArgs
+{
+}

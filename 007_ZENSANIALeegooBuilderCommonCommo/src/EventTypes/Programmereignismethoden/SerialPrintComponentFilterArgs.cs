@@ -1,0 +1,19 @@
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden
+{
+    /// <summary>
+    /// Input for filtering which components take part in a serial print of a proposal.
+    /// </summary>
+    public class SerialPrintComponentFilterArgs
+    {
+        public SerialPrint SerialPrint { get; set; }
+
+        public Proposal Proposal { get; set; }
+
+        public SerialPrintComponentFilterArgs()
+        {
+        }
+    }
+}

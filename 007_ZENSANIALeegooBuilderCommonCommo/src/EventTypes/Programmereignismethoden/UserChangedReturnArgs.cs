@@ -1,0 +1,9 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden
+{
+    public class UserChangedReturnArgs
+    {
+        public UserChangedReturnArgs()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.Serialization; 
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
+{ 
+    [DataContract]
+    public enum EspError
+    {
+        /// <summary>
+        /// None is 0, the default value, meaning no error.
+        /// </summary>
+        None, 
+        EspNotOnline, 
+        EspTransferError, 
+        Unknown
+    } 
+}

@@ -1,0 +1,24 @@
+using System.Runtime.Serialization;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
+{
+    /// <summary>
+    /// Event list filter, serialized by data contract and visible to scripts.
+    /// </summary>
+    [DataContract]
+    [IsScriptRelevant]
+    public enum EventsFilter
+    {
+        [DataMember]
+        NoFilter,
+        [DataMember]
+        ThisUser,
+        [DataMember]
+        ThisPC,
+        [DataMember]
+        LastEvent,
+        [DataMember]
+        LastEventFromThisSession
+    }
+}

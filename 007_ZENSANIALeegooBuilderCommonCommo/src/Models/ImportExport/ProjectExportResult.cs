@@ -1,0 +1,73 @@
+using ZENSANIA.DataTransfer.DTO.Common;
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport
+{
+	/// <summary>
+	/// Class to store project export result
+	/// </summary>
+	[Serializable]
+	[DataContract]
+	public class ProjectExportResult
+	{
+		#region Constructors
+
+
+
+		/// <summary>
+		/// A new result counts as successful until a caller replaces Result.
+		/// </summary>
+		public ProjectExportResult()
+		{
+			Result = new Ok();
+		}
+
+		#endregion Constructors
+
+		#region Properties
+
+		/// <summary>
+		/// Log entries that were generated during export
+		/// </summary>
+		/// <value>
+		/// The log entries.
+		/// </value>
+		[DataMember(Order = 10)]
+		public List<LogEntry> LogEntries { get; } = new();
+
+		/// <summary>
+		/// Informations a project
+		/// </summary>
+		[DataMember(Order = 20)]
+		public ExportedProjectInfo? ProjectInfo { get; set; }
+
+		/// <summary>
+		/// Result of export
+		/// </summary>
+		[DataMember(Order = 30)]
+		public Result Result { get; set; }
+
+		#endregion Properties
+
+		#region Methods
+		/// <summary>
+		/// Appends an entry stamped with local time; the Result is never changed here, even for an
+		/// Error entry.
+		/// </summary>
+		public void Log(string message, LogEntry.LogType logType = LogEntry.LogType.Information)
+		{
+			var entry = new LogEntry
+			{
+				Type = logType,
+				Message = message,
+				Timestamp = DateTime.Now,
+			};
+
+			LogEntries.Add(entry);
+		}
+
+		#endregion Methods
+	}
+}

@@ -1,0 +1,49 @@
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+
+#pragma warning disable 1591
+// ReSharper disable once CheckNamespace
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
+
+/// <summary>
+/// Same record format and rules as ProposalHistoryEntry; keep both in step.
+/// </summary>
+public class ProposalHistoryEntryEf
+{
+    public ProposalHistoryEntryEf(Proposal proposal, ProposalHistoryContext context)
+    {
+        InternalProposalId = proposal.InternalProposalID;
+        Description = $"{proposal.ProposalID} {proposal.Title} {proposal.Company2?.Displayname}";
+        // The separator is stripped so the three-field split on reading stays exact.
+        Description = Description.Replace(Separator, ' ');
+        // Spaces become non-breaking spaces, so the display text is kept from wrapping.
+        Description = Description.Replace(' ', '\u00A0');
+        Context = context;
+    }
+
+    public ProposalHistoryEntryEf(string serializedEntry)
+    {
+        var split = serializedEntry.Split(Separator);
+        InternalProposalId = Guid.Parse(split[0]);
+        Description = split[1];
+        // An unknown context value falls back to Editor instead of failing.
+        Context = Enum.TryParse(split[2], out ProposalHistoryContext context) ? context : ProposalHistoryContext.Editor;
+    }
+
+    public Guid InternalProposalId { get; }
+
+    public string Description { get; }
+
+    public ProposalHistoryContext Context { get; }
+
+    private readonly Char Separator = Convert.ToChar(((char)14).ToString());
+
+    public String SerializeToString()
+    {
+        return $"{InternalProposalId}{Separator}{Description}{Separator}{Context}";
+    }
+
+    public string GlyphItemPath
+    {
+        get { return "/Images/Icons/Proposal_32x32.png"; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
+{
+    public enum ToolType
+    {
+        /// <summary>
+        /// Unknown is -1, so View is 0, the default value.
+        /// </summary>
+        Unknown = -1,
+        View,
+        StaticCategory,
+        Category,
+        RibbonPageGroup,
+        RibbonCommandGroup,
+        RibbonCommand
+    }
+}

@@ -1,0 +1,17 @@
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
+using System.Runtime.Serialization;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode
+{
+    /// <summary>
+    /// Referential action on delete of a foreign key, used for travel-mode copies.
+    /// </summary>
+    [DataContract]
+    [IsScriptRelevant]
+    public enum DeleteReferentialAction
+    {
+        NoAction,
+        Cascade,
+        SetNull
+    }
+}

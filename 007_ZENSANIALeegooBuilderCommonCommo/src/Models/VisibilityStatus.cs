@@ -1,0 +1,14 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
+{
+    /// <summary>
+    /// Display state of an attribute; Hide is 0 and the default.
+    /// </summary>
+    public enum VisibilityStatus
+    {
+        Hide,
+        ShowStatic,
+        ShowEdit,
+        ShowLinkedAttribute,
+        ShowInvalidAttributes
+    }
+}

@@ -1,0 +1,28 @@
+using ZENSANIA.DataTransfer.DTO.Common;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway;
+using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.Models;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
+{
+    public class ExportCrmDataResultParameters
+    {
+        public ExportCrmDataResultParameters(DateTime startTime)
+        {
+            // Milliseconds from startTime to construction, in local time. For example, a start 1.5
+            // s earlier gives 1500. A span past int range makes Convert.ToInt32 throw
+            // OverflowException.
+            ProcessingTime = Convert.ToInt32((DateTime.Now - startTime).TotalMilliseconds);
+        }
+
+        public int ProcessingTime { get; private set; }
+
+        public OperationResult OperationResult { get; set; }
+
+        public Proposal Proposal { get; set; }
+
+        public CrmDataUpdateProperties Changes { get; set; }
+
+        public CrmGatewayClientProtocol Protocol { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
+{
+    public class GetActiveUserInfosParameter
+    {
+        public bool IncludeLicenseInformation { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
+{
+    /// <summary>
+    /// Callback without arguments that releases a script context.
+    /// </summary>
+    public delegate void DisposeScriptContextDelegate();
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation; 
+
+/// <summary>
+/// The explicit values 10, 20 and 30 leave gaps, so new values can be added between the existing
+/// ones.
+/// </summary>
+[Serializable,DataContract]
+public enum MissingTextsFilter
+{
+    [DataMember(Order = 10)]
+    Ignore = 10,
+    [DataMember(Order = 20)]
+    Include = 20,
+    [DataMember(Order = 30)]
+    OnlyMissing = 30
+}

@@ -1,0 +1,8 @@
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+internal class DocumentCalculationQueryConditions
+{
+}

@@ -1,0 +1,1163 @@
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CultureTools;
+using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.MarkerLanguages.Commands;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
+using ZENSANIA.LeegooBuilder.Server.Common.R4LSubstitution;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.Entities.Emails.MessageCenterDataClasses.MessageAttribute;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using System.Data;
+using System.Diagnostics;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Tools;
+using TXTextControl;
+
+using HeaderFooter = TXTextControl.HeaderFooter;
+
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
+{
+  /// <summary>
+  /// This is the generator for Document generation.
+  /// </summary>
+  public class DocumentGenerator
+  {
+    #region Definitions
+    private readonly IClientCommunicationService _client;
+
+    private readonly IProposalService _proposalService;
+    private readonly ISysSettingsService _sysSettingsService;
+    private readonly ISysCodesService _sysCodesService;
+    private readonly ICheckSubstitutionFieldSyntax _checkSubstitutionFieldSyntax;
+    private readonly ICachingService _cachingService;
+    private readonly IIdentityService _identityService;
+    private readonly DocumentsDataAccess _documentsDataAccess;
+    private readonly DACService _dacService;
+    private readonly DocumentNameGenerator _documentNameGenerator;
+
+    private readonly NLog.ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
+    #endregion
+
+    #region Constructor
+    /// <summary>
+    /// It is the constructor of the DocumentGenerator.
+    /// </summary>
+    /// <param name="client">
+    /// For communication between BusinessLayer and Client.
+    /// </param>
+    /// <param name="proposalService">
+    /// Service holding the current proposal.
+    /// </param>
+    /// <param name="sysSettingsService">
+    /// Service used to get connection across autofac and system settings entity.
+    /// </param>
+    /// <param name="checkSubstitutionFieldSyntax">
+    /// Used to prove if substitution field is correct written.
+    /// </param>
+    /// <param name="documentsDataAccess">
+    /// Usee for call methods for ProposalDocument and handle the database behind DataAccessLayer.
+    /// </param>
+    public DocumentGenerator(IClientCommunicationService client, IProposalService proposalService,
+      ISysSettingsService sysSettingsService, ICheckSubstitutionFieldSyntax checkSubstitutionFieldSyntax, DocumentsDataAccess
+        documentsDataAccess,ICachingService cachingService,  IIdentityService  identityService,DACService dacService,
+      ISysCodesService sysCodesService, DocumentNameGenerator documentNameGenerator)
+    {
+      _cachingService = cachingService;
+      _identityService = identityService;
+      _documentsDataAccess = documentsDataAccess;
+      _dacService = dacService;
+      _sysCodesService = sysCodesService;
+      _documentNameGenerator = documentNameGenerator;
+      this._client = client;
+      _proposalService = proposalService;
+      _sysSettingsService = sysSettingsService;
+      _checkSubstitutionFieldSyntax = checkSubstitutionFieldSyntax;
+    }
+    #endregion
+    #region Props
+
+    #endregion
+
+    #region Methods
+    /// <summary>
+    /// This is the method to generate the document.
+    /// </summary>
+    /// <param name="templateSetHeader">
+    /// Document tree folder of content page document.
+    /// </param>
+    /// <param name="proposal">
+    /// Proposal.
+    /// </param>
+    /// <param name="firstLanguage">
+    /// First language by user.
+    /// </param>
+    /// <param name="secondLanguage">
+    /// Second language by user.
+    /// </param>
+    /// <param name="cultureSetProfile">
+    /// Chosen localized area for filtering available country dependent settings.
+    /// </param>
+    /// <param name="documentBinaryStreamType">
+    /// Binary type by Generating document.
+    /// </param>
+    /// <param name="documentConfigurationDictionariesList">
+    /// Configuration dictionaries for print and page format for editor elements like text boxes, notes and graphics.
+    /// </param>
+    /// <param name="textControlTimeSpan">
+    /// Time by loading TextTextControl.
+    /// </param>
+    /// <param name="webIdentity">
+    /// When the document is generated by SSC then there is no windows user identity
+    /// </param>
+    /// <param name="documentGeneratorTaskControlData">
+    /// CancellationToken, Progress, ProgressComposition used for document generating.
+    /// </param>
+    /// <returns>
+    /// Returns the DocumentGeneratingResultClass.
+    /// </returns>
+    public DocumentGeneratingResultClass Generate(DocumentSetTreeListHelperClass templateSetHeader,
+      Proposal proposal, string firstLanguage, string secondLanguage, string cultureSetProfile,
+      int documentBinaryStreamType, DocumentConfigurationDictionariesList documentConfigurationDictionariesList,
+      ref TimeSpan textControlTimeSpan, LbWebIdentity? webIdentity = null,  DocumentGeneratorTaskControlData? documentGeneratorTaskControlData = null)
+    {
+      documentGeneratorTaskControlData?.CancellationToken?.ThrowIfCancellationRequested();
+
+      var generationForTemplateWatch = new Stopwatch();
+      _proposalService.CurrentProposal = proposal;
+      var proposalDocuments = new ProposalDocuments();
+      proposal.ProposalDocuments = proposalDocuments;
+      DocumentShowMessages.DocGenMessageUserGenerate(_client,
+         "Start document set " + templateSetHeader.Name);
+      var newTimeSpanList = new List<TimeSpan>();
+      PageMargins pageMargins=new PageMargins();
+      MeasuringUnit pageUnit = new MeasuringUnit();
+      var taskList = new List<Task>();
+      string? printFormat = string.Empty;
+     
+      var chapters = new List<DocumentSetTreeListHelperClass>();
+      bool isRepeatArea = !string.IsNullOrEmpty(templateSetHeader.TextModulItem?.MultipleCallableFlag);
+    
+      // Only activated children become chapters; numbering starts at 1 so that chapter.Number
+      // doubles as the task index below, where index 0 is the header task.
+      int currentChapterIndex = -1;
+      if (templateSetHeader.Children != null)
+        foreach (var chapter in templateSetHeader.Children.Where(template => template?.IsActivated ?? false))
+        {
+          currentChapterIndex++;
+          chapter.Number = currentChapterIndex + 1;
+          chapters.Add(chapter);
+        }
+
+      // The count of activated chapters, reported as DocumentSetsCount in every progress message.
+      var setsCount = chapters.Count;
+
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, "Start generating set documents");
+      taskList.Add(Task.Run(() =>
+      {
+        try
+        {
+          // cancellation
+          documentGeneratorTaskControlData?.CancellationToken?.ThrowIfCancellationRequested();
+
+          // progress - initial state
+          DocumentGeneratorProgressInfo progressInfo = new DocumentGeneratorProgressInfo();
+          progressInfo.State = DocumentGeneratorProgressState.StartedPhase;
+          progressInfo.Message = "Header";
+          progressInfo.DocumentSetsCount = setsCount;
+          documentGeneratorTaskControlData?.Progress?.Report(progressInfo);
+
+          var chapterTimeSpan = new TimeSpan();
+          var proposalDocument = new ProposalDocument();
+          DocumentShowMessages.DocGenMessageAll(_client,
+            "Generating document set (Template) " + templateSetHeader.Name);
+
+          // A set without a text module produces no header document, so the merge starts with the
+          // first chapter instead.
+          if (templateSetHeader.TextModulItem == null)
+            return;
+
+          var chapterGenerator = new ChapterGenerator(_client, _proposalService, _sysSettingsService,
+              _documentsDataAccess, _checkSubstitutionFieldSyntax, _cachingService, _identityService, _sysCodesService);
+          var proposalGeneratingResult = chapterGenerator.Generate(templateSetHeader,
+                  templateSetHeader.TextModulItem.Description,
+                  templateSetHeader.TextModulItem.TextModuleID,
+                  proposal,
+                  firstLanguage,
+                  secondLanguage,
+                  true, cultureSetProfile,
+                  documentBinaryStreamType,
+                  documentConfigurationDictionariesList, ref chapterTimeSpan, printFormat,
+                  webIdentity: webIdentity, documentGeneratorTaskControlData: documentGeneratorTaskControlData);
+
+          newTimeSpanList.Add(chapterTimeSpan);
+
+          proposalDocument.Filedata = proposalGeneratingResult.FileData;
+          proposalDocument.Language = firstLanguage;
+          // DocType 2 marks an intermediate per-chapter document; the combined result later gets
+          // DocType 0.
+          proposalDocument.DocType = 2; // Parameter Document
+          proposalDocument.TemplateType = "S";
+          // SequentialNumber 0 puts the set header first in the sorted merge in CombineChapters,
+          // whatever order the tasks finish in.
+          proposalDocument.SequentialNumber = 0;
+          proposalDocument.TemplateSet = templateSetHeader.Name;
+          proposalDocument.Description = templateSetHeader.Name;
+          proposalDocument.Remark = templateSetHeader.Description;
+          proposalDocument.CopyRelevant = 0;
+          proposalDocument.FirstFooterByteArray = proposalGeneratingResult.FirstFooterByteArray;
+          proposalDocument.FirstHeaderByteArray = proposalGeneratingResult.FirstHeaderByteArray;
+          proposalDocument.FooterByteArray = proposalGeneratingResult.FooterByteArray;
+          proposalDocument.HeaderByteArray = proposalGeneratingResult.HeaderByteArray;
+
+          // Page margins and unit are taken from the set header only and are later applied to each
+          // appended non-multiple-header chapter.
+          pageMargins = proposalGeneratingResult.PageMargin;
+          pageUnit =proposalGeneratingResult.PageUnit;
+          proposalDocument.IsMultipleHeaderAllowed = templateSetHeader.IsMultipleHeaderAllowed;
+          proposal.ProposalDocuments.Add(proposalDocument);
+
+          // progress - final state
+          progressInfo.State = DocumentGeneratorProgressState.FinishedPhase;
+          documentGeneratorTaskControlData?.Progress?.Report(progressInfo);
+
+        }
+        catch (Exception e)
+        {
+          _logger.Error(e);
+        }
+      }, documentGeneratorTaskControlData?.CancellationToken ?? CancellationToken.None));
+
+      if (!DocumentGeneratorProperties.MultiThreading || isRepeatArea)
+      {
+        // Single-threaded or repeat-area runs must finish the set-header task first; a repeat area
+        // generates only that task and adds no chapter tasks.
+        while (!taskList[0].IsCompleted)
+        {
+          Thread.Sleep(50);
+        }
+      }
+
+      int i = 0;
+      if (!isRepeatArea)
+      {
+
+        foreach (var chapter in chapters)
+        {
+          DocumentShowMessages.DocGenMessageAll(_client, chapter.Name);
+          if (chapter.IsActivatedForGenerating)
+          {
+            i++;
+            // Renumbering by IsActivatedForGenerating can give a different number from the earlier
+            // loop; this value becomes SequentialNumber and fixes the merge order.
+            chapter.Number = i;
+            Task task = new Task(obj =>
+            {
+              if (obj is not DocumentSetTreeListHelperClass templateTreeListHelperClass)
+                return;
+
+              // cancellation
+              documentGeneratorTaskControlData?.CancellationToken?.ThrowIfCancellationRequested();
+
+              // progress - initial state
+              var progressInfo = new DocumentGeneratorProgressInfo()
+              {
+                nDocumentSet = templateTreeListHelperClass.Number.GetValueOrDefault(42),
+                DocumentSetsCount = setsCount,
+                State = DocumentGeneratorProgressState.StartedPhase,
+                Message = templateTreeListHelperClass.Name
+              };
+
+              documentGeneratorTaskControlData?.Progress?.Report(progressInfo);
+
+              // The parent link lets the chapter generator reach the set header of this chapter.
+              templateTreeListHelperClass.Parent = templateSetHeader;
+              TimeSpan pTimeSpan = new TimeSpan();
+              var proposalDocument2 = new ProposalDocument();
+
+              DocumentShowMessages.DocGenMessageAll(_client,
+                "Generating document set (Document):" + templateTreeListHelperClass.Name);
+
+              var chapterGenerator = new ChapterGenerator(_client, _proposalService, _sysSettingsService,
+                _documentsDataAccess, _checkSubstitutionFieldSyntax, _cachingService, _identityService, _sysCodesService);
+
+              var proposalGeneratingResult = chapterGenerator.Generate(templateTreeListHelperClass,
+                templateTreeListHelperClass.TextModulItem.Description,
+                templateTreeListHelperClass.TextModulItem.TextModuleID,
+                proposal,
+                firstLanguage,
+                secondLanguage,
+                false, cultureSetProfile,
+                documentBinaryStreamType, documentConfigurationDictionariesList, ref pTimeSpan, printFormat,
+                webIdentity: webIdentity, documentGeneratorTaskControlData: documentGeneratorTaskControlData);
+
+              newTimeSpanList.Add(pTimeSpan);
+
+              proposalDocument2.Filedata = proposalGeneratingResult.FileData;
+              proposalDocument2.Language = firstLanguage;
+              proposalDocument2.DocType = 2; // Parameter Document
+              proposalDocument2.TemplateType = "S";
+              proposalDocument2.TemplateSet = templateSetHeader.Name;
+              proposalDocument2.Description = templateTreeListHelperClass.Name;
+              proposalDocument2.Remark = templateTreeListHelperClass.Description;
+              proposalDocument2.SequentialNumber = templateTreeListHelperClass.Number;
+              proposalDocument2.CopyRelevant = 0;
+              proposalDocument2.FirstFooterByteArray = proposalGeneratingResult.FirstFooterByteArray;
+              proposalDocument2.FirstHeaderByteArray = proposalGeneratingResult.FirstHeaderByteArray;
+              proposalDocument2.FooterByteArray = proposalGeneratingResult.FooterByteArray;
+              proposalDocument2.HeaderByteArray = proposalGeneratingResult.HeaderByteArray;
+              proposalDocument2.IsMultipleHeaderAllowed = templateSetHeader.IsMultipleHeaderAllowed;
+
+              proposal.ProposalDocuments.Add(proposalDocument2);
+
+              // progress - final state
+              progressInfo.State = DocumentGeneratorProgressState.FinishedPhase;
+              documentGeneratorTaskControlData?.Progress?.Report(progressInfo);
+            }, chapter, documentGeneratorTaskControlData?.CancellationToken ?? CancellationToken.None,
+            TaskCreationOptions.LongRunning | TaskCreationOptions.AttachedToParent);
+            taskList.Add(task);
+            task.Start();
+            if (!DocumentGeneratorProperties.MultiThreading)
+            {
+              if (taskList.Count > 0)
+                while (!taskList[(int)chapter.Number].IsCompleted)
+                {
+                  Thread.Sleep(50);
+                }
+            }
+          }
+        }
+      }
+
+      // All tasks must end before merging, because the combine step reads
+      // proposal.ProposalDocuments.
+      Task.WaitAll(taskList.ToArray(), documentGeneratorTaskControlData?.CancellationToken ?? CancellationToken.None);
+      double totalGenerationTimeInMsInThreads = 0.0;
+      // The loop stops at Count - 1, so the last recorded span is not added. Example: spans of
+      // 100, 200 and 300 ms add up to 300 ms.
+      for (int x = 0; x < newTimeSpanList.Count - 1; x++)
+      {
+        totalGenerationTimeInMsInThreads += newTimeSpanList[x].TotalMilliseconds;
+      }
+
+      textControlTimeSpan = textControlTimeSpan.Add(TimeSpan.FromMilliseconds(totalGenerationTimeInMsInThreads));
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, "End generating set documents");
+
+      return CombineChapters(templateSetHeader, proposal, firstLanguage, secondLanguage, cultureSetProfile,
+        documentBinaryStreamType, ref textControlTimeSpan, generationForTemplateWatch,pageUnit,pageMargins, webIdentity, documentGeneratorTaskControlData);
+    }
+
+    /// <summary>
+    /// Method to combine the chapters.
+    /// </summary>
+    /// <param name="templateSetHeader">
+    /// Document tree folder of content page document.
+    /// </param>
+    /// <param name="proposal">
+    /// Proposal.
+    /// </param>
+    /// <param name="firstLanguage">
+    /// First language by user.
+    /// </param>
+    /// <param name="secondLanguage">
+    /// Second language by user.
+    /// </param>
+    /// <param name="cultureSetProfile">
+    /// Chosen localized area for filtering available country dependent settings.
+    /// </param>
+    /// <param name="documentBinaryStreamType">
+    /// Binary type by Generating document.
+    /// </param>
+    /// <param name="textControlTimeSpan">
+    /// Time by loading TextTextControl.
+    /// </param>
+    /// <param name="stopwatch">
+    /// Count the time of generating by the document.
+    /// </param>
+    /// <param name="pageUnit">
+    /// Generating Page Unit by the document.
+    /// </param>
+    /// <param name="pageMargins">
+    /// Document Margin each page of Test Control.
+    /// </param>
+    /// <param name="webIdentity">
+    /// When the document is generated by SSC then there is no windows user identity
+    /// </param>
+    /// <param name="documentGeneratorTaskControlData">
+    /// CancellationToken, Progress, ProgressComposition used for document generating.
+    /// </param>
+    /// <returns>
+    /// It returns DocumentGeneratingResultClass.
+    /// </returns>
+    private DocumentGeneratingResultClass CombineChapters(DocumentSetTreeListHelperClass templateSetHeader, Proposal proposal,
+      string firstLanguage, string secondLanguage, string cultureSetProfile, int documentBinaryStreamType,
+      ref TimeSpan textControlTimeSpan, Stopwatch stopwatch, MeasuringUnit pageUnit, PageMargins pageMargins, LbWebIdentity? webIdentity = null,
+      DocumentGeneratorTaskControlData? documentGeneratorTaskControlData = null)
+    {
+      var documentGeneratingResult = new DocumentGeneratingResultClass();
+      int firstFooterDistance = 0, firstHeaderDistance = 0, footerDistance = 0, headerDistance = 0;
+
+      var tc = new ServerTextControl();
+
+      try
+      {
+        tc.Create();
+        DocumentShowMessages.DocGenMessageOnlyTextControl(_client,
+          "Create ServerTextControl in DocumentQueryAndConditionEditorViewModel.DocumentSetGeneratingResultClass. ThreadName: " +
+          Thread.CurrentThread.Name);
+        while (!tc.IsCreated)
+        {
+          DocumentShowMessages.DocGenMessageError(_client,
+            "(GenerateSetDocument) TextControl was not created (Template:" + Thread.CurrentThread.Name + ")");
+          Thread.Sleep(50);
+        }
+
+        // Sorted by SequentialNumber so chapters merge in number order. Documents without a number
+        // are skipped, and a repeated number makes Add throw.
+        var proposals = new SortedDictionary<int?, ProposalDocument>();
+
+        // Determine the proposal document to combine the header and footer with
+        foreach (var current in proposal.ProposalDocuments)
+        {
+          if (current.SequentialNumber != null)
+            proposals.Add(current.SequentialNumber, current);
+        }
+
+        // LoadSetting to validate the format of Document
+        PageSize tempPageSize = new PageSize();
+        PageMargins tempPageMarin = new PageMargins();
+        bool landScape = false;
+
+        var isFirst = true;
+        var hasOwnFirstHeader = false;
+        var hasOwnFirstFooter = false;
+        var hasOwnHeader = false;
+        var hasOwnFooter = false;
+        var multipleHeaderAllowed = false;
+        byte[]? firstHeader = null;
+        byte[]? firstFooter = null;
+        byte[]? header = null;
+        byte[]? footer = null;
+        var nCurrentProgress = 0;
+
+        // For each proposal document
+        foreach (var current in proposals.Select(x => x.Value))
+        {
+          if (current == null)
+          {
+            documentGeneratorTaskControlData?.ProgressComposition?.Report(++nCurrentProgress);
+            continue;
+          }
+
+          multipleHeaderAllowed = current.IsMultipleHeaderAllowed;
+
+          LoadSettings loadSettings = new LoadSettings()
+          {
+            ValidateFormat = true
+          };
+
+          // Check the first one
+          if (isFirst)
+          {
+            stopwatch.Start();
+
+            if (current.Filedata != null)
+            {
+              // The first document is loaded whole and serves as the base. Its layout and its
+              // headers and footers become the defaults for every later chapter.
+              tc.Load(current.Filedata, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+
+              // TX sections are 1-based, so index 1 is the first section; GetItem() is used only
+              // when there are no sections.
+              var section = tc.Sections.Count >= 1 ? tc.Sections[1] : tc.Sections.GetItem();
+              if (section != null)
+              {
+                tempPageMarin = section.Format.PageMargins;
+                tempPageSize = section.Format.PageSize;
+                landScape = section.Format.Landscape;
+                //First Header
+                var hf1 = section.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader);
+                hf1?.Selection.Save(out firstHeader, BinaryStreamType.InternalUnicodeFormat);
+                if (hf1 != null)
+                {
+                  // The flags are taken across types (first header to hasOwnFirstFooter and so on)
+                  // and read back the same way at the end, so the pairs must stay matched.
+                  hasOwnFirstFooter = hf1.ConnectedToPrevious;
+                  firstHeaderDistance = hf1.Distance;
+                }
+
+                //First Footer
+                var hf2 = section.HeadersAndFooters.GetItem(HeaderFooterType.FirstFooter);
+                hf2?.Selection.Save(out firstFooter, BinaryStreamType.InternalUnicodeFormat);
+                if (hf2 != null)
+                {
+                  firstFooterDistance = hf2.Distance;
+                  hasOwnFirstHeader = hf2.ConnectedToPrevious;
+                }
+                //Footer
+                var hf3 = section.HeadersAndFooters.GetItem(HeaderFooterType.Footer); ;
+                hf3?.Selection.Save(out footer, BinaryStreamType.InternalUnicodeFormat);
+                if (hf3 != null)
+                  footerDistance = hf3.Distance;
+                //Header
+                var hf4 = section.HeadersAndFooters.GetItem(HeaderFooterType.Header); hf4?.Selection.Save(out header, BinaryStreamType.InternalUnicodeFormat);
+                if (hf4 != null)
+                {
+                  headerDistance = hf4.Distance;
+                  hasOwnFooter = hf4.ConnectedToPrevious;
+                }
+              }
+            }
+
+            stopwatch.Stop();
+            isFirst = false;
+            // Just to give some status
+            documentGeneratorTaskControlData?.ProgressComposition?.Report(++nCurrentProgress);
+            continue;
+          }
+
+          // When Multiple Header Allowed then Append text for the chapter 
+          if (current.IsMultipleHeaderAllowed)
+          {
+            // Only the sections added by this append get this chapter's own headers and footers;
+            // earlier sections keep theirs.
+            var countSectionBeforeAppend = tc.Sections.Count;
+
+            stopwatch.Start();
+            if (current.Filedata != null)
+              tc.Append(current.Filedata, BinaryStreamType.InternalUnicodeFormat, AppendSettings.UseSectionHeaderFooter);
+            stopwatch.Stop();
+
+            // Set separate header and footer for each chapter
+            for (var i = tc.Sections.Count; i >= countSectionBeforeAppend+1; i--)
+            {
+              Section? appendedSection = tc.Sections[i];
+              SetHeaderAndFooterForSection(stopwatch, appendedSection, current, loadSettings, firstHeaderDistance, firstFooterDistance, headerDistance,
+                footerDistance, header, footer);
+            }
+          }
+          else
+          {
+            stopwatch.Start();
+            //Document is append and later the page is deleted, then the last section is not deleted
+            if (DocumentGeneratorProperties.DoNotDeleteEmptyPages == false)
+            {
+              if (ClearEmptyPage(tc, false))
+              {
+                tc.Selection.Length = 0;
+                tc.Selection.Start = tc.TextChars.Count;
+                tc.Selection.Text = Convert.ToChar(0x0C).ToString();
+              }
+            }
+
+            // Append the first document to the last one
+            tc.Selection.Length = 0;
+            tc.Selection.Start = tc.TextChars.Count;
+            if (current?.Filedata != null)
+              tc.Selection.Load(current.Filedata, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+
+            // Restores the first document's page size and margins, which the appended content may
+            // have changed.
+            tc.PageSize = tempPageSize;
+            tc.PageMargins = tempPageMarin;
+
+            // The loaded chapter's own headers and footers are removed, then the first document's
+            // copies are added back below.
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.FirstHeader);
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.FirstFooter);
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.Header);
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.Footer);
+            //Reduction of multiple functions with section.Format.PageMargins/PageSize/Landscape
+            Section? newSection = tc.Sections.GetItem();
+            newSection.Format.PageMargins = tempPageMarin;
+            newSection.Format.PageSize = tempPageSize;
+            newSection.Format.Landscape = landScape;
+            stopwatch.Stop();
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.Header);
+            tc.Sections.GetItem().HeadersAndFooters.Remove(HeaderFooterType.Footer);
+            // The margins from the header task override the section format set just above for the
+            // last section.
+            var lastSection = tc.Sections[tc.Sections.Count];
+            if (lastSection != null) {
+              tc.PageUnit = pageUnit;
+              lastSection.Format.PageMargins = new PageMargins(pageMargins.Left, pageMargins.Top, pageMargins.Right, pageMargins.Bottom);
+            }
+            // First Header
+            if (firstHeader != null)
+            {
+              tc.Sections.GetItem().HeadersAndFooters.Add(HeaderFooterType.FirstHeader);
+              HeaderFooter hf1 = tc.Sections.GetItem().HeadersAndFooters
+                .GetItem(HeaderFooterType.FirstHeader);
+              stopwatch.Start();
+              if (firstHeader != null)
+                hf1.Selection.Load(firstHeader, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+              hasOwnFirstFooter = false;
+              // Page numbering runs on across chapters instead of restarting at each new section.
+              tc.Sections.GetItem().Format.RestartPageNumbering = false;
+              stopwatch.Stop();
+            }
+
+            // First Footer
+            if (firstFooter != null)
+            {
+              tc.Sections.GetItem().HeadersAndFooters.Add(HeaderFooterType.FirstFooter);
+              HeaderFooter hf2 = tc.Sections.GetItem().HeadersAndFooters
+                .GetItem(HeaderFooterType.FirstFooter);
+              stopwatch.Start();
+              if (firstFooter != null)
+                hf2.Selection.Load(firstFooter, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+              hasOwnFirstHeader = false;
+              tc.Sections.GetItem().Format.RestartPageNumbering = false;
+              stopwatch.Stop();
+            }
+
+            // Header
+            if (header != null)
+            {
+              tc.Sections.GetItem().HeadersAndFooters.Add(HeaderFooterType.Header);
+              HeaderFooter hf3 = tc.Sections.GetItem().HeadersAndFooters
+                .GetItem(HeaderFooterType.Header);
+              stopwatch.Start();
+              if (header != null)
+                hf3.Selection.Load(header, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+              hasOwnHeader = false;
+              tc.Sections.GetItem().Format.RestartPageNumbering = false;
+              stopwatch.Stop();
+            }
+
+
+            //Footer
+            if (footer != null)
+            {
+              tc.Sections.GetItem().HeadersAndFooters.Add(HeaderFooterType.Footer);
+              HeaderFooter hf4 = tc.Sections.GetItem().HeadersAndFooters
+                .GetItem(HeaderFooterType.Footer);
+              stopwatch.Start();
+              if (footer != null)
+                hf4.Selection.Load(footer, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+              hasOwnFooter = false;
+              tc.Sections.GetItem().Format.RestartPageNumbering = false;
+              stopwatch.Stop();
+            }
+
+            // The first header is unlinked from the previous section so it shows on this section's
+            // first page.
+            if (tc.HeadersAndFooters.Count > 0 && tc.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader) != null)
+            {
+              tc.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader).ConnectedToPrevious = false;
+            }
+
+            // Just to give some status
+            documentGeneratorTaskControlData?.ProgressComposition?.Report(++nCurrentProgress);
+          }
+        }
+
+        // Reads the flag from the last merged document only.
+        if (!multipleHeaderAllowed)
+        {
+          //set last section connectedToPrevious according to last written document
+          Section? lastSec = tc.Sections.GetItem();
+          if (lastSec != null)
+          {
+            HeaderFooter? hf2 = lastSec.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader);
+            HeaderFooter? hfA = lastSec.HeadersAndFooters.GetItem(HeaderFooterType.FirstFooter);
+            if (hf2 != null)
+              hf2.ConnectedToPrevious = hasOwnFirstHeader;
+            if (hfA != null)
+              hfA.ConnectedToPrevious = hasOwnFirstFooter;
+
+            HeaderFooter? hf1 = lastSec.HeadersAndFooters.GetItem(HeaderFooterType.Header);
+            if (hf1 != null)
+              hf1.ConnectedToPrevious = hasOwnFooter;
+
+            HeaderFooter? hf3 = lastSec.HeadersAndFooters.GetItem(HeaderFooterType.Footer);
+            if (hf3 != null)
+              hf3.ConnectedToPrevious = hasOwnHeader;
+          }
+        }
+
+        var proposalDocument = new ProposalDocument();
+
+        Guid creator;
+        #region Handling for creator attribute when the document is generated by SSC 100101
+
+        // Documents generated through the web identity have no login user, so the creator comes
+        // from that identity. Otherwise the logged-in user is used, or Guid.Empty if there is
+        // none.
+        if (webIdentity is null)
+        {
+          creator = _identityService.LoginUserID ?? Guid.Empty;
+        }
+        else
+        {
+          creator = webIdentity.LbUserId;
+        }
+        #endregion
+
+        proposalDocument.ProposalTextID = _dacService.GetNewGuid();
+
+
+        DocumentShowMessages.DocGenMessageCallingMethods(_client,
+          $"DeleteKeyChar Begin: (Repetition area:{Thread.CurrentThread.Name})");
+        // Key characters are deleted before table splits and page work, so they do not affect
+        // layout.
+        DocumentHelperClass.DeleteKeychar(tc);
+        DocumentShowMessages.DocGenMessageCallingMethods(_client,
+          $"DeleteKeyChar End: (Repetition area:{Thread.CurrentThread.Name})");
+
+        // Before TableSplit, helper blocks may need to be removed.
+        // For example, if the option 'Delete empty pages' is set and the option - 'Do not set keep with next'
+        // is not set, a break must be respected at a table. If the document is generated with a block in
+        // the header or footer, this is unfortunately not possible.
+        for (int i = 1; i <= tc.Sections.Count; i++)
+        {
+          //First Footer
+          var hf2 = tc.Sections[i].HeadersAndFooters.GetItem(HeaderFooterType.FirstFooter);
+          DeleteQueryConditionActionFlagInHeaderFooter(_client, _identityService, hf2);
+          //Footer
+          var hf4 = tc.Sections[i].HeadersAndFooters.GetItem(HeaderFooterType.Footer);
+          DeleteQueryConditionActionFlagInHeaderFooter(_client, _identityService, hf4);
+          //First Header
+          var hf3 = tc.Sections[i].HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader);
+          DeleteQueryConditionActionFlagInHeaderFooter(_client, _identityService, hf3);
+          // Header
+          var hf1 = tc.Sections[i].HeadersAndFooters.GetItem(HeaderFooterType.Header);
+          DeleteQueryConditionActionFlagInHeaderFooter(_client, _identityService, hf1);
+        }
+
+        new DocumentSubstituteLongTextFields(_checkSubstitutionFieldSyntax, _documentsDataAccess).
+          InsertTableSplitIfNewPageInRepetitionArea(tc);
+
+        // This snapshot is taken before empty pages are removed, and it is the fallback if the
+        // later save fails.
+        tc.Save(out byte[] fileData, BinaryStreamType.InternalUnicodeFormat, new SaveSettings());
+
+        if (!DocumentGeneratorProperties.DoNotDeleteEmptyPages)
+        {
+          DocumentHelperClass.RemoveEmptyPages(_client, tc);
+        }
+
+        // References are resolved after empty pages are removed, so page numbers match the final
+        // layout.
+        ResolvePageReferences(ref textControlTimeSpan, tc);
+        SetDocumentPageNumber(tc);
+
+        byte[] iFileData;
+
+        try
+        {
+          tc.Save(out iFileData, BinaryStreamType.InternalUnicodeFormat, new SaveSettings());
+        }
+        catch (Exception e)
+        {
+          DocumentShowMessages.DocGenMessageError(_client, "WARNING Could not save generated document:\n" + e.Message +
+                                                           ".\nThe document might contain blank pages.");
+          tc.Load(fileData, BinaryStreamType.InternalUnicodeFormat);
+          
+          ResolvePageReferences(ref textControlTimeSpan,tc);
+          SetDocumentPageNumber(tc);
+          
+          tc.Save(out iFileData, BinaryStreamType.InternalUnicodeFormat, new SaveSettings());
+        }
+        
+        proposalDocument.Filedata = iFileData;
+
+        DocumentShowMessages.DocGenMessageUserGenerate(_client, $"Document set with {tc.Pages} pages");
+
+        // The stopwatch holds only the time spent on TX load, append and header/footer work during
+        // the merge.
+        textControlTimeSpan = textControlTimeSpan.Add(stopwatch.Elapsed);
+        DocumentShowMessages.DocGenMessageUserGenerate(_client, $"TextControl loading time: {textControlTimeSpan}");
+
+        proposalDocument.Description = _documentNameGenerator.GetProposalDocumentName(proposal, templateSetHeader.Name, templateSetHeader.Description,
+          new LanguageOptions(firstLanguage, firstLanguage, templateSetHeader.Profile));
+        proposalDocument.Remark = templateSetHeader.Description;
+        proposalDocument.Language = firstLanguage;
+
+        proposalDocument.CreateDate = DateTime.Now;
+        proposalDocument.Company1ID = proposal.Company1ID;
+        proposalDocument.TemplateType = "N";
+        proposalDocument.DocType = 0; // Proposal Document
+        proposalDocument.Company2ID = proposal.Company2ID;
+
+        proposalDocument.Creator = creator;
+
+        proposalDocument.InternalProposalID = proposal.InternalProposalID;
+        proposalDocument.Proposal = proposal;
+
+        // Set according to system settings
+        proposalDocument.CopyRelevant = _identityService.Repository<ISysSettingsRepository>().
+          GetParameterValue(SysSettingsParameter.AlwaysIncludeCopyRelevant) == "1" ?
+          (int?)1 : (int?)0;
+
+        var regionProfile = _documentsDataAccess.LoadRegionProfiles().FirstOrDefault(x => x.Name == cultureSetProfile);
+        proposalDocument.SecondLanguage = secondLanguage;
+        if (regionProfile != null)
+          proposalDocument.ProfileID = regionProfile.ProfileID;
+        // The combined document joins the per-chapter documents in the same collection before it
+        // is saved.
+        proposal.ProposalDocuments.Add(proposalDocument);
+        // Set the parent folder of document in proposal
+        var parent = _documentsDataAccess.SetOrCreateStandardFolder(_sysSettingsService, proposal.InternalProposalID,
+          firstLanguage, creator);
+        proposalDocument.Parent = parent;
+
+        // Save proposal document in the BackOffice-DB
+        var saveProposalDocumentCoreErrorInfo = _identityService.Repository<IProposalDocumentsRepository>().
+          SaveProposalDocument(proposalDocument);
+
+        // The saved record keeps the internal format, while the returned bytes use the format the
+        // caller asked for.
+        tc.Save(out byte[] tempBytes, (BinaryStreamType)documentBinaryStreamType, new SaveSettings());
+
+        documentGeneratingResult.DocumentBinaryStreamType = documentBinaryStreamType;
+        documentGeneratingResult.GeneratedDocumentCoreErrorInfo = saveProposalDocumentCoreErrorInfo;
+        documentGeneratingResult.GeneratedDocument = tempBytes;
+        documentGeneratingResult.ProposalTextID = proposalDocument.ProposalTextID;
+        documentGeneratingResult.ProposalDocument = proposalDocument;
+      }
+      finally
+      {
+        // The TX control is always released, including when a step throws.
+        tc.Dispose();
+        tc = null!;
+      }
+
+      return documentGeneratingResult;
+    }
+
+
+    /// <summary>
+    /// Compares element by element. Arrays of different length are never equal; both arguments must
+    /// be non-null.
+    /// </summary>
+    private static bool ByteArrayCompare(byte[] a1, byte[] a2)
+    {
+      if (a1.Length != a2.Length)
+        return false;
+      for (var i = 0; i < a1.Length; i++)
+        if (a1[i] != a2[i])
+          return false;
+      return true;
+    }
+
+    /// <summary>
+    /// Checking to validate the condition action as a non-visible field syntax definition flag in page footer of each page 
+    /// </summary>
+    /// <param name="client">
+    /// Handle the client connectivity.
+    /// </param>
+    /// <param name="identityService">
+    /// It is the identity service which is used for the user.
+    /// </param>
+    /// <param name="headerFooter">
+    /// Represents a single header- or footer in a TXTextControl.Section element.
+    /// </param>
+    private void DeleteQueryConditionActionFlagInHeaderFooter(
+      IClientCommunicationService client,
+      IIdentityService identityService,
+      HeaderFooter headerFooter)
+    {
+      // When removing the flag changes nothing, the header/footer is left untouched; otherwise its
+      // content is cleared and reloaded.
+      var documentSubstituteAttributeFields = new DocumentSubstituteAttributeFields(identityService, _documentsDataAccess.SysCodesService);
+      if (headerFooter?.Selection == null)
+        return;
+      headerFooter.Selection.Save(out var byteArrayHeaderFooterBeforeChange, BinaryStreamType.InternalUnicodeFormat);
+
+      var loadSettings = new LoadSettings
+      {
+        ValidateFormat = true
+      };
+      
+      // When the QueryConditionAction was removed than Text will be the same as before
+      if (ByteArrayCompare(documentSubstituteAttributeFields.DeleteQueryConditionActionFlag(client,
+            byteArrayHeaderFooterBeforeChange, false), byteArrayHeaderFooterBeforeChange))
+        return;
+      headerFooter.Selection.Start = 0;
+      headerFooter.Selection.Length = headerFooter.Selection.Text.Length;
+      headerFooter.Selection.Text = string.Empty;
+      if (byteArrayHeaderFooterBeforeChange != null)
+        headerFooter.Selection.Load(byteArrayHeaderFooterBeforeChange,
+          BinaryStreamType.InternalUnicodeFormat, loadSettings);
+    }
+
+    /// <summary>
+    /// Clear the blank pages.
+    /// </summary>
+    /// <param name="textControl">
+    /// TextControl by loading documents.
+    /// </param>
+    /// <param name="hasOwnHeaderFooter">
+    /// If document has own header or footer.
+    /// </param>
+    /// <returns>
+    /// Returns the value where document has blank pages or not.
+    /// </returns>
+    private static bool ClearEmptyPage(ServerTextControl textControl, bool hasOwnHeaderFooter)
+    {
+      // Images count as content, so scanning back from the end stops at them.
+      var imagesPosition = textControl.Images.Cast<Image>().Select(image => image.TextPosition).ToList();
+      var pages = textControl.Pages;
+      int oldEnd = textControl.TextChars.Count;
+      var currentEnd = 0;
+      var lastPageBreak = false;
+      // TextChars is walked from the end toward the start (1-based) to find the last real content.
+      // Newlines and spaces always count as empty. Form feeds count as empty only when
+      // hasOwnHeaderFooter is true.
+      for (var i = textControl.TextChars.Count; i > 0; i--)
+      {
+        var c = textControl.TextChars[i];
+
+        if (imagesPosition.Contains(i))
+        {
+          currentEnd = i;
+          break;
+        }
+
+        if (!hasOwnHeaderFooter && c.Char == Convert.ToChar(0x0C))
+        {
+          currentEnd = i;
+          lastPageBreak = true;
+          break;
+        }
+
+        if (!hasOwnHeaderFooter && c.Char != '\n' && c.Char != ' ')
+        {
+          currentEnd = i;
+          break;
+        }
+
+        if (hasOwnHeaderFooter && c.Char != '\n' && c.Char != ' ' && c.Char != Convert.ToChar(0x0C))
+        {
+          currentEnd = i;
+          break;
+        }
+      }
+
+      textControl.Selection.Length = 0;
+      textControl.Selection.Start = currentEnd;
+      var newPages = textControl.InputPosition.Page;
+
+      // If the page count is the same at the content end and no trailing form feed was found, true
+      // is returned and no characters are removed.
+      if (pages == newPages && lastPageBreak == false)
+        return true;
+
+      // Removes every character after the content end, last first, so earlier indexes stay valid.
+      for (var i = oldEnd; i > currentEnd; i--)
+      {
+        var c = textControl.TextChars[i];
+        textControl.TextChars.Remove(c);
+      }
+      
+      // False means a trailing page break was found, so the caller adds no extra form feed.
+      return lastPageBreak == false;
+    }
+
+    /// <summary>
+    /// Locates the Footer of the last section and assigns the current number of document pages 
+    /// to the text field NUMPAGES.
+    /// </summary>
+    /// <param name="textControl">
+    /// TextControl by loading documents.
+    /// </param>
+    private void SetDocumentPageNumber(ServerTextControl textControl)
+    {
+      HeaderFooterCollection headersAndFooters = textControl.Sections.GetItem().HeadersAndFooters;
+      // Only the footer of the last section is searched for NUMPAGES fields.
+      headersAndFooters.Add(HeaderFooterType.Header);
+      var footer = headersAndFooters.GetItem(HeaderFooterType.Footer);
+      var applicationFields = footer?.ApplicationFields;
+      if (applicationFields == null)
+        return;
+
+      foreach (ApplicationField applicationField in applicationFields)
+      {
+        if (applicationField.TypeName.Contains("NUMPAGES"))
+        {
+          // The field is set to the final page count, so this must run after pages are removed and
+          // references are resolved.
+          applicationField.Text = textControl.Pages.ToString();
+        }
+      }
+    }
+
+    /// <summary>
+    /// Searches the document for attributes of the type PageReferenceMarker and PageReferenceLink
+    /// and resolves the references.
+    /// </summary>
+    /// <param name="textControlTimeSpan">
+    /// Time by loading TextTextControl.
+    /// </param>
+    /// <param name="textControl">The TextControl in which the document was loaded.</param>
+    private void ResolvePageReferences(ref TimeSpan textControlTimeSpan,ServerTextControl textControl)
+    {
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SearchPageReferenceMarker Begin: (Template:{Thread.CurrentThread.Name})");
+      // Markers and links are collected before page numbers are set; each step adds its TX time to
+      // textControlTimeSpan.
+      var pageReferenceMarkers = DocumentPageReferences.SearchPageReferenceMarker(textControl, ref textControlTimeSpan);
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SearchPageReferenceMarker End: (Template:{Thread.CurrentThread.Name})");
+
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SearchReferencePageLink Begin: (Template:{Thread.CurrentThread.Name})");
+      var referencePageLinks = DocumentPageReferences.SearchReferencePageLink(textControl, ref textControlTimeSpan);
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SearchReferencePageLink End: (Template:{Thread.CurrentThread.Name})");
+
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SetReferencePageNumber Begin: (Template:{Thread.CurrentThread.Name})");
+      DocumentPageReferences.SetReferencePageNumber(textControl, pageReferenceMarkers, referencePageLinks, ref textControlTimeSpan);
+      DocumentShowMessages.DocGenMessageUserGenerate(_client, $"SetReferencePageNumber End: (Template:{Thread.CurrentThread.Name})");
+    }
+
+    /// <summary>
+    /// Set Header, Footer and First Header, First Footer for the section.
+    /// ADD only if this proposal contains First Header, First Footer, Header, Footer.
+    /// </summary>
+    /// <param name="stopwatch1">
+    /// Count the time of generating by the document.
+    /// </param>
+    /// <param name="section">
+    /// Document header and footer.
+    /// </param>
+    /// <param name="proposalDocument">
+    /// Proposal.
+    /// </param>
+    /// <param name="loadSettings">
+    /// LoadSetting to validate the format of Document.
+    /// </param>
+    /// <param name="firstHeaderDistance">
+    /// Distance from first header.
+    /// </param>
+    /// <param name="firstFooterDistance">
+    /// Distance from first footer.
+    /// </param>
+    /// <param name="headerDistance">
+    /// Distance from header.
+    /// </param>
+    /// <param name="footerDistance">
+    /// Distance from footer
+    /// </param>
+    /// <param name="headerfallback">
+    /// Header represents document content.
+    /// </param>
+    /// <param name="footerfallback">
+    /// Footer represents document content.
+    /// </param>
+    private void SetHeaderAndFooterForSection(Stopwatch stopwatch1, Section? section,
+      ProposalDocument proposalDocument, LoadSettings loadSettings, int firstHeaderDistance, int firstFooterDistance,
+      int headerDistance, int footerDistance, byte[]? headerfallback, byte[]? footerfallback)
+    {
+      // Each part uses the chapter's own bytes when present. Otherwise the first header and the
+      // header fall back to the base header, while the first footer is removed and gets no
+      // fallback.
+      if (proposalDocument.FirstHeaderByteArray != null)
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.FirstHeader);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.FirstHeader,
+          proposalDocument.FirstHeaderByteArray, firstHeaderDistance);
+      }
+      else
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.FirstHeader) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.FirstHeader);
+        // The fallback first header uses the header distance, not the first-header distance.
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.FirstHeader, headerfallback,
+          headerDistance);
+      }
+
+      if (proposalDocument.FirstFooterByteArray != null)
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.FirstFooter) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.FirstFooter);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.FirstFooter,
+          proposalDocument.FirstFooterByteArray, firstFooterDistance);
+      }
+      else
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.FirstFooter) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.FirstFooter);
+      }
+
+      if (proposalDocument.HeaderByteArray != null)
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.Header) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.Header);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.Header,
+          proposalDocument.HeaderByteArray, headerDistance);
+      }
+      else
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.Header) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.Header);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.Header, headerfallback, headerDistance);
+      }
+
+      if (proposalDocument.FooterByteArray != null)
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.Footer) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.Footer);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.Footer,
+          proposalDocument.FooterByteArray, footerDistance);
+      }
+      else
+      {
+        if (section.HeadersAndFooters.GetItem(HeaderFooterType.Footer) != null)
+          section.HeadersAndFooters.Remove(HeaderFooterType.Footer);
+        SetHeaderFooter(section, stopwatch1, loadSettings, HeaderFooterType.Footer, footerfallback, footerDistance);
+      }
+    }
+
+    /// <summary>
+    /// Set the header and footer from <see paramref="pSection">pSection</see> with the ByteArray
+    /// <see paramref="byteArray">byteArray</see> if the byteArray is not null.
+    /// </summary>
+    /// <param name="section">
+    /// Document header and footer.
+    /// </param>
+    /// <param name="stopwatch">
+    /// Count the time of generating by the document.
+    /// </param>
+    /// <param name="loadSettings">
+    /// LoadSetting to validate the format of Document.
+    /// </param>
+    /// <param name="headerFooterType">
+    /// Header and Footer type.
+    /// </param>
+    /// <param name="byteArray">
+    /// Header and Footer type in Binary stream type.
+    /// </param>
+    /// <param name="distance">
+    /// Distance different.
+    /// </param>
+    private void SetHeaderFooter(Section section, Stopwatch stopwatch, LoadSettings loadSettings, HeaderFooterType headerFooterType, byte[]? byteArray, int distance)
+    {
+      // Adds the part and selects all of its text, so the Load below replaces it. With no bytes,
+      // the part is removed again.
+      section.HeadersAndFooters.Add(headerFooterType);
+      section.HeadersAndFooters.GetItem(headerFooterType).Selection.Start = 0;
+      section.HeadersAndFooters.GetItem(headerFooterType).Selection.Length = section.HeadersAndFooters.GetItem(headerFooterType).Selection.Text.Length;
+      stopwatch.Start();
+      if (byteArray != null)
+      {
+        section.HeadersAndFooters.GetItem(headerFooterType).Selection.Load(byteArray, BinaryStreamType.InternalUnicodeFormat, loadSettings);
+        section.HeadersAndFooters.GetItem(headerFooterType).Distance = distance;
+      }
+      else
+      {
+        section.HeadersAndFooters.Remove(headerFooterType);
+      }
+
+      // Page numbering continues across sections instead of restarting.
+      section.Format.RestartPageNumbering = false;
+      stopwatch.Stop();
+    }
+    #endregion
+  }
+}

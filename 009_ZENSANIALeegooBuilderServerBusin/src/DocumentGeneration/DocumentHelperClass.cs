@@ -1,0 +1,94 @@
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
+{
+    using System.Collections.Generic;
+    using System.ServiceModel;
+
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constants;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LanguageSupport;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TechnicalAttribut;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
+    using ZENSANIA.LeegooBuilder.Common.Extensions;
+    using System;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Scripts;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.CommonScripts;
+    using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
+    using ZENSANIA.LeegooBuilder.Common.Contracts;
+    using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
+
+    using TXTextControl;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+    using System.Linq;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Ddls.InfoObjects;
+
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Component;
+
+    public class DocumentHelperClass
+    {
+        private const string keychar = "<*D*>";
+
+        /// <summary>
+        /// Deletes all Table-Rows which have no content at all.
+        /// </summary>
+        /// <param name="TextControl">The text control.</param>       
+        public static void MarkEmptyTableRows(TXTextControl.ServerTextControl TextControl)
+        {
+            // Tables are numbered from 1 in enumeration order so that they can be walked back to
+            // front by key afterwards.
+            Dictionary<int, TXTextControl.Table> tableDictionary = new Dictionary<int, TXTextControl.Table>();
+            int i = 0;
+            foreach (TXTextControl.Table table in TextControl.Tables)
+            {
+                i = i + 1;
+                tableDictionary.Add(i, table);
+            }
+            if ((tableDictionary != null) && (tableDictionary.Count != 0))
+            {
+                TXTextControl.Table table = null;
+                // Tables are processed from last to first, so removing rows never touches a table
+                // that has not been visited yet.
+                for (int key = tableDictionary.Count; key >= 1; key--)
+                {
+                    tableDictionary.TryGetValue(key, out table);
+                    int rowCounter = 0;
+                    // Rows are removed while this collection is being enumerated; the counter
+                    // check below stops the loop once it runs past the rows that are left.
+                    foreach (TXTextControl.TableRow tableRow in table.Rows)
+                    {
+                        rowCounter = rowCounter + 1;
+                        bool foundContent = false;
+                        // A removed row shrinks Rows.Count, so once the counter exceeds it, no
+                        // further rows are visited in this table.
+                        if (rowCounter > table.Rows.Count) { break; }
+                        for (int column = 1; column <= table.Columns.Count; column++)
+                        {
+                            // Missing cells and cells with empty text both count as empty; a
+                            // single non-empty cell keeps the row.
+                            if ((table.Cells != null) && (table.Cells.GetItem(tableRow.Row, column) != null) && (table.Cells.GetItem(tableRow.Row, column).Text != ""))
+                            {
+                                foundContent = true;
+                            }
+                        }
+
+                        if (!foundContent)
+                        {
+                            // The row has to be selected first because Rows.Remove takes away the
+                            // selected rows and has no row argument.
+                            table.Rows.GetItem(tableRow.Row).Select();
+                            table.Rows.Remove();
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper
+{
+    public interface ILogwatchService
+    {
+        /// <summary>
+        /// Create returns a watch that has not started; Start returns one that is already running.
+        /// </summary>
+        ILogwatch Create(string msg);
+
+        ILogwatch Create();
+
+        ILogwatch Start(string msg);
+
+        ILogwatch Start();
+    }
+}

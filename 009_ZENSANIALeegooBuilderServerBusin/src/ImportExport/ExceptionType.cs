@@ -1,0 +1,10 @@
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
+{
+    /// <summary>
+    /// Classifies the exceptions raised during import and export.
+    /// </summary>
+    public enum ExceptionType
+    {
+        EntityValidationException,
+    }
+}

@@ -1,0 +1,375 @@
+using ZENSANIA.FileDownload.BusinessLogic;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Lib.Exports.ExportHelper;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProductionTime;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Default;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.ViewProduct;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ProposalImageStreamProvider;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ProposalImageStreamProvider.impl;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ProposalVersionConverter;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.WhereIsAndUses.Contexts;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.SecurityLog.SecurityLogItems;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.UserService;
+using ZENSANIA.LeegooBuilder.Server.CommonHelpers.FileDirectoryCreators;
+using ZENSANIA.LeegooBuilder.Server.CommonHelpers.MessageBusHelper;
+using ZENSANIA.LeegooBuilder.Server.CommonHelpers.ProposalHelpers;
+using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmRules;
+using ZENSANIA.LeegooBuilder.Server.CrmGateway.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.UnitOfWork;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.DataSignatureService.Base;
+using ZENSANIA.LeegooBuilder.Server.DataSignatureService.Display;
+using ZENSANIA.LeegooBuilder.Server.DataSignatureService.Entities;
+using ZENSANIA.LeegooBuilder.Server.Entities;
+using ZENSANIA.LeegooBuilder.Server.Security.PasswordBasedAuthentication.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.Security.TokenService.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.SecurityLogModule;
+using ZENSANIA.LeegooBuilder.Server.SecurityLogModule.Enums;
+using ZENSANIA.MailSender;
+using ZENSANIA.SchedulingService.Service.Impl;
+using LeegooBuilderApdAddIn.Common;
+using LeegooBuilderApdAddIn.Common.Converter;
+using LeegooBuilderApdAddIn.Common.Helpers.ProcessingTimeHelper;
+using LeegooBuilderApdAddIn.Common.Model.Process;
+using LeegooBuilderApdAddIn.Common.Model.Process.Enums;
+using LeegooBuilderFramework;
+using LeegooBuilderFramework.Common.Helper;
+using LeegooBuilderFramework.Constants;
+using Microsoft.EntityFrameworkCore;
+using Newtonsoft.Json;
+using Syncfusion.Licensing;
+using TXTextControl.DocumentServer;
+using validationService = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ProposalValidationService;
+using Entity = ZENSANIA.LeegooBuilder.Server.Entities.Entity;
+
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
+{
+	using System.Data;
+	using System.Runtime.CompilerServices;
+	using System.Linq.Expressions;
+	using DataTransfer.DTO;
+	using DataTransfer.DTO.Common;
+	using ZENSANIA.DataTransfer.DTO.DynamicQuery;
+	using ZENSANIA.BasicHelpers.Extensions;
+	using ZENSANIA.FileDownload;
+	using ZENSANIA.FileDownload.DispatcherService.Impl;
+	using ZENSANIA.FileDownload.Exceptions;
+	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+	using LeegooBuilder.Event.Common;
+	using LeegooBuilder.Event.Contract;
+	using LeegooBuilder.Event.Entity;
+	using LeegooBuilder.Event.Entity.CprLine;
+	using LeegooBuilder.Event.Entity.File;
+	using LeegooBuilder.Event.Entity.LotSerialNumber;
+	using LeegooBuilder.Event.Entity.ModuleOutput;
+	using LeegooBuilder.Event.Entity.Output;
+	using LeegooBuilder.Event.Entity.PartProposalArticle;
+	using LeegooBuilder.Event.Entity.PartProposalSparePart;
+	using LeegooBuilder.Event.Entity.PartProposalStructure;
+	using LeegooBuilder.Event.Entity.ProcessCostCalculation;
+	using LeegooBuilder.Event.Entity.PurchasePartItem;
+	using LeegooBuilder.Event.Entity.PurchasePartProposal;
+	using LeegooBuilder.Event.Entity.Revision;
+	using LeegooBuilder.Event.Entity.ToolCalculationFile;
+	using LeegooBuilderFramework.Extensions;
+	using PublishBroker;
+	using PublishBroker.Service.Contract;
+	using Shared.Common.Logging;
+	using Consts = LeegooBuilderFramework.Common.Consts;
+	using AutoMapper;
+	using AutoMapper.QueryableExtensions;
+	using ZENSANIA.ScriptingToolsAndUtilities;
+	using ZENSANIA.SerializeHelper;
+	using ZENSANIA.FileDownloadParameter;
+	using ZENSANIA.FileDownload.Utils;
+	using LeegooBuilderApdAddIn.Common.Model.ToolRelevant;
+	using LeegooBuilderApdAddIn.Common.Model.ClampingReport;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.PrototypeSettings;
+	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
+	using Microsoft.Office.Interop.Excel;
+	using LeegooBuilderFramework.ExcelExport.Processors;
+	using ZENSANIA.FileDownload.Common;
+	using LeegooBuilderFramework.Calculation;
+	using System.Net.Mail;
+	using ZENSANIA.LeegooBuilder.Documents.Light;
+	using ZENSANIA.LeegooBuilder.Documents.Light.Data;
+	using ZENSANIA.LeegooBuilder.Common.LightModel.FileUpload;
+	using ZENSANIA.LeegooBuilder.Server.TransferExportFileProvider.Enums;
+	using LeegooBuilderApdAddIn.Common.Model.Proposal;
+	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Exceptions.Proposals;
+	using ZENSANIA.LeegooBuilder.Event.Entity.CodeNumberRange;
+	using System.Collections.Concurrent;
+	using ZENSANIA.LeegooBuilder.Event.Entity.FastenerPart;
+	using System.Transactions;
+	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreHelper;
+	using ZENSANIA.LeegooBuilder.Event.Entity.InventoryPart;
+	using ZENSANIA.LeegooBuilder.Event.Entity.Outline;
+	using ZENSANIA.LeegooBuilder.Event.Entity.Settings;
+	using ZENSANIA.LeegooBuilder.Common.VisualizationDataCache;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.Rules;
+	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.System.Groups;
+	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.MID;
+	using CommonHelpers.MultithreadedHelpers;
+	using System.IO.Compression;
+	using ZENSANIA.SqlDataStructureHelper;
+	using ZENSANIA.LeegooBuilder.Documents.Light.Data.models;
+	using ZENSANIA.LeegooBuilder.Common.LightModel.Revision;
+	using ZENSANIA.LeegooBuilder.Server.Common.Helpers.QueryHelpers;
+    using validationService = ProposalValidationService;
+    using CommonHelpers.Extensions;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ExtensionHandler.ClampingReport;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.Reports;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Countries;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers.ApdProductsExcelImport;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers.ApdProductsExcelImport.Base;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers.ApdProductsExcelImport.Base.descriptors;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers.ApdProductsExcelImport.Base.readers;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Exceptions;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.ImportComponents;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.EntityLoader.Excel.Importers.ProposalImport;
+	using ZENSANIA.LeegooBuilder.Common.Security;
+	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.OcsLogin;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ToolCalculationFile;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Notification;
+	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.File;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.RabbitMq;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.Extensions;
+	using Shared.Common.Logging.Base;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.Producers.Risks;
+	using LeegooBuilderFramework.ExcelExport.Processors.ConditionalFormattingProcessors;
+	using Proposal = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal;
+	using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ApdLightVersion;
+	using LeegooBuilderFramework.ExcelExport.Interfaces;
+	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ModuleOutput;
+	using ZENSANIA.LeegooBuilder.Common.VisualizationDataCache.VisualizationInfos;
+
+	public partial class ProposalService : ServiceBase, IProposalService
+	{
+		/// <summary>
+		/// Narrows the query to proposals the signed-in user may see, from the rights returned by
+		/// GetListOfProposalUserRightEnums. Each granted right adds one condition, and the
+		/// conditions are joined with OR, so a proposal is visible when any one right admits it. No
+		/// rights, or rights that yield no usable condition, give an empty result rather than the
+		/// unfiltered query. Any exception is logged and returned as an Error result instead of
+		/// being thrown.
+		/// </summary>
+		private Result<IQueryable<Proposal>> ApplyUserRightsFilter(Entity context, IQueryable<Proposal> queryable)
+		{
+			try
+			{
+				var listOfProposalUserRightEnums = GetListOfProposalUserRightEnums();
+				if (!listOfProposalUserRightEnums.HasItems())
+				{
+					// Without any right the user sees nothing; the query still runs but matches no
+					// rows.
+					return new Ok<IQueryable<Proposal>>(queryable.Where(p => false));
+				}
+
+				// All overrides every other right, so the query goes back unchanged and the rest
+				// of the work is skipped.
+				if (listOfProposalUserRightEnums.Contains(LoadProposalUserRightEnums.All))
+				{
+					return new Ok<IQueryable<Proposal>>(queryable);
+				}
+
+				// With no logged-in user, Guid.Empty stands in, so Creator and group matching
+				// compare against that value.
+				var loginUserId = IdentityService.LoginUserID ?? Guid.Empty;
+
+				var user = CurrentLBUser;
+
+				// The company comes from the person's loaded company if there is one, otherwise
+				// from the company ID stored on the person.
+				var userCompanyId = user.Person?.Company?.InternalCompanyID ?? user.Person?.InternalCompanyID;
+
+				// CompanyType falls back to 1 when the company is not loaded. The fallback can be
+				// replaced by the value read from the database below.
+				var companyType = user.Person?.Company?.CompanyType ?? 1;
+				var businessField = user.Person?.BusinessField;
+
+				if (userCompanyId.HasValue)
+				{
+					// This step only runs when the company type is not already known from the
+					// loaded company. It reads just that one column without tracking. If the row
+					// or its type is missing, the fallback of 1 stays.
+					if (user.Person?.Company?.CompanyType == null)
+					{
+						var userCompany = context.CompanyItem.AsNoTracking()
+							.Where(c => c.InternalCompanyID == userCompanyId)
+							.Select(c => new
+							{
+								CompanyType = c.CompanyType,
+							})
+							.FirstOrDefault();
+
+						if (userCompany != null && userCompany.CompanyType.HasValue)
+						{
+							companyType = userCompany.CompanyType.Value;
+						}
+					}
+				}
+
+				// Group members are loaded only when a right needs them. This saves two queries
+				// for users with only Creator, BusinessField or Company rights.
+				var needUserGroupsAndAssignments = listOfProposalUserRightEnums.Any(r =>
+					r == LoadProposalUserRightEnums.Owner1User ||
+					r == LoadProposalUserRightEnums.Owner2User ||
+					r == LoadProposalUserRightEnums.Owner3User ||
+					r == LoadProposalUserRightEnums.GroupUsers
+				);
+
+				var relevantIds = new List<Guid>();
+
+				if (needUserGroupsAndAssignments)
+				{
+					// Only groups of GroupType 1 that the user belongs to count. The ID list is
+					// pulled into memory so the next query can use it in a Contains.
+					var userGroupIds = context.LBUsergroup
+						.Where(ug => ug.GroupType == 1 &&
+									 ug.UserGroupAssignments.Any(m => m.UserID == loginUserId))
+						.Select(ug => ug.GroupID)
+						.ToList();
+
+					if (userGroupIds.HasItems())
+					{
+						var userAssignmentsQuery = context.LBUsergroupAssignment
+							.Where(m => m.GroupID.HasValue && userGroupIds.Contains(m.GroupID.Value))
+							.Where(m => m.UserID.HasValue);
+
+						// These are the distinct users who share at least one such group with the
+						// login user, the login user included. If no groups are found, the list
+						// stays empty and the group and owner rights add no condition.
+						relevantIds = userAssignmentsQuery
+							.Select(m => m.UserID.Value)
+							.Distinct()
+							.ToList();
+					}
+				}
+
+				Expression<Func<Proposal, bool>> compiledFilter = null;
+
+				foreach (var userRight in listOfProposalUserRightEnums)
+				{
+					Expression<Func<Proposal, bool>> filterExpression = null;
+
+					switch (userRight)
+					{
+						case LoadProposalUserRightEnums.Creator:
+							// CreatorID is compared with the login user ID, or with Guid.Empty
+							// when no one is logged in.
+							filterExpression = p => p.CreatorID == loginUserId;
+							break;
+
+						case LoadProposalUserRightEnums.BusinessField:
+							if (businessField != null)
+							{
+								// The value is copied into a local so the expression captures a
+								// plain value, not the nullable field.
+								var businessFieldValue = businessField.Value;
+								filterExpression = p => p.BusinessField == businessFieldValue;
+							}
+							break;
+
+						case LoadProposalUserRightEnums.Company:
+							if (userCompanyId != null)
+							{
+								var supplierId = userCompanyId.Value;
+
+								// The company type picks which proposal column holds the user's
+								// company. Type 1 matches Company1ID, type 2 matches Company2ID,
+								// and any other type matches either column. For example, a type 3
+								// company with ID X sees proposals where Company1ID or Company2ID
+								// equals X.
+								switch (companyType)
+								{
+									case 1:
+										filterExpression = p => p.Company1ID == supplierId;
+										break;
+									case 2:
+										filterExpression = p => p.Company2ID == supplierId;
+										break;
+									default:
+										filterExpression = p => p.Company1ID == supplierId || p.Company2ID == supplierId;
+										break;
+								}
+							}
+							break;
+
+						case LoadProposalUserRightEnums.GroupUsers:
+							// An empty member list adds no condition here. If this is the only
+							// right, the result is an empty query.
+							if (relevantIds.HasItems())
+							{
+								// All four group-based rights share the same member list; each one
+								// just tests a different proposal column against it.
+								var groupUsers = relevantIds;
+								filterExpression = p =>
+									p.CreatorID != null &&
+									groupUsers.Contains(p.CreatorID.Value);
+							}
+							break;
+
+						case LoadProposalUserRightEnums.Owner1User:
+							if (relevantIds.HasItems())
+							{
+								var owner1Users = relevantIds;
+								filterExpression = p =>
+									p.Owner1ID != null &&
+									owner1Users.Contains(p.Owner1ID.Value);
+							}
+							break;
+
+						case LoadProposalUserRightEnums.Owner2User:
+							if (relevantIds.HasItems())
+							{
+								var owner2Users = relevantIds;
+								filterExpression = p =>
+									p.Owner2ID != null &&
+									owner2Users.Contains(p.Owner2ID.Value);
+							}
+							break;
+
+						case LoadProposalUserRightEnums.Owner3User:
+							if (relevantIds.HasItems())
+							{
+								var owner3Users = relevantIds;
+								filterExpression = p =>
+									p.Owner3ID != null &&
+									owner3Users.Contains(p.Owner3ID.Value);
+							}
+							break;
+					}
+
+					if (filterExpression != null)
+					{
+						// Each condition is OR-combined into one expression, so the database gets
+						// a single WHERE clause. Rights that produced no condition are skipped.
+						compiledFilter = compiledFilter == null ? filterExpression : compiledFilter.Or(filterExpression);
+					}
+				}
+
+				if (compiledFilter == null)
+				{
+					// Rights were granted, but none could be turned into a condition, for example
+					// BusinessField with no business field set on the person. Access is then
+					// denied rather than left open.
+					return new Ok<IQueryable<Proposal>>(queryable.Where(p => false));
+				}
+
+				return new Ok<IQueryable<Proposal>>(queryable.Where(compiledFilter));
+			}
+			catch (Exception e)
+			{
+				_logger.Error(e, "Error applying user rights filter to proposals");
+				return new Error<IQueryable<Proposal>>(e, false);
+			}
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
+{
+    /// <summary>
+    /// Both ids are nullable, so a save may give either root element id, both or neither.
+    /// </summary>
+    [System.Runtime.Serialization.DataContract]
+    public class SaveConstructionKitHeaderSettings
+    {
+        [System.Runtime.Serialization.DataMember]
+        public Guid? NewRootInternalElementID { get; set; }
+        [System.Runtime.Serialization.DataMember]
+        public Guid? OldRootInternalElementID { get; set; }
+    }
+}

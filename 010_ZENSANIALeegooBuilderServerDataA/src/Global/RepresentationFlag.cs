@@ -1,0 +1,19 @@
+using ZENSANIA.DataTransfer;
+using System;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
+{
+    /// <summary>
+    /// Print flag for a configuration, keyed by its base ID.
+    /// </summary>
+    public class RepresentationFlag
+    {
+        public System.Guid KONFIG_BASE_ID;
+
+        /// <summary>
+        /// Null means no flag is set.
+        /// </summary>
+        public System.Nullable<bool> PrintComponentFlag;
+    }
+
+}

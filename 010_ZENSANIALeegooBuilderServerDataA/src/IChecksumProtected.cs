@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
+{
+    /// <summary>
+    /// Contract for records whose Checksum is worked out from ProtectedFields and any
+    /// AdditionalChecksums.
+    /// </summary>
+    public interface IChecksumProtected
+    {
+        string Checksum { get; set; }
+
+        object[] ProtectedFields { get; }
+
+        List<string> AdditionalChecksums { get; }
+    }
+}

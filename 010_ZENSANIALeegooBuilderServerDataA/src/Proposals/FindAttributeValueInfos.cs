@@ -1,0 +1,14 @@
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
+{
+    using System.Collections.ObjectModel;
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// This collection of attribute values is serialized as a list and observable for bound views.
+    /// </summary>
+    [CollectionDataContract]
+    public class FindAttributeValueInfos : ObservableCollection<FindAttributeValueInfo>
+    {
+
+    }
+}
