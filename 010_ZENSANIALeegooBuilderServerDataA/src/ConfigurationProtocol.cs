@@ -1,9 +1,9 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core {
 
-	using System;
-	using System.Runtime.Serialization;
-	using System.ComponentModel;
-	using System.Collections.Generic;
+	using global::System;
+	using global::System.Runtime.Serialization;
+	using global::System.ComponentModel;
+	using global::System.Collections.Generic;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;

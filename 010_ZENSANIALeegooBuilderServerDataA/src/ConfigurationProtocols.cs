@@ -1,5 +1,5 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core {
-	using System.Collections.Generic;
+	using global::System.Collections.Generic;
 
 	/// <summary>
 	/// Typed container for protocol records, with no behavior of its own.

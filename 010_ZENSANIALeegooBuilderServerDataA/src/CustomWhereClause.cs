@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
     /// </summary>
     public class CustomParamValue
     {
-        public System.Data.DbType ParamType { get; set; }
+        public global::System.Data.DbType ParamType { get; set; }
         public Object ParamValue { get; set; }
 
         public CustomParamValue()

@@ -159,13 +159,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 
         public bool IsDeserializing { get; private set; }
 
-        [System.Runtime.Serialization.OnDeserializing()]
+        [global::System.Runtime.Serialization.OnDeserializing()]
         void OnDeserializingMethod(StreamingContext sc)
         {
             IsDeserializing = true;
         }
 
-        [System.Runtime.Serialization.OnDeserialized()]
+        [global::System.Runtime.Serialization.OnDeserialized()]
         void OnDeserializedMethod(StreamingContext sc)
         {
             IsDeserializing = false;

@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
         /// <param name="entity">Obiekt encji, który zostanie wypełniony danymi.</param>
         /// <param name="dataRow">Wiersz danych, z którego zostaną pobrane wartości dla pól w obiekcie 'entity'.</param>
         /// <seealso cref="CompanyCustomDefinitionValueItem"/> 
-        public static void FullMap(this CompanyCustomDefinitionValueItem entity, System.Data.DataRow dataRow)
+        public static void FullMap(this CompanyCustomDefinitionValueItem entity, global::System.Data.DataRow dataRow)
         {
             FullMap(entity, new NullableDataRowReader(dataRow));
         }
@@ -79,7 +79,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
         /// <param name="entity">Obiekt encji, który zostanie wypełniony danymi.</param>
         /// <param name="dataRow">Wiersz danych, z którego zostaną pobrane wartości dla pól w obiekcie 'entity'.</param>
         /// <seealso cref="CompanyCustomDefinitionValueItem"/> 
-        public static void FullMap1(this CompanyCustomDefinitionValueItem entity, System.Data.DataRow dataRow)
+        public static void FullMap1(this CompanyCustomDefinitionValueItem entity, global::System.Data.DataRow dataRow)
         {
             FullMap1(entity, new NullableDataRowReader(dataRow));
         }

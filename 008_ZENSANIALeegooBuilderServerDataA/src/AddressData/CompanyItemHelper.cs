@@ -166,7 +166,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 		/// The DataRow is wrapped in a nullable reader, so DBNull values surface as null through
 		/// the same code path the reader overload uses.
 		/// </summary>
-		public static void FullMap1(this CompanyItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this CompanyItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new NullableReader.NullableDataRowReader(dataRow));
 		}
@@ -175,7 +175,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 		/// This is the same mapping as the reader overload, applied to a DataRow through
 		/// NullableDataRowReader.
 		/// </summary>
-		public static void FullMap(this CompanyItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this CompanyItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new NullableReader.NullableDataRowReader(dataRow));
 		}

@@ -491,7 +491,7 @@ end
         /// </summary>
         /// <param name="primaryKeyValue">The STAMM_FIRMA_ID column value.</param>
         /// <returns>A CompanyItem entity.</returns>
-        public CompanyItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public CompanyItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             return SelectCompanies(dbTableName + "." + dbFieldNamePrimaryKey + "=@p1", null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null).SingleOrDefault();
         }
@@ -522,7 +522,7 @@ end
         /// <param name="primaryKeyValue">The STAMM_FIRMA_ID column value.</param>
         /// <param name="isQueryControlFields">Whether the creator and modifier names are loaded as well.</param>
         /// <returns>A CompanyItem entity.</returns>
-        public CompanyItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public CompanyItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectCompanies(dbTableName + "." + dbFieldNamePrimaryKey + "=@p1", null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
         }

@@ -64,11 +64,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Attribu
 where STAMM_ATTRDEF_ID in (select STAMM_ATTRDEF_ID from stamm_attrval 
 where STAMM_BASE_ID = @STAMM_BASE_ID) and SPRACHE=@SPRACHE")))
             {
-                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", System.Data.DbType.Guid, elementID);
+                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", global::System.Data.DbType.Guid, elementID);
                 // The language comes from _CoreStartupInfo, so this path needs the constructor
                 // that takes ICoreStartupInfo. With the parameterless constructor the field stays
                 // null and this line throws.
-                sqldb.AddInParameter(dbCommand, "@SPRACHE", System.Data.DbType.String, this._CoreStartupInfo.LoginLanguage);
+                sqldb.AddInParameter(dbCommand, "@SPRACHE", global::System.Data.DbType.String, this._CoreStartupInfo.LoginLanguage);
 
                 using (IDataReader dataReader = sqldb.ExecuteReader(dbCommand))
                 {
@@ -106,8 +106,8 @@ where STAMM_ATTRVAL_ID in (select STAMM_ATTRVAL_ID from stamm_attrval
 where STAMM_BASE_ID = @STAMM_BASE_ID) and SPRACHE=@SPRACHE")))
             {
 
-                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", System.Data.DbType.Guid, elementID);
-                sqldb.AddInParameter(dbCommand, "@SPRACHE", System.Data.DbType.String, this._CoreStartupInfo.LoginLanguage);
+                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", global::System.Data.DbType.Guid, elementID);
+                sqldb.AddInParameter(dbCommand, "@SPRACHE", global::System.Data.DbType.String, this._CoreStartupInfo.LoginLanguage);
 
                 using (IDataReader dataReader = sqldb.ExecuteReader(dbCommand))
                 {
@@ -142,7 +142,7 @@ where STAMM_BASE_ID = @STAMM_BASE_ID) and SPRACHE=@SPRACHE")))
 where STAMM_ATTRDEF_ID in (select STAMM_ATTRDEF_ID from stamm_attrval 
 where STAMM_BASE_ID = @STAMM_BASE_ID)")))
             {
-                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", System.Data.DbType.Guid, elementID);
+                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", global::System.Data.DbType.Guid, elementID);
 
                 using (IDataReader dataReader = sqldb.ExecuteReader(dbCommand))
                 {
@@ -183,7 +183,7 @@ where STAMM_BASE_ID = @STAMM_BASE_ID)")))
 
             using (DbCommand dbCommand = sqldb.GetSqlStringCommand("select * from stamm_attrval where STAMM_BASE_ID = @STAMM_BASE_ID"))
             {
-                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", System.Data.DbType.Guid, elementID);
+                sqldb.AddInParameter(dbCommand, "@STAMM_BASE_ID", global::System.Data.DbType.Guid, elementID);
 
                 using (IDataReader dataReader = sqldb.ExecuteReader(dbCommand))
                 {
@@ -236,7 +236,7 @@ where STAMM_BASE_ID = @STAMM_BASE_ID)")))
 
         #region Generated
 
-		public AttributeDefinitionValueItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public AttributeDefinitionValueItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
 		{
 			// @p1 is bound by PrimaryKeyParameterMapper. SingleOrDefault returns null when no row
 			// matches and throws if more than one does.
@@ -252,7 +252,7 @@ where STAMM_BASE_ID = @STAMM_BASE_ID)")))
 		public AttributeDefinitionValues SelectAttributeDefinitionValues(string where, string orderby, Action<AttributeDefinitionValueItem> doForAll) {
 			return this.SelectAttributeDefinitionValues(where, orderby, null, null, doForAll);
 		}
-		public AttributeDefinitionValueItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields) {
+		public AttributeDefinitionValueItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields) {
 			return SelectAttributeDefinitionValues(
 				dbTableName + "." + dbFieldNamePrimaryKey + "=@p1",
 				null,

@@ -122,8 +122,8 @@ END";
 				dbCommand.CommandTimeout = CommandTimeout;
 
 				DbParameter p1 = dbCommand.CreateParameter();
-				p1.DbType = System.Data.DbType.Xml;
-				p1.Direction = System.Data.ParameterDirection.Input;
+				p1.DbType = global::System.Data.DbType.Xml;
+				p1.Direction = global::System.Data.ParameterDirection.Input;
 				p1.ParameterName = "@XML_ITEMS";
 				p1.Value = xmlString;
 				dbCommand.Parameters.Add(p1);
@@ -176,8 +176,8 @@ END";
 				dbCommand.CommandTimeout = CommandTimeout;
 
 				DbParameter p1 = dbCommand.CreateParameter();
-				p1.DbType = System.Data.DbType.Guid;
-				p1.Direction = System.Data.ParameterDirection.Input;
+				p1.DbType = global::System.Data.DbType.Guid;
+				p1.Direction = global::System.Data.ParameterDirection.Input;
 				p1.ParameterName = "@KONFIG_BELEG_ID";
 				p1.Value = internalProposalId;
 				dbCommand.Parameters.Add(p1);
@@ -260,7 +260,7 @@ END";
 		/// </summary>
 		/// <param name="primaryKeyValue">The primary key of the LocalAttribute.</param>
 		/// <returns>A LocalAttribute object.</returns>
-		public LocalAttribute LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public LocalAttribute LoadByPrimaryKey(global::System.Guid primaryKeyValue)
 		{
 			// SingleOrDefault returns null when no row matches and throws if the key ever matched
 			// more than one row.
@@ -285,7 +285,7 @@ END";
 		/// <param name="primaryKeyValue">The primary key of the LocalAttribute.</param>
 		/// <param name="isQueryControlFields">if query control fields.</param>
 		/// <returns>A LocalAttribute object.</returns>
-		public LocalAttribute LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public LocalAttribute LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 		{
 			return SelectLocalAttributes(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
 		}

@@ -2,8 +2,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 {
 #region Using directives
 
-	using System.Data;
-	using System.Linq.Expressions;
+	using global::System.Data;
+	using global::System.Linq.Expressions;
 	
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;

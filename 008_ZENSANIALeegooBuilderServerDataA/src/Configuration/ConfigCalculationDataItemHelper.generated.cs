@@ -21,7 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		/// <summary>
 		/// Cache of column names that correspond to entity properties, filled on first use.
 		/// </summary>
-		private static System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.PropertyInfo> ConfigCalculationDataItemDatabaseFields;
+		private static global::System.Collections.Concurrent.ConcurrentDictionary<string, global::System.Reflection.PropertyInfo> ConfigCalculationDataItemDatabaseFields;
 		/// <summary>
 		/// Every column that is not a known property becomes a CalculationField, typed from the
 		/// database type name and its nullability.
@@ -53,13 +53,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		/// Builds the property lookup once from the entity type and returns the same instance
 		/// afterwards.
 		/// </summary>
-		internal static System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.PropertyInfo> GetConfigCalculationDataItemDatabaseFields()
+		internal static global::System.Collections.Concurrent.ConcurrentDictionary<string, global::System.Reflection.PropertyInfo> GetConfigCalculationDataItemDatabaseFields()
 		{
 			// Two threads can both see null and build the dictionary; the contents come from the
 			// same type, so either result serves.
 			if (ConfigCalculationDataItemDatabaseFields == null)
 			{
-				ConfigCalculationDataItemDatabaseFields = new System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.PropertyInfo>(DataHelper.GetDatabaseFieldsByTypeProperties(typeof(ConfigCalculationDataItem)));
+				ConfigCalculationDataItemDatabaseFields = new global::System.Collections.Concurrent.ConcurrentDictionary<string, global::System.Reflection.PropertyInfo>(DataHelper.GetDatabaseFieldsByTypeProperties(typeof(ConfigCalculationDataItem)));
 			}
 			return ConfigCalculationDataItemDatabaseFields;
 		}

@@ -200,7 +200,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// </summary>
         /// <param name="entity">the entity to set</param>
         /// <param name="dataRow">the dataRow containing data to map from</param>
-        public static void FullMap1(this ConfigurationItem entity, System.Data.DataRow dataRow)
+        public static void FullMap1(this ConfigurationItem entity, global::System.Data.DataRow dataRow)
         {
             // Wraps the DataRow so that the DataRow and reader overloads share one mapping body
             // and cannot drift apart.
@@ -213,7 +213,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// </summary>
         /// <param name="entity">the entity to set</param>
         /// <param name="dataRow">the dataRow containing data to map from</param>
-        public static void FullMap(this ConfigurationItem entity, System.Data.DataRow dataRow)
+        public static void FullMap(this ConfigurationItem entity, global::System.Data.DataRow dataRow)
         {
             // Same wrapping as FullMap1(DataRow). Only the reader overload holds the column list.
             entity.FullMap(new NullableDataRowReader(dataRow));

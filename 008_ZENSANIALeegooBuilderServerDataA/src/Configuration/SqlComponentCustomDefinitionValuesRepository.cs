@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration
 {
-	using System;
-	using System.Data;
-	using System.Data.Common;
-	using System.Collections;
-	using System.Collections.Generic;
-	using System.Linq;
+	using global::System;
+	using global::System.Data;
+	using global::System.Data.Common;
+	using global::System.Collections;
+	using global::System.Collections.Generic;
+	using global::System.Linq;
 
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 	using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
@@ -184,7 +184,7 @@ public class SqlComponentCustomDefinitionValuesRepository : IComponentCustomDefi
 	
 	#region LoadByPrimaryKey Methods
 
-	public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ComponentCustomDefinitionValueItem LoadByPrimaryKey( System.Guid primaryKeyValue)
+	public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ComponentCustomDefinitionValueItem LoadByPrimaryKey( global::System.Guid primaryKeyValue)
 	{
 		// SingleOrDefault returns null when no row matches and throws if the key matched more than
 		// one row.
@@ -198,7 +198,7 @@ public class SqlComponentCustomDefinitionValuesRepository : IComponentCustomDefi
 		return this.SelectComponentCustomDefinitionValues(where, orderby, null, null, doForAll);
 	}
 	
-	public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ComponentCustomDefinitionValueItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+	public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ComponentCustomDefinitionValueItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 	{
 		return SelectComponentCustomDefinitionValues(String.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
 	}

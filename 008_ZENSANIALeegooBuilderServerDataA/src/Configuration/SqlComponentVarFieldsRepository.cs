@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// </summary>
         /// <param name="primaryKeyValue">Primary key value to load.</param>
         /// <returns>If found in db - persistent object. Otherwise <c>null</c>.</returns>
-        public ComponentVarField LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public ComponentVarField LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // @p1 is bound by PrimaryKeyParameterMapper. SingleOrDefault returns null when no row
             // matches and throws if more than one row matches.
@@ -62,7 +62,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             return SelectComponentVarFields(where, orderby, null, null, doForAll);
         }
 
-        public ComponentVarField LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public ComponentVarField LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectComponentVarFields(String.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
         }

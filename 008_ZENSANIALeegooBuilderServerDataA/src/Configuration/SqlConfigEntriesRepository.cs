@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			using (DbCommand cmd = database.GetSqlStringCommand(getByProposal))
 			{
 				cmd.CommandTimeout = _commandTimeout;
-				database.AddInParameter(cmd, "@KONFIG_BELEG_ID", System.Data.DbType.Guid, internalProposalID);
+				database.AddInParameter(cmd, "@KONFIG_BELEG_ID", global::System.Data.DbType.Guid, internalProposalID);
 				using (IDataReader reader = database.ExecuteReader(cmd))
 				{
 					using (NullableDataReader dataReader = new NullableDataReader(reader))
@@ -78,7 +78,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				return DataRepository.Provider;
 			}
 		}
-		public ConfigEntry LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public ConfigEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue)
 		{
 			// The key lookup goes through the generic select with @p1 bound by
 			// PrimaryKeyParameterMapper; SingleOrDefault returns null when no row matches and
@@ -90,7 +90,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		{
 			return SelectConfigEntries(where, orderby, null, null, doForAll);
 		}
-		public ConfigEntry LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public ConfigEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 		{
 			return (SelectConfigEntries(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null,
 				new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields)).SingleOrDefault();
@@ -201,7 +201,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 					Save(mngr, configEntries);
 					mngr.Commit();
 				}
-				catch (System.Exception ex)
+				catch (global::System.Exception ex)
 				{
                     mngr.Rollback();
                     // Exceptions are not rethrown; the caller must check the returned

@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration
 {
-    using System;
-    using System.Data;
-    using System.Linq;
-    using System.Data.Common;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Data;
+    using global::System.Linq;
+    using global::System.Data.Common;
+    using global::System.Collections.Generic;
 
     using ZENSANIA.DataTransfer;
     using ZENSANIA.DataTransfer.DataRequest;
@@ -232,7 +232,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                         // Null parameter values are replaced by DBNull so the mapper can assign
                         // them to command parameters; parameterValues must be non-null whenever a
                         // mapper is given.
-                        parameterMapper.AssignParameters(dbCommand, (parameterValues.Select(x => x ?? System.DBNull.Value)).ToArray());
+                        parameterMapper.AssignParameters(dbCommand, (parameterValues.Select(x => x ?? global::System.DBNull.Value)).ToArray());
                     }
 
                     using (NullableDataReader rdr = new NullableDataReader(trm.Database.ExecuteReader(dbCommand)))
@@ -365,7 +365,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                     // mapper would fail on the null mapper.
                     if (parameterValues != null)
                     {
-                        parameterMapper.AssignParameters(dbCommand, (parameterValues.Select(x => x ?? System.DBNull.Value)).ToArray());
+                        parameterMapper.AssignParameters(dbCommand, (parameterValues.Select(x => x ?? global::System.DBNull.Value)).ToArray());
                     }
                     // The cast assumes count returns an int, which holds for SQL Server count
                     // below the int range.

@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator
 {
-	using System.Data;
-	using System.Data.Common;
-    using System.Data.SqlClient;
-    using System.Transactions;
-    using System.Linq.Expressions;
+	using global::System.Data;
+	using global::System.Data.Common;
+    using global::System.Data.SqlClient;
+    using global::System.Transactions;
+    using global::System.Linq.Expressions;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			LoadConfiguratorLookups(item, coreStartupInfo);
 
 			// Load configurators asynchronously for higher performance
-			var threadList = new System.Collections.Generic.List<System.Threading.Thread>();
+			var threadList = new global::System.Collections.Generic.List<global::System.Threading.Thread>();
 			// This worker reads item.ConfiguratorVersions (inside LoadGUIDefinitions), which is
 			// filled only by the synchronous step above. Moving that step into a thread would let
 			// this read an unset list.
@@ -52,7 +52,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				while (thread.IsAlive)
 				{
 					// Polls every 10 ms while the thread is alive.
-					System.Threading.Thread.Sleep(10);
+					global::System.Threading.Thread.Sleep(10);
 				}
 			}
 		}
@@ -153,9 +153,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		/// The thread is started before it is added to the list; the list is only read after all
 		/// three starts, on the calling thread.
 		/// </summary>
-		private static void StartInNewThread(System.Threading.ThreadStart start, System.Collections.Generic.List<System.Threading.Thread> threadList, string threadName)
+		private static void StartInNewThread(global::System.Threading.ThreadStart start, global::System.Collections.Generic.List<global::System.Threading.Thread> threadList, string threadName)
 		{
-			var thread = new System.Threading.Thread(start)
+			var thread = new global::System.Threading.Thread(start)
 			{
 				Name = threadName
 			};
@@ -220,12 +220,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			entity._ModifierName = reader.GetNullableString("ModifierName");
 		}
 
-		public static void FullMap1(this ConfiguratorItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this ConfiguratorItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}
 
-		public static void FullMap(this ConfiguratorItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this ConfiguratorItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}

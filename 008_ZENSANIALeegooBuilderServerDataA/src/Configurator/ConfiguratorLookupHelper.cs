@@ -54,12 +54,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			entity._ModifierName = reader.GetNullableString("ModifierName");
 		}
 
-		public static void FullMap1(this ConfiguratorLookup entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this ConfiguratorLookup entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new NullableDataRowReader(dataRow));
 		}
 
-		public static void FullMap(this ConfiguratorLookup entity, System.Data.DataRow dataRow)
+		public static void FullMap(this ConfiguratorLookup entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new NullableDataRowReader(dataRow));
 		}

@@ -185,7 +185,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         }
         #region ILoadEntity Methods
 
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.ConfiguratorAttributeGroup LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.ConfiguratorAttributeGroup LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // SingleOrDefault returns null when no row matches; the key is unique, so more than
             // one row is not expected.
@@ -197,7 +197,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             return this.SelectConfiguratorAttributeGroups(where, orderby, null, null, doForAll);
         }
 
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.ConfiguratorAttributeGroup LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.ConfiguratorAttributeGroup LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectConfiguratorAttributeGroups(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new Persistence.Data.PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
         }
@@ -299,7 +299,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             try
             {
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 coreErrorInfo = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo(ex);
             }

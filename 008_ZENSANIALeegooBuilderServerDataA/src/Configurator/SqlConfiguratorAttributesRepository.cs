@@ -110,10 +110,10 @@ END
 				if (!string.IsNullOrEmpty(version)) db.AddInParameter(dbCommand, "@VERSION", DbType.String, version);
 
 				// 08.09.2015 Bugfix: Der DictionaryEntries für ConfiguratorAttribute fehlten nach Laden.
-				this.h_tableConfAttrDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeDictionaryEntry>>());
-				this.h_tableConfAttrValsDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>());
-				this.h_tableConfAttrVals = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValue>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValue>>());
-				this.h_tableConfiguratorTextAttributeDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>());
+				this.h_tableConfAttrDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeDictionaryEntry>>());
+				this.h_tableConfAttrValsDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>());
+				this.h_tableConfAttrVals = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValue>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValue>>());
+				this.h_tableConfiguratorTextAttributeDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>());
 
 				using (NullableDataReader reader = new NullableDataReader(dbCommand.ExecuteReader()))
 				{
@@ -388,10 +388,10 @@ END
 				db.AddInParameter(dbCommand, "@SPRACHE", DbType.String, language);
 
 				// 08.09.2015 Bugfix: Der DictionaryEntries für ConfiguratorAttribute fehlten nach Laden.
-				this.h_tableConfAttrDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeDictionaryEntry>>());
-				this.h_tableConfAttrValsDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>());
-				this.h_tableConfAttrVals = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValue>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValue>>());
-				this.h_tableConfiguratorTextAttributeDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>(new System.Collections.Generic.Dictionary<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>());
+				this.h_tableConfAttrDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeDictionaryEntry>>());
+				this.h_tableConfAttrValsDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValueDictionaryEntry>>());
+				this.h_tableConfAttrVals = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeValue>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeValue>>());
+				this.h_tableConfiguratorTextAttributeDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorTextAttributeDictionaryEntry>>());
 
 				using (NullableDataReader reader = new NullableDataReader(dbCommand.ExecuteReader()))
 				{
@@ -731,7 +731,7 @@ END
 					trm.Commit();
 
 				}
-				catch (System.Exception err)
+				catch (global::System.Exception err)
 				{
 					trm.Rollback();
 					retval = new CoreErrorInfo(err);

@@ -26,7 +26,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				language = _CoreStartupInfo.LoginLanguage;
 			}
 
-			var dataCardsDictionaryHashtable = new System.Collections.Hashtable();
+			var dataCardsDictionaryHashtable = new global::System.Collections.Hashtable();
 			using (var cmd = db.GetSqlStringCommand(@"Select * from dbo.FO_CONFIGURATOR_DATACARDDICTIONARY
                                     Where FO_CONFIGURATOR_DATACARD_ID in (SELECT FO_CONFIGURATOR_DATACARD_ID FROM dbo.FO_CONFIGURATOR_DATACARD
                                     Where FO_CONFIGURATORKP_ID=@FO_CONFIGURATORKP_ID) AND SPRACHE=@SPRACHE")) {
@@ -169,7 +169,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				if (parameterMapper != null) {
 					// Null parameter values are sent as DBNull, because a plain null parameter
 					// value is not sent to the server as SQL NULL.
-					parameterMapper.AssignParameters(sqlCommand, parameterValues.Select(x => (x != null) ? x : System.DBNull.Value).ToArray());
+					parameterMapper.AssignParameters(sqlCommand, parameterValues.Select(x => (x != null) ? x : global::System.DBNull.Value).ToArray());
 				}
 
 				using var idrNull = new NullableDataReader(tm.Database.ExecuteReader(sqlCommand));
@@ -269,7 +269,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 					// required. The where clause must not reference parameters if parameterValues
 					// is null.
 					if (parameterValues != null) {
-						parameterMapper.AssignParameters(sqlCommand, parameterValues.Select(x => (x != null) ? x : System.DBNull.Value).ToArray());
+						parameterMapper.AssignParameters(sqlCommand, parameterValues.Select(x => (x != null) ? x : global::System.DBNull.Value).ToArray());
 					}
 
 					// count(0) returns an SQL int, so the cast to int matches the scalar's type.

@@ -1,14 +1,14 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator
 {
-	using System;
-	using System.Collections;
-	using System.Collections.Generic;
-	using System.Data;
-	using System.Data.Common;
-    using System.Data.SqlClient;
-    using System.Transactions;
-    using System.Linq;
-    using System.Linq.Expressions;
+	using global::System;
+	using global::System.Collections;
+	using global::System.Collections.Generic;
+	using global::System.Data;
+	using global::System.Data.Common;
+    using global::System.Data.SqlClient;
+    using global::System.Transactions;
+    using global::System.Linq;
+    using global::System.Linq.Expressions;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

@@ -154,7 +154,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                     {
                         // Null parameter values are turned into DBNull so the provider sends SQL
                         // NULL. parameterValues must be non-null whenever a mapper is given.
-                        parameterMapper.AssignParameters(dbc, parameterValues.Select(x => x ?? System.DBNull.Value).ToArray());
+                        parameterMapper.AssignParameters(dbc, parameterValues.Select(x => x ?? global::System.DBNull.Value).ToArray());
                     }
 
                     using (NullableDataReader reader = new NullableDataReader(transMngr.Database.ExecuteReader(dbc)))
@@ -262,7 +262,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                     // needs a non-null parameterMapper.
                     if (parameterValues != null)
                     {
-                        parameterMapper.AssignParameters(dbc, parameterValues.Select(x => x ?? System.DBNull.Value).ToArray());
+                        parameterMapper.AssignParameters(dbc, parameterValues.Select(x => x ?? global::System.DBNull.Value).ToArray());
                     }
                     // count(0) yields an SQL int, which is why the scalar can be cast straight to
                     // int.

@@ -160,7 +160,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         public ILeegooBuilderProvider CurrentProvider => DataRepository.Provider;
 
 
-        public ConfiguratorItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public ConfiguratorItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The key column is qualified with the table name so the same where clause also works
             // in the control-fields query, where SYS_BENUTZER is joined in.
@@ -174,7 +174,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             return this.SelectConfigurator(where, orderby, null, null, doForAll);
         }
 
-        public ConfiguratorItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public ConfiguratorItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return this.SelectConfigurator($"{dbTableName}.{dbFieldNamePrimaryKey}=@p1"
                         , null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields)

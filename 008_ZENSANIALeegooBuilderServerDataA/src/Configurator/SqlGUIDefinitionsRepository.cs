@@ -25,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// Load all GUIDefinitions
         /// </summary>
         /// <returns>Fills and returns a GUIDefinitions instance</returns>
-        public GUIDefinitions LoadGUIDefinitions(System.Guid configuratorVersionID)
+        public GUIDefinitions LoadGUIDefinitions(global::System.Guid configuratorVersionID)
         {
     	        return LoadGUIDefinitions(configuratorVersionID, null);
     	}
@@ -34,7 +34,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// Load all GUIDefinitions
         /// </summary>
         /// <returns>Fills and returns a GUIDefinitions instance</returns>
-        public GUIDefinitions LoadGUIDefinitions(System.Guid configuratorVersionID, string language)
+        public GUIDefinitions LoadGUIDefinitions(global::System.Guid configuratorVersionID, string language)
         {
     	        return LoadGUIDefinitions(configuratorVersionID, language, null);
     	}
@@ -43,7 +43,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         /// Load all GUIDefinitions
         /// </summary>
         /// <returns>Fills and returns a GUIDefinitions instance</returns>
-        public GUIDefinitions LoadGUIDefinitions(System.Guid configuratorVersionID, string language, string objectType)
+        public GUIDefinitions LoadGUIDefinitions(global::System.Guid configuratorVersionID, string language, string objectType)
         {
 			SqlDatabase db = (SqlDatabase)DataRepository.Provider.CurrentDatabase;
 

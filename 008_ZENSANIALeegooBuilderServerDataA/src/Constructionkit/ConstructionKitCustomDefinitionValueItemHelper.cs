@@ -20,14 +20,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		public static IFieldMapBuilderContext<ConstructionKitCustomDefinitionValueItem> GetMapContext ()
 		{
 			return FieldMapBuilder<ConstructionKitCustomDefinitionValueItem>.MapNoFields ()
-				.Map<System.Guid> (b => b._ConstructionKitCustomValuesItemID).ToColumn ("STAMM_BAUKASTEN_CUSTOMVALUE_ID")
-				.Map<System.Guid> (b => b._ConstructionKitCustomDefinitionID).ToColumn ("STAMM_BAUKASTEN_CUSTOMDEFINITION_ID")
-				.Map<System.Guid> (b => b._ConstructionKitID).ToColumn ("STAMM_BAUKASTEN_ID")
-				.Map<System.String> (b => b._StringValue).ToColumn ("CUSTOM_VALUE")
-				.Map<System.DateTime?> (b => b._CreateDate).ToColumn ("REC_DATE")
-				.Map<System.DateTime?> (b => b._ModifyDate).ToColumn ("CHG_DATE")
-				.Map<System.Guid?> (b => b._Creator).ToColumn ("REC_USER")
-				.Map<System.Guid?> (b => b._Modifier).ToColumn ("CHG_USER")
+				.Map<global::System.Guid> (b => b._ConstructionKitCustomValuesItemID).ToColumn ("STAMM_BAUKASTEN_CUSTOMVALUE_ID")
+				.Map<global::System.Guid> (b => b._ConstructionKitCustomDefinitionID).ToColumn ("STAMM_BAUKASTEN_CUSTOMDEFINITION_ID")
+				.Map<global::System.Guid> (b => b._ConstructionKitID).ToColumn ("STAMM_BAUKASTEN_ID")
+				.Map<global::System.String> (b => b._StringValue).ToColumn ("CUSTOM_VALUE")
+				.Map<global::System.DateTime?> (b => b._CreateDate).ToColumn ("REC_DATE")
+				.Map<global::System.DateTime?> (b => b._ModifyDate).ToColumn ("CHG_DATE")
+				.Map<global::System.Guid?> (b => b._Creator).ToColumn ("REC_USER")
+				.Map<global::System.Guid?> (b => b._Modifier).ToColumn ("CHG_USER")
 			;
 		}
 		public static IRowMapper<ConstructionKitCustomDefinitionValueItem> GetFullMap ()
@@ -41,8 +41,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		public static IRowMapper<ConstructionKitCustomDefinitionValueItem> GetFullMap1 ()
 		{
 			return GetMapContext ()
-				.Map<System.String> (b => b._CreatorName).ToColumn("CreatorName")
-				.Map<System.String> (b => b._ModifierName).ToColumn("ModifierName")
+				.Map<global::System.String> (b => b._CreatorName).ToColumn("CreatorName")
+				.Map<global::System.String> (b => b._ModifierName).ToColumn("ModifierName")
 			.Build ();
 		}
 		public static void FullMap1(this ConstructionKitCustomDefinitionValueItem entity, INullableReader reader)

@@ -51,16 +51,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		public static IFieldMapBuilderContext<ConstructionKitHeader> GetMapContext ()
 		{
 			return FieldMapBuilder<ConstructionKitHeader>.MapNoFields ()
-				.Map<System.Guid> (b => b._MasterStructureID).ToColumn ("STAMM_BAUKASTENKP_ID")
-				.Map<System.String> (b => b._Name).ToColumn ("NAME")
-				.Map<System.Int32?> (b => b._ReleaseStatus).ToColumn ("FREIG")
-				.Map<System.Int32?> (b => b._TypeOfMasterStructure).ToColumn ("TYP")
-				.Map<System.Int32?> (b => b._IsUsedForCustomerConfigurator).ToColumn ("CUSTOMERCONFIGURATOR")
-				.Map<System.String> (b => b._STRID).ToColumn ("STRID")
-				.Map<System.DateTime?> (b => b._CreateDate).ToColumn ("REC_DATE")
-				.Map<System.DateTime?> (b => b._ModifyDate).ToColumn ("CHG_DATE")
-				.Map<System.Guid?> (b => b._Creator).ToColumn ("REC_USER")
-				.Map<System.Guid?> (b => b._Modifier).ToColumn ("CHG_USER")
+				.Map<global::System.Guid> (b => b._MasterStructureID).ToColumn ("STAMM_BAUKASTENKP_ID")
+				.Map<global::System.String> (b => b._Name).ToColumn ("NAME")
+				.Map<global::System.Int32?> (b => b._ReleaseStatus).ToColumn ("FREIG")
+				.Map<global::System.Int32?> (b => b._TypeOfMasterStructure).ToColumn ("TYP")
+				.Map<global::System.Int32?> (b => b._IsUsedForCustomerConfigurator).ToColumn ("CUSTOMERCONFIGURATOR")
+				.Map<global::System.String> (b => b._STRID).ToColumn ("STRID")
+				.Map<global::System.DateTime?> (b => b._CreateDate).ToColumn ("REC_DATE")
+				.Map<global::System.DateTime?> (b => b._ModifyDate).ToColumn ("CHG_DATE")
+				.Map<global::System.Guid?> (b => b._Creator).ToColumn ("REC_USER")
+				.Map<global::System.Guid?> (b => b._Modifier).ToColumn ("CHG_USER")
 			;
 		}
 		public static IRowMapper<ConstructionKitHeader> GetFullMap ()
@@ -73,8 +73,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		public static IRowMapper<ConstructionKitHeader> GetFullMap1 ()
 		{
 			return GetMapContext ()
-				.Map<System.String> (b => b._CreatorName).ToColumn("CreatorName")
-				.Map<System.String> (b => b._ModifierName).ToColumn("ModifierName")
+				.Map<global::System.String> (b => b._CreatorName).ToColumn("CreatorName")
+				.Map<global::System.String> (b => b._ModifierName).ToColumn("ModifierName")
 			.Build ();
 		}
 		public static void FullMap1(this ConstructionKitHeader entity, INullableReader reader)

@@ -29,7 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
     ///		of CreateTransaction of class TransactionManager returned from DataRepository.Provider.CreateTransaction, but creating a
     ///     temporary transaction.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
+    [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
     public class SqlConstructionKitHeadersRepository : IConstructionKitHeadersRepository
     {
         #region "TableSchema"
@@ -199,7 +199,7 @@ BEGIN
  DELETE FROM STAMM_BAUKASTENKP WHERE STAMM_BAUKASTENKP_ID = @STAMM_BAUKASTENKP_ID;
 END
 ";
-                    System.Data.Common.DbTransaction dbTransaction = con.BeginTransaction();
+                    global::System.Data.Common.DbTransaction dbTransaction = con.BeginTransaction();
                     try
                     {
                         db.ExecuteNonQuery(cmd, dbTransaction);
@@ -220,7 +220,7 @@ END
                     }
                 }
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 errorInfo = new CoreErrorInfo(ex);
             }
@@ -1052,7 +1052,7 @@ values (@STAMM_BAUKASTEN_ID, @BGRNR, @POSI, @PAREN, @ALTERN, @MENGE, @STAMM_BASE
         /// <param name="doForAll">Callback when constuciton kit header raised</param>
         /// <param name="isQueryControlFields">If true, Control fields are queried</param>
         /// <returns>the list of selected ConstructionKitHeaders</returns>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1720:IdentifiersShouldNotContainTypeNames", MessageId = "object", Justification = "This is by design, object is also an ADO Constant and is misplaced")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1720:IdentifiersShouldNotContainTypeNames", MessageId = "object", Justification = "This is by design, object is also an ADO Constant and is misplaced")]
         public ConstructionKitHeaders SelectConstructionKitHeaders(long MaxRowNumber, string where, string orderby, IParameterMapper parameterMapper, object[] parameterValues, Action<ConstructionKitHeader> doForAll, bool isQueryControlFields)
         {
             // GetFullMap1 also maps ModifierName and CreatorName, so it must be paired with the

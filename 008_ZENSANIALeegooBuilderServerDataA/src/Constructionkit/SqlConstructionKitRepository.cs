@@ -465,7 +465,7 @@ end
 	                    dbTableName,
 	                    whereClause);
 
-	            using (var cmd = (System.Data.Common.DbCommand) tm.Database.GetSqlStringCommand(sqlCommand))
+	            using (var cmd = (global::System.Data.Common.DbCommand) tm.Database.GetSqlStringCommand(sqlCommand))
 	            {
 	                cmd.CommandTimeout = provider.DefaultCommandTimeout;
 	                // Parameters are bound only when values are given, and a mapper is then

@@ -45,12 +45,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
             entity._ModifierName = reader.GetNullableString("ModifierName");
         }
 
-        public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary.GuidefsDictionaryEntry entity, System.Data.DataRow dataRow)
+        public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary.GuidefsDictionaryEntry entity, global::System.Data.DataRow dataRow)
         {
             entity.FullMap1(new NullableDataRowReader(dataRow));
         }
 
-        public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary.GuidefsDictionaryEntry entity, System.Data.DataRow dataRow)
+        public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary.GuidefsDictionaryEntry entity, global::System.Data.DataRow dataRow)
         {
             entity.FullMap(new NullableDataRowReader(dataRow));
         }

@@ -42,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
         /// </summary>
         private static string dbFieldNamePrimaryKey = DataHelper.GetFieldName(typeof(AttributeValueDictionaryEntry), DataHelper.KeyPropertiesCache(typeof(AttributeValueDictionaryEntry)).Single().Name);
 
-        public AttributeValueDictionaryEntry LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public AttributeValueDictionaryEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The key is bound as @p1 by PrimaryKeyParameterMapper. SingleOrDefault returns null
             // when no row matches, and it throws if more than one row matches.
@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
             return SelectAttributeValueDictionary(where, orderby, null, null, doForAll);
         }
 
-        public AttributeValueDictionaryEntry LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public AttributeValueDictionaryEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectAttributeValueDictionary(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new Persistence.Data.PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
         }
@@ -122,7 +122,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
                 // list, so a limit of 5 gives "Select Top 5 ...". -1 leaves it out.
                 string sql = isQueryControlFields ? string.Format(@"Select {0} {1}.*, b.USERNAME As ModifierName, c.USERNAME As CreatorName from dbo.{1} Left Outer Join SYS_BENUTZER b On b.SYS_BENUTZER_ID={1}.CHG_USER
     		   		Left Outer Join SYS_BENUTZER c on c.SYS_BENUTZER_ID={1}.REC_USER {2}{3}", MaxRowNumber == -1 ? string.Empty : "Top " + MaxRowNumber.ToString(), dbTableName, wherePart, orderByPart) : string.Format("Select {0} * from dbo.{1}{2}{3}", MaxRowNumber == -1 ? string.Empty : "Top " + MaxRowNumber.ToString(), dbTableName, wherePart, orderByPart);
-                using (System.Data.Common.DbCommand cmd = trm.Database.GetSqlStringCommand(sql))
+                using (global::System.Data.Common.DbCommand cmd = trm.Database.GetSqlStringCommand(sql))
                 {
                     cmd.CommandTimeout = provider.DefaultCommandTimeout;
 
@@ -155,7 +155,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
         /// </summary>
         public CoreErrorInfo Save(AttributeValueDictionaryEntry attributeValueDictionaryEntry)
         {
-            var lc = new System.Collections.Generic.List<AttributeValueDictionaryEntry>();
+            var lc = new global::System.Collections.Generic.List<AttributeValueDictionaryEntry>();
             lc.Add(attributeValueDictionaryEntry);
             return Save(lc);
         }
@@ -165,7 +165,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
         /// </summary>
         /// <param name="attributeValueDictionary">A collection of data objects.</param>
         /// <returns><see cref="CoreErrorInfo" />.</returns>
-        public CoreErrorInfo Save(System.Collections.Generic.IList<AttributeValueDictionaryEntry> attributeValueDictionary)
+        public CoreErrorInfo Save(global::System.Collections.Generic.IList<AttributeValueDictionaryEntry> attributeValueDictionary)
         {
             CoreErrorInfo lsai = null;
             using (TransactionManager trm = DataRepository.Provider.CreateTransaction())
@@ -190,12 +190,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 
         internal void Save(TransactionManager trm, AttributeValueDictionaryEntry attributeValueDictionaryEntry)
         {
-            var lc = new System.Collections.Generic.List<AttributeValueDictionaryEntry>();
+            var lc = new global::System.Collections.Generic.List<AttributeValueDictionaryEntry>();
             lc.Add(attributeValueDictionaryEntry);
             Save(trm, lc);
         }
 
-        internal void Save(TransactionManager trm, System.Collections.Generic.IList<AttributeValueDictionaryEntry> attributeValueDictionary)
+        internal void Save(TransactionManager trm, global::System.Collections.Generic.IList<AttributeValueDictionaryEntry> attributeValueDictionary)
         {
             // The delete and add hooks are empty, so this entry type needs no extra work around
             // its own rows. The startup info from the constructor is passed on, and it is null
@@ -234,7 +234,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
                 // may name the table as _main. The outer count reads the filtered rows.
                 string sql = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, wherePart);
 
-                using (System.Data.Common.DbCommand cmd = trm.Database.GetSqlStringCommand(sql))
+                using (global::System.Data.Common.DbCommand cmd = trm.Database.GetSqlStringCommand(sql))
                 {
                     cmd.CommandTimeout = provider.DefaultCommandTimeout;
 

@@ -75,7 +75,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 		/// </summary>
         /// <param name="primaryKeyValue">主键</param>
         /// <returns>CustomToolsDictionaryEntry对象</returns>
-        public CustomToolsDictionaryEntry LoadByPrimaryKey( System.Guid primaryKeyValue )
+        public CustomToolsDictionaryEntry LoadByPrimaryKey( global::System.Guid primaryKeyValue )
 		{
             // The key column is prefixed with the table name so the same condition stays
             // unambiguous when the user table is joined in. SingleOrDefault gives null when no row
@@ -106,7 +106,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 		/// <param name="primaryKeyValue">主键</param>
         /// <param name="isQueryControlFields">是否查询控制字段</param>
 		/// <returns>CustomToolsDictionaryEntry对象</returns>
-        public CustomToolsDictionaryEntry LoadByPrimaryKey( System.Guid primaryKeyValue, Boolean isQueryControlFields )
+        public CustomToolsDictionaryEntry LoadByPrimaryKey( global::System.Guid primaryKeyValue, Boolean isQueryControlFields )
 		{
             // Same qualified key condition as the other overload, so it also works with the joined
             // control-field query.

@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Dictionary
 {
-	using System;
-	using System.Data;
-	using System.Data.Common;
-	using System.Collections;
-	using System.Collections.Generic;
-	using System.Linq;
+	using global::System;
+	using global::System.Data;
+	using global::System.Data.Common;
+	using global::System.Collections;
+	using global::System.Collections.Generic;
+	using global::System.Linq;
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;

@@ -94,12 +94,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 			entity._ModifierName=reader.GetNullableString("ModifierName");
 		}
 
-		public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementDocumentItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementDocumentItem entity, global::System.Data.DataRow dataRow)
 		{
 			FullMap1(entity,new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}
 
-		public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementDocumentItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementDocumentItem entity, global::System.Data.DataRow dataRow)
 		{
 			FullMap(entity,new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}

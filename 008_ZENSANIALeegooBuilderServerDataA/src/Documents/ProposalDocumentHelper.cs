@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documents
 {
-    using System.Data;
+    using global::System.Data;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

@@ -21,7 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 	/// </summary>
 	/// <param name="internalElementID">Property of type System.Guid.</param>
 	/// <returns>An <see cref="ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementExternalDocuments"/> instance.</returns>
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementExternalDocuments Load(System.Guid internalElementID)
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ElementExternalDocuments Load(global::System.Guid internalElementID)
 		{
 			return SelectElementExternalDocuments(string.Format("{0}=@p1", dbFieldNameInternalElementID), dbFieldNameDescription, new OneParameterMapper(), new object[] {internalElementID}, null);
 		}

@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documents
 {
-    using System;
-    using System.Data;
-    using System.Data.Common;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

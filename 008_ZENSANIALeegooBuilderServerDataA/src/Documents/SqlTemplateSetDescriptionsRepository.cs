@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documents
 {
     using Microsoft.Practices.EnterpriseLibrary.Data;
-    using System;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Linq;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

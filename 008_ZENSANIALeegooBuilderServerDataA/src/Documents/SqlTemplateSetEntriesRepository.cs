@@ -29,7 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 
     #region ITemplateSetEntriesRepository Members
 
-    public TemplateSetEntries LoadByTemplateHeaderID(System.Guid TemplateHeaderID)
+    public TemplateSetEntries LoadByTemplateHeaderID(global::System.Guid TemplateHeaderID)
     {
       // The result is ordered by the Posi column so that entries come back in template position
       // order.
@@ -37,7 +37,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
     }
 
 
-    public TemplateSetEntries ExistsStamm_DGTextModule_IDInDGTemplate(System.Guid guidStamm_DGTextModule_ID)
+    public TemplateSetEntries ExistsStamm_DGTextModule_IDInDGTemplate(global::System.Guid guidStamm_DGTextModule_ID)
     {
       // The column is qualified with the table name so it cannot clash with same-named columns
       // from the user joins when control fields are queried.
@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
       get { return DataRepository.Provider; }
     }
 
-    public TemplateSetEntry LoadByPrimaryKey(System.Guid primaryKeyValue)
+    public TemplateSetEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue)
     {
       // The key is unique, so at most one row matches; SingleOrDefault returns null when none is
       // found.
@@ -84,7 +84,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 
     #region ITemplateSetEntriesRepository Members
 
-    public TemplateSetEntry LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+    public TemplateSetEntry LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
     {
       return SelectTemplateSetEntries(String.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey),
           null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();

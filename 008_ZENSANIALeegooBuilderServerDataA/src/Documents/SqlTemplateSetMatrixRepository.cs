@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documents
 {
-    using System;
-    using System.Data;
+    using global::System;
+    using global::System.Data;
     using Microsoft.Practices.EnterpriseLibrary.Data;
-    using System.Data.Common;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System.Data.Common;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
@@ -36,7 +36,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
         // for implementing DI 
         ICoreStartupInfo _CoreStartupInfo;
 
-        public TemplateSetMatrix Load(System.Guid TemplateHeaderID, System.Guid CompanyID, System.Int32 BusinessField)
+        public TemplateSetMatrix Load(global::System.Guid TemplateHeaderID, global::System.Guid CompanyID, global::System.Int32 BusinessField)
         {
             return this.SelectTemplateSetMatrix(
                 string.Format("{0}=@p1 AND {1}=@p2 AND {2}=@p3", dbFieldNameTemplateHeaderID, dbFieldNameCompanyID, dbFieldNameBusinessField),
@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
             return this.SelectTemplateSetMatrix(null, null, null);
         }
 
-        public TemplateSetMatrix LoadByTemplateHeaderID(System.Guid TemplateHeaderID)
+        public TemplateSetMatrix LoadByTemplateHeaderID(global::System.Guid TemplateHeaderID)
         {
             return this.SelectTemplateSetMatrix(
                 string.Format("{0}=@p1", dbFieldNameTemplateHeaderID),
@@ -59,7 +59,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
                 new Object[] { TemplateHeaderID }, null);
         }
 
-        public void LoadToTemplateSetHeaderItem(TemplateSetHeaderItem HeaderItem, System.Guid CompanyID, System.Int32 BusinessField)
+        public void LoadToTemplateSetHeaderItem(TemplateSetHeaderItem HeaderItem, global::System.Guid CompanyID, global::System.Int32 BusinessField)
         {
             HeaderItem.TemplateSetMatrix = this.SelectTemplateSetMatrix(
                 string.Format("{0}=@p1 AND {1}=@p2 AND {2}=@p3", dbFieldNameTemplateHeaderID, dbFieldNameCompanyID, dbFieldNameBusinessField),

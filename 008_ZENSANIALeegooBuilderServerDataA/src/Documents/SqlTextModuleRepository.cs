@@ -25,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 
         private static string dbFieldNameTextModuleID = DataHelper.GetFieldName(typeof(TextModulItem), "TextModuleID");
 
-        public TextModule LoadByTextModuleID(System.Guid TextModuleID)
+        public TextModule LoadByTextModuleID(global::System.Guid TextModuleID)
         {
             return SelectTextModule(String.Format("{0}=@p1", dbFieldNameTextModuleID), null, new OneParameterMapper(), new object[] { TextModuleID }, null);
         }
@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
         }
 
 
-        public TextModule Load(System.Guid textModuleID, string language)
+        public TextModule Load(global::System.Guid textModuleID, string language)
         {
             // Matches the id and either the given language or the '*' wildcard, so several rows
             // can come back for one id.

@@ -54,11 +54,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
             entity._CreatorName = reader.GetNullableString("CreatorName");
             entity._ModifierName = reader.GetNullableString("ModifierName");
         }
-        public static void FullMap1(this TemplateSetDescriptionItem entity, System.Data.DataRow dataRow)
+        public static void FullMap1(this TemplateSetDescriptionItem entity, global::System.Data.DataRow dataRow)
         {
             FullMap1(entity, new NullableDataRowReader(dataRow));
         }
-        public static void FullMap(this TemplateSetDescriptionItem entity, System.Data.DataRow dataRow)
+        public static void FullMap(this TemplateSetDescriptionItem entity, global::System.Data.DataRow dataRow)
         {
             FullMap(entity, new NullableDataRowReader(dataRow));
         }

@@ -41,11 +41,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
             entity._ModifierName = reader.GetNullableString("ModifierName");
         }
 
-        public static void FullMap1(this TemplateSetEntry entity, System.Data.DataRow dataRow) {
+        public static void FullMap1(this TemplateSetEntry entity, global::System.Data.DataRow dataRow) {
             FullMap1(entity, new NullableDataRowReader((dataRow)));
         }
 
-        public static void FullMap(this TemplateSetEntry entity, System.Data.DataRow dataRow) {
+        public static void FullMap(this TemplateSetEntry entity, global::System.Data.DataRow dataRow) {
             FullMap(entity, new NullableDataRowReader((dataRow)));
         }
 

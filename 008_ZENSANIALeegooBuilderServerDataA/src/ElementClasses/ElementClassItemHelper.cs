@@ -86,12 +86,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
 
         }
 
-        public static void FullMap1(this ElementClassItem entity, System.Data.DataRow dataRow)
+        public static void FullMap1(this ElementClassItem entity, global::System.Data.DataRow dataRow)
         {
             entity.FullMap1(new NullableDataRowReader(dataRow));
         }
 
-        public static void FullMap(this ElementClassItem entity, System.Data.DataRow dataRow)
+        public static void FullMap(this ElementClassItem entity, global::System.Data.DataRow dataRow)
         {
             entity.FullMap(new NullableDataRowReader(dataRow));
         }

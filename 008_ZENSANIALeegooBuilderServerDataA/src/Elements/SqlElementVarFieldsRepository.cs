@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Linq;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
             }
         }
 
-        public ElementVarField LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public ElementVarField LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The filter compares the primary key column with @p1, which PrimaryKeyParameterMapper
             // fills from the single value; SingleOrDefault returns null when no row matches and
@@ -56,7 +56,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
             return SelectElementVarFields(where, orderby, null, null, doForAll);
         }
 
-        public ElementVarField LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public ElementVarField LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectElementVarFields(
                 string.Format("{0}.{1}=@p1", 

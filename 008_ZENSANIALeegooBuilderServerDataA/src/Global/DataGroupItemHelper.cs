@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 {
-	using System.Linq.Expressions;
-	using System.Data;
+	using global::System.Linq.Expressions;
+	using global::System.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 	using Microsoft.Practices.EnterpriseLibrary.Data;

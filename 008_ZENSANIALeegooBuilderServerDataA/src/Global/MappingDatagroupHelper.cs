@@ -4,8 +4,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-	using System.Linq.Expressions;
-	using System.Data;
+	using global::System.Linq.Expressions;
+	using global::System.Data;
 	
 		
 	/// <summary>

@@ -5,12 +5,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
     using Microsoft.Practices.EnterpriseLibrary.Data;
-    using System;
-    using System.Collections;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Linq;
 
     public class SqlMappingDatagroupsRepository: IMappingDatagroupsRepository
     {

@@ -189,7 +189,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 
 		#region Load Methods
 		
-		public SysCodeItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public SysCodeItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The key column is qualified with the table name, so the filter stays unambiguous
             // when the query joins user tables.
@@ -204,7 +204,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
             return SelectSysCodes(where, orderby, null, null, doForAll);
         }
 
-		public SysCodeItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public SysCodeItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 		{
 			return SelectSysCodes(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
 		}

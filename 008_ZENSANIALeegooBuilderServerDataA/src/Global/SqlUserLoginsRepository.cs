@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
         static private string dbFieldNamePrimaryKey = DataHelper.GetFieldName(typeof(UserLogin), DataHelper.KeyPropertiesCache(typeof(UserLogin)).Single().Name);
         static private string dbTableName = DataHelper.GetTableName(typeof(UserLogin));
 
-        public UserLogin LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public UserLogin LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The key value is bound as @p1 through the parameter mapper rather than formatted
             // into the text; the filter is qualified with the table name so it stays unambiguous
@@ -63,7 +63,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 		{
 			return SelectUserLogins(where, orderby, null, null, doForAll);
 		}
-		public UserLogin LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public UserLogin LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectUserLogins(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey),
                 null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
@@ -327,7 +327,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 		/// <summary>
 		/// 完整映射字段和相关参数列。
 		/// </summary>
-		public static void FullMap1(this SysCodeItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this SysCodeItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}
@@ -336,7 +336,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 		/// <summary>
 		/// 完整映射，只映射表中字段。
 		/// </summary>
-		public static void FullMap(this SysCodeItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this SysCodeItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}

@@ -71,7 +71,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 		/// <summary>
 		/// 完整映射字段和相关参数列。
 		/// </summary>
-		public static void FullMap1(this SysSettingItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this SysSettingItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}
@@ -79,7 +79,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 		/// <summary>
 		/// 完整映射，只映射表中字段。
 		/// </summary>
-		public static void FullMap(this SysSettingItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this SysSettingItem entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataRowReader(dataRow));
 		}

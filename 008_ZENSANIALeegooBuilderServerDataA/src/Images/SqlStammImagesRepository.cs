@@ -53,7 +53,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Images
             return result;
         }
 
-        public StammImages LoadGUIConfiguratorStammImages(System.Guid ConfiguratorID)
+        public StammImages LoadGUIConfiguratorStammImages(global::System.Guid ConfiguratorID)
         {
             IRowMapper<StammImageItem> fieldMapper = StammImageItemHelper.GetFullMap();
 
@@ -298,7 +298,7 @@ from FO_GUIDEFS where FO_CONFIGURATOR_ID=@p1 and OBJ_TYP='TImage' and PROPERTIES
         #region Loader Functions
 
         #region LoadByPrimaryKey()
-        public StammImageItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public StammImageItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             return SelectStammImages(String.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null).SingleOrDefault();
         }
@@ -310,7 +310,7 @@ from FO_GUIDEFS where FO_CONFIGURATOR_ID=@p1 and OBJ_TYP='TImage' and PROPERTIES
         {
             return SelectStammImages(where, orderby, null, null, doForAll);
         }
-        public StammImageItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public StammImageItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectStammImages(String.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
         }

@@ -83,11 +83,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Images 
             e._ModifierName = reader.GetNullableString("ModifierName");
 		}
 
-		public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images.StammImageItem entity, System.Data.DataRow dataRow) {
+		public static void FullMap1(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images.StammImageItem entity, global::System.Data.DataRow dataRow) {
 			FullMap1(entity, new NullableDataRowReader(dataRow));
 		}
 
-		public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images.StammImageItem entity, System.Data.DataRow dataRow) {
+		public static void FullMap(this ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images.StammImageItem entity, global::System.Data.DataRow dataRow) {
 			FullMap(entity, new NullableDataRowReader(dataRow));
 		}
 

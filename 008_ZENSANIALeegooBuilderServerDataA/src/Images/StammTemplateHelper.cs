@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Images
 {
-	using System.Linq.Expressions;
-	using System.Data;
+	using global::System.Linq.Expressions;
+	using global::System.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images;
 	using Microsoft.Practices.EnterpriseLibrary.Data;

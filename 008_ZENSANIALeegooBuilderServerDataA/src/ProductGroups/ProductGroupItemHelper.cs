@@ -38,14 +38,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Product
 			entity._ModifierName = reader.GetNullableString("ModifierName");
 		}
 
-		public static void FullMap1(this ProductGroupItem entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this ProductGroupItem entity, global::System.Data.DataRow dataRow)
 		{
 			// Wraps the row in a nullable reader so DataRow and data-reader sources share one
 			// column mapping.
 			FullMap1(entity, (INullableReader)new NullableDataRowReader(dataRow));
 		}
 
-		public static void FullMap(this ProductGroupItem entity, System.Data.DataRow dataRow)
+		public static void FullMap(this ProductGroupItem entity, global::System.Data.DataRow dataRow)
 		{
 			FullMap(entity, (INullableReader)new NullableDataRowReader(dataRow));
 		}

@@ -224,7 +224,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Product
 
         internal void Save(TransactionManager trm, ProductGroupItem productGroupItem)
         {
-            var productGroups = new System.Collections.Generic.List<ProductGroupItem>();
+            var productGroups = new global::System.Collections.Generic.List<ProductGroupItem>();
             productGroups.Add(productGroupItem);
             Save(trm, productGroups);
         }

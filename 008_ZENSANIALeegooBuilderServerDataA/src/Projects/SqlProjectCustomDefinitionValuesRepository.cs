@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#region Custom Load
 		
 				
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues LoadByProjectID(System.Guid projectID, string language) {
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues LoadByProjectID(global::System.Guid projectID, string language) {
 			// A null or empty language falls back to the login language. This needs the
 			// constructor that takes startup info; with the parameterless constructor,
 			// _CoreStartupInfo is null and this line throws.
@@ -29,7 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 
 
 			Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase database = (Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase)ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Provider.CurrentDatabase;
-			System.Data.Common.DbConnection connection = database.CreateConnection();
+			global::System.Data.Common.DbConnection connection = database.CreateConnection();
 			connection.Open();
 
 
@@ -45,32 +45,32 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
                 select * from KONFIG_PROJEKT_CUSTOMVALUE where  KONFIG_PROJEKT_ID=@KONFIG_PROJEKT_ID";
 			
 			
-			var definitionList = new System.Collections.Generic.List<Core.Projects.ProjectCustomDefinitionItem>();
-			var valuesDict = new System.Collections.Generic.Dictionary<System.Guid, Core.Projects.ProjectCustomDefinitionValueItem>();
+			var definitionList = new global::System.Collections.Generic.List<Core.Projects.ProjectCustomDefinitionItem>();
+			var valuesDict = new global::System.Collections.Generic.Dictionary<global::System.Guid, Core.Projects.ProjectCustomDefinitionValueItem>();
 
-			using (System.Data.Common.DbCommand sp = database.GetSqlStringCommand(spName))
+			using (global::System.Data.Common.DbCommand sp = database.GetSqlStringCommand(spName))
 			{
 				
 				sp.Connection = connection;
 				sp.CommandTimeout = CommandTimeout;
 				
-				System.Data.Common.DbParameter param = null;
+				global::System.Data.Common.DbParameter param = null;
 				param = sp.CreateParameter();
-				param.DbType = System.Data.DbType.Guid;
-				param.Direction = System.Data.ParameterDirection.Input;
+				param.DbType = global::System.Data.DbType.Guid;
+				param.Direction = global::System.Data.ParameterDirection.Input;
 				param.ParameterName = "@KONFIG_PROJEKT_ID";
 				param.Value = projectID;
 				sp.Parameters.Add(param);
 
 				param = sp.CreateParameter();
-				param.DbType = System.Data.DbType.String;
-				param.Direction = System.Data.ParameterDirection.Input;
+				param.DbType = global::System.Data.DbType.String;
+				param.Direction = global::System.Data.ParameterDirection.Input;
 				param.ParameterName = "@SPRACHE";
 				param.Value = language;
 				sp.Parameters.Add(param);
 
 
-				using (System.Data.IDataReader __reader = database.ExecuteReader(sp))
+				using (global::System.Data.IDataReader __reader = database.ExecuteReader(sp))
 				{
 					using (ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader reader = new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader(__reader))
 						{
@@ -135,7 +135,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		}
 
 		
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem NewProjectCustomDefinitionValueItem(System.Guid projectID) {			
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem NewProjectCustomDefinitionValueItem(global::System.Guid projectID) {			
 			var item = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem();
 			item.ProjectCustomValuesItemID = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Repository<Core.ICoreUtilsRepository>().GetNewGuid();
 			item.ProjectID = projectID;
@@ -159,7 +159,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 			CommandTimeout =  ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Provider.DefaultCommandTimeout;						
 			var coreStartupInfo = _CoreStartupInfo;
 			rec_chg_user = coreStartupInfo?.LoginUserID;
-			rec_chg_user = rec_chg_user ?? System.DBNull.Value;
+			rec_chg_user = rec_chg_user ?? global::System.DBNull.Value;
 		}
 		
 		public SqlProjectCustomDefinitionValuesRepository()
@@ -199,7 +199,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#region Find Methods [ Key : PK__KONFIG_P__4CA73EF1F6751A1A ] 
 		#region LoadByPrimaryKey
 
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem LoadByPrimaryKey(global::System.Guid primaryKeyValue)
 		{
 			// The where text names the parameter @p1. PrimaryKeyParameterMapper is expected to
 			// bind the single value to that name.
@@ -208,7 +208,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#endregion
 		#region LoadByPrimaryKey (Query Controlled Fields)
 
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 		{
 			return SelectProjectCustomDefinitionValues(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new Data.PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null, isQueryControlFields).SingleOrDefault();
 		}
@@ -230,7 +230,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#endregion
 		
 		#region SelectProjectCustomDefinitionValues with Query Builder Filter 
-		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll,bool isQueryControlFields)
+		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll,bool isQueryControlFields)
 		{
 			// -1 is the sentinel for no row limit. Any other value is written into the SQL as "Top
 			// n", so 0 returns no rows.
@@ -240,7 +240,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#endregion
 		
 		#region SelectProjectCustomDefinitionValues with MapperImplementation for Where parameter & Orderby parameter			                
-		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll, bool isQueryControlFields)
+		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll, bool isQueryControlFields)
 		{			
 			return SelectProjectCustomDefinitionValues(-1, where, orderby, parameterMapper, parameterValues, doForAll,isQueryControlFields);
 		}
@@ -248,7 +248,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		
 		#region SelectProjectCustomDefinitionValues with Query Builder Filter - No Control Fields
 
-		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll)
+		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll)
 		{
 			var maxRowNumber = fqb.MaxRowNumberUnlimited ? -1 : fqb.MaxRowNumber; 			
 			return SelectProjectCustomDefinitionValues(maxRowNumber,fqb.WhereClause, fqb.OrderBy, fqb.ParamsMapper, fqb.ParamsValue,doForAll, false);
@@ -256,7 +256,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#endregion
 		
 		#region SelectProjectCustomDefinitionValues with MapperImplementation for Where parameter & Orderby parameter			                
-		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll)
+		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll)
 		{			
 			return SelectProjectCustomDefinitionValues(-1, where, orderby, parameterMapper, parameterValues, doForAll,false);
 		}
@@ -264,7 +264,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#region SelectProjectCustomDefinitionValues with MapperImplementation for Where parameter & Orderby parameter			                
 		public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValues SelectProjectCustomDefinitionValues(
 		long MaxRowNumber, 
-		string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll,
+		string where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> doForAll,
 		bool isQueryControlFields)
 		{
 
@@ -317,7 +317,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		#region Save
 		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem projectCustomDefinitionValueItem)
 		{
-			var projectCustomDefinitionValues = new System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem>();
+			var projectCustomDefinitionValues = new global::System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem>();
 			projectCustomDefinitionValues.Add(projectCustomDefinitionValueItem);
 			return Save(projectCustomDefinitionValues);
 		}
@@ -326,7 +326,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		/// Errors are returned, not thrown. A null result means the whole list was committed; on
 		/// any exception every item in the list is rolled back together.
 		/// </summary>
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> projectCustomDefinitionValues)
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(global::System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> projectCustomDefinitionValues)
 		{
 			ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo error = null;
 
@@ -338,7 +338,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 					Save(trm, projectCustomDefinitionValues);
 					trm.Commit();
 				}
-				catch (System.Exception ex)
+				catch (global::System.Exception ex)
 				{
 					trm.Rollback();
 					error = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo(ex);
@@ -349,7 +349,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		
 		internal void Save (Data.TransactionManager trm, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem projectCustomDefinitionValueItem)
 		{
-			var projectCustomDefinitionValues = new System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem>();
+			var projectCustomDefinitionValues = new global::System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem>();
 			projectCustomDefinitionValues.Add(projectCustomDefinitionValueItem);
 			Save(trm, projectCustomDefinitionValues);
 		}
@@ -358,7 +358,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		/// This runs inside the caller's transaction; commit and rollback belong to the caller. The
 		/// three empty callbacks add no per-item work to DataHelper.Save.
 		/// </summary>
-		internal void Save(Data.TransactionManager trm, System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> projectCustomDefinitionValues)
+		internal void Save(Data.TransactionManager trm, global::System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.ProjectCustomDefinitionValueItem> projectCustomDefinitionValues)
 		{
 			ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataHelper.Save(trm, projectCustomDefinitionValues, (tm, p) => 
 			{

@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <summary>
         /// Loads the favorite proposals of the specified user.
         /// </summary>
-		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals LoadByUserId(System.Guid userId)
+		public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals LoadByUserId(global::System.Guid userId)
 		{
 			var currentDatabase = (Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase)ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Provider.CurrentDatabase;
 			var result = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals();
@@ -31,7 +31,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
 			// no command timeout.
 			using (var cmd = currentDatabase.GetSqlStringCommand("select * from dbo.KONFIG_FAVORITEBELEG where SYS_BENUTZER_ID = @SYS_BENUTZER_ID"))
 			{
-				currentDatabase.AddInParameter(cmd, "@SYS_BENUTZER_ID", System.Data.DbType.Guid, userId);
+				currentDatabase.AddInParameter(cmd, "@SYS_BENUTZER_ID", global::System.Data.DbType.Guid, userId);
 				using (var reader = currentDatabase.ExecuteReader(cmd))
 				using (var nullableReader = new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader(reader))
 				{
@@ -75,7 +75,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// </summary>
         /// <param name="primaryKeyValue">The primary key value.</param>
         /// <returns>A <see cref="T:ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal"/> instance.</returns>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // The key is passed as parameter @p1 through PrimaryKeyParameterMapper, and
             // SingleOrDefault returns null when no row matches and throws if more than one does.
@@ -89,7 +89,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="where">The where.</param>
         /// <param name="orderby">The order by.</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
         {
             return SelectFavoriteProposals(@where, orderby, null, null, doForAll);
         }
@@ -100,7 +100,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="primaryKeyValue">The primary key value.</param>
         /// <param name="isQueryControlFields">query extra control infomation for returned record.</param>
         /// <returns>A <see cref="T:ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal"/> instance.</returns>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             // As above, but with isQueryControlFields the loaded item also carries the creator and
             // modifier names.
@@ -116,7 +116,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="orderby">The order by.</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
         /// <param name="isQueryControlFields">query extra control infomation for returned record.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
         {
             return SelectFavoriteProposals(@where, orderby, null, null, doForAll, isQueryControlFields);
         }
@@ -127,7 +127,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="fqb">The FilterQueryBuilder instance</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
         /// <param name="isQueryControlFields">query extra control infomation for returned record.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
         {
             // An unlimited builder is turned into -1, the value the main Select overload reads as
             // no Top clause.
@@ -144,7 +144,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="parameterValues">The array of parameter values.</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
         /// <param name="isQueryControlFields">query extra control infomation for returned record.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
         {
             return SelectFavoriteProposals(-1, where, orderby, parameterMapper, parameterValues, doForAll, isQueryControlFields);
         }
@@ -154,7 +154,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// </summary>
         /// <param name="fqb">The FilterQueryBuilder instance</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.FilterQueryBuilder fqb, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
         {
             // Same as the overload above, but the user name columns are never queried.
             long maxRowCount = fqb.MaxRowNumberUnlimited ? -1 : fqb.MaxRowNumber;
@@ -169,7 +169,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="parameterMapper">The parameter mapper.</param>
         /// <param name="parameterValues">The array of parameter values.</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll)
         {
             return SelectFavoriteProposals(-1, where, orderby, parameterMapper, parameterValues, doForAll, false);
         }
@@ -185,7 +185,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="parameterValues">The array of parameter values.</param>
         /// <param name="doForAll">The action delegate to do for all selected items.</param>
         /// <param name="isQueryControlFields">query extra control infomation for returned record.</param>
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(long MaxRowNumber, string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposals SelectFavoriteProposals(long MaxRowNumber, string @where, string orderby, Microsoft.Practices.EnterpriseLibrary.Data.IParameterMapper parameterMapper, object[] parameterValues, global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> doForAll, bool isQueryControlFields)
         {
             // The mapper must match the select list: GetFullMap1 goes with the joined query that
             // adds the name columns, GetFullMap with the plain one.
@@ -212,7 +212,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
                     // Null entries in parameterValues are swapped for DBNull.Value before binding,
                     // so a null value reaches the database as SQL NULL. When a mapper is given,
                     // parameterValues must not be null or Select throws.
-                    if (parameterMapper != null) parameterMapper.AssignParameters(dbc, parameterValues.Select(x=>x??System.DBNull.Value).ToArray());
+                    if (parameterMapper != null) parameterMapper.AssignParameters(dbc, parameterValues.Select(x=>x??global::System.DBNull.Value).ToArray());
                     using (var rs = trm.Database.ExecuteReader(dbc))
                     using (var nrs = new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader(rs))
                     {
@@ -237,14 +237,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         #region Save
         public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal favoriteProposal)
         {
-            var favoriteProposals = new System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal>();
+            var favoriteProposals = new global::System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal>();
             // A single item is wrapped in a list so it goes through the same transactional path as
             // a batch.
             favoriteProposals.Add(favoriteProposal);
             return this.Save(favoriteProposals);
         }
 
-        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> favoriteProposals)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo Save(global::System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> favoriteProposals)
         {
             ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreErrorInfo result = null;
             using (var trm = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Provider.CreateTransaction())
@@ -257,7 +257,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
                     this.Save(trm, favoriteProposals);
                     trm.Commit();
                 }
-                catch (System.Exception ex)
+                catch (global::System.Exception ex)
                 {
                     trm.Rollback();
                     // Failures are not rethrown; the caller sees them only as the returned error
@@ -275,7 +275,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// <param name="favoriteProposal">The <see cref="T:ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal"/> to be saved.</param>
         internal void Save(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager trm, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal favoriteProposal)
         {
-            var favoriteProposals = new System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal>();
+            var favoriteProposals = new global::System.Collections.Generic.List<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal>();
             favoriteProposals.Add(favoriteProposal);
             this.Save(trm, favoriteProposals);
         }
@@ -285,12 +285,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         /// </summary>
         /// <param name="favoriteProposals">The <see cref="T:ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal"/> list.</param>
         /// <param name="trm">The transaction manager.</param>
-        internal void Save(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager trm, System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> favoriteProposals)
+        internal void Save(ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager trm, global::System.Collections.Generic.IList<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> favoriteProposals)
         {
-			System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> dohandle = (tm, p) =>
+			global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> dohandle = (tm, p) =>
 			{
 			};
-			System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> dosth = (tm, p) =>
+			global::System.Action<ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.FavoriteProposal> dosth = (tm, p) =>
 			{
 			};
 			// The two hooks and the final action are empty here, so DataHelper.Save only does its
@@ -346,7 +346,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
                     // This is guarded on parameterValues, not on parameterMapper, so passing
                     // values with a null mapper throws here; a mapper with null values skips
                     // binding.
-                    if (parameterValues != null) parameterMapper.AssignParameters(dbc, parameterValues.Select(x=>x??System.DBNull.Value).ToArray());
+                    if (parameterValues != null) parameterMapper.AssignParameters(dbc, parameterValues.Select(x=>x??global::System.DBNull.Value).ToArray());
                     // count(0) returns an int for SQL Server, so the cast holds; the starting
                     // value -1 is only returned if the cast or query never sets result, which
                     // would mean an exception instead.

@@ -6,8 +6,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 
-  using System.Data;
-  using System.Linq;
+  using global::System.Data;
+  using global::System.Linq;
 
   using Microsoft.Practices.EnterpriseLibrary.Data;
   using Microsoft.Practices.EnterpriseLibrary.Data.Sql;

@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
 		/// <summary>
 		/// Saves the whole list and returns one CoreErrorInfo for it.
 		/// </summary>
-		CoreErrorInfo Save(System.Collections.Generic.IList<CompanyCustomDefinitionItem> companyCustomDefinitionItem);
+		CoreErrorInfo Save(global::System.Collections.Generic.IList<CompanyCustomDefinitionItem> companyCustomDefinitionItem);
 
 		#endregion
 

@@ -89,7 +89,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
 		/// <summary>
 		/// Saves the whole list and returns one CoreErrorInfo for it.
 		/// </summary>
-		CoreErrorInfo Save(System.Collections.Generic.IList<PersonItem> personItem);
+		CoreErrorInfo Save(global::System.Collections.Generic.IList<PersonItem> personItem);
 
 		#endregion
 

@@ -1,13 +1,13 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using System.Runtime.Serialization;
-using System.Threading;
+using global::System;
+using global::System.Collections;
+using global::System.Collections.Generic;
+using global::System.ComponentModel;
+using global::System.ComponentModel.DataAnnotations;
+using global::System.Linq;
+using global::System.Runtime.Serialization;
+using global::System.Threading;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 

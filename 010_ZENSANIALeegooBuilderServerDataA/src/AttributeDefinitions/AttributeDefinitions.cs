@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 
-using System.Collections.Generic;
+using global::System.Collections.Generic;
 
 /// <summary>
 /// This is a typed container of attribute definitions. All behaviour comes from

@@ -17,9 +17,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
     public  class AttributeRangeValue: INotifyDataErrorInfo, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
     {
 	public const string AttributeRangeQueryMarker = ":";
-	public event EventHandler<System.ComponentModel.DataErrorsChangedEventArgs> ErrorsChanged;
+	public event EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> ErrorsChanged;
 
-    	public System.Collections.IEnumerable GetErrors(string propertyName)
+    	public global::System.Collections.IEnumerable GetErrors(string propertyName)
     	{
             return null;
     	}
@@ -513,7 +513,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
 
         // Graph Änderungsbenachrichtigungen
 
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
+        public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add
             {
                 _propertyChanged += value;
@@ -524,7 +524,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
             }
         }
         
-        private event System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
+        private event global::System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 
         // Diese Methode wird überladen, damit INotifyPropertyChanging und INotifyPropertyChanged
         // implementiert wird, um die Ableitung von den Proxy-Klassen (DynamicProxies)
@@ -539,7 +539,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
             }
             if ((_propertyChanged != null))
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
         
@@ -551,13 +551,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
         {
             if ((_propertyChanged != null))
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
         
-        private event System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
+        private event global::System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
 
-        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging {
+        public event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging {
             add
             {
                 _propertyChanging += value;
@@ -572,7 +572,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
         {
             if ((_propertyChanging != null))
             {
-                _propertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
+                _propertyChanging(this, new global::System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
         }
 
@@ -610,7 +610,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
         {
         }
         
-        [System.Runtime.Serialization.OnSerializing()]
+        [global::System.Runtime.Serialization.OnSerializing()]
         public void OnSerializingMethod(StreamingContext context)
         {
             // With no tracker yet there are no original values to prune, and reading the property
@@ -619,7 +619,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
                 return;
             // Original values that are themselves tracked objects are removed before
             // serialization, so only scalar originals are written out with this object.
-            var exJust = new System.Collections.Generic.List<string>();
+            var exJust = new global::System.Collections.Generic.List<string>();
             foreach (var item in ChangeTracker.OriginalValues)
             {
                 if (item.Value is IObjectWithChangeTracker)
@@ -635,13 +635,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
             private set;
         }
         
-        [System.Runtime.Serialization.OnDeserializing()]
+        [global::System.Runtime.Serialization.OnDeserializing()]
         public void OnDeserializingMethod(StreamingContext context)
         {
             IsDeserializing = true;
         }
         
-        [System.Runtime.Serialization.OnDeserialized()]
+        [global::System.Runtime.Serialization.OnDeserialized()]
         public void OnDeserializedMethod(StreamingContext context)
         {
             // This assumes the serialized tracker was restored; the owner link is not part of the
@@ -688,9 +688,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
     {
     	public AttributeRangeValues() : base()
     	{}
-    	public AttributeRangeValues(System.Collections.Generic.List<AttributeRangeValue> list) : base(list)
+    	public AttributeRangeValues(global::System.Collections.Generic.List<AttributeRangeValue> list) : base(list)
     	{}
-    	public AttributeRangeValues(System.Collections.Generic.IEnumerable<AttributeRangeValue> collection) : base(collection)
+    	public AttributeRangeValues(global::System.Collections.Generic.IEnumerable<AttributeRangeValue> collection) : base(collection)
     	{}
     }
 
@@ -699,7 +699,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions
     /// existing serialized content.
     /// </summary>
     [CollectionDataContract(Name = "ARVDic", ItemName = "ARV", KeyName = "Key", ValueName = "RangeValues")]
-    public class AttributeRangeValuesDictionary: System.Collections.Generic.Dictionary<Guid, AttributeRangeValues>
+    public class AttributeRangeValuesDictionary: global::System.Collections.Generic.Dictionary<Guid, AttributeRangeValues>
     {
     	public AttributeRangeValuesDictionary()
     	{}

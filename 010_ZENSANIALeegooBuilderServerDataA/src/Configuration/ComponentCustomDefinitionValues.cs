@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
         {
             get
             {
-                return this.FirstOrDefault(item => item.ComponentCustomDefinitionItem != null && item.ComponentCustomDefinitionItem.CustomPropertyName.Equals(propertyName, System.StringComparison.CurrentCultureIgnoreCase));
+                return this.FirstOrDefault(item => item.ComponentCustomDefinitionItem != null && item.ComponentCustomDefinitionItem.CustomPropertyName.Equals(propertyName, global::System.StringComparison.CurrentCultureIgnoreCase));
             }
         }
 

@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration {
 
-	using System.Collections.Generic;
+	using global::System.Collections.Generic;
 
 	/// <summary>
 	/// Orders items by their Posi value; throws if either item or its Posi is null.

@@ -35,7 +35,7 @@ public class PricingField : INotifyPropertyChanged
 
         // Split on single spaces: "PRICE 1,250.5 x 3" gives Statement "PRICE", Value 1250.5 and
         // Round 3. The third part is never read.
-        Value = parts.Length > 1 && !string.IsNullOrEmpty(parts[1]) && decimal.TryParse(parts[1], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out parsedValue)
+        Value = parts.Length > 1 && !string.IsNullOrEmpty(parts[1]) && decimal.TryParse(parts[1], global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture, out parsedValue)
             ? parsedValue
             : default(decimal?);
 
@@ -44,7 +44,7 @@ public class PricingField : INotifyPropertyChanged
         // Round falls back to 2 when the fourth part is missing or not an integer, so
         // HasRoundExpression is true after any non-empty parse.
         Round = parts.Length > 3 && !string.IsNullOrEmpty(parts[3])
-            ? int.TryParse(parts[3], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out i)
+            ? int.TryParse(parts[3], global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture, out i)
                 ? i
                 : 2
             : 2;
@@ -133,7 +133,7 @@ public class VKField : DictionarySmartWrapper<string, decimal?>
         {
             decimal value;
 
-            if(decimal.TryParse(valuesDictionary[key], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out value))
+            if(decimal.TryParse(valuesDictionary[key], global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture, out value))
             {
                 if(Dictionary.ContainsKey(key))
                 {
@@ -223,7 +223,7 @@ public class VKField : DictionarySmartWrapper<string, decimal?>
 
                 if(value != decimal.Zero)
                 {
-                    newValues[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    newValues[key] = value.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -469,7 +469,7 @@ public class VKTextField : DictionarySmartWrapper<string, string>
         {
             if(Dictionary[key] != null)
             {
-                newValues[key] = Dictionary[key].ToString(System.Globalization.CultureInfo.InvariantCulture);
+                newValues[key] = Dictionary[key].ToString(global::System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

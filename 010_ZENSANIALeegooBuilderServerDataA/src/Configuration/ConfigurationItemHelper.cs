@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration {
-	using System.Linq;
-	using System;
+	using global::System.Linq;
+	using global::System;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
 	[IsScriptRelevant]

@@ -42,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "FO_MERKMALGRP_ID", IsPrimaryKey = true)]
-    public System.Guid AttributeGroupID
+    public global::System.Guid AttributeGroupID
     {
       get { return _AttributeGroupID; }
       set
@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
           // the recorded identity of a tracked row would no longer match.
           if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
           {
-            throw new System.InvalidOperationException("The property 'AttributeGroupID' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+            throw new global::System.InvalidOperationException("The property 'AttributeGroupID' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
           }
 
           _AttributeGroupID = value;
@@ -70,7 +70,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "FO_CONFIGURATORKP_ID")]
-    public System.Guid? ConfiguratorID
+    public global::System.Guid? ConfiguratorID
     {
       get { return _ConfiguratorID; }
       set
@@ -104,7 +104,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "LFD")]
-    public System.Int32? SequentialNumber
+    public global::System.Int32? SequentialNumber
     {
       get { return _SequentialNumber; }
       set
@@ -150,7 +150,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "PARENT")]
-    public System.Guid? ParentAttributeGroupID
+    public global::System.Guid? ParentAttributeGroupID
     {
       get { return _ParentAttributeGroupID; }
       set
@@ -172,7 +172,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "REC_DATE")]
-    public System.DateTime? CreateDate
+    public global::System.DateTime? CreateDate
     {
       get { return _CreateDate; }
       set
@@ -194,7 +194,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "CHG_DATE")]
-    public System.DateTime? ModifyDate
+    public global::System.DateTime? ModifyDate
     {
       get { return _ModifyDate; }
       set
@@ -216,7 +216,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "REC_USER")]
-    public System.Guid? Creator
+    public global::System.Guid? Creator
     {
       get { return _Creator; }
       set
@@ -238,7 +238,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataMember]
     [DatabaseFieldMappingAttribute(DbField = "CHG_USER")]
-    public System.Guid? Modifier
+    public global::System.Guid? Modifier
     {
       get { return _Modifier; }
       set

@@ -28,44 +28,44 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		private IConfiguratorAttributeValuesRepository configuratorAttributeValuesRepository; 
 
 		[DatabaseFieldMapping(DbField = "FO_MERKMALVAL_ID", IsPrimaryKey = true)]
-		public System.Guid _AttributeValueID;
+		public global::System.Guid _AttributeValueID;
 		[DatabaseFieldMapping(DbField = "FO_MERKMALDEF_ID")]
-		public System.Guid? _ConfiguratorAttributeID;
+		public global::System.Guid? _ConfiguratorAttributeID;
 		[DatabaseFieldMapping(DbField = "LFDW")]
-		public System.Int32? _SequentialNumber;
+		public global::System.Int32? _SequentialNumber;
 		[DatabaseFieldMapping(DbField = "MWERT")]
 		[DatabaseFieldSize(120)]
-		public System.String _AttributeValue;
+		public global::System.String _AttributeValue;
 		[DatabaseFieldMapping(DbField = "DEFAU")]
-		public System.Int32? _IsDefault;
+		public global::System.Int32? _IsDefault;
 		[DatabaseFieldMapping(DbField = "COMMENT_")]
 		[DatabaseFieldSize(500)]
-		public System.String _Comment;
+		public global::System.String _Comment;
 		[DatabaseFieldMapping(DbField = "NOTMULTISELECTABLE")]
-		public System.Int32? _NotMultiSelectable;
+		public global::System.Int32? _NotMultiSelectable;
 		[DatabaseFieldMapping(DbField = "GUEVON")]
 		[DatabaseFieldSize(5)]
-		public System.String _ValidFrom;
+		public global::System.String _ValidFrom;
 		[DatabaseFieldMapping(DbField = "GUEBIS")]
 		[DatabaseFieldSize(5)]
-		public System.String _ValidTo;
+		public global::System.String _ValidTo;
 		[DatabaseFieldMapping(DbField = "STAMM_IMAGES_ID")]
-		public System.Guid? _ImageID;
+		public global::System.Guid? _ImageID;
 		[DatabaseFieldMapping(DbField = "FILEDATA")]
 		[DatabaseFieldSize(-1)]
-		public System.Byte[] _FileData;
+		public global::System.Byte[] _FileData;
 		[DatabaseFieldMapping(DbField = "FILEDATAKZ")]
-		public System.Int32? _FileDataStatus;
+		public global::System.Int32? _FileDataStatus;
 		[DatabaseFieldMapping(DbField = "REC_DATE")]
-		public System.DateTime? _CreateDate;
+		public global::System.DateTime? _CreateDate;
 		[DatabaseFieldMapping(DbField = "CHG_DATE")]
-		public System.DateTime? _ModifyDate;
+		public global::System.DateTime? _ModifyDate;
 		[DatabaseFieldMapping(DbField = "REC_USER")]
-		public System.Guid? _Creator;
+		public global::System.Guid? _Creator;
 		[DatabaseFieldMapping(DbField = "CHG_USER")]
-		public System.Guid? _Modifier;
+		public global::System.Guid? _Modifier;
 		[DatabaseFieldMapping(DbField = "FLAGS")]
-		public System.Int32? _flags;
+		public global::System.Int32? _flags;
 
 		private ConfiguratorAttribute _ConfiguratorAttribute;
 		private StammImageItem _StammImageItem;
@@ -407,7 +407,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "FO_MERKMALVAL_ID", IsPrimaryKey = true)]
-		public System.Guid  AttributeValueID 
+		public global::System.Guid  AttributeValueID 
 		{
 			get
 			{
@@ -423,7 +423,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 					// already been raised.
 					if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
 					{
-						throw new System.InvalidOperationException("The property 'AttributeValueID' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+						throw new global::System.InvalidOperationException("The property 'AttributeValueID' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
 					}
                     _AttributeValueID = value;
 					SendPropertyChanged("AttributeValueID");
@@ -434,7 +434,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "FO_MERKMALDEF_ID")]
-		public System.Guid?  ConfiguratorAttributeID 
+		public global::System.Guid?  ConfiguratorAttributeID 
 		{
 			get
 			{
@@ -464,7 +464,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "LFDW")]
-		public System.Int32?  SequentialNumber 
+		public global::System.Int32?  SequentialNumber 
 		{
 			get
 			{
@@ -486,7 +486,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[DataMember]  
 		[DatabaseFieldSize(120)]
 		[DatabaseFieldMapping(DbField = "MWERT")]
-		public System.String  AttributeValue 
+		public global::System.String  AttributeValue 
 		{
 			get
 			{
@@ -507,7 +507,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "DEFAU")]
-		public System.Int32?  IsDefault 
+		public global::System.Int32?  IsDefault 
 		{
 			get
 			{
@@ -529,7 +529,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[DataMember]  
 		[DatabaseFieldSize(500)]
 		[DatabaseFieldMapping(DbField = "COMMENT_")]
-		public System.String  Comment 
+		public global::System.String  Comment 
 		{
 			get
 			{
@@ -550,7 +550,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "NOTMULTISELECTABLE")]
-		public System.Int32?  NotMultiSelectable 
+		public global::System.Int32?  NotMultiSelectable 
 		{
 			get
 			{
@@ -572,7 +572,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[DataMember]  
 		[DatabaseFieldSize(5)]
 		[DatabaseFieldMapping(DbField = "GUEVON")]
-		public System.String  ValidFrom 
+		public global::System.String  ValidFrom 
 		{
 			get
 			{
@@ -594,7 +594,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[DataMember]  
 		[DatabaseFieldSize(5)]
 		[DatabaseFieldMapping(DbField = "GUEBIS")]
-		public System.String  ValidTo 
+		public global::System.String  ValidTo 
 		{
 			get
 			{
@@ -615,7 +615,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "STAMM_IMAGES_ID")]
-		public System.Guid?  ImageID 
+		public global::System.Guid?  ImageID 
 		{
 			get
 			{
@@ -646,7 +646,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[DataMember]  
 		[DatabaseFieldSize(-1)]
 		[DatabaseFieldMapping(DbField = "FILEDATA")]
-		public System.Byte[]  FileData 
+		public global::System.Byte[]  FileData 
 		{
 			get
 			{
@@ -669,7 +669,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "FILEDATAKZ")]
-		public System.Int32?  FileDataStatus 
+		public global::System.Int32?  FileDataStatus 
 		{
 			get
 			{
@@ -690,7 +690,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "REC_DATE")]
-		public System.DateTime?  CreateDate 
+		public global::System.DateTime?  CreateDate 
 		{
 			get
 			{
@@ -711,7 +711,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "CHG_DATE")]
-		public System.DateTime?  ModifyDate 
+		public global::System.DateTime?  ModifyDate 
 		{
 			get
 			{
@@ -732,7 +732,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "REC_USER")]
-		public System.Guid?  Creator 
+		public global::System.Guid?  Creator 
 		{
 			get
 			{
@@ -753,7 +753,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "CHG_USER")]
-		public System.Guid?  Modifier 
+		public global::System.Guid?  Modifier 
 		{
 			get
 			{
@@ -774,7 +774,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		[DatabaseFieldMapping(DbField = "FLAGS")]
-		public System.Int32?  Flags 
+		public global::System.Int32?  Flags 
 		{
 			get
 			{
@@ -799,7 +799,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		/// </summary>
 		[DataMember]  
 		
-		public System.String  CreatorName 
+		public global::System.String  CreatorName 
 		{
 			get
 			{
@@ -820,7 +820,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		
 		[DataMember]  
 		
-		public System.String  ModifierName 
+		public global::System.String  ModifierName 
 		{
 			get
 			{

@@ -1,9 +1,9 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 {
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Persisted entity for one spreadsheet row of FO_EXCELFILES; property setters raise change

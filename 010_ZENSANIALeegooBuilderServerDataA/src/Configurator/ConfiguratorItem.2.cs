@@ -51,7 +51,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
       // it.
       if (_changeTracker == null) 
         return;
-      var lights = new System.Collections.Generic.List<string>();
+      var lights = new global::System.Collections.Generic.List<string>();
       foreach (var pair in ChangeTracker.OriginalValues)
       {
         if (pair.Value is IObjectWithChangeTracker)

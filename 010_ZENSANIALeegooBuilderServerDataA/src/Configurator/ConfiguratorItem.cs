@@ -17,7 +17,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
   {
     private IConfiguratorRepository configuratorRepository;
     [DatabaseFieldMappingAttribute(DbField = "FO_CONFIGURATORKP_ID", IsPrimaryKey = true)]
-    public System.Guid _ConfiguratorID;
+    public global::System.Guid _ConfiguratorID;
 
     [DatabaseFieldMapping(DbField = "KFID")]
     [DatabaseFieldSize(10)]

@@ -11,7 +11,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 	/// </summary>
 	[DataContract]
 	[DatabaseTableMapping("FO_LOOKUP")]
-	public class ConfiguratorLookup : IObjectWithChangeTracker, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
+	public class ConfiguratorLookup : IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
 	{
 		/// <summary>
 		/// Not a data member, so it is not serialized; after deserialization it stays null until
@@ -573,7 +573,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 
         #region INotifyPropertyChanged Members
 
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+        public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged
         {
             add
             {
@@ -584,7 +584,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
                 _propertyChanged -= value;
             }
         }
-        private event System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
+        private event global::System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 
         /// <summary>
         /// Raised when a property on this object has a new value.
@@ -596,7 +596,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
             if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted) ChangeTracker.State = ObjectState.Modified;
             if (_propertyChanged != null)
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -607,12 +607,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
         {
             if (_propertyChanged != null)
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
 
-        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
+        public event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging
         {
             add
             {
@@ -623,7 +623,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
                 _propertyChanging -= value;
             }
         }
-        private event System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
+        private event global::System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
 
         /// <summary>
         /// Raised when a property on this object is about to be changed.
@@ -632,7 +632,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
         {
             if ((_propertyChanging != null))
             {
-                _propertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
+                _propertyChanging(this, new global::System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
         }
 

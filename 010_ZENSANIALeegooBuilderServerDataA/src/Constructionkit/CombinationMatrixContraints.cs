@@ -3,14 +3,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 
-    using System.Collections.Generic;
-    using System.Linq;
-    using System.Runtime.Serialization;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// The CombinationMatrixContraint statndlone collection 
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     [DataContract]
     public class CombinationMatrixContraints : List<CombinationMatrixConstraint> 
     {
@@ -72,7 +72,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
             }
         }
 
-        public CombinationMatrixConstraint this [System.Guid ckItemId] {
+        public CombinationMatrixConstraint this [global::System.Guid ckItemId] {
             get
             {
                 if (Items == null)

@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         private IConstructionKitCustomDefinitionsRepository constructionKitCustomDefinitionsRepository;
 
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTEN_CUSTOMDEFINITION_ID", IsPrimaryKey = true)]
-        public System.Guid _ConstructionKitCustomDefinitionID;
+        public global::System.Guid _ConstructionKitCustomDefinitionID;
 
         [DatabaseFieldMapping(DbField = "FIELDNAME")]
         [DatabaseFieldSize(50)]
@@ -131,7 +131,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTEN_CUSTOMDEFINITION_ID", IsPrimaryKey = true)]
-        public System.Guid ConstructionKitCustomDefinitionID
+        public global::System.Guid ConstructionKitCustomDefinitionID
         {
             get => _ConstructionKitCustomDefinitionID;
             set

@@ -4,7 +4,7 @@ using System;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {
-    [System.Runtime.Serialization.DataContract]
+    [global::System.Runtime.Serialization.DataContract]
     public class FilterConstructionKitHeaderBase : FilterQuery
     {
         /// <summary>
@@ -14,14 +14,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         {
             this.OrderBy = $"{DataProvider.MainTableNameAlias}.NAME";
         }
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         public string Language { get; set; }
     }
 
-    [System.Runtime.Serialization.DataContract]
+    [global::System.Runtime.Serialization.DataContract]
     public class FilterConstructionKitHeader : FilterConstructionKitHeaderBase
     {
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         [CustomFilterQueryClauseAttribute(UseNullValue = false, MethodGetWhere = nameof(FilterConstructionKitHeader.GetOwnEmptyWhereClause), LogicalOperator = LogicalOperatorType.And)]
         public bool OwnEmpty { get; set; }
         /// <summary>
@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// <summary>
         /// Compared with equality against the TYP column; null leaves the type unfiltered.
         /// </summary>
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         [FilterQueryClauseAttribute(DbField = "TYP", DbTable = DataProvider.MainTableNameAlias, EqualityOperator = EqualityOperatorType.Equal, LogicalOperator = LogicalOperatorType.And)]
         public int? TypeOfMasterStructure { get; set; }
 
@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// UseNullValue is true here, unlike OwnEmpty, but the method still adds no clause while
         /// the value is null.
         /// </summary>
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         [CustomFilterQueryClauseAttribute(UseNullValue = true, MethodGetWhere = nameof(FilterConstructionKitHeader.GetBusinessFieldOfRootElementProductGroupWhereClause), LogicalOperator = LogicalOperatorType.And)]
         public int? BusinessFieldOfRootElementProductGroup { get; set; }
         public CustomWhereClause GetBusinessFieldOfRootElementProductGroupWhereClause()

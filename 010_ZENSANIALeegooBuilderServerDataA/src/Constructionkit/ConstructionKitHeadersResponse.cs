@@ -4,7 +4,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Generated;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {
-    [System.Runtime.Serialization.DataContract]
+    [global::System.Runtime.Serialization.DataContract]
     public class ConstructionKitHeadersResponse : CoreResponse<ConstructionKitHeaders>
     {
         /// <summary>

@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Linq;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Linq;
+    using global::System.Runtime.Serialization;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
@@ -21,26 +21,26 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         #region Properties
 
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTEN_ID", IsPrimaryKey = true)]
-        public System.Guid _MasterStructureItemID;
+        public global::System.Guid _MasterStructureItemID;
         [DatabaseFieldMapping(DbField = "BGRNR")]
         [DatabaseFieldSize(25)]
         public string _CatalogueID;
         [DatabaseFieldMapping(DbField = "POSI")]
         public Nullable<int> _SequentialNumber;
         [DatabaseFieldMapping(DbField = "PAREN")]
-        public Nullable<System.Guid> _ParentItemID;
+        public Nullable<global::System.Guid> _ParentItemID;
         [DatabaseFieldMapping(DbField = "ALTERN")]
-        public Nullable<System.Guid> _AlternativeItemID;
+        public Nullable<global::System.Guid> _AlternativeItemID;
         [DatabaseFieldMapping(DbField = "MENGE")]
         public Nullable<double> _Quantity;
         [DatabaseFieldMapping(DbField = "STAMM_BASE_ID")]
-        public Nullable<System.Guid> _InternalElementID;
+        public Nullable<global::System.Guid> _InternalElementID;
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTENKP_ID")]
-        public Nullable<System.Guid> _MasterStructureID;
+        public Nullable<global::System.Guid> _MasterStructureID;
         [DatabaseFieldMapping(DbField = "GUEVON")]
-        public Nullable<System.DateTime> _DateValidFrom;
+        public Nullable<global::System.DateTime> _DateValidFrom;
         [DatabaseFieldMapping(DbField = "GUEBIS")]
-        public Nullable<System.DateTime> _DateValidTo;
+        public Nullable<global::System.DateTime> _DateValidTo;
         [DatabaseFieldMapping(DbField = "ALWAYS")]
         public Nullable<int> _IsAlwaysSelected;
         [DatabaseFieldMapping(DbField = "CONFIR_")]
@@ -62,13 +62,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         [DatabaseFieldSize(10)]
         public string _LFDNR;
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public Nullable<System.DateTime> _CreateDate;
+        public Nullable<global::System.DateTime> _CreateDate;
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public Nullable<System.DateTime> _ModifyDate;
+        public Nullable<global::System.DateTime> _ModifyDate;
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public Nullable<System.Guid> _Creator;
+        public Nullable<global::System.Guid> _Creator;
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public Nullable<System.Guid> _Modifier;
+        public Nullable<global::System.Guid> _Modifier;
         [DatabaseFieldMapping(DbField = "STATUS")]
         [DatabaseFieldSize(1)]
         public string _Status;
@@ -451,7 +451,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTEN_ID", IsPrimaryKey = true)]
-        public System.Guid MasterStructureItemID
+        public global::System.Guid MasterStructureItemID
         {
             get { return _MasterStructureItemID; }
             set
@@ -514,7 +514,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "PAREN")]
-        public Nullable<System.Guid> ParentItemID
+        public Nullable<global::System.Guid> ParentItemID
         {
             get { return _ParentItemID; }
             set
@@ -531,7 +531,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "ALTERN")]
-        public Nullable<System.Guid> AlternativeItemID
+        public Nullable<global::System.Guid> AlternativeItemID
         {
             get { return _AlternativeItemID; }
             set
@@ -573,7 +573,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "STAMM_BASE_ID")]
-        public Nullable<System.Guid> InternalElementID
+        public Nullable<global::System.Guid> InternalElementID
         {
             get { return _InternalElementID; }
             set
@@ -597,7 +597,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "STAMM_BAUKASTENKP_ID")]
-        public Nullable<System.Guid> MasterStructureID
+        public Nullable<global::System.Guid> MasterStructureID
         {
             get { return _MasterStructureID; }
             set
@@ -620,7 +620,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "GUEVON")]
-        public Nullable<System.DateTime> DateValidFrom
+        public Nullable<global::System.DateTime> DateValidFrom
         {
             get { return _DateValidFrom; }
             set
@@ -637,7 +637,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "GUEBIS")]
-        public Nullable<System.DateTime> DateValidTo
+        public Nullable<global::System.DateTime> DateValidTo
         {
             get { return _DateValidTo; }
             set
@@ -825,7 +825,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public Nullable<System.DateTime> CreateDate
+        public Nullable<global::System.DateTime> CreateDate
         {
             get { return _CreateDate; }
             set
@@ -842,7 +842,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public Nullable<System.DateTime> ModifyDate
+        public Nullable<global::System.DateTime> ModifyDate
         {
             get { return _ModifyDate; }
             set
@@ -859,7 +859,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public Nullable<System.Guid> Creator
+        public Nullable<global::System.Guid> Creator
         {
             get { return _Creator; }
             set
@@ -876,7 +876,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public Nullable<System.Guid> Modifier
+        public Nullable<global::System.Guid> Modifier
         {
             get { return _Modifier; }
             set

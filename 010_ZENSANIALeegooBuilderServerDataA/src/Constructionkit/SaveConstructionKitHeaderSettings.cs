@@ -5,12 +5,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
     /// <summary>
     /// Both ids are nullable, so a save may give either root element id, both or neither.
     /// </summary>
-    [System.Runtime.Serialization.DataContract]
+    [global::System.Runtime.Serialization.DataContract]
     public class SaveConstructionKitHeaderSettings
     {
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         public Guid? NewRootInternalElementID { get; set; }
-        [System.Runtime.Serialization.DataMember]
+        [global::System.Runtime.Serialization.DataMember]
         public Guid? OldRootInternalElementID { get; set; }
     }
 }

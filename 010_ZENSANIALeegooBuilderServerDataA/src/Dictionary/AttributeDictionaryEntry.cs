@@ -70,7 +70,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
                 SendPropertyChanging(nameof(AttributeDefitionDictionaryID));
                 if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
                 {
-                    throw new System.InvalidOperationException($"The property '{nameof(AttributeDefitionDictionaryID)}' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.") ;
+                    throw new global::System.InvalidOperationException($"The property '{nameof(AttributeDefitionDictionaryID)}' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.") ;
                 }
                 _AttributeDefitionDictionaryID = value;
                 SendPropertyChanged(nameof(AttributeDefitionDictionaryID));
@@ -483,7 +483,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
             // This caters for entity framework change tracking
             if (_changeTracker != null)
             {
-                var deleteList = new System.Collections.Generic.List<string>();
+                var deleteList = new global::System.Collections.Generic.List<string>();
                 foreach (var originalValue in ChangeTracker.OriginalValues)
                 {
                     if (originalValue.Value is IObjectWithChangeTracker)

@@ -65,7 +65,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
                 SendPropertyChanging(nameof(AttributeRangeValueDictionaryID));
                 if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
                 {
-                    throw new System.InvalidOperationException($"The property '{nameof(AttributeRangeValueDictionaryID)}' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.") ;
+                    throw new global::System.InvalidOperationException($"The property '{nameof(AttributeRangeValueDictionaryID)}' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.") ;
                 }
                 _AttributeRangeValueDictionaryID = value;
                 SendPropertyChanged(nameof(AttributeRangeValueDictionaryID));
@@ -474,7 +474,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
             // This caters for entity framework change tracking
             if (_changeTracker != null)
             {
-                var deleteList = new System.Collections.Generic.List<string>();
+                var deleteList = new global::System.Collections.Generic.List<string>();
                 foreach (var originalValue in ChangeTracker.OriginalValues)
                 {
                     if (originalValue.Value is IObjectWithChangeTracker)

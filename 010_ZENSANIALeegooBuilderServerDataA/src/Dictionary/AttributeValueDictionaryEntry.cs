@@ -28,9 +28,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		/// bypassing the setters and therefore change tracking.
 		/// </summary>
 		[DatabaseFieldMapping(DbField = @"STAMM_ATTRVALDICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid _AttributeValueDictionaryID;
+		public global::System.Guid _AttributeValueDictionaryID;
 		[DatabaseFieldMapping(DbField = @"STAMM_ATTRVAL_ID")]
-		public System.Guid? _LocalAttributeValueID = default(System.Guid?);
+		public global::System.Guid? _LocalAttributeValueID = default(global::System.Guid?);
 		[DatabaseFieldMapping(DbField = @"SPRACHE")]
 		[DatabaseFieldSize(15)]
 		public string _Language;
@@ -38,13 +38,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		[DatabaseFieldSize(255)]
 		public string _Description;
 		[DatabaseFieldMapping(DbField = @"REC_DATE")]
-		public System.DateTime? _CreateDate = default(System.DateTime? );
+		public global::System.DateTime? _CreateDate = default(global::System.DateTime? );
 		[DatabaseFieldMapping(DbField = @"CHG_DATE")]
-		public System.DateTime? _ModifyDate = default(System.DateTime? );
+		public global::System.DateTime? _ModifyDate = default(global::System.DateTime? );
 		[DatabaseFieldMapping(DbField = @"REC_USER")]
-		public System.Guid? _Creator = default(System.Guid?);
+		public global::System.Guid? _Creator = default(global::System.Guid?);
 		[DatabaseFieldMapping(DbField = @"CHG_USER")]
-		public System.Guid? _Modifier = default(System.Guid?);
+		public global::System.Guid? _Modifier = default(global::System.Guid?);
 		/// <summary>
 		/// Not mapped to a column; it travels with the record but is never stored.
 		/// </summary>
@@ -63,7 +63,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"STAMM_ATTRVALDICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid AttributeValueDictionaryID
+		public global::System.Guid AttributeValueDictionaryID
 		{
 			get
 			{
@@ -91,7 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"STAMM_ATTRVAL_ID")]
-		public System.Guid? LocalAttributeValueID
+		public global::System.Guid? LocalAttributeValueID
 		{
 			get
 			{
@@ -170,7 +170,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"REC_DATE")]
-		public System.DateTime? CreateDate
+		public global::System.DateTime? CreateDate
 		{
 			get
 			{
@@ -191,7 +191,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"CHG_DATE")]
-		public System.DateTime? ModifyDate
+		public global::System.DateTime? ModifyDate
 		{
 			get
 			{
@@ -212,7 +212,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"REC_USER")]
-		public System.Guid? Creator
+		public global::System.Guid? Creator
 		{
 			get
 			{
@@ -233,7 +233,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"CHG_USER")]
-		public System.Guid? Modifier
+		public global::System.Guid? Modifier
 		{
 			get
 			{
@@ -317,7 +317,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 						}
 						else
 						{
-							this.LocalAttributeValueID = default(System.Guid?);
+							this.LocalAttributeValueID = default(global::System.Guid?);
 						}
 						if (this.ChangeTracker.ChangeTrackingEnabled)
 						{

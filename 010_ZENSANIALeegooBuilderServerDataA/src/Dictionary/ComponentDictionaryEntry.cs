@@ -23,9 +23,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		private IComponentDictionaryRepository componentDictionaryRepository;
 
 		[DatabaseFieldMapping(DbField = @"KONFIG_DICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid _ComponentDescriptionID;
+		public global::System.Guid _ComponentDescriptionID;
 		[DatabaseFieldMapping(DbField = @"KONFIG_BASE_ID")]
-		public System.Guid? _ComponentID = default(System.Guid?);
+		public global::System.Guid? _ComponentID = default(global::System.Guid?);
 		[DatabaseFieldMapping(DbField = @"SPRACHE")]
 		[DatabaseFieldSize(15)]
 		public string _Language;
@@ -33,13 +33,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		[DatabaseFieldSize(255)]
 		public string _Description;
 		[DatabaseFieldMapping(DbField = @"REC_DATE")]
-		public System.DateTime? _CreateDate = default(System.DateTime? );
+		public global::System.DateTime? _CreateDate = default(global::System.DateTime? );
 		[DatabaseFieldMapping(DbField = @"CHG_DATE")]
-		public System.DateTime? _ModifyDate = default(System.DateTime? );
+		public global::System.DateTime? _ModifyDate = default(global::System.DateTime? );
 		[DatabaseFieldMapping(DbField = @"REC_USER")]
-		public System.Guid? _Creator = default(System.Guid?);
+		public global::System.Guid? _Creator = default(global::System.Guid?);
 		[DatabaseFieldMapping(DbField = @"CHG_USER")]
-		public System.Guid? _Modifier = default(System.Guid?);
+		public global::System.Guid? _Modifier = default(global::System.Guid?);
 		[DatabaseFieldMapping(DbField = @"LFDNR")]
 		[DatabaseFieldSize(10)]
 		public string _LFDNR;
@@ -52,7 +52,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		/// An alias of Creator for the ICreatorModifier contract, so it goes through the same
 		/// change tracking.
 		/// </summary>
-		public System.Guid? CreatorID
+		public global::System.Guid? CreatorID
 		{
 			get
 			{
@@ -67,7 +67,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		/// <summary>
 		/// An alias of Modifier, with the same tracking as that property.
 		/// </summary>
-		public System.Guid? ModifierID
+		public global::System.Guid? ModifierID
 		{
 			get
 			{
@@ -92,7 +92,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"KONFIG_DICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid ComponentDescriptionID
+		public global::System.Guid ComponentDescriptionID
 		{
 			get
 			{
@@ -120,7 +120,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"KONFIG_BASE_ID")]
-		public System.Guid? ComponentID
+		public global::System.Guid? ComponentID
 		{
 			get
 			{
@@ -198,7 +198,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"REC_DATE")]
-		public System.DateTime? CreateDate
+		public global::System.DateTime? CreateDate
 		{
 			get
 			{
@@ -219,7 +219,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"CHG_DATE")]
-		public System.DateTime? ModifyDate
+		public global::System.DateTime? ModifyDate
 		{
 			get
 			{
@@ -240,7 +240,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"REC_USER")]
-		public System.Guid? Creator
+		public global::System.Guid? Creator
 		{
 			get
 			{
@@ -261,7 +261,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		[DataMember]
 		[DatabaseFieldMapping(DbField = @"CHG_USER")]
-		public System.Guid? Modifier
+		public global::System.Guid? Modifier
 		{
 			get
 			{
@@ -367,7 +367,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 						}
 						else
 						{
-							this.ComponentID = default(System.Guid?);
+							this.ComponentID = default(global::System.Guid?);
 						}
 						if (this.ChangeTracker.ChangeTrackingEnabled)
 						{

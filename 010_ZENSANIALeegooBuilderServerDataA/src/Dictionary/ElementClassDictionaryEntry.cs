@@ -296,7 +296,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		#region Navigation Properties		
 		
 		private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses.ElementClassItem _ElementClassItem;
-      [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
+      [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
 		public virtual ElementClassItem ElementClassItem
       {
           get

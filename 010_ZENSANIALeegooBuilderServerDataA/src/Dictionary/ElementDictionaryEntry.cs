@@ -293,7 +293,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		#region Navigation Properties		
 		
 		private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element _Element;
-      [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
+      [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
 		public virtual Element Element
       {
           get

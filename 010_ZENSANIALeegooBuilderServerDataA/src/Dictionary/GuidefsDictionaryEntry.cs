@@ -44,12 +44,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		/// field directly bypasses notification, the key guard and change tracking.
 		/// </summary>
 		[DatabaseFieldMapping(DbField = "FO_GUIDEFSDICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid _ConfiguratorGUIDefinitionDictionaryID;
+		public global::System.Guid _ConfiguratorGUIDefinitionDictionaryID;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "FO_GUIDEFSDICTIONARY_ID", IsPrimaryKey = true)]
-		public System.Guid ConfiguratorGUIDefinitionDictionaryID 
+		public global::System.Guid ConfiguratorGUIDefinitionDictionaryID 
 		{
             get {
 				return _ConfiguratorGUIDefinitionDictionaryID;
@@ -72,12 +72,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
         }
 
 		[DatabaseFieldMapping(DbField = "FO_GUIDEFS_ID")]
-		public System.Nullable<System.Guid> _ConfiguratorGUIDefinitionID;
+		public global::System.Nullable<global::System.Guid> _ConfiguratorGUIDefinitionID;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "FO_GUIDEFS_ID")]
-		public System.Nullable<System.Guid> ConfiguratorGUIDefinitionID 
+		public global::System.Nullable<global::System.Guid> ConfiguratorGUIDefinitionID 
 		{
             get {
 				return _ConfiguratorGUIDefinitionID;
@@ -163,12 +163,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		}
 
 		[DatabaseFieldMapping(DbField = "REC_DATE")]
-		public System.Nullable<System.DateTime> _CreateDate;
+		public global::System.Nullable<global::System.DateTime> _CreateDate;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "REC_DATE")]
-		public System.Nullable<System.DateTime> CreateDate 
+		public global::System.Nullable<global::System.DateTime> CreateDate 
 		{
             get {
 				return _CreateDate;
@@ -187,12 +187,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		}
 
 		[DatabaseFieldMapping(DbField = "CHG_DATE")]
-		public System.Nullable<System.DateTime> _ModifyDate;
+		public global::System.Nullable<global::System.DateTime> _ModifyDate;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "CHG_DATE")]
-		public System.Nullable<System.DateTime> ModifyDate 
+		public global::System.Nullable<global::System.DateTime> ModifyDate 
 		{
             get {
 				return _ModifyDate;
@@ -211,12 +211,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		}
 
 		[DatabaseFieldMapping(DbField = "REC_USER")]
-		public System.Nullable<System.Guid> _Creator;
+		public global::System.Nullable<global::System.Guid> _Creator;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "REC_USER")]
-		public System.Nullable<System.Guid> Creator 
+		public global::System.Nullable<global::System.Guid> Creator 
 		{
             get {
 				return _Creator;
@@ -235,12 +235,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		}
 
 		[DatabaseFieldMapping(DbField = "CHG_USER")]
-		public System.Nullable<System.Guid> _Modifier;
+		public global::System.Nullable<global::System.Guid> _Modifier;
 
         
         [DataMember]
 		[DatabaseFieldMapping(DbField = "CHG_USER")]
-		public System.Nullable<System.Guid> Modifier 
+		public global::System.Nullable<global::System.Guid> Modifier 
 		{
             get {
 				return _Modifier;

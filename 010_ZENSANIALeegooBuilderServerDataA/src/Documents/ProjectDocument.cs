@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents {
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Files;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Diagnostics.CodeAnalysis;
-    using System.Runtime.CompilerServices;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Diagnostics.CodeAnalysis;
+    using global::System.Runtime.CompilerServices;
+    using global::System.Runtime.Serialization;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     
     
@@ -227,7 +227,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents {
                     // changing it on a tracked stored row would lose the row's identity, so the
                     // setter throws.
                     if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
-                        throw new System.InvalidOperationException("The property 'ProjectTextID' is part of the object\'s key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+                        throw new global::System.InvalidOperationException("The property 'ProjectTextID' is part of the object\'s key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
                     this._ProjectTextID = value;
                     this.SendPropertyChanged("ProjectTextID");
                 }

@@ -316,7 +316,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
             // Original values that are tracked objects are removed before serializing, so only
             // plain values travel with the record. The removals are collected first because the
             // dictionary cannot be changed while it is enumerated.
-            var originalBusinessObjectProperties = new System.Collections.Generic.List<string>();
+            var originalBusinessObjectProperties = new global::System.Collections.Generic.List<string>();
             foreach (var originalValue in ChangeTracker.OriginalValues)
                 { if (originalValue.Value is IObjectWithChangeTracker) { originalBusinessObjectProperties.Add(originalValue.Key); } }
             originalBusinessObjectProperties.ForEach(x => ChangeTracker.OriginalValues.Remove(x));
@@ -389,11 +389,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
         {
         }
         
-        public TextModule(System.Collections.Generic.List<TextModulItem> list) : base(list)
+        public TextModule(global::System.Collections.Generic.List<TextModulItem> list) : base(list)
         {
         }
         
-        public TextModule(System.Collections.Generic.IEnumerable<TextModulItem> collection) : base(collection)
+        public TextModule(global::System.Collections.Generic.IEnumerable<TextModulItem> collection) : base(collection)
         {
         }
         #endregion
@@ -409,11 +409,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
         {
         }
         
-        public TextModuleInfo(System.Collections.Generic.List<TextModulItemInfo> list) : base(list)
+        public TextModuleInfo(global::System.Collections.Generic.List<TextModulItemInfo> list) : base(list)
         {
         }
         
-        public TextModuleInfo(System.Collections.Generic.IEnumerable<TextModulItemInfo> collection) : base(collection)
+        public TextModuleInfo(global::System.Collections.Generic.IEnumerable<TextModulItemInfo> collection) : base(collection)
         {
         }
         #endregion

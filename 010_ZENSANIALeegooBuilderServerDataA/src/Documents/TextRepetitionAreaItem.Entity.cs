@@ -12,7 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 
     // Serialized by DataContractSerializer, so only members marked DataMember cross the wire. The
     // public underscore fields and RepresentationFlags are not marked and are not transferred.
-    [System.Runtime.Serialization.DataContractAttribute]
+    [global::System.Runtime.Serialization.DataContractAttribute]
 
     #endregion
 
@@ -28,7 +28,7 @@ public partial class TextRepetitionAreaItem
         /// recorded.
         /// </summary>
         [DatabaseFieldMapping(DbField = "STAMM_DGTEXTWDH_ID", IsPrimaryKey = true)]
-        public System.Guid _TextRepetitionTypeID;
+        public global::System.Guid _TextRepetitionTypeID;
         /// <summary>
         /// Nullable int columns map to int?. A missing value in the row stays null rather than
         /// becoming 0.
@@ -121,9 +121,9 @@ public partial class TextRepetitionAreaItem
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
         public global::System.DateTime? _ModifyDate;
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Guid? _Creator;
+        public global::System.Guid? _Creator;
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Guid? _Modifier;
+        public global::System.Guid? _Modifier;
         [DatabaseFieldMapping(DbField = "KOMMENTAR"), DatabaseFieldSizeAttribute(-1)]
         public byte[] _Comment;
         [DatabaseFieldMapping(DbField = "COMPRESSED")]
@@ -241,7 +241,7 @@ public partial class TextRepetitionAreaItem
         #endregion
 
         [DatabaseFieldMapping(DbField = "STAMM_DGTEXTWDH_ID", IsPrimaryKey = true)]
-        public System.Guid TextRepetitionTypeID
+        public global::System.Guid TextRepetitionTypeID
         {
             get
             {
@@ -262,7 +262,7 @@ public partial class TextRepetitionAreaItem
                     {
                         // Once tracking is on, the key may change only while the object is in the
                         // Added state. Loaded or modified rows keep their key.
-                        throw new System.InvalidOperationException("The property \'TextRepetitionTypeID\' is part of the object\'s key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+                        throw new global::System.InvalidOperationException("The property \'TextRepetitionTypeID\' is part of the object\'s key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
                     }
                     // Unlike the other setters, the key setter does not record an original value.
                     // The old key is not kept for the change set.
@@ -1220,7 +1220,7 @@ public partial class TextRepetitionAreaItem
 
         #endregion
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Guid? Creator
+        public global::System.Guid? Creator
         {
             get
             {
@@ -1244,7 +1244,7 @@ public partial class TextRepetitionAreaItem
 
         #endregion
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Guid? Modifier
+        public global::System.Guid? Modifier
         {
             get
             {

@@ -5,17 +5,17 @@ using System.ComponentModel;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
 {
-    using System;
-    using System.Xml.Serialization;
-    using System.Runtime.Serialization;
-    using System.ComponentModel;
+    using global::System;
+    using global::System.Xml.Serialization;
+    using global::System.Runtime.Serialization;
+    using global::System.ComponentModel;
     
     
     /// <summary>
     /// Paging variant of FilterElement; the page number and page size travel with the filter over
     /// the data contract.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementPagination : ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.FilterElement {
         
         private long PageNumberField;
@@ -29,7 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             this.NotCheckMaxRowNumber = true;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long PageNumber {
             get {
                 return this.PageNumberField;
@@ -39,7 +39,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             }
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long RowsPerPage {
             get {
                 return this.RowsPerPageField;
@@ -57,12 +57,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Base for element-info filters; adds the language that the description and dictionary lookups
     /// filter on.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoBase : FilterQuery {
         
         private string LanguageField;
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string Language {
             get {
                 return this.LanguageField;
@@ -99,7 +99,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Adds the filters that restrict elements to the caller's own business field, department or
     /// product group.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoBaseAwareUserRights : FilterElementInfoBase, IAwareUserRightsFilterElementBase {
         
         private int? _OwnBusinessField;
@@ -108,7 +108,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
         
         private int? _OwnBusinessFieldOfProductGroup;
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=false, MethodGetWhere="GetOwnEmptyWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public bool OwnEmpty {
             get;
@@ -129,12 +129,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
                 cwc.ParamsName = new string[] {
                         "STAMM_BASE_ID"};
                 cwc.ParamsValue = new object[] {
-                        System.Guid.NewGuid()};
+                        global::System.Guid.NewGuid()};
             }
             return cwc;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [FilterQueryClause(DbField="BUSIFIELD", DbTable="_main", EqualityOperator=EqualityOperatorType.Equal, LogicalOperator=LogicalOperatorType.And)]
         public int? OwnBusinessField {
             get {
@@ -150,7 +150,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
         /// DbTable is empty here, unlike BUSIFIELD, so the column is emitted without the _main
         /// qualifier.
         /// </summary>
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [FilterQueryClause(DbField="DEPARTMENT", DbTable="", EqualityOperator=EqualityOperatorType.Equal, LogicalOperator=LogicalOperatorType.And)]
         public int? OwnDepartment {
             get {
@@ -162,7 +162,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             }
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetProductGroupIDWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public int? OwnBusinessFieldOfProductGroup {
             get {
@@ -201,7 +201,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Lists elements that are not the root of a construction kit, by default unpriced and without
     /// a general lock.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoWhereNotPricedAndNotMasterStructure : FilterElementInfoBaseAwareUserRights {
         
         private global::System.Nullable<bool> _IsPricedItem;
@@ -218,9 +218,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             this.WithGeneralLock = false;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetInternalElementIDWhereClause", LogicalOperator=LogicalOperatorType.And)]
-        public global::System.Nullable<System.Guid> InternalElementID {
+        public global::System.Nullable<global::System.Guid> InternalElementID {
             get;
             set;
         }
@@ -250,7 +250,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             return cwc;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetIsPricedItemWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> IsPricedItem {
             get {
@@ -288,7 +288,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             return res;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetWithGeneralLockWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> WithGeneralLock {
             get {
@@ -332,7 +332,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Same as the master-structure filter, but only roots of kits whose header type is not 4 are
     /// excluded.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoWhereNotPricedAndNotMainMasterStructure : FilterElementInfoBaseAwareUserRights {
         
         private global::System.Nullable<bool> _IsPricedItem;
@@ -345,9 +345,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             this.WithGeneralLock = false;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetInternalElementIDWhereClause", LogicalOperator=LogicalOperatorType.And)]
-        public global::System.Nullable<System.Guid> InternalElementID {
+        public global::System.Nullable<global::System.Guid> InternalElementID {
             get;
             set;
         }
@@ -372,7 +372,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             return cwc;
         }
 
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetIsPricedItemWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> IsPricedItem {
             get {
@@ -403,7 +403,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             return res;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetWithGeneralLockWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> WithGeneralLock {
             get {
@@ -441,7 +441,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Differs from the sibling filters in leaving out the kit-root exclusion and the isNULL
     /// wrapping of GEPREIST.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoWhereNotPricedAndNotLocked : FilterElementInfoBaseAwareUserRights {
         
         private global::System.Nullable<bool> _IsPricedItem;
@@ -454,7 +454,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             this.WithGeneralLock = false;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetIsPricedItemWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> IsPricedItem {
             get {
@@ -487,7 +487,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             return res;
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetWithGeneralLockWhereClause", LogicalOperator=LogicalOperatorType.And)]
         public global::System.Nullable<bool> WithGeneralLock {
             get {
@@ -525,16 +525,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// Lists elements by their ALTERNATIVEREF link, either the master elements or the alternatives
     /// of one master.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoWhereMasterElements : FilterElementInfoBase {
         
         public FilterElementInfoWhereMasterElements() {
             this.OrderBy = "MATNR";
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(UseNullValue=true, MethodGetWhere="GetMasterElementsWhereClause", LogicalOperator=LogicalOperatorType.And)]
-        public global::System.Nullable<System.Guid> ElementMasterID {
+        public global::System.Nullable<global::System.Guid> ElementMasterID {
             get;
             set;
         }
@@ -567,7 +567,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     /// <summary>
     /// Searches elements by a substring of their dictionary text in the filter's language.
     /// </summary>
-    [System.Runtime.Serialization.DataContractAttribute()]
+    [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfo : FilterElementInfoBaseAwareUserRights {
         
         private string _Description;
@@ -576,7 +576,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             this.OrderBy = "MATNR";
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
         [CustomFilterQueryClause(MethodGetWhere="GetDescriptionWhereClause", Order=1)]
         public string Description {
             get {

@@ -1,11 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
-    using System;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
-    using System.Collections;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
+    using global::System.Collections;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
@@ -48,7 +48,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
 		public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-		public System.Collections.IEnumerable GetErrors (String propertyName)
+		public global::System.Collections.IEnumerable GetErrors (String propertyName)
 		{
 		    return null;
 		}

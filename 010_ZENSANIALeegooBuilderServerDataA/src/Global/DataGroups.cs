@@ -12,11 +12,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 			: base()
 		{
 		}
-		public DataGroups(System.Collections.Generic.List<DataGroupItem> list)
+		public DataGroups(global::System.Collections.Generic.List<DataGroupItem> list)
 			: base(list)
 		{
 		}
-		public DataGroups(System.Collections.Generic.IEnumerable<DataGroupItem> collection)
+		public DataGroups(global::System.Collections.Generic.IEnumerable<DataGroupItem> collection)
 			: base(collection)
 		{
 		}

@@ -80,7 +80,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// directly skips the key guard, original-value recording and notifications.
         /// </summary>
         [DatabaseFieldMapping(DbField = "SYS_CODES_MAPPING_ID", IsPrimaryKey = true)]
-        public System.Guid _MappingDatagroupID;
+        public global::System.Guid _MappingDatagroupID;
 
         [DatabaseFieldMapping(DbField = "SYS_DATAGROUP_ID")]
         [DataMember()]
@@ -119,7 +119,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "SYS_DATAGROUP_ID")]
-        public System.Guid _DataGroupID;
+        public global::System.Guid _DataGroupID;
 
         [DatabaseFieldMapping(DbField = "DATAGROUP")]
         [DatabaseFieldSize(255)]
@@ -165,7 +165,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "LFD")]
-        public System.Nullable<int> _Code;
+        public global::System.Nullable<int> _Code;
 
         /// <summary>
         /// Same ID and navigation coupling as DataGroupID, but against DataGroupItemRef.
@@ -201,7 +201,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "REF_DATAGROUP_ID")]
-        public System.Guid _RefDataGroupID;
+        public global::System.Guid _RefDataGroupID;
 
         [DatabaseFieldMapping(DbField = "REF_DATAGROUP")]
         [DatabaseFieldSize(255)]
@@ -247,7 +247,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "REF_LFD")]
-        public System.Nullable<int> _RefCode;
+        public global::System.Nullable<int> _RefCode;
 
         [DatabaseFieldMapping(DbField = "REC_DATE")]
         [DataMember()]
@@ -269,7 +269,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.Nullable<global::System.DateTime> _CreateDate;
+        public global::System.Nullable<global::System.DateTime> _CreateDate;
 
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
         [DataMember()]
@@ -291,7 +291,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.Nullable<global::System.DateTime> _ModifyDate;
+        public global::System.Nullable<global::System.DateTime> _ModifyDate;
 
         [DatabaseFieldMapping(DbField = "REC_USER")]
         [DataMember()]
@@ -313,7 +313,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Nullable<global::System.Guid> _Creator;
+        public global::System.Nullable<global::System.Guid> _Creator;
 
         [DatabaseFieldMapping(DbField = "CHG_USER")]
         [DataMember()]
@@ -335,7 +335,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             }
         }
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Nullable<global::System.Guid> _Modifier;
+        public global::System.Nullable<global::System.Guid> _Modifier;
 
         /// <summary>
         /// Not mapped to a column; it is serialized for display, yet still recorded as an original

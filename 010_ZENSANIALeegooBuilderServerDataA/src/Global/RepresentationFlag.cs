@@ -8,12 +8,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
     /// </summary>
     public class RepresentationFlag
     {
-        public System.Guid KONFIG_BASE_ID;
+        public global::System.Guid KONFIG_BASE_ID;
 
         /// <summary>
         /// Null means no flag is set.
         /// </summary>
-        public System.Nullable<bool> PrintComponentFlag;
+        public global::System.Nullable<bool> PrintComponentFlag;
     }
 
 }

@@ -574,7 +574,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// <summary>
         /// Event to send when a property is changed.
         /// </summary>
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// Method to raise the PropertyChanged event
@@ -592,7 +592,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
             if ((this.PropertyChanged != null))
             {
-                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                this.PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -600,7 +600,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         {
             if ((this.PropertyChanged != null))
             {
-                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                this.PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
         #endregion
@@ -610,7 +610,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// <summary>
         /// Event to send when a property is changing.
         /// </summary>
-        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+        public event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
         /// <summary>
         /// Method to raise the PropertyChanging event
@@ -620,7 +620,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         {
             if ((this.PropertyChanging != null))
             {
-                this.PropertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
+                this.PropertyChanging(this, new global::System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
         }
         #endregion

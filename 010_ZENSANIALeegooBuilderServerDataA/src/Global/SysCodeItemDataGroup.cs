@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
     {
         #region INotifyDataErrorInfo Members
 
-        public event EventHandler<System.ComponentModel.DataErrorsChangedEventArgs> ErrorsChanged;
+        public event EventHandler<global::System.ComponentModel.DataErrorsChangedEventArgs> ErrorsChanged;
 
         /// <summary>
         /// Validation is not implemented here: this always reports no errors, and ErrorsChanged is
@@ -127,14 +127,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// <summary>
         /// Event to send when a property is changed.
         /// </summary>
-        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged
+        event global::System.ComponentModel.PropertyChangedEventHandler global::System.ComponentModel.INotifyPropertyChanged.PropertyChanged
         {
             // The events are implemented explicitly, so callers must cast to the interface to
             // subscribe.
             add { _propertyChanged += value; }
             remove { _propertyChanged -= value; }
         }
-        event System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
+        event global::System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 
         /// <summary>
         /// Method to raise the PropertyChanged event
@@ -150,7 +150,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
             if ((_propertyChanged != null))
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -158,7 +158,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         {
             if ((_propertyChanged != null))
             {
-                _propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                _propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
         #endregion
@@ -189,12 +189,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// <summary>
         /// Event to send when a property is changing.
         /// </summary>
-        event System.ComponentModel.PropertyChangingEventHandler System.ComponentModel.INotifyPropertyChanging.PropertyChanging
+        event global::System.ComponentModel.PropertyChangingEventHandler global::System.ComponentModel.INotifyPropertyChanging.PropertyChanging
         {
             add { _propertyChanging += value; }
             remove { _propertyChanging -= value; }
         }
-        event System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
+        event global::System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
 
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         {
             if ((_propertyChanging != null))
             {
-                _propertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
+                _propertyChanging(this, new global::System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
         }
 

@@ -1,8 +1,8 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
-    using System;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 
@@ -144,7 +144,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.DateTime? CreateDate
+        public global::System.DateTime? CreateDate
         {
             get
             {
@@ -167,7 +167,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.DateTime? ModifyDate
+        public global::System.DateTime? ModifyDate
         {
             get
             {
@@ -435,7 +435,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             
             // Keys are collected first and removed afterwards, because removing entries while
             // enumerating the dictionary would throw.
-            var removeOriginalValues = new System.Collections.Generic.List<string>();
+            var removeOriginalValues = new global::System.Collections.Generic.List<string>();
             foreach (var originalValue in ChangeTracker.OriginalValues)
             {
                 if (originalValue.Value is IObjectWithChangeTracker)

@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 

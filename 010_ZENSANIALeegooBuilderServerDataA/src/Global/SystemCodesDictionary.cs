@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.Serialization;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 

@@ -1,9 +1,9 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
-    using System;
-    using System.Collections;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 
@@ -241,7 +241,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.DateTime? CreateDate
+        public global::System.DateTime? CreateDate
         {
             get
             {
@@ -264,7 +264,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.DateTime? ModifyDate
+        public global::System.DateTime? ModifyDate
         {
             get
             {
@@ -494,7 +494,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
             if (_changeTracker == null)
                 return;
             
-            var removeOriginalValues = new System.Collections.Generic.List<string>();
+            var removeOriginalValues = new global::System.Collections.Generic.List<string>();
             foreach (var originalValue in ChangeTracker.OriginalValues)
             {
                 if (originalValue.Value is IObjectWithChangeTracker)

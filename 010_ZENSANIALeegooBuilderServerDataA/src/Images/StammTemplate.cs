@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
 {
-  using System;
-  using System.Collections.Generic;
-  using System.Runtime.Serialization;
+  using global::System;
+  using global::System.Collections.Generic;
+  using global::System.Runtime.Serialization;
   using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
   
     /// <summary>
@@ -15,7 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
     /// </summary>
     [DataContract()]
     [DatabaseTableMapping("STAMM_TEMPLATES")]
-    public class StammTemplate : IObjectWithChangeTracker, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
+    public class StammTemplate : IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
     {
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
 
         [DataMember()]
         [DatabaseFieldMapping( DbField = "STAMM_CATEGORIES_ID")]
-        public System.Nullable<System.Guid> CategoryID
+        public global::System.Nullable<global::System.Guid> CategoryID
         {
           get {
             return _CategoryID;
@@ -287,7 +287,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
         }
         
         [DatabaseFieldMapping( DbField = "STAMM_CATEGORIES_ID")]
-        public System.Nullable<System.Guid> _CategoryID;
+        public global::System.Nullable<global::System.Guid> _CategoryID;
 
         /// <summary>
         /// Has no column mapping, yet its setter records originals and marks the object Modified
@@ -342,7 +342,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
 
     	#region INotifyPropertyChanged
     
-    	public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
+    	public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
     		add {
     			this._propertyChanged += value;
     		}
@@ -351,7 +351,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
     		}
     	}
     	
-    	private event System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
+    	private event global::System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 
     	protected virtual void SendPropertyChanged(string propertyName)
         {
@@ -363,7 +363,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
             }
             if ((this._propertyChanged != null))
             {
-                this._propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                this._propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -374,14 +374,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
         {
             if ((this._propertyChanged != null))
             {
-                this._propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                this._propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
     	#endregion
     	
     	#region INotifyPropertyChanging
     	
-    	public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging {
+    	public event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging {
     		add {
     			this._propertyChanging += value;
     		}
@@ -389,7 +389,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
     			this._propertyChanging -= value;
     		}
     	}
-    	private event System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
+    	private event global::System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
         protected virtual void SendPropertyChanging(string propertyName)
         {
             if ((this._propertyChanging != null))

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
   
@@ -15,11 +15,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
         {
         }
         
-        public StammTemplates(System.Collections.Generic.List<StammTemplate> list)
+        public StammTemplates(global::System.Collections.Generic.List<StammTemplate> list)
             : base(list)
         {
         }
-        public StammTemplates(System.Collections.Generic.IEnumerable<StammTemplate> collection)
+        public StammTemplates(global::System.Collections.Generic.IEnumerable<StammTemplate> collection)
             : base(collection)
         {
         }

@@ -16,7 +16,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 		#region Members
 
 		[DataMember]
-		public System.Nullable<int> Code { get; set; }
+		public global::System.Nullable<int> Code { get; set; }
 
 		[DataMember]
 		public string Text { get; set; }
@@ -59,7 +59,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 		/// <summary>
 		/// Occurs when a property value changes.
 		/// </summary>
-		event System.ComponentModel.PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
+		event global::System.ComponentModel.PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
 		{
 			// PropertyChanged is implemented explicitly, so subscribers must go through an
 			// INotifyPropertyChanged reference to attach.
@@ -71,7 +71,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 		/// <summary>
 		/// The backing object for the event PropertyChanged
 		/// </summary>
-		private event System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
+		private event global::System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 
 		/// <summary>
 		/// Raises a change notification indicating the property has been changed.
@@ -81,7 +81,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 		{
 			if ((this._propertyChanged != null))
 			{
-				this._propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+				this._propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 		{
 			if ((this._propertyChanged != null))
 			{
-				this._propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+				this._propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
 			}
 		}
 		#endregion

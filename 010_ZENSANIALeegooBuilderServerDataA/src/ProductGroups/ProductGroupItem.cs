@@ -388,7 +388,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
         /// <summary>
         /// Occurs when a property value is changing.
         /// </summary>
-        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
+        public event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging
         {
             add => _propertyChanging += value;
 
@@ -398,7 +398,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
         /// <summary>
         /// The backing object for the PropertyChanging event
         /// </summary>
-        private event System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
+        private event global::System.ComponentModel.PropertyChangingEventHandler _propertyChanging;
 
         /// <summary>
         /// Raises a change notification indicating that a property value is changing.
@@ -408,7 +408,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
         {
             if ((this._propertyChanging != null))
             {
-                this._propertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
+                this._propertyChanging(this, new global::System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
         }
         #endregion

@@ -9,7 +9,7 @@
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     
 public class ProjectCustomDefinitions : LeegooBuilderContainer<ProjectCustomDefinitionItem>

@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System;
+    using global::System;
 
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
-    using System.Runtime.Serialization;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Dieses Object dient dazu den SQL Suchstring für einen bestimmtenSourcetypen mit den Attributsnamen und dem eigentlichen FilterString zu kapseln.

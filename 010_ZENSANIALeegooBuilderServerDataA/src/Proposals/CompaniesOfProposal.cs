@@ -1,8 +1,8 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
-    using System.Runtime.Serialization;
+    using global::System.Runtime.Serialization;
 
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 

@@ -306,7 +306,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
                         }
                         else
                         {
-                            this.InternalProposalID = default(System.Nullable<global::System.Guid>);
+                            this.InternalProposalID = default(global::System.Nullable<global::System.Guid>);
                         }
                         if (ChangeTracker.ChangeTrackingEnabled)
                         {
@@ -428,7 +428,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
                 return;
             }
 
-            var originalNavigationValues = new System.Collections.Generic.List<System.String>();
+            var originalNavigationValues = new global::System.Collections.Generic.List<global::System.String>();
             // Navigation originals are dropped before serializing so that whole related objects
             // are not sent over the wire; only scalar originals travel.
             foreach (var kvp in ChangeTracker.OriginalValues)

@@ -13,12 +13,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         {
         }
 
-        public FavoriteProposals(System.Collections.Generic.List<FavoriteProposal> list)
+        public FavoriteProposals(global::System.Collections.Generic.List<FavoriteProposal> list)
             : base(list)
         {
         }
 
-        public FavoriteProposals(System.Collections.Generic.IEnumerable<FavoriteProposal> collection)
+        public FavoriteProposals(global::System.Collections.Generic.IEnumerable<FavoriteProposal> collection)
             : base(collection)
         {
         }

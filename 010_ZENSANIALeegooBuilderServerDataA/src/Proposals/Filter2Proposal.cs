@@ -1,10 +1,10 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System;
+    using global::System;
 
 
 
-    using System.Runtime.Serialization;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Wird verwendet um nach Angeboten in der Datenbank zu suchen.

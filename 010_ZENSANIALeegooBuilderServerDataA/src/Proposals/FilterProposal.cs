@@ -6,8 +6,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.FilterBase;
 
-    using System;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Wird verwendet um nach Angeboten in der Datenbank zu suchen.
@@ -381,7 +381,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         /// <summary>
         /// Liste aller Konfigurationsnummer als string (Guids), welche gezielt gesucht werden sollen.
         /// </summary>
-        public System.Collections.Generic.List<string> DirectSelectProposals { get; set; }
+        public global::System.Collections.Generic.List<string> DirectSelectProposals { get; set; }
 
         /// <summary>
         /// Only these fields back setters that raise change notifications; the auto-properties

@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System.Runtime.Serialization;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// This holds one attribute found for the attribute search, with its type, numeric range,

@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System.Collections.ObjectModel;
-    using System.Runtime.Serialization;
+    using global::System.Collections.ObjectModel;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// The type is observable so that bound views update when entries are added or removed.

@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 {
-    using System.Collections.ObjectModel;
-    using System.Runtime.Serialization;
+    using global::System.Collections.ObjectModel;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// This collection of attribute values is serialized as a list and observable for bound views.

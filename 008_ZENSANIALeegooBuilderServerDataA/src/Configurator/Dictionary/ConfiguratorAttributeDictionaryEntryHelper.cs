@@ -4,7 +4,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
     using Microsoft.Practices.EnterpriseLibrary.Data;
-    using System.Data;
+    using global::System.Data;
 
     /// <summary>
     /// Maps rows of the characteristic translation table onto ConfiguratorAttributeDictionaryEntry,

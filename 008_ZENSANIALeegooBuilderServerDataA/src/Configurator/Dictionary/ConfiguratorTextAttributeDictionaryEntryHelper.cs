@@ -66,13 +66,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		}
 
 		
-		public static void FullMap1(this ConfiguratorTextAttributeDictionaryEntry entity, System.Data.DataRow dataRow)
+		public static void FullMap1(this ConfiguratorTextAttributeDictionaryEntry entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap1(new NullableDataRowReader(dataRow));		
 		}
 		
 		
-		public static void FullMap(this ConfiguratorTextAttributeDictionaryEntry entity, System.Data.DataRow dataRow)
+		public static void FullMap(this ConfiguratorTextAttributeDictionaryEntry entity, global::System.Data.DataRow dataRow)
 		{
 			entity.FullMap(new NullableDataRowReader(dataRow));
 		}

@@ -1,9 +1,9 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator.Dictionary
 {
-	using System;
-	using System.Collections.Generic;
-	using System.Linq;
-	using System.Data.Common;
+	using global::System;
+	using global::System.Collections.Generic;
+	using global::System.Linq;
+	using global::System.Data.Common;
 
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;

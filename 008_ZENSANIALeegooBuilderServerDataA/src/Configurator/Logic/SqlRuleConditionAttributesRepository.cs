@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		/// </summary>
 		private static string dbFieldNamePrimaryKey = DataHelper.GetFieldName(typeof(RuleConditionAttribute), DataHelper.KeyPropertiesCache(typeof(RuleConditionAttribute)).Single().Name);
 	#region Custom Methods
-		public RuleConditionAttribute LoadByPrimaryKey(System.Guid primaryKeyValue)
+		public RuleConditionAttribute LoadByPrimaryKey(global::System.Guid primaryKeyValue)
 		{
 			// The key goes in as parameter @p1 through PrimaryKeyParameterMapper; SingleOrDefault
 			// returns null when no row matches and throws if more than one does.
@@ -57,7 +57,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			return this.SelectRuleConditionAttributes(where, orderby, null, null, doForAll);
 		}
 	
-		public RuleConditionAttribute LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+		public RuleConditionAttribute LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
 		{
 			return SelectRuleConditionAttributes(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue },null, isQueryControlFields).SingleOrDefault();
 		}

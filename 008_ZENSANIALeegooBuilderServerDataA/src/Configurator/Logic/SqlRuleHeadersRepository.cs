@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		/// Loads all rule headers of a configurator with their children attached. An empty or null
 		/// version skips the validity range filter, and a null logic type skips the type filter.
 		/// </summary>
-		public RuleHeaders Load(System.Guid configuratorID, string version, RuleHeaderLogicType? ruleHeaderLogicType = null)
+		public RuleHeaders Load(global::System.Guid configuratorID, string version, RuleHeaderLogicType? ruleHeaderLogicType = null)
 		{
             var dbs= (SqlDatabase)DataRepository.Provider.CurrentDatabase;
             // Every child query restricts rows to headers of this configurator through this
@@ -76,11 +76,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                         // The key is boxed as a Guid?, which boxes the underlying Guid, so a
                         // lookup with a Guid LogicID finds it. A null column value would box to
                         // null, and Hashtable.Add throws on a null key.
-                        var objs = h_tableCondAttrs[(System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<RuleConditionAttribute>;
+                        var objs = h_tableCondAttrs[(global::System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<RuleConditionAttribute>;
                         if (objs == null)
                         {
                             objs = new List<RuleConditionAttribute>();
-                            h_tableCondAttrs.Add((System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
+                            h_tableCondAttrs.Add((global::System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
                         }
                         var entity = new RuleConditionAttribute();
                         RuleConditionAttributeHelper.FullMap(entity, reader);
@@ -102,11 +102,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                 {
                     while (reader.Read())
                     {
-                        var objs = h_tableCondValues[(System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<RuleConditionValue>;
+                        var objs = h_tableCondValues[(global::System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<RuleConditionValue>;
                         if (objs == null)
                         {
                             objs = new List<RuleConditionValue>();
-                            h_tableCondValues.Add((System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
+                            h_tableCondValues.Add((global::System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
                         }
                         var entity = new RuleConditionValue();
                         RuleConditionValueHelper.FullMap(entity, reader);
@@ -128,11 +128,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                 {
                     while (reader.Read())
                     {
-                        var objs = h_tableAttrAssign[(System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<AttributeRuleAssignment>;
+                        var objs = h_tableAttrAssign[(global::System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<AttributeRuleAssignment>;
                         if (objs == null)
                         {
                             objs = new List<AttributeRuleAssignment>();
-                            h_tableAttrAssign.Add((System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
+                            h_tableAttrAssign.Add((global::System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
                         }
                         var entity = new AttributeRuleAssignment();
                         AttributeRuleAssignmentHelper.FullMap(entity, reader);
@@ -155,11 +155,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                 {
                     while (reader.Read())
                     {
-                        var objs = h_tableItemAssign[(System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<StructureItemRuleAssignment>;
+                        var objs = h_tableItemAssign[(global::System.Guid?)reader["FO_MERKMALLOGKP_ID"]] as List<StructureItemRuleAssignment>;
                         if (objs == null)
                         {
                             objs = new List<StructureItemRuleAssignment>();
-                            h_tableItemAssign.Add((System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
+                            h_tableItemAssign.Add((global::System.Guid?)reader["FO_MERKMALLOGKP_ID"], objs);
                         }
                         var entity = new StructureItemRuleAssignment();
                         StructureItemRuleAssignmentHelper.FullMap(entity, reader);
@@ -319,7 +319,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             get { return DataRepository.Provider; }
         }
 
-        public RuleHeader LoadByPrimaryKey(System.Guid primaryKeyValue)
+        public RuleHeader LoadByPrimaryKey(global::System.Guid primaryKeyValue)
         {
             // SingleOrDefault returns null when no row matches and throws when the key matches
             // more than one row.
@@ -331,7 +331,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             return this.SelectRuleHeaders(where, orderby, null, null, doForAll);
         }
 
-        public RuleHeader LoadByPrimaryKey(System.Guid primaryKeyValue, bool isQueryControlFields)
+        public RuleHeader LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields)
         {
             return SelectRuleHeaders(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new PrimaryKeyParameterMapper(), new object[] { primaryKeyValue },null, isQueryControlFields).SingleOrDefault();
         }

@@ -35,13 +35,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
         #region Primitive Properties
 
         [DatabaseFieldMapping(IsPrimaryKey = true, DbField = "FO_TEXTMERKMALDICTIONARY_ID")]
-        public System.Guid _TextAttributeDictionaryID;
+        public global::System.Guid _TextAttributeDictionaryID;
         [DatabaseFieldMapping(DbField = "FO_MERKMALDEF_ID")]
-        public System.Nullable<System.Guid> _ConfiguratorAttributeID;
+        public global::System.Nullable<global::System.Guid> _ConfiguratorAttributeID;
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGAT_ID")]
-        public System.Nullable<System.Guid> _LogicAttributeAssignmentsID;
+        public global::System.Nullable<global::System.Guid> _LogicAttributeAssignmentsID;
         [DatabaseFieldMapping(DbField = "RULENR")]
-        public System.Nullable<int> _RuleNumber;
+        public global::System.Nullable<int> _RuleNumber;
         [DatabaseFieldMapping(DbField = "SPRACHE")]
         [DatabaseFieldSize(15)]
         public string _Language;
@@ -49,13 +49,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
         [DatabaseFieldSize(255)]
         public string _Description;
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.Nullable<System.DateTime> _CreateDate;
+        public global::System.Nullable<global::System.DateTime> _CreateDate;
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.Nullable<System.DateTime> _ModifyDate;
+        public global::System.Nullable<global::System.DateTime> _ModifyDate;
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Nullable<System.Guid> _Creator;
+        public global::System.Nullable<global::System.Guid> _Creator;
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Nullable<System.Guid> _Modifier;
+        public global::System.Nullable<global::System.Guid> _Modifier;
         [DatabaseFieldMapping(DbField = "SOURCEATTRIBUTEVALUE")]
         [DatabaseFieldSize(120)]
         public string _SourceAttributeValue;
@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(IsPrimaryKey = true, DbField = "FO_TEXTMERKMALDICTIONARY_ID")]
-        public System.Guid TextAttributeDictionaryID
+        public global::System.Guid TextAttributeDictionaryID
         {
             get { return _TextAttributeDictionaryID; }
             set
@@ -91,7 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "FO_MERKMALDEF_ID")]
-        public System.Nullable<System.Guid> ConfiguratorAttributeID
+        public global::System.Nullable<global::System.Guid> ConfiguratorAttributeID
         {
             get { return _ConfiguratorAttributeID; }
             set
@@ -120,7 +120,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGAT_ID")]
-        public System.Nullable<System.Guid> LogicAttributeAssignmentsID
+        public global::System.Nullable<global::System.Guid> LogicAttributeAssignmentsID
         {
             get { return _LogicAttributeAssignmentsID; }
             set
@@ -146,7 +146,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "RULENR")]
-        public System.Nullable<int> RuleNumber
+        public global::System.Nullable<int> RuleNumber
         {
             get { return _RuleNumber; }
             set
@@ -199,7 +199,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.Nullable<System.DateTime> CreateDate
+        public global::System.Nullable<global::System.DateTime> CreateDate
         {
             get { return _CreateDate; }
             set
@@ -216,7 +216,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.Nullable<System.DateTime> ModifyDate
+        public global::System.Nullable<global::System.DateTime> ModifyDate
         {
             get { return _ModifyDate; }
             set
@@ -233,7 +233,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Nullable<System.Guid> Creator
+        public global::System.Nullable<global::System.Guid> Creator
         {
             get { return _Creator; }
             set
@@ -250,7 +250,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
 
         [DataMember()]
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Nullable<System.Guid> Modifier
+        public global::System.Nullable<global::System.Guid> Modifier
         {
             get { return _Modifier; }
             set

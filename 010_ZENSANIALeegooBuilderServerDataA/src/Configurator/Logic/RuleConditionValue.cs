@@ -40,10 +40,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         /// field and the property resolve to one column.
         /// </summary>
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGBT_ID", IsPrimaryKey = true)]
-        public System.Guid _LogicConditionValueID;
+        public global::System.Guid _LogicConditionValueID;
         [DataMember]
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGBT_ID", IsPrimaryKey = true)]
-        public System.Guid LogicConditionValueID
+        public global::System.Guid LogicConditionValueID
         {
             get { return _LogicConditionValueID; }
             set
@@ -73,10 +73,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         /// RuleHeader navigation property below.
         /// </summary>
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGKP_ID")]
-        public System.Nullable<System.Guid> _LogicID;
+        public global::System.Nullable<global::System.Guid> _LogicID;
         [DataMember]
         [DatabaseFieldMapping(DbField = "FO_MERKMALLOGKP_ID")]
-        public System.Nullable<System.Guid> LogicID
+        public global::System.Nullable<global::System.Guid> LogicID
         {
             get { return _LogicID; }
             set
@@ -107,10 +107,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
     
         [DatabaseFieldMapping(DbField = "CONDNR")]
-        public System.Nullable<int> _ConditionNumber;
+        public global::System.Nullable<int> _ConditionNumber;
         [DataMember]
         [DatabaseFieldMapping(DbField = "CONDNR")]
-        public System.Nullable<int> ConditionNumber
+        public global::System.Nullable<int> ConditionNumber
         {
             get { return _ConditionNumber; }
             set
@@ -128,10 +128,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
     
         [DatabaseFieldMapping(DbField = "RULENR")]
-        public System.Nullable<int> _RuleNumber;
+        public global::System.Nullable<int> _RuleNumber;
         [DataMember]
         [DatabaseFieldMapping(DbField = "RULENR")]
-        public System.Nullable<int> RuleNumber
+        public global::System.Nullable<int> RuleNumber
         {
             get { return _RuleNumber; }
             set
@@ -202,10 +202,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
     
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.Nullable<System.DateTime> _CreateDate;
+        public global::System.Nullable<global::System.DateTime> _CreateDate;
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_DATE")]
-        public System.Nullable<System.DateTime> CreateDate
+        public global::System.Nullable<global::System.DateTime> CreateDate
         {
             get { return _CreateDate; }
             set
@@ -223,10 +223,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
     
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.Nullable<System.DateTime> _ModifyDate;
+        public global::System.Nullable<global::System.DateTime> _ModifyDate;
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_DATE")]
-        public System.Nullable<System.DateTime> ModifyDate
+        public global::System.Nullable<global::System.DateTime> ModifyDate
         {
             get { return _ModifyDate; }
             set
@@ -244,10 +244,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
 
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Nullable<System.Guid> _Creator;
+        public global::System.Nullable<global::System.Guid> _Creator;
         [DataMember]
         [DatabaseFieldMapping(DbField = "REC_USER")]
-        public System.Nullable<System.Guid> Creator
+        public global::System.Nullable<global::System.Guid> Creator
         {
             get { return _Creator; }
             set
@@ -265,10 +265,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         }
     
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Nullable<System.Guid> _Modifier;
+        public global::System.Nullable<global::System.Guid> _Modifier;
         [DataMember]
         [DatabaseFieldMapping(DbField = "CHG_USER")]
-        public System.Nullable<System.Guid> Modifier
+        public global::System.Nullable<global::System.Guid> Modifier
         {
             get { return _Modifier; }
             set
@@ -490,25 +490,25 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         #endregion
 
         #region NotifyPropertyChanging
-        partial void OnLogicConditionValueIDChanging(System.Guid value);
+        partial void OnLogicConditionValueIDChanging(global::System.Guid value);
         partial void OnLogicConditionValueIDChanged();
-        partial void OnLogicIDChanging(System.Nullable<System.Guid> value);
+        partial void OnLogicIDChanging(global::System.Nullable<global::System.Guid> value);
         partial void OnLogicIDChanged();
-        partial void OnConditionNumberChanging(System.Nullable<int> value);
+        partial void OnConditionNumberChanging(global::System.Nullable<int> value);
         partial void OnConditionNumberChanged();
-        partial void OnRuleNumberChanging(System.Nullable<int> value);
+        partial void OnRuleNumberChanging(global::System.Nullable<int> value);
         partial void OnRuleNumberChanged();
         partial void OnOperatorChanging(string value);
         partial void OnOperatorChanged();
         partial void OnValueChanging(string value);
         partial void OnValueChanged();
-        partial void OnCreateDateChanging(System.Nullable<System.DateTime> value);
+        partial void OnCreateDateChanging(global::System.Nullable<global::System.DateTime> value);
         partial void OnCreateDateChanged();
-        partial void OnModifyDateChanging(System.Nullable<System.DateTime> value);
+        partial void OnModifyDateChanging(global::System.Nullable<global::System.DateTime> value);
         partial void OnModifyDateChanged();
-        partial void OnCreatorChanging(System.Nullable<System.Guid> value);
+        partial void OnCreatorChanging(global::System.Nullable<global::System.Guid> value);
         partial void OnCreatorChanged();
-        partial void OnModifierChanging(System.Nullable<System.Guid> value);
+        partial void OnModifierChanging(global::System.Nullable<global::System.Guid> value);
         partial void OnModifierChanged();
         partial void OnCreatorNameChanging(string value);
         partial void OnCreatorNameChanged();

@@ -1,12 +1,12 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
 {
-    using System;
+    using global::System;
     using Constructionkit;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
     using DataAccess;
-    using System.Linq;
-    using System.Collections.Generic;
+    using global::System.Linq;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Data record for one rule header row, mapped to its table through the field attributes. Every

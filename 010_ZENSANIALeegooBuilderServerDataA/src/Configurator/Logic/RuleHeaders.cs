@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Typed container of RuleHeader records. All behaviour comes from LeegooBuilderContainer.

@@ -1,9 +1,9 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
 {
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
     
     /// <summary>
     /// Entity for one row of FO_AUSWAHLLOGAT. Every mapped property setter raises PropertyChanging,

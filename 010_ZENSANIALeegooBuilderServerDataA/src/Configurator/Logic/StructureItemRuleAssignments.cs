@@ -10,11 +10,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
         {
         }
 
-        public StructureItemRuleAssignments(System.Collections.Generic.List<StructureItemRuleAssignment> list) : base(list)
+        public StructureItemRuleAssignments(global::System.Collections.Generic.List<StructureItemRuleAssignment> list) : base(list)
         {
         }
 
-        public StructureItemRuleAssignments(System.Collections.Generic.IEnumerable<StructureItemRuleAssignment> collection) : base(collection)
+        public StructureItemRuleAssignments(global::System.Collections.Generic.IEnumerable<StructureItemRuleAssignment> collection) : base(collection)
         {
         }
     }
