@@ -124,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.StartupScripts.Scripts
             }
             catch (Exception ex)
             {
-                return new DTO.Common.Error(ex);
+                return new DataTransfer.DTO.Common.Error(ex);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.StartupScripts.Interface;

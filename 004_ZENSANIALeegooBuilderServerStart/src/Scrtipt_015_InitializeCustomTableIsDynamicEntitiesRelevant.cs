@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.Entities;

@@ -13,7 +13,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
     using ZENSANIA.DataTransfer;
 
 
-    [GeneratedCode("Devart Entity Developer", "")]
+    //[GeneratedCode("Devart Entity Developer", "")]
     public partial class Entity : DbContext
     {
         private void STAMM_DGTEXTWDHMapping(ModelBuilder modelBuilder)

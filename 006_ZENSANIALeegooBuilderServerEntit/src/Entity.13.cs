@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.Entities
 {
   /// <summary>Represents the entity context</summary>
-  [System.CodeDom.Compiler.GeneratedCode("Devart Entity Developer", "")]
+  //[System.CodeDom.Compiler.GeneratedCode("Devart Entity Developer", "")]
   public partial class Entity : Microsoft.EntityFrameworkCore.DbContext
   {
     /// <summary>Configures the specific entities ("ElementMapping" entity mapping)</summary>

@@ -10,7 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
     using Microsoft.EntityFrameworkCore.Metadata.Builders; // line 9
     using ZENSANIA.LeegooBuilder.Server.Entities.EntityClasses; // line 10
     
-    [GeneratedCode("Devart Entity Developer", "")] // line 13
+    //[GeneratedCode("Devart Entity Developer", "")] // line 13
     public partial class Entity : DbContext // line 14
     { // line 15
 

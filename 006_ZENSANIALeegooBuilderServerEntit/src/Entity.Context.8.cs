@@ -11,18 +11,18 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 namespace ZENSANIA.LeegooBuilder.Server.Entities {
     public partial class Entity : DbContext {
         //On dùng constants chứ ko lặp lại string chỗ này chỗ kia, nếu đổi thì bị phải lỗi lập trình ngay
-        private const string RecDateName = "REC_DATE";
-        private const string RecUserName = "REC_USER";
-        private const string ChgDateName = "CHG_DATE";
-        private const string ChgUserName = "CHG_USER";
+        //private const string RecDateName = "REC_DATE";
+        //private const string RecUserName = "REC_USER";
+        //private const string ChgDateName = "CHG_DATE";
+        //private const string ChgUserName = "CHG_USER";
 
         /// <summary>
         /// Each DbSet's property name matches its entity type name, so nameof of the type gives the
         /// same table name the mapping methods pass to ToTable.
         /// </summary>
-        public virtual DbSet<SYS_LOCALISATION> SYS_LOCALISATION { get; set; }
-        public virtual DbSet<SYS_LOCALISATIONKP> SYS_LOCALISATIONKP { get; set; }
-        public virtual DbSet<SYS_LOG> SYS_LOG { get; set; }
+        //public virtual DbSet<SYS_LOCALISATION> SYS_LOCALISATION { get; set; }
+        //public virtual DbSet<SYS_LOCALISATIONKP> SYS_LOCALISATIONKP { get; set; }
+        //public virtual DbSet<SYS_LOG> SYS_LOG { get; set; }
 
         private void SYS_LOCALISATIONMapping(ModelBuilder modelBuilder) {
             modelBuilder.Entity<SYS_LOCALISATION>().ToTable(nameof(SYS_LOCALISATION), @"dbo");

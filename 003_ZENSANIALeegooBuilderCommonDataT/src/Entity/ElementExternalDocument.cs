@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
   [ProtoBuf.ProtoContract]
   [Serializable]
   [global::System.CodeDom.Compiler.GeneratedCode("Devart Entity Developer", "")]
-  public class ElementExternalDocument : Interfaces.IHasFlags, INotifyPropertyChanging, INotifyPropertyChanged
+  public class ElementExternalDocument : DataTransferObjects.Interfaces.IHasFlags, INotifyPropertyChanging, INotifyPropertyChanged
   {
 
     #region DocumentTypes

@@ -18,7 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
   [ProtoBuf.ProtoContract]
   [Serializable]
   [global::System.CodeDom.Compiler.GeneratedCode("Devart Entity Developer", "")]
-  public class ElementText : Interfaces.IText, Interfaces.ILBEntity, Interfaces.ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
+  public class ElementText : DataTransferObjects.Interfaces.IText, DataTransferObjects.Interfaces.ILBEntity, DataTransferObjects.Interfaces.ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
   {
 
     #region Events

@@ -12,14 +12,14 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     using System.CodeDom.Compiler;
     using System.Collections.Generic;
 
-    [Serializable()]
-    [GeneratedCode("Devart Entity Developer", "")]
-    [SqlTable("SYS_BENUTZER")]
-    [ProtoContract]
-    [DataContract(IsReference=true)]
+    // [Serializable()]
+    // [GeneratedCode("Devart Entity Developer", "")]
+    // [SqlTable("SYS_BENUTZER")]
+    // [ProtoContract]
+    // [DataContract(IsReference=true)]
     public partial class LBUser : IChecksumProtected, ILBEntity, ICreatorModifier, ILBUser, INotifyPropertyChanging, INotifyPropertyChanged
     {
-        private System.Guid _UserID;
+        // private System.Guid _UserID;
 
         [SqlColumn("SYS_BENUTZER_ID")]
         [ProtoMember(501)]
@@ -41,7 +41,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<bool> _IsPassive;
+        // private System.Nullable<bool> _IsPassive;
 
         [SqlColumn("PASSIVE")]
         [ProtoMember(502)]
@@ -63,7 +63,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _PersonID;
+        // private System.Nullable<Guid> _PersonID;
 
         [SqlColumn("STAMM_KONTAKT_ID")]
         [ProtoMember(503)]
@@ -85,7 +85,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _LoginName;
+        // private string _LoginName;
 
         [SqlColumn("USERNAME")]
         [ProtoMember(504)]
@@ -106,7 +106,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<bool> _IsAutoLoginAllowed;
+        // private System.Nullable<bool> _IsAutoLoginAllowed;
 
         [SqlColumn("AUTO_LOGIN")]
         [ProtoMember(505)]
@@ -128,7 +128,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<DateTime> _PasswordExpiryDate;
+        // private System.Nullable<DateTime> _PasswordExpiryDate;
 
         [SqlColumn("KENN_DATE")]
         [ProtoMember(506)]
@@ -150,7 +150,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _Language;
+        // private string _Language;
 
         [SqlColumn("SPRACHE")]
         [ProtoMember(507)]
@@ -171,7 +171,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _Checksum;
+        // private string _Checksum;
 
         [SqlColumn("CHECKSUM")]
         [ProtoMember(508)]
@@ -192,7 +192,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _MasterStructureID;
+        // private System.Nullable<Guid> _MasterStructureID;
 
         [SqlColumn("STAMM_BAUKASTENKP_ID")]
         [ProtoMember(509)]
@@ -214,7 +214,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _InternalProposalID;
+        // private System.Nullable<Guid> _InternalProposalID;
 
         [SqlColumn("KONFIG_BELEG_ID")]
         [ProtoMember(510)]
@@ -236,7 +236,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _SystemViewHeaderID;
+        // private System.Nullable<Guid> _SystemViewHeaderID;
 
         [SqlColumn("SYS_CUSTOMIZEKP_ID")]
         [ProtoMember(511)]
@@ -258,7 +258,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<bool> _IsTranslator;
+        // private System.Nullable<bool> _IsTranslator;
 
         [SqlColumn("UEBERSETZER")]
         [ProtoMember(512)]
@@ -280,7 +280,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _SelectedProfileID;
+        // private System.Nullable<Guid> _SelectedProfileID;
 
         [SqlColumn("SYS_PROFILE_ID")]
         [ProtoMember(513)]
@@ -302,7 +302,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<bool> _IsDefaultUser;
+        // private System.Nullable<bool> _IsDefaultUser;
 
         [SqlColumn("DEFAULTUSER")]
         [ProtoMember(514)]
@@ -324,7 +324,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<int> _Department;
+        // private System.Nullable<int> _Department;
 
         [SqlColumn("DEPARTMENT")]
         [ProtoMember(515)]
@@ -346,7 +346,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private byte[] _UserData;
+        // private byte[] _UserData;
 
         [SqlColumn("FILEDATA")]
         [ProtoMember(516)]
@@ -366,7 +366,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _LegacyUserID;
+        // private string _LegacyUserID;
 
         [SqlColumn("USERID")]
         [ProtoMember(517)]
@@ -387,7 +387,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<DateTime> _CreateDate;
+        // private System.Nullable<DateTime> _CreateDate;
 
         [SqlColumn("REC_DATE")]
         [ProtoMember(518)]
@@ -409,7 +409,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<DateTime> _ModifyDate;
+        // private System.Nullable<DateTime> _ModifyDate;
 
         [SqlColumn("CHG_DATE")]
         [ProtoMember(519)]
@@ -431,7 +431,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _CreatorID;
+        // private System.Nullable<Guid> _CreatorID;
 
         [SqlColumn("REC_USER")]
         [ProtoMember(520)]
@@ -453,7 +453,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _ModifierID;
+        // private System.Nullable<Guid> _ModifierID;
 
         [SqlColumn("CHG_USER")]
         [ProtoMember(521)]
@@ -475,7 +475,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private byte[] _Password;
+        // private byte[] _Password;
 
         [SqlColumn("KENNWORT")]
         [ProtoMember(522)]
@@ -495,7 +495,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _WindowsLogin;
+        // private string _WindowsLogin;
 
         [SqlColumn("WINDOWSLOGIN")]
         [ProtoMember(523)]
@@ -516,7 +516,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<DateTime> _LastLogin;
+        // private System.Nullable<DateTime> _LastLogin;
 
         [SqlColumn("LASTLOGIN")]
         [ProtoMember(524)]
@@ -538,7 +538,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _AccountDomainSID;
+        // private string _AccountDomainSID;
 
         [SqlColumn("ACCOUNTDOMAINSID")]
         [ProtoMember(525)]
@@ -559,7 +559,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<Guid> _SystemViewWebHeaderID;
+        // private System.Nullable<Guid> _SystemViewWebHeaderID;
 
         [SqlColumn("SYS_CUSTOMIZEKP_WEB_ID")]
         [ProtoMember(526)]
@@ -581,7 +581,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _MailAccount;
+        // private string _MailAccount;
 
         [SqlColumn("MAILACCOUNT")]
         [ProtoMember(527)]
@@ -601,7 +601,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _Traveling;
+        // private string _Traveling;
 
         [SqlColumn("TRAVELING")]
         [ProtoMember(528)]
@@ -622,7 +622,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private System.Nullable<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.UserRole> _Role;
+        // private System.Nullable<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.UserRole> _Role;
 
         [SqlColumn("VIEWONLY")]
         [ProtoMember(529)]
@@ -644,7 +644,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _LoginChecksum;
+        // private string _LoginChecksum;
 
         [SqlColumn("LOGIN_CHECKSUM")]
         [ProtoMember(530)]
@@ -665,7 +665,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private string _ExternalCredentials;
+        // private string _ExternalCredentials;
 
         [SqlColumn("EXTERNAL_CREDENTIALS")]
         [ProtoMember(531)]
@@ -685,7 +685,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<Proposal> _ProposalsToOwner1;
+        // private IList<Proposal> _ProposalsToOwner1;
 
         [ProtoMember(5032)]
         [DataMember]
@@ -699,7 +699,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<Proposal> _ProposalsToOwner2;
+        // private IList<Proposal> _ProposalsToOwner2;
 
         [ProtoMember(5033)]
         [DataMember]
@@ -713,7 +713,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<Proposal> _ProposalsToOwner3;
+        // private IList<Proposal> _ProposalsToOwner3;
 
         [ProtoMember(5034)]
         [DataMember]
@@ -727,7 +727,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<ConfigEntry> _ConfigEntries;
+        // private IList<ConfigEntry> _ConfigEntries;
 
         [ProtoMember(5035)]
         [DataMember]
@@ -741,7 +741,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<Project> _Projects;
+        // private IList<Project> _Projects;
 
         [ProtoMember(5036)]
         [DataMember]
@@ -755,7 +755,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<Element> _STAMM_BASE;
+        // private IList<Element> _STAMM_BASE;
 
         [ProtoMember(5037)]
         [DataMember]
@@ -769,7 +769,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<STAMM_TEXT> _STAMM_TEXT_TRANSLATOR;
+        // private IList<STAMM_TEXT> _STAMM_TEXT_TRANSLATOR;
 
         [ProtoMember(5038)]
         [DataMember]
@@ -783,7 +783,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<STAMM_TEXT> _STAMM_TEXT_CREATOR;
+        // private IList<STAMM_TEXT> _STAMM_TEXT_CREATOR;
 
         [ProtoMember(5039)]
         [DataMember]
@@ -797,7 +797,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private PersonItem _PersonItem;
+        // private PersonItem _PersonItem;
 
         [ProtoMember(5040)]
         [DataMember]
@@ -815,7 +815,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private SystemViewHeader _SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID;
+        // private SystemViewHeader _SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID;
 
         [ProtoMember(5041)]
         [DataMember]
@@ -833,7 +833,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private RegionProfile _RegionProfile;
+        // private RegionProfile _RegionProfile;
 
         [ProtoMember(5042)]
         [DataMember]
@@ -851,7 +851,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private SystemViewHeader _SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID;
+        // private SystemViewHeader _SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID;
 
         [ProtoMember(5043)]
         [DataMember]
@@ -869,7 +869,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<LBUserLogin> _LBUserLogins;
+        // private IList<LBUserLogin> _LBUserLogins;
 
         [ProtoMember(5044)]
         [DataMember]
@@ -883,7 +883,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<LBUsergroupAssignment> _UserGroupAssignments;
+        // private IList<LBUsergroupAssignment> _UserGroupAssignments;
 
         [ProtoMember(5045)]
         [DataMember]
@@ -897,7 +897,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<SYS_SCRIPTSTESTASSIGNMENTS> _SYS_SCRIPTSTESTASSIGNMENTS;
+        // private IList<SYS_SCRIPTSTESTASSIGNMENTS> _SYS_SCRIPTSTESTASSIGNMENTS;
 
         [ProtoMember(5046)]
         [DataMember]
@@ -911,7 +911,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<UserSettingItem> _UserSettingItems;
+        // private IList<UserSettingItem> _UserSettingItems;
 
         [ProtoMember(5047)]
         [DataMember]
@@ -925,7 +925,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<CustomTableRight> _CustomTableRight;
+        // private IList<CustomTableRight> _CustomTableRight;
 
         [ProtoMember(5048)]
         [DataMember]
@@ -939,7 +939,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<ProposalUserAccess> _ProposalUserAccess;
+        // private IList<ProposalUserAccess> _ProposalUserAccess;
 
         [ProtoMember(5049)]
         [DataMember]
@@ -953,7 +953,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<ProjectUserAccess> _ProjectUserAccess;
+        // private IList<ProjectUserAccess> _ProjectUserAccess;
 
         [ProtoMember(5050)]
         [DataMember]
@@ -967,7 +967,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_AUSWAHLLOGAT> _FO_AUSWAHLLOGAT_REC_USER;
+        // private IList<FO_AUSWAHLLOGAT> _FO_AUSWAHLLOGAT_REC_USER;
 
         [ProtoMember(5051)]
         [DataMember]
@@ -981,7 +981,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_AUSWAHLLOGAT> _FO_AUSWAHLLOGAT_CHG_USER;
+        // private IList<FO_AUSWAHLLOGAT> _FO_AUSWAHLLOGAT_CHG_USER;
 
         [ProtoMember(5052)]
         [DataMember]
@@ -995,7 +995,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_CONFIGURATOR> _FO_CONFIGURATOR_REC_USER;
+        // private IList<FO_CONFIGURATOR> _FO_CONFIGURATOR_REC_USER;
 
         [ProtoMember(5053)]
         [DataMember]
@@ -1009,7 +1009,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_CONFIGURATOR> _FO_CONFIGURATOR_CHG_USER;
+        // private IList<FO_CONFIGURATOR> _FO_CONFIGURATOR_CHG_USER;
 
         [ProtoMember(5054)]
         [DataMember]
@@ -1023,7 +1023,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_CONFIGURATOR_DATACARD> _FO_CONFIGURATOR_DATACARD_REC_USER;
+        // private IList<FO_CONFIGURATOR_DATACARD> _FO_CONFIGURATOR_DATACARD_REC_USER;
 
         [ProtoMember(5055)]
         [DataMember]
@@ -1037,7 +1037,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
           }
         }
 
-        private IList<FO_CONFIGURATOR_DATACARD> _FO_CONFIGURATOR_DATACARD_CHG_USER;
+        // private IList<FO_CONFIGURATOR_DATACARD> _FO_CONFIGURATOR_DATACARD_CHG_USER;
 
         [ProtoMember(5056)]
         [DataMember]

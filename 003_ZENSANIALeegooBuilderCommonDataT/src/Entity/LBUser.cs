@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomAttributes;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomAttributes;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.SerializationSurrogates;
+// using ZENSANIA.LeegooBuilder.Common.SerializationSurrogates;
 
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 

@@ -11,7 +11,7 @@ using System.Data.Objects.DataClasses;
 #endif
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 

@@ -7,7 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 	using System.Collections;
 	using System.Collections.Generic;
 	using ProtoBuf;
-	using ExportEntity;
+	// using ExportEntity;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes;
 	using System.ComponentModel.DataAnnotations;
 	using System.CodeDom.Compiler;

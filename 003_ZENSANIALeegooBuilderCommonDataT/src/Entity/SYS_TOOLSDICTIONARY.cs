@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ClassTables;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ClassTables;
 using ProtoBuf;
 
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

@@ -1,6 +1,6 @@
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Types;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Types;
 using System;
 using System.ComponentModel;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes;

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using ZENSANIA.LeegooBuilder.Common.CodeGeneratorAttributes;
+// using ZENSANIA.LeegooBuilder.Common.CodeGeneratorAttributes;
 
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 {

@@ -1,5 +1,5 @@
 using System;
-using ZENSANIA.LeegooBuilder.Common.CodeGeneratorAttributes;
+// using ZENSANIA.LeegooBuilder.Common.CodeGeneratorAttributes;
 
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 {

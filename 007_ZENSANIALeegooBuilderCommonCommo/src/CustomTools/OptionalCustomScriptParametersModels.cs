@@ -6,6 +6,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using System.Collections.Generic;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
+using ProgramId = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ProgramId;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools
 {

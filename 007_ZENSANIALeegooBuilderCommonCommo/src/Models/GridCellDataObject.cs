@@ -41,7 +41,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         {
             // Takes only the Specialized flag from the source cell; the value itself is read by
             // the generic subclass.
-            IsSpecialized = (source.CellDataObjectFlag & EAttributeContainerCellFlags.Specialized) != 0;
+            IsSpecialized = (source.CellDataObjectFlag & CellDataObjectFlag.IsSpecialized) != 0;
             IsViewOnlyPropertyAlreadySet = false;
             ComponentId = componentId;
             Fieldname = fieldName;

@@ -13,6 +13,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+using ProgramId = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ProgramId;
+using ToolType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ToolType;
 
 // ReSharper Disable All
 

@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Exceptions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.BudgetCenterData;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Exceptions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.BudgetCenterData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
-using ZENSANIA.Data;
-using ZENSANIA.Data.Access;
-using ZENSANIA.Data.ChangeTracking;
-using ZENSANIA.Data.CodeGeneration;
-using ZENSANIA.Data.Mapping;
-using ZENSANIA.Data.NestedTransactions;
-using ZENSANIA.Data.ObjectStateManagement;
-using ZENSANIA.Data.ORMapper;
-using ZENSANIA.Data.PropertyExpressions;
-using LeegooBuilderServerInterfaces;
+// using ZENSANIA.Data;
+// using ZENSANIA.Data.Access;
+// using ZENSANIA.Data.ChangeTracking;
+// using ZENSANIA.Data.CodeGeneration;
+// using ZENSANIA.Data.Mapping;
+// using ZENSANIA.Data.NestedTransactions;
+// using ZENSANIA.Data.ObjectStateManagement;
+// using ZENSANIA.Data.ORMapper;
+// using ZENSANIA.Data.PropertyExpressions;
+// using LeegooBuilderServerInterfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.Collections;
-using ZENSANIA.Collections.ObjectStateManagement;
-using ZENSANIA.Data.Json;
+// using ZENSANIA.Collections;
+// using ZENSANIA.Collections.ObjectStateManagement;
+// using ZENSANIA.Data.Json;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
 {
@@ -443,14 +443,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
         /// </summary>
         /// <value>The change tracker related to the current entity.</value>
         [DataMember(Order = 1000)]
-        public Data.ChangeTracking.ObjectChangeTracker ChangeTracker
+        public ObjectChangeTracker ChangeTracker
         {
             // Created on first access, so reading ChangeTracker from any setter never yields null.
             get
             {
                 if (_changeTracker == null)
                 {
-                    _changeTracker = new Data.ChangeTracking.ObjectChangeTracker(this);
+                    _changeTracker = new ObjectChangeTracker(this);
                     _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
                 }
                 return _changeTracker;
@@ -477,7 +477,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
 
         // IObjectWithChangeTracker Members
 
-        private Data.ChangeTracking.ObjectChangeTracker _changeTracker;
+        private ObjectChangeTracker _changeTracker;
 
         /// <summary>
         /// Removes original values that are tracked entities before serialization, so related

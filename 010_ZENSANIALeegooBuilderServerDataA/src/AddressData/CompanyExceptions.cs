@@ -1,8 +1,8 @@
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProjectData;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.SystemExceptions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Exceptions;
-using ZENSANIA.Data.CodeGeneration;
-using ZENSANIA.Globalization;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProjectData;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.SystemExceptions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Exceptions;
+// using ZENSANIA.Data.CodeGeneration;
+// using ZENSANIA.Globalization;
 using System;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData

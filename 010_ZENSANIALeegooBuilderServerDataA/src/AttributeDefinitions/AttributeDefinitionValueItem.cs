@@ -1,5 +1,5 @@
-using ZENSANIA.LeegooBuilder.CommonPartialAttributes;
-using ZENSANIA.LeegooBuilder.Resources;
+// using ZENSANIA.LeegooBuilder.CommonPartialAttributes;
+// using ZENSANIA.LeegooBuilder.Resources;
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
@@ -8,9 +8,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using System.Collections.Generic;
-using ZENSANIA.LeegooBuilder.Resources.ConfigItems;
-using ZENSANIA.Data;
-using ZENSANIA.Serializers;
+// using ZENSANIA.LeegooBuilder.Resources.ConfigItems;
+// using ZENSANIA.Data;
+// using ZENSANIA.Serializers;
 using System.ComponentModel.DataAnnotations;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions

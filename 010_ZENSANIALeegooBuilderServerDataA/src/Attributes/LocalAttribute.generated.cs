@@ -8,7 +8,7 @@ using K4os.Compression.LZ4;
 
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ChangeTracking;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ChangeTracking;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 
@@ -51,7 +51,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes
 		#endregion
 
 		#region Constructors
-		public LocalAttribute(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ILeegooBuilderProvider provider) : this()
+		public LocalAttribute(ILeegooBuilderProvider provider) : this()
 		{
 			// This draws a fresh key from the repository at construction, before tracking is
 			// enabled, so the key setter's guard does not yet apply.

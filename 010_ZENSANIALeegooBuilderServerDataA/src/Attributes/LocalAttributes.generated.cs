@@ -4,7 +4,7 @@ using System.Linq;
 
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ChangeTracking;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ChangeTracking;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 

@@ -5,7 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Purchase;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Purchase;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration {
 	/// <summary>

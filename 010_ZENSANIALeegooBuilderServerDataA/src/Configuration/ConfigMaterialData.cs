@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Configuration;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Integration;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Configuration;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Integration;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
 {

@@ -6,8 +6,8 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using ZENSANIA.Data;
-using ZENSANIA.Data.ObjectChangeTracker;
+// using ZENSANIA.Data;
+// using ZENSANIA.Data.ObjectChangeTracker;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images;
 
@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// </summary>
     [DataContract]
     [DatabaseTableMapping("FO_GUIDEFS")]
-    public class GUIDefinition : ZENSANIA.Data.ObjectChangeTracker.IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
+    public class GUIDefinition : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
     {
         /// <summary>
         /// Values stored in ObjectType. IsZENSANIAEdit compares against this exact string, so it

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using ZENSANIA.Data;
+// using ZENSANIA.Data;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 {
@@ -9,7 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
     /// the tree's shape as items are added, removed or replaced. This syncing is skipped while
     /// loading or deserializing, so stored values are left as read.
     /// </summary>
-    public class GUIDefinitions : ZENSANIA.Data.TreeStructure<GUIDefinition>
+    public class GUIDefinitions : TreeStructure<GUIDefinition>
     {
         protected override void OnValueChanged(TreeStructureEventArgs<GUIDefinition> e)
         {

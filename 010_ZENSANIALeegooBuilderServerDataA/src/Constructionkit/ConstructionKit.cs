@@ -4,8 +4,8 @@ using System.Linq;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {
-    using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Dtos;
-    using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.DbMapping;
+    // using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Dtos;
+    // using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.DbMapping;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 
     /// <summary>

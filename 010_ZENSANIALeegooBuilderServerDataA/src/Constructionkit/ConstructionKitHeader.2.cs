@@ -1,5 +1,5 @@
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Generated;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Generated;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
 using System;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit

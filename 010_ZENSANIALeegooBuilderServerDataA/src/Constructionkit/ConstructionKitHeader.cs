@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Repositories.Interfaces;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Repositories.Interfaces;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {

@@ -1,6 +1,6 @@
 using System;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Generated;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Generated;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
 {

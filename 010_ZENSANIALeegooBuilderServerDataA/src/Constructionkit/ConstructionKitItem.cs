@@ -10,7 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Helpers;
+    // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Helpers;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
     [IsScriptRelevant]
@@ -242,7 +242,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// <value>
         /// The type of the status.
         /// </value>
-        public Constructionkit.ConstructionKitStatusType? StatusType
+        public ConstructionKitStatusType? StatusType
         {
             get
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using ZENSANIA.Data;
+// using ZENSANIA.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary

@@ -1,4 +1,4 @@
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core.Dictionary;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core.Dictionary;
 using System.Collections.Generic;
 using ZENSANIA.DataTransfer;
 

@@ -4,8 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using ZENSANIA.LeegooBuilder.Common.Server.DataAccessInterfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ConfiguratorWebInterface;
+// using ZENSANIA.LeegooBuilder.Common.Server.DataAccessInterfaces;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ConfiguratorWebInterface;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary

@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 using System.Data.SqlClient;
 using System.Resources;
 
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Utils;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Utils;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 {

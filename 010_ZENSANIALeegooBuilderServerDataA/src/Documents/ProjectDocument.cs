@@ -1,5 +1,5 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents {
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Files;
+    // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Files;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.ComponentModel;

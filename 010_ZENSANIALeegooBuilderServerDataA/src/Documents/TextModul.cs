@@ -12,7 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 	/// and PropertyChanged.
 	/// </summary>
 	[DataContract, DatabaseTableMapping("STAMM_DGTEXTMODULE")]
-	public class TextModulItem : ICompressedFileData, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, IObjectWithChangeTracker, ZENSANIA.DataTransfer.IControlFields, ZENSANIA.DataTransfer.IBaseControlFields
+	public class TextModulItem : ICompressedFileData, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, IObjectWithChangeTracker, IControlFields, IBaseControlFields
 	{
 		#region Properties
 
@@ -426,8 +426,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
                 }
 
 
-                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetDescriptions _TemplateSetDescriptions;
-                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetDescriptions TemplateSetDescriptions
+                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetDescriptions _TemplateSetDescriptions;
+                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetDescriptions TemplateSetDescriptions
                 {
                         get { return _TemplateSetDescriptions; }
                         set
@@ -442,8 +442,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
                  }
 
 
-                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetEntries _TemplateSetEntries;
-                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetEntries TemplateSetEntries
+                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntries _TemplateSetEntries;
+                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntries TemplateSetEntries
                 {
                         get { return _TemplateSetEntries; }
                         set
@@ -458,8 +458,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
                  }
 
 
-                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetHeaders _TemplateSetHeaders;
-                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetHeaders TemplateSetHeaders
+                private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetHeaders _TemplateSetHeaders;
+                public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetHeaders TemplateSetHeaders
                 {
                         get { return _TemplateSetHeaders; }
                         set
@@ -1009,9 +1009,9 @@ var oldValue_RegionProfile = _RegionProfile;
                 }
 
 
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetDescriptions _TemplateSetDescriptions;
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetDescriptions _TemplateSetDescriptions;
                 [DataMember]
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetDescriptions TemplateSetDescriptions
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetDescriptions TemplateSetDescriptions
                 {
                         get { return _TemplateSetDescriptions; }
                         set
@@ -1022,9 +1022,9 @@ var oldValue_RegionProfile = _RegionProfile;
                 }
 
 
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetEntries _TemplateSetEntries;
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntries _TemplateSetEntries;
                 [DataMember]
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetEntries TemplateSetEntries
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntries TemplateSetEntries
                 {
                         get { return _TemplateSetEntries; }
                         set
@@ -1035,9 +1035,9 @@ var oldValue_RegionProfile = _RegionProfile;
                 }
 
 
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetHeaders _TemplateSetHeaders;
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetHeaders _TemplateSetHeaders;
                 [DataMember]
-                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.TemplateSetHeaders TemplateSetHeaders
+                public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetHeaders TemplateSetHeaders
                 {
                         get { return _TemplateSetHeaders; }
                         set

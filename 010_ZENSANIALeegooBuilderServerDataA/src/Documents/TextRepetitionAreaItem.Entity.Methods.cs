@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RENNOLIX.DataAccess;
+// using RENNOLIX.DataAccess;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RENNOLIX.DataAccess;
+// using RENNOLIX.DataAccess;
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;

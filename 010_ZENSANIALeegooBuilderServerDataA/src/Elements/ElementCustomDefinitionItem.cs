@@ -8,7 +8,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.Helpers.Attributes;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.Helpers.Attributes;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
 {

@@ -1,4 +1,4 @@
-using ZENSANIA.DataTransfer.DataAccess.Base;
+// using ZENSANIA.DataTransfer.DataAccess.Base;
 using System;
 using System.Collections.Generic;
 using System.Data;

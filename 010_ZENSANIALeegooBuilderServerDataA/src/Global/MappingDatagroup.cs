@@ -11,7 +11,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
     /// </summary>
     [DatabaseTableMapping("SYS_CODES_MAPPING")]
     [DataContract()]
-    public class MappingDatagroup : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, DataTransfer.IControlFields
+    public class MappingDatagroup : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields
     {
 
         /// <summary>

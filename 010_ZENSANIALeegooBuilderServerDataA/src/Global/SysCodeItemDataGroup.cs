@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using
+// using
 
-    ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
+    // ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {

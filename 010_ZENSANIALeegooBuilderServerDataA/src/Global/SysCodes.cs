@@ -1,5 +1,5 @@
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using ZENSANIA.DataTransfer.Core;
+// using ZENSANIA.DataTransfer.Core;
 using System.ComponentModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ZENSANIA.BasicHelpers;
-using ZENSANIA.DataTransfer.Core;
+// using ZENSANIA.DataTransfer.Core;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups
 {

@@ -15,7 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProposalVariant;
+    // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProposalVariant;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
@@ -1246,12 +1246,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
         }
 
 
-        private ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectChangeTracker _changeTracker;
+        private ObjectChangeTracker _changeTracker;
         /// <summary>
         /// Order 1000 places the tracker after the data members during serialization.
         /// </summary>
         [DataMember(Order = 1000)]
-        public ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectChangeTracker ChangeTracker
+        public ObjectChangeTracker ChangeTracker
         {
             get
             {
@@ -1259,7 +1259,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
                 // every setter may use ChangeTracker without a null check.
                 if (_changeTracker == null)
                 {
-                    _changeTracker = new ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectChangeTracker(this);
+                    _changeTracker = new ObjectChangeTracker(this);
                     _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
                 }
 
@@ -1285,7 +1285,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
         /// The handler is kept subscribed while the tracker is swapped, even though it takes no
         /// action.
         /// </summary>
-        void HandleObjectStateChanging(object sender, ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectStateChangingEventArgs e)
+        void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
         {
         }
 

@@ -2,7 +2,7 @@ using System;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.EntityObjects;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.EntityObjects;
 using System.ComponentModel;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals

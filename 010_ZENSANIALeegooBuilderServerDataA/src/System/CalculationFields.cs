@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.DataAccess.Core.Table;
+// using ZENSANIA.LeegooBuilder.DataAccess.Core.Table;
 using System.Collections.Specialized;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System {
     /// <summary>

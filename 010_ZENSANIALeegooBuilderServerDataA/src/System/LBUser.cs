@@ -3,9 +3,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System {
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-  using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
+  // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-  using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
+  // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
   using global::System;
@@ -17,7 +17,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System {
   using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
   using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
   using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-  using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Util;
+  // using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Util;
     
   /// <summary>
   /// Entity for one row of SYS_BENUTZER. Mapped columns live in the public underscore fields. The

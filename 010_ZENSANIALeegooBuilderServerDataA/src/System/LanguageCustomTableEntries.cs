@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZENSANIA.Data;
+// using ZENSANIA.Data;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 {

@@ -1,14 +1,14 @@
 using System.Runtime.Serialization;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entities;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Core.DefinitionDatabase;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.KnowledgeBase;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Shared;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Technology;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TenantFilter;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Translation;
-using ZENSANIA.Shared.DataTransfer;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entities;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Core;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Core.DefinitionDatabase;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.KnowledgeBase;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Shared;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Technology;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TenantFilter;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Translation;
+// using ZENSANIA.Shared.DataTransfer;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 {

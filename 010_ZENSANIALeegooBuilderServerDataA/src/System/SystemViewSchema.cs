@@ -3,9 +3,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
     #region Using Directives
     using ZENSANIA.DataTransfer;
-    using ZENSANIA.Data.Access;
-    using ZENSANIA.Data.Model;
-    using ZENSANIA.ExtensionMethods;
+    // using ZENSANIA.Data.Access;
+    // using ZENSANIA.Data.Model;
+    // using ZENSANIA.ExtensionMethods;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Linq;
@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
     /// </summary>
     [global::System.Runtime.Serialization.DataContract()]
     [DatabaseTableMappingAttribute("SYS_CUSTOMIZEKP")]
-    public  partial class SystemViewSchema : ZENSANIA.ComponentModel.IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, ZENSANIA.ComponentModel.IControlFields, ZENSANIA.ComponentModel.IBaseControlFields
+    public  partial class SystemViewSchema : IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, IControlFields, IBaseControlFields
     {
       /// <summary>
     /// Repository
@@ -117,7 +117,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 	/// serialized.
 	/// </summary>
 	[global::System.Runtime.Serialization.DataMember(Order=1000)]
-            public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectChangeTracker ChangeTracker
+            public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectChangeTracker ChangeTracker
         {
             get {
 		// The state-changing handler is attached here as well as in the setter, so a lazily
@@ -140,9 +140,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 		}
             }
         }
-	private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectChangeTracker _changeTracker;
+	private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectChangeTracker _changeTracker;
 
-	private void HandleObjectStateChanging(object sender, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectStateChangingEventArgs e)
+	private void HandleObjectStateChanging(object sender, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectStateChangingEventArgs e)
 	{
 	    // Only the move to Deleted matters here; other state changes leave navigation properties
 	    // in place.

@@ -3,9 +3,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
     #region Using Directives
     using ZENSANIA.DataTransfer;
-    using ZENSANIA.Data.Access;
-    using ZENSANIA.Data.Model;
-    using ZENSANIA.ExtensionMethods;
+    // using ZENSANIA.Data.Access;
+    // using ZENSANIA.Data.Model;
+    // using ZENSANIA.ExtensionMethods;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Linq;
@@ -20,7 +20,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
     /// </summary>
     [global::System.Runtime.Serialization.DataContract()]
     [DatabaseTableMappingAttribute("SYS_USERSETTINGS")]
-    public  partial class UserSettingItem : IUserSettingItem, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ICreatorModifier,  ZENSANIA.ComponentModel.IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, ZENSANIA.ComponentModel.IControlFields, ZENSANIA.ComponentModel.IBaseControlFields
+    public  partial class UserSettingItem : IUserSettingItem, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ICreatorModifier,  IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, IControlFields, IBaseControlFields
     {
 /// <summary>
 /// Alias for Creator; the setter goes through Creator, so it records the original value and raises
@@ -143,7 +143,7 @@ public Guid? ModifierID
 
         #region ChangeTracker
 	[global::System.Runtime.Serialization.DataMember(Order=1000)]
-            public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectChangeTracker ChangeTracker
+            public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectChangeTracker ChangeTracker
         {
             get {
 		if(_changeTracker == null) {
@@ -162,9 +162,9 @@ public Guid? ModifierID
 		}
             }
         }
-	private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectChangeTracker _changeTracker;
+	private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectChangeTracker _changeTracker;
 
-	private void HandleObjectStateChanging(object sender, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectStateChangingEventArgs e)
+	private void HandleObjectStateChanging(object sender, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectStateChangingEventArgs e)
 	{
 	    if(e.NewState == ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectState.Deleted) {
 		ClearNavigationProperties();

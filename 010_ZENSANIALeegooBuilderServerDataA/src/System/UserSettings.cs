@@ -3,9 +3,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
     #region Using Directives
     using ZENSANIA.DataTransfer;
-    using ZENSANIA.Data.Access;
-    using ZENSANIA.Data.Model;
-    using ZENSANIA.ExtensionMethods;
+    // using ZENSANIA.Data.Access;
+    // using ZENSANIA.Data.Model;
+    // using ZENSANIA.ExtensionMethods;
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Linq;

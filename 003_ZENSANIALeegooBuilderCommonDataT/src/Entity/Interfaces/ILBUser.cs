@@ -1,6 +1,6 @@
 using System;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Contracts;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Contracts;
 
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces
 {

@@ -1,5 +1,5 @@
 using System;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Contracts;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Contracts;
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces
 {
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Security.Cryptography;
 using System.Text;
 
+using System.Runtime.Serialization;
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 
+using System.Runtime.Serialization;
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 
 [Serializable]

@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 
-using ZENSANIA.Transfer;
-using ZENSANIA.Transfer.Json.Serialization;
+// using ZENSANIA.Transfer;
+// using ZENSANIA.Transfer.Json.Serialization;
 using System.Text.Json.Serialization;
 using System.Xml.Serialization;
 // ReSharper disable InconsistentNaming

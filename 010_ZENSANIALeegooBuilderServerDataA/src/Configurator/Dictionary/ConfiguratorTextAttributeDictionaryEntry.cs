@@ -493,7 +493,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
         ObjectChangeTracker _changeTracker = null;
 
         [DataMember(Order = 1000)]
-        public global::ZENSANIA.DataTransfer.ObjectChangeTracker ChangeTracker
+        public ObjectChangeTracker ChangeTracker
         {
             get
             {

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.Data.Common;
 using System.Data.SqlTypes;
 using System.Reflection;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Builder;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Builder;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
 {

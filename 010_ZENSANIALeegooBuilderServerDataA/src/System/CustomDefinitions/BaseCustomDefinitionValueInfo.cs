@@ -14,7 +14,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
-using ZENSANIA.LeegooBuilder.Common.Infrastructure;
+// using ZENSANIA.LeegooBuilder.Common.Infrastructure;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions
 {

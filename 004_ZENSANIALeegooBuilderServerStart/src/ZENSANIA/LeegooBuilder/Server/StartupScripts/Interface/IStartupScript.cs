@@ -1,4 +1,3 @@
-using DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 

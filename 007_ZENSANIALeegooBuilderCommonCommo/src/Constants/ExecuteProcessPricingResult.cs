@@ -1,0 +1,11 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
+{
+    /// <summary>
+    /// Outcome of a process pricing run.
+    /// </summary>
+    public enum ExecuteProcessPricingResult
+    {
+        Ok,
+        Error
+    }
+}

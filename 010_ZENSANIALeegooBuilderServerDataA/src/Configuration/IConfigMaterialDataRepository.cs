@@ -1,0 +1,27 @@
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using global::System.Collections.Concurrent;
+using global::System.Collections.Generic;
+using global::System.Data.Common;
+using global::System.Data;
+using global::System.Linq;
+using global::System.Reflection;
+using global::System;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
+{
+	/// <summary>
+	/// The repository that SqlConfigMaterialDataRepository implements.
+	/// </summary>
+	public interface IConfigMaterialDataRepository : IBaseRepository
+	{
+		ConfigMaterialData LoadByComponentID(Guid componentID);
+		ConfigMaterialDataItem LoadByPrimaryKey(Guid primaryKeyValue);
+		ConfigMaterialDataItem LoadByPrimaryKey(Guid primaryKeyValue, bool isQueryControlFields);
+		CoreErrorInfo Save(ConfigMaterialDataItem configMaterialDataItem);
+		CoreErrorInfo Save(IList<ConfigMaterialDataItem> configMaterialData);
+	}
+}

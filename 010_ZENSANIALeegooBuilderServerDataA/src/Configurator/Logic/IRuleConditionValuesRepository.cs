@@ -1,0 +1,24 @@
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using global::System.Collections.Generic;
+using global::System.Data.Common;
+using global::System.Linq;
+using global::System;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Master;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
+{
+	/// <summary>
+	/// The repository that SqlRuleConditionValuesRepository implements.
+	/// </summary>
+	public interface IRuleConditionValuesRepository : IBaseRepository
+	{
+		RuleConditionValue LoadByPrimaryKey(Guid primaryKeyValue);
+		RuleConditionValue LoadByPrimaryKey(Guid primaryKeyValue, bool isQueryControlFields);
+		CoreErrorInfo Save(RuleConditionValue ruleConditionValue);
+		CoreErrorInfo Save(IList<RuleConditionValue> ruleConditionValues);
+	}
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Data;
+
+namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader
+{
+	/// <summary>
+	/// Reads the columns of a DataRow through the same getters as NullableDataReader.
+	/// </summary>
+	public class NullableDataRowReader : INullableReader
+	{
+		private readonly DataRow _row;
+
+		public NullableDataRowReader(DataRow dataRow)
+		{
+			_row = dataRow ?? throw new ArgumentNullException(nameof(dataRow));
+		}
+
+		public object this[string name] => _row[name];
+
+		public bool IsDBNull(string name) => _row.IsNull(name);
+		public object GetValue(string name) => _row[name];
+		public string GetString(string name) => (string)NullableConvert.ChangeType(_row[name], typeof(string));
+		public int GetInt32(string name) => Convert.ToInt32(_row[name]);
+		public Guid GetGuid(string name) => NullableConvert.ToGuid(_row[name]);
+		public string GetNullableString(string name) => (string)NullableConvert.ChangeType(_row[name], typeof(string));
+		public Guid? GetNullableGuid(string name) => (Guid?)NullableConvert.ChangeType(_row[name], typeof(Guid));
+		public int? GetNullableInt32(string name) => (int?)NullableConvert.ChangeType(_row[name], typeof(int));
+		public double? GetNullableDouble(string name) => (double?)NullableConvert.ChangeType(_row[name], typeof(double));
+		public DateTime? GetNullableDateTime(string name) => (DateTime?)NullableConvert.ChangeType(_row[name], typeof(DateTime));
+
+		public object GetNullableValue(string name)
+		{
+			var value = _row[name];
+			return value is DBNull ? null : value;
+		}
+
+		public string ReadOptionalString(string name, string defaultValue)
+		{
+			return _row.Table.Columns.Contains(name) ? GetNullableString(name) : defaultValue;
+		}
+	}
+}

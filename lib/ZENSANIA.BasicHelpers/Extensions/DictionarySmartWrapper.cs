@@ -1,0 +1,26 @@
+namespace ZENSANIA.BasicHelpers.Extensions;
+
+/// <summary>
+/// Wraps a dictionary so that reading a missing key gives <see cref="DefaultValue"/> instead of
+/// throwing. The wrapped dictionary stays reachable for adding and changing entries.
+/// </summary>
+public class DictionarySmartWrapper<TKey, TValue>
+{
+    public DictionarySmartWrapper(IDictionary<TKey, TValue> dictionary)
+    {
+        Dictionary = dictionary ?? new Dictionary<TKey, TValue>();
+    }
+
+    public IDictionary<TKey, TValue> Dictionary { get; }
+
+    /// <summary>The value a missing key reads as.</summary>
+    protected virtual TValue DefaultValue => default;
+
+    public virtual TValue this[TKey key]
+    {
+        get => key != null && Dictionary.TryGetValue(key, out var value) ? value : DefaultValue;
+        set => Dictionary[key] = value;
+    }
+
+    public bool ContainsKey(TKey key) => Dictionary.ContainsKey(key);
+}

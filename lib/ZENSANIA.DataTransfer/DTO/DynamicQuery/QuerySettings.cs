@@ -1,0 +1,73 @@
+using System.Runtime.Serialization;
+
+namespace ZENSANIA.DataTransfer.DTO.DynamicQuery
+{
+    /// <summary>What a dynamic query selects: conditions, sort order, paging, properties and includes.</summary>
+    [DataContract]
+    public class QuerySettings
+    {
+        [DataMember]
+        public List<QueryWhere> Where { get; set; } = new List<QueryWhere>();
+
+        [DataMember]
+        public List<QuerySort> Sorts { get; set; } = new List<QuerySort>();
+
+        [DataMember]
+        public int? Skip { get; set; }
+
+        [DataMember]
+        public int? Take { get; set; }
+
+        /// <summary>Names of the navigation properties to load.</summary>
+        [DataMember]
+        public List<string> Includes { get; set; }
+
+        [DataMember]
+        public PropertySelection PropertySelection { get; set; }
+
+        [DataMember]
+        public string DistinctBy { get; set; }
+
+        /// <summary>Asks for the position of one item in the sorted result.</summary>
+        [DataMember]
+        public QueryIndex QueryIndex { get; set; }
+    }
+
+    [DataContract]
+    public class QuerySort
+    {
+        [DataMember]
+        public string Field { get; set; }
+
+        [DataMember]
+        public bool Descending { get; set; }
+    }
+
+    [DataContract]
+    public class PropertySelection
+    {
+        [DataMember]
+        public List<string> Properties { get; set; } = new List<string>();
+    }
+
+    /// <summary>An item identified by the value of one property.</summary>
+    [DataContract]
+    public class QueryIndex
+    {
+        public QueryIndex()
+        {
+        }
+
+        public QueryIndex(string propertyName, object value)
+        {
+            PropertyName = propertyName;
+            Value = value;
+        }
+
+        [DataMember]
+        public string PropertyName { get; set; }
+
+        [DataMember]
+        public object Value { get; set; }
+    }
+}

@@ -1,0 +1,96 @@
+// Stand-in for SqlClient's SqlConnection: a SQLite connection to the file of the connection string's
+// Initial Catalog (see SqlServerStandIn). Data Source and security settings are read but need no server.
+using System.Data;
+using System.Data.Common;
+using Microsoft.Data.Sqlite;
+
+namespace Microsoft.Data.SqlClient
+{
+    public class SqlConnection : SqliteConnection
+    {
+        private string _sqlServerConnectionString = string.Empty;
+        private string _catalog = "master";
+        private int _connectTimeout = 15;
+
+        public SqlConnection() { }
+
+        public SqlConnection(string connectionString) => ConnectionString = connectionString;
+
+        public event SqlInfoMessageEventHandler InfoMessage;
+
+        public bool FireInfoMessageEventOnUserErrors { get; set; }
+
+        /// <summary>The SQL Server form given; ConnectionString holds the SQLite form EF Core reads.</summary>
+        public string SqlServerConnectionString => _sqlServerConnectionString;
+
+        public override string ConnectionString
+        {
+            get => base.ConnectionString;
+            set
+            {
+                value ??= string.Empty;
+                var sqlite = new SqliteConnectionStringBuilder();
+                if (value.Length > 0 && (value.Contains("Initial Catalog", StringComparison.OrdinalIgnoreCase)
+                                         || value.Contains("Database", StringComparison.OrdinalIgnoreCase)
+                                         || value.Contains("Server", StringComparison.OrdinalIgnoreCase)
+                                         || value.Contains("Integrated Security", StringComparison.OrdinalIgnoreCase)))
+                {
+                    var builder = new SqlConnectionStringBuilder(value);
+                    _sqlServerConnectionString = value;
+                    _catalog = string.IsNullOrEmpty(builder.InitialCatalog) ? "master" : builder.InitialCatalog;
+                    _connectTimeout = builder.ConnectTimeout;
+                    sqlite.DataSource = SqlServerStandIn.FileFor(_catalog);
+                    sqlite.DefaultTimeout = _connectTimeout;
+                    base.ConnectionString = sqlite.ToString();
+                }
+                else
+                {
+                    // Already the SQLite form (EF Core copies it), keep the catalog name of the file.
+                    base.ConnectionString = value;
+                    if (value.Length > 0)
+                    {
+                        sqlite.ConnectionString = value;
+                        _catalog = Path.GetFileNameWithoutExtension(sqlite.DataSource);
+                    }
+                }
+            }
+        }
+
+        public override string Database => _catalog;
+
+        public int ConnectionTimeout => _connectTimeout;
+
+        public override void Open()
+        {
+            base.Open();
+            SqlServerStandIn.Prepare(this, _catalog);
+        }
+
+        public override Task OpenAsync(CancellationToken cancellationToken)
+        {
+            Open();
+            return Task.CompletedTask;
+        }
+
+        public new SqlCommand CreateCommand() => new SqlCommand { Connection = this };
+
+        protected override DbCommand CreateDbCommand() => CreateCommand();
+
+        public new SqlTransaction BeginTransaction() => BeginTransaction(IsolationLevel.Unspecified);
+
+        public new SqlTransaction BeginTransaction(IsolationLevel isolationLevel)
+            => new SqlTransaction(this, base.BeginTransaction(isolationLevel, deferred: false));
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => BeginTransaction(isolationLevel);
+
+        internal SqlTransaction CurrentTransaction { get; set; }
+
+        internal bool OnError(SqlException exception)
+        {
+            if (!FireInfoMessageEventOnUserErrors || InfoMessage == null)
+                return false;
+            InfoMessage(this, new SqlInfoMessageEventArgs(exception));
+            return true;
+        }
+    }
+}

@@ -1,0 +1,366 @@
+// Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
+// turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
+// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE).
+using System.Collections.Concurrent;
+using System.Text;
+
+namespace Microsoft.Data.SqlClient
+{
+    internal static class TSqlRewriter
+    {
+        private enum Kind { Word, Quoted, String, Number, Param, Symbol, Space }
+
+        private sealed class Token
+        {
+            public Kind Kind;
+            public string Text;
+            public Token(Kind kind, string text) { Kind = kind; Text = text; }
+            public bool Is(string word) => (Kind == Kind.Word || Kind == Kind.Symbol) && string.Equals(Text, word, StringComparison.OrdinalIgnoreCase);
+            public override string ToString() => Text;
+        }
+
+        private static readonly ConcurrentDictionary<string, string> Cache = new();
+        private static readonly HashSet<string> TypeNames = new(StringComparer.OrdinalIgnoreCase)
+        {
+            "uniqueidentifier", "int", "bigint", "smallint", "tinyint", "bit", "datetime", "datetime2", "date", "smalldatetime", "time",
+            "datetimeoffset", "decimal", "numeric", "money", "float", "real", "varbinary", "binary", "image", "xml"
+        };
+        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text" };
+
+        public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
+
+        private static string Translate(string sql)
+        {
+            var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
+            Names(t);
+            Guards(t);
+            Functions(t);
+            Top(t);
+            Concatenation(t);
+            Ddl(t);
+            return string.Concat(t.Select(x => x.Text));
+        }
+
+        private static List<Token> Tokenize(string s)
+        {
+            var list = new List<Token>();
+            int i = 0;
+            while (i < s.Length)
+            {
+                char c = s[i];
+                int start = i;
+                if (char.IsWhiteSpace(c))
+                {
+                    while (i < s.Length && char.IsWhiteSpace(s[i])) i++;
+                    list.Add(new Token(Kind.Space, s.Substring(start, i - start)));
+                }
+                else if (c == '-' && i + 1 < s.Length && s[i + 1] == '-')
+                {
+                    while (i < s.Length && s[i] != '\n') i++;
+                    list.Add(new Token(Kind.Space, " "));
+                }
+                else if (c == '/' && i + 1 < s.Length && s[i + 1] == '*')
+                {
+                    int end = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    i = end < 0 ? s.Length : end + 2;
+                    list.Add(new Token(Kind.Space, " "));
+                }
+                else if (c == '\'' || ((c == 'N' || c == 'n') && i + 1 < s.Length && s[i + 1] == '\''))
+                {
+                    i = s.IndexOf('\'', i) + 1;
+                    while (i < s.Length && !(s[i] == '\'' && (i + 1 >= s.Length || s[i + 1] != '\''))) i += s[i] == '\'' ? 2 : 1;
+                    i = Math.Min(i + 1, s.Length);
+                    var text = s.Substring(start, i - start);
+                    list.Add(new Token(Kind.String, text[0] == '\'' ? text : text.Substring(1)));
+                }
+                else if (c == '[')
+                {
+                    int end = s.IndexOf(']', i);
+                    while (end >= 0 && end + 1 < s.Length && s[end + 1] == ']') end = s.IndexOf(']', end + 2);
+                    i = end < 0 ? s.Length : end + 1;
+                    var name = s.Substring(start + 1, i - start - 2).Replace("]]", "]");
+                    list.Add(new Token(Kind.Quoted, "\"" + name.Replace("\"", "\"\"") + "\""));
+                }
+                else if (c == '"' || c == '`')
+                {
+                    int end = s.IndexOf(c, i + 1);
+                    i = end < 0 ? s.Length : end + 1;
+                    list.Add(new Token(Kind.Quoted, s.Substring(start, i - start)));
+                }
+                else if (c == '#' || char.IsLetter(c) || c == '_')
+                {
+                    i++;
+                    while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '#' || s[i] == '$')) i++;
+                    var word = s.Substring(start, i - start);
+                    list.Add(word[0] == '#' ? new Token(Kind.Quoted, "\"" + word + "\"") : new Token(Kind.Word, word));
+                }
+                else if (c == '@')
+                {
+                    i++;
+                    while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@')) i++;
+                    list.Add(new Token(Kind.Param, s.Substring(start, i - start)));
+                }
+                else if (char.IsDigit(c))
+                {
+                    while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '.')) i++;
+                    list.Add(new Token(Kind.Number, s.Substring(start, i - start)));
+                }
+                else
+                {
+                    i++;
+                    list.Add(new Token(Kind.Symbol, c.ToString()));
+                }
+            }
+            return list;
+        }
+
+        private static int Next(List<Token> t, int i)
+        {
+            for (i++; i < t.Count; i++)
+                if (t[i].Kind != Kind.Space) return i;
+            return t.Count;
+        }
+
+        private static int Prev(List<Token> t, int i)
+        {
+            for (i--; i >= 0; i--)
+                if (t[i].Kind != Kind.Space) return i;
+            return -1;
+        }
+
+        private static bool IsAt(List<Token> t, int i, string word) => i >= 0 && i < t.Count && t[i].Is(word);
+
+        // Index of the ')' matching the '(' at i.
+        private static int Close(List<Token> t, int i)
+        {
+            int depth = 0;
+            for (; i < t.Count; i++)
+            {
+                if (t[i].Is("(")) depth++;
+                else if (t[i].Is(")") && --depth == 0) return i;
+            }
+            return t.Count - 1;
+        }
+
+        private static void Remove(List<Token> t, int from, int to)
+        {
+            for (int k = from; k <= to && k < t.Count; k++) t[k] = new Token(Kind.Space, k == from ? " " : "");
+        }
+
+        // dbo. and catalog prefixes, sys.x / INFORMATION_SCHEMA.X, GO lines, SET NOCOUNT, @@ROWCOUNT, COLLATE names.
+        private static void Names(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                var tok = t[i];
+                int n = Next(t, i);
+                if ((tok.Is("dbo") || tok.Text == "\"dbo\"") && IsAt(t, n, "."))
+                {
+                    Remove(t, i, n);
+                    int p = Prev(t, i);
+                    if (IsAt(t, p, ".") && Prev(t, p) >= 0 && t[Prev(t, p)].Kind is Kind.Word or Kind.Quoted)
+                        Remove(t, Prev(t, p), p); // Catalog.dbo.Table
+                }
+                else if (tok.Kind == Kind.Word && IsAt(t, n, ".") && IsAt(t, Prev(t, i), ".") && IsAt(t, Prev(t, Prev(t, i)), "tempdb"))
+                {
+                    // tempdb.sys.objects -> sys.objects
+                    Remove(t, Prev(t, Prev(t, i)), Prev(t, i));
+                    i--;
+                }
+                else if ((tok.Is("sys") || tok.Is("INFORMATION_SCHEMA")) && IsAt(t, n, ".") && Next(t, n) < t.Count && t[Next(t, n)].Kind == Kind.Word)
+                {
+                    int m = Next(t, n);
+                    t[i] = new Token(Kind.Word, tok.Text.ToLowerInvariant() + "_" + t[m].Text.ToLowerInvariant());
+                    Remove(t, n, m);
+                }
+                else if (tok.Is("GO") && (Prev(t, i) < 0 || t[i - 1].Text.Contains('\n')) && (i + 1 >= t.Count || t[i + 1].Text.Contains('\n')))
+                    t[i] = new Token(Kind.Symbol, ";");
+                else if (tok.Is("SET") && IsAt(t, n, "NOCOUNT"))
+                    Remove(t, i, Next(t, n));
+                else if (tok.Kind == Kind.Param && tok.Text.Equals("@@ROWCOUNT", StringComparison.OrdinalIgnoreCase))
+                    t[i] = new Token(Kind.Word, "changes()");
+                else if (tok.Is("COLLATE") && n < t.Count && t[n].Kind == Kind.Word)
+                    t[n] = new Token(Kind.Word, t[n].Text.Contains("_CS", StringComparison.OrdinalIgnoreCase) || t[n].Text.Contains("BIN", StringComparison.OrdinalIgnoreCase) ? "BINARY" : "NOCASE");
+            }
+        }
+
+        // IF [NOT] EXISTS (...) / IF OBJECT_ID(...) IS [NOT] NULL guarding CREATE or DROP: the guard goes into the statement.
+        private static void Guards(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("IF") || IsAt(t, Prev(t, i), "TABLE") || IsAt(t, Prev(t, i), "INDEX") || IsAt(t, Prev(t, i), "VIEW")) continue;
+                int j = Next(t, i);
+                bool wrapped = IsAt(t, j, "(") && !IsAt(t, Next(t, j), "SELECT");
+                int condEnd;
+                if (wrapped) condEnd = Close(t, j);
+                else
+                {
+                    if (IsAt(t, j, "NOT")) j = Next(t, j);
+                    if (IsAt(t, j, "EXISTS")) condEnd = Close(t, Next(t, j));
+                    else if (IsAt(t, j, "OBJECT_ID"))
+                    {
+                        condEnd = Close(t, Next(t, j));
+                        while (Next(t, condEnd) < t.Count && (IsAt(t, Next(t, condEnd), "IS") || IsAt(t, Next(t, condEnd), "NOT") || IsAt(t, Next(t, condEnd), "NULL")))
+                            condEnd = Next(t, condEnd);
+                    }
+                    else continue;
+                }
+                int s = Next(t, condEnd);
+                if (IsAt(t, s, "BEGIN")) continue;
+                if (IsAt(t, s, "DROP") && Next(t, s) < t.Count && (IsAt(t, Next(t, s), "TABLE") || IsAt(t, Next(t, s), "VIEW") || IsAt(t, Next(t, s), "INDEX") || IsAt(t, Next(t, s), "TRIGGER")))
+                {
+                    Remove(t, i, condEnd);
+                    Insert(t, Next(t, s) + 1, "IF", "EXISTS");
+                }
+                else if (IsAt(t, s, "CREATE") && Next(t, s) < t.Count && (IsAt(t, Next(t, s), "TABLE") || IsAt(t, Next(t, s), "INDEX") || IsAt(t, Next(t, s), "UNIQUE")))
+                {
+                    Remove(t, i, condEnd);
+                    int kind = Next(t, s);
+                    while (!IsAt(t, kind, "TABLE") && !IsAt(t, kind, "INDEX") && kind < t.Count) kind = Next(t, kind);
+                    if (kind < t.Count) Insert(t, kind + 1, "IF", "NOT", "EXISTS");
+                }
+            }
+        }
+
+        private static void Insert(List<Token> t, int at, params string[] words)
+        {
+            foreach (var word in words.Reverse())
+            {
+                t.Insert(at, new Token(Kind.Word, word));
+                t.Insert(at, new Token(Kind.Space, " "));
+            }
+        }
+
+        // ISNULL -> IFNULL, CONVERT(type, x) -> CAST(x AS type), OBJECT_ID(x) -> sub-select, DATEADD/DATEDIFF date parts, (MAX) -> (-1).
+        private static void Functions(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                var tok = t[i];
+                int open = Next(t, i);
+                if (tok.Kind != Kind.Word) continue;
+                if (tok.Is("MAX") && IsAt(t, Prev(t, i), "(") && IsAt(t, open, ")") && Prev(t, Prev(t, i)) >= 0 && t[Prev(t, Prev(t, i))].Kind is Kind.Word or Kind.Quoted
+                    && !IsAt(t, Prev(t, Prev(t, i)), "MAX"))
+                {
+                    t[i] = new Token(Kind.Number, "-1");
+                    continue;
+                }
+                if (!IsAt(t, open, "(")) continue;
+                if (tok.Is("ISNULL"))
+                    t[i] = new Token(Kind.Word, "IFNULL");
+                else if (tok.Is("DATEADD") || tok.Is("DATEDIFF"))
+                {
+                    int part = Next(t, open);
+                    if (part < t.Count && t[part].Kind == Kind.Word) t[part] = new Token(Kind.String, "'" + t[part].Text + "'");
+                }
+                else if (tok.Is("OBJECT_ID"))
+                {
+                    int close = Close(t, open);
+                    int comma = TopLevelComma(t, open, close);
+                    var arg = string.Concat(t.Skip(open + 1).Take((comma < 0 ? close : comma) - open - 1).Select(x => x.Text));
+                    Remove(t, i, close);
+                    t[i] = new Token(Kind.Word, "(SELECT object_id FROM sys_objects WHERE name = object_name_part(" + arg + ") COLLATE NOCASE)");
+                }
+                else if (tok.Is("CONVERT"))
+                {
+                    int close = Close(t, open);
+                    int comma = TopLevelComma(t, open, close);
+                    if (comma < 0) continue;
+                    int comma2 = TopLevelComma(t, comma, close);
+                    var type = string.Concat(t.Skip(open + 1).Take(comma - open - 1).Select(x => x.Text)).Trim();
+                    var value = string.Concat(t.Skip(comma + 1).Take((comma2 < 0 ? close : comma2) - comma - 1).Select(x => x.Text));
+                    Remove(t, i, close);
+                    t[i] = new Token(Kind.Word, "CAST(" + Rewrite(value) + " AS " + Rewrite(type) + ")");
+                }
+            }
+        }
+
+        private static int TopLevelComma(List<Token> t, int open, int close)
+        {
+            int depth = 0;
+            for (int k = open + 1; k < close; k++)
+            {
+                if (t[k].Is("(")) depth++;
+                else if (t[k].Is(")")) depth--;
+                else if (depth == 0 && t[k].Is(",")) return k;
+            }
+            return -1;
+        }
+
+        // SELECT [DISTINCT] TOP n / TOP (n) [PERCENT] ... -> SELECT ... LIMIT n at the end of that select.
+        private static void Top(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("TOP")) continue;
+                int p = Prev(t, i);
+                if (!IsAt(t, p, "SELECT") && !IsAt(t, p, "DISTINCT")) continue;
+                int n = Next(t, i);
+                int end = n;
+                string limit;
+                if (IsAt(t, n, "("))
+                {
+                    end = Close(t, n);
+                    limit = string.Concat(t.Skip(n).Take(end - n + 1).Select(x => x.Text));
+                }
+                else limit = t[n].Text;
+                bool percent = IsAt(t, Next(t, end), "PERCENT");
+                if (percent) end = Next(t, end);
+                Remove(t, i, end);
+                if (percent) continue;
+                int depth = 0, k = end + 1;
+                for (; k < t.Count; k++)
+                {
+                    if (t[k].Is("(")) depth++;
+                    else if (t[k].Is(")") && --depth < 0) break;
+                    else if (depth == 0 && (t[k].Is(";") || t[k].Is("UNION") || t[k].Is("EXCEPT") || t[k].Is("INTERSECT"))) break;
+                }
+                t.Insert(k, new Token(Kind.Word, " LIMIT " + limit + " "));
+            }
+        }
+
+        // '+' next to a string literal concatenates text in T-SQL.
+        private static void Concatenation(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("+")) continue;
+                int p = Prev(t, i), n = Next(t, i);
+                if ((p >= 0 && t[p].Kind == Kind.String) || (n < t.Count && t[n].Kind == Kind.String))
+                    t[i] = new Token(Kind.Symbol, "||");
+            }
+        }
+
+        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively.
+        private static void Ddl(List<Token> t)
+        {
+            bool inTableDdl = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
+                {
+                    inTableDdl = true;
+                    int name = Next(t, Next(t, i));
+                    if (IsAt(t, name, "IF")) name = Next(t, Next(t, Next(t, name)));
+                    if (t[i].Is("CREATE") && name < t.Count && t[name].Text.StartsWith("\"#"))
+                        t[i] = new Token(Kind.Word, "CREATE TEMP");
+                }
+                else if (t[i].Is(";")) inTableDdl = false;
+                else if (inTableDdl && t[i].Kind is Kind.Word or Kind.Quoted && TextTypes.Contains(t[i].Text.Trim('"')) && !IsAt(t, Prev(t, i), "AS"))
+                {
+                    if (t[i].Kind == Kind.Quoted && Prev(t, i) >= 0 && t[Prev(t, i)].Kind is Kind.Word or Kind.Quoted)
+                        t[i] = new Token(Kind.Word, t[i].Text.Trim('"'));
+                    int after = i;
+                    if (IsAt(t, Next(t, i), "(")) after = Close(t, Next(t, i));
+                    if (!IsAt(t, Next(t, after), "COLLATE"))
+                        t[after] = new Token(t[after].Kind, t[after].Text + " COLLATE NOCASE");
+                }
+                else if (inTableDdl && t[i].Kind == Kind.Quoted && TypeNames.Contains(t[i].Text.Trim('"')) && Prev(t, i) >= 0 && t[Prev(t, i)].Kind is Kind.Word or Kind.Quoted)
+                    t[i] = new Token(Kind.Word, t[i].Text.Trim('"'));
+                else if (inTableDdl && t[i].Is("IDENTITY") && IsAt(t, Next(t, i), "("))
+                    Remove(t, i, Close(t, Next(t, i)));
+            }
+        }
+    }
+}
