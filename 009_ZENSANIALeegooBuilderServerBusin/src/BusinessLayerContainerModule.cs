@@ -54,6 +54,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Security;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemCodes;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
@@ -209,7 +210,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             builder.RegisterType<DictionaryService>().As<Business.Contracts.Services.IDictionaryService>();
             
             builder.RegisterType<DocumentGeneratorService>().As<IDocumentGeneratorService>();
-            builder.RegisterType<DocumentBuilder>().As<IDocumentBuilder>();
+            builder.RegisterType<DocumentGeneration.DocumentBuilder>().As<IDocumentBuilder>();
             builder.RegisterType<DocumentMerger>();
             // AsyncDocumentMerger is transient but allows circular property wiring. Its properties
             // are filled after construction, so they are not yet set inside its constructor.
@@ -218,7 +219,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             builder.RegisterType<SubstitutionFieldListBuilder>().As<ISubstitutionFieldListBuilder>();
             builder.RegisterType<DocumentGenerator>();
             builder.RegisterType<CustomDefinitionsContainer>().As<ICustomDefinitionsContainer>();
-            builder.RegisterType<CheckSubstitutionFieldSyntax>().As<ICheckSubstitutionFieldSyntax>().InstancePerLifetimeScope();
+            builder.RegisterType<CheckSubstitutionFieldSyntax>().As<Substitution.ICheckSubstitutionFieldSyntax>().InstancePerLifetimeScope();
 
             builder.RegisterType<TranslationManagerHelperService>().As<Business.Contracts.Services.ITranslationManagerHelperService>();
             builder.RegisterType<ElementClassesService>().As<Business.Contracts.Services.IElementClassesService>().InstancePerLifetimeScope();

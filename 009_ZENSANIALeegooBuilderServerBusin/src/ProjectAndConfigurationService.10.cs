@@ -43,25 +43,25 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 {
     public partial class ProjectAndConfigurationService : ServiceBase, IProjectAndConfigurationService
     {
-        private readonly ICompaniesAndPersonsService companiesAndPersonsService;
-        private readonly IProductGroupsService productGroupsService;
-        private readonly IProgramEventService programEventService;
-        private readonly IProjectService projectService;
-        private readonly IProposalService proposalService;
-        private readonly IScriptingService scriptingService;
+        // declared in another part: private readonly ICompaniesAndPersonsService companiesAndPersonsService;
+        // declared in another part: private readonly IProductGroupsService productGroupsService;
+        // declared in another part: private readonly IProgramEventService programEventService;
+        // declared in another part: private readonly IProjectService projectService;
+        // declared in another part: private readonly IProposalService proposalService;
+        // declared in another part: private readonly IScriptingService scriptingService;
 
         /// <summary>
         /// The proposal that the Calculate, CheckSpecialRequirements, price-list, document-export
         /// and configuration-tree events run against. It is get-only, so it is fixed for the
         /// lifetime of this service instance.
         /// </summary>
-        private Proposal CurrentProposal { get; }
+        // declared in another part: private Proposal CurrentProposal { get; }
 
-        public IConfiguratorMaintenanceService ConfiguratorMaintenanceService { get; }
+        // declared in another part: public IConfiguratorMaintenanceService ConfiguratorMaintenanceService { get; }
 
-        public ILBUsersService LBUsersService { get; }
+        // declared in another part: public ILBUsersService LBUsersService { get; }
 
-        private PriceListService PriceListService { get; }
+        // declared in another part: private PriceListService PriceListService { get; }
         /// <summary>
         /// Takes a copy of the calculation data per item under rootItem, keyed by item Guid and
         /// then by field name. The copy can later be given to RestoreConfigurationCalculationData.

@@ -88,7 +88,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// </summary>
         public Result<ScriptCheckoutFiles> GenerateScriptCheckoutFiles(CustomScriptDto script, bool includeScriptFile, string architecture) => ScriptingService.GenerateScriptCheckoutFiles(script, includeScriptFile, architecture);
 
-        private ISubstitutionService SubstitutionService { get; }
+        // declared in another part: private ISubstitutionService SubstitutionService { get; }
 
         /// <summary>
         /// Both this overload and the next go to SubstitutionService. A null configurationItemId is

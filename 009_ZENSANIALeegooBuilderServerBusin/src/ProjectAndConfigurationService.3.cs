@@ -453,7 +453,7 @@ drop table #busi
         /// <summary>
         /// Read-only, so it can only be set during construction of this class.
         /// </summary>
-        public IConfigurationCalculationDataService ConfigurationCalculationDataService { get; }
+        // declared in another part: public IConfigurationCalculationDataService ConfigurationCalculationDataService { get; }
 
         public Result<ConfigurationCalculationData> GetAvailableCalculationViews(LoadViewColumnsParameter parameter)
         {
@@ -514,7 +514,7 @@ drop table #busi
         /// Settable from outside. Only NewCategory handles a missing service; the other category
         /// methods call it directly.
         /// </summary>
-        public ICategoryService CategoryService { get; set; }
+        // declared in another part: public ICategoryService CategoryService { get; set; }
 
         /// <summary>
         /// Returns Guid.Empty when no CategoryService is set or the service returns null.
@@ -549,7 +549,7 @@ drop table #busi
         /// <summary>
         /// Read-only, so it can only be set during construction of this class.
         /// </summary>
-        ClaimsService ClaimsService { get; }
+        // declared in another part: ClaimsService ClaimsService { get; }
         public IEnumerable<ClaimInfo> GetClaimsHierarchie()
         {
             return ClaimsService.GetClaimsHierarchie();

@@ -179,7 +179,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// service for ConcurrentEngineeringEntries
         /// </summary>
-        public IConcurrentEngineeringService ConcurrentEngineeringService => MyResolve<IConcurrentEngineeringService>();
+        // declared in another part: public IConcurrentEngineeringService ConcurrentEngineeringService => MyResolve<IConcurrentEngineeringService>();
 
         public IEnumerable<ConcurrentEngineeringEntryPointInfo> LoadConcurrentEngineeringEntryPointInfos(
             LoadEntryPointInfoSettings loadEntryPointInfoSettings)
@@ -206,7 +206,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// service for configurations
         /// </summary>
-        public IConfigurationService ConfigurationService => MyResolve<IConfigurationService>();
+        // declared in another part: public IConfigurationService ConfigurationService => MyResolve<IConfigurationService>();
 
         public void Accumulate(Configuration configuration, string vkFields)
         {
@@ -643,8 +643,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// service to maintain configuration log entries
         /// </summary>
-        public IConfigurationProtocolService ConfigurationProtocolService =>
-            MyResolve<IConfigurationProtocolService>();
+        // declared in another part: public IConfigurationProtocolService ConfigurationProtocolService =>
+            // declared in another part: MyResolve<IConfigurationProtocolService>();
 
         public IEnumerable<ConfigurationProtocolDefinitionInfo> GetConfigurationProtocolDefinitionInfos()
         {

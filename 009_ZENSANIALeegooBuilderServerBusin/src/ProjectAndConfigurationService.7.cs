@@ -545,11 +545,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 
         #endregion CustomTools
         #region DAC
-        private ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IMaintenanceService MaintenanceService { get; }
+        // declared in another part: private ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IMaintenanceService MaintenanceService { get; }
 
-        private int ProcessId { get; }
+        // declared in another part: private int ProcessId { get; }
 
-        private string HostName { get; }
+        // declared in another part: private string HostName { get; }
 
         public System.Guid GetNewGuid()
         {

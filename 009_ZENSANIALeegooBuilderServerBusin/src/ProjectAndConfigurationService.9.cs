@@ -63,7 +63,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// Gets the image service.
         /// </summary>
-        public IImageService ImageService { get; }
+        // declared in another part: public IImageService ImageService { get; }
 
         /// <summary>
         /// Gets the image.
@@ -354,7 +354,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// Gets the LB users service.
         /// </summary>
         /// <value>The LB users service.</value>
-        public ILBUsersService LBUsersService { get; }
+        // declared in another part: public ILBUsersService LBUsersService { get; }
 
         /// <summary>
         /// Deletes the LB user group.
@@ -665,7 +665,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// Gets the material list service.
         /// </summary>
-        public IMaterialListService MaterialListService { get; }
+        // declared in another part: public IMaterialListService MaterialListService { get; }
 
         /// <summary>
         /// Loads the element material item infos. Helper method for MaterialListService.LoadElementMaterialItemInfos.
@@ -766,7 +766,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <summary>
         /// Gets the notification service.
         /// </summary>
-        public INotificationService NotificationService { get; }
+        // declared in another part: public INotificationService NotificationService { get; }
 
         /// <summary>
         /// Invokes the event.

@@ -117,7 +117,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 
         public INotificationService NotificationService { get; }
 
-        public IProposalService ProposalService { get; }
+        // declared in another part: public IProposalService ProposalService { get; }
         ISubstitutionService SubstitutionService { get; }
 
         public IComplementTableService ComplementTableService => _complementTableService;

@@ -14,7 +14,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;

@@ -99,7 +99,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		{
 			if (string.IsNullOrWhiteSpace(xml))
 				return false;
-			using (var reader = XmlReader.Create(new System.IO.StringReader(xml), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+			using (var reader = XmlReader.Create(new global::System.IO.StringReader(xml), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }))
 			{
 				while (reader.Read())
 				{

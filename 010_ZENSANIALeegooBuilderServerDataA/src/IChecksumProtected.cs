@@ -10,7 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
     {
         string Checksum { get; set; }
 
-        object[] ProtectedFields { get; }
+        object[] GetProtectedFields();
 
         List<string> AdditionalChecksums { get; }
     }

@@ -1,8 +1,6 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ZENSANIA.DataTransfer.DataRequest;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.ValueTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;

@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// on a duplicate. A row whose parent key matches no row, or closes a circular chain, goes
 		/// under the root.
 		/// </summary>
-		public void CreateAllTreeStructureItems<T>(TreeStructure<T> tree, IList<T> table, Action<T> doForAll) where T : ITreeStructureData, IObjectWithChangeTracker
+		public void CreateAllTreeStructureItems<T>(TreeStructure<T> tree, IList<T> table, Action<T> doForAll = null) where T : ITreeStructureData, IObjectWithChangeTracker
 		{
 			// instid/index of id column in table
 			Hashtable htKeyNodes = new Hashtable();

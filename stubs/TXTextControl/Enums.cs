@@ -1,6 +1,7 @@
 // Stand-in for TX Text Control: the enumerations the callers name.
 namespace TXTextControl
 {
+    public enum TextFieldPosition { Start }
     public enum BinaryStreamType { InternalFormat = 1, InternalUnicodeFormat = 2, InternalAnsi = 3, InternalUnicode = 4, MSWord = 5, MSWordDoc = 6, WordprocessingML = 7, RichTextFormat = 8, TextFormat = 9, AdobePDF = 10, AdobePDFA = 11 }
 
     public enum StreamType { InternalAnsi = 1, InternalUnicode = 2, MSWord = 3, MSWordDoc = 4, WordprocessingML = 5, RichTextFormat = 6, HTMLFormat = 7, AnsiText = 8, PlainText = 9, AdobePDF = 10, AdobePDFA = 11 }

@@ -161,6 +161,8 @@ namespace TXTextControl
     {
         private readonly TextPart part;
         internal InputPosition(TextPart part, int textPosition) { this.part = part; TextPosition = textPosition; }
+        // A position to move to (set on ServerTextControl.InputPosition); it reads its page once set.
+        public InputPosition(int textPosition, TextFieldPosition textFieldPosition) { TextPosition = textPosition; }
 
         public int TextPosition { get; }
         public int Page => part is ServerTextControl tx ? tx.GetPages().GetItem(TextPosition).Number : 1;

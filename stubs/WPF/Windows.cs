@@ -44,6 +44,10 @@ namespace System.Windows.Media
     public abstract class ImageSource
     {
     }
+
+    public sealed class SolidColorBrush
+    {
+    }
 }
 
 namespace System.Windows.Media.Imaging

@@ -1,10 +1,8 @@
 using ZENSANIA.LeegooBuilder.Business.Contracts.Definitions;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Configurator;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using CommonTypes.PDM;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
@@ -12,17 +10,12 @@ using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Currencies;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Favorites;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.MaterialList;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ScriptingToolsAndUtilities;
 using System.Data.Common;
 using System.Linq.Expressions;
-using Statics;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Api.Configurator.Configurator;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Interfaces
 {

@@ -5,7 +5,6 @@ using ZENSANIA.DataTransfer.DTO;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Mapping.Dcd;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZENSANIA.DataTransfer.DTO.Common;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConstructionKitClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

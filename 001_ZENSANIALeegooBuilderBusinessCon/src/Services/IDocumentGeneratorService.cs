@@ -13,7 +13,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Rules;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 {

@@ -5,10 +5,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using System.Runtime.CompilerServices;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Attributes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.TransferClasses;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 {

@@ -11,8 +11,6 @@ using ZENSANIA.LeegooBuilder.Common.Validation.Server;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Usage;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Usage.StoredProcedures.Scripting;
 using System.Collections.Generic;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client

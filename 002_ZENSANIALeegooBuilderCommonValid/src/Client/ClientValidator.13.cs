@@ -15,11 +15,13 @@ using CommonTypes.Models;
 using DataTransferObjects.CustomLocalisation;
 using DataTransferObjects.CustomScripts;
 using DataTransferObjects.Entity;
-using Server.DataAccess.Core.Elements;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using Security;
 using Security.Definitions;
 using Security.SecurityActions;
-using Server.DataAccess.Core.Configuration;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+using ElementHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ElementHelper;
+using ProductGroupsHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ProductGroupsHelper;
 
 public partial class ClientValidator : IClientValidator
 {
@@ -36,21 +38,21 @@ public partial class ClientValidator : IClientValidator
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.Element.ViewOwnBusifield))
         {
-            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.ViewOwnBusifield);
+            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.OwnBusifieldElements);
         }
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.Element.ViewOwnDepartment))
         {
-            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.ViewOwnDepartment);
+            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.OwnDepartmentElements);
         }
 
         // ViewAll replaces the narrower rights, so a user holding all three element rights ends
         // with the single entry ViewAll instead of three.
         if (LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.Element.ViewAll))
         {
-            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.ViewOwnBusifield);
-            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.ViewOwnDepartment);
-            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.ViewAll);
+            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.OwnBusifieldElements);
+            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.OwnDepartmentElements);
+            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.AllElements);
         }
 
         // Product group rights narrow the element rights: own-busifield product group access
@@ -60,8 +62,8 @@ public partial class ClientValidator : IClientValidator
                    SecurityAction.ProductGroup.ViewOwnBusifield) &&
                 !LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.ProductGroup.ViewAll))
         {
-            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.ViewOwnProductGroup);
-            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.ViewAll);
+            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.OwnProductGroups);
+            loadElementsUserRightEnums.Remove(ElementHelper.LoadElementUserRightEnums.AllElements);
         }
         else if (!LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () =>
                      SecurityAction.ProductGroup.ViewOwnBusifield) &&
@@ -75,7 +77,7 @@ public partial class ClientValidator : IClientValidator
         // ViewNothing, never an empty list.
         if (loadElementsUserRightEnums.Count(x => Enum.IsDefined(typeof(ElementHelper.LoadElementUserRightEnums), x)) == 0)
         {
-            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.ViewNothing);
+            loadElementsUserRightEnums.Add(ElementHelper.LoadElementUserRightEnums.None);
         }
 
         return loadElementsUserRightEnums;
@@ -139,7 +141,7 @@ public partial class ClientValidator : IClientValidator
     {
         // Modify rights come first, then the priced check, then the list check, so a user without
         // modify rights sees that message even when the pasted list is empty.
-        return this.ValidateCanExecuteModifyElement(element, out errorMessage) && this.IsElementPriced(element, out errorMessage) && this.IsNotMaterialListEmpty(materialItemInfos, out errorMessage);
+        return this.ValidateCanExecuteModifyElement(element, out errorMessage) && this.IsElementPriced(element, out errorMessage) && IsNotMaterialListEmpty(materialItemInfos, out errorMessage);
     }
 
     /// <summary>
@@ -288,7 +290,7 @@ public partial class ClientValidator : IClientValidator
         CustomScriptDto customScript,
         out string errorMessage)
     {
-        if (!this.IsScriptSelected(customScript, out errorMessage))
+        if (!IsScriptSelected(customScript, out errorMessage))
             return false;
 
         errorMessage = null;
@@ -299,7 +301,7 @@ public partial class ClientValidator : IClientValidator
         CustomScriptDto customScript,
         out string errorMessage)
     {
-        if (!this.IsScriptSelected(customScript, out errorMessage))
+        if (!IsScriptSelected(customScript, out errorMessage))
         {
             return false;
         }
@@ -388,7 +390,7 @@ public partial class ClientValidator : IClientValidator
         CustomScriptDto customScript,
         out string errorMessage)
     {
-        if (!this.IsScriptSelected(customScript, out errorMessage))
+        if (!IsScriptSelected(customScript, out errorMessage))
             return false;
 
         errorMessage = null;
@@ -712,12 +714,12 @@ public partial class ClientValidator : IClientValidator
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.ProductGroup.ViewOwnBusifield))
         {
-            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.OwnBusifield);
+            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.OwnBusifieldProductGroups);
         }
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(this.IdentityService.ClaimsPrincipal, () => SecurityAction.ProductGroup.ViewAll))
         {
-            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.ViewAll);
+            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.AllProductGroups);
         }
 
         // Guarantees a non-empty result, so with neither product group right the caller gets
@@ -725,7 +727,7 @@ public partial class ClientValidator : IClientValidator
         // list.
         if (loadProductGroupsUserRightEnums.Count(x => Enum.IsDefined(typeof(ProductGroupsHelper.LoadProductGroupsUserRightEnums), x)) == 0)
         {
-            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.ViewNothing);
+            loadProductGroupsUserRightEnums.Add(ProductGroupsHelper.LoadProductGroupsUserRightEnums.None);
         }
 
         return loadProductGroupsUserRightEnums;

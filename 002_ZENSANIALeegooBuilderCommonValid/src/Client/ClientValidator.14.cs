@@ -11,6 +11,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using System;
 using System.Collections.Generic;
 using System.Security.Claims;
+using CompanyTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.CompanyType;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 {

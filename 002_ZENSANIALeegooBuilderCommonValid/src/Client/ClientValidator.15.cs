@@ -16,6 +16,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using DataTransferObject = ZENSANIA.DataTransfer.DataTransferObject;
 using Entity = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using CompanyType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.CompanyType;
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 {
     public partial class ClientValidator : IClientValidator
@@ -319,7 +320,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             Guid? id = selectedProject.Company1ID;
             if (user is not null)
             {
-                if (user.Person?.Company?.CompanyType == CompanyType.Supplier)
+                if (user.Person?.Company?.CompanyType == (int)CompanyType.Supplier)
                 {
                     id = selectedProject.Company2ID;
                 }

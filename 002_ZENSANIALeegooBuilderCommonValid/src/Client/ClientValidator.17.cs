@@ -1,7 +1,6 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.BusinessPartners;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
@@ -12,31 +11,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Definitions.CustomScripts;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Definitions.Language;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Definitions.Projects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Definitions.System;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Definitions.Tools.Extensions;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.LeegooObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Helpers;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Hybrid;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Licensing;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.LOA;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Messaging;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Objects.MasterDataReferences;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Objects.Proposals;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Objects.SearchSets;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Security.LoginMethods.RemoteAuthentication;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.SendAndReceive;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Server;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Stubs.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Tools;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Tools.Color;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Tools.LongRunningActions;
 using System.Linq.Expressions;
 using Autofac;
-using ZENSANIA.LeegooBuilder.Common.Security.Interfaces;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 {

@@ -7,18 +7,13 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Calculation.Metadata.Enums;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
-using ZENSANIA.LeegooBuilder.Common.Security.Tools;
-using ZENSANIA.LeegooBuilder.Common.Security.Tools.PrincipleAdapter;
 using ZENSANIA.LeegooBuilder.Common.Validation;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Enums;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Structure;
 using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
 using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 

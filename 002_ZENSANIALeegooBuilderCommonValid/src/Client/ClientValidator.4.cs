@@ -38,7 +38,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // Each edit-state level is tried in turn, and the first one that is present in the
             // selection and allowed for the user's proposal role permits the clear. A selection
             // holding only Unchanged items passes none of the three checks.
-            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Added) && CheckProposalRoleAccess(internalQuotationIdB, () => Common.Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateEditing))
+            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Added) && CheckProposalRoleAccess(internalQuotationIdB, () => Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateEditing))
             {
                 return true;
             }
@@ -47,13 +47,13 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // when the selection held only Added items.
             errorMessage = "NotAllowedToRemoveEditStateEditing";
 
-            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Modified) && CheckProposalRoleAccess(internalQuotationIdB, () => Common.Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateTechnicalOk))
+            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Modified) && CheckProposalRoleAccess(internalQuotationIdB, () => Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateTechnicalOk))
             {
                 return true;
             }
             errorMessage = "NotAllowedToRemoveEditStateTechnicalOk";
 
-            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Deleted) && CheckProposalRoleAccess(internalQuotationIdB, () => Common.Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateReleased))
+            if (selectedItems.Any(x => x.Value.InternalCheckoutState == DataRowState.Deleted) && CheckProposalRoleAccess(internalQuotationIdB, () => Security.SecurityActions.SecurityAction.Configuration.RemoveEditStateReleased))
             {
                 return true;
             }

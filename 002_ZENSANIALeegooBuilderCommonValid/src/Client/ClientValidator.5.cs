@@ -4,7 +4,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.StringResources;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;

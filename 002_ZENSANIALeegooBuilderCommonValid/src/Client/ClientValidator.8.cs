@@ -1,56 +1,27 @@
 #region Using Directives
 
 using System.Collections.Generic;
-using ZENSANIA.LeegooBuilder.Extensions.ListExtensions;
-using ZENSANIA.LeegooBuilder.Extensions.StringExtensions;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
-using ZENSANIA.LeegooBuilder.Common.Security.Definitions.Interfaces;
-using ZENSANIA.LeegooBuilder.Configuration;
-using ZENSANIA.LeegooBuilder.ElementInfo;
-using ZENSANIA.LeegooBuilder.Extensions.DictionaryExtensions;
-using ZENSANIA.LeegooBuilder.Globals;
+using Configuration = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.IO;
-using ZENSANIA.LeegooBuilder.ModelTransfer.Calculation;
-using ZENSANIA.LeegooBuilder.ModelTransfer.Calculation.Results;
 using ZENSANIA.BasicHelpers;
-using ZENSANIA.Globalization;
-using ZENSANIA.LeegooBuilder.Ids;
-using ZENSANIA.LeegooBuilder.Settings;
-using ZENSANIA.LeegooBuilder.Proposal;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using ZENSANIA.LeegooBuilder.Administration.Price;
-using ZENSANIA.Value;
-using ZENSANIA.LeegooBuilder.BusinessLogic.Entity;
-using ZENSANIA.LeegooBuilder.BusinessLogic.DataServices.Contracts;
-using ZENSANIA.LeegooBuilder.VMContracts;
-using ZENSANIA.LeegooBuilder.VMContracts.Common;
-using ZENSANIA.LeegooBuilder.VirtualValues;
-using ZENSANIA.LeegooBuilder.DataService;
-using ZENSANIA.LeegooBuilder.DataServices.Contracts;
-using ZENSANIA.LeegooBuilder.VMContracts.ElementMap;
-using ZENSANIA.BusinessLogicContracts.Jobs;
 
 
 using System.Linq.Expressions;
-using ZENSANIA.AutofacHelper;
 using ZENSANIA.LeegooBuilder.Business.Contracts;
-using ZENSANIA.LeegooBuilder.Business.Contracts.ElementMap;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Administration.ConfigurationTrees.ElementMap;
-using ZENSANIA.LeegooBuilder.Globals.ExportToModelEditor;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Administration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.DataTransfer.Services;
 
 #endregion
 
@@ -140,6 +111,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 					if (sourceConfigurationIds?.Contains(referenceConfigurationItem.Value.ComponentID) == true
 						&& !((Configuration.Configuration) referenceConfigurationItem.Owner).IsDummyConfiguration)
 					{
+						bool IsInDestinationConfigurationList(TreeStructureItem<ConfigurationItem> item) => item?.Value != null && sourceConfigurationIds.Contains(item.Value.ComponentID);
 						// Inside and InsideLast yield null, so only the parent is checked for
 						// them.
 						var destinationItem = insertMode switch

@@ -28,8 +28,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using ZENSANIA.DataTransfer.Infrastructure;
-using ZENSANIA.DataTransfer.Errorhandling;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Autofac;
 using ZENSANIA.DataTransfer.DTO.Common;

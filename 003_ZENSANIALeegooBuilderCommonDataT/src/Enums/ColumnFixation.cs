@@ -13,6 +13,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		[EnumMember]
 		FixedToLeft,
 		[EnumMember]
-		FixedToRight
+		FixedToRight,
+		None = NotFixed
 	}
 }

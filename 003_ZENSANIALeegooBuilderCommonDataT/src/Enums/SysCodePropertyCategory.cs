@@ -12,6 +12,24 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		ElementProperty,
 		PersonProperty,
 		CompanyProperty,
-		TemplateProperty
+		TemplateProperty,
+		Configuration,
+		Proposal,
+		Project,
+		Element,
+		Person,
+		Company,
+		Template,
+		ProposalFilter,
+		ProjectCategory,
+		CalculationData,
+		ElementData,
+		ConfigItem,
+		ConfigurationItem,
+		ConfigurationItems,
+		PersonItem,
+		CompanyItem,
+		TemplateItem,
+		Documents
 	}
 }

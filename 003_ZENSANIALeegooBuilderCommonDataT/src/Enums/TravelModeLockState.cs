@@ -10,5 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		CheckedOutForTravelingByOtherUser = 1,
 		CheckedOutForTravelingWithFullAccess = 2,
 		CheckedOutForTravelingWithViewOnly = 3,
+		LockedByOtherUser = CheckedOutForTravelingByOtherUser,
+		LockedAsViewOnly = CheckedOutForTravelingWithViewOnly,
 	}
 }

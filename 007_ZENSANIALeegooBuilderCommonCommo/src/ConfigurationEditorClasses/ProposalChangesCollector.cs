@@ -7,7 +7,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.Proposal;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;

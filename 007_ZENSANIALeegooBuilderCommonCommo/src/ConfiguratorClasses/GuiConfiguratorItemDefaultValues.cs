@@ -48,7 +48,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         public static readonly int GuiConfiguratorEditItemColumns = 1;
 
         /// <summary>Standard-Position des Labels = lpLeft.</summary>
-        public static readonly ConfiguratorLogicService.ConfiguratorLogicClasses.PropertyOptions.EsLabelPosition GuiConfiguratorEditItemLabelPosition = ConfiguratorLogicService.ConfiguratorLogicClasses.PropertyOptions.EsLabelPosition.lpLeft;
+        public static readonly EsLabelPosition GuiConfiguratorEditItemLabelPosition = EsLabelPosition.lpLeft;
 
         /// <summary>Standard-Vertikalausrichtung des Labels = lvaCenter.</summary>
         public static readonly ConfiguratorLogicService.ConfiguratorLogicClasses.PropertyOptions.EsLabelVerticalAlignment GuiConfiguratorEditItemLabelVerticalAlignment = ConfiguratorLogicService.ConfiguratorLogicClasses.PropertyOptions.EsLabelVerticalAlignment.Center;

@@ -7,6 +7,10 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using System.Collections.Generic;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ProgramId = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ProgramId;
+using CompanyItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools
 {

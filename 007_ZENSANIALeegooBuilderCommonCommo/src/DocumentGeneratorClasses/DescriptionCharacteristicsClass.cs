@@ -1,7 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
 {
 	using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
-	using ZENSANIA.LeegooBuilder.Common.CommonTypes.Products;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 
 	/// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationElements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductStructure;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using Prism.Events;
 using System.Globalization;

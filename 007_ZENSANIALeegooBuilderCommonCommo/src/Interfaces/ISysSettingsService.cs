@@ -8,6 +8,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using System;
 using System.Collections.Generic;
+using SystemEmailNotification = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SystemEmailNotification;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.Reports;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models

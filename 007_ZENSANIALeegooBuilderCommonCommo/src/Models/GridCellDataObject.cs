@@ -6,6 +6,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using FieldCategory = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.FieldCategory;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 {

@@ -7,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ConfigMaterialDataItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigMaterialDataItem;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 {

@@ -9,6 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
     public enum ProjectHistoryContext
     {
         Unknown,
-        ProjectEditor
+        ProjectEditor,
+        None
     }
 }

@@ -12,6 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         ConfigurationEditor,
         Configurator,
         Documentgenerator,
-        ProposalEditor
+        ProposalEditor,
+        Editor
     }
 }

@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomViews;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 
 // ReSharper disable once CheckNamespace

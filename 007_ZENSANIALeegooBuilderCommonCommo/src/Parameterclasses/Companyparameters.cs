@@ -2,6 +2,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using CompanyTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.CompanyType;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
 {

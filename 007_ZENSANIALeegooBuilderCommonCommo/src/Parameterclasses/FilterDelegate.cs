@@ -1,4 +1,3 @@
-using EntityFrameworkCore.Base.Core;
 using System;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Users;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
 {

@@ -11,5 +11,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProductGroupsHelper
         None = 0,
         AllProductGroups = 0x01,
         OwnBusifieldProductGroups = 0x02,
+        LoadNoneBusinessField = 0x04,
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Base;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Resources;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;

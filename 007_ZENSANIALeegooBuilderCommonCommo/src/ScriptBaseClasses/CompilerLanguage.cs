@@ -8,6 +8,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
         Undefined = 0,
         CSharp = 0x01,
         VB = 0x02,
-        JavaScript = 0x03
+        JavaScript = 0x03,
+        Csharp = CSharp,
+        BestMatching = 0x04
     }
 }

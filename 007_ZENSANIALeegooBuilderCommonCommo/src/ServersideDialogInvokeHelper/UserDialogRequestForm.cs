@@ -1,4 +1,3 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Serialization.JSonRepresentations;
 using System.Collections.Generic;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ServersideDialogInvokeHelper

@@ -1,6 +1,5 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Management.ConfigurationItems;
 using System.Reflection;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;

@@ -8,7 +8,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Domain;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;

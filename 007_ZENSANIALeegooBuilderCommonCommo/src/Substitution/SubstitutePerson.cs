@@ -7,7 +7,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Domain;
 
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution

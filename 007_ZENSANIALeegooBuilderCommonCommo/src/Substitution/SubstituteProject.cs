@@ -10,8 +10,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Domain;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProjectSolutions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 

@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.EntityService.Responses;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -15,6 +15,7 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FieldDataType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CalculationData;
 

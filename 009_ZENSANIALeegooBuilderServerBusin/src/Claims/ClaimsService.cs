@@ -14,7 +14,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
     using ZENSANIA.LeegooBuilder.Common.Security.Extensions;
-    using ZENSANIA.LeegooBuilder.Common.Utilities;
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Security;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

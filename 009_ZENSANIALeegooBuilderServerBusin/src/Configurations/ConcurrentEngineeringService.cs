@@ -25,6 +25,7 @@ using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configur
 using ConfigEntry = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigEntry;
 using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
 using EntityDto = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using STAMM_DICTIONARY = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.STAMM_DICTIONARY;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations;
 

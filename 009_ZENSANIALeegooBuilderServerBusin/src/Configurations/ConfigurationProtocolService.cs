@@ -20,7 +20,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
-using ConfigurationProtocol = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationProtocol;
+using ConfigurationProtocol = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationProtocol;
 using PersistenceConfigurationItemHelper = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration.ConfigurationItemHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations

@@ -24,8 +24,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
     using Server.DataAccess.Persistence.Data;
     using Server.DataAccess.Persistence.SqlClient.Configurations;
     using Server.DataAccess.Persistence.SqlClient.Elements;
-    using Server.DataAccess.Persistence.SqlClient.SpecializedLongTexts;
-    using Server.DataAccess.Persistence.SqlClient.SubstituteSupportValues;
     using Utils;
     using Common.CommonTypes.DocumentGeneratorClasses;
     using System.Globalization;

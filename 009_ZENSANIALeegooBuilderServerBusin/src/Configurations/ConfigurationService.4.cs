@@ -1,40 +1,16 @@
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Data;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.Documents;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Filter;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Serialization;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Streams;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Integration;
-using ZENSANIA.LeegooBuilder.Common.Licensing;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Calculation;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurator;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Content;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.DocumentAssembly;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.DocumentGui;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Logging;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Start;
-using ZENSANIA.LeegooBuilder.Server.CrmIntegration;
-using ZENSANIA.LeegooBuilder.Server.CrmIntegration.CrmTypes;
-using ZENSANIA.LeegooBuilder.Server.CrmIntegration.GimoIntegration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationClasses;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationLayoutClasses;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationOptions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfigurationTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.DocumentTemplateSettings;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Products;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-using ZENSANIA.LeegooBuilder.Server.Entities.Context;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -42,7 +18,7 @@ using System.Linq;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations;
 
-public partial class ConfigurationService : ServiceWithIdentityCheck.ServiceBase, IConfigurationService
+public partial class ConfigurationService : Automapper.ServiceWithIdentityCheck.ServiceBase, IConfigurationService
 {
     #region Public operations
 

@@ -23,6 +23,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
+using VarFieldType = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.VarFieldType;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 {

@@ -10,43 +10,28 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
     using Common.CommonTypes.Exceptions;
     using Common.CommonTypes.Exceptions.BusinessLayer.Common;
     using Common.DataTransferObjects;
-    using Contracts.Services;
+    using Business.Contracts.Services;
     using CoreStartupInfo;
     using DataAccess.Core;
     using DataAccess.Core.Configuration;
     using DataAccess.Core.Constructionkit;
     using DataAccess.Core.Proposals;
-    using DataAccess.Persistence.Data.EntityHelpers;
-    using DataTransfer.ViewModel.VKFields;
     using Interfaces;
-    using NLog.Fluent;
     using Containers;
     using DataAccess.Core.Articles;
-    using DataAccess.Core.Code;
     using DataAccess.Core.Dictionary;
     using DataAccess.Core.Elements;
-    using DataAccess.Core.ExternalConfigurationServices;
-    using DataAccess.Core.MasterStructures;
     using DataAccess.Core.Projects;
-    using DataAccess.Core.Relationships;
     using DataAccess.Persistence.Data;
-    using DataAccess.Persistence.Data.Provider;
     using Automapper.ServiceWithIdentityCheck;
-    using DataAccess.Core.Permissions;
     using Common.CommonTypes.EventTypes;
     using Common.CommonTypes.Exceptions.BusinessLayer.Scripting;
     using Common.CommonTypes.ScriptBaseClasses;
-    using Common.CommonTypes.Types.Configuration;
     using Common.CommonTypes.Models;
-    using Common.CommonTypes.Enums.ConfigurationItem;
-    using DataAccess.Core.Utils;
-    using DataAccess.Core.System.StaticData;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
     using System.Security.Cryptography;
     using ScriptingToolsAndUtilities.Models.CompilerMessages;
 
-    using DataAccess.Persistence.Data.Interfaces;
-    using ModelConversion = Common.CommonTypes.Types.Configuration;
 
 
     /// <summary>
@@ -460,13 +445,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             {
                 case TreeStructureItemInsertMode.Before:
                 {
-                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemBefore(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemBefore(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
                 case TreeStructureItemInsertMode.After:
                 {
-                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemAfter(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemAfter(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
@@ -475,12 +460,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     if (referenceItem.Parent != null)
                     {
                         // new position will be Sibling first
-                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem.Parent, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem.Parent, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     }
                     else
                     {
                         // new position will be Child first
-                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     }
 
                     break;
@@ -491,12 +476,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     if (referenceItem.Parent != null)
                     {
                         // new position will be Sibling last
-                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLast(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLast(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     }
                     else
                     {
                         // new position will be Child last
-                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLastChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                        result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLastChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     }
 
                     break;
@@ -506,19 +491,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 {
                     // FirstSibling and LastSibling use the child validations with the reference
                     // item itself as parent.
-                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemFirstChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
                 case TreeStructureItemInsertMode.LastSibling:
                 {
-                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLastChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                    result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLastChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
                 case TreeStructureItemInsertMode.Replace:
                 {
-                    result = this.serverValidator.ValidatePrerequisitesReplaceConfigurationItem(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, ref message);
+                    result = this.serverValidator.ValidatePrerequisitesReplaceConfigurationItem(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
@@ -560,13 +545,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             {
                 case TreeStructureItemInsertMode.Before:
                 {
-                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemBefore(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemBefore(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
                 case TreeStructureItemInsertMode.After:
                 {
-                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemAfter(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemAfter(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
@@ -575,12 +560,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     if (referenceItem.Parent != null)
                     {
                         // new position will be Sibling first
-                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem.Parent, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem.Parent, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     }
                     else
                     {
                         // new position will be Child first
-                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     }
 
                     break;
@@ -591,12 +576,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     if (referenceItem.Parent != null)
                     {
                         // new position will be Sibling last
-                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLast(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLast(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     }
                     else
                     {
                         // new position will be Child last
-                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLastChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                        result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLastChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     }
 
                     break;
@@ -604,13 +589,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                 case TreeStructureItemInsertMode.FirstSibling:
                 {
-                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
                 case TreeStructureItemInsertMode.LastSibling:
                 {
-                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLastChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, ref message);
+                    result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLastChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 

@@ -21,42 +21,25 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Cache;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Collections;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.Configurations.Extensions;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.Configurations.ToolTipInfos;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.Configurations.Validators;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.System.Interface;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttachedDocuments;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Costcalculation;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Customizing;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Digitaltwin.Descriptors;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Discounts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.PricingMasterstructureItems;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Scripting;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Scripting.RedAll;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TotlalInquiry;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Factories;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Repositories.Intern;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Repositories.Public;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;
 using ConstructionKitHeader = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitHeader;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 {
-	public partial class ConfigurationService : ServiceWithIdentityCheck.ServiceBase, IConfigurationService
+	public partial class ConfigurationService : Automapper.ServiceWithIdentityCheck.ServiceBase, IConfigurationService
 	{
 		/// <summary>
 		/// Returns one header per price list that contains the element as a non-root item, keyed by

@@ -7,7 +7,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using Configuration = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.Configuration;
-using Extensions = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 {

@@ -14,6 +14,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using GlobalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.GlobalAttribute;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 {
@@ -687,7 +689,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 {
                     foundExpressionValueAssignment.Value = value.Trim('"');
                 }
-                else if (AttributeValueConverter.TryConvertTextToNumberUSFormat(value, ref numberValue))
+                else if (AttributeValueConverter.TryConvertTextToNumberUSFormat(value, out numberValue))
                 {
                     foundExpressionValueAssignment.Value = AttributeValueConverter.ConvertNumberToTextUSFormat(numberValue);
                 }

@@ -21,11 +21,11 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Materials;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using LogicAttributeValueSource = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LogicAttributeValueSource;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 {
@@ -1038,7 +1038,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                         }
                     }
 
-                    AddLogicTraceInfo(resultTraceTreeItem, "Value", attributeValue: attributeRuleAssignment.Value, substitutedResult: newAttributeValue);
+                    AddLogicTraceInfo(resultTraceTreeItem, "Value", isValid: null, expression: attributeRuleAssignment.Value, substitutedExpression: newAttributeValue);
 
                     // Values longer than 120 characters on single select attributes are reported
                     // to the client and traced, but still kept.
@@ -1046,7 +1046,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                         !attribute.IsMultiselect &&
                         newAttributeValue.Length > 120)
                     {
-                        AddLogicTraceInfo(resultTraceTreeItem, "LengthOfValueExceedsLimit", successful: false, attributeValue: null, substitutedResult: $"Length={newAttributeValue.Length}");
+                        AddLogicTraceInfo(resultTraceTreeItem, "LengthOfValueExceedsLimit", isValid: false, expression: null, substitutedExpression: $"Length={newAttributeValue.Length}");
                         ShowConfiguratorStatusOnClient("LengthOfAttributeValueExceedsLimit", this.StartConfigurationItem?.TreeItem, $"{attribute.Name} -> {newAttributeValue.Length}");
                     }
                 }
@@ -1150,7 +1150,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             if (!string.IsNullOrEmpty(attributeRuleAssignment.InfoText))
             {
                 Client.ShowMessageBox($"Information for rule of attribute\n'{attribute}':\n\n{Substituter.Substitute(attributeRuleAssignment.InfoText, attribute)}", "Information");
-                AddLogicTraceInfo(resultTraceTreeItem, "Information", attributeValue: attributeRuleAssignment.InfoText);
+                AddLogicTraceInfo(resultTraceTreeItem, "Information", isValid: null, expression: attributeRuleAssignment.InfoText);
             }
 
             return new Ok();
@@ -1301,9 +1301,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     AddLogicTraceInfo(
                         resultTraceTreeItem,
                         $"Formula [{expressionIndex + 1}]",
-                        successful: successful,
-                        attributeValue: formulaExpressions[expressionIndex],
-                        substitutedResult: substitutedResult);
+                        isValid: successful,
+                        expression: formulaExpressions[expressionIndex],
+                        substitutedExpression: substitutedResult);
                 }
 
             }

@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
         private readonly IIdentityService _identityService;
         private IList<Guid> _guidsForComponentIDs;
 
-        private ConstructionKit ConstructionKit => _logicConfiguratorItem.ConstructionKitHeader.ConstructionKit;
+        private DataAccess.Core.Constructionkit.ConstructionKit ConstructionKit => _logicConfiguratorItem.ConstructionKitHeader.ConstructionKit;
 
         private Configuration.Configuration ProposalConfiguration => _startProposalConfigurationTreeItem.Owner as Configuration.Configuration;
 

@@ -8,7 +8,6 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using PrismCompatibility;
 using Autofac;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.CrmHelper;
 
 
 

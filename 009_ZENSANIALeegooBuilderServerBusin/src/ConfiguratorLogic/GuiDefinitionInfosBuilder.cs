@@ -1,7 +1,6 @@
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.LicenseManagement;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using System.Collections.Generic;

@@ -9,6 +9,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LogicAttributeValueSource = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LogicAttributeValueSource;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 {

@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.MasterData;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ExpressionEvaluation;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;

@@ -16,7 +16,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Exceptions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
@@ -24,6 +23,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using Autofac;
 using ZENSANIA.SqlServerAndDatabaseHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
+using LogicAttributeValueSource = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LogicAttributeValueSource;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 {
@@ -553,7 +553,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
         }
 
         protected void AddLogicTraceInfo(TreeStructureItem<LogicTraceInfo> parentTraceInfo,
-            string description, bool? isValid, string expression, string substitutedExpression)
+            string description, bool? isValid, string expression = null, string substitutedExpression = null)
         {
             var newLogicTraceInfo = new LogicTraceInfo { Description = description, IsValid = isValid, Expression = expression, SubstitutedExpression = substitutedExpression };
             AddLogicTraceInfoThreadSafe(parentTraceInfo, newLogicTraceInfo);

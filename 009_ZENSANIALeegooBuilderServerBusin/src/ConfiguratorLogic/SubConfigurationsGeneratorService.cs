@@ -90,7 +90,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
                     // Pending attribute inputs are saved before validation so the checks and the
                     // run see the current values.
-                    if (ServerValidator.ValidatePrerequisitesConfigureSubConfigurations(proposal, startConfigurationTreeItem, CurrentLBUser.IsTraveling, ref errorMessage))
+                    if (ServerValidator.ValidatePrerequisitesConfigureSubConfigurations(proposal, startConfigurationTreeItem, CurrentLBUser.IsTraveling, out errorMessage))
                     {
                         // Subscribing here, after validation, means a stop request is forwarded
                         // only while a run is actually in progress.

@@ -15,6 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
     using ZENSANIA.LeegooBuilder.Server.Entities;
+    using GlobalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.GlobalAttribute;
 
     /// <summary>
     /// Updater class for dealing with changes from the attribute definition on the configurator.

@@ -1,23 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZENSANIA.DataTransfer.Business;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurator;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurator.GUIDefinition;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurator.LogicUpdate;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Logic;
-using CommonCore = ZENSANIA.LeegooBuilder.Common.CommonTypes.CommonTypes;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Security;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic.Productselection;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.Entities;
@@ -25,7 +18,7 @@ using ZENSANIA.SqlDataStructureHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
 {
-    public partial class ConfiguratorMaintenanceService : ServiceWithIdentityCheck.ServiceBase, IConfiguratorMaintenanceService
+    public partial class ConfiguratorMaintenanceService : Automapper.ServiceWithIdentityCheck.ServiceBase, IConfiguratorMaintenanceService
 	{
 		#region saving and loading objects
 

@@ -10,18 +10,13 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConstructionKitClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Configurator;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.CrmGateway;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.TurningLathe;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CrmMasterdata;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CrmPartner;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Quotation;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 

@@ -16,19 +16,9 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentity
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance.Contracts;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance.Utilities.ConstructionKit;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit.Contracts;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Contracts.Globalization;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Contracts.Sap;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Localization;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Plusw.Utilities.Contracts;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Shared;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.SharedSapServices.Contracts;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Tracking.Contracts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.GUIElements;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Kbo;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ConfiguratorSettings;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 
@@ -115,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                 newConfiguratorItem.AttributeDefinitionID = sourceConfiguratorItem?.AttributeDefinitionID;
             }
 
-            ConfiguratorEngineMap newEngineMap = null;
+            ConfiguratorItem newEngineMap = null;
             ConfiguratorVersionItem newCurrentVersion = null;
             if (errorInfo == null)
             {

@@ -196,7 +196,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             for (var index = 0; index < expressionParts.Length; index++)
             {
                 var rewrittenPart = string.Empty;
-                if (ConfiguratorHelper.TryMapBooleanAttributeValueToNumeric(expressionParts[index], ref rewrittenPart))
+                if (ConfiguratorHelper.TryMapBooleanAttributeValueToNumeric(expressionParts[index], out rewrittenPart))
                 {
                     expressionParts[index] = rewrittenPart;
                     wasCorrected = true;

@@ -49,6 +49,9 @@ using PrismCompatibility;
 using ConstructionKitHeader = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitHeader;
 using ConstructionKitItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitItem;
 using ConstructionKitItemEntity = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ConstructionKitItem;
+using ElementExternalDocument = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementExternalDocument;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
 {

@@ -11,7 +11,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentity
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses;
-using LeegooBuilder.Server.Entitystructure.Helpers;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 {

@@ -12,25 +12,17 @@ using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Types;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway;
-using ZENSANIA.LeegooBuilder.Common.Json;
-using ZENSANIA.LeegooBuilder.Common.Licensing;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Files.DataFile;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.RuleStatuses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.AddressData;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Files.DataFile;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.RuleStatuses;
-using ZENSANIA.LeegooBuilder.Server.Security.TokenService.Core;
 using NLog;
 #endregion
 

@@ -9,7 +9,7 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;

@@ -20,6 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Contracts;
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
     using TXTextControl;
+    using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
     /// <summary>
     /// Methoden um einem ChapterGenerator zu implementieren.

@@ -1,4 +1,3 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.BusinessClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;

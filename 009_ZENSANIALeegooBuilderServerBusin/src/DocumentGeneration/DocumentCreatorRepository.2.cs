@@ -12,6 +12,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
+using ProjectDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProjectDocument;
+using ProposalDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProposalDocument;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

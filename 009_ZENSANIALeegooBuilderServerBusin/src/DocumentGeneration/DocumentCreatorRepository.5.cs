@@ -7,11 +7,9 @@ using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Tools.Enum;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Tools;
 using Microsoft.EntityFrameworkCore;
 using DTO = ZENSANIA.DataTransfer.DTO;
 

@@ -2,7 +2,6 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.Entities.Person;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

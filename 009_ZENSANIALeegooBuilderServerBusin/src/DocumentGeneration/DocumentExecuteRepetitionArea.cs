@@ -1,11 +1,8 @@
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.DocumentGenerator;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Abstraction;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Timing;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -22,6 +19,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using TXTextControl;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

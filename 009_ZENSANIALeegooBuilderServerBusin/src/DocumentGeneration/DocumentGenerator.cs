@@ -1,16 +1,13 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CultureTools;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.MarkerLanguages.Commands;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
-using ZENSANIA.LeegooBuilder.Server.Common.R4LSubstitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using ZENSANIA.LeegooBuilder.Server.Entities.Emails.MessageCenterDataClasses.MessageAttribute;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using System.Data;
 using System.Diagnostics;
@@ -18,7 +15,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Tools;
 using TXTextControl;
 
 using HeaderFooter = TXTextControl.HeaderFooter;

@@ -4,37 +4,30 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
     using System.ServiceModel;
 
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constants;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LanguageSupport;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TechnicalAttribut;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-    using ZENSANIA.LeegooBuilder.Common.Extensions;
     using System;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Scripts;
-    using ZENSANIA.LeegooBuilder.Common.CommonTypes.CommonScripts;
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
-    using ZENSANIA.LeegooBuilder.Common.Contracts;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
     using TXTextControl;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
     using System.Linq;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Ddls.InfoObjects;
 
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Component;
 
-    public class DocumentHelperClass
+    public class DocumentHelperClass : global::ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses.DocumentHelperClass
     {
         private const string keychar = "<*D*>";
+        public const char ReplacementCrunchFieldStart = '»';
+        public const char ReplacementCrunchFieldEnd = '«';
 
         /// <summary>
         /// Deletes all Table-Rows which have no content at all.

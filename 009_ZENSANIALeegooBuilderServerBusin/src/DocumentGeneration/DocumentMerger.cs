@@ -6,7 +6,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Schema.Persons;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using NLog;
 using Syncfusion.Drawing;

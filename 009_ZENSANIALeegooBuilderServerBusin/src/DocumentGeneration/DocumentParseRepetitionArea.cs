@@ -2,8 +2,6 @@ using System.Text;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Contracts;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Invoices;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration;

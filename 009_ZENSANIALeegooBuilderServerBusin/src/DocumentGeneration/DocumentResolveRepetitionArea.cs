@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.LWBCoHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
@@ -18,10 +17,10 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.Security.TokenService;
 using TXTextControl;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses.GlobalTreeNodeConfiguration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Threading;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses.GlobalTreeNodeConfiguration;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;

@@ -5,12 +5,10 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZENSANIA.LeegooBuilder.Common.Security.SecurityPrincipals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
-using ZENSANIA.LeegooBuilder.Server.Entities.Context;
 using TXTextControl;
 using System.Data.Common;
 #endregion

@@ -24,13 +24,13 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using TXTextControl;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGenerator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration

@@ -10,6 +10,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using TXTextControl;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses.Tables;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.Security.Extensions;

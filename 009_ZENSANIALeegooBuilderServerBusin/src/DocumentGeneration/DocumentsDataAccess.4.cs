@@ -21,8 +21,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.QualityChecks;
 using Microsoft.EntityFrameworkCore;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

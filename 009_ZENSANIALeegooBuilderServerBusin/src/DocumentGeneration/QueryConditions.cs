@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.LeegooBuilder.Business.Contracts.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.DocumentGenerator;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
@@ -21,6 +20,7 @@ using TXTextControl;
 using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

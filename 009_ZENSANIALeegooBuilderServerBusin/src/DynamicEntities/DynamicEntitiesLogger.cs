@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities;
 
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities;
 
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using Microsoft.EntityFrameworkCore;

@@ -8,11 +8,9 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.CallbacksAndArgs;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Elements;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.PersistenceLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Images;
@@ -837,15 +835,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             // image at all rather than an untyped one.
             switch (externalDocument.Extension.ToUpper())
             {
-                case ".PNG": imageContainer.ImageFileType = ImageFileType.PNG; break;
+                case ".PNG": imageContainer.ImageFileType = ImageFileType.Png; break;
                 case ".JPG":
-                case ".JPEG": imageContainer.ImageFileType = ImageFileType.JPEG; break;
-                case ".GIF": imageContainer.ImageFileType = ImageFileType.GIF; break;
-                case ".BMP": imageContainer.ImageFileType = ImageFileType.BMP; break;
-                case ".ICO": imageContainer.ImageFileType = ImageFileType.ICO; break;
-                case ".TIF": imageContainer.ImageFileType = ImageFileType.TIFF; break;
+                case ".JPEG": imageContainer.ImageFileType = ImageFileType.Jpeg; break;
+                case ".GIF": imageContainer.ImageFileType = ImageFileType.Gif; break;
+                case ".BMP": imageContainer.ImageFileType = ImageFileType.Bitmap; break;
+                case ".ICO": imageContainer.ImageFileType = ImageFileType.Icon; break;
+                case ".TIF": imageContainer.ImageFileType = ImageFileType.Tiff; break;
                 case ".WMF":
-                case ".EMF": imageContainer.ImageFileType = ImageFileType.WMF; break;
+                case ".EMF": imageContainer.ImageFileType = ImageFileType.Metafile; break;
                 case ".SVG": imageContainer.ImageFileType = ImageFileType.SVG; break;
                 default: return null;
             }

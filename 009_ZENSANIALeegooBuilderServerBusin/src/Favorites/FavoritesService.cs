@@ -9,7 +9,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.Entities.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using NLog;
 using System;

@@ -1,5 +1,4 @@
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.Common.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

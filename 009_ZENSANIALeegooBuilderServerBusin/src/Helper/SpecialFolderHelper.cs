@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 

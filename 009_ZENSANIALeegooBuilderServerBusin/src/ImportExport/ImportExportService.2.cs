@@ -1,12 +1,10 @@
 using System.IO.Compression;
 using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.Enums;
 using ZENSANIA.LeegooBuilder.Business.Contracts;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.Proposals;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

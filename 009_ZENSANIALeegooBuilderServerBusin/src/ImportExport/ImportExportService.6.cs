@@ -9,23 +9,15 @@ using Microsoft.EntityFrameworkCore;
 using Z.EntityFramework.Extensions;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Report;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.Entities.Element;
-using ZENSANIA.LeegooBuilder.Server.Entities.ElementProperty;
 using EntityHelpers;
 using ZENSANIA.DataTransfer.DTO;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.Report;
-using ZENSANIA.DataTransfer.DTO.Resources;
-using ZENSANIA.DataTransfer.DTO.Resources.PlcRuntimes;
 using ZENSANIA.DataTransfer.DTO.Scripts;
-using ZENSANIA.DataTransfer.HelperClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ScriptImportDocumentation;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport

@@ -5,7 +5,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Dialogs.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.KonfigData;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Model;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

@@ -3,7 +3,6 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Structs;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ScriptingToolsAndUtilities.SourceCodeCompilerUtilities.RoslynIntegration.DynamicScript;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
 

@@ -6,7 +6,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.MaintenanceServiceClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.NLog;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.Classes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DataAccessClasses.Query;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

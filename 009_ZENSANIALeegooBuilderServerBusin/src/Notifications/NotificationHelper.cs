@@ -1,5 +1,6 @@
 using ZENSANIA.Cryptor;
 using ZENSANIA.DataTransfer.DTO.Common;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;

@@ -2,8 +2,8 @@ using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.Cryptor;
 using ZENSANIA.DataTransfer.DTO.Common;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 using ZENSANIA.DataTransfer.DTO.MailSender;
-using ZENSANIA.DataTransfer.Helper;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
@@ -16,7 +16,6 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Helpers;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.Entities.Helpers;
 using ZENSANIA.MailSender;
@@ -335,7 +334,7 @@ public class NotificationService : INotificationService
         }
 
         // The stored mail account is encrypted XML; it is decrypted before deserializing.
-        string mailAccountDecrypted = Cryptor.Decrypt(mailAccount);
+        string mailAccountDecrypted = Cryptor.Cryptor.Decrypt(mailAccount);
 
         MailSenderConfiguration configuration = new Deserializer().OpenFromXmlString<MailSenderConfiguration>(mailAccountDecrypted, out var result);
 
@@ -373,7 +372,7 @@ public class NotificationService : INotificationService
         // credentials are built.
         var useDefaultCredentials = bool.TryParse(_sysSettingsService.GetParameterValue(SysSettingsParameter.MailSenderDefaultCredentials), out bool c) && c;
 
-        var password = Cryptor.Decrypt(rawPassword);
+        var password = Cryptor.Cryptor.Decrypt(rawPassword);
         return new MailSenderServer
         {
             Server = host,

@@ -27,6 +27,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using EventTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using ConstructionKitItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitItem;
+using ConstructionKitHeader = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitHeader;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.PriceList;
 

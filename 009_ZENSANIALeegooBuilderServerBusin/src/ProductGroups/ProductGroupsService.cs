@@ -6,7 +6,6 @@ using ZENSANIA.DataTransfer;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Dispatcher;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
@@ -18,6 +17,7 @@ using ZENSANIA.LeegooBuilder.Server.CrmGateway;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ProductGroupsHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ProductGroupsHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProductGroups;
 
@@ -54,12 +54,12 @@ public class ProductGroupsService : ServiceBase, IProductGroupsService
         FilterProductGroup filterProductGroup = new FilterProductGroup();
         // LoadAll wins over every other right. When neither branch matches, the filter keeps its
         // constructed defaults.
-        if (productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadAll)) 
+        if (productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.AllProductGroups)) 
         {
             filterProductGroup.OwnEmpty = true;
             filterProductGroup.BusinessField = null;
         }
-        else if(!productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadNoneBusinessField) && productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadUserBusinessField))
+        else if(!productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadNoneBusinessField) && productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.OwnBusifieldProductGroups))
         {
             // LoadNoneBusinessField overrides LoadUserBusinessField. A user without a Person gets
             // a null business field.
@@ -80,7 +80,7 @@ public class ProductGroupsService : ServiceBase, IProductGroupsService
         // Same rule as when loading, except that LoadAll is not checked, so a user holding LoadAll
         // plus LoadUserBusinessField still gets the field preset. The cast expects the repository
         // to return a ProductGroupItem; any other type throws.
-        if(!productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadNoneBusinessField) && productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadUserBusinessField))
+        if(!productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.LoadNoneBusinessField) && productGroupsUserRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.OwnBusifieldProductGroups))
         {
             ((ProductGroupItem)newProductGroupItem).BusinessField = CurrentLBUser.Person?.BusinessField;
         }

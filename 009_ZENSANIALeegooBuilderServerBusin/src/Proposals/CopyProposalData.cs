@@ -12,8 +12,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Helpers;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Proposals;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Global;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;

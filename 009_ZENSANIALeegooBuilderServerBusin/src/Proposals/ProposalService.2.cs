@@ -2,7 +2,6 @@ using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Api.Components;
-using ZENSANIA.LeegooBuilder.Business.Contracts.Api.Projects;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;

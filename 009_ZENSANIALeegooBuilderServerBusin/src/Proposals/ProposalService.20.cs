@@ -1,10 +1,8 @@
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.Helper.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Identity;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.Entities.Helpers;
 

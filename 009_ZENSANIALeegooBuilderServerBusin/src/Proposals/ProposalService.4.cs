@@ -4,7 +4,6 @@ using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Business.Contracts;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Controls;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses.Contracts;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;

@@ -5,7 +5,6 @@ using System.Windows;
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.EntitiesForScripting;
-using ZENSANIA.LeegooBuilder.Server.EntitiesForScripting.Db;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {

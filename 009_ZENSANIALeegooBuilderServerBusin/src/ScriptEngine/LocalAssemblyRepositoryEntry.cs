@@ -1,7 +1,6 @@
 using System;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomScripts;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {

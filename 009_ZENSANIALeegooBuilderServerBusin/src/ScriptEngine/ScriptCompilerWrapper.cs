@@ -9,7 +9,6 @@ using System.Threading;
 using Autofac;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.BaseServices;
 using NLog;
 using ScriptingToolsAndUtilities;
 using ScriptingToolsAndUtilities.Models;

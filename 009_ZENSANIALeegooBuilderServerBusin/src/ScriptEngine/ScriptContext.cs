@@ -4,18 +4,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
     using CustomCryptor;
 
-    using ZENSANIA.LeegooBuilder.Business.Contracts.Helpers;
     using ZENSANIA.LeegooBuilder.Business.Contracts.Interfaces;
     using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
     using ZENSANIA.LeegooBuilder.Business.Contracts.Structs;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-    using ZENSANIA.LeegooBuilder.Common.CommonTypes.NotificationMessages;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-    using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Data.ObjectRelationalMaps.System.Persistence.MSSQL;
-    using ZENSANIA.LeegooBuilder.Server.BusinessLayer.HelperSpecial;
     using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
-    using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.Helper;
-    using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.BaseServices;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;

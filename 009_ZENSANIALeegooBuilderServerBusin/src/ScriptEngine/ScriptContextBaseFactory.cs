@@ -4,7 +4,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
-using ScriptingToolsAndUtilities.SourceCodeCompilerUtilities.RoslynIntegration.DynamicScript;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
 

@@ -13,11 +13,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Scripting;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.Security;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Exceptions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using RoslynCodeCompiler.Logger;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {

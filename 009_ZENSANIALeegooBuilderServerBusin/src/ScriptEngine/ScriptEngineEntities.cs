@@ -1,9 +1,6 @@
 using System;
 using System.Threading;
-using ZENSANIA.LeegooBuilder.Server.Entities.PersistenceModel;
 using System.Data.Entity.Validation;
-using ZENSANIA.LeegooBuilder.Server.EntitiesForScripting.Db;
-using ZENSANIA.LeegooBuilder.Server.EntitiesForScripting.DbSets;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {

@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.Constants;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.Exceptions;
 using System;

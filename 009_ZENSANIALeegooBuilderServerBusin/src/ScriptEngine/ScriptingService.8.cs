@@ -10,46 +10,28 @@ using ZENSANIA.EntityHelpers;
 using ZENSANIA.Licensing;
 using ZENSANIA.LicensingCommon;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Attributes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.LocalStorage;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Services;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Cad.General;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Construction;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripts;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripts.ScriptGroups;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Gac;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.PropertyMapping;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.LambdaExpression;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ServiceHost;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.TemplateParameter;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Utilities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.DataAccess;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.DataAccess.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.SecurityAccessControl;
 using ZENSANIA.MailSender;
 using ZENSANIA.SerializeHelper;
 using ZENSANIA.SqlDataStructureHelper;
 using ZENSANIA.SqlServerAndDatabaseHelper.StartUp;
 using ScriptingToolsAndUtilities;
-using ScriptingToolsAndUtilities.ExecutionHelper;
-using ScriptingToolsAndUtilities.Globalization;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
-using ScriptingToolsAndUtilities.Statics;
-using LbUserService = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services.UserService;
+using static ScriptingToolsAndUtilities.Statics;
 using Platform = Microsoft.CodeAnalysis.Platform;
 
 #pragma warning disable CA1416 // Validate platform compatibility
@@ -433,12 +415,12 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
             var scriptConfigurationSb = new StringBuilder();
             var externalAssemblies = new List<ExternalAssembly>();
-            ScriptConfiguration.ExternalAssemblies.ForEach(item => externalAssemblies.Add(item));
+            Statics.ScriptConfiguration.ExternalAssemblies.ForEach(item => externalAssemblies.Add(item));
             // Assembly names are sorted before they are appended. The configured order does not
             // affect the hash, only the set of names.
             externalAssemblies.Select(x => x.AssemblyName).OrderBy(assemblyName => assemblyName).ForEach(assemblyName => scriptConfigurationSb.Append(assemblyName));
             var additionalUsings = new List<AdditionalUsing>();
-            ScriptConfiguration.AdditionalUsings.ForEach(item => additionalUsings.Add(item));
+            Statics.ScriptConfiguration.AdditionalUsings.ForEach(item => additionalUsings.Add(item));
             // Using names are sorted for the same reason. Names are appended without separators,
             // so "AB"+"C" and "A"+"BC" give the same text.
             additionalUsings.Select(x => x.Name).OrderBy(name => name).ForEach(name => scriptConfigurationSb.Append(name));

@@ -22,7 +22,7 @@ using ZENSANIA.MailSender.Model;
 using ScriptingToolsAndUtilities;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
 using ScriptingToolsAndUtilities.Models.ParameterClasses;
-using ScriptingToolsAndUtilities.Statics;
+using static ScriptingToolsAndUtilities.Statics;
 
 using static ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.Map;
 using StaticData = ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;

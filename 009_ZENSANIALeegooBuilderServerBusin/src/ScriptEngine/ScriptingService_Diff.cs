@@ -5,13 +5,9 @@ using System.Text;
 using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.CommonUtilities;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.ServerSaveCheckers;
-using ZENSANIA.LeegooBuilder.Common.ContractsAndUtilities;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
-using ZENSANIA.LeegooBuilder.Server.Security.TokenService.Models;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine {
     public partial class ScriptingService {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Contracts.Kernel;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
 {

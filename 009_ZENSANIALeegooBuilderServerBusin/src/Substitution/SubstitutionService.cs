@@ -52,6 +52,16 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.DataTransfer.DTO.Common;
 using Microsoft.EntityFrameworkCore;
 using CommonUtils = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CommonUtils;
+using ComponentCustomDefinitionValueItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ComponentCustomDefinitionValueItem;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using ConstructionKitCustomDefinitionValueItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitCustomDefinitionValueItem;
+using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
+using ElementCustomDefinitionValueItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.ElementCustomDefinitionValueItem;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using LocalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.LocalAttribute;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
 {

@@ -28,6 +28,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.UpdatingCalcul
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.ValidatingCalculationInstances;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using Core = ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.ConstructionKit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element;

@@ -49,6 +49,7 @@ using GeneratorTemplate = ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGene
 using GeneratorTemplateSet = ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses.TemplateSet;
 using TemplateSetEntryInfo = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TemplateSetEntry;
 using TemplateSetEntryItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntry;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
 {

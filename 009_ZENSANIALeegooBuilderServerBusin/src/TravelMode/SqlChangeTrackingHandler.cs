@@ -465,7 +465,7 @@ public class SqlChangeTrackingHandler
         while (credentialText.Length < 666)
         {
             credentials.AppendLine(Guid.NewGuid().ToString());
-            credentialText = Cryptor.Encrypt(credentials.ToString(), _password, _salt).EncodeBase64();
+            credentialText = Cryptor.Cryptor.Encrypt(credentials.ToString(), _password, _salt).EncodeBase64();
         }
         provider.ExecuteNonQuery(CommandType.Text, $"UPDATE SYS_LOG SET DATA_2='{credentialText}' WHERE EVENT='TravelMode' and DATA_1='MasterDatabaseCredentials'; IF @@ROWCOUNT = 0 INSERT INTO SYS_LOG (SYS_LOG_ID, EVENT, DATA_1, DATA_2) VALUES (NEWID(), 'TravelMode', 'MasterDatabaseCredentials', '{credentialText}')");
     }
@@ -479,7 +479,7 @@ public class SqlChangeTrackingHandler
 
     private static void DecryptCredentials(String cryptedCredentials, out SqlServerAuthenticationMode authentication, out string userName, out string password)
     {
-        string credentials = Cryptor.Decrypt(cryptedCredentials.DecodeBase64(), _password, _salt);
+        string credentials = Cryptor.Cryptor.Decrypt(cryptedCredentials.DecodeBase64(), _password, _salt);
         // Empty lines are dropped. For SQL Server authentication the user name and password must
         // therefore be non-empty, or the later indexes shift.
         var splittedCredentials = credentials.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);

@@ -1,6 +1,5 @@
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Common;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.Resources;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;

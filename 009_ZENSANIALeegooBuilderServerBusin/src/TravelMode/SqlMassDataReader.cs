@@ -24,7 +24,7 @@ public class SqlMassDataReader
         this.ProgressDetailItemInfo = progressDetailItemInfo;
     }
 
-    public SqlMassData ReadBaseData(TravelModeCompressor.Archive archive, bool useCompression, TravelModeCompressor compressor = null, OperationMode operationMode = OperationMode.UseFiles)
+    public SqlMassData ReadBaseData(global::TravelModeCompressor.Archive archive, bool useCompression, TravelModeCompressor compressor = null, OperationMode operationMode = OperationMode.UseFiles)
     {
         SqlMassData sqlMassData = new SqlMassData();
         var tableNames = GetAllBaseDataTablesNames();

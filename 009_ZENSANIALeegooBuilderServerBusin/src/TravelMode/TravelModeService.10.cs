@@ -8,7 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
     using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
-    using TravelModeCompressor;
+    using global::TravelModeCompressor;
 
     public partial class TravelModeService : ServiceBase, ITravelModeService
     {

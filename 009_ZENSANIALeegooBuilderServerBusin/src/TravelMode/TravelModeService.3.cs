@@ -129,7 +129,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
             {
                 ConnectToMasterDb();
                 FileStream fileStream = new(exportedDataFileName, FileMode.Create);
-                var archive = new TravelModeCompressor.Archive(fileStream);
+                var archive = new global::TravelModeCompressor.Archive(fileStream);
                 // Queued work runs only when StartProcessing is called, so every task below is
                 // registered first and the archive is written only after that call.
                 TravelModeThreadManager threadManager = new(60);

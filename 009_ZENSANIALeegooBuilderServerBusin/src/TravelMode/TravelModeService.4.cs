@@ -10,7 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
     using System.Collections.Generic;
     using System.IO;
     using System.IO.Compression;
-    using TravelModeCompressor;
+    using global::TravelModeCompressor;
 
     public partial class TravelModeService : ServiceBase, Business.Contracts.Services.ITravelModeService
     {

@@ -8,7 +8,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TravelMode;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.TravelMode;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.TravelMode.Progress;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;

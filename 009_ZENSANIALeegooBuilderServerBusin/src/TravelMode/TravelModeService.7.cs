@@ -9,17 +9,11 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.EntityToModelAssemblerDTO;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Models;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptRunner;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptRunner.Models;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
-using ScriptingToolsAndUtilities.Common;
 using Syncfusion.XlsIO;
 using Unit = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.Unit;
 

@@ -4,7 +4,6 @@ using ZENSANIA.BasicHelpers.Extensions; //do not remove
 using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.Launcher;
 using ZENSANIA.EntityHelpers;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
@@ -23,7 +22,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Scipting;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.Separations;
 using ZENSANIA.SerializeHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode;

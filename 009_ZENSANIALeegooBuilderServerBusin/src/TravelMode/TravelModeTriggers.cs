@@ -3,7 +3,6 @@
 using System.Linq.Expressions;
 
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.InMemoryIndexing;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using Z.EntityFramework.Extensions;

@@ -19,11 +19,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Common;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.Common;
 
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.ObjectMapping;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.ResultData;
 using ZENSANIA.SerializeHelper;
 using ZENSANIA.SerializeHelper.Model;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;

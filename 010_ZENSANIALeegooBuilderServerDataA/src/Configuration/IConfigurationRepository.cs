@@ -10,7 +10,6 @@ using global::System.Linq;
 using global::System.Reflection;
 using global::System.Xml.XPath;
 using global::System;
-using ZENSANIA.DataContainers;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;

@@ -5,7 +5,6 @@ using global::System.Data.Common;
 using global::System.Data;
 using global::System.Linq;
 using global::System;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.BaseObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 

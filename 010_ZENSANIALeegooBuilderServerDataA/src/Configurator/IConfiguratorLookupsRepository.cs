@@ -6,7 +6,6 @@ using global::System.Linq;
 using global::System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 

@@ -8,7 +8,6 @@ using global::System.Transactions;
 using global::System;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Utils;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

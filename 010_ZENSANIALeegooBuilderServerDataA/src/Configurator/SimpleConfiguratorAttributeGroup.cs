@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
                 groupDescription = configuratorAttributeGroup.Description;
             }
 
-            Configurator.Dictionary.ConfiguratorAttributeGroupDictionaryEntry newDictionaryEntry = new Configurator.Dictionary.ConfiguratorAttributeGroupDictionaryEntry() {  Description = groupDescription };
+            ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.ConfiguratorAttributeGroupDictionaryEntry newDictionaryEntry = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.ConfiguratorAttributeGroupDictionaryEntry() {  Description = groupDescription };
 
             CurrentDictionaryEntry = newDictionaryEntry;
         }

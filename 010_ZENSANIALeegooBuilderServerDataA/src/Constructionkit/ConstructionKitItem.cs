@@ -248,7 +248,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
             {
                 // Status holds one character whose code is the enum value. A member with value 65
                 // would be stored as "A". Null or empty means no status.
-                return string.IsNullOrEmpty(this.Status) ? null : (Constructionkit.ConstructionKitStatusType?)(int)this.Status.FirstOrDefault();
+                return string.IsNullOrEmpty(this.Status) ? null : (ConstructionKitStatusType?)(int)this.Status.FirstOrDefault();
             }
 
             set
@@ -337,7 +337,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// <value>
         /// <c>true</c> if this instance is alternative; otherwise, <c>false</c>.
         /// </value>
-        public bool IsAlternative => StatusType == Constructionkit.ConstructionKitStatusType.Alternative;
+        public bool IsAlternative => StatusType == ConstructionKitStatusType.Alternative;
 
         /// <summary>
         /// Gets a value indicating whether this instance is mandatory.
@@ -345,7 +345,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// <value>
         /// <c>true</c> if this instance is mandatory; otherwise, <c>false</c>.
         /// </value>
-        public bool IsMust => StatusType == Constructionkit.ConstructionKitStatusType.Must;
+        public bool IsMust => StatusType == ConstructionKitStatusType.Must;
 
         /// <summary>
         /// Gets a value indicating whether this instance is option.
@@ -353,7 +353,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         /// <value>
         /// <c>true</c> if this instance is option; otherwise, <c>false</c>.
         /// </value>
-        public bool IsOption => StatusType == Constructionkit.ConstructionKitStatusType.Option;
+        public bool IsOption => StatusType == ConstructionKitStatusType.Option;
 
         /// <summary>
         /// Gets a value indicating whether this instance is title.
@@ -749,7 +749,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
             if (IsDeserializing)
                 return;
 
-            StatusType = IsTitle ? null : (Constructionkit.ConstructionKitStatusType?)Constructionkit.ConstructionKitStatusType.Must;
+            StatusType = IsTitle ? null : (ConstructionKitStatusType?)ConstructionKitStatusType.Must;
             this.RelevanceType = IsTitle ? ZENSANIA.LeegooBuilder.Server.DataAccess.Core.RelevanceType.PriceListAndConfigurator : this.RelevanceType;
             Quantity = IsTitle ? 1 : Quantity;
         }

@@ -8,7 +8,6 @@ using global::System;
 using Z.ExtensionMethods;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

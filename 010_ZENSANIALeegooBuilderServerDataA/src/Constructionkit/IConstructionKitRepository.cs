@@ -7,7 +7,6 @@ using global::System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Orders;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit

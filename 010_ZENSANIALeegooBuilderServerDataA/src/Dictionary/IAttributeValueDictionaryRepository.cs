@@ -3,7 +3,6 @@ using global::System.Data;
 using global::System.Linq;
 using global::System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

@@ -294,7 +294,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
                     // Key changes are refused only while tracking is on and the object is not
                     // Added. The Changing event has already fired by this point, so listeners can
                     // see a Changing with no matching Changed when the exception is thrown.
-                    if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectState.Added)
+                    if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
                         throw new InvalidOperationException("The property 'InternalProjectID' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
                     _InternalProjectID = value;
                     SendPropertyChanged(nameof(InternalProjectID));
@@ -1056,9 +1056,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
             }
         }
 
-        private CompanyItem _Company1;
+        private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem _Company1;
         [DataMember]
-        public virtual CompanyItem Company1
+        public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem Company1
         {
             get => _Company1;
             set
@@ -1099,9 +1099,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
             }
         }
 
-        private CompanyItem _Company2;
+        private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem _Company2;
         [DataMember]
-        public virtual CompanyItem Company2
+        public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem Company2
         {
             get => _Company2;
             set
@@ -1139,8 +1139,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
             }
         }
 
-        private LBUser _Owner;
-        public virtual LBUser Owner
+        private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser _Owner;
+        public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser Owner
         {
             get => _Owner;
             set
@@ -1212,8 +1212,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
             // Added object stays Added and a Deleted one stays Deleted. Navigation setters call
             // SendNavigationPropertyChanged instead, so swapping a related object alone never
             // changes the state.
-            if (ChangeTracker.State != ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectState.Added && ChangeTracker.State != ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectState.Deleted)
-                ChangeTracker.State = ZENSANIA.DataTransfer.DTO.DynamicCollection.ObjectState.Modified;
+            if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
+                ChangeTracker.State = ObjectState.Modified;
             if (_propertyChanged != null)
             {
                 _propertyChanged(this, new PropertyChangedEventArgs(propertyName));

@@ -146,7 +146,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 	{
 	    // Only the move to Deleted matters here; other state changes leave navigation properties
 	    // in place.
-	    if(e.NewState == ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectState.Deleted) {
+	    if(e.NewState == ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectState.Deleted) {
 		ClearNavigationProperties();
 	    }
 	}

@@ -166,7 +166,7 @@ public Guid? ModifierID
 
 	private void HandleObjectStateChanging(object sender, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectStateChangingEventArgs e)
 	{
-	    if(e.NewState == ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.ObjectState.Deleted) {
+	    if(e.NewState == ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ObjectState.Deleted) {
 		ClearNavigationProperties();
 	    }
 	}

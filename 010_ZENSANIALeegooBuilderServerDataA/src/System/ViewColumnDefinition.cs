@@ -31,7 +31,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         public SysCodeFunctionsType SysCodeFunction { get; set; }
 
         [DataMember]
-        public FieldCategory FieldCategory { get; set; }
+        public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory FieldCategory { get; set; }
 
         /// <summary>
         /// Derived from FieldDataType on every read. The empty setter lets code or binders assign
@@ -44,7 +44,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         }
 
         [DataMember]
-        public FieldDataType? FieldDataType { get; set; }
+        public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType? FieldDataType { get; set; }
 
         [DataMember]
         public bool IsViewOnly { get; set; }

@@ -53,4 +53,10 @@ public static class ObjectExtensions
         property = type?.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
         return property != null;
     }
+
+    /// <summary>The public instance property of the object's type with that name, or null.</summary>
+    public static PropertyInfo GetProperty(this object obj, string name)
+    {
+        return obj?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+    }
 }

@@ -1,6 +1,5 @@
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Versions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;

@@ -1,4 +1,3 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.CleanUp;
 using System.Runtime.Serialization;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;

@@ -1,5 +1,6 @@
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden
 {

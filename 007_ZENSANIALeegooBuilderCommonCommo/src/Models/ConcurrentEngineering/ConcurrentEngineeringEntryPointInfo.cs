@@ -1,5 +1,4 @@
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Annotations;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Dialogs.Common;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using System;

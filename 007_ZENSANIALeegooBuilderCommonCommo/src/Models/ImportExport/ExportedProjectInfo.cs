@@ -1,4 +1,3 @@
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DataProvider;
 using System;
 using System.Runtime.Serialization;
 

@@ -3,7 +3,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using System.Collections.Generic; 
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomDefinitions;
 
  
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Contracts;

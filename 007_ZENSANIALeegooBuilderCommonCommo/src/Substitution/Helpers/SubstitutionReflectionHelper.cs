@@ -1,6 +1,5 @@
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Helpers
 {
-    using ZENSANIA.LeegooBuilder.Common.Helpers;
 
     using System;
     using System.CodeDom.Compiler;

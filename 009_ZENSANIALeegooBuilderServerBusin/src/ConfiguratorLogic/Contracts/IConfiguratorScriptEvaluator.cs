@@ -1,6 +1,4 @@
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.LeegooBuilder.Business.Contracts.Scripting;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Contracts.Kernel;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ZENSANIA.LeegooBuilder.Common;
+using CommonTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ExpressionEvaluation
 {

@@ -1,11 +1,9 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents.SubstituteFields;
 using System;
 using System.Collections.Generic;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model;
 using TXTextControl;
-using DocumentSubstituteFields = ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents.SubstituteFields.DocumentSubstituteFields;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Main;
+using DocumentSubstituteFields = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.DocumentSubstituteFields;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Contracts
 {

@@ -15,6 +15,7 @@ using System.Drawing;
 using System.Text;
 using System.Text.Json;
 using Column = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util.Column;
+using SaveFormat = Aspose.Words.SaveFormat;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
 
@@ -50,7 +51,7 @@ public class AsposeWordDocumentProcessor
             // The revision is cleared so that tracking applies only to the content under a
             // TrackedChangeResult. That method sets the revision on its own copy of the scope.
             scope = scope with { Revision = null };
-            var builder = new DocumentBuilder(document);
+            var builder = new Aspose.Words.DocumentBuilder(document);
             var applyErrors = new List<Error>();
 
             // Deferred post-processing markers
@@ -195,7 +196,7 @@ public class AsposeWordDocumentProcessor
             // The first-page PNG is placed into a new document and scaled to 594 x 841 points. The
             // shape renderer then produces JPEG bytes at that size, even though the variable is
             // named for PNG.
-            var shape = new DocumentBuilder(new Document()).InsertImage(outStream);
+            var shape = new Aspose.Words.DocumentBuilder(new Document()).InsertImage(outStream);
             shape.Width = 594;
             shape.Height = 841;
 
@@ -326,7 +327,7 @@ public class AsposeWordDocumentProcessor
         Model.Environment env,
         Scope scope,
         Document document,
-        DocumentBuilder builder,
+        Aspose.Words.DocumentBuilder builder,
         ITarget? someTarget,
         ProcessingResult result,
         PostProcessMarkers markers
@@ -364,7 +365,7 @@ public class AsposeWordDocumentProcessor
         Model.Environment env,
         Scope scope,
         Document document,
-        DocumentBuilder builder,
+        Aspose.Words.DocumentBuilder builder,
         AsposeTarget target,
         TrackedChangeResult result,
         PostProcessMarkers markers
@@ -396,7 +397,7 @@ public class AsposeWordDocumentProcessor
         Document document,
         LogNode log,
         AsposeTarget target,
-        DocumentBuilder builder,
+        Aspose.Words.DocumentBuilder builder,
         TextResult result,
         PostProcessMarkers markers
     )
@@ -846,7 +847,7 @@ public class AsposeWordDocumentProcessor
     /// Formatting is applied recursively to every descendant, but only runs receive font settings.
     /// Each null property leaves the existing value unchanged.
     /// </summary>
-    private void ApplyFormatting(LogNode log, Node target, DocumentBuilder builder, FormatInstruction format)
+    private void ApplyFormatting(LogNode log, Node target, Aspose.Words.DocumentBuilder builder, FormatInstruction format)
     {
         try
         {
@@ -916,7 +917,7 @@ public class AsposeWordDocumentProcessor
         }
     }
 
-    private Error ApplyMergeField(LogNode log, AsposeTarget target, DocumentBuilder builder, MergeFieldResult result, PostProcessMarkers markers)
+    private Error ApplyMergeField(LogNode log, AsposeTarget target, Aspose.Words.DocumentBuilder builder, MergeFieldResult result, PostProcessMarkers markers)
     {
         try
         {
@@ -982,7 +983,7 @@ public class AsposeWordDocumentProcessor
         Model.Environment env,
         Scope scope,
         Document document,
-        DocumentBuilder builder,
+        Aspose.Words.DocumentBuilder builder,
         AsposeTarget target,
         FormatResult result,
         PostProcessMarkers markers
@@ -997,7 +998,7 @@ public class AsposeWordDocumentProcessor
         Model.Environment env,
         Scope scope,
         Document document,
-        DocumentBuilder builder,
+        Aspose.Words.DocumentBuilder builder,
         AsposeTarget target,
         BookmarkResult result,
         PostProcessMarkers markers
@@ -1007,7 +1008,7 @@ public class AsposeWordDocumentProcessor
         return ApplyResult(log, env, scope, document, builder, target, result.Body, markers);
     }
 
-    private Error MarkDeletion(LogNode log, AsposeTarget target, DocumentBuilder builder, DeleteResult result, PostProcessMarkers markers)
+    private Error MarkDeletion(LogNode log, AsposeTarget target, Aspose.Words.DocumentBuilder builder, DeleteResult result, PostProcessMarkers markers)
     {
         log.Info($"Marking deletion [{result.Mode}]");
         return result.Mode switch
@@ -1027,7 +1028,7 @@ public class AsposeWordDocumentProcessor
     /// The page break is inserted at the placeholder. The placeholder's enclosing paragraph is then
     /// marked for deferred deletion, while the break itself was inserted immediately.
     /// </summary>
-    private Error InsertPageBreak(LogNode log, FieldHyperlink target, DocumentBuilder builder, PostProcessMarkers markers)
+    private Error InsertPageBreak(LogNode log, FieldHyperlink target, Aspose.Words.DocumentBuilder builder, PostProcessMarkers markers)
     {
         builder.MoveTo(target.Start);
         builder.InsertBreak(BreakType.PageBreak);

@@ -20,12 +20,11 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Docx;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Pos;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Helper;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Helper.Collections;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
+using Environment = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model.Environment;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using LocalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.LocalAttribute;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing
 {

@@ -9,6 +9,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
+using Environment = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model.Environment;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
 

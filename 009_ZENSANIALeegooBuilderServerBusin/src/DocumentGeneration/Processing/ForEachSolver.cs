@@ -258,7 +258,7 @@ public class ForEachSolver {
     /// </summary>
     private sealed class DocumentMergeContext {
         private readonly Document _target;
-        private DocumentBuilder? _builder;
+        private Aspose.Words.DocumentBuilder? _builder;
         // Whether the most recently appended fragment was a sectioned fragment.
         private bool _lastFragmentWasSectioned;
         /// <summary>
@@ -278,7 +278,7 @@ public class ForEachSolver {
             if (hasSectioned)
                 _target.Sections.Clear();
             else
-                _builder = new DocumentBuilder(_target);
+                _builder = new Aspose.Words.DocumentBuilder(_target);
         }
 
         public static Document Build(
@@ -351,7 +351,7 @@ public class ForEachSolver {
         /// </summary>
         private void EnsureBuilder() {
             EnsureWritableSection();
-            _builder ??= new DocumentBuilder(_target);
+            _builder ??= new Aspose.Words.DocumentBuilder(_target);
             _builder.MoveToDocumentEnd();
         }
 

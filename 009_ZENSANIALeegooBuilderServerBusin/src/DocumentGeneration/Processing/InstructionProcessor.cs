@@ -16,7 +16,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.AccessScope;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;

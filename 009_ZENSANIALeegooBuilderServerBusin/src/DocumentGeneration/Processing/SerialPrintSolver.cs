@@ -18,6 +18,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using NLog;
 using DomainModel = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using Environment = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model.Environment;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
 

@@ -1,9 +1,7 @@
 using ZENSANIA.BasicHelpers.Common;
 using ZENSANIA.BasicHelpers.Extensions;
-using ZENSANIA.LeegooBuilder.Business.Contracts.Dictionaries;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper.Logging;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Model;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

@@ -3,7 +3,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.EntityFramework.ModificationTracker;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using Z.EntityFramework.Extensions;

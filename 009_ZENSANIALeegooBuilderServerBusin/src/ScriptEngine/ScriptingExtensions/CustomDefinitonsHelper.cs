@@ -106,7 +106,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        public CustomTableColumnDataType GetDataType(Projects.Project item, string fieldName)
+        public CustomTableColumnDataType GetDataType(Project item, string fieldName)
         {
             return ParseType(item?.CustomDefinitionValues, fieldName);
         }
@@ -200,7 +200,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
             // The checks are not exclusive, so when a type matches more than one branch, the last
             // match wins. Any other type leaves definitions null, which yields an empty SysCodes.
             CustomDefinitionInfos definitions = null;
-            if (item is Projects.Project)
+            if (item is Project)
             {
                 definitions = ProjectDefinitions;
             }
@@ -262,7 +262,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="language"></param>
         /// <returns></returns>
-        public SysCodeItem GetCode(Projects.Project item, string fieldName, string language = null)
+        public SysCodeItem GetCode(Project item, string fieldName, string language = null)
         {
             return GetCodeInternal(item?.CustomDefinitionValues, ProjectDefinitions, fieldName, language);
         }
@@ -273,7 +273,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        public string GetString(Projects.Project item, string fieldName)
+        public string GetString(Project item, string fieldName)
         {
             return GetStringInternal(item?.CustomDefinitionValues, fieldName);
         }
@@ -284,7 +284,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        public int GetInt(Projects.Project item, string fieldName)
+        public int GetInt(Project item, string fieldName)
         {
             return GetIntInternal(item?.CustomDefinitionValues, fieldName);
         }
@@ -295,7 +295,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        public DateTime GetDateTime(Projects.Project item, string fieldName)
+        public DateTime GetDateTime(Project item, string fieldName)
         {
             // Unlike GetString and GetInt, this dereferences item without a null check, so a null
             // item throws here.
@@ -574,7 +574,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="sysCode"></param>
         /// <returns></returns>
-        public OperationResult SetValue(Projects.Project item, string fieldName, SysCodeItem sysCode)
+        public OperationResult SetValue(Project item, string fieldName, SysCodeItem sysCode)
         {
             // A null sysCode throws inside this expression, before the clear step runs. The code
             // number is then validated against the field's data group in SetValueInternal.
@@ -588,7 +588,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        public OperationResult SetValue(Projects.Project item, string fieldName, int? value)
+        public OperationResult SetValue(Project item, string fieldName, int? value)
         {
             // A null int? becomes "", which SetValueInternal stores as "0" for INT fields.
             return SetValueInternal(() => ClearValue(item, fieldName), ProjectDefinitions, CreateProjectValue(item, fieldName), fieldName, value.ToString());
@@ -601,7 +601,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        public OperationResult SetValue(Projects.Project item, string fieldName, bool value)
+        public OperationResult SetValue(Project item, string fieldName, bool value)
         {
             // bool.ToString() yields "True" or "False". BOOLEAN fields turn this into "1" or "0";
             // other field types store the text as given.
@@ -615,7 +615,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        public OperationResult SetValue(Projects.Project item, string fieldName, string value)
+        public OperationResult SetValue(Project item, string fieldName, string value)
         {
             return SetValueInternal(() => ClearValue(item, fieldName), ProjectDefinitions, CreateProjectValue(item, fieldName), fieldName, value);
         }
@@ -627,7 +627,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="fieldName"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        public OperationResult SetValue(Projects.Project item, string fieldName, DateTime value)
+        public OperationResult SetValue(Project item, string fieldName, DateTime value)
         {
             return SetValueInternal(() => ClearValue(item, fieldName), ProjectDefinitions, CreateProjectValue(item, fieldName), fieldName, CommonUtils.ConvertCustomValueDateTimeToString(value));
         }
@@ -878,7 +878,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        private Func<ProjectCustomDefinitionValueItem> CreateProjectValue(Projects.Project item, string fieldName)
+        private Func<ProjectCustomDefinitionValueItem> CreateProjectValue(Project item, string fieldName)
         {
             return () =>
             {
@@ -1149,7 +1149,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         /// <param name="item"></param>
         /// <param name="fieldName"></param>
         /// <returns></returns>
-        public OperationResult ClearValue(Projects.Project item, string fieldName)
+        public OperationResult ClearValue(Project item, string fieldName)
         {
             try
             {

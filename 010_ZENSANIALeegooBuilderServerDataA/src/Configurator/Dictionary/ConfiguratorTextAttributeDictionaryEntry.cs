@@ -499,7 +499,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
             {
                 if (_changeTracker == null)
                 {
-                    this._changeTracker = new ZENSANIA.DataTransfer.ObjectChangeTracker(this);
+                    this._changeTracker = new ObjectChangeTracker(this);
                     this._changeTracker.ObjectStateChanging += HandleObjectStateChanging;
                 }
                 return _changeTracker;
@@ -538,7 +538,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary
             var list = new List<string>();
             foreach (var item in ChangeTracker.OriginalValues)
             {
-                if (item.Value is global::ZENSANIA.DataTransfer.IObjectWithChangeTracker)
+                if (item.Value is IObjectWithChangeTracker)
                 {
                     list.Add(item.Key);
                 }

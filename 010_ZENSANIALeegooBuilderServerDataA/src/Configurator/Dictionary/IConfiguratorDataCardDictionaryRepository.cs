@@ -4,7 +4,6 @@ using global::System.Data.Common;
 using global::System.Linq;
 using global::System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.SystemModule;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

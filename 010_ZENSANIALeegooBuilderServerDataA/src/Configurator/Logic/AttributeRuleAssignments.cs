@@ -558,8 +558,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
                 }
             }
         }
-        private Configurator.Dictionary.ConfiguratorTextAttributeDictionary _TextAttributeDictionary;
-        public virtual Configurator.Dictionary.ConfiguratorTextAttributeDictionary TextAttributeDictionary
+        private ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.ConfiguratorTextAttributeDictionary _TextAttributeDictionary;
+        public virtual ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.ConfiguratorTextAttributeDictionary TextAttributeDictionary
         {
             get { return _TextAttributeDictionary; }
             // Unlike RuleHeader, this setter syncs no key and records no original value.

@@ -9,7 +9,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.RowMapper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic

@@ -77,11 +77,19 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		}
 
 		/// <summary>
-		/// A new time-ordered id, so new keys sort after older ones as the provider's sequential ids do.
+		/// With a transaction manager and a provider set to DatabaseGuidInitialization the database
+		/// makes the id (SqlNewGuid); else it is made here, time-ordered like the database's
+		/// sequential ids.
 		/// </summary>
 		public static Guid GetNewGuid(TransactionManager transactionManager)
 		{
-			return Guid.CreateVersion7();
+			if (transactionManager == null || !DataRepository.Provider.DatabaseGuidInitialization)
+				return Guid.CreateVersion7();
+			using (var command = transactionManager.Database.GetSqlStringCommand(DataRepository.Provider.SqlNewGuid))
+			{
+				command.CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
+				return NullableValueConverter.ToGuid(Utility.ExecuteScalar(transactionManager, command));
+			}
 		}
 
 		public static void Save<T>(TransactionManager transactionManager, T item, ICoreStartupInfo coreStartupInfo) where T : IObjectWithChangeTracker
@@ -205,7 +213,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 					if (rowMapper != null)
 						result.Add(rowMapper.MapRow(reader));
 					else
-						result.Add((T)(NullableConvert.ChangeType(reader.GetValue(0), typeof(T)) ?? default(T)));
+						result.Add((T)(NullableValueConverter.ChangeType(reader.GetValue(0), typeof(T)) ?? default(T)));
 				}
 			}
 			return result;
@@ -215,11 +223,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		{
 			var type = item.GetType();
 			var values = GetMappedMembers(type).Select(m => (m.Field, m.GetValue(item))).ToList();
+			var expressions = values.Select((v, i) => ParameterName(i)).ToList();
+			AddCustomParams(item is ICustomizableObjectWithChangeTracker customizable ? customizable.CustomSqlInsertParams : null, values, expressions);
 			var sql = new StringBuilder();
 			sql.Append("INSERT INTO ").Append(FormatTable(type)).Append(" (")
 				.Append(string.Join(", ", values.Select(v => FormatField(v.Field))))
 				.Append(") VALUES (")
-				.Append(string.Join(", ", values.Select((v, i) => ParameterName(i))))
+				.Append(string.Join(", ", expressions))
 				.Append(')');
 			Execute(transactionManager, sql.ToString(), values, 0);
 		}
@@ -229,13 +239,40 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 			var type = item.GetType();
 			var members = GetMappedMembers(type);
 			var values = members.Where(m => !m.IsPrimaryKey).Select(m => (m.Field, m.GetValue(item))).ToList();
-			var keys = GetKeyValues(item, members);
+			var expressions = values.Select((v, i) => ParameterName(i)).ToList();
+			AddCustomParams(item is ICustomizableObjectWithChangeTracker customizable ? customizable.CustomSqlUpdateParams : null, values, expressions);
+			UpdateColumns(transactionManager, item, values, expressions);
+		}
+
+		/// <summary>
+		/// Sets the given columns of the item's row (found by its key).
+		/// </summary>
+		internal static void UpdateColumns(TransactionManager transactionManager, object item, List<(string Field, object Value)> values, List<string> expressions = null)
+		{
 			if (values.Count == 0)
 				return;
+			var type = item.GetType();
+			expressions ??= values.Select((v, i) => ParameterName(i)).ToList();
+			var keys = GetKeyValues(item, GetMappedMembers(type));
 			var sql = "UPDATE " + FormatTable(type) + " SET "
-				+ string.Join(", ", values.Select((v, i) => FormatField(v.Field) + " = " + ParameterName(i)))
+				+ string.Join(", ", values.Select((v, i) => FormatField(v.Field) + " = " + expressions[i]))
 				+ " WHERE " + BuildCondition(keys, values.Count);
 			Execute(transactionManager, sql, values.Concat(keys).ToList(), 0);
+		}
+
+		/// <summary>
+		/// Adds custom columns; a parameter expression (e.g. a conversion of the parameter) replaces the plain parameter.
+		/// </summary>
+		private static void AddCustomParams(IList<CustomParam> customParams, List<(string Field, object Value)> values, List<string> expressions)
+		{
+			if (customParams == null)
+				return;
+			foreach (var customParam in customParams)
+			{
+				var name = ParameterName(values.Count);
+				values.Add((customParam.ColumnName, customParam.Value));
+				expressions.Add(string.IsNullOrEmpty(customParam.ParamExpression) ? name : customParam.ParamExpression.Replace(DataRepository.Provider.SqlParameterSymbol + customParam.ParamName, name));
+			}
 		}
 
 		private static void Delete(TransactionManager transactionManager, object item)

@@ -44,6 +44,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 
 		public int DefaultCommandTimeout { get; set; }
 
+		/// <summary>
+		/// True: new ids come from the database (SqlNewGuid); false: they are made locally.
+		/// </summary>
+		public bool DatabaseGuidInitialization { get; set; }
+
 		public abstract Microsoft.Practices.EnterpriseLibrary.Data.Database CurrentDatabase { get; }
 
 		public abstract ILeegooBuilderProvider CurrentProvider { get; }
@@ -78,9 +83,18 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 			if (int.TryParse(config["defaultCommandTimeout"], out var timeout))
 				DefaultCommandTimeout = timeout;
 			config.Remove("defaultCommandTimeout");
+
+			if (bool.TryParse(config["databaseGuidInitialization"], out var databaseGuidInitialization))
+				DatabaseGuidInitialization = databaseGuidInitialization;
+			config.Remove("databaseGuidInitialization");
 		}
 
 		public abstract TransactionManager CreateTransaction();
+
+		public T CreateRepository<T>()
+		{
+			return RepositoryFactory.Resolve<T>(null, null);
+		}
 
 		public abstract string FormatFunction(FunctionOperatorType operatorType, params string[] operands);
 

@@ -85,6 +85,13 @@ namespace ZENSANIA.DataTransfer.DTO.Common
 
         public static Result<T> Success(T value) => new Ok<T>(value);
 
+        /// <summary>Splits the result into its error (null when successful) and its value.</summary>
+        public void Deconstruct(out Error error, out T value)
+        {
+            error = Successful ? null : new Error(this);
+            value = Value;
+        }
+
         /// <summary>The same outcome as a result of another value type; the value is kept when it fits.</summary>
         public Result<TOther> Map<TOther>()
         {

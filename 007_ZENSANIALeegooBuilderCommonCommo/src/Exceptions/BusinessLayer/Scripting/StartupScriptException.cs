@@ -1,4 +1,3 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Scripting;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Scripting;

@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 				object value;
 				if (mapping.Column != null)
 				{
-					value = NullableConvert.ChangeType(row[mapping.Column], mapping.MemberType);
+					value = NullableValueConverter.ChangeType(row[mapping.Column], mapping.MemberType);
 					if (value == null && mapping.MemberType.IsValueType && Nullable.GetUnderlyingType(mapping.MemberType) == null)
 						value = Activator.CreateInstance(mapping.MemberType);
 				}

@@ -36,12 +36,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 		public long GetChars(int i, long fieldoffset, char[] buffer, int bufferoffset, int length) => _reader.GetChars(i, fieldoffset, buffer, bufferoffset, length);
 		public IDataReader GetData(int i) => _reader.GetData(i);
 		public string GetDataTypeName(int i) => _reader.GetDataTypeName(i);
-		public DateTime GetDateTime(int i) => NullableConvert.ToDateTime(_reader.GetValue(i));
+		public DateTime GetDateTime(int i) => NullableValueConverter.ToDateTime(_reader.GetValue(i));
 		public decimal GetDecimal(int i) => Convert.ToDecimal(_reader.GetValue(i));
 		public double GetDouble(int i) => Convert.ToDouble(_reader.GetValue(i));
 		public Type GetFieldType(int i) => _reader.GetFieldType(i);
 		public float GetFloat(int i) => Convert.ToSingle(_reader.GetValue(i));
-		public Guid GetGuid(int i) => NullableConvert.ToGuid(_reader.GetValue(i));
+		public Guid GetGuid(int i) => NullableValueConverter.ToGuid(_reader.GetValue(i));
 		public short GetInt16(int i) => Convert.ToInt16(_reader.GetValue(i));
 		public int GetInt32(int i) => Convert.ToInt32(_reader.GetValue(i));
 		public long GetInt64(int i) => Convert.ToInt64(_reader.GetValue(i));
@@ -55,9 +55,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 		public bool IsDBNull(string name) => _reader.IsDBNull(_reader.GetOrdinal(name));
 		public object GetValue(string name) => _reader[name];
 		public bool GetBoolean(string name) => Convert.ToBoolean(_reader[name]);
-		public string GetString(string name) => (string)NullableConvert.ChangeType(_reader[name], typeof(string));
+		public string GetString(string name) => (string)NullableValueConverter.ChangeType(_reader[name], typeof(string));
 		public int GetInt32(string name) => Convert.ToInt32(_reader[name]);
-		public Guid GetGuid(string name) => NullableConvert.ToGuid(_reader[name]);
+		public Guid GetGuid(string name) => NullableValueConverter.ToGuid(_reader[name]);
 		public string GetNullableString(string name) => (string)GetNullableValue(name, typeof(string));
 		public Guid? GetNullableGuid(string name) => (Guid?)GetNullableValue(name, typeof(Guid));
 		public int? GetNullableInt32(string name) => (int?)GetNullableValue(name, typeof(int));
@@ -85,7 +85,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 
 		private object GetNullableValue(string name, Type type)
 		{
-			return NullableConvert.ChangeType(_reader[name], type);
+			return NullableValueConverter.ChangeType(_reader[name], type);
 		}
 	}
 }

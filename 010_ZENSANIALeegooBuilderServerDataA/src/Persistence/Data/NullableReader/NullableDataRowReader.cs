@@ -19,14 +19,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 
 		public bool IsDBNull(string name) => _row.IsNull(name);
 		public object GetValue(string name) => _row[name];
-		public string GetString(string name) => (string)NullableConvert.ChangeType(_row[name], typeof(string));
+		public string GetString(string name) => (string)NullableValueConverter.ChangeType(_row[name], typeof(string));
 		public int GetInt32(string name) => Convert.ToInt32(_row[name]);
-		public Guid GetGuid(string name) => NullableConvert.ToGuid(_row[name]);
-		public string GetNullableString(string name) => (string)NullableConvert.ChangeType(_row[name], typeof(string));
-		public Guid? GetNullableGuid(string name) => (Guid?)NullableConvert.ChangeType(_row[name], typeof(Guid));
-		public int? GetNullableInt32(string name) => (int?)NullableConvert.ChangeType(_row[name], typeof(int));
-		public double? GetNullableDouble(string name) => (double?)NullableConvert.ChangeType(_row[name], typeof(double));
-		public DateTime? GetNullableDateTime(string name) => (DateTime?)NullableConvert.ChangeType(_row[name], typeof(DateTime));
+		public Guid GetGuid(string name) => NullableValueConverter.ToGuid(_row[name]);
+		public string GetNullableString(string name) => (string)NullableValueConverter.ChangeType(_row[name], typeof(string));
+		public Guid? GetNullableGuid(string name) => (Guid?)NullableValueConverter.ChangeType(_row[name], typeof(Guid));
+		public int? GetNullableInt32(string name) => (int?)NullableValueConverter.ChangeType(_row[name], typeof(int));
+		public double? GetNullableDouble(string name) => (double?)NullableValueConverter.ChangeType(_row[name], typeof(double));
+		public DateTime? GetNullableDateTime(string name) => (DateTime?)NullableValueConverter.ChangeType(_row[name], typeof(DateTime));
 
 		public object GetNullableValue(string name)
 		{

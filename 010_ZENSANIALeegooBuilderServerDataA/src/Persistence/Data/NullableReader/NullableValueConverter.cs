@@ -6,7 +6,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 	/// <summary>
 	/// Converts column values to the types the entities hold. Database NULL (and null) become null.
 	/// </summary>
-	public static class NullableConvert
+	public static class NullableValueConverter
 	{
 		public static bool IsNull(object value)
 		{

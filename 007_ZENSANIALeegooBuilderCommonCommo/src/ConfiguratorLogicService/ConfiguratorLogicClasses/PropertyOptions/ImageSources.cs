@@ -1,0 +1,10 @@
+namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorLogicService.ConfiguratorLogicClasses.PropertyOptions
+{
+    /// <summary>
+    /// Where a configurator image is loaded from.
+    /// </summary>
+    public enum ImageSources
+    {
+        Database
+    }
+}

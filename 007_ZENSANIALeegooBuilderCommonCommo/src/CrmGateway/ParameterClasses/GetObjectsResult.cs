@@ -1,0 +1,6 @@
+namespace ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses
+{
+    public class GetObjectsResult : CrmGatewayResultBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZENSANIA.SqlDataStructureHelper.Model
+{
+    public enum DatabaseStructureDifferenceType
+    {
+        MissingTable,
+        AdditionalTable,
+        MissingColumn,
+        AdditionalColumn,
+        ChangedColumn
+    }
+}

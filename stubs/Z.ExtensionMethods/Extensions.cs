@@ -1,0 +1,32 @@
+// Stand-in for Z.ExtensionMethods' global Extensions class: the members the server calls, written from their callers.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+public static partial class Extensions
+{
+    // Callers keep the first characters, e.g. Left("String", 1) is "S"; a shorter text stays as it is.
+    public static string Left(this string @this, int length)
+    {
+        if (@this == null || @this.Length <= length)
+            return @this;
+        return @this.Substring(0, length);
+    }
+
+    public static bool IsNullOrEmpty(this string @this)
+    {
+        return string.IsNullOrEmpty(@this);
+    }
+
+    public static bool IsNullOrEmpty<T>(this IEnumerable<T> @this)
+    {
+        return @this == null || !@this.Any();
+    }
+
+    // Sets the public instance property of that name by reflection.
+    public static void SetPropertyValue<T>(this T @this, string propertyName, object value)
+    {
+        PropertyInfo property = @this.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);
+        property.SetValue(@this, value, null);
+    }
+}
