@@ -4,7 +4,7 @@ using Microsoft.Extensions.Configuration;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
-using ZENSANIA.LeegooBuilder.Server;
+using ZENSANIA.LeegooBuilder.Server.Start;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 
@@ -13,9 +13,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 var settings = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json").Build();
 var connectionString = settings.GetConnectionString("LeegooBuilder");
 SqlServerStandIn.DataFolder = Path.GetFullPath(settings["DataFolder"] ?? "data", AppContext.BaseDirectory);
-if (Database.CreateIfMissing(connectionString))
+if (DatabaseSchema.CreateIfMissing(connectionString))
 {
-    Console.WriteLine("Created the database from " + Database.SchemaFile);
+    Console.WriteLine("Created the database from " + DatabaseSchema.SchemaFile);
 }
 
 StaticData.ConnectionString = connectionString;

@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 namespace ZENSANIA.LeegooBuilder.Server.Entities
 {
     #region Contexts

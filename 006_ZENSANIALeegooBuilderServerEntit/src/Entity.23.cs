@@ -67,7 +67,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
             // depend on that order. ProfileID already carries its column type and default by this
             // point.
             modelBuilder.Entity<RegionProfile>().HasKey(
-                    new string[] { nameof(RegionProfile.ProfileID) }
+                    new string[] { nameof(Common.DataTransferObjects.Entity.RegionProfile.ProfileID) }
                 );
 
         }
@@ -105,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
             // The single generated Guid is the only key, so nothing in this mapping stops the same
             // PROPERTYNAME from appearing twice.
             modelBuilder.Entity<SYS_PROTOKOLLFIELDS>().HasKey(
-                    new string[] { nameof(SYS_PROTOKOLLFIELDS.SYS_PROTOKOLLFIELDS_ID) }
+                    new string[] { nameof(Common.DataTransferObjects.Entity.SYS_PROTOKOLLFIELDS.SYS_PROTOKOLLFIELDS_ID) }
                 );
 
         }
@@ -145,7 +145,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
 			#endregion Class Property Mapping
 
             modelBuilder.Entity<SYS_SCRIPTSCOMPILATIONS>().HasKey(
-                    new string[] { nameof(SYS_SCRIPTSCOMPILATIONS.SYS_SCRIPTSCOMPILATIONS_ID) }
+                    new string[] { nameof(Common.DataTransferObjects.Entity.SYS_SCRIPTSCOMPILATIONS.SYS_SCRIPTSCOMPILATIONS_ID) }
                 );
 
         }

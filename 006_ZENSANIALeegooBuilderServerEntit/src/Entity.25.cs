@@ -43,7 +43,7 @@ public partial class Entity : DbContext
 		modelBuilder.Entity<SYS_SETTINGS>().Property(x => x.REMARK).HasColumnName("REMARK").HasColumnType("nvarchar").HasMaxLength(2000).HasColumnType("nvarchar(2000)").ValueGeneratedNever();
 		// nameof keeps the key reference in step if the property is renamed. A plain string would
 		// fail only when the model is built.
-		modelBuilder.Entity<SYS_SETTINGS>().HasKey(nameof(SYS_SETTINGS.SYS_SETTINGS_ID));
+		modelBuilder.Entity<SYS_SETTINGS>().HasKey(nameof(Common.DataTransferObjects.Entity.SYS_SETTINGS.SYS_SETTINGS_ID));
 	}
 	
 	/// <summary>
@@ -67,7 +67,7 @@ public partial class Entity : DbContext
 		modelBuilder.Entity<CustomToolRight>().Property(x => x.ModifierID).HasColumnName(ChgUserName).HasColumnType("uniqueidentifier").ValueGeneratedNever();
 		// The effective type is nvarchar(32). A longer value fails on save.
 		modelBuilder.Entity<CustomToolRight>().Property(x => x.Checksum).HasColumnName("CHECKSUM").HasColumnType("nvarchar").HasMaxLength(32).HasColumnType("nvarchar(32)").ValueGeneratedNever();
-		modelBuilder.Entity<CustomToolRight>().HasKey(nameof(CustomToolRight.ToolRightID));
+		modelBuilder.Entity<CustomToolRight>().HasKey(nameof(Common.DataTransferObjects.Entity.CustomToolRight.ToolRightID));
 	}
 	
 	/// <summary>
@@ -100,7 +100,7 @@ public partial class Entity : DbContext
 		modelBuilder.Entity<SYS_TOOLS>().Property(x => x.MODAL).HasColumnName("MODAL").HasColumnType("int").HasPrecision(10, 0).ValueGeneratedNever();
 		modelBuilder.Entity<SYS_TOOLS>().Property(x => x.ISSTATIC).HasColumnName("ISSTATIC").HasColumnType("int").HasPrecision(10, 0).ValueGeneratedNever();
 		modelBuilder.Entity<SYS_TOOLS>().Property(x => x.ALLOWINCONTEXTMENU).HasColumnName("ALLOWINCONTEXTMENU").HasColumnType("int").HasPrecision(10, 0).ValueGeneratedNever();
-		modelBuilder.Entity<SYS_TOOLS>().HasKey(nameof(SYS_TOOLS.SYS_TOOLS_ID));
+		modelBuilder.Entity<SYS_TOOLS>().HasKey(nameof(Common.DataTransferObjects.Entity.SYS_TOOLS.SYS_TOOLS_ID));
 	}
 	
 	#endregion

@@ -1,7 +1,7 @@
-using Common = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 
 namespace ZENSANIA.LeegooBuilder.Server.Entities
 {
+	using Common = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using System.Data.Common;
 	using System.Linq.Expressions;

@@ -8,7 +8,6 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
     using System.Data.Common; // line 7
     using Microsoft.EntityFrameworkCore; // line 8
     using Microsoft.EntityFrameworkCore.Metadata.Builders; // line 9
-    using ZENSANIA.LeegooBuilder.Server.Entities.EntityClasses; // line 10
     
     //[GeneratedCode("Devart Entity Developer", "")] // line 13
     public partial class Entity : DbContext // line 14

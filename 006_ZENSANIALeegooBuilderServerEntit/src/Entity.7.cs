@@ -1,4 +1,4 @@
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Security;
+using Microsoft.EntityFrameworkCore;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.Entities

@@ -3,9 +3,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities {
   using Microsoft.EntityFrameworkCore;
   using System.ComponentModel.DataAnnotations.Schema;
   using Microsoft.EntityFrameworkCore.Proxies;
-  using ZENSANIA.DataTransfer.Extension;
   using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-  using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Specifications;
   using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
   
   

@@ -146,15 +146,15 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
 			// The key is passed by property name through nameof, so renaming InternalProposalID in
 			// the entity keeps this line in step and the build fails rather than silently mapping
 			// a missing member.
-			modelBuilder.Entity<Proposal>().HasKey(new[] { nameof(Proposal.InternalProposalID)});
+			modelBuilder.Entity<Proposal>().HasKey(new[] { nameof(Common.DataTransferObjects.Entity.Proposal.InternalProposalID)});
 			// A unique index on BELEGID means two proposals cannot share a proposal number. On SQL
 			// Server a plain unique index also allows at most one row whose BELEGID is NULL, so a
 			// second proposal saved without a number fails with a duplicate key error.
-			modelBuilder.Entity<Proposal>().HasIndex(new[] { nameof(Proposal.ProposalID)}).IsUnique(true);
+			modelBuilder.Entity<Proposal>().HasIndex(new[] { nameof(Common.DataTransferObjects.Entity.Proposal.ProposalID)}).IsUnique(true);
 			// The same rule applies to EXTERNALID: values must be distinct and only one row may
 			// leave it NULL. Records imported from other systems therefore need a distinct id, or
 			// they must be the only one stored without one.
-			modelBuilder.Entity<Proposal>().HasIndex(new[] { nameof(Proposal.ExternalId)}).IsUnique(true);
+			modelBuilder.Entity<Proposal>().HasIndex(new[] { nameof(Common.DataTransferObjects.Entity.Proposal.ExternalId)}).IsUnique(true);
 		}
 		#endregion
 	}

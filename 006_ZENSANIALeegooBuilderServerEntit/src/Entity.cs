@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Microsoft.EntityFrameworkCore.SqlServer.Infrastructure;
 using System.Collections.Generic;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
@@ -11,7 +10,6 @@ using System.Linq.Expressions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using System.Collections.Concurrent;
-using ZENSANIA.LeegooBuilder.Server.EntityExtensions;
 
 namespace ZENSANIA.LeegooBuilder.Server.Entities
 {

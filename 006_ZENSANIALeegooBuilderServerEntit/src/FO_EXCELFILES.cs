@@ -1,3 +1,4 @@
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 namespace ZENSANIA.LeegooBuilder.Server.Entities
 {
     using System;

@@ -1,3 +1,4 @@
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using System;
 using System.Collections.Generic;
 

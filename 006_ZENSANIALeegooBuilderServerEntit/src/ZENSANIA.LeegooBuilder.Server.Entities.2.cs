@@ -60,7 +60,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities {
 
       // Declares the primary key by the property name as a string. nameof keeps this in step if
       // UserID is renamed.
-      modelBuilder.Entity<LBUser>().HasKey(nameof(LBUser.UserID));
+      modelBuilder.Entity<LBUser>().HasKey(nameof(Common.DataTransferObjects.Entity.LBUser.UserID));
     }
 
 
@@ -83,7 +83,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities {
       modelBuilder.Entity<LBUserLogin>().Property(x => x.ModifierID).HasColumnName(ChgUserName).HasColumnType("uniqueidentifier").ValueGeneratedNever();
       modelBuilder.Entity<LBUserLogin>().Property(x => x.Type).HasColumnName("TYPE").HasColumnType("int").ValueGeneratedNever().HasPrecision(10, 0);
 
-      modelBuilder.Entity<LBUserLogin>().HasKey(nameof(LBUserLogin.LBUserLoginID));
+      modelBuilder.Entity<LBUserLogin>().HasKey(nameof(Common.DataTransferObjects.Entity.LBUserLogin.LBUserLoginID));
     }
   }
 }

@@ -1,5 +1,5 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Wcf;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Wcf;
 using System;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient

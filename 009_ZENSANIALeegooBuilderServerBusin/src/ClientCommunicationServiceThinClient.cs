@@ -17,7 +17,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
     /// Server-side implementation of the client communication interface that forwards every call
     /// unchanged to the WCF callback channel of the client that made the current request.
     /// </summary>
-    public sealed class ClientCommunicationServiceThinClient : IClientCommunicationService
+    public sealed partial class ClientCommunicationServiceThinClient : IClientCommunicationService
     {
         private readonly IClientCommunicationService callbackChannel;
 

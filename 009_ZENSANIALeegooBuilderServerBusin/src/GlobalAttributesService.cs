@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
@@ -73,7 +74,7 @@ public class GlobalAttributesService : Automapper.ServiceWithIdentityCheck.Servi
     /// <summary>
     /// Elements without a configurator version, or whose version has no configurator, are skipped.
     /// </summary>
-    public ConfiguratorAttributes LoadAllGlobalAttributesOfSpecificElements(Elements elements)
+    public ConfiguratorAttributes LoadAllGlobalAttributesOfSpecificElements(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements elements)
     {
         var globalAttributes = new ConfiguratorAttributes();
 

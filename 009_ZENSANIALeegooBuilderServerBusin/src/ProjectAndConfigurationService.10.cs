@@ -2,7 +2,7 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.BaseInterfaces;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.BaseInterfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
@@ -14,11 +14,11 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Projects;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.System;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.System;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Common;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Common;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
@@ -29,14 +29,14 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUsers;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUsers;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConstructionkitConfiguration;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConstructionkitConfiguration;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.PriceList;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
@@ -93,7 +93,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return ProductGroupsService.LoadAsBusinessFields(language);
         }
 
-        public ProductGroups GetProductGroups(string language)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups.ProductGroups GetProductGroups(string language)
         {
             return ProductGroupsService.GetProductGroups(language);
         }
@@ -455,7 +455,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return ProjectService.LoadProjectGridPropertyAndValueList(projectGridLoadSettings);
         }
 
-        public ProjectInfo GetSelectedProjectGridPropertyAndValueList(CustomDefinitionInfos customDefinitionInfos, SystemViews systemViewColumnTemplateItemList, Dictionary<string, SystemViewColumnTemplateItem> dictionarySystemProjectViewColumnTemplates, Server.DataAccess.Core.Global.SysCodes sysCodes, Guid selectedInternalProjectID, string loginCultureInfoName)
+        public ProjectInfo GetSelectedProjectGridPropertyAndValueList(CustomDefinitionInfos customDefinitionInfos, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews systemViewColumnTemplateItemList, Dictionary<string, SystemViewColumnTemplateItem> dictionarySystemProjectViewColumnTemplates, Server.DataAccess.Core.Global.SysCodes sysCodes, Guid selectedInternalProjectID, string loginCultureInfoName)
         {
             return ProjectService.GetSelectedProjectGridPropertyAndValueList(customDefinitionInfos, systemViewColumnTemplateItemList, dictionarySystemProjectViewColumnTemplates, sysCodes, selectedInternalProjectID, loginCultureInfoName);
         }

@@ -12,26 +12,26 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Base;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Base;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Definitions;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
-using ZENSANIA.LeegooBuilder.Server.BrandedProposalHandler;
-using ZENSANIA.LeegooBuilder.Server.CrossCutting.Constants;
+// using ZENSANIA.LeegooBuilder.Server.BrandedProposalHandler;
+// using ZENSANIA.LeegooBuilder.Server.CrossCutting.Constants;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomDefinitions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomScript;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomDefinitions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomScript;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
-using ProposalItemOccurrenceGroupList = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomDefinitions.ProposalItemOccurrenceGroupList;
+// using ProposalItemOccurrenceGroupList = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomDefinitions.ProposalItemOccurrenceGroupList;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,7 +45,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
     {
         #region Proposal methods
 
-        public CalculationData GetCalculationDataForProposal(Guid internalProposalId, string viewName, string language,
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CalculationData GetCalculationDataForProposal(Guid internalProposalId, string viewName, string language,
             Guid userID)
         {
             return ProposalService.GetCalculationDataForProposal(internalProposalId, viewName, language, userID);
@@ -54,7 +54,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         {
             return ProposalService.GetConfiguration(internalProposalID, out errorMessage);
         }
-        public Proposals GetFavoriteProposals(LBUser currentUser)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposals GetFavoriteProposals(LBUser currentUser)
         {
             return ProposalService.GetFavoriteProposals(currentUser);
         }
@@ -89,7 +89,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return ProposalService.GetProposalInfosByFilter(proposalGridPropertyAndValueListSettings, proposalFilterLoadSettings);
         }
 
-        public Proposals GetProposals(Guid projectID, IEnumerable<ProjectInfo> loadedProjectInfos = null)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposals GetProposals(Guid projectID, IEnumerable<ProjectInfo> loadedProjectInfos = null)
         {
             return ProposalService.GetProposals(projectID, loadedProjectInfos);
         }
@@ -98,7 +98,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return ProposalService.GetProposalsByFilter(proposalFilterLoadSettings);
         }
         
-        public Proposals GetProposalsByFilterConditions(Dictionary<string, object> filterConditions)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposals GetProposalsByFilterConditions(Dictionary<string, object> filterConditions)
         {
             return ProposalService.GetProposalsByFilterConditions(filterConditions);
         }

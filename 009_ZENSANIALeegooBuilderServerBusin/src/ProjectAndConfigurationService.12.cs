@@ -12,7 +12,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Ribbon;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Ribbon;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
@@ -28,8 +28,9 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Templates;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 
+using SystemEmailNotification = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SystemEmailNotification;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 {
     public partial class ProjectAndConfigurationService : ServiceBase, IProjectAndConfigurationService
@@ -393,7 +394,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return SystemViewsService.DeleteSystemViewSchema(ID);
         }
 
-        public SystemViews LoadSystemViewsByHeaderID(Guid headerID)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews LoadSystemViewsByHeaderID(Guid headerID)
         {
             return SystemViewsService.LoadSystemViewsByHeaderID(headerID);
         }
@@ -408,7 +409,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return SystemViewsService.GetAvailableFilterRelationItems();
         }
 
-        public CoreErrorInfo SaveSystemViews(SystemViews items)
+        public CoreErrorInfo SaveSystemViews(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews items)
         {
             return SystemViewsService.SaveSystemViews(items);
         }
@@ -445,7 +446,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return SystemViewsService.GetDynamicColumns(loadViewColumnsParameter);
         }
 
-        public SystemViews GetSystemViewDefaultColumns(ModuleName moduleName,SystemViewName systemViewName,Guid headerId, ViewItem viewItem)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews GetSystemViewDefaultColumns(ModuleName moduleName,SystemViewName systemViewName,Guid headerId, ViewItem viewItem)
         {
             return SystemViewsService.GetSystemViewDefaultColumns(moduleName, systemViewName, headerId, viewItem);
         }

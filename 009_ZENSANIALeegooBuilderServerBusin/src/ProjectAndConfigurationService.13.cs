@@ -5,20 +5,20 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.Management;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.PossibleAttributeValues;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.PropertySystem;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.ServiceWithIdentityCheck;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.Management;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.PossibleAttributeValues;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.PropertySystem;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Elements.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.TravelMode;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeValue;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeValue;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.PropertySystem;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Elements.Persistence;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Management;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.PropertySystem;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Elements.Persistence;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Management;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.KeyConstants;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.KeyConstants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 
@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <param name="sourceLanguage">Source language name</param>
         /// <param name="targetLanguage">Target language name</param>
         /// <param name="errorMessages">Reported Errormessages</param>
-        public Elements ImportTranslationManagerDescriptions(byte[] fileData, out string sourceLanguage, out string targetLanguage, out string errorMessages)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements ImportTranslationManagerDescriptions(byte[] fileData, out string sourceLanguage, out string targetLanguage, out string errorMessages)
         {
             // Source language, target language and error text are all returned through out
             // parameters, so each one is assigned by the helper before the call returns.

@@ -28,6 +28,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using CompanyItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 {
     public partial class ProjectAndConfigurationService : ServiceBase, IProjectAndConfigurationService
@@ -395,12 +398,12 @@ drop table #busi
             return AttributeDefinitionsService.SaveAttributeRangeValues(attributeRangeValues);
         }
 
-        public AttributeDefinitions GetAttributeDefinitionByClassificationID(Guid classificationID)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions.AttributeDefinitions GetAttributeDefinitionByClassificationID(Guid classificationID)
         {
             return AttributeDefinitionsService.GetAttributeDefinitionByClassificationID(classificationID);
         }
 
-        public AttributeDefinitions GetAttributeDefinitionsByAttributeNames(IEnumerable<string> attributeDefinitionItemNames)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions.AttributeDefinitions GetAttributeDefinitionsByAttributeNames(IEnumerable<string> attributeDefinitionItemNames)
         {
             return AttributeDefinitionsService.GetAttributeDefinitionsByAttributeNames(attributeDefinitionItemNames);
         }
@@ -455,7 +458,7 @@ drop table #busi
         /// </summary>
         // declared in another part: public IConfigurationCalculationDataService ConfigurationCalculationDataService { get; }
 
-        public Result<ConfigurationCalculationData> GetAvailableCalculationViews(LoadViewColumnsParameter parameter)
+        public Result<ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationDataClasses.ConfigurationCalculationData> GetAvailableCalculationViews(LoadViewColumnsParameter parameter)
         {
             return ConfigurationCalculationDataService.LoadViews(parameter);
         }

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.BusinessLogic;
+// using ZENSANIA.LeegooBuilder.Common.BusinessLogic;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConcurrentEngineering;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helper;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ConcurrentEngineering;
@@ -23,13 +23,20 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Users;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Users;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ComplementTables;
 
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+using ConstructionKitItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitItem;
+using ConstructionKitHeader = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit.ConstructionKitHeader;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using ComponentDictionaryEntry = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary.ComponentDictionaryEntry;
+using CompanyItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 {
     public partial class ProjectAndConfigurationService : ServiceBase, IProjectAndConfigurationService
@@ -139,7 +146,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return CompaniesAndPersonsService.PersonIsInUse(internalPersonID);
         }
 
-        public Result<ApplyQueryResult<List<CompanyItem>>> LoadCompanies(LoadCompaniesParameter parameter)
+        public Result<ApplyQueryResult<List<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.CompanyItem>>> LoadCompanies(LoadCompaniesParameter parameter)
         {
             return CompaniesAndPersonsService.LoadCompanies(parameter);
         }

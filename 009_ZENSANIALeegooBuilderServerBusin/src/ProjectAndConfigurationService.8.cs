@@ -24,7 +24,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using ZENSANIA.Log;
+// using ZENSANIA.Log;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 {
@@ -355,12 +355,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// Attribute definitions are loaded only when requested, so the default result leaves them
         /// out.
         /// </summary>
-        public ElementClasses LoadElementClasses(bool loadAttributeDefinitions = false)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses.ElementClasses LoadElementClasses(bool loadAttributeDefinitions = false)
         {
             return ElementClassesService.LoadElementClasses(loadAttributeDefinitions);
         }
 
-        public CoreErrorInfo SaveElementClasses(ElementClasses classItems, IList<AttributeDefinitionItem> attrItems)
+        public CoreErrorInfo SaveElementClasses(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses.ElementClasses classItems, IList<AttributeDefinitionItem> attrItems)
         {
             // Classes and attribute definitions are handed over together in a single save call.
             return ElementClassesService.Save(classItems, attrItems);
@@ -444,7 +444,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             get { return elementsService; }
         }
 
-        public Elements GetElements()
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements GetElements()
         {
             return ElementsService.GetElements();
         }
@@ -457,12 +457,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return ElementsService.GetElementsWithFilter(filterElement, context);
         }
 
-        public Elements GetElementsHeaders()
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements GetElementsHeaders()
         {
             return ElementsService.GetElementsHeaders();
         }
 
-        public Elements GetFreeElements()
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements GetFreeElements()
         {
             return ElementsService.GetFreeElements();
         }

@@ -12,7 +12,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Calculation;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Calculation;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using System.Threading.Tasks;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConstructionKitClasses;
@@ -21,7 +21,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.DataTransferObjects.Database;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.DataTransferObjects.Database;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;

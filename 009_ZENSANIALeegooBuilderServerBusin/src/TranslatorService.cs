@@ -91,7 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             return value;
         }
 
-        public async Task<(bool Success, string? Value)> TryTranslate(string term, string? language = null, bool? termsOnlyMode = null, bool loggingActive = true)
+        public async Task<(bool success, string? text)> TryTranslate(string term, string? language = null, bool? termsOnlyMode = null, bool loggingActive = true)
         {
             var (error, res) = await TranslateWithResultAsync(term, language, termsOnlyMode, loggingActive);
             if (error is not null)
@@ -151,7 +151,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
                     // through to the untranslated path instead of failing.
                     res = [];
                 }
-                return (IDictionary<string, string>)res;
+                return new Ok<IDictionary<string, string>>((IDictionary<string, string>)res);
             }
             catch (Exception ex)
             {

@@ -85,7 +85,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
             return calculationDataTableNames[(int)aType];
         }
 
-        public static CalculationDataColumnDataType? ToCalculationDataColumnDataType(string aType)
+        public static CalculationDataColumnDataType? ToCalculationDataColumnDataType(this string aType)
         {
             // Matches the Description text, or the member name when no Description is set. No
             // match gives null, and two members with the same text make SingleOrDefault throw.

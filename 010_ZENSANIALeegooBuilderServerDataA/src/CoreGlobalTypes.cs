@@ -164,6 +164,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[Description("DATE")]
 		Date,
+		// names CustomDefinitionsService uses for the same types
+		Int = Integer,
+		NVarchar = NVarChar,
+		Bool = Boolean,
+		// names the business layer uses
+		Number = Integer, Decimal = Float, Numeric = Float, String = NVarChar
 	}
 
 	/// <summary>
@@ -210,6 +216,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[EnumMember]
 		Company = 6,
+		// name CustomDefinitionsInfoDictionaryClass uses: an offer is a proposal
+		Offer = Proposal,
+		COMPONENT = Component, PROPOSAL = Proposal, PROJECT = Project, ELEMENT = Element, CONSTRUCTIONKIT = ConstructionKit, COMPANY = Company,
+		ConfigurationItem = Component,
+		// names the business layer uses
+		Components = Component, KonfigComponent = Component, COMPANYITEM = Company, TemplateElement = Element
 	}
 
 	/// <summary>
@@ -265,6 +277,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[Description("date")]
 		Date,
+		// .NET type names of the members above (same SQL type names)
+		[Description("uniqueidentifier")] Guid = Uniqueidentifier,
+		[Description("int")] Int32 = Integer,
+		[Description("float")] Double = Float,
+		[Description("numeric")] Decimal = Numeric,
+		[Description("nvarchar")] String = NVarChar,
+		[Description("nchar")] Char = NChar,
 	}
 
 	/// <summary>
@@ -297,6 +316,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[EnumMember]
 		ElementMaterial = 4,
+		// names the repositories use (KONFIG_/STAMM_ tables)
+		ConfigForCalculation = Component, StammForCalculation = Element, Stamm = Element, ConfigMaterial = ComponentMaterial, StammMaterial = ElementMaterial,
+		// names the business layer uses
+		Configuration = Component, KonfigCalculationdata = Component, ELEMENT = Element
 	}
 
 	/// <summary>
@@ -315,7 +338,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// shifts its number.
 		/// </summary>
 		[EnumMember]
-		Calculation
+		Calculation,
+		// the calculation data queries of the database
+		Database = Calculation
 	}
 
 	/// <summary>
@@ -431,6 +456,15 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[Description("bit")]
 		Boolean,
+		// other names of the members above (same SQL type names)
+		[Description("uniqueidentifier")] Guid = Uniqueidentifier,
+		[Description("int")] Int = Integer,
+		[Description("numeric")] Decimal = Numeric,
+		[Description("nvarchar")] String = NVarChar,
+		[Description("nvarchar")] NText = NVarChar,
+		[Description("varchar")] Text = VarChar,
+		[Description("datetimeoffset")] DateTimeOffset = Datetimeoffset,
+		[Description("bit")] Bit = Boolean,
 	}
 	/// <summary>
 	/// Specifies the type of different structure types.
@@ -457,6 +491,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Product selection structure.
 		/// </summary>
 		ProductSelection = 5,
+		// names the business layer uses
+		PriceList = ProductPriceList, Pricelist = ProductPriceList,
+		// combination-matrix constraints belong to the max variant structure
+		Matrix = MaxVariantStructure
 	}
 
 	/// <summary>
@@ -499,6 +537,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Attribute value was set by script execution.
 		/// </summary>
 		Script,
+		// a value set through the API, neither typed in by the user nor by a script (stored: appended)
+		User = 12,
+		// names the business layer uses
+		Undefined = None, UNDEFINED = None, DEFAULT = Default, FORCED_BY_RANGE = OnlyOneValueValid, IsSetByRule = RuleAssignment,
+		Manual = ManuallyInput, MANUAL = ManuallyInput, IsSetManually = ManuallyInput, SET_BY_SCRIPT = Script,
+		// inherited values (from configuration values) make the attribute view only
+		INHERITED = Inheritance, Inherited = Inheritance, IsViewOnly = Inheritance, ConfigurationValues = Inheritance
 	}
 
 	/// <summary>
@@ -591,6 +636,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Shopping cart.
 		/// </summary>
 		ShoppingCart,
+		Undefined,
+		// names the business layer uses
+		Calculation = CalculationEditor, CalculationData = CalculationEditor, Configuration = ConfigurationEditor, PriceList = PriceListEditor,
+		ConfigurationEditorElement = ElementData, ProductConfiguration = ProductConfigurationList
 	}
 
 	/// <summary>
@@ -607,6 +656,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Load attributes and logic only.
 		/// </summary>
 		AttributesAndLogic = 1,
+		// modes the business layer uses: without any logic, and attributes without structure item logic
+		WithoutLogic = 2, AttributeView = 3,
+		// names the business layer uses
+		AsEditMaster = All, Current = All,
+		AlsoWithLogic = AttributesAndLogic, Normal = AttributesAndLogic, Visualization = AttributesAndLogic, LoadAsNotAssignedComponent = AttributesAndLogic, NoCheckOfConfiguratorIfVersionItemIsAlreadyLoaded = AttributesAndLogic
 	}
 
 	/// <summary>
@@ -643,7 +697,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Shows own user group projects and the projects of the owner of the olwn user group projects.
 		/// </summary>
-		OwnUserGroupProjectsRegardingOwner
+		OwnUserGroupProjectsRegardingOwner,
+		// names the business layer uses (one per project right)
+		All = AllProjects, LoginUserIsOwner = AllProjects, OwnOnly = OwnProjects, LoginUserIsResponsible = OwnProjects,
+		OwnBusinessField = OwnBusifieldProjects, LoginUserIsInBusifield = OwnBusifieldProjects, OwnCompany = OwnSupplierProjects, LoginUserIsInSupplier = OwnSupplierProjects,
+		OwnGroupMember = OwnUserGroupProjects, LoginUserIsInGroup = OwnUserGroupProjects, OwnOwnerGroupMember = OwnUserGroupProjectsRegardingOwner, LoginUserIsGroupOwner = OwnUserGroupProjectsRegardingOwner
 	}
 
 	/// <summary>
@@ -690,7 +748,15 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Shows own user group proposals and the proposals of the owner of the own user group proposals and the proposals he has locked.
 		/// </summary>
-		OwnUserGroupProposalsRegardingOwner3
+		OwnUserGroupProposalsRegardingOwner3,
+		// names the business layer uses (one per proposal right)
+		All = AllProposals, AccessAll = AllProposals, LoginUserIsOwner = AllProposals, OnlyPersonal = OwnProposals, Creator = OwnProposals, LoginUserIsResponsible = OwnProposals,
+		Busifield = OwnBusifieldProposals, BusinessField = OwnBusifieldProposals, LoginUserIsInBusifield = OwnBusifieldProposals,
+		Supplier = OwnSupplierProposals, Company = OwnSupplierProposals, LoginUserIsInSupplier = OwnSupplierProposals,
+		Usergroup = OwnUserGroupProposals, GroupUsers = OwnUserGroupProposals, LoginUserIsInGroup = OwnUserGroupProposals,
+		SalesOwner1 = OwnUserGroupProposalsRegardingOwner1, Owner1User = OwnUserGroupProposalsRegardingOwner1, LoginUserIsGroupOwner = OwnUserGroupProposalsRegardingOwner1,
+		SalesOwner2 = OwnUserGroupProposalsRegardingOwner2, Owner2User = OwnUserGroupProposalsRegardingOwner2, LoginUserIsGroupOwnerSolutionProvider = OwnUserGroupProposalsRegardingOwner2,
+		SalesOwner3 = OwnUserGroupProposalsRegardingOwner3, Owner3User = OwnUserGroupProposalsRegardingOwner3, LoginUserIsGroupOwnerSolutionProviderSupplier = OwnUserGroupProposalsRegardingOwner3
 	}
 
 	/// <summary>
@@ -815,7 +881,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Configurator where no attributes are configured.
 		/// </summary>
-		NotConfigured
+		NotConfigured,
+		// names the business layer uses
+		InvalidValues = InvalidAttributes, ValidValues = Valid,
+		None = NotConfigured, Undefined = NotConfigured, CheckNeeded = NotConfigured, NotYetChecked01 = NotConfigured
 	}
 	/// <summary>
 	/// Specifies the display states.
@@ -838,7 +907,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Released display state is on.
 		/// </summary>
-		Released
+		Released,
+		// further states the business layer and the validators use (stored: appended)
+		Delete = 4, Finish, Fix, Disabled, EnergyMrs, FreezeOfPrices, ReleasedQuantityStructure,
+		// names the business layer uses
+		Release = Released, Empty = None, Original = None, FixedPrice = FreezeOfPrices
 	}
 
 	/// <summary>
@@ -998,8 +1071,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
         ///<summary>
         ///Delivery time
         ///</summary>
-        DeliveryTime
-    }
+        DeliveryTime,
+		// names the business layer uses
+		IsExternalSupply = IsExternalSupplyItem
+	}
 
 	/// <summary>
 	/// Specifies the types of project position logic attribute values.
@@ -1011,6 +1086,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// No priority (+) for manual value.
 		/// </summary>
 		None = '0',
+		BaseData = None,
 
 		/// <summary>
 		/// Priority (+) for manual value.
@@ -1026,6 +1102,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Script value.
 		/// </summary>
 		Script = '3',
+		// names the business layer uses ('0' = base data, also the not overwritable mark 48 of ComponentCustomValues)
+		Default = None, MasterData = None, MasterdataDefault = None, Unmodified = None, NotOverwrittable = None, ConstructionKitItemQuantity = None,
+		Manual = Manually, ManuallyChanged = Manually, User = Manually, UserGUI = Manually, UserDefinedPropEditor = Manually, PriceListItemQuantity = Manually,
+		Configurator = Logic, LogicLock = Logic, FromScript = Script, ScriptGenerated = Script, ScriptProgramEvent = Script, Custom = Script
 	}
 
 	/// <summary>
@@ -1073,6 +1153,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 
 		Released = 1,
 		TestMode = 9,
+		// names the business layer uses
+		Released_100 = Released, Release = Released, DebugExclusive = TestMode
 	}
 
 	/// <summary>
@@ -1123,7 +1205,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Creates a special protocol for the proposal appendix.
 		/// </summary>
-		ProposalAppendix = 3
+		ProposalAppendix = 3,
+		// names the business layer uses
+		Disabled = None, AllowAll = Always, OnlyReleased = AfterRelease, OnlyAppendix = ProposalAppendix
 	}
 
 	/// <summary>
@@ -1138,7 +1222,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		
 		And , 
 		
-		Or
+		Or,
+		AND = And,
+		OR = Or
     }
 
 	/// <summary>
@@ -1167,7 +1253,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 	public enum RuleHeaderLogicType
 	{
 		AttributeRule = 'E', 
-		StructureItemRule = 'A'
+		StructureItemRule = 'A',
+		// names the business layer uses
+		Attribute = AttributeRule, AttributeValueAssignment = AttributeRule, Load = AttributeRule, IMPORTEXPORT = AttributeRule,
+		Structure = StructureItemRule, StructureItemRuleHeader = StructureItemRule, CkMaster = StructureItemRule, ElementRule = StructureItemRule
 	}
 
 	/// <summary>
@@ -1194,7 +1283,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Object has been deleted
 		/// </summary>
-		Deleted = 8
+		Deleted = 8,
+
+		Add = Added,
+		Create = Added,
+		New = Added,
+		Updated = Modified,
+		Discard = Deleted,
+		MarkedForDelete = Deleted,
+		MarkedForDeletion = Deleted,
+		ObAdded = Added, ObDeleted = Deleted, Unmodified = Unchanged
 	}
 
 
@@ -1248,7 +1346,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Locking by element data.
 		/// </summary>
-		LockElement
+		LockElement,
+		CalculationPage, DynamicStructureCreation, ClassVariableProject,
+		// names the business layer uses
+		Project = LockProject, ELEMENT = LockElement
 	}
 
 	/// <summary>
@@ -1296,7 +1397,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
         /// <summary>
         /// Proposal view only by user because it is a TravelMode
         /// </summary>
-        TravelMode = 5
+        TravelMode = 5,
+		// names the business layer uses
+		Off = None
 	}
 
 	/// <summary>
@@ -1317,7 +1420,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Deleted.
 		/// </summary>
-		DEL
+		DEL,
+		// names the business layer uses
+		New = ADD, Updated = CHG, Deleted = DEL
 	}
 
 	/// <summary>
@@ -1338,7 +1443,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Comment is required to save protocol.
 		/// </summary>
-		Required
+		Required,
+		// names the business layer uses
+		Disabled = None
 	}
 
 	/// <summary>
@@ -1385,6 +1492,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// View and script selection configuration of component
 		/// </summary>
 		SourceConfiguration = 2,
+		ConfigurationEditorElement = 3, ConfigurationEditorPosition = 4,
+		None = Undefined
 	}
 
 	/// <summary>
@@ -1426,7 +1535,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Replace 
 		/// </summary>
-		Replace
+		Replace,
+		// names the business layer uses
+		InFrontOfOn = Before, PreviousSibling = Before, AfterTreeItem = After, FirstSibling = First, LastSibling = Last,
+		Child = AddChild, AsChild = AddChild, InsertAsSubItem = AddChild, LastChild = AddChild, FirstChild = AddFirstChild, ReplaceTreeItem = Replace
 	}
 
 	/// <summary>
@@ -1523,7 +1635,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Determines whether the first parameter contains the 2nd parameter.
 		/// </summary>
-		Contains
+		Contains,
+		Length = Len,
+		Null = IsNull,
+		SubString = Substring,
+		GetDate = Now,
+		GetDateStamp = Today
 	}
 
 	/// <summary>

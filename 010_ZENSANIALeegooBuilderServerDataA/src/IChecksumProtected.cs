@@ -6,7 +6,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
     /// Contract for records whose Checksum is worked out from ProtectedFields and any
     /// AdditionalChecksums.
     /// </summary>
-    public interface IChecksumProtected
+    public interface IChecksumProtected : ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.IChecksumProtected
     {
         string Checksum { get; set; }
 

@@ -14,7 +14,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 	/// <summary>
 	/// The repository that SqlConfiguratorMaintenanceRepository implements.
 	/// </summary>
-	public interface IConfiguratorMaintenanceRepository : IBaseRepository
+	public interface IConfiguratorMaintenanceRepository
 	{
 		List<Guid> LoadDependendConfiguratorIDs(Guid attributeDefinitionID);
 		List<KeyValuePair<string, Guid>> LoadDependendAttributeNamesFromOtherDefinition(Guid attributeDefinitionID,List<Guid> configuratorIDsToExclude);

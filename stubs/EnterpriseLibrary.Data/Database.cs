@@ -26,6 +26,18 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public string ConnectionString { get; }
 
+        /// <summary>The connection string without user name and password.</summary>
+        public string ConnectionStringWithoutCredentials
+        {
+            get
+            {
+                var builder = new DbConnectionStringBuilder { ConnectionString = ConnectionString };
+                foreach (var key in new[] { "user id", "uid", "user", "password", "pwd" })
+                    builder.Remove(key);
+                return builder.ConnectionString;
+            }
+        }
+
         public virtual DbConnection CreateConnection()
         {
             var connection = _dbProviderFactory.CreateConnection();

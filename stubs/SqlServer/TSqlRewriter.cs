@@ -347,7 +347,8 @@ namespace Microsoft.Data.SqlClient
                         t[i] = new Token(Kind.Word, "CREATE TEMP");
                 }
                 else if (t[i].Is(";")) inTableDdl = false;
-                else if (inTableDdl && t[i].Kind is Kind.Word or Kind.Quoted && TextTypes.Contains(t[i].Text.Trim('"')) && !IsAt(t, Prev(t, i), "AS"))
+                else if (inTableDdl && t[i].Kind is Kind.Word or Kind.Quoted && TextTypes.Contains(t[i].Text.Trim('"')) && !IsAt(t, Prev(t, i), "AS")
+                         && Prev(t, i) >= 0 && t[Prev(t, i)].Kind is Kind.Word or Kind.Quoted)
                 {
                     if (t[i].Kind == Kind.Quoted && Prev(t, i) >= 0 && t[Prev(t, i)].Kind is Kind.Word or Kind.Quoted)
                         t[i] = new Token(Kind.Word, t[i].Text.Trim('"'));

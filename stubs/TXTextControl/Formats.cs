@@ -255,6 +255,7 @@ namespace TXTextControl
     {
         public int Start { get; set; }
         public int Length { get; set; }
+        public string UserName { get; set; } = "";
     }
 
     public class TrackedChangeCollection : IEnumerable<TrackedChange>
@@ -263,6 +264,7 @@ namespace TXTextControl
         public int Count => items.Count;
         public TrackedChange GetItem() => items.FirstOrDefault();
         public TrackedChange GetItem(int number) => number >= 1 && number <= Count ? items[number - 1] : null;
+        public TrackedChange this[int number] => GetItem(number);
         public bool Remove(TrackedChange change, bool accept) => items.Remove(change);
         public IEnumerator<TrackedChange> GetEnumerator() => items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();

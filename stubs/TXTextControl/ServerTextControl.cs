@@ -34,7 +34,7 @@ namespace TXTextControl
             set { foreach (var s in SectionList) s.Format.PageSize = value; }
         }
 
-        public void Create() => IsCreated = true;
+        public bool Create() { IsCreated = true; return true; }
 
         public void Dispose() => IsCreated = false;
 

@@ -23,6 +23,13 @@ public static partial class Extensions
         return @this == null || !@this.Any();
     }
 
+    // Reads the public instance property of that name by reflection.
+    public static object GetPropertyValue<T>(this T @this, string propertyName)
+    {
+        PropertyInfo property = @this.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);
+        return property.GetValue(@this, null);
+    }
+
     // Sets the public instance property of that name by reflection.
     public static void SetPropertyValue<T>(this T @this, string propertyName, object value)
     {

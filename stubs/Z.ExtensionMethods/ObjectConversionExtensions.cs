@@ -15,4 +15,30 @@ public static class ObjectConversionExtensions
         if (value is Guid guid) return guid;
         return Guid.TryParse(value?.ToString(), out var parsed) ? parsed : null;
     }
+
+    /// <summary>The value converted with Convert.ToInt32, or 0 when it cannot be converted.</summary>
+    public static int ToInt32OrDefault(this object value)
+    {
+        try
+        {
+            return Convert.ToInt32(value);
+        }
+        catch (Exception e) when (e is FormatException or InvalidCastException or OverflowException)
+        {
+            return 0;
+        }
+    }
+
+    /// <summary>The value converted with Convert.ToBoolean, or false when it cannot be converted.</summary>
+    public static bool ToBooleanOrDefault(this object value)
+    {
+        try
+        {
+            return Convert.ToBoolean(value);
+        }
+        catch (Exception e) when (e is FormatException or InvalidCastException)
+        {
+            return false;
+        }
+    }
 }

@@ -140,7 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
         /// A null reference date leaves the date choice to the service; a given date selects the
         /// state valid then.
         /// </summary>
-        Element LoadByInternalElementID(Guid internalElementID, DateTime? referenceDate);
+        Element LoadByInternalElementID(Guid internalElementID, DateTime? referenceDate = null);
 
         CoreErrorInfo SaveElementExternalDocument(ElementExternalDocument elementExternalDocument);
         CoreErrorInfo SaveElementExternalDocuments(IList<ElementExternalDocument> elementExternalDocuments);

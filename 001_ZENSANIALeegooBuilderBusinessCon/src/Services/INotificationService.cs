@@ -2,6 +2,7 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
 using System.Threading.Tasks;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 {

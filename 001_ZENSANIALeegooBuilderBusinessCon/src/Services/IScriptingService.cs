@@ -24,6 +24,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.MailSender;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
 using ScriptingToolsAndUtilities.Models.ParameterClasses;
+using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 {

@@ -19,6 +19,11 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway
         MSWordDoc = 6,
         PlainText = 7,
         PlainAnsiText = 8,
-        Rtf = 9
+        Rtf = 9,
+        Unknown = -1,
+        PdfA2b = Pdfa,
+        Docx = MSWord,
+        Doc = MSWordDoc,
+        Text = PlainText
     }
 }

@@ -17,6 +17,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomLocalisation
         /// <summary>
         /// Term currently available in plugin/
         /// </summary>
-        PluginTerm =2
+        PluginTerm =2,
+        // names CustomLocalisationService uses for the same types
+        Localisation = DefaultTerm,
+        CustomLocalisation = CustomizedTerm,
+        PluginLocalisation = PluginTerm
     }
 }

@@ -149,6 +149,12 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts
 		public string ScopeName { get; set; }
 
 		[DataMember]
+		public List<string> ClassNames { get; set; }
+
+		[DataMember]
+		public string AssemblyCheckSum { get; set; }
+
+		[DataMember]
 		public Guid ScriptsKpId
 		{
 			get => _scriptsKpId;

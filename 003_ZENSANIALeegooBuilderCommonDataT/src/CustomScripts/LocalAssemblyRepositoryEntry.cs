@@ -136,6 +136,22 @@ public class LocalAssemblyRepositoryEntry
 		set;
 	}
 
+	// Members of the cache entry that CompileScripts fills and reads.
+	[DataMember]
+	public string? SourceCode { get; set; }
+
+	[DataMember]
+	public string? Hash { get; set; }
+
+	[DataMember]
+	public DateTime UpdatedAt { get; set; }
+
+	[DataMember]
+	public byte[]? AssemblyBytes { get; set; }
+
+	[DataMember]
+	public string? Language { get; set; }
+
 	/// <summary>
 	/// Only Snippets gets a default; string properties stay null and the Guids stay empty until
 	/// set.

@@ -421,6 +421,12 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity {
 
 		#endregion
 
+		/// <summary>
+		/// Whether the loaded row must be written back (not a column).
+		/// </summary>
+		[NotMapped]
+		public bool UpdateMustBeSaved { get; set; }
+
 		#region Properties
 
 		/// <summary>

@@ -9,6 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
         None = 0,
         MarkedForArchiving = 1,
         RestoredFromArchive = 2,
-        CurrentlyArchiving = 3
+        CurrentlyArchiving = 3,
+        Archiving = CurrentlyArchiving
     }
 }

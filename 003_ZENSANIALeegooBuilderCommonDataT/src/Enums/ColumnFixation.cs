@@ -14,6 +14,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		FixedToLeft,
 		[EnumMember]
 		FixedToRight,
-		None = NotFixed
+		None = NotFixed,
+		Right = FixedToRight,
+		LeftTight = FixedToLeft
 	}
 }

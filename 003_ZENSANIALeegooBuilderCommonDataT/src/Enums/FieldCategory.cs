@@ -62,6 +62,20 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		///  Column that indicates the results of the <see cref="Entity.SectionChecksTable"/>
 		/// </summary>
 		[EnumMember(Value = "9")]
-		GroupCharacteristics								//Keine VQ-Spalte -> nur das Ergebnis der Prüfung in der Spalte darstellen
+		GroupCharacteristics,								//Keine VQ-Spalte -> nur das Ergebnis der Prüfung in der Spalte darstellen
+
+		// categories SystemViewsService gives the columns it defines (appended, earlier values stay)
+		[EnumMember(Value = "10")]
+		DatabaseFields,
+		[EnumMember(Value = "11")]
+		Mapped,
+		[EnumMember(Value = "12")]
+		HardCoded,
+		[EnumMember(Value = "13")]
+		AdditionalFields,
+		[EnumMember(Value = "14")]
+		ViewOwn,
+		[EnumMember(Value = "15")]
+		ClientData
 	}
 }

@@ -49,7 +49,15 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// Date and DateNullable were added at the end, which keeps earlier values stable.
 		/// </summary>
 		[EnumMember]Date,
-		[EnumMember]DateNullable
+		[EnumMember]DateNullable,
+		// types SystemViewsService gives its columns (appended, earlier values stay)
+		[EnumMember]NText,
+		[EnumMember]Email,
+		[EnumMember]Money,
+		// names of the SQL column types for the members above (no contract members of their own)
+		Integer = Int32, IntegerNullable = Int32Nullable, Long = Int64, LongNullable = Int64Nullable, Short = Int16, ShortNullable = Int16Nullable,
+		UInteger = UInt32, UIntegerNullable = UInt32Nullable, ULong = UInt64, ULongNullable = UInt64Nullable, UShort = UInt16, UShortNullable = UInt16Nullable,
+		Float = Single, FloatNullable = SingleNullable, Real = Single, Binary = ArrayByte, NVarChar = String
 
 	}
 }

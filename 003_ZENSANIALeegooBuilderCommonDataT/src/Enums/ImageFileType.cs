@@ -27,6 +27,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// <summary>
 		/// Geometriedaten des Alias Wavefront OBJ-Formats
 		/// </summary>
-		Model3d_obj = 101
+		Model3d_obj = 101,
+		Jpg = Jpeg
 	}
 }

@@ -7,6 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		UnReleased = 0,
 		Released = 1,
 		ReleaseCanceled = 2,
-		MarkedForExport = 3
+		MarkedForExport = 3,
+		Fixed = Released
 	}
 }

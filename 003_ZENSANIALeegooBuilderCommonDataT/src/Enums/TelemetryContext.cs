@@ -13,5 +13,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		ScriptPreparation = 1,
 		ScriptExecution = 2,
 		DynamicEntitiesInitialization = 4,
+		// name TelemetryService uses for "no context"
+		None = Undefined,
+		Script = ScriptPreparation,
+		ExecuteScript = ScriptExecution,
+		BackEnd = 8,
 	}
 }

@@ -11,6 +11,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// </summary>
 		All = -1,
 		CreateLocalLogFile = 1,
-		StoreIntoDatabase = 2
+		StoreIntoDatabase = 2,
+		// names TelemetryService uses for the same modes
+		LogFile = CreateLocalLogFile,
+		DataStore = StoreIntoDatabase,
 	}
 }

@@ -26,6 +26,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters
 		/// Attribut gelöscht 
 		/// ID und Code enthalten die gelöschten Werte 
 		/// </summary>
-		Delete
+		Delete,
+		// Other names callers use.
+		Created = New,
+		Deleted = Delete,
+		DeletedResource = 5
 	}
 }

@@ -18,6 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters
 		/// <summary>
 		/// Fehlercode (der Fehler muss behoben werden um fortfahren zu können)
 		/// </summary>
-		Error = 3
+		Error = 3,
+		Info = 4
 	}
 }

@@ -14,7 +14,7 @@ public static class SubsequentPropertyLoader
 	/// </summary>
 	public static void AddCreatorAndModifierInstances<T>(Entity context, List<T> result, List<string>? userPropertiesToSelect = null) where T:ILBEntity
 	{
-		var users = result.Select(p => p.CreateUser).Union(result.Select(p => p.ModifyUser)).Where(p => p.HasValue).Select(p => p!.Value).Where(p => p != Guid.Empty).Distinct().ToList();
+		var users = result.Select(p => p.CreatorID).Union(result.Select(p => p.ModifierID)).Where(p => p.HasValue).Select(p => p!.Value).Where(p => p != Guid.Empty).Distinct().ToList();
 		var queryable = context.LBUser.Where(u => users.Contains( u.UserID ));
 		// When a property list is given, only those user columns are loaded; the other user
 		// properties keep their default values.

@@ -111,7 +111,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         /// </summary>
         /// <param name="configuratorAttributeGroups">The configurator attribute groups.</param>
         /// <param name="mustKeepDescriptions">if set to <c>true</c> then existing groups will keep their descriptions.</param>
-        public void AssignGroups(ConfiguratorAttributeGroups configuratorAttributeGroups, bool mustKeepDescriptions)
+        public void AssignGroups(ConfiguratorAttributeGroups configuratorAttributeGroups, bool mustKeepDescriptions = false)
         {
             // The result list is built fresh and swapped in at the end, so groups missing from the
             // incoming collection drop out and the order follows the incoming collection.

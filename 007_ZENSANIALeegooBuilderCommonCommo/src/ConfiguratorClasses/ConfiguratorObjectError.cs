@@ -18,6 +18,18 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         InvalidFormulaExpression,
         NumericAttributeHasStringValues,
         NumericAttributeUsesStringValueInRule,
+        ExpressionError = InvalidAttributeValueAssignment,
+        ExpressionRangeValueError = AssignedAttributeValueNotInRange,
+        NumericTabIndexDuplicates = DuplicateTabIndexes,
+        ValidFromToMismatch = ValidityRangeMismatch,
+        AttributeValueWithSuppressedBlanks = AttributeValueWithSurroundingBlanks,
+        WrongSyntax = AttributeRuleAssignmentQueryWithBlanks,
+        StringConditionOperators = InvalidConditionOperatorForNotMultiselect,
+        MultiselectStrictConditionOperators = InvalidConditionOperatorForMultiselect,
+        MasterUnknown = InvalidExpressionForConditionAttribute,
+        FormulaExpressionAoError = InvalidFormulaExpression,
+        NumericValueContainsInvalidCharacter = NumericAttributeHasStringValues,
+        AttributeConditionNumericValueContainsInvalidCharacter = NumericAttributeUsesStringValueInRule,
     }
 
     /// <summary>
@@ -31,6 +43,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         Query,
         GuiDefinition,
         Attribute,
-        AttributeValue
+        AttributeValue,
+        Assignment = ElementRule,
+        QueryStatement = Query,
+        ConfiguratorAttribute = Attribute
     }
 }

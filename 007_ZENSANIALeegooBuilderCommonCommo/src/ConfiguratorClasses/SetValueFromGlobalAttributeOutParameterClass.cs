@@ -7,7 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         /// <summary>
         /// verarbeitet das GlobalAttributeOutParameter und gibt den Wert zurück, der als Ergebnis zurückgegebned werden soll
         /// </summary>
-        public static string SetValueFromGlobalAttributeOutParameter(string propertyName, DataTransferObjects.GlobalAttributeOutParameter globalAttributeOutParameter, string language)
+        public static string SetValueFromGlobalAttributeOutParameter(string propertyName, GlobalAttributeOutParameter globalAttributeOutParameter, string language)
         {
             // Property names are compared upper-cased, so "value", "Value" and "VALUE" all select
             // this branch. An empty name is treated like "VALUE".
@@ -112,7 +112,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
             return string.Empty;
         }
 
-        private static string GetMultiSelectedAttributeValueWithoutSplitStringForRange(DataTransferObjects.GlobalAttributeOutParameter globalAttributeOutParameter)
+        private static string GetMultiSelectedAttributeValueWithoutSplitStringForRange(GlobalAttributeOutParameter globalAttributeOutParameter)
         {
             return GetMultiSelectedAttributeValueWithoutSplitStringForRange(globalAttributeOutParameter.Value);
         }

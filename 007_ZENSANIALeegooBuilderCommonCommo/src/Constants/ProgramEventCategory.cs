@@ -58,6 +58,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         ProposalInfos,
         ProposalLogic,
         SonstigesAblaufsteuerungen,
-        TravelMode
+        TravelMode,
+        Übersetzungen
     }
 }

@@ -18,6 +18,23 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
 
 		public string ConfiguratorDescription { get; set; }
 
+		// filled by DocumentCreatorRepository for global attributes (sys codes, countries) and proposal attributes
+		public Guid AttributeID { get; set; }
+
+		public string AttributeId { get; set; }
+
+		public string AttributeName { get; set; }
+
+		public string AttributeNameDescriptor { get; set; }
+
+		public string Attribute { get; set; }
+
+		public string AttrType { get; set; }
+
+		public string RefTable { get; set; }
+
+		public bool TranslatableAttribute { get; set; }
+
 		/// <summary>
 		/// Joins the configurator name and attribute name with a dot. A null part becomes empty,
 		/// for example ".Width".

@@ -25,6 +25,7 @@ public static class DocumentGeneratorSystemOfUnitsEnums
         /// <summary>
         /// Imperial
         /// </summary>
-        Imperial
+        Imperial,
+        SINone
     }
 }

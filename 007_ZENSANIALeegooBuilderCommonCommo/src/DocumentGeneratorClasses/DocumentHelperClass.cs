@@ -536,7 +536,7 @@ public class DocumentHelperClass
         return !string.IsNullOrEmpty(input) && input.Any(c => c > 255);
     }
 
-    public static string UniCodeToPlain(string wstrTmp, bool bFromLT)
+    public static string UniCodeToPlain(string wstrTmp, bool bFromLT = false)
     {
         var wstrTmp1 = string.Empty;
         for (var i = 0; i < wstrTmp.Length; i++)

@@ -24,7 +24,8 @@ public enum DocumentType
     /// <summary>
     /// Element
     /// </summary>
-    Element
+    Element,
+    Longtext
 }
 
 /// <summary>

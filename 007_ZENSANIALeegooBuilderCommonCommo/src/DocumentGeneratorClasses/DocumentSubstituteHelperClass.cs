@@ -121,7 +121,7 @@ public static class DocumentSubstituteHelperClass
     /// Evaluates "arg1 operand arg2" against sValue. It is false when sValue is null or arg1 does
     /// not start with source.
     /// </summary>
-    public static bool CheckConditions(string sValue, string arg1, string source, string operand, string arg2, string baseValue = "")
+    public static bool CheckConditions(this string sValue, string arg1, string source, string operand, string arg2, string baseValue = "")
     {
         if (sValue == null)
             return false;

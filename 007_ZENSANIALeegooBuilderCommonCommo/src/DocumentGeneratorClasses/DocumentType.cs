@@ -34,6 +34,7 @@ public static class DocumentTypeEnums
         /// <summary>
         /// Document set
         /// </summary>
-        DocumentSet = 4
+        DocumentSet = 4,
+        Longtext = 5
     }
 }

@@ -20,4 +20,7 @@ public class MergeProposalDocumentsResult
     /// Text explaining a cancellation or skipped documents.
     /// </summary>
     public string Reason { get; set; }
+
+    /// <summary>Term of the error returned when a document could not be converted for merging.</summary>
+    public const string ErrorsWhileConvertingDocuments = nameof(ErrorsWhileConvertingDocuments);
 }

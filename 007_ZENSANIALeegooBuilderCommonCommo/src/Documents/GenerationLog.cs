@@ -58,7 +58,7 @@ public class GenerationLog : Utilities.Tree<LogEntry>, IJsonOnDeserialized
         LogNode logNode = new LogNode(this, parent, node.Value);
         // The parent is the new LogNode, not the old node, so each rebuilt child points into the
         // rebuilt tree.
-        logNode.Children = node.Children.Select(x => ToLogNode(x, logNode)).ToList();
+        logNode.Children = node.Children.Select(x => ToLogNode(x, logNode)).ToList<TreeNode<LogEntry>>();
         return logNode;
     }
 

@@ -61,6 +61,16 @@ public enum InteractionType
     /// ForEach
     /// </summary>
     ForEach,
+    Toggle,
+    ToggleBack,
+    OnSubstituteValue,
+    TransparentContainer,
+    Component = ComponentText,
+    Longtext = TextPreserve,
+    SerialPrintTable = SerialPrint,
+    NoteProject = ProjectNote,
+    NoteProposal = ProposalNote,
+    DescriptionProperty = ComponentDescription
 }
 
 /// <summary>
@@ -141,6 +151,22 @@ public enum Operator
     /// Not contained
     /// </summary>
     NotContained,
+    BooleanIsTrue = True,
+    BooleanIsFalse = False,
+    IsEmpty = Null,
+    IsNotEmpty = NotNull,
+    Equals = Equal,
+    NotEquals = NotEqual,
+    IsGreater = Greater,
+    IsLesser = Lesser,
+    IsGreaterOrEquals = GreaterOrEqual,
+    IsLesserOrEquals = LesserOrEqual,
+    IsNull = Null,
+    IsNotNull = NotNull,
+    IsBooleanTrue = True,
+    IsBooleanFalse = False,
+    Contains = Contained,
+    NotContains = NotContained
 }
 
 /// <summary>
@@ -349,7 +375,9 @@ public enum TextCheckTarget
     /// <summary>
     /// Element
     /// </summary>
-    Element
+    Element,
+    AnyObject = Any,
+    ComponentOrSubs = Component
 }
 
 /// <summary>
@@ -375,7 +403,9 @@ public enum AOCheckTarget
     /// <summary>
     /// Root
     /// </summary>
-    Root = 4
+    Root = 4,
+    ROOT = Root,
+    Parents = Parent
 }
 
 /// <summary>
@@ -424,7 +454,9 @@ public enum SpecialInstructionType
     /// <summary>
     /// Total pages
     /// </summary>
-    TotalPages
+    TotalPages,
+    Dummy = NoAction,
+    SelectedLanguage = Language
 }
 
 /// <summary>
@@ -480,7 +512,13 @@ public enum DeleteMode
     /// Page break
     /// </summary>
     [Category("Text")]
-    PageBreak
+    PageBreak,
+    Range = Area,
+    TextElement = Area,
+    DeleteParagraph = Paragraph,
+    TableRow = Row,
+    TableColumn = Column,
+    TableCellContent = CellContent
 }
 
 /// <summary>
@@ -537,7 +575,9 @@ public enum GenerationMode
     /// <summary>
     /// TemplateSet
     /// </summary>
-    TemplateSet=3
+    TemplateSet=3,
+    Normal = 0,
+    SelectionByRules = 4
 }
 
 /// <summary>
@@ -595,7 +635,10 @@ public enum ForEachSeparator
     /// <summary>
     /// Custom
     /// </summary>
-    Custom
+    Custom,
+    None,
+    ParagraphBreak = NewLine,
+    PageBreak = NewPage
 }
 
 /// <summary>

@@ -45,6 +45,14 @@ public enum AoSelectItems
     /// Future
     /// </summary>
     Future = 0x20,
+    // letter names ApplicationBehaviourService uses (the AOSELECT codes)
+    None = 0,
+    A = Alternative,
+    O = Option,
+    C = CustomerSupplied,
+    E = Existing,
+    I = Included,
+    F = Future,
 }
 
 /// <summary>
@@ -177,7 +185,15 @@ public enum DocumentGeneratorMode
     /// <summary>
     /// DocX
     /// </summary>
-    DocX = 3
+    DocX = 3,
+    Aspose = DocX,
+    ASPOSE = DocX,
+    DX = 4,
+    EuroToolsNew = 5,
+    LegacyRfqMode = 6,
+    RTD = 7,
+    RTDDebug = 8,
+    Uni = 9
 }
 
 /// <summary>
@@ -221,7 +237,14 @@ public enum ElementTextStatusEnums
     /// <summary>
     /// Release
     /// </summary>
-    Release = 5
+    Release = 5,
+
+    // Names of the stored text status codes 1..5 (TranslationManagerHelperService.GetTextStatusAsString).
+    NewText = 6,
+    Releasetext = 7,
+    UpdatedText = 8,
+    UntranslatedText = 9,
+    ReviewedText = 10
 }
 
 /// <summary>
@@ -276,7 +299,9 @@ public enum ImportTemplateMode
     /// Content only
     /// </summary>
     [DataMember(Order = 30)]
-    ContentOnly = 30
+    ContentOnly = 30,
+    Import = New,
+    Overwrite = Override
 }
 
 /// <summary>
@@ -302,7 +327,9 @@ public enum LeegooDistibution
     /// <summary>
     /// Web
     /// </summary>
-    Web = 20
+    Web = 20,
+
+    LeegooClient = 30
 }
 
 /// <summary>
@@ -380,7 +407,25 @@ public enum ProjectLoadingFlags
     /// <summary>
     /// Has children
     /// </summary>
-    HasChildren = 128
+    HasChildren = 128,
+    AllInclusive = All,
+    // names ProjectService uses
+    Company1Item = Companies,
+    Owner = Users,
+    Creator = CreatorAndModifier,
+    CustomDefinitions = CustomValues,
+    Favorites = IsFavorite,
+    SetIsLastItemFromHierarchy = HasChildren,
+    SData1 = 256,
+    SData2 = 512,
+    SData3 = 1024,
+    SData4 = 2048,
+    SData5 = 4096,
+    SData6 = 8192,
+    SData7 = 16384,
+    SData8 = 32768,
+    SData9 = 65536,
+    SData10 = 131072
 }
 
 /// <summary>
@@ -481,7 +526,8 @@ public enum ProposalLoadingFlags
     /// <summary>
     /// Profile
     /// </summary>
-    Profile = 256
+    Profile = 256,
+    AllProperties = All
 }
 
 /// <summary>
@@ -506,7 +552,11 @@ public enum ScriptVariant
     /// <summary>
     /// Web
     /// </summary>
-    Web = 20
+    Web = 20,
+
+    DebugInvoke = 30,
+
+    DebugInvokeBln = 40
 }
 
 /// <summary>
@@ -563,7 +613,11 @@ public enum StyleTemplateSettings
     /// <summary>
     /// Paper size
     /// </summary>
-    PaperSize = 8
+    PaperSize = 8,
+    ListStyles = Lists,
+    PageSize = PaperSize,
+    Default = Styles | Lists,
+    KeepSelectedSection = Styles | Lists
 }
 
 /// <summary>
@@ -588,5 +642,8 @@ public enum TemplateKind
     /// <summary>
     /// Serial print
     /// </summary>
-    SerialPrint = 3
+    SerialPrint = 3,
+    Document = Template,
+    Set = TemplateSet,
+    Flyer = SerialPrint
 }

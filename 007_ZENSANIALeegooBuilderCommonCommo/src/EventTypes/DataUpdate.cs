@@ -34,7 +34,13 @@ public enum BaseDataUpdate
     /// <summary>
     /// Custom value
     /// </summary>
-    CustomValue = 32
+    CustomValue = 32,
+    ElementTextUpdated = ElementTexts,
+    StyleTemplateUpdated = DocumentDefaults,
+    // names CustomDefinitionsService publishes
+    CustomDefinitionsUpdate = CustomDefinitions,
+    CustomDefinitionValuesUpdate = CustomValue,
+    ConfiguratorAttributesUpdated = Attributes
 }
 
 /// <summary>
@@ -56,5 +62,8 @@ public enum DynamicDataUpdate
     /// <summary>
     /// Custom value
     /// </summary>
-    CustomValue = 4
+    CustomValue = 4,
+    ComponentTextUpdated = ComponentTexts,
+    // name CustomDefinitionsService publishes
+    CustomDefinitionValuesUpdate = CustomValue
 }

@@ -7,7 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions
         /// <summary>
         /// Replaces each "${specialfolder:folder=Name}" by the path of Environment.SpecialFolder.Name.
         /// </summary>
-        public static string SubstituteSpecialFolder(string path)
+        public static string SubstituteSpecialFolder(this string path)
         {
             return Regex.Replace(path, @"\$\{specialfolder:folder=(\w+)\}",
                 match => Environment.GetFolderPath(Enum.Parse<Environment.SpecialFolder>(match.Groups[1].Value, true)),

@@ -257,4 +257,7 @@ public class FilterControlItemValues : Dictionary<string, object>
         : base(dictionary)
     {
     }
+
+    /// <summary>Whether the project list also shows the master projects; null counts as no.</summary>
+    public bool? IncludeMasterProject { get; set; }
 }

@@ -28,5 +28,10 @@ public enum PropertyDataMapping
     /// Text
     /// </summary>
     [DataMember(Order = 30)]
-    Text = 30
+    Text = 30,
+    Int = Code,
+    Numeric = Code,
+    String = ShortText,
+    [DataMember(Order = 40)]
+    Custom = 40
 }

@@ -8,6 +8,9 @@ public class SysCodesProperty
 
     public string FieldName { get; set; }
 
+    /// <summary>Same as <see cref="FieldName"/>.</summary>
+    public string PropertyName => FieldName;
+
     public string DataGrp { get; set; }
 
     public bool UseShortForm { get; set; }

@@ -238,7 +238,7 @@ public interface IClientCommunicationService : IResultValidatorService
     /// </summary>
     /// <param name="eventName">EventName.</param>
     /// <param name="payload">Payload.</param>
-    void PublishServerEvent(string eventName, object payload);
+    void PublishServerEvent(string eventName, object payload = null);
 
     /// <summary>
     /// Shows an error dialog if a compiling error occures.

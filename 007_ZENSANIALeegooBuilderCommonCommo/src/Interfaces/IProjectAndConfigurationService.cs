@@ -74,7 +74,6 @@ using Constructionkit = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructi
 using CrmGateway = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway;
 using CrmGatewayClassDefinition = ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses.CrmGatewayClassDefinition;
 using GetDataModelResult = ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses.GetDataModelResult;
-using OperationResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.OperationResult;
 using SystemEmailNotification = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SystemEmailNotification;
 using CategoryType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.CategoryType;
 

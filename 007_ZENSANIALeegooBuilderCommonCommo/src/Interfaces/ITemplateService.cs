@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Template = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Template;
 using TemplateSet = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.TemplateSet;
-using OperationResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.OperationResult;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces
 {

@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces
         /// <summary>
         /// Translate the given term id to the current UI language with the given parameters using string.Format() function. 
         /// </summary>
-        string Translate(string term, object[] args);
+        string Translate(string term, params object[] args);
         #endregion
     }
 }

@@ -9,5 +9,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.MaintenanceServiceClasses
         Automatic = 2,
         ReOrganize = 3,
         ReBuild = 4,
+        // names MaintenanceService uses for the same modes
+        NoDefrag = DoNothing,
+        Auto = Automatic,
+        Reorganize = ReOrganize,
+        Rebuild = ReBuild,
     }
 }

@@ -14,6 +14,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.MaintenanceServiceClasses
         public bool AssemblyHasBeenRecompiled { get; set; }
         public Assembly DynamicEntitiesAssembly { get; set; }
         public double ProcessingTime { get; set; }
+        /// <summary>True when the run produced a (loaded or rebuilt) assembly.</summary>
+        public bool Successful => DynamicEntitiesAssembly != null;
     }
 
 

@@ -65,5 +65,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         { 
                 
         }
+
+        public CustomTableInfos(IEnumerable<CustomTableInfo> collection) : base(collection) { }
     }
 }

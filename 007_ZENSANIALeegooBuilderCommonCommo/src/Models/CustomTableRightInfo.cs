@@ -21,6 +21,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 
     public class CustomTableRightInfos : List<CustomTableRightInfo>
     { 
-    
+        public CustomTableRightInfos() { }
+
+        public CustomTableRightInfos(IEnumerable<CustomTableRightInfo> collection) : base(collection) { }
     }
 }

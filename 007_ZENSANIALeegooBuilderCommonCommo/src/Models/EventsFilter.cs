@@ -19,6 +19,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         [DataMember]
         LastEvent,
         [DataMember]
-        LastEventFromThisSession
+        LastEventFromThisSession,
+        // The names the server uses.
+        OnlyCurrentUserEvents = ThisUser,
+        OnlyMyMachineEvents = ThisPC,
+        OnlyTheLastEvent = LastEvent,
+        OnlyTheLastEventOfMyMachineAndUser = LastEventFromThisSession
     }
 }

@@ -15,5 +15,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         SnippetScript,
         ConfiguratorFormula,
         ConfiguratorQuery,
+        ScriptStandard,
+        ScriptChart,
+        ScriptDrawBackgroundImage,
+        ScriptDxfExport,
+        ScriptLogicManager,
+        InFormula = ConfiguratorFormula,
+        InQuery = ConfiguratorQuery
     }
 }

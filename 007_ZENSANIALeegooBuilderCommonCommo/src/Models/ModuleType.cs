@@ -11,6 +11,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         Internal,
         External,
         Script,
-        PlugIn
+        PlugIn,
+        ZensaniaApplicationModule = Internal,
+        CustomerModule = External
     }
 }

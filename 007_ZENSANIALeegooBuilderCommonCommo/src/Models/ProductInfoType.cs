@@ -11,6 +11,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         [EnumMember]
         Product,
         [EnumMember]
-        Category
+        Category,
+        [EnumMember]
+        Composition
     }
 }

@@ -8,6 +8,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         Unknown = -1,
         ProjectAndProposalView,
         ConfigEditorView,
-        ConfiguratorView
+        ConfiguratorView,
+        ElementsView,
+        DocumentGeneratorView,
+        DocumentsView,
+        CompaniesView,
+        DynamicDataCustomerView,
+        PartyForProposal,
+        AdminB = ProjectAndProposalView,
+        ConfigEditor = ConfigEditorView,
+        Configurator = ConfiguratorView,
+        DocumentGenerator = DocumentGeneratorView,
+        Documents = DocumentsView,
+        Elements = ElementsView,
+        Party = CompaniesView
     }
 }

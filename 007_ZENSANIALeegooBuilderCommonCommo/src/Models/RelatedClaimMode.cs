@@ -11,6 +11,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         [EnumMember]
         Disables,
         [EnumMember]
-        Enables
+        Enables,
+        Enabled = Enables,
+        [EnumMember]
+        EnabledButReadOnly
     }
 }

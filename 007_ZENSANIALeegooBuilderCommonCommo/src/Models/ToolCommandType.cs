@@ -7,6 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         /// </summary>
         RunUserScript = 0, // only one tool for multiple user script per command tree, add a single command with useruscript type for every script
         OpenUrl,
-        ShellExecute
+        ShellExecute,
+        Script = RunUserScript
     }
 }

@@ -11,6 +11,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         Category,
         RibbonPageGroup,
         RibbonCommandGroup,
-        RibbonCommand
+        RibbonCommand,
+        // The other names callers use.
+        StaticView = View,
+        RibbonCategory = StaticCategory,
+        RibbonCustomCategory = Category,
+        RibbonPage = Category,
+        ContextMenuItem = 6
     }
 }

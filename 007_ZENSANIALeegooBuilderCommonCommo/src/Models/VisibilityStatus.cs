@@ -9,6 +9,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         ShowStatic,
         ShowEdit,
         ShowLinkedAttribute,
-        ShowInvalidAttributes
+        ShowInvalidAttributes,
+        Visible = ShowStatic,
+        VisibleByAttribute = ShowEdit,
+        VisibleByLinkedAttribute = ShowLinkedAttribute,
+        HideAlways = ShowInvalidAttributes
     }
 }

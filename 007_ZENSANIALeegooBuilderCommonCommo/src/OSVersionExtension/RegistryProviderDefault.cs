@@ -7,7 +7,7 @@ namespace OSVersionExtension
         public object GetValue(string keyName, string valueName, object defaultValue)
         {
             #pragma warning disable CA1416
-            if (OperatingSystem.IsWindows())
+            if (System.OperatingSystem.IsWindows())
             {
                 return  Microsoft.Win32.Registry.GetValue(keyName, valueName, defaultValue);
             }

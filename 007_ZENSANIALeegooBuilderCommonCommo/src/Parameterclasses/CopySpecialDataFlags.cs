@@ -45,5 +45,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
         /// Copy the Specialized material data
         /// </summary>
         SpecializedMaterialData = 0x40,
+        SpecialAll = All,
+        SpecializedLongTexts = SpecializedLongtext,
+        Calculations = SpecializedCalculationData,
+        LocalAttributes = SpecializedLocalAttributes,
+        MaterialData = SpecializedMaterialData,
+        CopyConfigurationItemValueSource = 0x80
     }
 }

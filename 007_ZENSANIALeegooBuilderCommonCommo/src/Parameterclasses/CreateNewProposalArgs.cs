@@ -6,7 +6,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
 {
     [Serializable]
     [DataContract]
-    public class CreateNewProposalArgs
+    public partial class CreateNewProposalArgs
     {
         [DataMember(Order = 10)]
         public string ProposalID { get; set; }

@@ -10,6 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
     {
         Complete,
         MasterData,
-        Custom
+        Custom,
+        All = Complete
     }
 }

@@ -12,6 +12,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
         OverwriteAllExisting = 2,
         ClearAllExistingFirst = 3,
         AddNoneExistingScriptsAndVersionsToSelected = 4,
-        OverwriteAllExistingSelected = 5
+        OverwriteAllExistingSelected = 5,
+        // names ImportExportService uses
+        UpdateScriptsVersion = AddNoneExistingScriptsAndVersions,
+        ReplaceScriptsStammbase = ClearAllExistingFirst,
+        UpdateSelectedScriptsVersion = AddNoneExistingScriptsAndVersionsToSelected,
+        UpdateScriptsVersionSelected = 6,
+        AddSelectedScripts = 7
     }
 }

@@ -79,12 +79,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
                     // customDefinitionDataType is null when the key has only two parts. For a key
                     // such as "Project.Company1", Equals is then called on null and throws
                     // NullReferenceException.
-                    if (filterPropertyName.Equals(nameof(Project.Company1)) && customDefinitionDataType.Equals(nameof(Server.DataAccess.Core.Company.Country)))
+                    if (filterPropertyName.Equals(nameof(Project.Company1)) && customDefinitionDataType.Equals(nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country)))
                     {
                         propertyName = nameof(FilterProject.SupplierCountry);
                     }
 
-                    if (filterPropertyName.Equals(nameof(Project.Company2)) && customDefinitionDataType.Equals(nameof(Server.DataAccess.Core.Company.Country)))
+                    if (filterPropertyName.Equals(nameof(Project.Company2)) && customDefinitionDataType.Equals(nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country)))
                     {
                         propertyName = nameof(FilterProject.CustomerCountry);
                     }
@@ -255,19 +255,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
                             // notice.
                             switch (customDefinitionDataType)
                             {
-                                case nameof(Server.DataAccess.Core.Company.Name1):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1):
                                     filter.SupplierName = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.MatchCode):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode):
                                     filter.SupplierMatchCode = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.Town):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Town):
                                     filter.SupplierTown = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.Country):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country):
                                     filter.SupplierCountry = filterParameterAsString;
                                     break;
                             }
@@ -281,19 +281,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
 
                             switch (customDefinitionDataType)
                             {
-                                case nameof(Server.DataAccess.Core.Company.Name1):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1):
                                     filter.CustomerName = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.MatchCode):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode):
                                     filter.CustomerMatchCode = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.Town):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Town):
                                     filter.CustomerTown = filterParameterAsString;
                                     break;
 
-                                case nameof(Server.DataAccess.Core.Company.Country):
+                                case nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country):
                                     filter.CustomerCountry = filterParameterAsString;
                                     break;
                             }
@@ -347,19 +347,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
                 nameof(Project.SFNoReport),
                 nameof(Project.SFPriority),
                 nameof(Project.CreateDate),
-                $"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}",
-                $"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}",
-                $"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}",
-                $"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.Persons.Person.LoginName)}",
-                $"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.Persons.Person.LoginName)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.Name1)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.MatchCode)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.Town)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.Country)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.Name1)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.MatchCode)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.Town)}",
-                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.Country)}"
+                $"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}",
+                $"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}",
+                $"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}",
+                $"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.System.LBUser.LoginName)}",
+                $"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.System.LBUser.LoginName)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Town)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Town)}",
+                $"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Country)}"
                 );
         }
 
@@ -440,9 +440,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
         public static bool IsGuidProperty(string fullPropertyName)
         {
             return fullPropertyName.EqualsAny(
-                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}"),
-                FullPropertyName($"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}"),
-                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}")
+                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}"),
+                FullPropertyName($"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}"),
+                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}")
                 );
         }
 
@@ -512,11 +512,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
             return fullPropertyName.EqualsAny(
                 FullPropertyName(nameof(Project.OwnerID)),
                 FullPropertyName(nameof(Project.Creator)),
-                FullPropertyName($"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}"),
-                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}"),
-                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.Persons.Person.FullName)}"),
-                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.Persons.Person.LoginName)}"),
-                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.Persons.Person.LoginName)}")
+                FullPropertyName($"{nameof(Project.Owner)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}"),
+                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}"),
+                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.System.LBUser.FullName)}"),
+                FullPropertyName($"{nameof(Project.Creator)}.{nameof(Server.DataAccess.Core.System.LBUser.LoginName)}"),
+                FullPropertyName($"{nameof(Project.Modifier)}.{nameof(Server.DataAccess.Core.System.LBUser.LoginName)}")
                 );
         }
 
@@ -527,8 +527,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
         public static bool IsCustomerSelectionProperty(string fullPropertyName)
         {
             return fullPropertyName.EqualsAny(
-                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.Name1)}"),
-                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.Company.MatchCode)}"));
+                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1)}"),
+                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company2)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode)}"));
         }
 
         /// <summary>
@@ -538,8 +538,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
         public static bool IsSupplierSelectionProperty(string fullPropertyName)
         {
             return fullPropertyName.EqualsAny(
-                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.Name1)}"),
-                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.Company.MatchCode)}"));
+                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.Name1)}"),
+                FullPropertyName($"{nameof(Server.DataAccess.Core.Projects.Project.Company1)}.{nameof(Server.DataAccess.Core.AddressData.CompanyItem.MatchCode)}"));
         }
 
         /// <summary>

@@ -77,6 +77,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper
             /// </summary>
             Added = 1,
             Quantity = 2,
+            Modified = Quantity,
+            Add = Added,
+            New = Added,
+            Created = Added,
+            NewComponent = Added,
+            ModifiedComponent = Modified,
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
         /// cleanCode. The split uses Environment.NewLine only, so on Windows LF-only input counts
         /// as one line.
         /// </summary>
-        public static int GetLinesOfCode(string sourceCode, out string cleanCode)
+        public static int GetLinesOfCode(this string sourceCode, out string cleanCode)
         {
             cleanCode = string.Empty;
             if (string.IsNullOrEmpty(sourceCode))

@@ -11,7 +11,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ServersideDialogInvokeHelper
         Label,
         Basic,
         SingleSelection,
-        MultiSelection
+        MultiSelection,
+        DropdownList = SingleSelection
     }
 
     /// <summary>
@@ -23,6 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ServersideDialogInvokeHelper
         String,
         Bool,
         Number,
-        Double
+        Double,
+        Int = Number
     }
 }

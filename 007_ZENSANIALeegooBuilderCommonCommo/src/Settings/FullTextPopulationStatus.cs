@@ -31,6 +31,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
         /// NotCreated.
         /// </summary>
         [EnumMember]
-        Unknown = 5
+        Unknown = 5,
+
+        // names FullTextSearchManager uses for the same states
+        None = NotCreated,
+        PopulationInProgress = FullPopulationInProgress,
+        ChangeTrackingInProgress = IncrementalPopulationInProgress,
+        Unavailable = Unknown
     }
 }

@@ -24,7 +24,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             UNIT2,
             SPECIALREQUIREMENT,
             VALUEC,
-            INFORMATION
+            INFORMATION,
+            Value,
+            Description,
+            Unit,
+            ConvertedValue,
+            ConvertedUnit
         }
 
         #endregion AttributePropertyType Enum

@@ -4,10 +4,10 @@ using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using DataAccess = ZENSANIA.LeegooBuilder.Server.DataAccess;
 
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
 {
+    using DataAccess = ZENSANIA.LeegooBuilder.Server.DataAccess;
     public class SubstitutionFieldEvaluator
     {
         #region Private Members
@@ -379,7 +379,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             // passed through to choose the form of the substituted value.
             if (!string.IsNullOrEmpty(stringValue) && !string.IsNullOrEmpty(dataGroup) && int.TryParse(stringValue, out var dataCode))
             {
-                result = SubstituteFromSysCodes.SubstituteCodeFromSysCodes(dataCode, sysCodes, dataGroup, toShortText: toShortText);
+                result = SubstituteFromSysCodes.SubstituteCodeFromSysCodes(dataCode, sysCodes, dataGroup, useShortText: toShortText);
             }
 
             return result;

@@ -40,6 +40,20 @@ public static class SysCodesSubstituteModeEnums
 		///// Grandtotal in 1000 Zeichen umzuwandeln oder am unteren Ende mit Leerzeichen aufzufüllen. <br />
 		///// bei anderen Formatierungen wird diese nicht behandelt
 		///// </summary>
-		ToLongText = 0b0000_1000
+		ToLongText = 0b0000_1000,
+		FormularUnicode = 0b0001_0000,
+		GetValueInCaseOfCodeList = 0b0010_0000,
+		IDA = 0b0100_0000,
+		ShowRefIds = 0b1000_0000,
+		TEXTPRESERVE = 0b1_0000_0000,
+		Content = 0b10_0000_0000,
+		ByShortText = ToShortText,
+		Long = ToLongText,
+		Code = ToNumber,
+		Text = ToShortText,
+		WithCode = Default,
+		ForTXTextControl = 0b100_0000_0000,
+		ReadOnly = 0b1000_0000_0000,
+		RevertIDs = 0b1_0000_0000_0000
 	}
 }

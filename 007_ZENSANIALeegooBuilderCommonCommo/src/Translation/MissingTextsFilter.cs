@@ -15,5 +15,9 @@ public enum MissingTextsFilter
     [DataMember(Order = 20)]
     Include = 20,
     [DataMember(Order = 30)]
-    OnlyMissing = 30
+    OnlyMissing = 30,
+    // names TextTranslationService uses for the same filters
+    OnlyTranslated = Ignore,
+    All = Include,
+    OnlyWithoutTranslation = OnlyMissing
 }

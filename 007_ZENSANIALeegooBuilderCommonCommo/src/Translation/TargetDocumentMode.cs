@@ -14,5 +14,8 @@ public enum TargetDocumentMode
     [EnumMember]
     CopyFromSource = 1,
     [EnumMember]
-    CopyFromTemplate = 2
+    CopyFromTemplate = 2,
+    // names TextTranslationService uses for the same modes
+    UseSourceTextOrEmpty = CopyFromSource,
+    UseStyleTemplate = CopyFromTemplate
 }

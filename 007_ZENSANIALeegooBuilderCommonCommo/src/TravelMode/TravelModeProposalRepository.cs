@@ -13,7 +13,7 @@ public class TravelModeProposalRepository : List<TravelModeProposalEntry>
     /// <summary>
     /// Builds one entry for each proposal, in enumeration order.
     /// </summary>
-    public TravelModeProposalRepository(Proposals proposals)
+    public TravelModeProposalRepository(Server.DataAccess.Core.Proposals.Proposals proposals)
     {
         ((IEnumerable<Proposal>)proposals).ForEach(item => AddProposal(item));
     }

@@ -9,7 +9,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using MapRow=ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapRow;
+// using MapRow=ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapRow;
 using NullableReader=ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.AddressData

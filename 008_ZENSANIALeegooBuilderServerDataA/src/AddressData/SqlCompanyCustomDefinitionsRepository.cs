@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
             // The key comes from the core utilities repository rather than Guid.NewGuid, so new
             // definitions get their identifiers from the same source as other records.
             result.CompanyCustomDefinitionID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-            result.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.Memo);
+            result.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
 
             // Next sequence number is the current maximum plus one, or 1 on an empty table (ISNULL
             // turns the missing MAX into 0). Two callers creating items at once can read the same

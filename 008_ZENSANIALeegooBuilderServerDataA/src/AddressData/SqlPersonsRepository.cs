@@ -17,7 +17,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Accounting;
+	// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Accounting;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;

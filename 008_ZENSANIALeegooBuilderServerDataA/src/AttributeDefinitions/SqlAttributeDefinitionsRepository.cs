@@ -8,7 +8,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Daal;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Daal;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
@@ -16,7 +16,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.IntendedUses;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.IntendedUses;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.AttributeDefinitions
 {

@@ -1,7 +1,7 @@
 using System.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Parameter;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Parameter;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using Microsoft.Practices.EnterpriseLibrary.Data;

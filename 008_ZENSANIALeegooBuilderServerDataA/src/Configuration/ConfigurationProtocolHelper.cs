@@ -1,6 +1,7 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 #region Auto generated code
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration
 {

@@ -26,7 +26,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 		{
 			var newItem = new ComponentCustomDefinitionItem();
 			newItem.ComponentCustomDefinitionID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-			newItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.String);
+			newItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
 			// The next sequential number is the current maximum plus one, or 1 when the table is
 			// empty; with LFD values 3 and 7 the new item gets 8. Two concurrent callers can read
 			// the same maximum.

@@ -13,7 +13,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using Z.ExtensionMethods;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration
 {

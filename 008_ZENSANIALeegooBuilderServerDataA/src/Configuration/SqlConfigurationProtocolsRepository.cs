@@ -7,7 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
     using global::System.Collections.Generic;
 
     using ZENSANIA.DataTransfer;
-    using ZENSANIA.DataTransfer.DataRequest;
+    // using ZENSANIA.DataTransfer.DataRequest;
     
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
@@ -15,7 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 
-    using ZENSANIA.LeegooBuilder.Common.ValueTypes;
+    // using ZENSANIA.LeegooBuilder.Common.ValueTypes;
     using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
     using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -9,7 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TaxDatModelLogRel;
+	// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TaxDatModelLogRel;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;

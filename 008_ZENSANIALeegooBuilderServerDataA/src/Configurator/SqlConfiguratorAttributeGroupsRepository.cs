@@ -15,7 +15,7 @@ using Microsoft.Data.SqlClient;
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.BaseObjects;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary.BaseObjects;
 #endregion
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator

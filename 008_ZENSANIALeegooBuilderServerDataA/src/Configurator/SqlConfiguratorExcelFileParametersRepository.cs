@@ -7,13 +7,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 	using global::System.Data.Common;
     using global::System.Data.SqlClient;
     using global::System.Transactions;
+    using TransactionManager = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager;
     using global::System.Linq;
     using global::System.Linq.Expressions;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TaxDatModelLogRel;
+	// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TaxDatModelLogRel;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 	

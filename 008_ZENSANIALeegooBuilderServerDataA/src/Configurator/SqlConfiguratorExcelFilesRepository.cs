@@ -9,18 +9,18 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Core;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Core;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CompanyOrganizer;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.General;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Schedule;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Security;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AMVentex;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CompanyOrganizer;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.General;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Schedule;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Security;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AMVentex;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Common;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Common;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 
 

@@ -1,7 +1,7 @@
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Utils;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Utils;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -13,6 +13,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Transactions;
+using TransactionManager = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator

@@ -11,7 +11,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using ZENSANIA.DataTransfer;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
 using Z.ExtensionMethods;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constructionkit

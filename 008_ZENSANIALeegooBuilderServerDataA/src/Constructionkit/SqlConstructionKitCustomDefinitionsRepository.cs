@@ -28,7 +28,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		{
 			ConstructionKitCustomDefinitionItem constructionKitCustomDefinitionItem = new ConstructionKitCustomDefinitionItem();
 			constructionKitCustomDefinitionItem.ConstructionKitCustomDefinitionID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-			constructionKitCustomDefinitionItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.String);
+			constructionKitCustomDefinitionItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
 			// The new sequential number is one above the current maximum, or 1 when the table is
 			// empty. Two callers creating items at the same time can read the same maximum and get
 			// the same number.

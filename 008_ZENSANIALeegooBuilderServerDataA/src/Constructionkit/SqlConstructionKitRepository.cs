@@ -2,7 +2,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Orders;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Orders;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System;

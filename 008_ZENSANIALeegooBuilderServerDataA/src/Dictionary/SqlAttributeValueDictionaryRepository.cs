@@ -1,6 +1,6 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.NullableReader;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;

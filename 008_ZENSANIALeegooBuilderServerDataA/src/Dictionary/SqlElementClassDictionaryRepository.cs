@@ -14,7 +14,7 @@ using Z.ExtensionMethods.Object;
 
 using ZENSANIA.Linq;
 using ZENSANIA.ComponentModel;
-using ZENSANIA.Transactions;
+// using ZENSANIA.Transactions;
 using ZENSANIA.Data.Access;
 using ZENSANIA.Data.ORMapping;
 using ZENSANIA.Data.ORMapping.Genericized;

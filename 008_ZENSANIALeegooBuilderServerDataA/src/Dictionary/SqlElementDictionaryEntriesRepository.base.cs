@@ -9,7 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-	using ZENSANIA.LeegooBuilder.DataTransfer;
+	// using ZENSANIA.LeegooBuilder.DataTransfer;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;

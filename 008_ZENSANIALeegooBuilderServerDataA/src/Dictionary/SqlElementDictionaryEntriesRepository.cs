@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common;
-using ZENSANIA.LeegooBuilder.DataTransfer;
+// using ZENSANIA.LeegooBuilder.DataTransfer;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;

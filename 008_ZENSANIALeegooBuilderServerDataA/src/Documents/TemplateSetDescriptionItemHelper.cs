@@ -1,7 +1,7 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Utils.Extensions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Utils.Extensions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

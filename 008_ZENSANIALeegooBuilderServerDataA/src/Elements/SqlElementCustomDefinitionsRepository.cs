@@ -18,7 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
 			ElementCustomDefinitionItem item = new ElementCustomDefinitionItem();
 
 			item.ElementCustomDefinitionID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-			item.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.Text);
+			item.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
 			// The next number is one above the highest LFD in the table, or 1 when the table is
 			// empty (for example, a maximum of 7 gives 8). Two callers running at once can read
 			// the same maximum and get the same number, because nothing reserves it.

@@ -12,7 +12,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Dictionary;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constants;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constants;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 
 #endregion

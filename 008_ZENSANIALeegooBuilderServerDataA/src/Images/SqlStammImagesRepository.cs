@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.QueryBuilder;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.QueryBuilder;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Images
 {

@@ -12,6 +12,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.ProductGroups
 {
+	using ProductGroups = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups.ProductGroups;
 	public partial class SqlProductGroupsRepository : IProductGroupsRepository
 	{
 		#region Constants Declarations

@@ -15,6 +15,7 @@ using Z.ExtensionMethods;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.ProductGroups
 {
+	using ProductGroups = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups.ProductGroups;
 	public partial class SqlProductGroupsRepository
     {
 

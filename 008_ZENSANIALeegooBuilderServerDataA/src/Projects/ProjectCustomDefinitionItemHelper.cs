@@ -1,12 +1,12 @@
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Abstraction;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Abstraction;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Expressions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Expressions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder.Extensions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder.Codegen;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.SqlGenerator;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder.Extensions;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder.Codegen;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.SqlGenerator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using System.Data;
 using System.Data.Common;

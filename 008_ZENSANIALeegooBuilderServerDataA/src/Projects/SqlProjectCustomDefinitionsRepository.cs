@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
             // The new key is taken from the utils repository rather than being generated locally.
             newItem.ProjectCustomDefinitionID = Data.DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
             // New definitions default to the Kombinationsfeld data type.
-            newItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.Kombinationsfeld);
+            newItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
 
             // The next sequence number is one above the current maximum. For example, with stored
             // values 3 and 7 the new item gets 8, and an empty table gives 1 because of the isNULL

@@ -9,7 +9,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Reader;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Reader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data;

@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
         {
             ProposalCustomDefinitionItem retrievedProposalCustomDefinitionItem = new ProposalCustomDefinitionItem();
             retrievedProposalCustomDefinitionItem.ProposalCustomDefinitionID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-            retrievedProposalCustomDefinitionItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.TypeString);
+            retrievedProposalCustomDefinitionItem.CustomDataType = CommonUtils.EnumToString(CustomDefinitionFieldDataType.NVarChar);
             // The next sequence number is the current maximum LFD plus one, or 1 when the table is
             // empty because ISNULL turns the NULL maximum into 0. The read happens outside any
             // transaction, so two calls running close together can return the same number.

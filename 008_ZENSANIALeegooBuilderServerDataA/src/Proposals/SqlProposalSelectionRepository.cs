@@ -1,6 +1,6 @@
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposals
 {
-  using ZENSANIA.DataTransfer.CoreData.Proposals;
+  // using ZENSANIA.DataTransfer.CoreData.Proposals;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
   using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

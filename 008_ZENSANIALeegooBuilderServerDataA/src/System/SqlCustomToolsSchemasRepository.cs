@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.System;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

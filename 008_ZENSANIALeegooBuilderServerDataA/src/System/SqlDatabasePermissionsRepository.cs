@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseSystem.SystemManagement.ProgrammingData;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseSystem.SystemManagement.ProgrammingData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;

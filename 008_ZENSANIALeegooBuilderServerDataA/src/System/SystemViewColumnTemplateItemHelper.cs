@@ -6,7 +6,7 @@ using System.Data.Common;
 
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Specification;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Specification;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System

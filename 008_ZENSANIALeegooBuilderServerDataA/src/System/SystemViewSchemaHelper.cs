@@ -8,7 +8,7 @@ using Microsoft.Data.SqlClient;
 using System.Data.Common;
 using System.Data;
 using System.Linq.Expressions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Custom;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Custom;
 
 #endregion
 

@@ -14,7 +14,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper
         /// </summary>
         public static void Initialize()
         {
-            Mapper.Initialize(configuration =>
+            _ = new MapperConfiguration(configuration =>
                                   {
                                       Assembly currentAssembly = typeof(MappingConfiguration).Assembly;
 

@@ -16,6 +16,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.DataTransfer.DTO.Common;
+using ZENSANIA.BasicHelpers.Extensions;
 using static ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CalculationData

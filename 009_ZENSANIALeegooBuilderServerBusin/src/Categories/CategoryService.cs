@@ -36,7 +36,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Categories
                 await using var db = _dbFactory.Create();
                 var query = db.Category
                     .Include(x => x.Descriptions);
-                var dbModels = args.Type == CategoryType.All
+                var dbModels = args.Type == CategoryType.Any
                     ? await query.ToListAsync()
                     : await query.Where(c => (int?)c.Type == (int?)args.Type).ToListAsync();
 

@@ -3,6 +3,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Reflection;
     using System.ServiceModel.Security;
     using System.Text;
     using System.Text.Json;

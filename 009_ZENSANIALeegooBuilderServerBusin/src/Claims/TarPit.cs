@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims
             lastRun = DateTime.UtcNow;
         }
 
-        public void AddTerpentine(object sender, Claim validatiuonClaim)
+        public void AddTerpentine(object sender = null, Claim validatiuonClaim = null)
         {
             sleepTime = 10;
         }

@@ -1170,7 +1170,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     return true;
                 case ConfigurationProtocolMode.OnlyReleased:
                     // For proposals, "released" means StatusFixed equals the Released status.
-                    return proposal != null && proposal.StatusFixed == (int)ProposalStatus.Released;
+                    return proposal != null && proposal.StatusFixed == (int)ProposalStatusFixedEnum.Released;
                 case ConfigurationProtocolMode.OnlyAppendix:
                     return proposal != null && proposal.IsAppendix;
             }

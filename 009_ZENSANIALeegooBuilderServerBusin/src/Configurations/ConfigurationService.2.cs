@@ -6,7 +6,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
     using Autofac;
     using Common.CommonTypes;
     using Common.CommonTypes.Documents;
-    using Common.CommonTypes.Enum.SubstitutionService;
     using Common.CommonTypes.Extensions;
     using Common.CommonTypes.Models.SubstitutionService;
     using Common.CommonTypes.Parameterclasses;
@@ -22,7 +21,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
     using Server.DataAccess.Core.Configurator;
     using Server.DataAccess.Core.Elements;
     using Server.DataAccess.Persistence.Data;
-    using Server.DataAccess.Persistence.SqlClient.Configurations;
     using Server.DataAccess.Persistence.SqlClient.Elements;
     using Utils;
     using Common.CommonTypes.DocumentGeneratorClasses;

@@ -1,8 +1,6 @@
 using Autofac;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.DataTransfer.ExceptionHandling;
-using ZENSANIA.DataTransfer.ExceptionHandling.Configuration;
-using ZENSANIA.DataTransfer.ExceptionHandling.DataAccess;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;

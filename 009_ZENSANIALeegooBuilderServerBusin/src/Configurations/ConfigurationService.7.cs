@@ -11,14 +11,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
     using Common.CommonTypes.Exceptions.BusinessLayer.Common;
     using Common.DataTransferObjects;
     using Business.Contracts.Services;
-    using CoreStartupInfo;
     using DataAccess.Core;
     using DataAccess.Core.Configuration;
     using DataAccess.Core.Constructionkit;
     using DataAccess.Core.Proposals;
     using Interfaces;
-    using Containers;
-    using DataAccess.Core.Articles;
     using DataAccess.Core.Dictionary;
     using DataAccess.Core.Elements;
     using DataAccess.Core.Projects;

@@ -70,7 +70,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
     /// <param name="configurationItem"></param>
     /// <param name="element"></param>
     /// <param name="propertyName"></param>
-    private void InitializeCustomDefinitionValues(ConfigurationItem configurationItem, Element element, string propertyName)
+    private void InitializeCustomDefinitionValues(ConfigurationItem configurationItem, Element element, string propertyName = null)
     {
         var customValues = customDefinitionsService.GetComponentCustomValues(configurationItem);
 

@@ -30,6 +30,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposals;
 using ZENSANIA.LeegooBuilder.Server.Entities;
+using EventTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 {
@@ -349,7 +350,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             {
                 Value = new MoveConfigurationItemsReturnParameters()
                 {
-                    UpdatedItems = args.MoveConfigurationItemsParameter.Select(x => x.ConfigurationItemComponentID).ToList()
+                    MovedConfigurationItems = args.ConfigurationItemIds.ToList()
                 }
             };
         }

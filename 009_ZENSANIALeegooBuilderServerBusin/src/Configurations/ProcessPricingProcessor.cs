@@ -6,6 +6,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+using ZENSANIA.BasicHelpers.Extensions;
 using Configuration = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.Configuration;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations

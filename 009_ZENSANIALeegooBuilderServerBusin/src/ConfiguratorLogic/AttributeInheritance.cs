@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZENSANIA.LeegooBuilder.Common.Attributes.Constants;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.AttributeConfiguration;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;

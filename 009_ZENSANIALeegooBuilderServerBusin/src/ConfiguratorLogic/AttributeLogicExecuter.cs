@@ -1574,7 +1574,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             {
                 if (usageInfo.ConfiguratorVersionIDs != null && usageInfo.ConfiguratorVersionIDs.Count != 0)
                 {
-                    foreach (ConfigurationItem configurationItem in allConfigurationItems.Where(item => item.ConfiguratorVersionID.HasValue && usageInfo.ConfiguratorVersionIDs.Contains((int)item.ConfiguratorVersionID)))
+                    foreach (ConfigurationItem configurationItem in allConfigurationItems.Where(item => item.ConfiguratorVersionID.HasValue && usageInfo.ConfiguratorVersionIDs.Contains(item.ConfiguratorVersionID.Value)))
                     {
                         // A non negative search level restricts invalidation to items whose
                         // ancestor that many levels up contains the start item; the climb stops at

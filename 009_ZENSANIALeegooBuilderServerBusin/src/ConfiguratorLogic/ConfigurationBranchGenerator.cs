@@ -29,7 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
     public class ConfigurationBranchGenerator
     {
         private readonly TreeStructureItem<ConfigurationItem> _startProposalConfigurationTreeItem;
-        private readonly Configuration.Configuration _localConfiguration;
+        private readonly DataAccess.Core.Configuration.Configuration _localConfiguration;
         private readonly LogicConfiguratorItem _logicConfiguratorItem;
 
         private List<TreeStructureItem<ConfigurationItem>> _deletedConfigurationTreeItems;
@@ -48,7 +48,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         private DataAccess.Core.Constructionkit.ConstructionKit ConstructionKit => _logicConfiguratorItem.ConstructionKitHeader.ConstructionKit;
 
-        private Configuration.Configuration ProposalConfiguration => _startProposalConfigurationTreeItem.Owner as Configuration.Configuration;
+        private DataAccess.Core.Configuration.Configuration ProposalConfiguration => _startProposalConfigurationTreeItem.Owner as DataAccess.Core.Configuration.Configuration;
 
         private Hashtable _hashtableConstructionKitItems;
         private Hashtable _hashtableElementsFromConstructionKit;
@@ -189,7 +189,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         public ConfigurationBranchGenerator(
             TreeStructureItem<ConfigurationItem> startProposalConfigurationTreeItem,
-            Configuration.Configuration localConfiguration,
+            DataAccess.Core.Configuration.Configuration localConfiguration,
             IConfiguratorLogicService configuratorLogicService,
             DateTime? referenceDate,
             ISysSettingsService sysSettingsService,

@@ -39,6 +39,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurati
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using PrismCompatibility;
+using ZENSANIA.BasicHelpers.Extensions;
 using ConfigurationItemHelper = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration.ConfigurationItemHelper;
 using LogicAttributeValueSource = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LogicAttributeValueSource;
 using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;

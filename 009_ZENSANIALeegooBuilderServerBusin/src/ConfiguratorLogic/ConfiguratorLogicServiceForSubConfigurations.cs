@@ -7,16 +7,13 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using PrismCompatibility;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Configurator;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.AttributeClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationDataClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.CommonClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using IdentityService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IIdentityService;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Contracts;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationClasses;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance.Contracts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -27,6 +24,7 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.MailSender.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ProposalServiceLogic;
+using CommonTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 {
@@ -375,7 +373,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 {
                     // All attributes are valid, so the structure item logic can be fired now
                     TraceLogHelper.Log($"Run Configure: RunSelectionLogic [{configurationTreeItemForConfigurator}]");
-                    Configuration.Configuration newConfiguration = RunStructureItemLogic(configurationTreeItemForConfigurator, out message, false, true);
+                    DataAccess.Core.Configuration.Configuration newConfiguration = RunStructureItemLogic(configurationTreeItemForConfigurator, out message, false, true);
                     // A message takes precedence over a null result, so an error is reported even
                     // when no configuration was created.
                     if (!string.IsNullOrEmpty(message))

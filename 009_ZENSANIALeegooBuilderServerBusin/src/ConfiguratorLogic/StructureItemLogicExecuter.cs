@@ -518,7 +518,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
    // Formulas are separated by ';'; quoted parts are not split. Prefixes are compared
    // case-insensitively, and "SetInheritAttr" and "SetAttr" are tested before any shorter prefix
    // they share with others. An expression with no matching prefix is ignored.
-   List<string> expressions = ExpressionSubstituter.SplitTextIgnoreQuotedParts(expression, ';');
+   List<string> expressions = ExpressionSubstituter.SplitTextIgnoreQuotedParts(expression, ';').ToList();
    foreach (string curExpression in expressions)
    {
     string trimmedExpression = curExpression.Trim();

@@ -282,7 +282,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance {
         }
       }
 
-      CoreErrorInfo coreErrorInfo = attributesCreator.CopyAttributeGroupsFromAttributeDefinition(identityService, sourceConfiguratorItem, initialItem: null);
+      CoreErrorInfo coreErrorInfo = attributesCreator.CopyAttributeGroupsFromAttributeDefinition(identityService, sourceConfiguratorItem, configuratorAttributeGroupIDsToCopy: null);
       if (coreErrorInfo == null) {
         coreErrorInfo = attributesCreator.CopyConfiguratorAttributesFromConfiguratorItem(identityService, sourceConfiguratorItem);
       }
@@ -306,7 +306,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance {
             // Name. Rules whose attribute has no namesake in the target are skipped.
             var targetAttribute = targetConfiguratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.Name == sourceAttribute.Name);
             if (targetAttribute != null) {
-              ruleCopyHelper.AdjustRuleHeader(ruleHeader, targetAttribute, targetMasterStructureItem: null);
+              ruleCopyHelper.AdjustRuleHeader(ruleHeader, targetAttribute, targetConstructionKitItem: null);
             }
           }
         }
@@ -340,7 +340,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance {
             ConfiguratorHelper.MatchToLimits(item.ValidFrom, item.ValidTo, maxSourceConfiguratorVersion));
 
         if (ruleHeader != null) {
-          ruleCopyHelper.AdjustRuleHeader(ruleHeader, targetAttribute: null, targetMasterStructureItem: targetConstructionKitItem);
+          ruleCopyHelper.AdjustRuleHeader(ruleHeader, targetConfiguratorAttribute: null, targetConstructionKitItem: targetConstructionKitItem);
         }
       }
 

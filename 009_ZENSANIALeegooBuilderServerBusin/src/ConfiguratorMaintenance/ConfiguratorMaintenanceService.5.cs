@@ -384,7 +384,7 @@ public partial class ConfiguratorMaintenanceService : ServiceBase, IConfigurator
         Guid attributeDefinitionID = configuratorItem.AttributeDefinitionID.Value;
 
         // createFullCopy is false so the lists added to below are the ones that get saved.
-        var attributeDefinitionInfos = LoadAttributeDefinitionInfos(attributeDefinitionID, createFullCopy: false);
+        var attributeDefinitionInfos = LoadAttributeDefinitionInfos(attributeDefinitionID, mustCheckUsedInConfigurators: false);
 
         if (attributeDefinitionInfos is null)
             return new CoreErrorInfo(new BusinessLayerException("AttributeDefinitionNotAvailable"));

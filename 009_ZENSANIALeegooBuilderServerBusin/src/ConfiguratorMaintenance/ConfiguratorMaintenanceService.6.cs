@@ -8,7 +8,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ExpressionEvaluation;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.Entities;

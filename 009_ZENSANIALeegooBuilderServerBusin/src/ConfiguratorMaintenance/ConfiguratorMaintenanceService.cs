@@ -20,10 +20,10 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ListOfValuesGeneration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using PrismCompatibility;
+using ProductGroupsHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ProductGroupsHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
 {
@@ -325,11 +325,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                 // The All right skips every restriction. Otherwise the business area filter
                 // applies first, and None then overrides it with an empty list regardless of other
                 // rights.
-                if (!userRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.All))
+                if (!userRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.AllProductGroups))
                 {
                     // The area filter applies only when the current user has a person with a
                     // business field. Without one, the list stays unrestricted by area.
-                    if (userRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.BusinessArea) && CurrentLBUser?.Person?.BusinessField != null)
+                    if (userRights.Contains(ProductGroupsHelper.LoadProductGroupsUserRightEnums.OwnBusifieldProductGroups) && CurrentLBUser?.Person?.BusinessField != null)
                     {
                         // CurrentLBUser is evaluated again for every item while the sequence is
                         // enumerated, which is deferred, so the user lookup runs once per element.

@@ -612,7 +612,7 @@ internal class ConfiguratorObjectsAnalyzer
         // Only attributes holding at least one value that is not deleted are considered, sorted by
         // name. All non-blank, non-deleted values are joined with '|' into a single report per
         // attribute.
-        var numericAttributesList = _configuratorItem.ConfiguratorAttributes.Where(item => item.IsNumericAttribute() && item.ConfiguratorAttributeValues?.Any(value => value.IsNotDeleted) == true).OrderBy(item => item.Name).ToList();
+        var numericAttributesList = _configuratorItem.ConfiguratorAttributes.Where(item => item.IsNumericAttribute && item.ConfiguratorAttributeValues?.Any(value => value.IsNotDeleted) == true).OrderBy(item => item.Name).ToList();
         foreach (ConfiguratorAttribute numericAttribute in numericAttributesList)
         {
             var attributeValues = numericAttribute.ConfiguratorAttributeValues.Where(item => item.IsNotDeleted).Select(item => item.AttributeValue)
@@ -650,7 +650,7 @@ internal class ConfiguratorObjectsAnalyzer
                 ConfiguratorAttribute? conditionRowAttribute = _configuratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.Name == conditionRow.AttributeName);
                 // Conditions on attributes that are not numeric, or that cannot be found by name,
                 // are skipped.
-                if (!conditionRowAttribute.IsNumericAttribute())
+                if (!conditionRowAttribute.IsNumericAttribute)
                 {
                     continue;
                 }
@@ -677,7 +677,7 @@ internal class ConfiguratorObjectsAnalyzer
             }
 
             var ruleHeaderAttribute = _configuratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.ConfiguratorAttributeID == ruleHeader.ConfiguratorAttributeID);
-            if (!ruleHeaderAttribute.IsNumericAttribute())
+            if (!ruleHeaderAttribute.IsNumericAttribute)
             {
                 continue;
             }

@@ -38,7 +38,7 @@ internal class LogicExpressionSearcher
         {
             // The filters are lazy and rebuilt on every access, so each enumeration re-evaluates
             // them against the current settings.
-            var ruleHeaders = _configuratorItem.RuleHeaders;
+            IEnumerable<RuleHeader> ruleHeaders = _configuratorItem.RuleHeaders;
             if(_searchSettings?.LogicType is not null)
             {
                 ruleHeaders = ruleHeaders.Where(item => item.RuleHeaderLogicType == _searchSettings.LogicType);

@@ -89,7 +89,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                     // Conditions on attributes that are not numeric are skipped; only numeric
                     // attributes get their boolean words replaced.
                     if (!_configuratorItem.ConfiguratorAttributes
-                        .FirstOrDefault(item => item.Name == conditionRow.AttributeName).IsNumericAttribute())
+                        .FirstOrDefault(item => item.Name == conditionRow.AttributeName).IsNumericAttribute)
                     {
                         continue;
                     }
@@ -110,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                 // is numeric; the condition rows of the same rule header have already been handled
                 // above.
                 if (ruleHeader.RuleHeaderLogicType != RuleHeaderLogicType.AttributeValueAssignment
-                    || !_configuratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.ConfiguratorAttributeID == ruleHeader.ConfiguratorAttributeID).IsNumericAttribute())
+                    || !_configuratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.ConfiguratorAttributeID == ruleHeader.ConfiguratorAttributeID).IsNumericAttribute)
                 {
                     continue;
                 }

@@ -72,7 +72,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
             // If there is no configuration or client, the model holds only the CrmDataModel node
             // and the start object node.
-            ParameterClasses.GetDataModelResult getDataModelResult = CurrentConfiguration?.Client?.GetDataModel(startObjectClassName, startId);
+            ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses.GetDataModelResult getDataModelResult = CurrentConfiguration?.Client?.GetDataModel(startObjectClassName, startId);
 
             List<CrmGatewayImportDataItem> insertedDataItems = getDataModelResult?.InsertedItems;
             insertedDataItems?

@@ -27,7 +27,6 @@ using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterCl
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CRMGateway;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
@@ -36,11 +35,13 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using LeegooContext = ZENSANIA.LeegooBuilder.Server.Entities.LeegooContext;
 using StringBuilder = System.Text.StringBuilder;
-using CrmGatewayConfigColumn = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CRMGateway.CrmGatewayConfigColumn;
-using CrmGatewayConfigTable = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CRMGateway.CrmGatewayConfigTable;
-using ExternalItem = ZENSANIA.LeegooBuilder.Common.DataTransfer.Import.EntityObject.ExternalItem;
+using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using CompanyItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.CompanyItem;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+using RegionProfile = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.RegionProfile;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 {
@@ -108,11 +109,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 				// tracker. The path suffixes cut specific back-references, such as a person's
 				// company or a company's parent, that would otherwise reopen a branch already
 				// shown elsewhere.
-				if (prop.PropertyType == typeof(Projects) ||
-					prop.PropertyType == typeof(Proposals) ||
+				if (prop.PropertyType == typeof(DataAccess.Core.Projects.Projects) ||
+					prop.PropertyType == typeof(DataAccess.Core.Proposals.Proposals) ||
 					prop.PropertyType == typeof(Companies) ||
 					prop.PropertyType == typeof(Persons) ||
-					prop.PropertyType == typeof(Elements) ||
+					prop.PropertyType == typeof(DataAccess.Core.Elements.Elements) ||
 					prop.PropertyType == typeof(byte[]) ||
 					!prop.CanWrite ||
 					prop.PropertyType == typeof(object) ||					
@@ -124,7 +125,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 					prop.PropertyType == typeof(SystemViewSchema) ||
 					prop.PropertyType == typeof(RegionProfile) ||
 					prop.PropertyType == typeof(LBUsergroupAssignments) ||
-					prop.PropertyType == typeof(UserSettings) ||
+					prop.PropertyType == typeof(DataAccess.Core.System.UserSettings) ||
 					prop.PropertyType == typeof(SystemViewSchema) ||
 					prop.PropertyType == typeof(ProjectDocuments) ||
 					prop.PropertyType == typeof(ProposalDocuments) ||

@@ -7,6 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
     using BusinessLayer.Automapper.ServiceWithIdentityCheck;
     using BusinessLayer.Helper;
     using BusinessLayer.Hooks;
+    using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
@@ -46,6 +47,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
     using ValueConverterBase = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway.ValueConverter.ValueConverterBase;
     using TableLookupOneToOneValueConverter = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway.ValueConverter.TableLookupOneToOneValueConverter;
     using Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses;
+    using UserTableInfo = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.TravelMode.UserTableInfo;
     /// <inheritdoc />
     [IsScriptRelevant]
     public partial class CrmGatewayService : ServiceBase, ICrmGatewayService

@@ -1,7 +1,7 @@
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Currency
 {
-    using CommonTypes.Interfaces;
-    using CommonTypes.Parameterclasses;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+    using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
     using DataAccess.Core;
     using System;
     using System.Collections.Generic;

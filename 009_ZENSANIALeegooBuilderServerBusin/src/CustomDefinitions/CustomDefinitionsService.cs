@@ -17,6 +17,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
 
+using EventTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomDefinitions;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.Common.Service;
+// using ZENSANIA.DataTransfer.DTO.Common.Service;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.Entities;

@@ -15,6 +15,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ProgramId = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ProgramId;
 using ToolType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ToolType;
+using ToolCommandType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ToolCommandType;
 
 // ReSharper Disable All
 

@@ -2,7 +2,7 @@ using Autofac;
 
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.Security.AccessControl;
+// using ZENSANIA.LeegooBuilder.Common.Security.AccessControl;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;

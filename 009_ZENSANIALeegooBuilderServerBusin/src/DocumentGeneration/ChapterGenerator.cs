@@ -108,7 +108,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             DocumentConfigurationDictionariesList documentConfigurationDictionariesList,
             ref TimeSpan textControlTimeSpan,
             string printFormat,
-            ConfigurationItem previewConfigItem,
+            ConfigurationItem previewConfigItem = null,
             ZENSANIA.LeegooBuilder.Common.Security.Definitions.LbWebIdentity webIdentity = null,
             DocumentGeneratorTaskControlData documentGeneratorTaskControlData = null)
         {

@@ -971,7 +971,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 		{
 			if (textRepetitionAreaItem.ExecuteIfShowIncoTerms.HasValue && textRepetitionAreaItem.ExecuteIfShowIncoTerms.GetValueOrDefault() == 1)
 			{
-				if (SubstituteProposal.GetProposalField("ShowIncoterms", erap.proposal, erap.sysCodes).ToString() != "1")
+				if (SubstituteProposal.GetProposalField("ShowIncoterms", erap.proposal, erap.sysCodes, null).ToString() != "1")
 				{
 					bWdhStart = false;
 					DocumentShowMessages.DocGenMessageAll(_client, "DoNotStartRepetitionArea: ShowIncoterms (Repetition area:" + erap.WhbName + ")");
@@ -983,7 +983,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 			}
 			if (textRepetitionAreaItem.ExecuteIfShowTax.HasValue && textRepetitionAreaItem.ExecuteIfShowTax.GetValueOrDefault() == 1)
 			{
-				if (SubstituteProposal.GetProposalField("ShowTax", erap.proposal, erap.sysCodes).ToString() != "1")
+				if (SubstituteProposal.GetProposalField("ShowTax", erap.proposal, erap.sysCodes, null).ToString() != "1")
 				{
 					bWdhStart = false;
 					DocumentShowMessages.DocGenMessageAll(_client, "DoNotStartRepetitionArea: ShowTax (Repetition area:" + erap.WhbName + ")");
@@ -995,7 +995,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 			}
 			if (textRepetitionAreaItem.ExecuteIfShowDiscount.HasValue && textRepetitionAreaItem.ExecuteIfShowDiscount.GetValueOrDefault() == 1)
 			{
-				if (SubstituteProposal.GetProposalField("ShowDiscount", erap.proposal, erap.sysCodes).ToString() != "1")
+				if (SubstituteProposal.GetProposalField("ShowDiscount", erap.proposal, erap.sysCodes, null).ToString() != "1")
 				{
 					bWdhStart = false;
 					DocumentShowMessages.DocGenMessageAll(_client, "DoNotStartRepetitionArea: ShowDiscount (Repetition area:" + erap.WhbName + ")");

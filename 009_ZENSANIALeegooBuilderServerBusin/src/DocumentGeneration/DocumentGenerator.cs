@@ -2,7 +2,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.MarkerLanguages.Commands;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;

@@ -76,7 +76,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         {
             // A cancellation requested before any task has started stops the work here, so no area
             // runs at all.
-            documentGeneratorTaskControlData?.CancellationToken.ThrowIfCancellationRequested();
+            documentGeneratorTaskControlData?.CancellationToken?.ThrowIfCancellationRequested();
             DocumentShowMessages.DocGenMessageCallingMethods(client, "SolveAllRepetitionAreasInThisTemplate Begin: ");
             var repetitionWbAll = new List<string>(); //hier speichern wir alle whb namen
             var repetitionAreasTaskList = new List<Task>();
@@ -106,7 +106,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         //Parallele Berechnung der einzelnen RepetitionArea Files
                         Task runRepetitionArea = new Task(obj =>
                         {
-                            documentGeneratorTaskControlData?.CancellationToken.ThrowIfCancellationRequested();
+                            documentGeneratorTaskControlData?.CancellationToken?.ThrowIfCancellationRequested();
                             var parameter = obj as ExcecuteRepetitionAreaParameterClass;
                             if (parameter == null)
                                 return;

@@ -132,8 +132,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             }
             if (field.Contains(":TEXTPRESERVE["))
             {
-                TimeSpan spp;
-                return _documentSubstitutePreserveLongTextTemplateField.GetTextPreserve(client, null, field.Trim(), wdh, firstLanguage, secondLanguage, sysCodes, out spp);
+                TimeSpan spp = TimeSpan.Zero;
+                return _documentSubstitutePreserveLongTextTemplateField.GetTextPreserve(client, null, field.Trim(), wdh, firstLanguage, secondLanguage, sysCodes, ref spp);
             }
             if (field.Contains(":LONGTEXTPRESERVE2["))
             {
@@ -141,8 +141,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             }
             if (field.Contains(":TEXTPRESERVE2["))
             {
-                TimeSpan spp;
-                return _documentSubstitutePreserveLongTextTemplateField.GetTextPreserve(client, null, field.Trim(), wdh, secondLanguage, secondLanguage, sysCodes, out spp);
+                TimeSpan spp = TimeSpan.Zero;
+                return _documentSubstitutePreserveLongTextTemplateField.GetTextPreserve(client, null, field.Trim(), wdh, secondLanguage, secondLanguage, sysCodes, ref spp);
             }
             // Checked after the preserve fields and after the fixed names in the switch, so a
             // field matching several patterns takes the first branch that matches.

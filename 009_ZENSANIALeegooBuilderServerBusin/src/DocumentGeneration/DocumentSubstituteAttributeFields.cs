@@ -615,7 +615,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     // Convert.ToInt32 throws if ResultValue is not an integer code.
                     var value = SubstituteFromSysCodes.SubstituteCodeFromSysCodes(Convert.ToInt32(globalAttributeOutParameter.ResultValue),
                         sysCodes,
-                        "MENGENEINHEIT");
+                        "MENGENEINHEIT", true);
                     s = value;
                     return true;
                 }
@@ -629,7 +629,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     dataType = globalAttributeOutParameter.DataType;
                     var value = SubstituteFromSysCodes.SubstituteCodeFromSysCodes(Convert.ToInt32(globalAttributeOutParameter.ResultValue),
                         sysCodes,
-                        "MENGENEINHEIT2");
+                        "MENGENEINHEIT2", true);
                     s = value;
                     return true;
                 }

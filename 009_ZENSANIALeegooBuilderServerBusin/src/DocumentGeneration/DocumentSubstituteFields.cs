@@ -78,7 +78,7 @@ public class DocumentSubstituteFields
             }
 
             if (DocumentHelperClass.ContainsUnicodeCharacter(value))
-                value = DocumentHelperClass.UniCodeToPlain(value);
+                value = DocumentHelperClass.UniCodeToPlain(value, false);
             result.Append(value);
         }
         return result.ToString();

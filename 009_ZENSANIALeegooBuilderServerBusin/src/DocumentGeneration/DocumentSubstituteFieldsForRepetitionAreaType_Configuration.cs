@@ -31,6 +31,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
 using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
+using ConfigurationItemHelper = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration.ConfigurationItemHelper;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration

@@ -19,7 +19,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using TXTextControl;
-using ILog = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ILog;
 using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
@@ -531,7 +530,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 							{
 								int paramsLength = 0;
 								var paramDelimiterPositions = new Dictionary<string, int>();
-								textToCopy = documentSubstituteFieldsForRepetitionAreaTypeConfiguration.SubstituteConfigurationFields(client, ":" + content, proposal, configTreeItem, tx, null, null, headerFooter, formatString, pricePostFix, firstLanguage, secondLanguage, sysCodes, cultureProfile, ref paramsLength, ref paramDelimiterPositions, ref textControlTimeSpan);
+								textToCopy = documentSubstituteFieldsForRepetitionAreaTypeConfiguration.SubstituteConfigurationFields(client, ":" + content, proposal, configTreeItem, tx, null, null, headerFooter, formatString, pricePostFix, firstLanguage, secondLanguage, sysCodes, cultureProfile, ref paramsLength, ref paramDelimiterPositions, ref textControlTimeSpan, false);
 							}
 							// Date and time fields write the field text directly when the general
 							// substitution returns a value. textToCopy is left as it is.

@@ -21,7 +21,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using TXTextControl;
 using TXTextControl.DocumentServer;
 using TXTextControl.DocumentServer.TextProcessingRules;
-using EnumOperator = ZENSANIA.LeegooBuilder.Common.CommonTypes.EnumOperator;
 using TrackedChange = TXTextControl.TrackedChange;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;

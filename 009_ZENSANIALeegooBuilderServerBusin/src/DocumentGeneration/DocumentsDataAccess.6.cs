@@ -16,7 +16,6 @@ using ZENSANIA.SerializeHelper;
 using Elskom.Generic.Libs;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using FrameBase = TXTextControl.FrameBase;
-using SerializationInfo = ZENSANIA.DataTransfer.SerializationInfo;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

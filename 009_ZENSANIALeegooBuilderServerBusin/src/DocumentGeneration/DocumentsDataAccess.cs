@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// breaks. Only the time spent in the text control is added to textControlTimeSpan.
         /// </summary>
         public void LoadLongTextAndDeleteLastCF(ServerTextControl tx, byte[] binaryText, string sourceObject, string cultureProfile, HeaderFooter headerFooter,
-            ref TimeSpan textControlTimeSpan, ConfigurationItem configItem, ElementDocumentItem elementDocumentItem, ComponentDocument componentDocument)
+            ref TimeSpan textControlTimeSpan, ConfigurationItem configItem = null, ElementDocumentItem elementDocumentItem = null, ComponentDocument componentDocument = null)
         {
             // A null text returns at once, with no messages and textControlTimeSpan unchanged.
             if (binaryText == null)

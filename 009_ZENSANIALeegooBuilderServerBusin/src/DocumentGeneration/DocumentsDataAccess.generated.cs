@@ -13,7 +13,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Context;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -170,7 +169,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// <param name="language">Language</param>
         public IEnumerable<DocumentSetTreeListHelperClass> GetAllDgTemplateHeaders(string language)
         {
-            var templateSetHeaders = _identityService.Repository<ITemplateSetHeadersRepository>().LoadRough(language);
+            var templateSetHeaders = _identityService.Repository<ITemplateSetHeadersRepository>().LoadRough(language, true);
 
             var templateSetData = LoadTemplateSetData(templateSetHeaders, language);
 
@@ -331,9 +330,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // The component documents are reloaded only when the stored count is larger than the
             // cached list. When the cached list is null, the comparison is false and the documents
             // are not loaded.
-            var componentDocumentCount = GetComponentDocumentsCount(configurationItem);
+            var componentDocumentCount = GetComponentDocumentsCount(configurationItem, textLanguage);
             if (componentDocumentCount > configurationItem.ComponentDocuments?.Count)
-                configurationItem.ComponentDocuments = GetComponentDocuments(configurationItem);
+                configurationItem.ComponentDocuments = GetComponentDocuments(configurationItem, textLanguage);
 
             if (configurationItem.ComponentDocuments != null)
             {
@@ -547,7 +546,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// <param name="textControlTimeSpan">Heap Timespan for TextControl</param>
         public bool LoadFormatedTextPreserve(ServerTextControl tx, Guid stammBaseId, int textElementType, string cultureProfile, string textLanguage, HeaderFooter headerFooter, ref TimeSpan textControlTimeSpan)
         {
-            var element = _identityService.Repository<IElementsRepository>().LoadByInternalElementID(stammBaseId);
+            var element = _identityService.Repository<IElementsRepository>().LoadByInternalElementID(stammBaseId, null);
 
             if (element == null)
                 return false;

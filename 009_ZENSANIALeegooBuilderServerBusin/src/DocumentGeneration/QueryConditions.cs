@@ -994,7 +994,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     if (configTreeItem.Value != null && queryField[0] == "ConfigurationItem" && string.IsNullOrEmpty(operand) && string.IsNullOrEmpty(argument2))
                     {
                         var result = SubstituteConfigurationItem.GetConfigurationItemField(queryField[1], configTreeItem.Value, sysCodes,
-                                   LoadConfigurationItemCustomDefinitionValues, ref resultType, sysCodesSubstituteMode) ?? string.Empty;
+                                   LoadConfigurationItemCustomDefinitionValues, out resultType, sysCodesSubstituteMode, true) ?? string.Empty;
                         returnValue = result.ToString()?.ToUpper() != "FALSE" && result.ToString() != string.Empty;
                     }
                     else
@@ -1074,7 +1074,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     if (configTreeItem.Value?.Element != null && queryField[0] == "ConfigurationItem" && queryField[1] == "Element")
                     {
                         returnValue = DocumentSubstituteHelperClass.CheckConditions(
-                            SubstituteElement.GetElementField(queryField[2], configTreeItem.Value.Element, SysCodesFirstLanguage, LoadElementCustomDefinitionValues, out resultType, sysCodesSubstituteMode)?.ToString(), argument1, argument1,
+                            SubstituteElement.GetElementField(queryField[2], configTreeItem.Value.Element, SysCodesFirstLanguage, LoadElementCustomDefinitionValues, out resultType, sysCodesSubstituteMode, true)?.ToString(), argument1, argument1,
                             operand, argument2);
                     }
 
@@ -1082,7 +1082,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     {
                         returnValue = DocumentSubstituteHelperClass.CheckConditions(
                             SubstituteConfigurationItem.GetConfigurationItemField(queryField[2], configTreeItem.Value.DifferingQuantityItem, sysCodes,
-                                LoadConfigurationItemCustomDefinitionValues, ref resultType, sysCodesSubstituteMode)?.ToString(), argument1, argument1,
+                                LoadConfigurationItemCustomDefinitionValues, out resultType, sysCodesSubstituteMode, true)?.ToString(), argument1, argument1,
                             operand, argument2);
                     }
 
@@ -1579,7 +1579,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 if (textRepetitionAreaItem.Type == 2)
                     feldwert = _documentSubstituteFieldsForRepetitionAreaTypeConfiguration.SubstituteConfigurationFields(client, feld, proposal, configTreeItem, tx, textRepetitionAreaItem, templateSetItem, headerFooter, formatString,
         pricePostFix, firstLanguage, secondLanguage, sysCodes, cultureProfile,
-        ref newPageCounter, ref newPageCounterWithCallSign, ref textControlTimeSpan);
+        ref newPageCounter, ref newPageCounterWithCallSign, ref textControlTimeSpan, true);
                 else if (textRepetitionAreaItem.Type == 3)
                     feldwert = _documentSubStituteFieldsForRepetitionAreaTypeTableOfContent.SubstituteTableOfContentFields(client, feld, tx, textRepetitionAreaItem, templateSetItem,
                         currentTemplateSetDocument, formatString, firstLanguage, secondLanguage, sysCodes);

@@ -23,7 +23,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.Entities.SupportData.GeneratorData;
 using Microsoft.EntityFrameworkCore;
 using NLog;
 

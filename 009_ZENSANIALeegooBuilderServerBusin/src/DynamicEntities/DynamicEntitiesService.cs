@@ -33,8 +33,8 @@ using System.Reflection;
 using System.Text;
 using static Microsoft.EntityFrameworkCore.RelationalDatabaseFacadeExtensions;
 using static System.ArgumentOutOfRangeException;
-using ADHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ADHelper;
 using FileHelper = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper.FileHelper;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 {
@@ -160,10 +160,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
                     AddLog(DynamicEntitiesLogEvent.Initialization, "DynamicEntities successfully initialized");
 
                     var recordTelemetryParameters = new RecordTelemetryParameters(
-                        telemetryContext: TelemetryContext.BackEnd,
-                        name: "DynamicEntitiesInitialization",
-                        result: wasCompiled ? "compiled new assembly" : "reused existing assembly",
-                        durationMs: (int)(DateTime.UtcNow - initializeStartTime).TotalMilliseconds);
+                        context: TelemetryContext.BackEnd,
+                        shortName: "DynamicEntitiesInitialization",
+                        description: wasCompiled ? "compiled new assembly" : "reused existing assembly",
+                        duration: (int)(DateTime.UtcNow - initializeStartTime).TotalMilliseconds);
 
                     SynchronousAsyncRunner.Run(async () => await TelemetryService.RecordTelemetryAsync(recordTelemetryParameters));
                 }
@@ -529,7 +529,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
             ScriptingImportsHelper.AddMsCoreLib(usings);
 
             var pathToEnvironmentAssemblies = SpecialFolderHelper.EnvironmentLocalAssemblyCache;
-            CompilerMessagesBase result = ScriptEngine.ScriptingService.QuickCompile(source, string.Empty, pathToEnvironmentAssemblies, outputAssemblyName, out assembly, true, out var compiledAssembly, out var compiledPdb, usings: usings);
+            CompilerMessagesBase result = ScriptEngine.ScriptingService.QuickCompile(source, string.Empty, pathToEnvironmentAssemblies, outputAssemblyName, out assembly, true, out var compiledAssembly, out var compiledPdb, additionalImports: usings);
 
             // The dll and pdb are written to disk only when compiling produced no errors, so a
             // failed build leaves no file under its hash name.

@@ -844,7 +844,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
                 case ".TIF": imageContainer.ImageFileType = ImageFileType.Tiff; break;
                 case ".WMF":
                 case ".EMF": imageContainer.ImageFileType = ImageFileType.Metafile; break;
-                case ".SVG": imageContainer.ImageFileType = ImageFileType.SVG; break;
+                case ".SVG": imageContainer.ImageFileType = ImageFileType.Svg; break;
                 default: return null;
             }
 

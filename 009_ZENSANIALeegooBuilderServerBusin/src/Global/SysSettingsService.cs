@@ -124,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
                     byte[] fileDataTemp = null;
                     // The compress == 0 check skips rows that became compressed after the ID list
                     // was built, so data is never compressed twice.
-                    if (compress == 0 && CoreCompressionUtils.LZ4Pickler_Compress(compress, fileData, ref fileDataTemp))
+                    if (compress == 0 && CoreCompressionUtils.LZ4Pickler_Compress(compress, fileData, out fileDataTemp))
                     {
                         // A failed compression call writes nothing, and the row stays
                         // uncompressed.
@@ -184,7 +184,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
                     byte[] fileDataTemp = null;
                     // Only rows flagged 1 are decompressed, so calling this twice for the same ID
                     // leaves the data unchanged.
-                    if (compress == 1 && CoreCompressionUtils.LZ4Pickler_Decompress(compress, fileData, ref fileDataTemp))
+                    if (compress == 1 && CoreCompressionUtils.LZ4Pickler_Decompress(compress, fileData, out fileDataTemp))
                     {
                         SaveFileDataFromCompressing(guid, table, fileDataTemp, false);
                     }
@@ -212,7 +212,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
         {
             return IdentityService.Repository<ISysSettingsRepository>().GetAllEmailNotifications().Select(x => new SystemEmailNotification()
             {
-                NotificationEvent = x.NotificationEvent,
+                NotificationEvent = (ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts.NotificationEvent)x.NotificationEvent,
                 Active = x.Active
             }).ToList();
         }
@@ -361,7 +361,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
         {
             var systemNotifications = notifications.Select(contractNotification => new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemEmailNotification()
             {
-                NotificationEvent = contractNotification.NotificationEvent,
+                NotificationEvent = (ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreNotificationEvent)contractNotification.NotificationEvent,
                 Active = contractNotification.Active
             }).ToList();
             return IdentityService.Repository<ISysSettingsRepository>().SaveNotificationSettings(systemNotifications);

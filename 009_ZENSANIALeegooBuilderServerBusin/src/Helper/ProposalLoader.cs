@@ -451,7 +451,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper
             // Local attributes are looked up by ComponentID. Items without an entry keep their
             // current LocalAttributes.
             LocalAttributesDictionary localAttributes = proposalService.LoadAllLocalAttributes(proposal.InternalProposalID);
-            AttributeDefinitions attributeDefinitions = DataRepository.Repository<IAttributeDefinitionsRepository>(identityService.ToCoreStartupInfo()).LoadAllAttributeDefinitions(true);
+            DataAccess.Core.AttributeDefinitions.AttributeDefinitions attributeDefinitions = DataRepository.Repository<IAttributeDefinitionsRepository>(identityService.ToCoreStartupInfo()).LoadAllAttributeDefinitions(true);
             foreach (ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem item in proposal.Configuration.InDepth)
             {
                 if (localAttributes.TryGetValue(

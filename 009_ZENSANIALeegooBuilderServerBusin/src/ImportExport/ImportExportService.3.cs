@@ -10,7 +10,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper;

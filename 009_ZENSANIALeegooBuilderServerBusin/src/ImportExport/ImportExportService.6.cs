@@ -13,6 +13,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.Entities;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using EntityHelpers;
 using ZENSANIA.DataTransfer.DTO;
 using ZENSANIA.DataTransfer.DTO.Common;

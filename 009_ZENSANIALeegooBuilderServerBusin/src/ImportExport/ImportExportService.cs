@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using AutoMapper;
 using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.Extensions;
 using ZENSANIA.FileManagementHelper.Helper;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;

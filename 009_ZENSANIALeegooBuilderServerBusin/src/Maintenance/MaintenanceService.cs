@@ -1,19 +1,19 @@
 using Autofac;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helper.Skins;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helper.Skins;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.MaintenanceServiceClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.NLog;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.Classes;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.NLog;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.Classes;
 using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DataAccessClasses.Query;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DataAccessClasses.Query;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.CommonTypes.Entities;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.CommonTypes.Entities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 // ReSharper disable once RedundantUsingDirective

@@ -44,7 +44,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
         /// <param name="parameter">Project list args</param>
         /// <param name="parentProjectIds">Parent project ids already collected while walking up the hierarchy</param>
         /// <returns>The list of materialized projects.</returns>
-        public async Task<Result<ApplyQueryResult<List<Project>>>> GetProjectListHierarchyAsync(
+        public async Task<Result<ApplyQueryResult<List<Project>>>> GetProjectListAsync(
             GetProjectListArgs parameter, List<Guid> parentProjectIds)
         {
             try

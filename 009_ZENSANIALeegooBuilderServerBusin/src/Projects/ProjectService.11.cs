@@ -14,7 +14,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.System;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;

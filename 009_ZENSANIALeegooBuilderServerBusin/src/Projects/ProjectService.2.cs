@@ -31,6 +31,9 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using LoadProjectUserRightEnums = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LoadProjectUserRightEnums;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 {

@@ -16,7 +16,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Settings;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
@@ -26,7 +25,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using PrismCompatibility;
-using DebugStopWatch = ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers.DebugStopWatch;
+using DebugStopWatch = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DebugStopWatch;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 {
@@ -132,7 +131,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
         /// the project is not found or not visible to the user, and otherwise the first row only.
         /// </summary>
         public ProjectInfo GetSelectedProjectGridPropertyAndValueList(CustomDefinitionInfos customDefinitionInfos,
-                                                                     SystemViews systemViewColumnTemplateItemList,
+                                                                     DataAccess.Core.System.SystemViews systemViewColumnTemplateItemList,
                                                                      Dictionary<string, SystemViewColumnTemplateItem> dictionarySystemProjectViewColumnTemplates,
                                                                      SysCodes sysCodes, Guid selectedInternalProjectID,
                                                                      string loginCultureInfoName)
@@ -363,7 +362,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             return projectInfos;
         }
 
-        public Projects GetProjects(bool includeCustomDefinitionValues = false, bool includeCompanies = false)
+        public DataAccess.Core.Projects.Projects GetProjects(bool includeCustomDefinitionValues = false, bool includeCompanies = false)
         {
             using (new DebugStopWatch("GetProjects"))
             {
@@ -458,7 +457,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             return IdentityService.Repository<IProjectsRepository>().GetProjectsWithFilter(filter);
         }
 
-        public Projects GetProjects()
+        public DataAccess.Core.Projects.Projects GetProjects()
         {
             return IdentityService.Repository<IProjectsRepository>().LoadProjects();
         }

@@ -144,7 +144,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             // error they are not executed here.
             if (result == null)
                 // only if save command has got no error -> execute the collected sql statements after save project
-                _complementTableService.ExecuteCollectedSqlStatements();
+                _complementTableService.ExecuteCollectedSqlStatements(TypeOfCollectedStatements.Project);
 
             return result;
         }

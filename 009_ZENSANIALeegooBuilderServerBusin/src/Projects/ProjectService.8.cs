@@ -25,6 +25,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using Project = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Project;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 {

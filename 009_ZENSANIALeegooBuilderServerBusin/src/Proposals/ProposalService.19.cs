@@ -15,6 +15,8 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.AutoMapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.DbContexts;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Proposals.LegacyImages;
 using MapsterMapper;
 using Microsoft.EntityFrameworkCore;
 

@@ -260,7 +260,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             // The dynamic structure section is locked under the new proposal's key before anything
             // is written. Every path out of the try block unlocks it again, including the early
             // returns inside it, whose unlock runs in the catch only if an exception is thrown.
-            IdentityService.LockSection(LockSectionType.DynamicStructureCreation, newProposalGuid, userId.ToString(), IdentityService.LoginUserID ?? Guid.Empty, true);
+            DACService.LockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, userId.ToString(), IdentityService.LoginUserID ?? Guid.Empty, true);
 
             try
             {
@@ -474,11 +474,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 // the section lock, then rethrows. The proposal may already have been saved once,
                 // so the delete has to run before the exception leaves.
                 ForceDeleteProposal(newProposal!);
-                IdentityService.UnlockSection(LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
+                DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                 throw;
             }
 
-            IdentityService.UnlockSection(LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
+            DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
 
             // A failed second save returns null without an error term, and the proposal is neither
             // registered as current nor announced to scripts.

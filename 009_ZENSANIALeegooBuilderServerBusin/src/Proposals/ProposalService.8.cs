@@ -28,7 +28,6 @@ using Domain = ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses;
 using Extensions = ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers.Extensions;
 using RestrictionTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.RestrictionTypes;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Cache;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {

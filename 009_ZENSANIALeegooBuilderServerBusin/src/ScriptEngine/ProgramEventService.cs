@@ -1069,7 +1069,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// <param name="priceListTreeStructure"></param>
         /// <returns>The result object of the script engine service.</returns>
         public ScriptExecuteResult PriceListLoaded(Proposal proposal,
-            TreeStructureItem<ConfigurationItem> configurationItem, ConstructionKit constructionKit,
+            TreeStructureItem<ConfigurationItem> configurationItem, DataAccess.Core.Constructionkit.ConstructionKit constructionKit,
             TreeStructure<PriceListItemInfo> priceListTreeStructure)
         {
             var priceListLoadedArgs = new PriceListLoadedArgs()

@@ -20,7 +20,7 @@ internal static class ScriptDocumentationFileLoader
     /// Returns null when the file does not exist, an empty array for a missing readme, and the
     /// bytes otherwise.
     /// </summary>
-    public static byte[]? Load( string fileName, CustomScriptDto script, string checkoutRoot, ExternalDebug? externalDebug,
+    public static byte[]? Load( string fileName, CustomScriptDto script, string checkoutRoot, ExternalDebugSettings? externalDebug,
         IScriptDocumentationService documentationService )
     {
         // Rejects anything with a directory part, so "docs/a.md" or "../x" can never be combined
@@ -48,7 +48,7 @@ internal static class ScriptDocumentationFileLoader
         return LoadFromDatabase( script.ScriptsKpId, fileName, documentationService );
     }
 
-    private static string? FindCheckoutDocsDirectory( CustomScriptDto script, string checkoutRoot, ExternalDebug? externalDebug )
+    private static string? FindCheckoutDocsDirectory( CustomScriptDto script, string checkoutRoot, ExternalDebugSettings? externalDebug )
     {
         // External debug reads from a source tree laid out as src/<script type>/<script name>,
         // with the name passed through EnsureValidScriptName.

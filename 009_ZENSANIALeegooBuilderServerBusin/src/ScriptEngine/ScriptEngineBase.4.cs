@@ -21,7 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// no-operation body text as metadata. ScriptContextMustBeDisposedManually is false on
         /// every hook here. The no-operation body for this hook sets the return args to null.
         /// </summary>
-        [ProgramEvent(returnedFromTravelMode)]
+        [ProgramEvent(ProgramEventTypes.ReturnedFromTravelMode)]
         [ProgramEventCategory(ProgramEventCategory.Ablaufsteuerung)]
         [ProgramEventFunctionDescription("Wird gefeuert, nachdem aus dem TravelMode zurückgekehrt wurde")]
         [ProgramEventInputparameterDescriptions(@"returnedFromTavelModeArgs: Parameterklasse")]
@@ -40,7 +40,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// null. It builds CreateNewConfiguratorReturnArgs(true), so an override that simply wants
         /// the default should pass the same constructor argument rather than leave the result null.
         /// </summary>
-        [ProgramEvent(createNewConfigurator)]
+        [ProgramEvent(ProgramEventTypes.CreateNewConfigurator)]
         [ProgramEventCategory(ProgramEventCategory.Fensterbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert, bevor ein neuer Konfigurator erstellt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -58,7 +58,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires before a product group is created. Like the other creation hooks, its
         /// no-operation body builds its return args with true instead of returning null.
         /// </summary>
-        [ProgramEvent(createNewProductGroup)]
+        [ProgramEvent(ProgramEventTypes.CreateNewProductGroup)]
         [ProgramEventCategory(ProgramEventCategory.Produktgruppenbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert, bevor eine neue Produktgruppe erstellt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -75,7 +75,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// CreateNewElementReturnArgs(true), and an override that wants the default behaviour
         /// should return the same value.
         /// </summary>
-        [ProgramEvent(createNewElement)]
+        [ProgramEvent(ProgramEventTypes.CreateNewElement)]
         [ProgramEventCategory(ProgramEventCategory.Bausteinbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert, bevor ein neuer Baustein erstellt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -91,7 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires before an element class is created. It has the same no-operation shape
         /// as the other creation hooks: a new return args object built with true.
         /// </summary>
-        [ProgramEvent(createNewElementClass)]
+        [ProgramEvent(ProgramEventTypes.CreateNewElementClass)]
         [ProgramEventCategory(ProgramEventCategory.Bausteinklassenbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert, bevor eine neue Bausteinklasse erstellt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -107,7 +107,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires before a product construction kit is created. Its no-operation body
         /// builds CreateNewProductConstructionKitReturnArgs(true).
         /// </summary>
-        [ProgramEvent(createNewProductConstructionKit)]
+        [ProgramEvent(ProgramEventTypes.CreateNewProductConstructionKit)]
         [ProgramEventCategory(ProgramEventCategory.Produktbaukastenbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert, bevor ein neuer Produktbaukasten erstellt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -123,7 +123,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires when a new row is added to an element's calculation data. In contrast to
         /// the creation hooks, its no-operation body returns null rather than a constructed object.
         /// </summary>
-        [ProgramEvent(initializeNewElementCalculationData)]
+        [ProgramEvent(ProgramEventTypes.InitializeNewElementCalculationData)]
         [ProgramEventCategory(ProgramEventCategory.Bausteinbearbeitung)]
         [ProgramEventFunctionDescription("Wird gefeuert wenn ein neuer Satz zu den Kalkulationsdaten eines Bausteins hinzugefügt wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -143,7 +143,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// and Q. An override that should only adjust one of the two has to pass the other through
         /// in the same way.
         /// </summary>
-        [ProgramEvent(crmDataImporting)]
+        [ProgramEvent(ProgramEventTypes.CrmDataImporting)]
         [ProgramEventCategory(ProgramEventCategory.CrmDatenimportExport)]
         [ProgramEventFunctionDescription("Wird gefeuert bevor Daten aus dem CRM-System importiert werden")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -158,7 +158,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// <summary>
         /// This hook fires after CRM data has been imported. Its no-operation body returns null.
         /// </summary>
-        [ProgramEvent(crmDataImported)]
+        [ProgramEvent(ProgramEventTypes.CrmDataImported)]
         [ProgramEventCategory(ProgramEventCategory.CrmDatenimportExport)]
         [ProgramEventFunctionDescription("Wird gefeuert nachdem Daten aus dem CRM-System importiert wurden")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -174,7 +174,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires before data is exported to the CRM system. Its no-operation body returns
         /// null.
         /// </summary>
-        [ProgramEvent(crmDataExporting)]
+        [ProgramEvent(ProgramEventTypes.CrmDataExporting)]
         [ProgramEventCategory(ProgramEventCategory.CrmDatenimportExport)]
         [ProgramEventFunctionDescription("Wird gefeuert bevor Daten an das CRM-System exportiert werden")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -190,7 +190,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires after data has been exported to the CRM system. Its no-operation body
         /// returns null.
         /// </summary>
-        [ProgramEvent(crmDataExported)]
+        [ProgramEvent(ProgramEventTypes.CrmDataExported)]
         [ProgramEventCategory(ProgramEventCategory.CrmDatenimportExport)]
         [ProgramEventFunctionDescription("Wird gefeuert nachdem Daten an das CRM-System exportiert wurden")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -206,7 +206,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires after manual edits have been made in the calculation data editor. Its
         /// no-operation body returns null.
         /// </summary>
-        [ProgramEvent(calculationDataChanged)]
+        [ProgramEvent(ProgramEventTypes.CalculationDataChanged)]
         [ProgramEventCategory(ProgramEventCategory.Datenstatusereigniss)]
         [ProgramEventFunctionDescription("Wird gefeuert nachdem manuelle Änderungen im Kalkulationsdateneditor durchgeführt wurden")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -222,7 +222,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires on export from the TranslationManager. Its no-operation body returns
         /// null.
         /// </summary>
-        [ProgramEvent(exportTranslationManager)]
+        [ProgramEvent(ProgramEventTypes.ExportTranslationManager)]
         [ProgramEventCategory(ProgramEventCategory.Übersetzungen)]
         [ProgramEventFunctionDescription("Wird gefeuert wenn aus dem TranslationManager exportiert wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -238,7 +238,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// This hook fires on import into the TranslationManager. Its no-operation body returns
         /// null.
         /// </summary>
-        [ProgramEvent(importTranslationManager)]
+        [ProgramEvent(ProgramEventTypes.ImportTranslationManager)]
         [ProgramEventCategory(ProgramEventCategory.Übersetzungen)]
         [ProgramEventFunctionDescription("Wird gefeuert wenn aus dem TranslationManager importiert wird")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]
@@ -255,7 +255,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// parameterless NavigatedFromReturnArgs rather than null, so an override that wants the
         /// default should also return a new instance.
         /// </summary>
-        [ProgramEvent(navigatedFrom)]
+        [ProgramEvent(ProgramEventTypes.NavigatedFrom)]
         [ProgramEventCategory(ProgramEventCategory.SonstigesAblaufsteuerungen)]
         [ProgramEventFunctionDescription("Wird gefeuert, wenn ein View verlassen werden soll.")]
         [ProgramEventInputparameterDescriptions(@"inputParameters: Parameterklasse")]

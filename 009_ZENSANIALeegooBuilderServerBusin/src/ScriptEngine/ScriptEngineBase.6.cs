@@ -9,12 +9,12 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Data;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Data;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Translation;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
@@ -28,25 +28,25 @@ using ScriptingToolsAndUtilities;
 using Debug = System.Diagnostics.Debug;
 using Exception = System.Exception;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Security;
 using Autofac;
 using Autofac.Core;
-using HashHelper = ZENSANIA.LeegooBuilder.Common.Security.HashHelper;
+// using HashHelper = ZENSANIA.LeegooBuilder.Common.Security.HashHelper;
 
 #region Advanced Aliases
 
-using CalculatorFunctionExecutionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorFunctionExecutionResult;
-using CalculatorFunctionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorFunctionResult;
-using CalculatorInputParameterType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterType;
-using CalculatorInputParameterTypeCollection = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterTypeCollection;
-using CalculatorInputParameterValueSetStatus = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterValueSetStatus;
-using PermissionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.PermissionResult;
-using PriceCalculationResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.PriceCalculationResult;
-using ProgramFunctionalityWithInformationPermissionKey = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions.ProgramFunctionalityWithInformationPermissionKey;
-using SetValueWithMessageResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions.SetValueWithMessageResult; 
+// using CalculatorFunctionExecutionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorFunctionExecutionResult;
+// using CalculatorFunctionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorFunctionResult;
+// using CalculatorInputParameterType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterType;
+// using CalculatorInputParameterTypeCollection = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterTypeCollection;
+// using CalculatorInputParameterValueSetStatus = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.CalculatorInputParameterValueSetStatus;
+// using PermissionResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.PermissionResult;
+// using PriceCalculationResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.ConfiguratorLogic.PriceCalculationResult;
+// using ProgramFunctionalityWithInformationPermissionKey = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions.ProgramFunctionalityWithInformationPermissionKey;
+// using SetValueWithMessageResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Entities.SystemDatabase.Extensions.SetValueWithMessageResult; 
 
 #endregion
 

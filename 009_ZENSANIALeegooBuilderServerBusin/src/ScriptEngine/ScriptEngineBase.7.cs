@@ -12,7 +12,7 @@ using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 using ZENSANIA.DataTransfer.Interface;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Definitions;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Business.Services;
+// using ZENSANIA.LeegooBuilder.Business.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Common;
@@ -24,6 +24,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using static ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.Data.SqlClient;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExtensions;
@@ -116,8 +117,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
             Database =  new DirectDBAccess(commandTimeoutInSeconds);
             
-            UserVariables = ScriptContext.ScriptingService.GetUserVariables();
-            SysCodes = new SysCodesHelper(ScriptContext); 
+            UserVariables = (UserVariables)ScriptContext.ScriptingService.GetUserVariables();
+            SysCodes = new ScriptingExtensions.SysCodesHelper(ScriptContext); 
           
             MailSender = ScriptContext.ScriptingService.GetMailSender();
             CustomCryptor = ScriptContext.ScriptingService.GetCustomCryptor();
@@ -454,7 +455,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         {
             // GUIDs come from the data repository instead of Guid.NewGuid, so they follow whatever
             // scheme that repository uses.
-            var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.DataRepository.Repository<ICoreUtilsRepository>();
+            var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Repository<ICoreUtilsRepository>();
             var guid = coreUtilsRepository.GetNewGuid();
             return guid;
         }
@@ -464,7 +465,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// </summary>
         public IList<Guid> GetNewGuids(int number)
         {
-            var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.DataRepository.Repository<ICoreUtilsRepository>();
+            var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Repository<ICoreUtilsRepository>();
             var guid = coreUtilsRepository.GetNewGuids(number);
             return guid;
         }

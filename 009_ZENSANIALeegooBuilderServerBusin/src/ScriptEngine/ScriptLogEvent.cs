@@ -29,6 +29,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         SaveScriptWaitsForPreCompileScriptsDone = 15,
         PreCompileScriptDone = 16,
         UsedCachedScriptInSysScriptsCompilations = 17,
-        PreCompileScript = 18
+        PreCompileScript = 18,
+        ExecuteStart = StartExecutingScript
     }
 }

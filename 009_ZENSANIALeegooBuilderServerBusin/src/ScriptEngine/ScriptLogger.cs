@@ -36,7 +36,7 @@ public class ScriptLogger
     private List<string> Log { get; set; }
     private Dictionary<Guid, int> IterationRepository { get; set; }
 
-    public void Write(ScriptLogEvent logEvent, CustomScriptDto? script, params object[] arguments)
+    public void Write(ScriptLogEvent logEvent, CustomScriptDto? script = null, params object[] arguments)
     {
         if (TrackingEnabled)
         {

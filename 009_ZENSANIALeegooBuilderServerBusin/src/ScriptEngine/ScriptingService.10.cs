@@ -432,15 +432,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 					{
 						V = x,
 						KP = x.SYS_SCRIPTSKP
-					}).GroupBy(x => x.KP.SYS_SCRIPTSKP_ID).Select(x => x.OrderByDescending(y => y.V.VCREATEDATE).First().V).ToListAsync()).Select(x => MapSingleCustomScript(x, dbContext)).ToList();
+					}).GroupBy(x => x.KP.SYS_SCRIPTSKP_ID).Select(x => x.OrderByDescending(y => y.V.REC_DATE).First().V).ToListAsync()).Select(x => Map.LbMapper.Map<CustomScriptDto>(x)).ToList();
 
 					// On a forced rebuild the existing cache object is rebuilt in place, so anyone
 					// holding a reference to it sees the new data.
 					scriptCache ??= new ScriptCache();
 
-					scriptCache.Build(customScripts);
+					scriptCache.Clear(); scriptCache.AddRange(customScripts);
 
-					_cachingService.GlobalData.Store("ScriptCache", scriptCache, () => CachingHelper.GetDateTimeForDependency());
+					_cachingService.GlobalData.Store("ScriptCache", scriptCache);
 				}
 			}
 

@@ -316,7 +316,7 @@ public partial class ScriptingService : LeegooBuilder.Server.BusinessLayer.Autom
 						}
 					);
 
-					(Error handledError, var documentationExportFiles) = LoadCheckoutDocumentation(new(script.ScriptsKpId));
+					(Error handledError, var documentationExportFiles) = LoadCheckoutDocumentation([script.ScriptsKpId]);
 					if (handledError != null)
 					{
 						return handledError;

@@ -8,7 +8,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripting;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripting;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services;
@@ -34,7 +34,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Z.EntityFramework.Extensions;
-using WorkflowStepDescriptor = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripting.WorkflowStepDescriptor;
+// using WorkflowStepDescriptor = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Scripting.WorkflowStepDescriptor;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {
@@ -277,7 +277,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
             // Zip pairs each item with the check made from it in the same order, so every doc item
             // has exactly one check; the item object itself serves as the key.
-            var checksByItem = docItems.Zip(preChecks).ToDictionary(pair => pair.First, pair => pair.Second);
+            var checksByItem = docItems.Zip(preChecks).ToDictionary(pair => pair.Item1, pair => pair.Item2);
             // Orphans and files that failed the pre-check are left out of the folders, so a folder
             // error can only be attached to files that passed.
             var folders = MergeDocumentationFolders(

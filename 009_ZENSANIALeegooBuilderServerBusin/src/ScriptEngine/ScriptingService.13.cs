@@ -8,6 +8,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
+using ServiceWithIdentityCheck = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 
 // ReSharper disable once CheckNamespace
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
@@ -105,7 +107,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 		/// <summary>
 		/// Determines the host application used for debugging and its process name.
 		/// </summary>
-		private void ApplyHostApplicationPath(ScriptCheckoutInfos infos, string hostApplicationPath)
+		private void ApplyHostApplicationPath(ScriptCheckoutInfos infos, string hostApplicationPath = null)
 		{
 			var path = hostApplicationPath;
 			if (string.IsNullOrWhiteSpace(path))

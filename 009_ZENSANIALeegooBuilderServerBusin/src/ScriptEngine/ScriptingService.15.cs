@@ -57,12 +57,12 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                 // list, so their name fields stay unset.
                 if (creatorModifiers.TryGetValue(item.REC_USER ?? Guid.Empty, out string? value))
                 {
-                    item.REC_USER_NAME = value;
+                    item.CreatorUsername = value;
                 }
 
                 if (creatorModifiers.TryGetValue(item.CHG_USER ?? Guid.Empty, out string? value2))
                 {
-                    item.CHG_USER_NAME = value2;
+                    item.ModifierUsername = value2;
                 }
             });
 

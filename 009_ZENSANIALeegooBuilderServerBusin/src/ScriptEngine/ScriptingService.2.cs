@@ -14,12 +14,14 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Entities;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Entities;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using static ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.MailSender;
 using ZENSANIA.MailSender.Model;
@@ -257,7 +259,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
         private MailSender.MailSender MailSender
         {
-            get { return _mailSender ?? (_mailSender = new MailSender.MailSender(() => { return this.GetMailsenderServer(_usersService, IdentityService); })); }
+            get { return _mailSender ?? (_mailSender = new MailSender.MailSender(() => { return GetMailsenderServer(_usersService, IdentityService); })); }
         }
 
         /// <summary>
@@ -501,7 +503,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             }
 
             // The script null check inside the predicate means a null script matches no row.
-            var scriptData = entity.SYS_SCRIPTSKP.FirstOrDefault(item => script is not null && item.SYS_SCRIPTSKP_ID.Equals(script.ScriptsKpId));
+            var scriptData = entity.SYS_SCRIPTSKP.FirstOrDefault(item => script != null && item.SYS_SCRIPTSKP_ID.Equals(script.ScriptsKpId));
             if (scriptData is not null)
             {
                 entity.SYS_SCRIPTSKP.Remove(scriptData);

@@ -22,7 +22,7 @@ using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Crm;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Crm;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities;
 using ZENSANIA.SerializeHelper;
@@ -31,7 +31,7 @@ using ZENSANIA.SqlDataStructureHelper.Enums;
 using ZENSANIA.SqlServerAndDatabaseHelper;
 using Microsoft.EntityFrameworkCore;
 using NLog;
-using ScriptingToolsAndUtilities.Helpers;
+// using ScriptingToolsAndUtilities.Helpers;
 using ScriptingToolsAndUtilities.Models;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
 using ScriptingToolsAndUtilities.Models.ParameterClasses;
@@ -45,6 +45,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {
@@ -80,14 +81,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			{
 				// Try to find the script in db
 				var script = _dbFactory.Create().SYS_SCRIPTSVERSIONS
-					 .FirstOrDefault(item => item.ID == customScript.Id);
+					 .FirstOrDefault(item => item.SYS_SCRIPTSVERSIONS_ID == customScript.ScriptVersionId);
 
 				if (script != null)
 				{
 					// If the script is found in DB, it will be used in this process
-					usedDetails.Add(customScript.Id, new LocalAssemblyRepositoryEntry
+					usedDetails.Add(customScript.ScriptVersionId, new LocalAssemblyRepositoryEntry
 					{
-						ScriptId = customScript.Id,
+						ScriptId = customScript.ScriptVersionId,
 						SourceCode = customScript.SourceCode!,
 						Hash = CalculateSha1Hash(customScript.SourceCode),
 						UpdatedAt = DateTime.UtcNow
@@ -131,15 +132,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			{
 				// Try to find assembly in LAC
 				var lacResult = LacEntries.FirstOrDefault(entry => entry.ScriptId.Equals(customScript.ScriptVersionId)
-					 && entry.Hash.Equals(CalculateHashCode(customScript, out _)));
+					 && entry.HashCode == CalculateHashCode(customScript));
 
 				if (lacResult?.AssemblyBytes != null)
 				{
 					var assemblyFromLac = SelfAssemblyFactory.CreateFromAssemblyBytes(lacResult.AssemblyBytes);
 					customScript.ScopeName = assemblyFromLac.ManifestModule.ScopeName;
-					GetScriptCache().Update(
+					AddToCompiledScripts(
 						customScript,
-						new CompilationResult(assemblyFromLac, lacResult.Warnings)
+						new CompilationResult(assemblyFromLac, null)
 						{
 							Language = lacResult.Language,
 							Success = true,
@@ -154,7 +155,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				// Try to find assembly in database
 				var requestedHashCodes = new List<String>();
 				(usedCustomScriptVersions.Except(compiledCustomScriptVersions.Keys).Except(cachedInLac.Keys))
-					 .ForEach(customScript => requestedHashCodes.Add(CalculateHashCode(customScript, out _)));
+					 .ForEach(customScript => requestedHashCodes.Add(CalculateHashCode(customScript)));
 				if (requestedHashCodes.Count > 0)
 				{
 					var mustSaveEntities = false;
@@ -175,15 +176,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 								 // duplicates fall through to compilation.
 								 var customScript = usedCustomScriptVersions.FirstOrDefault(usedScript => !cachedInLac.ContainsKey(usedScript)
 									 && !cachedInDb.ContainsKey(usedScript)
-									 && CalculateHashCode(usedScript, out _) == item.HASH);
+									 && CalculateHashCode(usedScript) == item.HASH);
 
 								 if (customScript != null)
 								 {
 									 var assemblyFromDatabase = SelfAssemblyFactory.CreateFromBytes(item.ASSEMBLYDATA);
 									 customScript.ScopeName = assemblyFromDatabase.ManifestModule.ScopeName;
-									 GetScriptCache().Update(customScript, new CompilationResult(assemblyFromDatabase, null)
+									 AddToCompiledScripts(customScript, new CompilationResult(assemblyFromDatabase, null)
 									 {
-										 Language = CompilerLanguage.CSharp,
+										 Language = CompilerLanguage.CSharp.ToString(),
 										 Success = true
 									 });
 									 customScript.CanCompile = true;
@@ -212,10 +213,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				compileReturnParameters?.ForEach(compileReturnParameter =>
 				{
 					var scriptCache = GetScriptCache();
-					var MyScriptCacheObject = scriptCache.Add(compileReturnParameter.CompiledScript, compileReturnParameter.CompilationResult);
+					var customScript = missingCustomScriptVersions.First(script => script.ScriptVersionId == compileReturnParameter.ScriptVersionId);
+					AddToCompiledScripts(customScript, compileReturnParameter.CompilationResult);
 
 					// update used header infomrations
-					var customScript = MyScriptCacheObject.Script;
 					// The cached script object may be a different instance from the caller's DTOs.
 					// Every used entry with the same KpId and Version receives the compiled class
 					// names, scope name and checksum.
@@ -245,7 +246,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 					true
 				);
 
-				var operationResult = SynchronousAsyncRunner.Run(async () => await StatisticsService.RecordTelemetryDataAsync(recordTelemetryParameters));
+				var operationResult = SynchronousAsyncRunner.Run(async () => await TelemetryService.RecordTelemetryAsync(recordTelemetryParameters));
 			}
 
 			return result;

@@ -37,6 +37,9 @@ using PrismCompatibility;
 using System.Reflection;
 using System.Text;
 
+using ZENSANIA.BasicHelpers.Extensions;
+using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
+
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine;
 
 public partial class ScriptingService
@@ -46,7 +49,7 @@ public partial class ScriptingService
         using var dbContext = _dbFactory.Create();
 
         var categories = dbContext.SYS_SCRIPTSKP.AsNoTracking()
-            .Where(item => item.TYPE != (int)CustomScriptType.ProgramEvent)
+            .Where(item => item.TYPE != CustomScriptType.ProgramEvent)
             .Select(item => item.CATEGORY)
             .Distinct()
             .ToList();

@@ -15,9 +15,9 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentity
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using MessagePack;
-using DocumentState = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.DocumentState;
-using ScriptRunMode = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts.ScriptRunMode;
-using ScriptsLodaingException = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts.ScriptsLodaingException;
+// using DocumentState = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.DocumentState;
+// using ScriptRunMode = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts.ScriptRunMode;
+// using ScriptsLodaingException = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts.ScriptsLodaingException;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 {

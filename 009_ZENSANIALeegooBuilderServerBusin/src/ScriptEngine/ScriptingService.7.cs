@@ -18,7 +18,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Services;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
@@ -59,13 +59,13 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
         List<SYS_SCRIPTSVERSIONS> scriptsOfCategory = scripts
             .AsNoTracking()
-            .Where(item => item.SYS_SCRIPTSKP.TYPE == (int?)scriptType && (item.STATUS == CustomScriptStatus.Released || item.STATUS == CustomScriptStatus.InTest))
+            .Where(item => item.SYS_SCRIPTSKP.TYPE == scriptType && (item.STATUS == CustomScriptStatus.Released || item.STATUS == CustomScriptStatus.InTest))
             .OrderBy(item => item.STATUS)
             .ToList();
 
         scriptsOfCategory.ForEach(script =>
         {
-            CustomScriptDto dto = script.Map<CustomScriptDto>();
+            CustomScriptDto dto = Map.LbMapper.Map<CustomScriptDto>(script);
 
             // Looks up each user name one query at a time; a user id with no matching user gives a
             // null name.
@@ -105,7 +105,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
         foreach (SYS_SCRIPTSVERSIONS script in scriptsOfCategory)
         {
-            CustomScriptDto dto = script.Map<CustomScriptDto>();
+            CustomScriptDto dto = Map.LbMapper.Map<CustomScriptDto>(script);
 
             dto.CreatorName = entity.LBUser
                 .AsNoTracking()

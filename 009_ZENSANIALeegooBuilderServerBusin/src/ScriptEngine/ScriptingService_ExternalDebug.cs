@@ -53,7 +53,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             {
                 List<CustomScriptDto> allScripts = new List<CustomScriptDto>();
 
-                Enum.GetValues(typeof(CustomScriptType)).ToList<CustomScriptType>().Except(new List<CustomScriptType>() { CustomScriptType.MainScript, CustomScriptType.ScriptHelper }).ForEach(scriptType =>
+                Enum.GetValues(typeof(CustomScriptType)).Cast<CustomScriptType>().Distinct().ToList().Except(new List<CustomScriptType>() { CustomScriptType.MainScript, CustomScriptType.ScriptHelper }).ForEach(scriptType =>
                 {
                     var scripts = LoadScriptsByCategory(scriptType);
 
@@ -91,7 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 // Machine specific settings are written to the Leegoo.Local.props file imported by the project.
                 globalInfos.LocalPropsRelativePath = ExternalDebugLocalPropsRelativePath;
 
-                AddGeneratedCheckoutFiles(checkoutFiles, globalInfos, new[] { ($"src/{projectFileName}.csproj", ExternalDebugCsproj) }, generateCryptedStartParameters: false);
+                AddGeneratedCheckoutFiles(checkoutFiles, globalInfos, new[] { ($"src/{projectFileName}.csproj", ExternalDebugCsproj) });
                 AddLeegooLocalPropsFile(globalInfos, checkoutFiles, ExternalDebugLocalPropsRelativePath);
 
                 #endregion Generate Project

@@ -62,6 +62,8 @@ using LocalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.
 using PersonItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem;
 using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
 using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
+using Template = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Template;
+using TemplateSet = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.TemplateSet;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
 {

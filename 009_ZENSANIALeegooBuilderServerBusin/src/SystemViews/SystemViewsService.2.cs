@@ -5,26 +5,26 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentity
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Customers.Dal;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Customers.Dao;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.System.Exceptions;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.System.AdvancedFilter;
-using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol;
-using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol.AccessControl;
-using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol.AccessControl.Attributes;
-using ZENSANIA.LeegooBuilder.Common.Services.Commontypes;
-using ZENSANIA.LeegooBuilder.Entities.Services.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.Services.Contract;
-using ZENSANIA.LeegooBuilder.Customer.Common;
-using ZENSANIA.LeegooBuilder.Customer.Common.Dao;
-using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayProxy;
-using ZENSANIA.LeegooBuilder.Customer.Common.BusinessEntity;
-using ZENSANIA.LeegooBuilder.Customer.BusinessLayer;
-using ZENSANIA.LeegooBuilder.Server.DataStructures.Accessor.Customers.Common.Dao;
-using ZENSANIA.LeegooBuilder.Server.DataStructures.Accessor.Customers.Common.BusinessEntity;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.BusinessEntities;
-using ZENSANIA.LeegooBuilder.Entities;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.DbContext;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Customers.Dal;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Customers.Dao;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.System.Exceptions;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.System.AdvancedFilter;
+// using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol;
+// using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol.AccessControl;
+// using ZENSANIA.LeegooBuilder.Common.Security.Callcontrol.AccessControl.Attributes;
+// using ZENSANIA.LeegooBuilder.Common.Services.Commontypes;
+// using ZENSANIA.LeegooBuilder.Entities.Services.CommonTypes;
+// using ZENSANIA.LeegooBuilder.Common.Services.Contract;
+// using ZENSANIA.LeegooBuilder.Customer.Common;
+// using ZENSANIA.LeegooBuilder.Customer.Common.Dao;
+// using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayProxy;
+// using ZENSANIA.LeegooBuilder.Customer.Common.BusinessEntity;
+// using ZENSANIA.LeegooBuilder.Customer.BusinessLayer;
+// using ZENSANIA.LeegooBuilder.Server.DataStructures.Accessor.Customers.Common.Dao;
+// using ZENSANIA.LeegooBuilder.Server.DataStructures.Accessor.Customers.Common.BusinessEntity;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.BusinessEntities;
+// using ZENSANIA.LeegooBuilder.Entities;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.DbContext;
 using Microsoft.EntityFrameworkCore;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
@@ -32,6 +32,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using Microsoft.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
+using FieldDataType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType;
+using FieldCategory = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 {
     public partial class SystemViewsService : ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck.ServiceBase, ISystemViewsService

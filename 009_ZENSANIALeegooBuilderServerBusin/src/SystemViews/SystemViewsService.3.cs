@@ -12,6 +12,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 
+using FieldCategory = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 {
     [IsScriptRelevant]

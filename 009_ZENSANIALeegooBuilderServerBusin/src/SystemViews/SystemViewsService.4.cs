@@ -19,7 +19,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Dto;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model;
@@ -32,6 +32,7 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using NLog;
 
+using FieldDataType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 {
     using SystemViews = global::ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews;

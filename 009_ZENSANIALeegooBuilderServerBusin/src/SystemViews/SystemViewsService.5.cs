@@ -11,28 +11,29 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Clients.DialogItems;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Clients.DialogItems.ViewItems;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Clients.DialogItems;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Clients.DialogItems.ViewItems;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.SenderSystemMessage;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.SenderSystemMessage;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interface;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interface.CRM;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interface;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interface.CRM;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.Helpers;
-using ZENSANIA.LeegooBuilder.Common.Security.RealExecution;
+// using ZENSANIA.LeegooBuilder.Common.Helpers;
+// using ZENSANIA.LeegooBuilder.Common.Security.RealExecution;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Document;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Document;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.DialogItems;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.DialogItems;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 
+using FieldDataType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews;
 
 public partial class SystemViewsService : ServiceBase, ISystemViewsService
@@ -50,7 +51,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
         "Extended"
     };
 
-    public CoreErrorInfo SaveSystemViews(SystemViews items)
+    public CoreErrorInfo SaveSystemViews(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews items)
     {
         var systemViewsRepository = IdentityService.Repository<ISystemViewsRepository>();
 
@@ -354,9 +355,9 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
     /// <param name="headerId">HeaderView ID from Client: <see cref="SystemViewItems.HeaderID"/></param>
     /// <param name="viewItem">ViewItem information</param>
     /// <returns></returns>
-    public SystemViews GetSystemViewDefaultColumns(ModuleName moduleName, SystemViewName systemViewName, Guid headerId, ViewItem viewItem)
+    public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews GetSystemViewDefaultColumns(ModuleName moduleName, SystemViewName systemViewName, Guid headerId, ViewItem viewItem)
     {
-        var newSystemViewEntries = new SystemViews();
+        var newSystemViewEntries = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.SystemViews();
         var viewDefaultColumns = GetDefaultViewColumnDefinition(moduleName, systemViewName);
         var systemViewColumnTemplateItems = GetSystemViewColumnTemplates(moduleName.ToString());
         var sequentialNumber = 0;

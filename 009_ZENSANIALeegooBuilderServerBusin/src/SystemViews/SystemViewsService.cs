@@ -9,43 +9,47 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Legacy;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Resources;
-using ZENSANIA.LeegooBuilder.Common.DataContractHelpers;
-using ZENSANIA.LeegooBuilder.Common.DataStructure;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Legacy;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Resources;
+// using ZENSANIA.LeegooBuilder.Common.DataContractHelpers;
+// using ZENSANIA.LeegooBuilder.Common.DataStructure;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CalculationTypes;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DocumentGeneration.Legacy;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CalculationTypes;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.DocumentGeneration.Legacy;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.SubstitutionFields;
-using ZENSANIA.LeegooBuilder.Common.SerializeHelper;
-using ZENSANIA.LeegooBuilder.Common.SerializeHelper.ReportDefinition;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.SubstitutionFields;
+// using ZENSANIA.LeegooBuilder.Common.SerializeHelper;
+// using ZENSANIA.LeegooBuilder.Common.SerializeHelper.ReportDefinition;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.SelectingCalculationInstances;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.SerializeCalculationInstances;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.UpdatingCalculationInstances;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.ValidatingCalculationInstances;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.SerializeCalculationInstances;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.UpdatingCalculationInstances;
+// using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ProposalService.ValidatingCalculationInstances;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using Core = ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.ConstructionKit;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element.ElementPart;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element.ElementPart.Calculation.CalculationPart.CalculationStructure;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.ConstructionKit;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element.ElementPart;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CalculationTypes.ValuesCalculationType.Element.ElementPart.Calculation.CalculationPart.CalculationStructure;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.Repositories;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.Repositories;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.MailSender;
 using Microsoft.EntityFrameworkCore;
 using NLog;
 using Z.EntityFramework.Plus;
 
+using FieldCategory = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory;
+using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 {
-    [IsScriptRelevant]
+    // [IsScriptRelevant] (SystemViewsService.3.cs carries it)
     public partial class SystemViewsService : ServiceBase, ISystemViewsService
     {
         private readonly IProposalService _proposalService;

@@ -21,6 +21,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using TXTextControl;
+using CategoryType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.CategoryType;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
 {

@@ -50,6 +50,9 @@ using GeneratorTemplateSet = ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentG
 using TemplateSetEntryInfo = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TemplateSetEntry;
 using TemplateSetEntryItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntry;
 using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
+using Category = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Category;
+using CategoryType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.CategoryType;
+using ImageFileType = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.ImageFileType;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
 {

@@ -27,6 +27,7 @@ using ZENSANIA.SerializeHelper.Serializers;
 
 using Microsoft.EntityFrameworkCore;
 
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Translation;
 
 public class TextTranslationService : ServiceBase, ITextTranslationService {

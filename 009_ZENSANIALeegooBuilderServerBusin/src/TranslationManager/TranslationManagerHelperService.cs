@@ -13,7 +13,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extended;
+// using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extended;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities;
@@ -23,7 +23,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extended;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extended;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
@@ -396,7 +396,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TranslationManager
         /// Metoda for loading all translated descriptions from Excel
         /// </summary>
         /// <returns>The elements whose descriptions have been changed</returns>
-        public Elements ImportTranslationManagerDescriptions(byte[] fileData, out string sourceLanguage, out string targetLanguage, out string errorMessages)
+        public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements ImportTranslationManagerDescriptions(byte[] fileData, out string sourceLanguage, out string targetLanguage, out string errorMessages)
         {
             var sb = new StringBuilder();
             sourceLanguage = string.Empty;
@@ -407,7 +407,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TranslationManager
             // ExportTranslationManagerDescriptions gives it.
             var ms = new System.IO.MemoryStream(fileData);
 
-            var result = new Elements();
+            var result = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements();
 
             try
             {

@@ -349,7 +349,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
                             switch (indexType)
                             {
                                 case 1:
-                                    sqlIndex.IndexType = IndexType.Clustered;
+                                    sqlIndex.IndexType = IndexType.Clusted;
                                     break;
                                 case 3:
                                     sqlIndex.IndexType = IndexType.Xml;

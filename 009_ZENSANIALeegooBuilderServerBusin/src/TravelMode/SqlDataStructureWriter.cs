@@ -108,7 +108,7 @@ public class SqlDataStructureWriter
         {
             foreach (var index in table.Indexes)
             {
-                var indexType = index.IndexType == IndexType.Clustered ? "CLUSTERED" : "NONCLUSTERED";
+                var indexType = index.IndexType == IndexType.Clusted ? "CLUSTERED" : "NONCLUSTERED";
                 if (!string.IsNullOrEmpty(index.FilterDefinition))
                 {
                     // A filtered index is always written as a unique nonclustered index on its

@@ -8,6 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
     using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
+    using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using global::TravelModeCompressor;
 
     public partial class TravelModeService : ServiceBase, ITravelModeService
@@ -48,7 +49,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
                     count += GetWorkFlowItemsForOverwriteLocalBaseDataWithTestDatabase(travelModeProgressDetailsInfo, arguments[0]);
                     break;
 
-                case TravelModeOperation.ChangeToTravelmode:
+                case TravelModeOperation.ChangeToTravelMode:
                     // proposalCandidates is dereferenced only in this branch and in
                     // QuitTravelMode. The other two operations ignore it.
                     count += GetWorkFlowItemsForChangeToTravelmode(travelModeProgressDetailsInfo, proposalCandidates);

@@ -13,7 +13,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.SerializeHelper;
 using ZENSANIA.SqlDataStructureHelper;
-using LeegooBuilder.DatabasePersistence.SqlClient.OperationHandler.Impl;
 using Microsoft.Data.SqlClient;
 using System;
 using System.Data.Common;
@@ -90,7 +89,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
             var masterDb = new SqlConnectionStringBuilder(provider.ConnectionString);
             // Integrated security selects Windows authentication; otherwise the SQL user and
             // password from the connection string are passed on.
-            var credentialsToLocalTripDb = new SqlCredentials(masterDb.DataSource, masterDb.InitialCatalog, masterDb.IntegratedSecurity ? SqlServerAuthenticationMode.ModeWindows : SqlServerAuthenticationMode.ModeSql, masterDb.UserID, masterDb.Password);
+            var credentialsToLocalTripDb = new SqlCredentials(masterDb.DataSource, masterDb.InitialCatalog, masterDb.IntegratedSecurity ? SqlServerAuthenticationMode.WindowsAuthentication : SqlServerAuthenticationMode.SqlServerAuthentication, masterDb.UserID, masterDb.Password);
             return IsTravelModeInUse(credentialsToLocalTripDb, out isInUse);
         }
 

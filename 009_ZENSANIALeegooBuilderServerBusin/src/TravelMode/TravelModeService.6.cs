@@ -163,8 +163,8 @@ public partial class TravelModeService : ServiceBase, ITravelModeService
       SqlServerAuthenticationMode authenticationMode,
       string userName = null, string password = null)
    {
-      var integratedSecuritySetting = authenticationMode == SqlServerAuthenticationMode.Windows ? "Integrated Security=True;" : string.Empty;
-      var userIdAndPassword = authenticationMode == SqlServerAuthenticationMode.SqlServer ? $"User ID={userName};Password={password};" : string.Empty;
+      var integratedSecuritySetting = authenticationMode == SqlServerAuthenticationMode.WindowsAuthentication ? "Integrated Security=True;" : string.Empty;
+      var userIdAndPassword = authenticationMode == SqlServerAuthenticationMode.SqlServerAuthentication ? $"User ID={userName};Password={password};" : string.Empty;
       // if we do not specify TrustServerCertificate=True, we get an error like "A connection was successfully established with the server, but then an error occurred during the login process..."
       // if we do not specify Encrypt=False, we get an exception (SQL Server does not return a column name or admissible value for column 'encrypt_option')
       return $"Data Source={serverName};Initial Catalog={databaseName};Persist Security Info=True;{integratedSecuritySetting}{userIdAndPassword}MultipleActiveResultSets=True;Connect Timeout=43200;Encrypt=False;TrustServerCertificate=True;Load Balance Timeout=43200";

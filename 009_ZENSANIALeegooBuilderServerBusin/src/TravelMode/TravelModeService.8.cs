@@ -11,9 +11,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
 {
     public partial class TravelModeService : ServiceBase, ITravelModeService
     {
-        private bool? _isChangeTrackingEnabled = null;
+        // private bool? _isChangeTrackingEnabled = null; (declared in TravelModeService.cs)
 
-        private SqlLeegooBuilderProvider ProviderToMasterDb { get; set; }
+        // private SqlLeegooBuilderProvider ProviderToMasterDb { get; set; } (declared in TravelModeService.cs)
 
         private void EnsureDatabaseChangeTrackingEnabled()
         {

@@ -61,8 +61,8 @@ public class TravelModeService : ServiceBase, ITravelModeService
                         DatabaseName = favouriteConnection.Database.DatabaseName,
                         ServerName = favouriteConnection.SqlServer.ServerName,
                         SqlServerAuthenticationMode = favouriteConnection.SqlServer.Authentication.IntegratedSecurity
-                            ? SqlServerAuthenticationMode.Windows
-                            : SqlServerAuthenticationMode.Sql,
+                            ? SqlServerAuthenticationMode.WindowsAuthentication
+                            : SqlServerAuthenticationMode.SqlServerAuthentication,
                         UserName = favouriteConnection.SqlServer.Authentication.Username,
                         Password = favouriteConnection.SqlServer.Authentication.PlainTextPassword
                     };

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
 

@@ -32,8 +32,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using Microsoft.EntityFrameworkCore;
 using NLog;
-using BasicCallParameter = ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses.BasicCallParameter;
-using BasicCallResult = ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses.BasicCallResult;
 using LBUserInfo = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.LBUserInfo;
 using LBUserInfos = ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.LBUserInfos;
 using IsScriptRelevantAttribute = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.IsScriptRelevantAttribute;
@@ -702,7 +700,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
                 errorMessage = "MSG_ErrorDeletingUserSettings" + Environment.NewLine + tempErrorInfo.Message;
                 return;
             }
-            UserSettings sourceSettings = new UserSettings();
+            DataAccess.Core.System.UserSettings sourceSettings = new DataAccess.Core.System.UserSettings();
             if (userSettingsFromDefaultUser != null)
             {
                 foreach (UserSettingItem setting in userSettingsFromDefaultUser)

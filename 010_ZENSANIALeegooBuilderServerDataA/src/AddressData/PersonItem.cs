@@ -257,7 +257,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
         /// The short name is used as the login name when it is set. Otherwise the name is passed to
         /// Strings.Start with 20, the same size as the PERSONID column.
         /// </summary>
-        string LoginName => string.IsNullOrEmpty(ShortName) ? Strings.Start(Name ?? "" + FirstName, 20) : ShortName;
+        string LoginName => string.IsNullOrEmpty(ShortName) ? (Name ?? "" + FirstName).Truncate(20) : ShortName;
 
         /// <summary>
         /// Raises IsLBUserEnabled with tracking stopped. It stays silent while deserializing,

@@ -175,7 +175,7 @@ public class Configuration : TreeStructure<ConfigurationItem>, ICloneable
 			{
 				// Counts every item in depth-first order whose EditState differs from
 				// UNCHANGED_PRIORIT_WORKINGKEY.
-				if (configurationItem.EditState != EConfigurationItemEditState.UNCHANGED_PRIORIT_WORKINGKEY)
+				if (configurationItem.EditState != EditState.None)
 					count++;
 			}
 			return count;

@@ -779,9 +779,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                     {
                         item.SendPropertyChanged(nameof(EditStateInherited));
                         TreeItem.FindInDepth(subItem => subItem.Value.ComponentID == item.ComponentID)
-                            ?.SendPropertyChanged(nameof(Value));
+                            ?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                     });
-                    TreeItem?.SendPropertyChanged(nameof(Value));
+                    TreeItem?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                     return;
                 }
                 AddPendingPropertyChange(nameof(EditState));
@@ -827,9 +827,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                 {
                     item.SendPropertyChanged(nameof(AoSelectInherited));
                     TreeItem.FindInDepth(subItem => subItem.Value.ComponentID == item.ComponentID)
-                       ?.SendPropertyChanged(nameof(Value));
+                       ?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                 });
-                TreeItem?.SendPropertyChanged(nameof(Value));
+                TreeItem?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
             }
         }
 
@@ -2268,9 +2268,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                                                         {
                                                             item.SendPropertyChanged(nameof(EditStateInherited));
                                                             TreeItem.FindInDepth(sub => sub.Value.ComponentID == item.ComponentID)?.
-                                                                     SendPropertyChanged(nameof(Value));
+                                                                     SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                                                         });
-                    TreeItem?.SendPropertyChanged(nameof(Value));
+                    TreeItem?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                 }
                 else
                 {
@@ -2287,7 +2287,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                     {
                         SendPropertyChanged(propertyName);
                     }
-                    TreeItem?.SendPropertyChanged(nameof(Value));
+                    TreeItem?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
                 }
             }
         }
@@ -2314,9 +2314,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                 item.SendPropertyChanged(nameof(ConfigurationItem.QuantityTotalEffective));
                 item.SendPropertyChanged(nameof(ConfigurationItem.QuantityTotal));
                 treeItem.FindInDepth(subItem => subItem.Value.ComponentID == item.ComponentID)
-                    ?.SendPropertyChanged(nameof(Value));
+                    ?.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
             });
-            treeItem.SendPropertyChanged(nameof(Value));
+            treeItem.SendPropertyChanged(nameof(TreeStructureItem<ConfigurationItem>.Value));
         }
 
         /// <summary>

@@ -41,5 +41,20 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
 		CalculationData GetCalculationDataForBranch(Guid internalProposalId, string viewName, string language, Guid userId);
 		CalculationData GetCalculationDataForBranch(Core.Configuration.Configuration treeConf, string viewName, string language, Guid userId);
 		ResultType SaveCalculationInputData(Core.Configuration.Configuration conf, IEnumerable<CellDataObjectUpdateInfo> data, Guid userId);
+		ConfigurationItem LoadByPrimaryKey(Guid primaryKeyValue);
+		ConfigurationItem LoadByPrimaryKey(Guid primaryKeyValue, bool isQueryControlFields);
+		CoreErrorInfo Save(ConfigurationItem configurationItem);
+		CoreErrorInfo Save(Core.Configuration.Configuration configuration);
+		void Save(TransactionManager trm, Core.Configuration.Configuration configuration);
+		void LoadCustomDefinitionValues(ConfigurationItem confItem);
+		void LoadElementsDocuments(Core.Configuration.Configuration conf);
+		void LoadElementsDocuments(Core.Configuration.Configuration conf, int documentType);
+		void LoadElementsDocuments(Core.Configuration.Configuration conf, string language);
+		void LoadElementsDocuments(Core.Configuration.Configuration conf, string language, int documentType);
+		void LoadComponentsDocuments(Core.Configuration.Configuration conf);
+		void LoadComponentsDocuments(Core.Configuration.Configuration conf, int documentType);
+		void LoadComponentsDocuments(Core.Configuration.Configuration conf, string language);
+		void LoadComponentsDocuments(Core.Configuration.Configuration conf, string language, int documentType);
+		CoreErrorInfo Save(IEnumerable<ConfigurationItem> items);
 	}
 }

@@ -5,7 +5,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 	/// </summary>
 	public interface IConfiguratorAttributeInfo
 	{
-		bool? AttributeValueAsBoolean { get; }
+		bool AttributeValueAsBoolean { get; }
 
 		object AttributeValueAsObject { get; }
 	}

@@ -62,7 +62,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
                         item = new CombinationMatrixConstraint()
                         { ConstructionKitId = ckItem.MasterStructureID.Value,
                             ComponentId = ckItem.MasterStructureItemID,
-                            Value = CombinationMatrixConstraintValue.Dependent,
+                            Value = CombinationMatrixConstraintValue.Default,
                         };
                         Items.Add(item);
                     }

@@ -931,6 +931,9 @@ var oldValue_RegionProfile = _RegionProfile;
                 }
 
 
+                // Profile of the text module (TextModulItem.ProfileID); set by ConvertToInfoClass.
+                public Nullable<global::System.Guid> ProfilID { get; set; }
+
                 public global::System.String _TemplateType;
                 [DataMember]
                 public global::System.String TemplateType

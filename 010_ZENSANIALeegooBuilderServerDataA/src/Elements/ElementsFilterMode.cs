@@ -20,6 +20,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
         [EnumMember]
         FullText,
         [EnumMember]
-        Xml
+        Xml,
+        // names the repositories use
+        QueryWantedTable = Basic, AdvancedQueryWantedTable = Advanced, CustomQueryWantedTable = Query, XMLQueryWantedTable = Xml,
+        // names the business layer uses: the where text of the advanced filter, and the long-text (full text) search
+        FilterQuery = Advanced, FilterQueryWithOuterJoin = FullText
     }
 }

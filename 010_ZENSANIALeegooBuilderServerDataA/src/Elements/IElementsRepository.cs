@@ -21,7 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
         /// <summary>
         /// referenceDate selects the data valid at that date; it may be null.
         /// </summary>
-        Element LoadByInternalElementID(Guid internalElementID, DateTime? referenceDate);
+        Element LoadByInternalElementID(Guid internalElementID, DateTime? referenceDate = null);
 
         /// <summary>
         /// Gets all elements from the database

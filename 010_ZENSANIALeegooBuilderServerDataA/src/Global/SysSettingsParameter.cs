@@ -436,6 +436,133 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         /// by value.
         /// </summary>
         [EnumMember]
-        UsePersonPositionAsText = 149
+        UsePersonPositionAsText = 149,
+
+        [EnumMember]
+        OtherSec_PasswordSecurityRequirements = 150,
+
+        [EnumMember]
+        SMTP_HOST = 151,
+
+        [EnumMember]
+        SMTP_PORT = 152,
+
+        [EnumMember]
+        SMTP_USERNAME = 153,
+
+        [EnumMember]
+        SMTP_PASSWORD_ENC = 154,
+
+        [EnumMember]
+        SMTP_SENDER_ADDRESS = 155,
+
+        [EnumMember]
+        SMTP_USE_SSL = 156,
+
+        [EnumMember]
+        SMTP_USE_WINDOWS_AUTH = 157,
+
+        [EnumMember]
+        NOTIFICATION_EVENT_RECIPIENTS = 158,
+
+        [EnumMember]
+        MailExportLocalProgram = 159,
+
+        [EnumMember]
+        MailSenderServer = 160,
+
+        [EnumMember]
+        MailSenderPort = 161,
+
+        [EnumMember]
+        MailSenderUserName = 162,
+
+        [EnumMember]
+        MailSenderPassword = 163,
+
+        [EnumMember]
+        MailSenderSenderAddress = 164,
+
+        [EnumMember]
+        MailSenderSSLConnection = 165,
+
+        [EnumMember]
+        MailSenderDefaultCredentials = 166,
+
+        [EnumMember]
+        LeegooBuilder_MailServerHost = 167,
+
+        [EnumMember]
+        LeegooBuilder_MailServerPort = 168,
+
+        [EnumMember]
+        LeegooBuilder_SenderAddress = 169,
+
+        [EnumMember]
+        ATTRIBUTE_USER_ATTRIBUTES = 170,
+
+        [EnumMember]
+        AssignEmptyAttributesFromConfigurator = 171,
+
+        [EnumMember]
+        CalculateConfigurationItemQuantityBasedOnPriceListItemQuantity = 172,
+
+        [EnumMember]
+        Changes_Change_LeftMargin = 173,
+
+        [EnumMember]
+        DataProtectionText = 174,
+
+        [EnumMember]
+        DocumentGenerationFlags_UseTrackChanges = 175,
+
+        [EnumMember]
+        EDIT_VALUE_ITEM_FOR_ALL_LANGUAGES = 176,
+
+        [EnumMember]
+        EnableExternalConfiguratorSupplies = 177,
+
+        [EnumMember]
+        PageRisAltimeter = 178,
+
+        [EnumMember]
+        PersonItem_PrepareStringFormer = 179,
+
+        [EnumMember]
+        PersonSignature2AttrGlobId = 180,
+
+        [EnumMember]
+        SerialPrintTrackChanges = 181,
+
+        [EnumMember]
+        SubmissionParameter1 = 182,
+
+        [EnumMember]
+        VisualIdentificationCheckType = 183,
+
+        [EnumMember]
+        LogicOnlySubconfigurationEREP = 184,
+
+        [EnumMember]
+        CountOfProposalInSearchForSalesagent = 185,
+
+        // other names the business layer uses for the settings above (no EnumMember: the contract is unchanged)
+        BasicCurrency = DefaultCurrency,
+        BasicLanguage = DefaultLanguage, LanguageBasic = DefaultLanguage, Language = DefaultLanguage, ConfiguratorDefaultLanguage = DefaultLanguage,
+        LscDefaultLanguage = DefaultLanguage, LanguageForSubstitution = DefaultLanguage,
+        AlwaysIncludeCopyRelevant = SetCopyRelevant, CESeparateSysSettingPerProposal = ConcurrentEngineeringDependingOnProposal,
+        Changes_Change = QuantityChangedColor, Changes_Delete = QuantityIsNullColor, Changes_New = NewComponentColor,
+        ConfigurationItemCustomOriginsValue = CustomConfigurationItemOrigins, DisableDebugCache = DisableCachingOfConfiguratorVersions,
+        DocProcessingRules_MaxDocumentRecursionDepth = MaxDocumentRecursionDepth, DocumentStandardFolder = StandardFolder, S_DEFAULT_DOCUMENT_FOLDER = StandardFolder,
+        DokumentenBearbeitungModus = DocumentGeneratorMode, ELEMENTS_FULL_TEXT_SEARCH_MODE = DocumentGeneratorMode, SYSSET_CALCULATIONPOINTS_TEXTDOCUMENT = DocumentGeneratorMode,
+        EnableConfigurationProtocol = ConfigurationProtocol, IgnoreReleasedComponentOnRegenerate = IgnoreReleasedComponentsForRegeneration,
+        LscDescriptionCanBeSpecialized = DescriptionCanBeSpecialized, LscReferenceTextCanBeSpecialized = ReferenceTextCanBeSpecialized,
+        NameDerPositionFreitext = UsePersonPositionAsText, ProposalRoleBasedAccess = RoleBasedAccessForProjectsAndProposals,
+        SAVED_TEXT_ELEMENT_TYPE_WIDTH = DefaultTextElementTypeWidth, ScopeOfServiceBySerialPrint = UseScopeOfService,
+        StammCalculationFilterCriteria = CalcStammFilterCriteria, TranslationManagerSaveDirectory = TranslationManagerDirectory,
+        TravelModeIsNotConfigured = IsTravelModeActivated, UpdateCopyElementsWithMasterDataAdditionalProperties = AdditionalPropertiesForRefreshWithMasterData,
+        DOCUMENT_NAME_MASK = DocumentMask, DEFAULT_DOCUMENT_FOLDER_NAME = StandardFolder, REVISION_HISTORY = RevisionChangeHistoryInLongtext,
+        TEXT_CAN_BE_SPECIALIZED = ReferenceTextCanBeSpecialized, USE_SCOPE_OF_SERVICE = UseScopeOfService, SET_COPY_RELEVANT = SetCopyRelevant,
+        IS_FULLTEXT_SEARCH_ENABLED = LongtextFullTextSearch, MAX_DOCUMENT_RECURSION_DEPTH = MaxDocumentRecursionDepth
     }
 }

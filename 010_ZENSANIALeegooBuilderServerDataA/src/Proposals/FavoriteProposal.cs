@@ -275,7 +275,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         [NotMapped]
         IProposal IFavoriteProposal.Proposal
         {
-            get { return this.Proposal as Proposal; }
+            get { return this.Proposal as IProposal; }
             set { this.Proposal = value as Proposal; }
         }
 

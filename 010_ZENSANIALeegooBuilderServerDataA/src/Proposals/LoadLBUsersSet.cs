@@ -26,6 +26,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         /// <summary>
         /// Load all definde lb users
         /// </summary>
-        All = Owner1 | Owner2 | Owner3
+        All = Owner1 | Owner2 | Owner3,
+        Owner1ID = Owner1, Owner2ID = Owner2, Owner3ID = Owner3
     }
 }

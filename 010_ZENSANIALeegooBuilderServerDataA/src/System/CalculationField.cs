@@ -28,7 +28,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System {
         /// <summary>
         /// Value and original value start out equal, so a new field is not modified.
         /// </summary>
-        public CalculationField(string fieldName, FieldDataType dataType, object value)
+        public CalculationField(string fieldName, FieldDataType dataType, object value = null)
         {
             this.FieldName = fieldName;
             this.DataType = dataType;

@@ -33,13 +33,17 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
         [EnumMember(Value = "7")]
         Additional = 7,
+
+        // names the system views use for the members above
+        None = Undefine, KnowledgeBaseFields = VKField, KnowledgeBaseText = VKText, LocalAttributes = LocalAttribute,
+        CalculationData = Calculation, FieldCalculationParameter = Calculation, CalculationVariable = CustomDefinition,
     }
 
     /// <summary>
     /// These members carry their names on the wire, so renaming a member breaks existing clients.
     /// </summary>
     [DataContract(Name = "FieldDataType")]
-    public enum FieldDataType
+    public enum DataBaseFieldDataType // older repeat of the DTO FieldDataType (same contract name); callers use the DTO enum
     {
         [EnumMember]
         Unknown = 0,

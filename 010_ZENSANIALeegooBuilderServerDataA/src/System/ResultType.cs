@@ -7,5 +7,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
     {
         OK = 0,
         Error = 1,
+        Ok = OK
     }
 }

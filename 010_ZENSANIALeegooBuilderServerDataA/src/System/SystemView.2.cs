@@ -118,7 +118,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         /// </summary>
         public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.SysCodeFunctionsType SysCodeFunction { get { return SystemViewHelper.ToSysCodeFunction(SysCodeFunctionType); } }
 
-        public Boolean IsSysCodeColumn { get { return SysCodeFunction != ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.SysCodeFunctionsType.none; } }
+        public Boolean IsSysCodeColumn { get { return SysCodeFunction != ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.SysCodeFunctionsType.None; } }
 
         /// <summary>
         /// The special markers are literal FieldName values and must match exactly, including case.

@@ -177,13 +177,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
                 case SysCodeFunctionsType.None:
                     return null;
 
-                case SysCodeFunctionsType.LongText:
+                case SysCodeFunctionsType.ToLongText:
                     return "Text";
 
-                case SysCodeFunctionsType.ShortText:
+                case SysCodeFunctionsType.ToShortText:
                     return "ShortText";
 
-                case SysCodeFunctionsType.Number:
+                case SysCodeFunctionsType.ToNumber:
                     // The codeAsString flag only matters for Number; the text modes ignore it.
                     return codeAsString ? "CodeAsString" : "Code";
 
@@ -204,13 +204,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
             switch (mode)
             {
-                case SysCodeFunctionsType.Number:
+                case SysCodeFunctionsType.ToNumber:
                     return "ToNumber";
 
-                case SysCodeFunctionsType.ShortText:
+                case SysCodeFunctionsType.ToShortText:
                     return "ToShortText";
 
-                case SysCodeFunctionsType.LongText:
+                case SysCodeFunctionsType.ToLongText:
                     return "ToLongText";
             }
 

@@ -49,4 +49,19 @@ public static class CollectionExtensions
     {
         return dictionary.Remove(key);
     }
+
+    /// <summary>Adds the key with the value unless the key is there already; true when added.</summary>
+    public static bool AddIfNotContainsKey<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+    {
+        if (dictionary.ContainsKey(key))
+            return false;
+        dictionary.Add(key, value);
+        return true;
+    }
+
+    /// <summary>Adds the key with the value unless the key is there already; true when added.</summary>
+    public static bool AddIfNotContainsKey<TKey, TValue>(this ConcurrentDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+    {
+        return dictionary.TryAdd(key, value);
+    }
 }

@@ -27,6 +27,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models
 		/// <remarks>For client use</remarks>
 		/// </summary>
 		[ProtoEnum]
-		Update = 20
+		Update = 20,
+		Default = Auto
 	}
 }

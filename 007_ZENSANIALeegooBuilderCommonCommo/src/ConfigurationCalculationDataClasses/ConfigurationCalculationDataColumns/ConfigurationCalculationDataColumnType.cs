@@ -15,6 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
         LongText,
         Origin,
         EditStateIndication,
-        ConfigurationItemPropertyRanges
+        ConfigurationItemPropertyRanges,
+        ComboBox
     }
 }

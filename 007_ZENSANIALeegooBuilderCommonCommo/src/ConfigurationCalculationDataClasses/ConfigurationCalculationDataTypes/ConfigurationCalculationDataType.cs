@@ -13,5 +13,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
         Boolean,
         DateTime,
         Date,
+        StammComponentIdText,
+        Undefined = UnKnown,
+        Float = Double,
+        Bool = Boolean,
+        Datetime = DateTime,
     }
 }

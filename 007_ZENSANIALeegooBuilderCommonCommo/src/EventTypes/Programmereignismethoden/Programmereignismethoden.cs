@@ -17,7 +17,8 @@ public enum TemplateType
     /// <summary>
     /// Template set
     /// </summary>
-    TemplateSet
+    TemplateSet,
+    InitialTemplate = Template
 }
 
 /// <summary>
@@ -57,5 +58,6 @@ public enum ProposalCleanUpActions
     /// <summary>
     /// Remove orphaned sys log entries
     /// </summary>
-    RemoveOrphanedSysLogEntries = 1
+    RemoveOrphanedSysLogEntries = 1,
+    LockCleanUp = 2
 }

@@ -11,6 +11,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ConcurrentEngineering
         None,
         ByLoginUser,
         ByOtherUser,
-        ByLoginUserViewOnly
+        ByLoginUserViewOnly,
+        OwnCheckout = ByLoginUser,
+        OwnCheckedOutViewOnly = ByLoginUserViewOnly,
+        NotCheckedOut = None
     }    
 }

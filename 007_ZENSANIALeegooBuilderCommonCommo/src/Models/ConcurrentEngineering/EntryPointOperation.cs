@@ -13,5 +13,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ConcurrentEngineering
         SetDescription,
         CheckoutViewOnly,
         CheckinViewOnly,
+        CheckoutComponent = Checkout,
+        CheckinComponent = Checkin,
+        SetCheckoutDescription = SetDescription,
+        CheckoutComponentViewOnly = CheckoutViewOnly,
     }
 }

@@ -60,6 +60,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport
 		[DataMember(Order = 70)]
 		public string? ProjectID { get; set; }
 
+		/// <summary>Same as <see cref="ProjectID"/>.</summary>
+		[IgnoreDataMember]
+		public string? ProjectId { get => ProjectID; set => ProjectID = value; }
+
+		[DataMember(Order = 80)]
+		public string? ProjectNumber { get; set; }
+
+		[DataMember(Order = 90)]
+		public string? CustomerName { get; set; }
+
+		[DataMember(Order = 100)]
+		public string? Description { get; set; }
+
 		#endregion Properties
 	}
 }

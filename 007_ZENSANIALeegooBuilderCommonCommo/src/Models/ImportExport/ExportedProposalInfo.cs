@@ -97,6 +97,15 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport
 		[DataMember(Order = 90)]
 		public string? Title { get; set; }
 
+		[DataMember(Order = 110)]
+		public string? ProposalNumber { get; set; }
+
+		[DataMember(Order = 120)]
+		public string? CustomerName { get; set; }
+
+		[DataMember(Order = 130)]
+		public string? Description { get; set; }
+
 		#endregion Properties
 	}
 }

@@ -49,6 +49,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport
 		[DataMember(Order = 30)]
 		public Result Result { get; set; }
 
+		// the exported project's data, as ExportInformation lists it
+		public string? ProjectId => ProjectInfo?.ProjectID;
+		public string? ProjectNumber => ProjectInfo?.ProjectNumber;
+		public string? CustomerName => ProjectInfo?.CustomerName;
+		public string? Description => ProjectInfo?.Description;
+
 		#endregion Properties
 
 		#region Methods

@@ -46,6 +46,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport
 		[DataMember(Order = 30)]
 		public Result Result { get; set; }
 
+		// the exported proposal's data, as ExportInformation lists it
+		public string? ProposalId => ProposalInfo?.ProposalID;
+		public string? ProposalNumber => ProposalInfo?.ProposalNumber;
+		public string? CustomerName => ProposalInfo?.CustomerName;
+		public string? Description => ProposalInfo?.Description;
+
 		#endregion Properties
 
 		#region Methods

@@ -21,6 +21,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SubstitutionService
         GlobalAttributes = 0x100,
         Template = 0x200,
         TemplateSet = 0x400,
-        SerialPrint = 0x800
+        SerialPrint = 0x800,
+        PersonItem = Person,
+        CompanyItem = Company,
+        LocalAttribute = LocalAttributes,
+        GlobalAttribute = GlobalAttributes
     }
 }

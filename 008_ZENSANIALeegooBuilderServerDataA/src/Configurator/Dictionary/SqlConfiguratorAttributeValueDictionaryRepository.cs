@@ -6,7 +6,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableConvert;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableConvert;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 

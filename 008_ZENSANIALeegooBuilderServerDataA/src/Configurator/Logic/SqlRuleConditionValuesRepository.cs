@@ -7,7 +7,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Master;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Master;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator.Logic
 {

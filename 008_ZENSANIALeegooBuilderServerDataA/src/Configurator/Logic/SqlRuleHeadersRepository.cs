@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.RowMapper;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.RowMapper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator.Dictionary;
 

@@ -7,7 +7,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Data.SqlClient;
 using System.Data.Common;
 using System.Linq.Expressions;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Custom;
+// using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Custom;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables;
 
 #endregion

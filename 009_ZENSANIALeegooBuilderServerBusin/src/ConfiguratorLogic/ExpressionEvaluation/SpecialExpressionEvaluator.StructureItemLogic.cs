@@ -130,7 +130,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
 
         public List<LogicTraceInfo> ResultTraceInfos { get; }
 
-        public void SetExpression(string expression, ConfigurationItem configurationItem)
+        public void SetExpression(string expression, ConfigurationItem configurationItem = null)
         {
             _expression = expression;
             _configurationItem = configurationItem;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using ZENSANIA.LeegooBuilder.Common;
 using CommonTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ExpressionEvaluation
 {

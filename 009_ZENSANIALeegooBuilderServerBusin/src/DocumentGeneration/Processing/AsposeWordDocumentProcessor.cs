@@ -107,14 +107,14 @@ public class AsposeWordDocumentProcessor
             if (applyErrors.Count > 0)
             {
                 string errorMessage = $"{applyErrors.Count} errors while applying substitutions for document [{document.BuiltInDocumentProperties.Title}]";
-                if (log.Tree.LogLevel >= LogLevel.Detail)
+                if (log.Tree.LogLevel >= GenerationLogSeverity.Debug)
                 {
                     log.Update(errorMessage);
                 }
                 return applyErrors.Combine(errorMessage);
             }
 
-            if (log.Tree.LogLevel >= LogLevel.Detail)
+            if (log.Tree.LogLevel >= GenerationLogSeverity.Debug)
             {
                 log.Update($"Apply phase completed for {results.Count} results. See warnings for skipped or incomplete actions.");
             }
@@ -937,7 +937,7 @@ public class AsposeWordDocumentProcessor
             {
                 // Formatting is applied from the start node to the end node of the new field, so
                 // both its code and its result are covered.
-                for (var node = field.Start; node != null; node = node.NextSibling)
+                for (Node node = field.Start; node != null; node = node.NextSibling)
                 {
                     ApplyFormatting(log, node, builder, format);
                     if (node == field.End)

@@ -273,7 +273,7 @@ public class ConditionSolver
                 // Operand 2 must be static text because it is read as a '|' list of characteristic
                 // names, after variables are substituted. Empty entries, such as those from
                 // "a||b", are skipped.
-                string characteristics = ins2.ApplyVariables(scope.Variables).Content;
+                string characteristics = ((StaticInstruction)ins2.ResolveVariables(scope.Variables)).Content;
                 var acs = characteristics.Split(CollectionSeparator);
 
                 foreach (var ac in acs)

@@ -26,6 +26,13 @@ public class ElementTextSolver
         _longTextLoader = longTextLoader;
     }
 
+    public ProcessingResult Solve(LogNode log, Environment env, Scope scope, LongtextInstruction ins)
+    {
+        if (ins.IsPreserve)
+            return ins.Unformatted ? SolveUnformattedPreserve(log, env, scope, ins) : SolveFormattedPreserve(log, env, scope, ins);
+        return ins.Unformatted ? SolveUnformattedComponentText(log, env, scope, ins) : SolveFormattedComponentText(log, env, scope, ins);
+    }
+
     /// <summary>
     /// Returns the processed text block as a sub-document, tagged with an interactive area so it
     /// can be identified later by catalogue id, type and language.

@@ -206,7 +206,7 @@ public class InstructionProcessor
         // Apply runs only after every substitution resolved without error, so the document is
         // never left partly substituted by a failing solve.
         var error = _asposeWordDocumentProcessor.Apply(applyLog, env, scope, document, results);
-        if(env.Log.LogLevel >= LogLevel.Detailed)
+        if(env.Log.LogLevel >= GenerationLogSeverity.Debug)
             applyLog.Update(error == null ? "Apply phase completed. See diagnostics for skipped actions." : "Apply phase failed", sw);
         env.CancellationToken.ThrowIfCancellationRequested();
 
@@ -218,7 +218,7 @@ public class InstructionProcessor
         env.CancellationToken.ThrowIfCancellationRequested();
         // Variables are substituted into the instruction before dispatch, so a DefineInstruction's
         // value is visible to every nested instruction solved in its child scope.
-        ins = ins.ApplyVariables(scope.Variables);
+        ins = ins.ResolveVariables(scope.Variables);
 
         // Every instruction type must appear here; a type without an arm throws
         // ArgumentOutOfRangeException rather than producing a result.

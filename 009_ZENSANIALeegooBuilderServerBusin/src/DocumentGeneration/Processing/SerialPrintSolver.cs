@@ -19,6 +19,7 @@ using NLog;
 using DomainModel = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using Environment = ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model.Environment;
 using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using SaveFormat = Aspose.Words.SaveFormat;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
 

@@ -31,6 +31,17 @@ public class TemplateProcessor
     }
 
     /// <summary>
+    /// Loads the template's document and runs its instructions in the given scope.
+    /// </summary>
+    public Result<Document> Process(LogNode log, Environment env, Scope scope, Template template)
+    {
+        var document = new Document(new System.IO.MemoryStream(template.Data.Bytes));
+        var error = InstructionProcessor.Process(log, env, scope, document);
+        if (error is not null) return error;
+        return new Ok<Document>(document);
+    }
+
+    /// <summary>
     /// Runs the OnDocumentGenerating script for a template. It returns null on success, and on
     /// failure or abort it returns an Error. The scope may be replaced, which is why it is passed
     /// by ref.

@@ -17,6 +17,8 @@ using Projects = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExtensions
 {
+    using SysCodes = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global.SysCodes;
+
     [IsScriptRelevant]
     public class CustomDefinitonsHelper : HelperBase
     {
@@ -184,7 +186,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                 }
             }
 
-            return CustomTableColumnDataType.Varchar;
+            return CustomTableColumnDataType.VarChar;
         }
 
         /// <summary>

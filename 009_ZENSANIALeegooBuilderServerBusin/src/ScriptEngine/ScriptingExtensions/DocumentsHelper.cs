@@ -55,7 +55,7 @@ public class DocumentsHelper(ScriptContext context, CustomScriptArgs args)
             var textElementType = parameter.TextElementType;
             var showChildrensSiblings = false;
             DocumentType documentType = DocumentType.Longtext;
-            DocumentFormat documentFormat = DocumentFormat.Txt;
+            Common.CommonTypes.DocumentFormat documentFormat = Common.CommonTypes.DocumentFormat.Txt;
         
             GetDocumentParameters getDocumentParameter = new(parameter.ConfigurationItem.ComponentID, configurationItem, documentType, documentFormat, processStepInternalElementIdOrTextReferenceName, attachment, parameter.Language, dummyIdentifier, textElementType, showChildrensSiblings);
             var documentResponse = Context.DocumentGeneratorService.GetDocument(getDocumentParameter);

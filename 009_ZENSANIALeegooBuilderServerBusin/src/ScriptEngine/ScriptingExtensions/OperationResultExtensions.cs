@@ -27,7 +27,7 @@ public static class OperationResultExtensions
         script.ScriptContext.ClientCommunicationService.ShowMessageBox(
             message, 
             caption,
-            MessageBoxButton.Ok, 
+            MessageBoxButton.OK, 
             messageBoxImage,
             MessageBoxResult.None, false);
     }

@@ -59,7 +59,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// The mapped properties of the type by column name.
 		/// </summary>
-		public static Dictionary<string, PropertyInfo> GetDatabaseFieldsByTypeProperties(Type type)
+		public static Dictionary<string, PropertyInfo> GetDatabaseFieldsByTypeProperties(this Type type)
 		{
 			var result = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
 			foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
@@ -100,7 +100,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// Saves the items in their own transaction.
 		/// </summary>
-		public static void Save<T>(IEnumerable<T> items, Action<TransactionManager, T> beforeSave, Action<TransactionManager, T> afterSave, Action<T> forEach, ICoreStartupInfo coreStartupInfo = null) where T : IObjectWithChangeTracker
+		public static void Save<T>(this IEnumerable<T> items, Action<TransactionManager, T> beforeSave, Action<TransactionManager, T> afterSave, Action<T> forEach, ICoreStartupInfo coreStartupInfo = null) where T : IObjectWithChangeTracker
 		{
 			using (var transactionManager = DataRepository.Provider.CreateTransaction())
 			{

@@ -5,13 +5,24 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 {
 	/// <summary>
-	/// Puts the values of a call into the parameters p1, p2, ... of a command, in order.
+	/// Puts the values of a call into the named parameters of a command, in order; the
+	/// numbered mappers use p1, p2, ...
 	/// </summary>
-	public class ParameterMapper : IParameterMapper
+	public class CustomParameterMapper : IParameterMapper
 	{
 		private readonly int _count;
+		private readonly string[] _names;
 
-		protected ParameterMapper(int count)
+		public CustomParameterMapper(string[] parameterNames)
+		{
+			_names = parameterNames ?? Array.Empty<string>();
+			_count = _names.Length;
+		}
+
+		/// <summary>
+		/// Numbered parameters p1..pCount; a negative count takes as many as values are given.
+		/// </summary>
+		protected CustomParameterMapper(int count)
 		{
 			_count = count;
 		}
@@ -35,55 +46,38 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 				Utility.AddParameter(command, GetParameterName(i), parameterValues[i]);
 		}
 
-		protected virtual string GetParameterName(int index)
+		private string GetParameterName(int index)
 		{
-			return "p" + (index + 1);
+			return _names != null ? _names[index] : "p" + (index + 1);
 		}
 	}
 
 	/// <summary>
 	/// The key value of a primary-key query as @p1.
 	/// </summary>
-	public class PrimaryKeyParameterMapper : ParameterMapper
+	public class PrimaryKeyParameterMapper : CustomParameterMapper
 	{
 		public PrimaryKeyParameterMapper() : base(-1) { }
 	}
 
-	public class OneParameterMapper : ParameterMapper
+	public class OneParameterMapper : CustomParameterMapper
 	{
 		public OneParameterMapper() : base(1) { }
 	}
 
-	public class TwoParameterMapper : ParameterMapper
+	public class TwoParameterMapper : CustomParameterMapper
 	{
 		public TwoParameterMapper() : base(2) { }
 	}
 
-	public class ThreeParameterMapper : ParameterMapper
+	public class ThreeParameterMapper : CustomParameterMapper
 	{
 		public ThreeParameterMapper() : base(3) { }
 	}
 
-	public class FourParameterMapper : ParameterMapper
+	public class FourParameterMapper : CustomParameterMapper
 	{
 		public FourParameterMapper() : base(4) { }
 	}
 
-	/// <summary>
-	/// Parameters with the given names (with or without the parameter symbol), in order.
-	/// </summary>
-	public class CustomParameterMapper : ParameterMapper
-	{
-		private readonly string[] _names;
-
-		public CustomParameterMapper(string[] parameterNames) : base(parameterNames?.Length ?? 0)
-		{
-			_names = parameterNames ?? Array.Empty<string>();
-		}
-
-		protected override string GetParameterName(int index)
-		{
-			return _names[index];
-		}
-	}
 }

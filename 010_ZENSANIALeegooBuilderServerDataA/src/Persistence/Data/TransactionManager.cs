@@ -84,6 +84,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 
 		public Guid GetNewGuid() => DataHelper.GetNewGuid(this);
 
+		public void Save<T>(T item, ICoreStartupInfo coreStartupInfo) where T : IObjectWithChangeTracker
+		{
+			DataHelper.Save(this, item, coreStartupInfo);
+		}
+
 		public void Save<T>(IEnumerable<T> items, Action<TransactionManager, T> beforeSave, Action<TransactionManager, T> afterSave, Action<T> forEach, ICoreStartupInfo coreStartupInfo) where T : IObjectWithChangeTracker
 		{
 			DataHelper.Save(this, items, beforeSave, afterSave, forEach, coreStartupInfo);

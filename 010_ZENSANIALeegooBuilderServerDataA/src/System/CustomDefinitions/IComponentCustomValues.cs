@@ -16,6 +16,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions
         /// implementation.
         /// </summary>
         string AssignValue(string propertyName, string value, PropertyValueSource? propertyValueSource);
-        bool InitializeFromElementCustomDefinitionValue(Element element, string propertyName);
+        bool InitializeFromElementCustomDefinitionValue(Element element, string propertyName = null);
     }
 }

@@ -13,7 +13,7 @@ namespace ZENSANIA.DataTransfer.DTO.Common
         public ExceptionDto(Exception exception)
         {
             if (exception == null) return;
-            TypeName = exception.GetType().FullName;
+            TypeName = exception.GetType().Name;
             Message = exception.Message;
             StackTrace = exception.StackTrace;
             if (exception.InnerException != null)

@@ -98,6 +98,23 @@ namespace ZENSANIA.DataTransfer.DTO.Common
             set => ShortMessage = value;
         }
 
+        /// <summary>Same as <see cref="ShortMessage"/>: the text shown to the user.</summary>
+        [IgnoreDataMember]
+        public string UserMessage
+        {
+            get => ShortMessage;
+            set => ShortMessage = value;
+        }
+
+        /// <summary>The innermost exception of <see cref="Exception"/> as a DTO; null when the exception did not travel with the result.</summary>
+        public ExceptionDto GetMostInnerException()
+        {
+            if (Exception == null) return null;
+            var ex = Exception;
+            while (ex.InnerException != null) ex = ex.InnerException;
+            return new ExceptionDto(ex);
+        }
+
         /// <summary>
         /// The exception of a failed result: the original one if known, else one made from the messages.
         /// Null when the result is successful.

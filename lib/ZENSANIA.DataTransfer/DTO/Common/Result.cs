@@ -40,6 +40,9 @@ namespace ZENSANIA.DataTransfer.DTO.Common
         public static Result<T> Ok<T>(T value) => new Ok<T>(value);
 
         public static Error Err(Exception exception) => new Error(exception);
+
+        /// <summary>An exception becomes a failed result (an <see cref="Error"/>).</summary>
+        public static implicit operator Result(Exception exception) => exception == null ? null : new Error(exception);
     }
 
     /// <summary>Result of an operation that yields a value.</summary>

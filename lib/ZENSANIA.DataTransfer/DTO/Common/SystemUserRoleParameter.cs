@@ -7,7 +7,7 @@ namespace ZENSANIA.DataTransfer.DTO.Common
     public class SystemUserRoleParameter
     {
         [DataMember]
-        public int UserAccessRole { get; set; }
+        public int? UserAccessRole { get; set; }
 
         [DataMember]
         public Guid? SystemViewHeaderID { get; set; }

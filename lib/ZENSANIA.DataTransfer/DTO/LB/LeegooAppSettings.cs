@@ -27,7 +27,7 @@ public class LeegooAppSettings
 
     /// <summary>The compatibility level the database must have at least.</summary>
     [MinimumValue(130)]
-    public int SqlCompatibilityLevel { get; set; } = 130;
+    public int? SqlCompatibilityLevel { get; set; } = 130;
 
     public DebugSettings DebugSettings { get; set; } = new DebugSettings();
 

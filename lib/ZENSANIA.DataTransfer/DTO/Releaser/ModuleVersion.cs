@@ -15,6 +15,11 @@ namespace ZENSANIA.DataTransfer.DTO.Releaser
             Version = version;
         }
 
+        public ModuleVersion(System.Version version)
+        {
+            Version = version?.ToString();
+        }
+
         [DataMember]
         public string ModuleName { get; set; }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -8,16 +9,27 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 {
 	/// <summary>
-	/// Builds a row mapper for T from field-to-column mappings. Column mappings are applied in the
-	/// order given, function mappings after them.
+	/// Builds a row mapper for T from field-to-column mappings; a member can also be computed from
+	/// the row by a function. Column mappings are applied first, function mappings after them.
 	/// </summary>
 	public class FieldMapBuilder<T> : IFieldMapBuilderContext<T> where T : new()
 	{
 		private readonly List<FieldMapping<T>> _mappings = new List<FieldMapping<T>>();
 
-		public static IFieldMapBuilderContext<T> MapNoFields()
+		public static FieldMapBuilder<T> MapNoFields()
 		{
 			return new FieldMapBuilder<T>();
+		}
+
+		/// <summary>
+		/// Every public instance field filled from the column of the same name.
+		/// </summary>
+		public static FieldMapBuilder<T> MapAllFields()
+		{
+			var builder = new FieldMapBuilder<T>();
+			foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsInitOnly))
+				builder.Add(new FieldMapping<T>(field, field.Name, null));
+			return builder;
 		}
 
 		public IFieldMapBuilderContextMap<T, TMember> Map<TMember>(Expression<Func<T, TMember>> member)
@@ -68,9 +80,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 				return _builder;
 			}
 
-			public IFieldMapBuilderContext<T> WithFunc(Func<T, TMember> func)
+			public IFieldMapBuilderContext<T> WithFunc(Func<IDataRecord, TMember> func)
 			{
-				_builder.Add(new FieldMapping<T>(_member, null, entity => func(entity)));
+				_builder.Add(new FieldMapping<T>(_member, null, row => func(row)));
 				return _builder;
 			}
 		}

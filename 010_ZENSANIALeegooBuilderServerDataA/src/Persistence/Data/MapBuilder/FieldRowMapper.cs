@@ -12,7 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 	/// </summary>
 	internal class FieldMapping<T>
 	{
-		public FieldMapping(MemberInfo member, string column, Func<T, object> func)
+		public FieldMapping(MemberInfo member, string column, Func<IDataRecord, object> func)
 		{
 			Member = member;
 			Column = column;
@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 
 		public MemberInfo Member { get; }
 		public string Column { get; }
-		public Func<T, object> Func { get; }
+		public Func<IDataRecord, object> Func { get; }
 		public Type MemberType { get; }
 
 		public void SetValue(T entity, object value)
@@ -60,7 +60,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 				}
 				else
 				{
-					value = mapping.Func(entity);
+					value = mapping.Func(row);
 				}
 				mapping.SetValue(entity, value);
 			}

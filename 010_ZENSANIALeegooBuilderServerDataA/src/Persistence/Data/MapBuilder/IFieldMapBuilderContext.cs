@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq.Expressions;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
@@ -17,12 +18,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder
 	}
 
 	/// <summary>
-	/// The source of one mapped field: a column, or a function of the entity.
+	/// The source of one mapped field: a column, or a function of the row.
 	/// </summary>
 	public interface IFieldMapBuilderContextMap<T, TMember>
 	{
 		IFieldMapBuilderContext<T> ToColumn(string columnName);
 
-		IFieldMapBuilderContext<T> WithFunc(Func<T, TMember> func);
+		IFieldMapBuilderContext<T> WithFunc(Func<IDataRecord, TMember> func);
 	}
 }

@@ -19,6 +19,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 		double? GetNullableDouble(string name);
 		DateTime? GetNullableDateTime(string name);
 		object GetNullableValue(string name);
-		string ReadOptionalString(string name, string defaultValue);
+		// the same by column position
+		Guid GetGuid(int i);
+		string GetNullableString(int i);
+		int? GetNullableInt32(int i);
+		DateTime? GetNullableDateTime(int i);
+		object GetNullableValue(int i);
 	}
 }

@@ -70,18 +70,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 			return value is DBNull ? null : value;
 		}
 
-		/// <summary>
-		/// Like GetNullableString, but a column the result does not have gives the default value.
-		/// </summary>
-		public string ReadOptionalString(string name, string defaultValue)
-		{
-			for (var i = 0; i < _reader.FieldCount; i++)
-			{
-				if (string.Equals(_reader.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-					return GetNullableString(name);
-			}
-			return defaultValue;
-		}
+
+		public string GetNullableString(int i) => (string)NullableValueConverter.ChangeType(_reader.GetValue(i), typeof(string));
+		public int? GetNullableInt32(int i) => (int?)NullableValueConverter.ChangeType(_reader.GetValue(i), typeof(int));
+		public DateTime? GetNullableDateTime(int i) => (DateTime?)NullableValueConverter.ChangeType(_reader.GetValue(i), typeof(DateTime));
+		public object GetNullableValue(int i) => _reader.IsDBNull(i) ? null : _reader.GetValue(i);
 
 		private object GetNullableValue(string name, Type type)
 		{

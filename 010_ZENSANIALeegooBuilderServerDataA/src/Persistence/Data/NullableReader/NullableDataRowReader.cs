@@ -28,15 +28,17 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableRead
 		public double? GetNullableDouble(string name) => (double?)NullableValueConverter.ChangeType(_row[name], typeof(double));
 		public DateTime? GetNullableDateTime(string name) => (DateTime?)NullableValueConverter.ChangeType(_row[name], typeof(DateTime));
 
+		public Guid GetGuid(int i) => NullableValueConverter.ToGuid(_row[i]);
+		public string GetNullableString(int i) => (string)NullableValueConverter.ChangeType(_row[i], typeof(string));
+		public int? GetNullableInt32(int i) => (int?)NullableValueConverter.ChangeType(_row[i], typeof(int));
+		public DateTime? GetNullableDateTime(int i) => (DateTime?)NullableValueConverter.ChangeType(_row[i], typeof(DateTime));
+		public object GetNullableValue(int i) => _row.IsNull(i) ? null : _row[i];
+
 		public object GetNullableValue(string name)
 		{
 			var value = _row[name];
 			return value is DBNull ? null : value;
 		}
 
-		public string ReadOptionalString(string name, string defaultValue)
-		{
-			return _row.Table.Columns.Contains(name) ? GetNullableString(name) : defaultValue;
-		}
 	}
 }

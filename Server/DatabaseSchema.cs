@@ -1,11 +1,11 @@
 using Microsoft.Data.SqlClient;
 
-namespace ZENSANIA.LeegooBuilder.Server;
+namespace ZENSANIA.LeegooBuilder.Server.Start;
 
 /// <summary>
 /// Creates the database of a connection string from Database/schema.sql where its file does not exist yet.
 /// </summary>
-public static class Database
+public static class DatabaseSchema
 {
     public static string SchemaFile => Path.Combine(AppContext.BaseDirectory, "Database", "schema.sql");
 
