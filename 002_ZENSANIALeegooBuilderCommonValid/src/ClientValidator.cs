@@ -14,6 +14,7 @@ using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConstructionKitClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway;
+using LogicAttributeValueSource = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LogicAttributeValueSource;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation
 {
@@ -771,8 +772,8 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation
                 // required.
                 if (assignedItems?.Any(
                         item => 
-                            item.AssignmentDirection == AssignmentDirection.Export ||
-                            item.AssignmentDirection == AssignmentDirection.Both) != true)
+                            item.AssignmentDirection == AssignmentDirection.AssignToCrm ||
+                            item.AssignmentDirection == AssignmentDirection.AssignTwoWay) != true)
                 {
                     errorMessage = "CrmGatewayNoAssignedDataItemsForExportDefined";
                     return false;
@@ -790,8 +791,8 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation
                 // Both is required.
                 if (assignedItems?.Any(
                         item => 
-                            item.AssignmentDirection == AssignmentDirection.Import ||
-                            item.AssignmentDirection == AssignmentDirection.Both) != true)
+                            item.AssignmentDirection == AssignmentDirection.AssignFromCrm ||
+                            item.AssignmentDirection == AssignmentDirection.AssignTwoWay) != true)
                 {
                     errorMessage = "CrmGatewayNoAssignedDataItemsForImportDefined";
                     return false;
@@ -806,7 +807,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation
                 out string errorMessage)
             {
                 // Both a missing selection and CrmSystem.None count as no system chosen.
-                if (selectedCrmSystem == null || selectedCrmSystem == CrmSystem.None)
+                if (selectedCrmSystem == null || selectedCrmSystem == CrmSystem.Unknown)
                 {
                     errorMessage = "CrmGatewayNoCrmSystemSelected";
                     return false;
@@ -821,7 +822,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation
                 out string errorMessage)
             {
                 // The same rule as for export: null or CrmSystem.None fails.
-                if (selectedCrmSystem == null || selectedCrmSystem == CrmSystem.None)
+                if (selectedCrmSystem == null || selectedCrmSystem == CrmSystem.Unknown)
                 {
                     errorMessage = "CrmGatewayNoCrmSystemSelected";
                     return false;

@@ -111,7 +111,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         public List<ProposalInfo> GetProposalsGridPropertyAndValueList(
             ProposalGridPropertyAndValueListSettings proposalGridPropertyAndValueListSettings)
         {
-            return ProposalService.GetProposalsGridPropertyAndValueList(proposalGridPropertyAndValueListSettings);
+            return ProposalService.GetProposalsGridPropertyAndValueList(proposalGridPropertyAndValueListSettings, null);
         }
         public ProposalInfo GetSelectedProposalGridPropertyAndValueList(
             ProposalGridPropertyAndValueListSettings proposalGridPropertyAndValueListSettings, Guid selectedInternalProposalID)

@@ -313,7 +313,7 @@ drop table #busi
         /// </summary>
         public List<string> GetCustomConfigurationItemOrigins()
         {
-            var customOriginsList = SysSettingsService.GetParameterValue(SysSettingsParameter.ConfigurationItemCustomOriginsValue);
+            var customOriginsList = SysSettingsService.GetParameterValue(SysSettingsParameter.CustomConfigurationItemOrigins);
             // An empty or missing setting returns null, not an empty list. Callers must check for
             // null.
             if (!string.IsNullOrEmpty(customOriginsList))

@@ -583,7 +583,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         {
             // The system setting decides which additional properties are copied when the
             // configuration is refreshed from master data.
-            ConfigurationService.RefreshConfigurationWithMasterData(CurrentProposal.Configuration, GetSysSettingsParameterValue(SysSettingsParameter.UpdateCopyElementsWithMasterDataAdditionalProperties));
+            ConfigurationService.RefreshConfigurationWithMasterData(CurrentProposal.Configuration, GetSysSettingsParameterValue(SysSettingsParameter.AdditionalPropertiesForRefreshWithMasterData));
         }
 
         public CoreErrorInfo CopyGlobalAttributes(ConfigurationItem sourceConfigurationItem, ConfigurationItem destinationConfigurationItem)

@@ -427,7 +427,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// </summary>
         public bool SetCombinationMatrixValue(TreeStructureItem<ConstructionKitItem> item, TreeStructureItem<ConstructionKitItem> dependentItem, CombinationMatrixConstraintValue value)
         {
-            var result = this.constructionKitService.SetCombinationMatrixValue(item, dependentItem, value, updateData:true);
+            var result = this.constructionKitService.SetCombinationMatrixValue(item, dependentItem, value, saveChanges:true);
             return result != null;
         }
 

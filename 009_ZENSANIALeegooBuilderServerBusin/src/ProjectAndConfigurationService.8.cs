@@ -110,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // This reads the repository directly instead of going through
             // DocumentGeneratorService. It blocks on the asynchronous load until it finishes, so
             // the calling thread waits for the whole load.
-            return SynchronousAsyncRunner.Run(() => _documentCreatorRepository.LoadGlobalAttributeInfos(language));
+            return SynchronousAsyncRunner.Run(() => _documentCreatorRepository.GetGlobalAttributes(language));
         }
 
         public GlobalAttributes GetListOfGlobalAttributes(List<Guid> componentIDList)

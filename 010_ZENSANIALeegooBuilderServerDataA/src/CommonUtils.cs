@@ -353,6 +353,22 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
         }
 
         /// <summary>
+        /// The reverse of EnumToString: the member whose Description (or, without one, whose name) equals the text,
+        /// ignoring case; else the member of that name; else the default value.
+        /// </summary>
+        public static T StringToEnum<T>(string value) where T : struct, Enum
+        {
+            foreach (var field in typeof(T).GetFields(global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Static))
+            {
+                var attribute = (DescriptionAttribute[])field.GetCustomAttributes(typeof(DescriptionAttribute), false);
+                if (string.Equals(attribute.Length > 0 ? attribute[0].Description : field.Name, value, StringComparison.OrdinalIgnoreCase))
+                    return (T)field.GetValue(null);
+            }
+
+            return Enum.TryParse(value, true, out T result) ? result : default;
+        }
+
+        /// <summary>
         /// Expects a string to be in ssyyyymmdd format (no time information) and converts this to a date
         /// </summary>
         /// <param name="sDate">Datum-String</param>

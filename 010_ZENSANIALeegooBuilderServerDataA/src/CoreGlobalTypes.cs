@@ -35,6 +35,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Whole configuration can contain one element of the constructionkit.
 		/// </summary>
 		Option = (int)'O',
+
+		// older name of 'A'
+		Alle = Alternative,
 	}
 
 	/// <summary>
@@ -120,6 +123,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Text attribute.
 		/// </summary>
 		Text = 4,
+
+		// older name
+		FreeText = Text,
 	}
 
 	/// <summary>
@@ -164,12 +170,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[Description("DATE")]
 		Date,
-		// names CustomDefinitionsService uses for the same types
-		Int = Integer,
-		NVarchar = NVarChar,
-		Bool = Boolean,
+		// names CustomDefinitionsService uses for the same types (the Description keeps EnumToString at the stored type name)
+		[Description("INT")] Int = Integer,
+		[Description("NVARCHAR")] NVarchar = NVarChar,
+		[Description("BOOLEAN")] Bool = Boolean,
 		// names the business layer uses
-		Number = Integer, Decimal = Float, Numeric = Float, String = NVarChar
+		[Description("INT")] Number = Integer, [Description("FLOAT")] Decimal = Float, [Description("FLOAT")] Numeric = Float, [Description("NVARCHAR")] String = NVarChar
 	}
 
 	/// <summary>
@@ -543,7 +549,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		Undefined = None, UNDEFINED = None, DEFAULT = Default, FORCED_BY_RANGE = OnlyOneValueValid, IsSetByRule = RuleAssignment,
 		Manual = ManuallyInput, MANUAL = ManuallyInput, IsSetManually = ManuallyInput, SET_BY_SCRIPT = Script,
 		// inherited values (from configuration values) make the attribute view only
-		INHERITED = Inheritance, Inherited = Inheritance, IsViewOnly = Inheritance, ConfigurationValues = Inheritance
+		INHERITED = Inheritance, Inherited = Inheritance, IsViewOnly = Inheritance, ConfigurationValues = Inheritance,
+		// names 007 ConfiguratorAttributeInfo uses: a value set by a script; a value copied from another attribute (appended, nothing sets it yet)
+		SCRIPT_ASSIGN = Script, ATTRIBUTE_COPY = 13
 	}
 
 	/// <summary>
@@ -638,8 +646,19 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		ShoppingCart,
 		Undefined,
 		// names the business layer uses
-		Calculation = CalculationEditor, CalculationData = CalculationEditor, Configuration = ConfigurationEditor, PriceList = PriceListEditor,
-		ConfigurationEditorElement = ElementData, ProductConfiguration = ProductConfigurationList
+		[Description("CalculationEditor")] Calculation = CalculationEditor, [Description("CalculationEditor")] CalculationData = CalculationEditor, [Description("ConfigurationEditor")] Configuration = ConfigurationEditor, [Description("PriceListEditor")] PriceList = PriceListEditor,
+		[Description("ElementData")] ConfigurationEditorElement = ElementData, [Description("ProductConfigurationList")] ProductConfiguration = ProductConfigurationList,
+		// older names of the views' modules; the Description keeps EnumToString at the stored name
+		[Description("CalculationEditor")] Artikelliste = CalculationEditor,
+		[Description("ConfigurationEditor")] ChannelSettings = ConfigurationEditor,
+		[Description("Elements")] InWorkChannelSettings = Elements,
+		[Description("ProjectList")] Projektierung = ProjectList,
+		[Description("ProposalList")] Angebote = ProposalList,
+		[Description("ConstructionKit")] KonstruktionsKits = ConstructionKit,
+		[Description("ElementData")] ConfigurationElements = ElementData,
+		[Description("Configurator")] Konfigurator = Configurator,
+		[Description("PricingEditor")] Preisfindung = PricingEditor,
+		[Description("PriceListEditor")] Preisliste = PriceListEditor
 	}
 
 	/// <summary>
@@ -659,7 +678,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		// modes the business layer uses: without any logic, and attributes without structure item logic
 		WithoutLogic = 2, AttributeView = 3,
 		// names the business layer uses
-		AsEditMaster = All, Current = All,
+		AsEditMaster = All, Current = All, EditConfigurator = All, ConsumeConfigurator = AttributesAndLogic,
 		AlsoWithLogic = AttributesAndLogic, Normal = AttributesAndLogic, Visualization = AttributesAndLogic, LoadAsNotAssignedComponent = AttributesAndLogic, NoCheckOfConfiguratorIfVersionItemIsAlreadyLoaded = AttributesAndLogic
 	}
 
@@ -909,9 +928,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		Released,
 		// further states the business layer and the validators use (stored: appended)
-		Delete = 4, Finish, Fix, Disabled, EnergyMrs, FreezeOfPrices, ReleasedQuantityStructure,
-		// names the business layer uses
-		Release = Released, Empty = None, Original = None, FixedPrice = FreezeOfPrices
+		Delete = 4, Finish, Fix, Disabled, EnergyMrs, FreezeOfPrices, ReleasedQuantityStructure
 	}
 
 	/// <summary>
@@ -1072,8 +1089,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
         ///Delivery time
         ///</summary>
         DeliveryTime,
-		// names the business layer uses
-		IsExternalSupply = IsExternalSupplyItem
 	}
 
 	/// <summary>
@@ -1137,7 +1152,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		PriceListAndConfigurator,
 		PriceListOnly,
-		ConfiguratorOnly
+		ConfiguratorOnly,
+		// older name
+		Alle = PriceListAndConfigurator
 	}
 
 	/// <summary>
@@ -1256,7 +1273,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		StructureItemRule = 'A',
 		// names the business layer uses
 		Attribute = AttributeRule, AttributeValueAssignment = AttributeRule, Load = AttributeRule, IMPORTEXPORT = AttributeRule,
-		Structure = StructureItemRule, StructureItemRuleHeader = StructureItemRule, CkMaster = StructureItemRule, ElementRule = StructureItemRule
+		Structure = StructureItemRule, StructureItemRuleHeader = StructureItemRule, CkMaster = StructureItemRule, ElementRule = StructureItemRule,
+		// the compiled rules of a whole configurator, loaded in consume mode
+		CompleteRuleCache = 'C'
 	}
 
 	/// <summary>
@@ -1347,9 +1366,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Locking by element data.
 		/// </summary>
 		LockElement,
-		CalculationPage, DynamicStructureCreation, ClassVariableProject,
-		// names the business layer uses
-		Project = LockProject, ELEMENT = LockElement
+		// further sections the business layer locks (the name is the lock event)
+		CalculationPage, DynamicStructureCreation, ClassVariableProject
 	}
 
 	/// <summary>
@@ -1420,9 +1438,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Deleted.
 		/// </summary>
-		DEL,
-		// names the business layer uses
-		New = ADD, Updated = CHG, Deleted = DEL
+		DEL
 	}
 
 	/// <summary>
@@ -1493,7 +1509,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		SourceConfiguration = 2,
 		ConfigurationEditorElement = 3, ConfigurationEditorPosition = 4,
-		None = Undefined
+		[Description("Configuration")] Configurations = Configuration, [Description("SourceConfiguration")] ConfigurationArticles = SourceConfiguration
 	}
 
 	/// <summary>
@@ -1535,10 +1551,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// <summary>
 		/// Replace 
 		/// </summary>
-		Replace,
-		// names the business layer uses
-		InFrontOfOn = Before, PreviousSibling = Before, AfterTreeItem = After, FirstSibling = First, LastSibling = Last,
-		Child = AddChild, AsChild = AddChild, InsertAsSubItem = AddChild, LastChild = AddChild, FirstChild = AddFirstChild, ReplaceTreeItem = Replace
+		Replace
 	}
 
 	/// <summary>

@@ -31,5 +31,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		CoreErrorInfo SaveConfiguratorObjects(IList<object> configuratorObjects);
 		Dictionary<Guid, Guid> LoadRootInternalElementIDsForConfigurators();
 		List<Guid> LoadConfiguratorAttributeIDsOnlyExistingInAttributeDefinition(Guid configuratorID);
+		IEnumerable<string> GetDependendConfiguratorsWithAttributeGroup(Guid attributeDefinitionID, string groupName);
+		IEnumerable<string> GetDependendConfiguratorsWithAttribute(Guid attributeDefinitionID, string attributeName);
+		IEnumerable<string> GetDependendConfiguratorsWithAttributeValues(Guid attributeDefinitionID, string attributeName, string attributeValue);
 	}
 }

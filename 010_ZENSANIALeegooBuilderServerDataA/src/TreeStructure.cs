@@ -444,6 +444,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core {
             return Root.RootTreeItem.FindInBreadth(predicate);
         }
 
+        /// <summary>All matching items in breadth-first order; like FindInBreadth, the root item is left out.</summary>
+        public virtual IEnumerable<TreeStructureItem<T>> FindAllInBreadth(Func<TreeStructureItem<T>, bool> predicate)
+        {
+            return Root.RootTreeItem.BreadthFirstTreeItemEnumerator.Skip(1).Where(predicate);
+        }
+
         public virtual TreeStructureItem<T> FindInDepth(Func<TreeStructureItem<T>, bool> predicate)
         {
             return Root.RootTreeItem.FindInDepth(predicate);

@@ -64,6 +64,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             command.Parameters.Add(parameter);
         }
 
+        // The SqlDbType form (SqlDatabase's in the library): the parameter carries the SQL Server type.
+        public void AddInParameter(DbCommand command, string name, SqlDbType sqlDbType, object value)
+        {
+            if (command == null)
+                throw new ArgumentNullException(nameof(command));
+            var parameter = new Microsoft.Data.SqlClient.SqlParameter(BuildParameterName(name), sqlDbType);
+            parameter.Direction = ParameterDirection.Input;
+            parameter.Value = value ?? DBNull.Value;
+            command.Parameters.Add(parameter);
+        }
+
         protected virtual string BuildParameterName(string name) => name;
 
         public IDataReader ExecuteReader(DbCommand command)

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
-// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE).
+// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN).
 using System.Collections.Concurrent;
 using System.Text;
 
@@ -29,8 +29,26 @@ namespace Microsoft.Data.SqlClient
 
         public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
 
+        // UPDATE a SET a.X = ... FROM T AS a [INNER] JOIN T2 AS b ON cond [WHERE w]  →  UPDATE T AS a SET X = ... FROM T2 AS b WHERE (cond) AND (w)
+        private static readonly System.Text.RegularExpressions.Regex UpdateFromJoin = new(
+            @"^\s*UPDATE\s+(?<alias>\w+)\s+SET\s+(?<set>.*?)\s+FROM\s+(?<table>[\w.\[\]]+)\s+(?:AS\s+)?\k<alias>\s+(?:INNER\s+)?JOIN\s+(?<joined>[\w.\[\]]+)\s+(?:AS\s+)?(?<joinedAlias>\w+)\s+ON\s+(?<on>.*?)(?:\s+WHERE\s+(?<where>.*?))?\s*(?<end>;?)\s*$",
+            System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+
+        private static string UpdateWithJoin(string sql)
+        {
+            var m = UpdateFromJoin.Match(sql);
+            if (!m.Success) return sql;
+            var alias = m.Groups["alias"].Value;
+            var set = System.Text.RegularExpressions.Regex.Replace(m.Groups["set"].Value, @"(^|,)\s*" + alias + @"\.(\w+)\s*=", "$1 $2 =",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            var where = "(" + m.Groups["on"].Value + ")" + (m.Groups["where"].Success ? " AND (" + m.Groups["where"].Value + ")" : "");
+            return "UPDATE " + m.Groups["table"].Value + " AS " + alias + " SET " + set.Trim() + " FROM " + m.Groups["joined"].Value + " AS "
+                   + m.Groups["joinedAlias"].Value + " WHERE " + where + m.Groups["end"].Value;
+        }
+
         private static string Translate(string sql)
         {
+            sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
             Guards(t);

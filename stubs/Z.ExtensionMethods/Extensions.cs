@@ -13,9 +13,28 @@ public static partial class Extensions
         return @this.Substring(0, length);
     }
 
+    // Callers keep the last characters, e.g. ":Name".End(4) is "Name"; a shorter text stays as it is.
+    public static string End(this string @this, int length)
+    {
+        if (@this == null || @this.Length <= length)
+            return @this;
+        return @this.Substring(@this.Length - length);
+    }
+
     public static bool IsNullOrEmpty(this string @this)
     {
         return string.IsNullOrEmpty(@this);
+    }
+
+    public static bool IsNullOrWhiteSpace(this string @this)
+    {
+        return string.IsNullOrWhiteSpace(@this);
+    }
+
+    // True when the text contains at least one of the values.
+    public static bool ContainsAny(this string @this, params string[] values)
+    {
+        return values.Any(value => @this.Contains(value));
     }
 
     public static bool IsNullOrEmpty<T>(this IEnumerable<T> @this)

@@ -4,7 +4,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ScriptingToolsAndUtilities;
-using static ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.CrmProcessSynchronizationEventDelegate;
+// using static ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.CrmProcessSynchronizationEventDelegate;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Definitions
 {

@@ -15,7 +15,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
-using static ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.CrmProcessSynchronizationEventDelegate;
+// using static ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.CrmProcessSynchronizationEventDelegate;
 
 namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 {

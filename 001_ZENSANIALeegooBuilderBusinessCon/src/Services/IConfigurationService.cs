@@ -97,6 +97,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     /// <param name="fillWithDescription"></param>
     /// <param name="withSubComponents"></param>
     void SubstituteConfigurationItemDescription(Configuration configuration, ConfigurationItem configurationItem, bool fillWithDescription, bool withSubComponents);
+    void SubstituteConfigurationItemDescription(Configuration configuration, ConfigurationItem configurationItem, bool isCreateFromScript = false);
 
     /// <summary>
     /// Loads the ConfiguratorHeader (ConfiguratorItem) for all configuration items

@@ -60,7 +60,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     /// <param name="language"></param>
     /// <param name="loadConfiguratorMode"></param>
     /// <returns></returns>
-    LogicConfiguratorItem LoadConfiguratorVersion(ConfigurationItem configurationItem, string language, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.LoadStandard);
+    LogicConfiguratorItem LoadConfiguratorVersion(ConfigurationItem configurationItem, string language, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.Visualization);
 
     /// <summary>
     /// Load a specific configurator configuration for the given ConfigurationItem for the current proposal
@@ -70,7 +70,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     /// <param name="language">Is only using if loadConfiguratorMode equals LoadConfiguratorByConfigurationItem</param>
     /// <param name="loadConfiguratorMode"></param>
     /// <returns></returns>
-    LogicConfiguratorItem LoadConfiguratorVersion(Proposal proposal, ConfigurationItem configurationItem, string language, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.LoadStandard);
+    LogicConfiguratorItem LoadConfiguratorVersion(Proposal proposal, ConfigurationItem configurationItem, string language, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.Visualization);
 
     /// <summary>
     /// Load a configurator by given configuratorName by the current proposal
@@ -235,7 +235,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     /// <param name="skipShowConfiguratorStatusOnClient"></param>
     /// <returns></returns>
     [System.Obsolete("Use Method with parameter class and returning type ConfiguratorInfo instead.")]
-    ConfiguratorVersionItem LoadConfiguratorVersionForConfigurationItem(Guid configurationItemID, string language, Configuration currentConfiguration, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.LoadStandard,
+    ConfiguratorVersionItem LoadConfiguratorVersionForConfigurationItem(Guid configurationItemID, string language, Configuration currentConfiguration, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.Visualization,
       bool skipShowConfiguratorStatusOnClient = false);
 
     /// <summary>

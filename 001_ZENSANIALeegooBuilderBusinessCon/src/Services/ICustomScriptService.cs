@@ -18,6 +18,11 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     {
         Project,
         Proposal,
-        ConfigurationItem
+        ConfigurationItem,
+        // names the services use: the configuration-item statements (copy, delete) and the proposal save
+        Configuration = ConfigurationItem,
+        TransferTables = ConfigurationItem,
+        UpdateDateLastChanged = ConfigurationItem,
+        SqlSave = Proposal
     }
 }

@@ -12,6 +12,9 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using System.Collections.Generic;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
+using ProjectDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProjectDocument;
+using ProposalDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProposalDocument;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 {

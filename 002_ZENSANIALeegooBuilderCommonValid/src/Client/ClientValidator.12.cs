@@ -373,7 +373,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             }
             // With no saveFormat the document's FileType decides which format-specific right
             // applies. Other file types need only ImportExport.
-            if (document.FileType == DocumentFileType.PDF)
+            if (document.FileType == DocumentFileType.Pdf)
             {
                 if (MissesProposalRolePermission(proposal?.InternalProposalID, () => SecurityAction.ProposalDocument.ExportToPDF))
                 {
@@ -729,7 +729,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // Fixed is refused.
             if (text != null)
             {
-                if (text.Status == DataTransferObjects.Enums.ElementTextStatus.Fixed)
+                if (text.Status == DataTransferObjects.Enums.ElementTextStatus.Checked)
                 {
                     return ResourceStringIdentifiers.TextIsChecked;
                 }
@@ -807,7 +807,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // else. Otherwise the current user's UserID claim must equal
             // LockedByUserID.ToString(), so the claim value has to be written in that same string
             // format, or the owner of the lock is refused too.
-            if (element == null || element.LockedByUserID == null || IdentityService.ClaimsPrincipal.HasClaim(LeegooBuilderClaimTypes.UserID, element.LockedByUserID.ToString()))
+            if (element == null || element.LockedByUserID == null || IdentityService.ClaimsPrincipal.HasClaim(LeegooBuilderClaimTypes.Userid, element.LockedByUserID.ToString()))
             {
                 errorMessage = null;
                 return true;

@@ -22,6 +22,9 @@ using Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ElementHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ElementHelper;
 using ProductGroupsHelper = ZENSANIA.LeegooBuilder.Common.CommonTypes.ProductGroupsHelper;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
+using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 public partial class ClientValidator : IClientValidator
 {

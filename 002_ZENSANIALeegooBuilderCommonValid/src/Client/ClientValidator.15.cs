@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Linq.Expressions;
-using DataTransferObject = ZENSANIA.DataTransfer.DataTransferObject;
+// using DataTransferObject = ZENSANIA.DataTransfer.DataTransferObject;
 using Entity = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using CompanyType = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.CompanyType;
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client

@@ -24,7 +24,7 @@ public partial class ClientValidator : IClientValidator
     #region Proposal
 
     public string ValidateCanExecuteDeleteProposal(
-        IProposal proposal,
+        Proposal proposal,
         LBUser user,
         List<Guid> associateIds,
         bool runningInTravelMode,
@@ -351,7 +351,7 @@ public partial class ClientValidator : IClientValidator
 
     #region Proposal
 
-    protected static bool IsProposalSelected(IProposal proposal, out string errorMessage)
+    protected static bool IsProposalSelected(Proposal proposal, out string errorMessage)
     {
         if (proposal != null)
         {
@@ -363,7 +363,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected bool IsProposalNotLockedByDifferentUser(IProposal proposal, out string errorMessage)
+    protected bool IsProposalNotLockedByDifferentUser(Proposal proposal, out string errorMessage)
     {
         // A null proposal, or one with no StatusLK, counts as not locked. StatusLK is compared as
         // a string with the current user's user-id claim. If they match, the lock belongs to this
@@ -379,11 +379,11 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected static bool IsProposalNotReleased(IProposal proposal, out string errorMessage)
+    protected static bool IsProposalNotReleased(Proposal proposal, out string errorMessage)
     {
         // A null StatusFixed is treated as the enum's default value, so it counts as not released.
         // The proposal must not be null here.
-        if (proposal.StatusFixed.GetValueOrDefault() != StatusFixed.Released)
+        if (proposal.StatusFixed.GetValueOrDefault() != (int)StatusFixed.Released)
         {
             errorMessage = null;
             return true;
@@ -393,9 +393,9 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected static bool IsProposalReleased(IProposal proposal, out string errorMessage)
+    protected static bool IsProposalReleased(Proposal proposal, out string errorMessage)
     {
-        if (proposal.StatusFixed.GetValueOrDefault() == StatusFixed.Released)
+        if (proposal.StatusFixed.GetValueOrDefault() == (int)StatusFixed.Released)
         {
             errorMessage = null;
             return true;
@@ -405,11 +405,11 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected static bool IsProposalNotTechnicallyReleased(IProposal proposal, out string errorMessage)
+    protected static bool IsProposalNotTechnicallyReleased(Proposal proposal, out string errorMessage)
     {
         // A null proposal, or an IsTechnicalReleased that is false or null, counts as not
         // technically released.
-        if (proposal is null or { IsTechnicalReleased: not true })
+        if (proposal is null or { ProposalIsTechnicalReleased: not true })
         {
             errorMessage = null;
             return true;
@@ -419,12 +419,12 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected static bool IsProposalNotMarkedForArchiving(IProposal proposal, out string errorMessage)
+    protected static bool IsProposalNotMarkedForArchiving(Proposal proposal, out string errorMessage)
     {
         // A proposal with no archive status, or with None or Restored, is still workable. Any
         // other archive status blocks it.
         if (!proposal.ArchiveStatus.HasValue
-            || proposal.ArchiveStatus.EqualsAny(ArchiveStatus.None, ArchiveStatus.Restored))
+            || proposal.ArchiveStatus.EqualsAny((int)ArchiveStatus.None, (int)ArchiveStatus.RestoredFromArchive))
         {
             errorMessage = null;
             return true;
@@ -434,7 +434,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    private bool CheckTravelModeDependencies(IProposal proposal, bool runningInTravelMode, out string errorMessage)
+    private bool CheckTravelModeDependencies(Proposal proposal, bool runningInTravelMode, out string errorMessage)
     {
         // The travel lock state is read in opposite directions depending on the running mode. A
         // travelling client refuses a proposal that is CheckedOut, where only view access remains.
@@ -442,7 +442,7 @@ public partial class ClientValidator : IClientValidator
         // travelling.
         if (runningInTravelMode)
         {
-            if (proposal.TravelModeLockState == TravelModeLockState.CheckedOut)
+            if (proposal.TravelModeLockState == TravelModeLockState.CheckedOutForTravelingWithViewOnly)
             {
                 errorMessage = "ProposalIsCheckedOutForTravelingWithViewOnlyAccess";
                 return false;
@@ -450,7 +450,7 @@ public partial class ClientValidator : IClientValidator
         }
         else
         {
-            if (proposal.TravelModeLockState == TravelModeLockState.CheckedIn)
+            if (proposal.TravelModeLockState == TravelModeLockState.CheckedOutForTravelingByOtherUser)
             {
                 errorMessage = "ProposalIsCheckedOutForTravelingByOtherUser";
                 return false;
@@ -478,7 +478,7 @@ public partial class ClientValidator : IClientValidator
     // Optional overriding should be possible in order to check only cross editable states, e.g.
     // tabs could be edited in standard mode and so the technical release will b checked in the
     // according DB wrapper calls
-    protected bool IsProposalEditable(IProposal proposal, bool runningInTravelMode, out string errorMessage, bool considerTechnicalRelease = false)
+    protected bool IsProposalEditable(Proposal proposal, bool runningInTravelMode, out string errorMessage, bool considerTechnicalRelease = false)
     {
         // The order of these checks decides which refusal message the user sees, because && stops
         // at the first failing check and errorMessage keeps that check's key. IsProposalSelected
@@ -492,7 +492,7 @@ public partial class ClientValidator : IClientValidator
                 && (!considerTechnicalRelease || IsProposalNotTechnicallyReleased(proposal, out errorMessage));
     }
 
-    protected bool IsProposalOfOwnSupplier(IProposal proposal, LBUser user)
+    protected bool IsProposalOfOwnSupplier(Proposal proposal, LBUser user)
     {
         if (proposal == null)
         {
@@ -520,7 +520,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected bool IsProposalOfOwnUserGroup(IProposal proposal, List<Guid> associateIds)
+    protected bool IsProposalOfOwnUserGroup(Proposal proposal, List<Guid> associateIds)
     {
         if (proposal != null)
         {
@@ -534,7 +534,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected bool IsProposalOfOwnUserGroupRegardingOwner1(IProposal proposal, List<Guid> associateIds)
+    protected bool IsProposalOfOwnUserGroupRegardingOwner1(Proposal proposal, List<Guid> associateIds)
     {
         if (proposal != null)
         {
@@ -546,7 +546,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected bool IsProposalOfOwnUserGroupRegardingOwner2(IProposal proposal, List<Guid> associateIds)
+    protected bool IsProposalOfOwnUserGroupRegardingOwner2(Proposal proposal, List<Guid> associateIds)
     {
         if (proposal != null)
         {
@@ -558,7 +558,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected bool IsProposalOfOwnUserGroupRegardingOwner3(IProposal proposal, List<Guid> associateIds)
+    protected bool IsProposalOfOwnUserGroupRegardingOwner3(Proposal proposal, List<Guid> associateIds)
     {
         if (proposal != null)
         {
@@ -595,7 +595,7 @@ public partial class ClientValidator : IClientValidator
         return false;
     }
 
-    protected static bool IsNotProposalViewOnlyByUser(IProposal proposal, out string errorMessage)
+    protected static bool IsNotProposalViewOnlyByUser(Proposal proposal, out string errorMessage)
     {
         // The proposal must not be null here; callers check selection first.
         if (!proposal.IsProposalViewOnlyByUser)

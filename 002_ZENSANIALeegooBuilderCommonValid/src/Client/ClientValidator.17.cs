@@ -129,7 +129,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             }
             return true;
         }
-        private bool IsProposalNotContainer(IProposal proposal, string containerProposalID, out string errorMessage)
+        private bool IsProposalNotContainer(Proposal proposal, string containerProposalID, out string errorMessage)
         {
             // A proposal whose ProposalID equals the container's id is refused with a message key.
             // Any other proposal passes with a null message.

@@ -8,6 +8,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using System;
 using System.Diagnostics.CodeAnalysis;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 {

@@ -182,7 +182,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
         {
             // Only CheckedoutNoBranch and CheckedoutBranch count as checked out by the login user.
             // CheckedoutByOtherUser and None both fail this check.
-            if (concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.CheckedoutNoBranch && concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.CheckedoutBranch)
+            if (concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.ByLoginUser && concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.ByLoginUserViewOnly)
             {
                 errorMessage = "ComponentNotCheckedoutByLoginUser";
                 return false;
@@ -202,7 +202,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
         {
             // Only CheckedoutNoBranch and CheckedoutByOtherUser pass as checked out here.
             // CheckedoutBranch and None fail, so this set differs from the login-user set above.
-            if (concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.CheckedoutNoBranch && concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.CheckedoutByOtherUser)
+            if (concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.ByLoginUser && concurrentEngineeringEntryPointInfo.CheckoutStatus != CheckoutStatus.ByOtherUser)
             {
                 errorMessage = "ComponentNotCheckedout";
                 return false;
@@ -243,7 +243,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // All returns true on an empty list, so an empty list is refused with
             // "AtLeastOneComponentMustBeCheckedoutByLoginUser". One entry point in
             // CheckedoutNoBranch or CheckedoutBranch is enough to allow the call.
-            if (concurrentEngineeringEntryPointInfos.All(item => item.CheckoutStatus != CheckoutStatus.CheckedoutNoBranch && item.CheckoutStatus != CheckoutStatus.CheckedoutBranch))
+            if (concurrentEngineeringEntryPointInfos.All(item => item.CheckoutStatus != CheckoutStatus.ByLoginUser && item.CheckoutStatus != CheckoutStatus.ByLoginUserViewOnly))
             {
                 errorMessage = "AtLeastOneComponentMustBeCheckedoutByLoginUser";
                 return false;
@@ -305,7 +305,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // The inherited status holds what the entry point gets from its ancestors. An ancestor
             // checked out without branch, or checked out by another user, blocks the checkout. An
             // inherited CheckedoutBranch does not block it here.
-            if (concurrentEngineeringEntryPointInfo.CheckoutStatusInherited == CheckoutStatus.CheckedoutNoBranch || concurrentEngineeringEntryPointInfo.CheckoutStatusInherited == CheckoutStatus.CheckedoutByOtherUser)
+            if (concurrentEngineeringEntryPointInfo.CheckoutStatusInherited == CheckoutStatus.ByLoginUser || concurrentEngineeringEntryPointInfo.CheckoutStatusInherited == CheckoutStatus.ByOtherUser)
             {
                 errorMessage = "ParentComponentAlreadyCheckedout";
                 return false;
@@ -346,7 +346,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // For view-only checkout, the blocking inherited states are the login user's own two
             // states, CheckedoutNoBranch and CheckedoutBranch. An ancestor held by another user
             // does not block it.
-            if (concurrentEngineeringEntryPointInfoInfo.CheckoutStatusInherited == CheckoutStatus.CheckedoutNoBranch || concurrentEngineeringEntryPointInfoInfo.CheckoutStatusInherited == CheckoutStatus.CheckedoutBranch)
+            if (concurrentEngineeringEntryPointInfoInfo.CheckoutStatusInherited == CheckoutStatus.ByLoginUser || concurrentEngineeringEntryPointInfoInfo.CheckoutStatusInherited == CheckoutStatus.ByLoginUserViewOnly)
             {
                 errorMessage = "ParentComponentAlreadyCheckedout";
                 return false;
@@ -370,7 +370,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // Same upward walk as the branch check used for normal checkout, but it starts only
             // from entry points whose status is CheckedoutBranch. Entry points in other
             // checked-out states do not block a view-only checkout of an ancestor.
-            foreach (ConcurrentEngineeringEntryPointInfo checkedoutEntryPoint in concurrentEngineeringEntryPointInfos.Where(item => item.CheckoutStatus == CheckoutStatus.CheckedoutBranch))
+            foreach (ConcurrentEngineeringEntryPointInfo checkedoutEntryPoint in concurrentEngineeringEntryPointInfos.Where(item => item.CheckoutStatus == CheckoutStatus.ByLoginUserViewOnly))
             {
                 ConcurrentEngineeringEntryPointInfo checkComponent = checkedoutEntryPoint;
                 while (checkComponent != null)

@@ -403,7 +403,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             TreeStructureItem<ConfigurationItem> referenceConfigurationItem, TreeStructureItem<ConfigurationItem> itemToBeInserted, bool runningInTravelMode,
             List<Guid> sourceConfigurationIds, out string errorMessage)
         {
-            if (!IsInsertingThisComponentGenerallyOk(proposal, referenceConfigurationItem, itemToBeInserted, TreeStructureItemInsertMode.AsFirstChild, runningInTravelMode,
+            if (!IsInsertingThisComponentGenerallyOk(proposal, referenceConfigurationItem, itemToBeInserted, TreeStructureItemInsertMode.AddFirstChild, runningInTravelMode,
                     sourceConfigurationIds, out errorMessage))
             {
                 return false;

@@ -8,7 +8,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
-using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions.Strings;
+// using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Definitions.Strings;
 
 namespace ZENSANIA.LeegooBuilder.Common.Validation.Client;
 
@@ -39,7 +39,7 @@ public partial class ClientValidator : IClientValidator
   {
     // The general check runs first, so its error key wins over every later rule. Later checks
     // receive the items through null-conditional access, so a null item still reaches them.
-    if (!IsInsertingThisComponentGenerallyOk(proposal, referenceConfigurationItem, itemToBeInserted, TreeStructureItemInsertMode.AsLastChild,
+    if (!IsInsertingThisComponentGenerallyOk(proposal, referenceConfigurationItem, itemToBeInserted, TreeStructureItemInsertMode.AddChild,
           runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     // This helper returns true when the reference item is among the source configuration ids, so a
@@ -246,7 +246,7 @@ public partial class ClientValidator : IClientValidator
     // The null-elements rule comes first because the later element checks walk the list.
     if (IsInsertingNullElements(elementsToBeInserted, out errorMessage))
       return false;
-    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AsSuccessor, runningInTravelMode, sourceConfigurationIds, out errorMessage))
+    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.After, runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     if (IsInsertingLockedElements(elementsToBeInserted, out errorMessage))
       return false;
@@ -284,7 +284,7 @@ public partial class ClientValidator : IClientValidator
     if (IsInsertingNullElements(elementsToBeInserted, out errorMessage))
       return false;
 
-    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AsPredecessor, runningInTravelMode, sourceConfigurationIds, out errorMessage))
+    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.Before, runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     // Comparing with true gives the same result as the plain boolean test used in the other
     // variants.
@@ -327,7 +327,7 @@ public partial class ClientValidator : IClientValidator
     if (IsConfigurationItemListedIsSourcesInConfigurationEditor(referenceConfigurationItem?.Value, sourceConfigurationIds, out errorMessage))
       return false;
 
-    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AsLastSibling, runningInTravelMode, sourceConfigurationIds, out errorMessage))
+    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.Last, runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     if (IsInsertingLockedElements(elementsToBeInserted, out errorMessage))
       return false;
@@ -372,7 +372,7 @@ public partial class ClientValidator : IClientValidator
     if (IsConfigurationItemListedIsSourcesInConfigurationEditor(referenceConfigurationItem?.Value, sourceConfigurationIds, out errorMessage))
       return false;
 
-    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AsFirstChild, runningInTravelMode, sourceConfigurationIds, out errorMessage))
+    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AddFirstChild, runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     if (IsInsertingLockedElements(elementsToBeInserted, out errorMessage))
       return false;
@@ -412,7 +412,7 @@ public partial class ClientValidator : IClientValidator
     if (IsConfigurationItemListedIsSourcesInConfigurationEditor(referenceConfigurationItem?.Value, sourceConfigurationIds, out errorMessage))
       return false;
 
-    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AsLastChild, runningInTravelMode, sourceConfigurationIds, out errorMessage))
+    if (!IsInsertingGenerallyOk(proposal, referenceConfigurationItem, TreeStructureItemInsertMode.AddChild, runningInTravelMode, sourceConfigurationIds, out errorMessage))
       return false;
     if (IsInsertingLockedElements(elementsToBeInserted, out errorMessage))
       return false;
@@ -709,7 +709,7 @@ public partial class ClientValidator : IClientValidator
     if (filteredCalculationItems!.Where(item => !item.IsHidden).All(item =>
           item.ConfigurationTreeItem?.Value is not null &&
           (item.ConfigurationTreeItem.Value.EditStateInherited == EditState.Released ||
-           item.ConfigurationTreeItem.Value.EditStateInherited == EditState.FixedPrice)))
+           item.ConfigurationTreeItem.Value.EditStateInherited == EditState.FreezeOfPrices)))
     {
       errorMessage = nameof(Constants.ErrorMessages.AllComponentsAreReleased);
       return false;

@@ -74,15 +74,15 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 				// is also technically OK or released, or when the next entry is, for After; dummy
 				// configurations are never blocked by this state.
 				var isDestinationTechnicalOk = (referenceConfigurationItem.Value.EditStateInherited == EditState.TechnicalOk && !((Configuration.Configuration) referenceConfigurationItem.Owner).IsDummyConfiguration
-					&& !(insertMode == TreeStructureItemInsertMode.Before && referenceConfigurationItem.PreviousSibling()?.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.PreviousSibling()?.Value?.EditStateInherited != EditState.Release && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Release)
-					&& !(insertMode == TreeStructureItemInsertMode.After && referenceConfigurationItem.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Value?.EditStateInherited != EditState.Release))
-					|| (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditStateInherited == EditState.Release || referenceConfigurationItem.Next?.Value?.EditStateInherited == EditState.TechnicalOk));
+					&& !(insertMode == TreeStructureItemInsertMode.Before && referenceConfigurationItem.PreviousSibling()?.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.PreviousSibling()?.Value?.EditStateInherited != EditState.Released && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Released)
+					&& !(insertMode == TreeStructureItemInsertMode.After && referenceConfigurationItem.Value?.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Value?.EditStateInherited != EditState.Released))
+					|| (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditStateInherited == EditState.Released || referenceConfigurationItem.Next?.Value?.EditStateInherited == EditState.TechnicalOk));
 
 				// The comparison with false inverts the whole test: the check fails unless the
 				// destination is technically OK and the preceding or following entry is empty,
 				// technically OK or released while the parent is neither. A destination that is
 				// not technically OK therefore also ends here.
-				if (isDestinationTechnicalOk && ((insertMode == TreeStructureItemInsertMode.Before && (referenceConfigurationItem.Previous?.Value?.EditState == EditState.Empty || referenceConfigurationItem.Previous?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Previous?.Value?.EditState == EditState.Release) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Release)) || (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditState == EditState.Empty || referenceConfigurationItem.Next?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Next?.Value?.EditState == EditState.Release) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Release))) == false)
+				if (isDestinationTechnicalOk && ((insertMode == TreeStructureItemInsertMode.Before && (referenceConfigurationItem.Previous?.Value?.EditState == EditState.None || referenceConfigurationItem.Previous?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Previous?.Value?.EditState == EditState.Released) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Released)) || (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditState == EditState.None || referenceConfigurationItem.Next?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Next?.Value?.EditState == EditState.Released) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Released))) == false)
 				{
 					errorMessage = "DestinationConfigurationItemHasEditStateTechnicalOk";
 					return false;
@@ -90,13 +90,13 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 
 				// Same rule as the technical-OK block, applied to the released state; After looks
 				// at the next sibling here, not at the next entry in traversal order.
-				var isDestinationReleased = referenceConfigurationItem.Value?.EditStateInherited == EditState.Release && !((Configuration.Configuration) referenceConfigurationItem.Owner).IsDummyConfiguration
-					&& !(insertMode == TreeStructureItemInsertMode.Before && referenceConfigurationItem.PreviousSibling()?.Value.EditStateInherited != EditState.Release && referenceConfigurationItem.PreviousSibling()?.Value.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Release && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk)
-					&& !(insertMode == TreeStructureItemInsertMode.After && referenceConfigurationItem.NextSibling()?.Value.EditStateInherited != EditState.Release && referenceConfigurationItem.NextSibling()?.Value.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Release && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk);
+				var isDestinationReleased = referenceConfigurationItem.Value?.EditStateInherited == EditState.Released && !((Configuration.Configuration) referenceConfigurationItem.Owner).IsDummyConfiguration
+					&& !(insertMode == TreeStructureItemInsertMode.Before && referenceConfigurationItem.PreviousSibling()?.Value.EditStateInherited != EditState.Released && referenceConfigurationItem.PreviousSibling()?.Value.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Released && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk)
+					&& !(insertMode == TreeStructureItemInsertMode.After && referenceConfigurationItem.NextSibling()?.Value.EditStateInherited != EditState.Released && referenceConfigurationItem.NextSibling()?.Value.EditStateInherited != EditState.TechnicalOk && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.Released && referenceConfigurationItem.Parent?.Value?.EditStateInherited != EditState.TechnicalOk);
 
 				// As above, the comparison with false means any destination failing this
 				// released-state test is rejected, including one that is not released at all.
-				if (isDestinationReleased && ((insertMode == TreeStructureItemInsertMode.Before && (referenceConfigurationItem.Previous?.Value?.EditState == EditState.Empty || referenceConfigurationItem.Previous?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Previous?.Value?.EditState == EditState.Release) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Release)) || (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditState == EditState.Empty || referenceConfigurationItem.Next?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Next?.Value?.EditState == EditState.Release) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Release))) == false)
+				if (isDestinationReleased && ((insertMode == TreeStructureItemInsertMode.Before && (referenceConfigurationItem.Previous?.Value?.EditState == EditState.None || referenceConfigurationItem.Previous?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Previous?.Value?.EditState == EditState.Released) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Released)) || (insertMode == TreeStructureItemInsertMode.After && (referenceConfigurationItem.Next?.Value?.EditState == EditState.None || referenceConfigurationItem.Next?.Value?.EditState == EditState.TechnicalOk || referenceConfigurationItem.Next?.Value?.EditState == EditState.Released) && !(referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.TechnicalOk || referenceConfigurationItem.Parent?.Value?.EditStateInherited == EditState.Released))) == false)
 				{
 					errorMessage = "DestinationConfigurationItemHasEditStateReleased";
 					return false;
@@ -141,8 +141,8 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 				// InsideLast; Before, After and Inside are rejected for every reference item once
 				// reached. The reference item's own lock is checked first.
 				if (referenceConfigurationItem.Value?.IsReadOnlyByConcurrentEngineering == true ||
-				    insertMode is TreeStructureItemInsertMode.Before or TreeStructureItemInsertMode.After or TreeStructureItemInsertMode.Inside or
-					    TreeStructureItemInsertMode.InsideLast && referenceConfigurationItem.Parent?.Value
+				    insertMode is TreeStructureItemInsertMode.Before or TreeStructureItemInsertMode.After or TreeStructureItemInsertMode.AddFirstChild or
+					    TreeStructureItemInsertMode.AddChild && referenceConfigurationItem.Parent?.Value
 					                                               ?.IsReadOnlyByConcurrentEngineering == true)
 				{
 					errorMessage = "DestinationConfigurationItemIsNotCheckedOut";
@@ -333,7 +333,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
 		/// </summary>
 		protected static bool IsConfigurationItemCalculationDataEditable(ConfigurationItem configurationItem, [NotNullWhen(false)] out string errorMessage)
 		{
-			if (configurationItem != null && configurationItem.Element?.GetBasicPriceEditable == BasicPriceEditable._1)
+			if (configurationItem != null && configurationItem.Element?.GetBasicPriceEditable == BasicPriceEditable.CanNot)
 			{
 				errorMessage = "ComponentCalculationDataForElementNotEditable";
 				return false;

@@ -32,6 +32,7 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using Autofac;
 using ZENSANIA.DataTransfer.DTO.Common;
 using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
+using TemplateSetEntry = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.TemplateSetEntry;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.BasicHelpers.CollectionHelpers;
@@ -267,7 +268,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemAfter(proposal, referenceConfigurationItem, itemToBeInserted, runningInTravelMode, null, out errorMessage)) 
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                                   TreeStructureItemInsertMode.InsertAfterReferenceItem, out errorMessage))
+                                                   TreeStructureItemInsertMode.After, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -279,7 +280,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (! ValidateCanExecuteInsertConfigurationItemBefore(proposal, referenceConfigurationItem, itemToBeInserted, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertBeforeReferenceItem, out errorMessage))
+                                           TreeStructureItemInsertMode.Before, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -291,7 +292,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (! ValidateCanExecuteInsertConfigurationItemLast(proposal, referenceConfigurationItem, itemToBeInserted, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtTheEndAfter, out errorMessage))
+                                           TreeStructureItemInsertMode.Last, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -303,7 +304,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (! ValidateCanExecuteInsertConfigurationItemFirstChild(proposal, referenceConfigurationItem, itemToBeInserted, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtBegginningAsFirstChild, out errorMessage))
+                                           TreeStructureItemInsertMode.AddFirstChild, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -315,7 +316,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (! ValidateCanExecuteInsertConfigurationItemLastChild(proposal, referenceConfigurationItem, itemToBeInserted, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtTheEndAsLastChild, out errorMessage))
+                                           TreeStructureItemInsertMode.AddChild, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -329,7 +330,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteReplaceConfigurationItem(proposal, referenceConfigurationItem, new List<TreeStructureItem<ConfigurationItem>> { itemToBeInserted }, runningInTravelMode, null, out errorMessage)) 
                 return false;
             if (!FireOnInsertComponentCheckProgramEvent(proposal, itemToBeInserted, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.ReplaceReferenceItem, out errorMessage))
+                                           TreeStructureItemInsertMode.Replace, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -342,7 +343,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemAfter(proposal, referenceConfigurationItem, itemToBeMoved, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnMoveComponentCheckProgramEvent(proposal, itemToBeMoved, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAfterReferenceItem, out errorMessage))
+                                           TreeStructureItemInsertMode.After, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -353,7 +354,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemBefore(proposal, referenceConfigurationItem, itemToBeMoved, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnMoveComponentCheckProgramEvent(proposal, itemToBeMoved, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertBeforeReferenceItem, out errorMessage))
+                                           TreeStructureItemInsertMode.Before, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -364,7 +365,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemLast(proposal, referenceConfigurationItem, itemToBeMoved, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnMoveComponentCheckProgramEvent(proposal, itemToBeMoved, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtTheEndAfter, out errorMessage))
+                                           TreeStructureItemInsertMode.Last, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -375,7 +376,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemFirstChild(proposal, referenceConfigurationItem, itemToBeMoved, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnMoveComponentCheckProgramEvent(proposal, itemToBeMoved, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtBegginningAsFirstChild, out errorMessage))
+                                           TreeStructureItemInsertMode.AddFirstChild, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -386,7 +387,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (!ValidateCanExecuteInsertConfigurationItemLastChild(proposal, referenceConfigurationItem, itemToBeMoved, runningInTravelMode, null, out errorMessage))
                 return false;
             if (!FireOnMoveComponentCheckProgramEvent(proposal, itemToBeMoved, referenceConfigurationItem,
-                                           TreeStructureItemInsertMode.InsertAtTheEndAsLastChild, out errorMessage))
+                                           TreeStructureItemInsertMode.AddChild, out errorMessage))
                 return false;
             errorMessage = null;
             return true;
@@ -1398,7 +1399,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             if (element.LockedByUserID == user.UserID)
             {
                 // The lock log entry stores the element's internal ID as text in Data1.
-                SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.Element.ToString()).FirstOrDefault(item => item.Creator == user.UserID && item.Data1 == element.InternalElementID.ToString());
+                SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.LockElement.ToString()).FirstOrDefault(item => item.Creator == user.UserID && item.Data1 == element.InternalElementID.ToString());
                 if (sysLog != null)
                 {
                     // Data2 holds "processId|hostName", for example "4711|HOST1". The host
@@ -1658,7 +1659,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             var projectInfo = new ProjectInfo(project);
 			// The client check needs to know who holds the lock. It is taken from the creator of
 			// the project lock log entry, whose Data1 holds the project ID as text.
-			SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.Project.ToString()).FirstOrDefault(item => item.Data1 == internalProjectID.ToString());
+			SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.LockProject.ToString()).FirstOrDefault(item => item.Data1 == internalProjectID.ToString());
             if (sysLog != null)
             {
                 projectInfo.LockUserID = sysLog.Creator;
@@ -1720,7 +1721,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
                     errorMessage = "MSG_ProjectDoesNotExist";
                     return false;
                 }
-                SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.Project.ToString()).FirstOrDefault(item => item.Data1 == internalProjectID.ToString());
+                SystemEventLog sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionType.LockProject.ToString()).FirstOrDefault(item => item.Data1 == internalProjectID.ToString());
                 if (sysLog != null)
                 {
                     // The lock holder from the log entry is written onto the loaded entity before
@@ -1831,7 +1832,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
                 if (!validationResult)
                     return false;
             }
-            if (proposalStatusFixedEnum == ProposalStatusFixedEnum.Created)
+            if (proposalStatusFixedEnum == ProposalStatusFixedEnum.Unused)
             {
                 if (!ValidateCanExecuteCancelReleaseOfProposal(proposal, user, associateIds, out errorMessage))
                     return false;
@@ -1882,7 +1883,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
                                                                                      out string additionalInformation)
         {
             var sysLog = IdentityService.Repository<ISystemEventLogsRepository>().LoadByEventName(
-                LockSectionType.Proposal.ToString()).FirstOrDefault(
+                LockSectionType.LockProposal.ToString()).FirstOrDefault(
                 item => item.Creator == user.UserID && item.Data1 == proposal.InternalProposalID.ToString());
 
             if (sysLog != null)

@@ -21,6 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway
         /// <summary>
         /// Document is generated from Project (Interaction: 'LeegooWeb Document Generation (Configuration Item)')
         /// </summary>
-        ConfigurationItem =2
+        ConfigurationItem =2,
+        UnformatedText = 3
     }
 }

@@ -16,6 +16,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway
         ApplicationClosing = 4,
         ConfigurationEditorClosed = 5,
         ProposalReleased = 6,
-        ProposalExit = 7
+        ProposalExit = 7,
+        AfterSave = 8
     }
 }

@@ -19,6 +19,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity {
 	[ProtoContract]
 	public class Template : ITemplate, ILBEntity, ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
 	{
+		/// <summary>A member-wise copy: references (data, collections, navigation properties) are shared with this object.</summary>
+		public Template ShallowCopy() => (Template)MemberwiseClone();
+
 		
 
 		#region Private Fields	

@@ -17,6 +17,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 	[ProtoContract]
 	public class TemplateSet: ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ITemplate, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ILBEntity, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
 	{
+		/// <summary>A member-wise copy: references (data, collections, navigation properties) are shared with this object.</summary>
+		public TemplateSet ShallowCopy() => (TemplateSet)MemberwiseClone();
+
 	
 		private string _description;
 		private Image _thumbnail;

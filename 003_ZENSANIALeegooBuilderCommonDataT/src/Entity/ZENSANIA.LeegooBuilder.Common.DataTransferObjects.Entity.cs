@@ -270,6 +270,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     [SqlTable("STAMM_DOC_SERIAL")]
     public class SerialPrint : ILBEntity, ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
     {
+        /// <summary>A member-wise copy: references (data, collections, navigation properties) are shared with this object.</summary>
+        public SerialPrint ShallowCopy() => (SerialPrint)MemberwiseClone();
+
          private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
     
     	private Guid _SerialPrintID;

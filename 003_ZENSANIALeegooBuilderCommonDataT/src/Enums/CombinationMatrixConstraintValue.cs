@@ -18,5 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		MustWithOverwrite = Must + 100,
 		MustWithOneToOneRelation = Must + 10,
 		MustWithOverwriteAndOneToOneRelation = Must + 100 + 10,
+		// names the business layer uses: mandatory with overwrite, and the items that are removed
+		Overwrite = MustWithOverwrite, Unknown = Cannot
 	}
 }

@@ -17,5 +17,6 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// Editiert und überprüft
 		/// </summary>
 		Checked = 1,
+		Fixed = Checked
 	}
 }

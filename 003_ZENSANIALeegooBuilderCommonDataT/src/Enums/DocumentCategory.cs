@@ -10,6 +10,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		Folder = 20,
 		External = 30,
 		Preview = 40,
-		Merged = 50
+		Merged = 50,
+		// names the business layer uses
+		FolderContainer = Folder, PreliminaryOffer = Preview, Word = Generated, Document = Merged
 	}
 }

@@ -8,6 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		Unknown = 0,
 		TemplateSet = 10,
 		Template = 20,
-		Merged = 30
+		Merged = 30,
+		FromSource = Merged
 	}
 }

@@ -16,6 +16,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// <summary>
 		/// being relevant at the copy process
 		/// </summary>
-		CopyRelevant = 1
+		CopyRelevant = 1,
+		IsReferenced = 2
 	}
 }

@@ -34,6 +34,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// <summary>
 		/// Not part of the statemachine but useable for regulary editing processes
 		/// </summary>
-		Release = 5
+		Release = 5,
+		Ready = Release
 	}
 }

@@ -19,6 +19,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// <summary>
 		/// History kann nachverfolgt werden
 		/// </summary>
-		TrackChangeHistory = 2
+		TrackChangeHistory = 2,
+		// names the business layer uses
+		None = Disabled, Execute = MarkOnlyTheCurrentRevisionChanges, WriteProtect = TrackChangeHistory
 	}
 }

@@ -16,6 +16,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		UsesChangeHistory = 8,
 		Trim = 16,
 		ExcludeEntryComponent = 32,
-		EachElementOnce = 64
+		EachElementOnce = 64,
+		CheckStartByScript = OutputConditionByScript, RemoveDuplicateElements = EachElementOnce
 	}
 }

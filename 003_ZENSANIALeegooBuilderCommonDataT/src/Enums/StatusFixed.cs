@@ -8,6 +8,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		Released = 1,
 		ReleaseCanceled = 2,
 		MarkedForExport = 3,
-		Fixed = Released
+		Fixed = Released,
+		// proposals imported with dummy data (not exported again)
+		InvalidDataIncompatibility = 4,
+		Buchbar = Released
 	}
 }

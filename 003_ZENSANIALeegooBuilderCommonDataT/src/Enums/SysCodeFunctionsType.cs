@@ -13,5 +13,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		ToShortText,
 		ToLongText,
 		ToNumber,
+		// names the business layer uses
+		Undefined = None, NativeDDL = None, FieldShowsCodes = ToShortText, FieldShowsConvertedValues = ToNumber,
+		Country = Default, BusinessField = Default, ProjectType = Default, ProposalType = Default, Validity = Default
 	}
 }

@@ -24,6 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		/// requires reading ScopeOfService values at Template preparation
 		/// at document generation
 		/// </summary>
-		NeedsScopeOfServiceIndex = 4
+		NeedsScopeOfServiceIndex = 4,
+		Visible = ShowInDocumentGenerator
 	}
 }

@@ -12,5 +12,6 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		CheckedOutForTravelingWithViewOnly = 3,
 		LockedByOtherUser = CheckedOutForTravelingByOtherUser,
 		LockedAsViewOnly = CheckedOutForTravelingWithViewOnly,
+		NoLock = NotInTravelMode, Lock = CheckedOutForTravelingWithFullAccess
 	}
 }

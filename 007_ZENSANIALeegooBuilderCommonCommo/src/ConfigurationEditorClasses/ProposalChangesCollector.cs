@@ -724,7 +724,7 @@ public class ProposalChangesCollector : IProposalChangesCollector
         // tracker's Deleted state instead.
         switch (e.Change)
         {
-            case ETreeItemEvent.AddSibling://New configuration item
+            case ETreeItemEvent.ChildAdded://New configuration item
                 //Get needed data
                 var treeItem = e.TreeItem;
                 // The new item sits at e.Index among the children of e.TreeItem. That means

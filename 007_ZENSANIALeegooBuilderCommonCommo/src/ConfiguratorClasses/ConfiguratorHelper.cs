@@ -531,7 +531,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
             return MatchToLimits(lowerLimit, upperLimit, compareLowerLimit) || MatchToLimits(lowerLimit, upperLimit, compareUpperLimit);
         }
 
-        public static bool MatchToDateLimits(DateTime? dateValidFrom, DateTime? dateValidTo, DateTime? dateToCheck)
+        public static bool MatchToDateLimits(this DateTime? dateValidFrom, DateTime? dateValidTo, DateTime? dateToCheck)
         {
             // No date to check means no restriction.
             if (dateToCheck == null)

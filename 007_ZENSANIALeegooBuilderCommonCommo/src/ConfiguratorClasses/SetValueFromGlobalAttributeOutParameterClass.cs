@@ -121,7 +121,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         /// A null value gives an empty string. Every '|' becomes ", " and no description lookup is
         /// done.
         /// </summary>
-        public static string GetMultiSelectedAttributeValueWithoutSplitStringForRange(string attributeValue)
+        public static string GetMultiSelectedAttributeValueWithoutSplitStringForRange(this string attributeValue)
         {
             //globaleAttributeOut.Value kann mehrere SelectedValue enthalten
             string[] stringArraySelectedValueDesc = attributeValue?.Split('|');

@@ -10,7 +10,7 @@ public static class AttributeValueConverter
     /// Returns an error only when an Integer value is a double or decimal that is NaN, infinite or
     /// outside Int32 after rounding; other mismatched types throw on the casts.
     /// </summary>
-    public static Result<string> ConvertAttributeValueToString(object? attributeValue, LogicAttributeType attributeType, bool isMultiselect)
+    public static Result<string> ConvertAttributeValueToString(object? attributeValue, LogicAttributeType attributeType, bool isMultiselect = false)
     {
         string attributeValueAsString;
         switch (attributeType)
@@ -130,7 +130,7 @@ public static class AttributeValueConverter
     /// </summary>
     public static CultureInfo CultureInfoUS => CultureInfo.GetCultureInfo("en-US");
 
-    public static double? ConvertTextToNumberUSFormat(string text)
+    public static double? ConvertTextToNumberUSFormat(this string text)
     {
         if (double.TryParse(text, NumberStyles.Number, CultureInfoUS, out double value))
         {
@@ -193,7 +193,7 @@ public static class AttributeValueConverter
         return new Ok<int>((int) rounded);
     }
 
-    public static bool IsNumberUSFormat(string text)
+    public static bool IsNumberUSFormat(this string text)
     {
         return double.TryParse(text, NumberStyles.Number, CultureInfoUS, out _);
     }

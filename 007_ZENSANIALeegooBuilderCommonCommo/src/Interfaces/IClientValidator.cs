@@ -3114,7 +3114,7 @@ public interface IClientValidator
     /// <param name="runningInTravelMode">Whether travel mode is active.</param>
     /// <param name="containerProposalID">The internal id of the container relevant for the task.</param>
     /// <returns>The reason if deleting is denied; empty if allowed.</returns>
-    string ValidateCanExecuteDeleteProposal(IProposal proposal, LBUser user, List<Guid> associateIds, bool runningInTravelMode, string containerProposalID);
+    string ValidateCanExecuteDeleteProposal(Proposal proposal, LBUser user, List<Guid> associateIds, bool runningInTravelMode, string containerProposalID);
 
 
     /// <summary>

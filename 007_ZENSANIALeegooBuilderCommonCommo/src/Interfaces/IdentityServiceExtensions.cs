@@ -17,6 +17,14 @@ public static class IdentityServiceExtensions
 	}
 
 	/// <summary>
+	/// Resolves a repository of type T for the user, language and culture of the start-up info.
+	/// </summary>
+	public static T Repository<T>(this ICoreStartupInfo coreStartupInfo)
+	{
+		return DataRepository.Repository<T>(coreStartupInfo);
+	}
+
+	/// <summary>
 	/// Copies only the user id, language and culture; nothing else from the identity service is
 	/// passed on.
 	/// </summary>

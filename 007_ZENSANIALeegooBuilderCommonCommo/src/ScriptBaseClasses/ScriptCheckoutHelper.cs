@@ -58,6 +58,17 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
 
             return validScriptName;
         }
+
+        /// <summary>
+        /// The older form of <see cref="EnsureValidScriptName"/>, under which earlier compiled scripts were named:
+        /// the same characters are removed except '_', and a leading digit gets no prefix.
+        /// </summary>
+        public static string EnsureValidScriptNameLegacy(string scriptName)
+        {
+            var invalidChars = System.IO.Path.GetInvalidFileNameChars().ToList();
+            invalidChars.AddRange(new[] { '.', ';', '(', ')', ' ', '\u00A0', '{', '}', '\\', '/', '-', '+', '\"', '\'', '[', ']', '=', '!', '?' });
+            return invalidChars.Aggregate(scriptName ?? "", (current, c) => current.Replace(c.ToString(), string.Empty));
+        }
         
         /// <summary>Matches the header region plus its trailing newline (CRLF, LF or CR) so it doesn't leave dangling blank lines.</summary>
         private static readonly Regex HeaderRegionRegex = new Regex(@"#region header[\s\S]*?#endregion header(?:\r\n|\n|\r)?", RegexOptions.Compiled | RegexOptions.CultureInvariant);

@@ -27,7 +27,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
         private int _maxDocumentRecursionDepth;
         private Dictionary<int, double> _textWidths;
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.DOCUMENT_NAME_MASK)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.DocumentMask)]
         public string DocumentNameMask
         {
             get
@@ -40,7 +40,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.DEFAULT_DOCUMENT_FOLDER_NAME)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.StandardFolder)]
         public string DefaultFolderName
         {
             get
@@ -53,7 +53,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.REVISION_HISTORY)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.RevisionChangeHistoryInLongtext)]
         public bool RevisionHistory
         {
             get
@@ -66,7 +66,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.TEXT_CAN_BE_SPECIALIZED)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.ReferenceTextCanBeSpecialized)]
         public bool ReferenceTextCanBeSpecialized
         {
             get
@@ -79,7 +79,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.USE_SCOPE_OF_SERVICE)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.UseScopeOfService)]
         public bool UseScopeOfService
         {
             get
@@ -92,7 +92,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.SET_COPY_RELEVANT)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.SetCopyRelevant)]
         public bool SetCopyRelevant
         {
             get
@@ -105,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.IS_FULLTEXT_SEARCH_ENABLED)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.LongtextFullTextSearch)]
         public bool IsFulltextSearchEnabled
         {
             get
@@ -118,7 +118,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings
             }
         }
 
-        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.MAX_DOCUMENT_RECURSION_DEPTH)]
+        [SystemSetting(Server.DataAccess.Core.Global.SysSettingsParameter.MaxDocumentRecursionDepth)]
         public int MaxDocumentRecursionDepth
         {
             get

@@ -25,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
         /// expanded later at position level. The names are compared case-insensitively, but
         /// reflection needs the exact property name.
         /// </summary>
-        public static object GetProjectField(IIdentityService identityService, string substField, Project project, SysCodes sysCodes, Enum mode, LanguageOptions langs = null)
+        public static object GetProjectField(IIdentityService identityService, string substField, Project project, SysCodes sysCodes = null, Enum mode = null, LanguageOptions langs = null)
         {
             //Sonderbehandlung LONGTITLE das Feld wird schon auf Positionebene behandelt fuer kostenvarianten.
             if (substField.Equals("FILEDATA", StringComparison.OrdinalIgnoreCase) || substField.Equals("LONGTITLE", StringComparison.OrdinalIgnoreCase))

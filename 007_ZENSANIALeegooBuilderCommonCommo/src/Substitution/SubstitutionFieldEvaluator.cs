@@ -33,6 +33,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             _sysCodes = sysCodes;
         }
 
+        /// <summary>Evaluates fields of the proposal and its project only; without SysCodes the values stay unsubstituted.</summary>
+        public SubstitutionFieldEvaluator(Interfaces.IIdentityService identityService, DataAccess.Core.Proposals.Proposal proposal)
+            : this(identityService, proposal, proposal?.Project, null, null, null)
+        {
+        }
+
         #endregion Construction and Destruction
 
         #region Public methods

@@ -12,7 +12,7 @@ public static class SubstituteFromSysCodes
     /// the first entry for the code in any language wins.
     /// </summary>
     public static string SubstituteCodeFromSysCodes(int value, SysCodes sysCodes, string dataGroup,
-        bool? useShortText, string language = null)
+        bool? useShortText = false, string language = null)
     {
         if (useShortText == null)
         {

@@ -334,7 +334,7 @@ end
         private Companies GetCompaniesWithFilter2(FilterQuery filterCompany)
         {
             FilterQueryBuilder fqb = new FilterQueryBuilder(filterCompany);
-            return SelectCompanies(fqb);
+            return SelectCompanies(fqb, null);
         }
         #endregion
 

@@ -10,6 +10,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+using NullableReader = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration

@@ -379,7 +379,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         {
             // Custom insert parameters are only built for new items. This lets the insert
             // statement also write the calculation field values.
-            if (configCalculationDataItem.State == ObjectState.Added)
+            if (configCalculationDataItem.State() == ObjectState.Added)
             {    // 当添加数据时
                 configCalculationDataItem.CustomSqlInsertParams = DataSystemHelper.GetCustomParams(configCalculationDataItem, configCalculationDataItem.CalculationFields.Values);
             }
@@ -395,7 +395,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             // update of the same item.
             configCalculationDataItem.CustomSqlInsertParams = null;
             // Deleted items skip the calculation field save, since their row is gone.
-            if (configCalculationDataItem.State != ObjectState.Deleted)
+            if (configCalculationDataItem.State() != ObjectState.Deleted)
             {    
                 DataSystemHelper.Save(tm, configCalculationDataItem, configCalculationDataItem.CalculationFields.Values,_CoreStartupInfo);
             }

@@ -305,13 +305,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             var coll = treeConf.DepthFirstEnumerator
                 .Skip(1)
                 .Where(x => x.State() != ObjectState.Discard);
-            coll.Save(trm, AfterSave, AfterAcceptChanges, _CoreStartupInfo);
+            DataHelper.Save(trm, coll, null, AfterSave, AfterAcceptChanges, _CoreStartupInfo);
 
             coll = treeConf.DepthFirstEnumerator
                 .Skip(1)
                 .Where(x => x.State() == ObjectState.Discard)
                 .Reverse();
-            coll.Save(trm, AfterSave, AfterAcceptChanges, _CoreStartupInfo);
+            DataHelper.Save(trm, coll, null, AfterSave, AfterAcceptChanges, _CoreStartupInfo);
         }
 
         #endregion VKK-Specific Repository Methods

@@ -29,6 +29,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Elements;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using ZENSANIA.DataContainers;
+using FieldCategory = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configuration
 {
@@ -648,7 +649,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 
 			ConfigCalculationDataItem ccd = null;
 			StammCalculationDataItem scd = null;
-			if (colDefs.Any(x => x.FieldCategory == FieldCategory.FieldCategoryKonfigCalcData))
+			if (colDefs.Any(x => x.FieldCategory == FieldCategory.Calculation))
 			{
 				if (confItem.ConfigCalculationData != null && confItem.ConfigCalculationData.Count > 0)
 				{
@@ -671,7 +672,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 					}
 					switch (item.FieldCategory)
 					{
-						case FieldCategory.Standard:
+						case FieldCategory.Main:
 							PropertyInfo prop = null;
 							if (fieldProps.TryGetValue(item.FieldName, out prop))
 							{
@@ -679,7 +680,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 									item.DataType, fieldProps[item.FieldName].GetValue(confItem, null));
 							}
 							break;
-						case FieldCategory.FieldCategoryKonfigCalcData:
+						case FieldCategory.Calculation:
 							if (ccd != null)
 							{
 								PropertyInfo prop1 = null;
@@ -701,7 +702,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 								}
 							}
 							break;
-						case FieldCategory.Vk:
+						case FieldCategory.VKField:
 							decimal? vkValue = null;
 							// Vk and VkText field names carry a one-character prefix that is
 							// dropped to get the key. An empty field name never reaches here
@@ -712,7 +713,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 								cell.Value = FieldDataTypeHelper.ConvertFieldValue(item.DataType, vkValue);
 							}
 							break;
-						case FieldCategory.VkText:
+						case FieldCategory.VKText:
 							string vkTextValue = null;
 							var vkTextName = item.FieldName.Substring(1);
 							if (vkTextValues.TryGetValue(vkTextName, ref vkTextValue))
@@ -831,7 +832,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				{
 					switch (item.FieldCategory)
 					{
-						case FieldCategory.Standard:
+						case Core.System.FieldCategory.Main:
 							{
 								var confItem = conf.FindInBreadth(x => (x.ComponentID == item.ComponentID));
 								if (confItem != null)
@@ -851,7 +852,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 								}
 							}
 							break;
-						case FieldCategory.Vk:
+						case Core.System.FieldCategory.VKField:
 							{
 								var configT = conf.FindInBreadth(x => (x.ComponentID == item.ComponentID));
 								if (configT != null)
@@ -863,7 +864,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 								}
 							}
 							break;
-						case FieldCategory.FieldCategoryKonfigCalcData:
+						case Core.System.FieldCategory.Calculation:
 							{
 								var confItem = conf.FindInBreadth(x => (x.ComponentID == item.ComponentID));
 								if (confItem != null)
@@ -900,7 +901,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 								}
 							}
 							break;
-						case FieldCategory.VkText:
+						case Core.System.FieldCategory.VKText:
 							{
 								var confItem = conf.FindInBreadth(x => (x.ComponentID == item.ComponentID));
 								if (confItem != null)

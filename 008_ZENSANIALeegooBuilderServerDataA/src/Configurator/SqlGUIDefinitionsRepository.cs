@@ -81,7 +81,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
     			        }
 
                         Core.Dictionary.GuidefsDictionaryEntry dictEntry = new Core.Dictionary.GuidefsDictionaryEntry();
-    			        Dictionary.GuidefsDictionaryEntryHelper.FullMap(dictEntry, nullable_reader_dict);
+    			        SqlClient.Dictionary.GuidefsDictionaryEntryHelper.FullMap(dictEntry, nullable_reader_dict);
     			        // AcceptChanges marks the freshly read entry as unchanged, so a later save
     			        // does not treat loaded texts as new.
     			        dictEntry.AcceptChanges();

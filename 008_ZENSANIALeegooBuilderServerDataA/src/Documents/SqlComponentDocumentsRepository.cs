@@ -80,7 +80,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
                              // When compression reports failure the original bytes are written
                              // with COMPRESSED=0, so the flag always matches what is stored in
                              // FILEDATA.
-                             if (CoreCompressionUtils.LZ4Pickler_Compress(currentFileData, ref decompressedData))
+                             if (CoreCompressionUtils.LZ4Pickler_Compress(null, currentFileData, out decompressedData))
                              {
                                  currentFileData = decompressedData;
                                  compressed = 1;
@@ -136,7 +136,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
                                     // If decompression reports failure, the raw stored bytes are
                                     // kept and returned instead of throwing, so a caller may
                                     // receive compressed data for that key.
-                                    if (CoreCompressionUtils.LZ4Pickler_Decompress(compressed, fileData, ref decompressedData))
+                                    if (CoreCompressionUtils.LZ4Pickler_Decompress(compressed, fileData, out decompressedData))
                                     {
                                         fileData = decompressedData;
                                     } 

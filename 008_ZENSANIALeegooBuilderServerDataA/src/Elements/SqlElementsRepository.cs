@@ -21,6 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
 {
 	using Elements = global::ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Elements;
 	using Utility = global::ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.Utility;
+	using MapBuilder = global::ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 
 	/// <summary>
 	/// This class is the repository class for the Element class.

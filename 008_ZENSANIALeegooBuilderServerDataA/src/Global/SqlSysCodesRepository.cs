@@ -41,7 +41,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
             var sqlMappingDatagroupsRepository = new SqlMappingDatagroupsRepository(_CoreStartupInfo);
             var mapsDG = sqlMappingDatagroupsRepository.GetMappingDatagroups();
 
-            var sysCodeItems = SelectSysCodes(string.Format("{0}=@p1", dbFieldNameDataGroup), string.Format("{0},{1}", dbFieldNameLanguage, dbFieldNameSequentialNumber), new OneParameterMapper(), new object[] { dataGroup });
+            var sysCodeItems = SelectSysCodes(string.Format("{0}=@p1", dbFieldNameDataGroup), string.Format("{0},{1}", dbFieldNameLanguage, dbFieldNameSequentialNumber), new OneParameterMapper(), new object[] { dataGroup }, null);
             // Builds one group entry per distinct group and code, keyed by Code alone, so codes
             // must be unique within the loaded group. The mapping lookup throws if more than one
             // BUSIFIELD mapping matches a code.
@@ -69,7 +69,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 
         public SysCodesDataGroup LoadSysCodesByDataGroupAndLanguage(string language, string dataGroup)
         {
-            var sysCodeItems = SelectSysCodes(string.Format("{0}=@p1 and {1}=@p2", dbFieldNameDataGroup, dbFieldNameLanguage), string.Format("{0},{1}", dbFieldNameLanguage, dbFieldNameSequentialNumber), new TwoParameterMapper(), new object[] { dataGroup, language });
+            var sysCodeItems = SelectSysCodes(string.Format("{0}=@p1 and {1}=@p2", dbFieldNameDataGroup, dbFieldNameLanguage), string.Format("{0},{1}", dbFieldNameLanguage, dbFieldNameSequentialNumber), new TwoParameterMapper(), new object[] { dataGroup, language }, null);
             var sysCodeItemDataGroupDictionary = sysCodeItems.Select(x => new { DataGroup = x.DataGroup, Code = x.Code }).Distinct().Select(x => new SysCodeItemDataGroup { DataGroup = x.DataGroup, Code = x.Code }).ToDictionary(x => x.Code);
             foreach (var sysCodeItem in sysCodeItems)
                 sysCodeItemDataGroupDictionary[sysCodeItem.Code].DicOfSysCodes[sysCodeItem.Language] = sysCodeItem;

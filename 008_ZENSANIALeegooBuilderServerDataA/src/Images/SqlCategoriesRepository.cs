@@ -123,7 +123,7 @@ select * FROM classtree
 
         private Dictionary<Guid, CategoryDictionary> GetCategoryDictionary(IList<Guid> dicIDs)
         {
-            string xmlString = dicIDs.GetXMLFragment();
+            string xmlString = CoreHelper.GetXMLFragment(dicIDs, false, "Value", "a");
 
             var db = (SqlDatabase)DataRepository.Provider.CurrentDatabase;
             DbConnection dbConnection = db.CreateConnection();

@@ -203,7 +203,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 		{
 			// The where text names the parameter @p1. PrimaryKeyParameterMapper is expected to
 			// bind the single value to that name.
-			return SelectProjectCustomDefinitionValues(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new Data.PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }).SingleOrDefault();
+			return SelectProjectCustomDefinitionValues(string.Format("{0}.{1}=@p1", dbTableName, dbFieldNamePrimaryKey), null, new Data.PrimaryKeyParameterMapper(), new object[] { primaryKeyValue }, null).SingleOrDefault();
 		}
 		#endregion
 		#region LoadByPrimaryKey (Query Controlled Fields)

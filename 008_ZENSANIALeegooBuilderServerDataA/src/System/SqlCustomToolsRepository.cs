@@ -8,6 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 	using global::System.Text;
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+	using NullableReader = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
     using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 

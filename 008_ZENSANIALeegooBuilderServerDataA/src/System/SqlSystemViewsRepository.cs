@@ -13,6 +13,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
+using FieldCategory = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldCategory;
 // using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Channel;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System

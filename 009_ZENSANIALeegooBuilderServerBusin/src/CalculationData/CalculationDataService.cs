@@ -124,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CalculationData
             // A forced reload replaces the element's cached rows; this dereferences
             // configurationItem and Element before the null-conditional reads below.
             if (forceLoadStammCalculationData)
-                configurationItem.Element.StammCalculationDataItems = ElementsService.GetStammCalculationData(configurationItem.Element.InternalElementID).ToList();
+                configurationItem.Element.StammCalculationDataItems = ElementsService.GetStammCalculationData(configurationItem.Element.InternalElementID).AsEnumerable().ToList();
             var stammCalculationDataItems = configurationItem?.Element?.StammCalculationDataItems;
             if (!stammCalculationDataItems.HasItems())
                 return null;
@@ -195,7 +195,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CalculationData
 
         public Dictionary<string, string> GetStammCalculationFilterCriteria()
         {
-            var settingsValue = SysSettingsService.GetParameterValue(SysSettingsParameter.StammCalculationFilterCriteria);
+            var settingsValue = SysSettingsService.GetParameterValue(SysSettingsParameter.CalcStammFilterCriteria);
             Dictionary<string, string> filterCriteria = new();
             if (!string.IsNullOrWhiteSpace(settingsValue))
             {

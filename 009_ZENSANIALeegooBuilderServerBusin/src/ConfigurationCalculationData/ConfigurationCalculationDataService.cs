@@ -442,7 +442,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
 
             if (columnDefinition.Fixed != null)
             {
-                column.FixedStyle = (FixedStyle)columnDefinition.Fixed;
+                column.FixedStyle = (ColumnFixation)columnDefinition.Fixed;
             }
 
             if (!string.IsNullOrEmpty(columnDefinition.HeaderText))

@@ -34,7 +34,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
         /// Logging is active only when the system setting is exactly "1". Any other value,
         /// including an empty one, disables every Create method.
         /// </summary>
-        private bool IsProtocolEnabled => _sysSettingsService.GetParameterValue(SysSettingsParameter.EnableConfigurationProtocol) == "1";
+        private bool IsProtocolEnabled => _sysSettingsService.GetParameterValue(SysSettingsParameter.ConfigurationProtocol) == "1";
 
         private SystemProtocols ProtocolDefinitions
         {
@@ -214,7 +214,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                         if (targetNode != null)
                         {
                             // Löschen eines Components müssen wir anders betrachten.
-                            if (protocolInfo.ProtocolAction == ProtocolAction.Deleted && protocolInfo.ClassName == "ConfigurationItem")
+                            if (protocolInfo.ProtocolAction == ProtocolAction.DEL && protocolInfo.ClassName == "ConfigurationItem")
                             {
                                 // For deleted positions, OldValue holds the InternalElementID
                                 // written by CreateProtocolForDeletedConfigurationItem. If it does
@@ -336,7 +336,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
 
             // Ermittlung der ProtocolDefinition
-            var protocolDefinition = ProtocolDefinitions.FirstOrDefault(item => item.PropertyName == "ConfigurationItem" && item.ProtocolAction == ProtocolAction.Deleted);
+            var protocolDefinition = ProtocolDefinitions.FirstOrDefault(item => item.PropertyName == "ConfigurationItem" && item.ProtocolAction == ProtocolAction.DEL);
             // A missing or disabled definition for deleted positions means nothing is logged.
             if (protocolDefinition == null || protocolDefinition.ProtocolMode == ConfigurationProtocolMode.Disabled)
             {
@@ -439,7 +439,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                     // Update
                     // Änderungen am Angebot
-                    if (protocolDefinition.ProtocolAction == ProtocolAction.Updated && proposal.ChangeTracker.State == ObjectState.Updated)
+                    if (protocolDefinition.ProtocolAction == ProtocolAction.CHG && proposal.ChangeTracker.State == ObjectState.Updated)
                     {
                         var propertyName = protocolDefinition.PropertyName.Replace(classNameProposal + ".", string.Empty);
                         if (proposal.ChangeTracker.OriginalValues.ContainsKey(propertyName))
@@ -480,7 +480,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
 
             // Ermittlung der ProtocolDefinition
-            var protocolDefinition = ProtocolDefinitions.FirstOrDefault(item => item.PropertyName == "ConfiguratorAttribute" && item.ProtocolAction == ProtocolAction.Updated);
+            var protocolDefinition = ProtocolDefinitions.FirstOrDefault(item => item.PropertyName == "ConfiguratorAttribute" && item.ProtocolAction == ProtocolAction.CHG);
             // ClearProtocol runs only after the definition and mode checks, so a rejected call
             // leaves the pending list untouched.
             if (protocolDefinition == null || !CheckProtocolMode(protocolDefinition.ProtocolMode, configurationItem))
@@ -537,9 +537,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                     // A definition applies only when it is New and the document is Added, or when
                     // it is Deleted and isDeleted is set.
-                    if (protocolDefinition.ProtocolAction != ProtocolAction.New || componentDocument.ChangeTracker.State != ObjectState.Added)
+                    if (protocolDefinition.ProtocolAction != ProtocolAction.ADD || componentDocument.ChangeTracker.State != ObjectState.Added)
                     {
-                        if (protocolDefinition.ProtocolAction != ProtocolAction.Deleted || !isDeleted)
+                        if (protocolDefinition.ProtocolAction != ProtocolAction.DEL || !isDeleted)
                         {
                             continue;
                         }
@@ -579,7 +579,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
 
             // Gespeicherten Datensatz für Kommentare aus dem Cache entfernen
-            CacheProtocolInfosForComments.RemoveAll(item => item.ProtocolAction != ProtocolAction.Deleted || item.FullPropertyName != "ConfigurationItem");
+            CacheProtocolInfosForComments.RemoveAll(item => item.ProtocolAction != ProtocolAction.DEL || item.FullPropertyName != "ConfigurationItem");
 
             return IdentityService.Repository<IConfigurationProtocolsRepository>().Save(ConfigurationProtocolItems);
         }
@@ -667,7 +667,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                 // Update
                 // Änderungen an Position
-                if (protocolDefinition.ProtocolAction == ProtocolAction.Updated && configurationItem.ChangeTracker.State == ObjectState.Updated)
+                if (protocolDefinition.ProtocolAction == ProtocolAction.CHG && configurationItem.ChangeTracker.State == ObjectState.Updated)
                 {
                     var propertyName = protocolDefinition.PropertyName.Replace(classNameConfigurationItem + ".", string.Empty);
                     // Only properties that the change tracker recorded and that count as manually
@@ -685,7 +685,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                 // New
                 // neu erfasste Info auf einer Position 
-                else if (protocolDefinition.ProtocolAction == ProtocolAction.New && configurationItem.ChangeTracker.State == ObjectState.Added)
+                else if (protocolDefinition.ProtocolAction == ProtocolAction.ADD && configurationItem.ChangeTracker.State == ObjectState.Added)
                 {
                     // New positions are logged only when they were added manually, not when the
                     // configurator created them.
@@ -798,7 +798,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             // Keyed by full property name. Two stored definitions with the same name would make
             // ToDictionary throw.
             var calculationDataProtocolDefinitions =
-                ProtocolDefinitions.Where(item => item.PropertyName.StartsWith(classNameCalculationData) && item.ProtocolAction == ProtocolAction.Updated && item?.ProtocolMode != ConfigurationProtocolMode.Disabled)
+                ProtocolDefinitions.Where(item => item.PropertyName.StartsWith(classNameCalculationData) && item.ProtocolAction == ProtocolAction.CHG && item?.ProtocolMode != ConfigurationProtocolMode.Disabled)
                     .ToDictionary(item => item.PropertyName, item => item);
             foreach (var configCalculationDataitem in configurationItem.ConfigCalculationData)
             {
@@ -915,50 +915,50 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
             // ConfigurationItem-Erfassbare Daten
             var className = "ConfigurationItem";
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.New);
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Deleted);
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Quantity));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Aoselect));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.BU01));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.BU02));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.CostGroup));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.CurBuy));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Deliver1));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Deliver2));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.DeliverTyp1));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.DeliverTyp2));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Incoterm));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.ItemNumber));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.Posno));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.PricePeriod));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.PricePerPiece));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.TechnicalData));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.WeightPerPiece));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.EditState));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F01));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F02));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F03));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F04));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F05));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F06));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F07));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F08));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F09));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F10));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F11));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F12));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F13));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F14));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F15));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F16));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F17));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F18));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F19));
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, nameof(ConfigurationItem.F20));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.ADD);
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.DEL);
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Quantity));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Aoselect));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.BU01));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.BU02));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.CostGroup));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.CurBuy));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Deliver1));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Deliver2));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.DeliverTyp1));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.DeliverTyp2));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Incoterm));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.ItemNumber));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.Posno));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.PricePeriod));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.PricePerPiece));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.TechnicalData));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.WeightPerPiece));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.EditState));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F01));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F02));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F03));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F04));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F05));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F06));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F07));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F08));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F09));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F10));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F11));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F12));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F13));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F14));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F15));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F16));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F17));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F18));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F19));
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, nameof(ConfigurationItem.F20));
 
             // Globales Merkmal
             className = "ConfiguratorAttribute";
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated);
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG);
 
             // Kalkulationsdaten
             className = "CalculationData";
@@ -968,18 +968,18 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 // These columns are excluded from calculation-data logging.
                 if (!column.ColumnName.EqualsAny("GUEVON", "GUEBIS", "PASSIV", "BEMERKUNG"))
                 {
-                    AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, column.ColumnName);
+                    AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, column.ColumnName);
                 }
             }
 
             // Proposal-Erfassbare Daten
             className = "Proposal";
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, "ReferenceDate");
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Updated, "StatusBA");
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, "ReferenceDate");
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.CHG, "StatusBA");
 
             className = "ComponentDocument";
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.New);
-            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.Deleted);
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.ADD);
+            AddProtocolDefinitionInfo(protocolDefinitionInfos, className, ProtocolAction.DEL);
 
             // Flag ErfasseProtokoll in ConfiguratonProtocolDefinitionInfos hinzufügen
             ProtocolDefinitions = null;
@@ -1192,7 +1192,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     Guid? referenceID;
                     // New positions have no ComponentID yet. Guid.Empty acts as a wildcard in
                     // FindCommentProtocolInfo.
-                    if (protocolDefinitionInfo.ProtocolAction == ProtocolAction.New)
+                    if (protocolDefinitionInfo.ProtocolAction == ProtocolAction.ADD)
                     {
                         referenceID = Guid.Empty;
                     }

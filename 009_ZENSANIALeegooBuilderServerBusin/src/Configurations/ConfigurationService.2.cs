@@ -357,6 +357,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
         }
 
+        // A single item without its children; an item just created (e.g. from a script) also gets the description fallback.
+        public void SubstituteConfigurationItemDescription(Configuration configuration, ConfigurationItem configurationItem, bool isCreateFromScript = false)
+        {
+            SubstituteConfigurationItemDescription(configuration, configurationItem, isCreateFromScript, false);
+        }
+
         public void SubstituteConfigurationItemDescription(Configuration configuration, ConfigurationItem configurationItem, bool fillWithDescription, bool withSubComponents)
         {
             if (fillWithDescription)

@@ -132,7 +132,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             {
                 //Cast to list is necessary to avoid deadlocks in CalculationDataService
 
-                insertedItems.Branch()?.ToList()?.ForEach(item => item.EditState = EditState.Original);
+                insertedItems.Branch()?.ToList()?.ForEach(item => item.EditState = EditState.None);
             }
 
             // This resets quantity references on changedItems, which holds the inserted root and
@@ -298,7 +298,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     // target configuration, before it is inserted.
                     var sourceItemCopy = new TreeStructureItem<ConfigurationItem>(proposal.Configuration, childToBeInserted.Value);
 
-                    var addedChild = CopyAndInsertConfigurationItem(proposal, sourceItemCopy, referenceItem, TreeStructureItemInsertMode.InsertAsSubItem, doNotInitialize);
+                    var addedChild = CopyAndInsertConfigurationItem(proposal, sourceItemCopy, referenceItem, TreeStructureItemInsertMode.AddChild, doNotInitialize);
                     changedItems.Add(addedChild);
 
                     // Maps each source ComponentID to its new copy so CopyTransactionDataRek can

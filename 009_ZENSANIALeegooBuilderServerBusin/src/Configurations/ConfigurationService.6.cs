@@ -1,6 +1,5 @@
 using Autofac;
 using ZENSANIA.DataTransfer;
-using ZENSANIA.DataTransfer.ExceptionHandling;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions;
@@ -113,7 +112,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                             proposal,
                             new List<TreeStructureItem<ConfigurationItem>> { itemToRemove },
                             this.CurrentLBUser.IsTraveling,
-                            _sysSettingsService.GetParameterValue(VariantCoding),
+                            _sysSettingsService.GetParameterValue(ProductSelectionEntryPointElementID),
                             null,
                             out errorMessage))
                         {
@@ -237,7 +236,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     proposal,
                     itemToBeInserted,
                     referenceItem,
-                    TreeStructureItemInsertMode.ReplaceTreeItem, out string errorMessage))
+                    TreeStructureItemInsertMode.Replace, out string errorMessage))
             {
                 ChangeEndOperation(out coreErrorInfo);
                 coreErrorInfo = new CoreErrorInfo(new Exception(errorMessage));
@@ -267,7 +266,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
             // create configuration item as next sibling
             InsertConfigurationItemParameters insertConfigurationItemParameters = new InsertConfigurationItemParameters(replaceConfigurationItemParameters.ItemsToBeInserted,
-                replaceConfigurationItemParameters.ReferenceItemId, TreeStructureItemInsertMode.AfterTreeItem,
+                replaceConfigurationItemParameters.ReferenceItemId, TreeStructureItemInsertMode.After,
                 replaceConfigurationItemParameters.Origin, replaceConfigurationItemParameters.DoNotInitialize, false, CopySpecialDataFlags.All);
 
             // The new item goes in directly after the reference item, so both exist until the
@@ -376,12 +375,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 // Component ids are compared as case-insensitive strings against the item's Guid
                 // text.
                 foreach (ComponentDictionaryEntry entry in
-                    componentEntries.Where(c => string.Equals(c.ComponentId, item.ComponentID.ToString(), StringComparison.OrdinalIgnoreCase)))
+                    componentEntries.Where(c => string.Equals(c.ComponentID?.ToString(), item.ComponentID.ToString(), StringComparison.OrdinalIgnoreCase)))
                 {
                     // An entry is added only when no entry with the same Tag and component id
                     // exists. Entries already on the item win over loaded ones, so repeated calls
                     // add no duplicates.
-                    if (item.Dictionary.FirstOrDefault(c => c.Tag.Equals(entry.Tag) && string.Equals(c.ComponentId, entry.ComponentId, StringComparison.OrdinalIgnoreCase)) == null)
+                    if (item.Dictionary.FirstOrDefault(c => c.Language.Equals(entry.Language) && string.Equals(c.ComponentID?.ToString(), entry.ComponentID?.ToString(), StringComparison.OrdinalIgnoreCase)) == null)
                     {
                         item.Dictionary.Add(entry);
                     }
@@ -393,9 +392,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 // Element entries match on ElementID and are deduplicated by Tag only. An element
                 // shared by several items gets each tag once.
                 foreach (ElementDictionaryEntry entry in
-                    elementEntries.Where(c => c.ElementId == element.ElementID))
+                    elementEntries.Where(c => c.InternalElementID == element.InternalElementID))
                 {
-                    if (item.Element.Dictionary.FirstOrDefault(c => c.Tag.Equals(entry.Tag)) == null)
+                    if (item.Element.Dictionary.FirstOrDefault(c => c.Language.Equals(entry.Language)) == null)
                     {
                         item.Element.Dictionary.Add(entry);
                     }

@@ -359,7 +359,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 }
 
                 configurationTreeItem = CreateConfigurationItemFromConstructionKitItem(
-                    proposal, constructionKitItem.Value, parentId, TreeStructureItemInsertMode.LastChild, false);
+                    proposal, constructionKitItem.Value, parentId, TreeStructureItemInsertMode.AddChild, false);
                 // Marks the item as created during initialization from the kit.
                 configurationTreeItem.Value.Origin = (int)ConfigurationItemOrigins.Initial;
             }
@@ -452,7 +452,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.FirstChild:
+                case TreeStructureItemInsertMode.AddFirstChild:
                 {
                     if (referenceItem.Parent != null)
                     {
@@ -468,7 +468,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.LastChild:
+                case TreeStructureItemInsertMode.AddChild:
                 {
                     if (referenceItem.Parent != null)
                     {
@@ -484,7 +484,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.FirstSibling:
+                case TreeStructureItemInsertMode.First:
                 {
                     // FirstSibling and LastSibling use the child validations with the reference
                     // item itself as parent.
@@ -492,7 +492,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.LastSibling:
+                case TreeStructureItemInsertMode.Last:
                 {
                     result = this.serverValidator.ValidatePrerequisitesInsertConfigurationItemLastChild(proposal, referenceItem, itemsToBeInserted, CurrentLBUser.IsTraveling, out message);
                     break;
@@ -552,7 +552,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.FirstChild:
+                case TreeStructureItemInsertMode.AddFirstChild:
                 {
                     if (referenceItem.Parent != null)
                     {
@@ -568,7 +568,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.LastChild:
+                case TreeStructureItemInsertMode.AddChild:
                 {
                     if (referenceItem.Parent != null)
                     {
@@ -584,13 +584,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     break;
                 }
 
-                case TreeStructureItemInsertMode.FirstSibling:
+                case TreeStructureItemInsertMode.First:
                 {
                     result = serverValidator.ValidatePrerequisitesMoveConfigurationItemFirstChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;
                 }
 
-                case TreeStructureItemInsertMode.LastSibling:
+                case TreeStructureItemInsertMode.Last:
                 {
                     result = serverValidator.ValidatePrerequisitesMoveConfigurationItemLastChild(proposal, referenceItem, itemToBeMoved, CurrentLBUser.IsTraveling, out message);
                     break;

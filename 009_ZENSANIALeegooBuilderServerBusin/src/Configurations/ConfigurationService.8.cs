@@ -12,7 +12,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.System.Trace;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.ExpressionEvaluation;
@@ -86,7 +85,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
     /// <returns></returns>
     private Dictionary<Guid, bool> GetSpecializedTextState(Guid proposalId)
     {
-        var documentGenerationMode = _sysSettingsService.GetParameterValue(SysSettingsParameter.DokumentenBearbeitungModus);
+        var documentGenerationMode = _sysSettingsService.GetParameterValue(SysSettingsParameter.DocumentGeneratorMode);
         var generatorMode = Enum.Parse<Common.CommonTypes.Enums.DocumentGeneratorMode>(documentGenerationMode);
         var generatorModeIsLegacyRfQ = generatorMode == Common.CommonTypes.Enums.DocumentGeneratorMode.LegacyRfqMode;
         var generatorModeIsEuroTools = generatorMode == Common.CommonTypes.Enums.DocumentGeneratorMode.EuroToolsNew;
@@ -368,7 +367,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.IsLongLeadItem, element.IsLongLeadItem);
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.OutputLevel, element.OutputLevel);
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.ProductPriceGroup, element.ProductPriceGroup);
-            FillFromMasterData(ConfigurationItemPropertyWithValueSource.IsExternalSupply, element.IsExternalSupply);
+            FillFromMasterData(ConfigurationItemPropertyWithValueSource.IsExternalSupplyItem, element.IsExternalSupply);
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.Department, element.Department);
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.ConstructionType, element.ConstructionType);
             FillFromMasterData(ConfigurationItemPropertyWithValueSource.Unit, element.Unit);

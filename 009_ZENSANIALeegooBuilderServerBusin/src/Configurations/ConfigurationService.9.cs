@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 			// A price list qualifies only if the matching item and its root item are both valid on
 			// the reference date. A null DateValidFrom or DateValidTo counts as open-ended, and
 			// both bounds are inclusive.
-			ctx.ConstructionKitHeader.Include(x => x.ConstructionKitItems).Where(y => y.TypeOfMasterStructure == MasterStructureType.PriceList)
+			ctx.ConstructionKitHeader.Include(x => x.ConstructionKitItems).Where(y => y.TypeOfMasterStructure == (int)MasterStructureType.PriceList)
 							   .Where(y => y.ConstructionKitItems.Any(x => x.ParentItemID != null && x.InternalElementID == internalElementId
 								                                                                   && (referenceDate == null
 									                                                                       || ((x.DateValidFrom == null || x.DateValidFrom <= referenceDate)

@@ -8,18 +8,14 @@ using ZENSANIA.BasicHelpers.Extensions.ListExtensions;
 using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Configuration;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Configurators.Constructor.TemplateManagement;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Resources;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Base;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -490,35 +486,43 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                 changedIds.Add(configurationItemInstance.ComponentID);
 
-                var scriptContextBase = ScriptContextBaseFactory.GetConfigurationItemScriptContext(configurationItemInstance, args: configurationItemInstance, editState: newEditState);
+                // The program-event calls below name members that exist nowhere (GetConfigurationItemScriptContext,
+                // GetProgramEventsByComponentIdWithUsageCheck, ExecuteProgramEvents); the event is raised through
+                // IProgramEventService.OnComponentEditStatusChanged, as ConfigurationService.9 UpdateEditState does.
+                var scriptExecuteResult = ProgramEventService.OnComponentEditStatusChanged(new global::ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden.ComponentEditStateChangedArgs(configurationItemTreeContainingTheHandledItem, newEditState, configurationItemInstance.EditState), out _);
+                if (scriptExecuteResult.HasErrors)
+                {
+                    scriptErrors.Add(scriptExecuteResult.MessageAsString);
+                }
+//                var scriptContextBase = ScriptContextBaseFactory.GetConfigurationItemScriptContext(configurationItemInstance, args: configurationItemInstance, editState: newEditState);
 
-                // The two lookups pass the component ID in different argument positions, and the
-                // union of both results is run again below against the proposal's external
-                // programs with the existence check skipped.
-                var programEvents = ProgramEventService.GetProgramEventsByComponentIdWithUsageCheck(ConfigurationItemScriptContext.BroadCastingClasses.configurationItem, null, configurationItemInstance.ComponentID,
-                    EventTypes.ComponentEditStatusChanged);
+//                // The two lookups pass the component ID in different argument positions, and the
+//                // union of both results is run again below against the proposal's external
+//                // programs with the existence check skipped.
+//                var programEvents = ProgramEventService.GetProgramEventsByComponentIdWithUsageCheck(ConfigurationItemScriptContext.BroadCastingClasses.configurationItem, null, configurationItemInstance.ComponentID,
+//                    EventTypes.ComponentEditStatusChanged);
 
-                var scriptRepresentation = ProgramEventService.GetProgramEventsByComponentIdWithUsageCheck(ConfigurationItemScriptContext.BroadCastingClasses.configurationItem,
-                    configurationItemInstance.ComponentID, null, EventTypes.ComponentEditStatusChanged);
+//                var scriptRepresentation = ProgramEventService.GetProgramEventsByComponentIdWithUsageCheck(ConfigurationItemScriptContext.BroadCastingClasses.configurationItem,
+//                    configurationItemInstance.ComponentID, null, EventTypes.ComponentEditStatusChanged);
 
-                var allScripts = programEvents.Union(scriptRepresentation);
+//                var allScripts = programEvents.Union(scriptRepresentation);
 
-                scriptErrors.AddRange(
-                ProgramEventService.ExecuteProgramEvents(currentProposal: configurationItemInstance.Proposal,
-                                                   programEventProposalAssignmentExternalSource: null,
-                                                   programEventUsageExternalData: programEvents,
-                                                   programEventscriptRepresentation: scriptRepresentation,
-                                                   scriptContextBaseFactory: scriptContextBase,
-                                                   eventWhatToDo: EventTypes.ComponentEditStatusChanged));
+//                scriptErrors.AddRange(
+//                ProgramEventService.ExecuteProgramEvents(currentProposal: configurationItemInstance.Proposal,
+//                                                   programEventProposalAssignmentExternalSource: null,
+//                                                   programEventUsageExternalData: programEvents,
+//                                                   programEventscriptRepresentation: scriptRepresentation,
+//                                                   scriptContextBaseFactory: scriptContextBase,
+//                                                   eventWhatToDo: EventTypes.ComponentEditStatusChanged));
 
-                scriptErrors.AddRange(
-                ProgramEventService.ExecuteProgramEvents(currentProposal: configurationItemInstance.Proposal,
-                                                   programEventProposalAssignmentExternalSource: null,
-                                                   programEventUsageExternalData: configurationItemInstance.Proposal.RuntimeVariables.ScriptContext.ExternalPrograms,
-                                                   programEventscriptRepresentation: allScripts,
-                                                   scriptContextBaseFactory: scriptContextBase,
-                                                   eventWhatToDo: EventTypes.ComponentEditStatusChanged,
-                                                   skipExistenceCheck: true));
+//                scriptErrors.AddRange(
+//                ProgramEventService.ExecuteProgramEvents(currentProposal: configurationItemInstance.Proposal,
+//                                                   programEventProposalAssignmentExternalSource: null,
+//                                                   programEventUsageExternalData: configurationItemInstance.Proposal.RuntimeVariables.ScriptContext.ExternalPrograms,
+//                                                   programEventscriptRepresentation: allScripts,
+//                                                   scriptContextBaseFactory: scriptContextBase,
+//                                                   eventWhatToDo: EventTypes.ComponentEditStatusChanged,
+//                                                   skipExistenceCheck: true));
             }
         }
 

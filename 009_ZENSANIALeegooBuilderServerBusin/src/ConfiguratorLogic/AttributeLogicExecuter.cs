@@ -19,7 +19,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.AttributeConfiguration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Extensions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using System;
 using System.Collections.Generic;
@@ -980,7 +979,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     {
                         if (Substituter.CalculateFormula(newAttributeValue.Trim('\"', ' '), out decimal result))
                         {
-                            Result<string> convertResult = AttributeValueConverter.ConvertAttributeValueToString(result, attribute.LogicAttributeType, atWcfClientSide: false);
+                            Result<string> convertResult = AttributeValueConverter.ConvertAttributeValueToString(result, attribute.LogicAttributeType, isMultiselect: false);
                             newAttributeValue = convertResult.Successful ? convertResult.Value : "0";
                         }
                         else

@@ -213,7 +213,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             _identityService = identityService;
             // Regeneration keeps released components only when the system parameter is exactly
             // "1"; any other value, including a missing one, turns the protection off.
-            _isReleasedComponentIgnoredForRegeneration = sysSettingsService.GetParameterValue(SysSettingsParameter.IgnoreReleasedComponentOnRegenerate) == "1";
+            _isReleasedComponentIgnoredForRegeneration = sysSettingsService.GetParameterValue(SysSettingsParameter.IgnoreReleasedComponentsForRegeneration) == "1";
             _basicLanguage = sysSettingsService.GetDefaultLanguage();
         }
 
@@ -345,7 +345,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             proposalConfigurationTreeItem.Value.MultipleCallableFlags = proposalConfigurationTreeItem.Value.Element.MultipleCallableFlags;
             // The item must be in the tree before ParentID is set and before any MoveTo, because
             // MoveTo and the later TreeItem-based helpers work on the inserted tree item.
-            ProposalConfiguration.Insert(proposalConfigurationTreeItem, parentProposalConfigurationTreeItem, TreeStructureItemInsertMode.AsChild);
+            ProposalConfiguration.Insert(proposalConfigurationTreeItem, parentProposalConfigurationTreeItem, TreeStructureItemInsertMode.AddChild);
             proposalConfigurationTreeItem.Value.ParentID = parentProposalConfigurationTreeItem.Value.ComponentID;
             proposalConfigurationTreeItem.Value.MarkAsAdded();
             //Wenn das Element in der Stückliste vorkommt, überspringe alle Elemente vorher.
@@ -355,7 +355,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 var nextConfigurationTreeItem = FindNextConfigurationTreeItemByConstructionKit(parentProposalConfigurationTreeItem, sequentialNumberFromConstructionKit);
                 if (nextConfigurationTreeItem != null)
                 {
-                   ProposalConfiguration.MoveTo(proposalConfigurationTreeItem, nextConfigurationTreeItem, TreeStructureItemInsertMode.InFrontOfOn);
+                   ProposalConfiguration.MoveTo(proposalConfigurationTreeItem, nextConfigurationTreeItem, TreeStructureItemInsertMode.Before);
                 }
             }
 
@@ -537,8 +537,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 // These properties are skipped. QuantityTotal is derived again from Quantity
                 // below, and the value-source bookkeeping must stay that of the proposal item, not
                 // be overwritten with the local one.
-                if (propertyName == nameof(ConfigurationItem.PropertyNames.QuantityTotal)
-                    || propertyName == nameof(ConfigurationItem.PropertyNames.BoolsValueSource)
+                if (propertyName == nameof(ConfigurationItem.QuantityTotal)
+                    || propertyName == nameof(ConfigurationItem.BoolsValueSource)
                     || propertyName == nameof(ConfigurationItem.ValueSources))
                     continue;
                 var propertyInfo = typeof(ConfigurationItem).GetProperty(propertyName);
@@ -1039,7 +1039,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     default:
                     {
                         if (configurationTreeItem.Value.ChangeTracker.OriginalValues.ContainsKey(
-                            nameof(ConfigurationItem.PropertyNames.Quantity)))
+                            nameof(ConfigurationItem.Quantity)))
                         {
                             statusReportItemInfo =
                                 new StatusReportItemInfo {
@@ -1047,7 +1047,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                                     OldQuantity =
                                     (double?)configurationTreeItem.Value.ChangeTracker
                                         .OriginalValues[
-                                            nameof(ConfigurationItem.PropertyNames
+                                            nameof(ConfigurationItem
                                                 .Quantity)],
                                     NewQuantity = configurationTreeItem.Value.Quantity };
                         }

@@ -172,7 +172,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
     /// The debug cache setting disables the version cache only when its value is exactly "1".
     /// </summary>
     private bool IsCachingOfConfiguratorVersionsEnabled =>
-      _sysSettingsService.GetParameterValue(SysSettingsParameter.DisableDebugCache) !=
+      _sysSettingsService.GetParameterValue(SysSettingsParameter.DisableCachingOfConfiguratorVersions) !=
         "1" && ConfiguratorVersionCache != null;
 
     private bool IsComponentViewOnly
@@ -853,7 +853,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
       LogicConfiguratorItem.AssignFromConfiguratorVersion(configuratorItem.ConfiguratorVersions[0]);
       LogicConfiguratorItem.LoadConfiguratorMode = loadConfiguratorMode;
 
-      var basicLanguage = _sysSettingsService.GetParameterValue(SysSettingsParameter.LanguageBasic);
+      var basicLanguage = _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
       if (basicLanguage != language)
       {
         ConfiguratorHelper.FillGuiDefinitionLocalizedCaption(LogicConfiguratorItem.GuiDefinitions, language);

@@ -619,7 +619,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
    if (newTreeItem.Value.HasConfigurator)
     newTreeItem.Value.ConfiguratorValidity = ConfiguratorValidityStatus.NotYetChecked01;
 
-   destTreeItem.Owner.Insert(newTreeItem, destTreeItem, TreeStructureItemInsertMode.Child);
+   destTreeItem.Owner.Insert(newTreeItem, destTreeItem, TreeStructureItemInsertMode.AddChild);
 
    return newTreeItem;
   }

@@ -1,5 +1,4 @@
 using ZENSANIA.DataTransfer;
-using ZENSANIA.DataTransfer.SqlDataConverter;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;

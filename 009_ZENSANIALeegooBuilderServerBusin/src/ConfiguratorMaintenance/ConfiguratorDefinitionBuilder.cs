@@ -359,14 +359,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance {
       // The copied kit is rooted at the element given in the settings. That element must exist and
       // have an internal ID.
       var newRootElement = identityService.Repository<IElementsRepository>().LoadByElementID(copyConfiguratorDefinitionSettings.NewRootElementID);
-      if (newRootElement == null || !newRootElement.InternalElementID.HasValue) {
+      if (newRootElement == null || newRootElement.InternalElementID == Guid.Empty) {
         return new CoreErrorInfo(new BusinessLayerException("RootElementNotFound"));
       }
 
       // This copies the source master structure under the new configurator name, keeping its
       // structure type.
       var response = identityService.Repository<IConstructionKitHeadersRepository>().Copy(sourceConfiguratorItem.MasterStructureID.Value, copyConfiguratorDefinitionSettings.NewConfiguratorName,
-      sourceConfiguratorItem.ConstructionKitHeader.TypeOfMasterStructure.Value, newRootElement.InternalElementID.Value);
+      sourceConfiguratorItem.ConstructionKitHeader.TypeOfMasterStructure.Value, newRootElement.InternalElementID);
       if (response.ErrorInfo != null) {
         return response.ErrorInfo;
       }

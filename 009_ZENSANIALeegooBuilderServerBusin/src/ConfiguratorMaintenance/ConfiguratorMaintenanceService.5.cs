@@ -13,7 +13,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TranslationConverters;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance;

@@ -10,7 +10,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ConfiguratorMaintenance;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit.Contracts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -85,7 +84,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
         /// Read once per service instance and cached. A changed system setting is not seen until a
         /// new instance is created.
         /// </summary>
-        private string BasicLanguage => _basicLanguage ??= _sysSettingsService.GetParameterValue(SysSettingsParameter.BasicLanguage);
+        private string BasicLanguage => _basicLanguage ??= _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
 
         /// <summary>
         /// A missing login ID is looked up as Guid.Empty. This is evaluated on each access, with no
@@ -417,12 +416,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             // entity's original tracked values are used instead.
             if (stored != null && stored != incoming)
             {
-                return (CurrentValidityBound(stored, nameof(ConfiguratorItem.ValidFrom)),
-                        CurrentValidityBound(stored, nameof(ConfiguratorItem.ValidTo)));
+                return (CurrentValidityBound(stored, nameof(ConfiguratorAttribute.ValidFrom)),
+                        CurrentValidityBound(stored, nameof(ConfiguratorAttribute.ValidTo)));
             }
 
-            return (TrackedValidityBound(incoming, nameof(ConfiguratorItem.ValidFrom)),
-                    TrackedValidityBound(incoming, nameof(ConfiguratorItem.ValidTo)));
+            return (TrackedValidityBound(incoming, nameof(ConfiguratorAttribute.ValidFrom)),
+                    TrackedValidityBound(incoming, nameof(ConfiguratorAttribute.ValidTo)));
         }
 
         /// <summary>

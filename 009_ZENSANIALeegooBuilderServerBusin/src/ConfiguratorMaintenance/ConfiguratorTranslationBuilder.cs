@@ -61,7 +61,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             _translationInfos = new List<ConfiguratorTranslationInfo>();
             _identityService = identityService;
             _dbFactory = dbFactory;
-            BasicLanguage = sysSettingsService.GetParameterValue(SysSettingsParameter.ConfiguratorDefaultLanguage);
+            BasicLanguage = sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
         }
 
         public IEnumerable<ConfiguratorTranslationInfo> LoadTranslationInfos(ConfiguratorTranslationSettings configuratorTranslationSettings)
@@ -454,6 +454,32 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             }
 
             var values = LoadSourceAttributeValuesByGetAttr(targetCfgName);
+            return values;
+        }
+
+        /// <summary>
+        /// The values of every attribute of that name (the attribute GetAttr reads), without lookup names; cached per name.
+        /// </summary>
+        private List<string> LoadSourceAttributeValuesByGetAttr(string sourceAttributeName)
+        {
+            if (string.IsNullOrEmpty(sourceAttributeName))
+                return null;
+
+            if (_sourceAttributeValuesCacheFromGetAttr.TryGetValue(sourceAttributeName, out var cachedValues))
+                return cachedValues;
+
+            var values = new List<string>();
+            foreach (ConfiguratorAttribute sourceAttribute in _identityService.Repository<IConfiguratorAttributesRepository>().LoadAttributesByName(null, sourceAttributeName))
+            {
+                foreach (ConfiguratorAttributeValue sourceAttributeValue in _identityService.Repository<IConfiguratorAttributeValuesRepository>().LoadByAttributeID(sourceAttribute.ConfiguratorAttributeID))
+                {
+                    var value = sourceAttributeValue.AttributeValue;
+                    if (!string.IsNullOrEmpty(value?.Trim()) && !values.Contains(value) && !AllLookupNames.Contains(value, StringComparer.OrdinalIgnoreCase))
+                        values.Add(value);
+                }
+            }
+
+            _sourceAttributeValuesCacheFromGetAttr[sourceAttributeName] = values;
             return values;
         }
 

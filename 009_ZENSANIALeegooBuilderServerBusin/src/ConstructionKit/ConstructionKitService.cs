@@ -20,7 +20,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Languages;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;

@@ -225,12 +225,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
             if (crmGatewayAssignedDataItem.ExternalItem != null)
             {
                 crmGatewayAssignedDataItem.ExternalItem.AssignedLeegooBuilderDataItem = null;
-                crmGatewayAssignedDataItem.ExternalItem.Status = AssignStatus.Unassigned;
+                crmGatewayAssignedDataItem.ExternalItem.Status = AssignStatus.NotAssigned;
             }
             if (crmGatewayAssignedDataItem.InternalItem != null)
             {
                 crmGatewayAssignedDataItem.InternalItem.AssignedCrmDataItem = null;
-                crmGatewayAssignedDataItem.InternalItem.Status = AssignStatus.Unassigned;
+                crmGatewayAssignedDataItem.InternalItem.Status = AssignStatus.NotAssigned;
             }
             result.CrmGatewayImportDataItem = crmGatewayAssignedDataItem.ExternalItem;
             result.LeegooBuilderDataItem = crmGatewayAssignedDataItem.InternalItem;
@@ -289,7 +289,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                 var extCreds = UserSpecificExternalCredentials.Read(lbuser.ExternalCredentials);
                 // SingleOrDefault throws if the user holds more than one credential set for the
                 // same CRM system.
-                var externalcredential = extCreds.ExternalSystems?.SingleOrDefault(lbe => lbe.ExternalSystem == crmSystem);
+                var externalcredential = extCreds.ExternalSystems?.SingleOrDefault(lbe => lbe.ExternalSystemTypes == (ExternalSystemTypes)crmSystem);
                 var loginCredentials = settings.LoginCredentials?.FirstOrDefault(lbd => lbd.CrmSystem == crmSystem)?.CrmGatewayLoginProperties;
                 if (externalcredential == null)
                     return;

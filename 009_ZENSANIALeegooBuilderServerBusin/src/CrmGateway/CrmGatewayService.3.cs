@@ -23,6 +23,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes.ParameterClasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
@@ -52,10 +53,10 @@ public partial class CrmGatewayService : ServiceBase, ICrmGatewayService
             var userExternalCredentials = UserSpecificExternalCredentials.Read(user.ExternalCredentials);
             // SingleOrDefault throws if the user's stored credentials contain more than one entry
             // for the same external system.
-            var externalCredentials = userExternalCredentials.ExternalSystems.SingleOrDefault(item => item.ExternalSystemTypes == externalSystem);
+            var externalCredentials = userExternalCredentials.ExternalSystems.SingleOrDefault(item => item.ExternalSystemTypes == (ExternalSystemTypes)externalSystem);
             if (externalCredentials == null)
             {
-                externalCredentials = new ExternalSystem(externalSystem);
+                externalCredentials = new ExternalSystem((ExternalSystemTypes)externalSystem);
                 userExternalCredentials.ExternalSystems.Add(externalCredentials);
             }
 
@@ -119,7 +120,7 @@ public partial class CrmGatewayService : ServiceBase, ICrmGatewayService
     public GetPossibleCrmGatewayClientAssemblyFileNamesReturnParameter GetPossibleCrmGatewayClientAssemblyFileNames()
     {
         var returnParameter = new GetPossibleCrmGatewayClientAssemblyFileNamesReturnParameter();
-        (Enum.GetValues(typeof(CrmSystem)).ToList<CrmSystem>()).Where(item => item != CrmSystem.Unknown && item != CrmSystem.Custom)
+        (Enum.GetValues(typeof(CrmSystem)).ToList<CrmSystem>()).Where(item => item != CrmSystem.Unknown && item != CrmSystem.CustomCrm)
             .ForEach(item => returnParameter.AddItem(item, GetCorrespondingAssemblyName(item)));
         return returnParameter;
     }
@@ -308,9 +309,9 @@ public partial class CrmGatewayService : ServiceBase, ICrmGatewayService
         {
             CrmSystem.Salesforce => "ZENSANIA.LeegooBuilder.Server.CrmGateway.SalesforceGatewayClient.dll",
             CrmSystem.SapC4C => "ZENSANIA.LeegooBuilder.Server.CrmGateway.SapC4CGatewayClient.dll",
-            CrmSystem.MicrosoftDataverse => "ZENSANIA.LeegooBuilder.Server.CrmGateway.MicrosoftDataverseGatewayClient.dll",
+            CrmSystem.MicrosoftDynamics365 => "ZENSANIA.LeegooBuilder.Server.CrmGateway.MicrosoftDataverseGatewayClient.dll",
             CrmSystem.MicrosoftGraph => "ZENSANIA.LeegooBuilder.Server.CrmGateway.MicrosoftGraphGatewayClient.dll",
-            CrmSystem.Custom => string.IsNullOrEmpty(AppSettings.CustomCrmGatewayClientAssemblyName)
+            CrmSystem.CustomCrm => string.IsNullOrEmpty(AppSettings.CustomCrmGatewayClientAssemblyName)
                 ? "ZENSANIA.LeegooBuilder.Server.CrmGateway.CustomGatewayClient.dll"
                 : AppSettings.CustomCrmGatewayClientAssemblyName,
             _ => throw new NotSupportedException($"Unknown {nameof(crmSystem)} {crmSystem}")

@@ -19,6 +19,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using NLog;
 using EventTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
+using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
 
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
@@ -158,7 +159,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
             // Only items assigned ImportAndExport or ExportOnly are exported; ImportOnly items are
             // skipped. HandleAgiRelevantData fills propertiesToBeUpdated and can set compileError,
             // so both are reset just before this call.
-            inputParameters.AssignedDataItems?.Where(item => item.AssignmentDirection == AssignmentDirection.ImportAndExport || item.AssignmentDirection == AssignmentDirection.ExportOnly)
+            inputParameters.AssignedDataItems?.Where(item => item.AssignmentDirection == AssignmentDirection.AssignTwoWay || item.AssignmentDirection == AssignmentDirection.AssignToCrm)
                 ?.ForEach(this.HandleAgiRelevantData);
 
             // A single failing assignment stops the whole export before any script runs or

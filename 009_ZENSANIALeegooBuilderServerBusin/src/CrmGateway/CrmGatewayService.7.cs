@@ -135,8 +135,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
             // changes below.
             var assignedDataItemsToBeProcessed = assignments != null
                 ? assignments.Where(item =>
-                    item.AssignmentDirection == AssignmentDirection.AnbieterToLeegooOnly ||
-                    item.AssignmentDirection == AssignmentDirection.AnbieterToLeegoo).ToList()
+                    item.AssignmentDirection == AssignmentDirection.AssignFromCrm ||
+                    item.AssignmentDirection == AssignmentDirection.AssignTwoWay).ToList()
                 : null;
 
             var personItemsToBeSaved = new Persons();
@@ -737,7 +737,7 @@ table.MsoNormalTable" + @"
 
                 // Only AnbieterToLeegoo assignments are reported as changes. AnbieterToLeegooOnly
                 // assignments are applied but not listed.
-                if (assignment.AssignmentDirection == AssignmentDirection.AnbieterToLeegoo)
+                if (assignment.AssignmentDirection == AssignmentDirection.AssignTwoWay)
                 {
                     changes.Add(assignment.CrmGatewayDataItem);
                 }
@@ -898,7 +898,7 @@ table.MsoNormalTable" + @"
                     CurrentConfiguration?.Settings?.LoginCredentials?.Remove(loginCredential);
                 var newItem = new LoginCredential
                 {
-                    CrmSystem = CurrentConfiguration?.Client.CrmSystem ?? CrmSystem.Undefined,
+                    CrmSystem = CurrentConfiguration?.Client.CrmSystem ?? CrmSystem.Unknown,
                     CrmGatewayLoginProperties = loginCredentialProperties
                 };
                 if (CurrentConfiguration?.Settings != null)

@@ -25,7 +25,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
-using static ZENSANIA.LeegooBuilder.Common.DataTransferObjects.IAttributeRelevanceEnum;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 {

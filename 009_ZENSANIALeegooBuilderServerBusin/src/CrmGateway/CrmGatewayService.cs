@@ -6,7 +6,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
     using BasicHelpers.Extensions;
     using BusinessLayer.Automapper.ServiceWithIdentityCheck;
     using BusinessLayer.Helper;
-    using BusinessLayer.Hooks;
     using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes;
     using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;

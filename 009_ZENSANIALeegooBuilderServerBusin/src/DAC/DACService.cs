@@ -13,6 +13,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.Entities;
+using ZENSANIA.LeegooBuilder.Server.StartupScripts.Interface;
 using OperationResult = ZENSANIA.DataTransfer.DTO.Common.OperationResult;
 using SYS_LOG = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.SYS_LOG;
 
@@ -24,8 +25,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
     /// </summary>
     public class DACService
     {
-        private const string StartupScriptsAssemblyName = "ZENSANIA.LeegooBuilder.Server.StartupScripts";
-        private const string StartupScriptInterfaceName = "IStartupScript";
         private const string EventStartupScript = "StartupScript";
         private const string EventDataVersion = "DataVersion";
         private const string EventMasterDataVersion = "MasterDataVersion";
@@ -163,7 +162,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
             {
                 using Entity context = _dbFactory.Create();
                 var executed = ExecutedScriptNames(context);
-                return new Ok<bool>(LoadStartupScriptTypes().Any(type => !executed.Contains(type.Name)));
+                return new Ok<bool>(typeof(IStartupScript).Assembly.GetTypes()
+                    .Any(type => typeof(IStartupScript).IsAssignableFrom(type) && !type.IsInterface && !executed.Contains(type.Name)));
             }
             catch (Exception exception)
             {
@@ -171,46 +171,23 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
             }
         }
 
-        /// <summary>Runs every startup script not yet recorded, in the order of its number; stops at the first failure.</summary>
+        /// <summary>Runs the startup scripts not yet recorded through StartupScripts (class-name order, stops at the first
+        /// failure) and records each one that ran.</summary>
         public OperationResult ExecuteCsScripts()
         {
             try
             {
                 using Entity context = _dbFactory.Create();
-                var executed = ExecutedScriptNames(context);
-                foreach (var type in LoadStartupScriptTypes().Where(type => !executed.Contains(type.Name)))
-                {
-                    var script = Activator.CreateInstance(type);
-                    var migrate = type.GetMethod("Migrate", new[] { typeof(Entity) });
-                    var result = (OperationResult)migrate.Invoke(script, new object[] { context });
-                    if (result == null || !result.Successful)
-                        return result ?? new OperationResult("Startup script " + type.Name + " returned no result");
-
-                    context.SYS_LOG.Add(NewEvent(EventStartupScript, type.Name, DateTime.Now.ToString("s")));
-                    context.SaveChanges();
-                }
-                return new OperationResult();
+                var result = new global::ZENSANIA.LeegooBuilder.Server.StartupScripts.StartupScripts().ExecuteStartupScripts(context, ExecutedScriptNames(context).ToList(), out var executedScripts);
+                foreach (var name in executedScripts ?? new List<string>())
+                    context.SYS_LOG.Add(NewEvent(EventStartupScript, name, DateTime.Now.ToString("s")));
+                context.SaveChanges();
+                return result;
             }
             catch (Exception exception)
             {
                 return new OperationResult(exception);
             }
-        }
-
-        private static List<Type> LoadStartupScriptTypes()
-        {
-            var assembly = Assembly.Load(new AssemblyName(StartupScriptsAssemblyName));
-            return assembly.GetTypes()
-                .Where(type => type.IsClass && !type.IsAbstract && type.GetInterfaces().Any(i => i.Name == StartupScriptInterfaceName))
-                .OrderBy(type => ScriptNumber(type.Name))
-                .ThenBy(type => type.Name, StringComparer.Ordinal)
-                .ToList();
-        }
-
-        private static int ScriptNumber(string name)
-        {
-            var match = Regex.Match(name, @"_(\d+)_");
-            return match.Success ? int.Parse(match.Groups[1].Value) : int.MaxValue;
         }
 
         private static HashSet<string> ExecutedScriptNames(Entity context)

@@ -220,7 +220,7 @@ public class DocumentDataService : Automapper.ServiceWithIdentityCheck.ServiceBa
 
             string defaultLanguage = _sysSettingsService.GetDefaultLanguage();
 
-            Global.SysCodes languages = _sysCodesService.GetSysCodes("SPRACHESYS", defaultLanguage);
+            DataAccess.Core.Global.SysCodes languages = _sysCodesService.GetSysCodes("SPRACHESYS", defaultLanguage);
 
             RegionProfiles profiles = _sysProfileService.LoadRegionProfiles();
 

@@ -209,9 +209,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 DocumentHelperClass.MarkTextForChangedConfiguration(
                     textControl,
                     _sysSettingsService.GetParameterValue(SysSettingsParameter.Changes_Change_LeftMargin),
-                    _sysSettingsService.GetParameterValue(SysSettingsParameter.Changes_Delete),
-                    _sysSettingsService.GetParameterValue(SysSettingsParameter.Changes_Change),
-                    _sysSettingsService.GetParameterValue(SysSettingsParameter.Changes_New));
+                    _sysSettingsService.GetParameterValue(SysSettingsParameter.QuantityIsNullColor),
+                    _sysSettingsService.GetParameterValue(SysSettingsParameter.QuantityChangedColor),
+                    _sysSettingsService.GetParameterValue(SysSettingsParameter.NewComponentColor));
 
                 /* Removing empty pages is now a combination of the main configuration file and the document template configuration:
                  * main configuration:

@@ -5,15 +5,14 @@ using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Support;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
-using ProjectDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProjectDocument;
-using ProposalDocument = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents.ProposalDocument;
+using ProjectDocument = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProjectDocument;
+using ProposalDocument = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalDocument;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 {

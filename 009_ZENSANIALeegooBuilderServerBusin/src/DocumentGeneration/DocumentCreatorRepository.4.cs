@@ -13,13 +13,11 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.SerialInfo;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using static ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.Map;
-using DocumentProperty = ZENSANIA.LeegooBuilder.Common.SerialInfo.DocumentProperty;
 using SaveFormat = ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents.SaveFormat;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration

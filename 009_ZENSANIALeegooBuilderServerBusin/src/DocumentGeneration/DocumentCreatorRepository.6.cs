@@ -2,10 +2,8 @@ using System.Data;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CRMGateway;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -27,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 await using var db = _dbFactory.Create();
                 // The stored PARAMETER must be upper case, because the lookup compares it with the
                 // upper-cased enum name.
-                var defaultFolderSetting = await db.SYS_SETTINGS.AsNoTracking().FirstOrDefaultAsync(x => x.PARAMETER == SysSettingsParameter.S_DEFAULT_DOCUMENT_FOLDER.ToString().ToUpper());
+                var defaultFolderSetting = await db.SYS_SETTINGS.AsNoTracking().FirstOrDefaultAsync(x => x.PARAMETER == SysSettingsParameter.StandardFolder.ToString().ToUpper());
 
                 // A missing or blank setting means no default folder, so null is returned and
                 // nothing is created.

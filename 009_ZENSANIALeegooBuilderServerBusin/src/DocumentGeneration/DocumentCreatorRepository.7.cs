@@ -96,14 +96,14 @@ public partial class DocumentCreatorRepository
                             var elementText = elementTextSub.FirstOrDefault(x => x.ComponentID == keys.ComponentID && x.TextType == textType.Code.Value);
 
 
-                            var textvalue = textSub.FirstOrDefault(x => x.ElementID == keys.ElementID && x.LanguageCode == language.ShortText
+                            var textvalue = textSub.FirstOrDefault(x => x.ElementID == keys.ElementID && x.Language == language.ShortText
                                                                                                                 && x.TextType == textType.Code.Value);
 
                             // When the item has no reference text, no elementSub entry matches, so
                             // referenceElementId is null and the reference text stays null.
                             Guid? referenceElementId = elementSub.FirstOrDefault(x => x.ReferenceText == keys.ReferenceText)?.ElementID;
                             var referenceElementText = referenceTextSub.FirstOrDefault(x => x.ElementID == referenceElementId
-                                                                                            && x.LanguageCode == language.ShortText && x.TextType == textType.Code.Value);
+                                                                                            && x.Language == language.ShortText && x.TextType == textType.Code.Value);
 
                             // A key is added only if at least one of the three texts exists; each
                             // missing part is stored as null.

@@ -142,7 +142,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 					// with '1' as its second character, and tracked changes are not applied
 					// globally.
 					if (_docDataAccess.IdentityService
-						.ToCoreStartupInfo()
 						.Repository<ISysSettingsRepository>()
 						.GetParameterValue(SysSettingsParameter.DocumentGenerationFlags_UseTrackChanges) == "1"
 						&& multiModelingTrackChangedInTableExits

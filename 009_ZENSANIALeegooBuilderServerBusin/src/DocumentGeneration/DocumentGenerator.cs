@@ -789,7 +789,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
         // Set according to system settings
         proposalDocument.CopyRelevant = _identityService.Repository<ISysSettingsRepository>().
-          GetParameterValue(SysSettingsParameter.AlwaysIncludeCopyRelevant) == "1" ?
+          GetParameterValue(SysSettingsParameter.SetCopyRelevant) == "1" ?
           (int?)1 : (int?)0;
 
         var regionProfile = _documentsDataAccess.LoadRegionProfiles().FirstOrDefault(x => x.Name == cultureSetProfile);

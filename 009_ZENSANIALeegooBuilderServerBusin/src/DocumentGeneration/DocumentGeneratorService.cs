@@ -20,6 +20,10 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Processing;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
+using ICheckSubstitutionFieldSyntax = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax;
 using IDocumentService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IDocumentService;
 using ISysSettingsService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ISysSettingsService;
 
@@ -39,11 +43,30 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         private readonly IProgramEventService _programEventService;
         private readonly ISubstitutionFieldListBuilder _substitutionFieldListBuilder;
         private readonly ICustomDefinitionsContainer _customDefinitionsContainer;
+        private readonly DocumentCreatorRepository _documentCreatorRepository;
+        private readonly TemplateProcessor _templateProcessor;
+        private readonly ProposalLoader _proposalLoader;
+        private readonly AsposeWordDocumentProcessor _asposeWordDocumentProcessor;
+        private readonly DocumentNameGenerator _documentNameGenerator;
+        private readonly IClientCommunicationService _client;
+        private readonly IProposalService _proposalService;
+        private readonly ICheckSubstitutionFieldSyntax _checkSubstitutionFieldSyntax;
 
         public DocumentGeneratorService(DocumentsDataAccess documentsDataAccess, DocumentGenerator documentGenerator, IDocumentService documentService,
             ISysSettingsService sysSettingsService, ISysCodesService sysCodesService, IProgramEventService programEventService,
-            ISubstitutionFieldListBuilder substitutionFieldListBuilder, ICustomDefinitionsContainer customDefinitionsContainer)
+            ISubstitutionFieldListBuilder substitutionFieldListBuilder, ICustomDefinitionsContainer customDefinitionsContainer,
+            DocumentCreatorRepository documentCreatorRepository, TemplateProcessor templateProcessor, ProposalLoader proposalLoader,
+            AsposeWordDocumentProcessor asposeWordDocumentProcessor, DocumentNameGenerator documentNameGenerator,
+            IClientCommunicationService client, IProposalService proposalService, ICheckSubstitutionFieldSyntax checkSubstitutionFieldSyntax)
         {
+            _documentCreatorRepository = documentCreatorRepository;
+            _templateProcessor = templateProcessor;
+            _proposalLoader = proposalLoader;
+            _asposeWordDocumentProcessor = asposeWordDocumentProcessor;
+            _documentNameGenerator = documentNameGenerator;
+            _client = client;
+            _proposalService = proposalService;
+            _checkSubstitutionFieldSyntax = checkSubstitutionFieldSyntax;
             _documentsDataAccess = documentsDataAccess;
             _documentGenerator = documentGenerator;
             _documentService = documentService;

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution;

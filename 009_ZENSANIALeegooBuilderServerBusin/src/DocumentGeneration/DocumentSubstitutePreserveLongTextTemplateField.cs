@@ -152,7 +152,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 // The element is loaded as of the proposal reference date, so the text matches the
                 // catalogue state valid for that proposal.
                 Element element = documentsDataAccess.IdentityService
-                                                        .ToCoreStartupInfo()
                                                         .Repository<IElementsRepository>()
                                                         .LoadByInternalElementID(elementidGuid, proposal.ReferenceDate);
                 if (element != null)
@@ -160,7 +159,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     ElementDocumentItem documentItem = null;
 
                     IElementDocumentsRepository documentsProvider = documentsDataAccess.IdentityService
-                                                                                            .ToCoreStartupInfo()
                                                                                             .Repository<IElementDocumentsRepository>();
                     string defaultLanguage = documentsDataAccess.GetDefaultLanguage();
                     // Tries languages in fallback order and stops at the first one that yields a

@@ -226,7 +226,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
             var filter = new FilterCompany
             {
-                CompanyType = (int)Constants.CompanyTypes.Supplier
+                CompanyType = (int)Common.CommonTypes.Constants.CompanyTypes.Supplier
             };
             var companies =
                 _identityService.Repository<ICompaniesRepository>().GetCompaniesWithFilter(filter, int.MaxValue).ObjectData ??

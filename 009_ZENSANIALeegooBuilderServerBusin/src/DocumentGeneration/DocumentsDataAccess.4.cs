@@ -218,7 +218,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
         public Guid? SetOrCreateStandardFolder(ISysSettingsService sysSettingsService, Guid proposalID, string language, Guid currentUserID)
         {
-            var standardFolder = sysSettingsService?.GetParameterValue(SysSettingsParameter.DocumentStandardFolder);
+            var standardFolder = sysSettingsService?.GetParameterValue(SysSettingsParameter.StandardFolder);
             if (string.IsNullOrEmpty(standardFolder))
             {
                 return null;

@@ -67,7 +67,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         {
             get
             {
-                return _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.LscReferenceTextCanBeSpecialized);                
+                return _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.ReferenceTextCanBeSpecialized);                
             }
         }
 
@@ -78,7 +78,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         {
             get
             {
-                return _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.LscDescriptionCanBeSpecialized);
+                return _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.DescriptionCanBeSpecialized);
                 
             }
         }
@@ -137,7 +137,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// </summary>
         public string GetDefaultLanguage()
         {
-            return _sysSettingsService.GetParameterValue(SysSettingsParameter.LscDefaultLanguage);
+            return _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
         }
         /// <summary>
         /// Gets the sys code set.

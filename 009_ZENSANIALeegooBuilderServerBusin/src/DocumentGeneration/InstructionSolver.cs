@@ -110,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // An absent, non-numeric or negative setting yields 0, so the depth handed to the
             // environment is never negative.
             if (!int.TryParse(_sysSettingsService.GetParameterValue(SysSettingsParameter
-                .DocProcessingRules_MaxDocumentRecursionDepth), out var v) || v < 0) return 0;
+                .MaxDocumentRecursionDepth), out var v) || v < 0) return 0;
             return v;
         }
     }

@@ -266,7 +266,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents
                 document.Data.Bytes = asposeDoc.ToByteArray(args.SaveFormat);
                 // The extension is derived from the target format so it matches the converted
                 // bytes rather than the stored original.
-                document.Extension = Aspose.Words.FileFormatUtil.SaveFormatToExtension(args.SaveFormat);
+                document.Extension = Aspose.Words.FileFormatUtil.SaveFormatToExtension((Aspose.Words.SaveFormat)args.SaveFormat);
 
                 var finalResult = new ExportDocumentResult(document, cScriptResult.DocumentName)
                 {
@@ -313,13 +313,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents
                                   CrmGatewayClientBase.DocumentFormatToExtension(format);
 
                 var properties = new CrmDocumentProperties(
-                    subject: document.Title,
-                    documentOrigin: CrmDocumentOrigin.UnformatedText,
+                    title: document.Title,
+                    origin: CrmDocumentOrigin.UnformatedText,
                     language: document.Language,
                     documentId: document.ProposalDocumentID,
                     format: format,
                     fileName: fileName,
-                    documentRawData: document.Data.Bytes);
+                    binaryData: document.Data.Bytes);
 
                 var crmDocument = new CrmDocument(objectName, objectId, properties);
                 
@@ -375,7 +375,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents
                 // unlike the other operations.
                 return await _repository.LoadProposalDocuments(
                         proposalId: args.ProposalId,
-                        categories: args.Categories)
+                        documentCategories: args.Categories)
                     .ConfigureAwait(false);
             }
             catch(Exception e)

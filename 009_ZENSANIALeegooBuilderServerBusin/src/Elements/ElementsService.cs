@@ -47,6 +47,7 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using TXTextControl;
+using Element = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.Element;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
 {
@@ -962,7 +963,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
                 using (var db = _dbFactory.Create())
                 {
                     var lockedElementIDs = db.SYS_LOG
-                        .Where(item => string.Equals(item.EVENT.ToUpper(), LockSectionType.ELEMENT.ToString().ToUpper())
+                        .Where(item => string.Equals(item.EVENT.ToUpper(), LockSectionType.LockElement.ToString().ToUpper())
                                        && string.Equals(item.DATA_2.ToUpper(), additionalLockingInformation.ToUpper()))
                         ?.Select(item => item.DATA_1)
                         .ToList();
@@ -1003,7 +1004,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
                 // service instance.
                 if ((lockCounter == 1 || lockingMode == LockingMode.RemoveLock) && element.LockedByUserID == loginUserID)
                 {
-                    DACService.UnlockSection(IdentityService, LockSectionType.ELEMENT, element.InternalElementID, IdentityService.LoginUserID ?? Guid.Empty, additionalLockingInformation);
+                    DACService.UnlockSection(IdentityService, LockSectionType.LockElement, element.InternalElementID, IdentityService.LoginUserID ?? Guid.Empty, additionalLockingInformation);
                     element.LockedByUserID = null;
                 }
                 --lockCounter;
@@ -1059,7 +1060,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             {
                 // Enum.Parse throws if the setting holds an unknown name. The catch then returns
                 // null, and the caller passes that null on as the match list.
-                var mode = Enum.Parse<DocumentGeneratorMode>(_sysSettingsService.GetParameterValue(SysSettingsParameter.ELEMENTS_FULL_TEXT_SEARCH_MODE));
+                var mode = Enum.Parse<DocumentGeneratorMode>(_sysSettingsService.GetParameterValue(SysSettingsParameter.DocumentGeneratorMode));
 
                 var isAspose = mode switch
                 {

@@ -257,7 +257,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
 
         public string GetDefaultLanguage()
         {
-            return GetParameterValue(SysSettingsParameter.Language);
+            return GetParameterValue(SysSettingsParameter.DefaultLanguage);
         }
 
         public bool HasConcurrentEngineering()
@@ -377,7 +377,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
                 // Alle SysSettings-Caches löschen
                 _cachingService.GlobalData.Clear("SysSettings");
 
-                if (parameter == SysSettingsParameter.NameDerPositionFreitext)
+                if (parameter == SysSettingsParameter.UsePersonPositionAsText)
                 {
                     // The static flag is updated at once because the cache was just cleared, and
                     // no read has refreshed it yet.
@@ -392,7 +392,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global
         {
             // When settings is null or the parameter is missing, the flag is switched off rather
             // than keeping its previous value.
-            var item = settings?.FirstOrDefault(item => item.SettingsParameter == SysSettingsParameter.NameDerPositionFreitext);
+            var item = settings?.FirstOrDefault(item => item.SettingsParameter == SysSettingsParameter.UsePersonPositionAsText);
             // The flag is static, so it is shared by every user of PersonPositionSubstitution in
             // the process.
             PersonPositionSubstitution.UseFreeText = item?.Value == "1";

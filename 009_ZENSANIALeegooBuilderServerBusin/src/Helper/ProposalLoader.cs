@@ -128,7 +128,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper
                 // languageOptions.
                 SysCodes foreignLanguageKeys = sysCodesService.GetSysCodes("SPRACHESYS", identityService.LoginLanguage);
                 SysCodes componentLanguageKeys = sysCodesService.GetSysCodes("TEXTBAUSTEINART", identityService.LoginLanguage);
-                var (error, longtextKeyInfo) = await dbloader.LoadLongtextKeys(
+                var (error, longtextKeyInfo) = await dbloader.Handle(
                     proposalID,
                     [.. foreignLanguageKeys],
                     [.. componentLanguageKeys]);

@@ -26,6 +26,7 @@ using Microsoft.EntityFrameworkCore;
 using NLog;
 
 using Image = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Image;
+using ImageFileType = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images.ImageFileType;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Images
 {
@@ -193,7 +194,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Images
             var imageContainer = new ImageContainer
             {
                 ImageData = (byte[])stammImageItem.ImageData.Clone(),
-                ImageFileType = stammImageItem.ImageFileType,
+                ImageFileType = (ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.ImageFileType)stammImageItem.ImageFileType,
                 Description = stammImageItem.Description
             };
             return imageContainer;

@@ -7,10 +7,12 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using Microsoft.EntityFrameworkCore;
+using DTO = ZENSANIA.DataTransfer.DTO;
+using LbSqlServerContext = ZENSANIA.LeegooBuilder.Server.Entities.Entity;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
 
-public partial class ImportExportService(LBSqlServerContextFactory factory) : ServiceBase, Business.Contracts.Services.IImportExportService
+public partial class ImportExportService : ServiceBase, Business.Contracts.Services.IImportExportService
 {
    public async Task<DTO.Common.Result<CheckIfProposalsExistReturnParameters>>
       CheckIfProposalsExistAsync(CheckIfProposalsExistParameters existParameters)

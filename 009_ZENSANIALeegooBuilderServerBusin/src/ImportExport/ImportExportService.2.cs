@@ -141,7 +141,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
     /// <summary>
     /// Sets or clears the lock by writing the current login user into StatusLK, or null to unlock.
     /// </summary>
-    private async Task SetProposalLock(Guid internalProposalId, Entity entity, ProposalExportResult exportResult, bool locked)
+    private async Task SetProposalLock(Guid internalProposalId, Entity entity, ProposalExportResult exportResult, bool locked = true)
     {
         exportResult.Log("Setting lock status of proposal to " + (locked ? "locked" : "unlocked") + ".");
         // A stub holding only the key is attached so that just StatusLK is updated without loading

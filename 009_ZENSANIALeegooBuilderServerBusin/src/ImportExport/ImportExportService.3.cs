@@ -21,6 +21,7 @@ using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
+using ExportInformation = ZENSANIA.LeegooBuilder.Common.CommonTypes.ImportExport.ExportInformation;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
 
@@ -346,7 +347,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
                 return projectImportResult.LogError(result);
 
             returnParameter.ImportedProjects.Add(exportedProjectInfo);
-            projectImportResult.Log(text: $"Inserted project with ID {exportedProjectInfo.ProjectID}");
+            projectImportResult.Log(message: $"Inserted project with ID {exportedProjectInfo.ProjectID}");
 
             if (projectImportResult.LogEntries?.All(x => x.Type != LogEntry.LogType.Warning && x.Type != LogEntry.LogType.Error) == true)
             {

@@ -21,7 +21,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using TXTextControl;
 using Z.BulkOperations;
 using Z.BulkOperations.Mappings;
-using static ZENSANIA.DataTransfer.DTO.Common.OperationResultUtils;
+using ExportInformation = ZENSANIA.LeegooBuilder.Common.CommonTypes.ImportExport.ExportInformation;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
 

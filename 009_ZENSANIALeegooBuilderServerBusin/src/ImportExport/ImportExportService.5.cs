@@ -12,7 +12,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.SerializeHelper;
 using Microsoft.EntityFrameworkCore;
-using ScriptingToolsAndUtilities.Statics;
+using static ScriptingToolsAndUtilities.Statics;
 using System.IO.Compression;
 using System.Text;
 
@@ -168,7 +168,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
 
 						// Only assemblies marked Local that exist in the application base
 						// directory are packed. Missing files are skipped silently.
-						var assemblies = ScriptConfiguration.ExternalAssemblies;
+						var assemblies = ScriptingToolsAndUtilities.Statics.ScriptConfiguration.ExternalAssemblies;
 						foreach (var assembly in assemblies)
 						{
 							var assemblyPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembly.AssemblyName);

@@ -14,7 +14,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using EntityHelpers;
+using ZENSANIA.EntityHelpers;
 using ZENSANIA.DataTransfer.DTO;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.Scripts;

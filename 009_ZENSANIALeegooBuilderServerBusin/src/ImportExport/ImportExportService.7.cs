@@ -23,7 +23,6 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Licensing;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.SerializeHelper;
@@ -34,7 +33,7 @@ using static ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.Map;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
 
-public partial class ImportExportService : ServiceWithIdentityCheck.ServiceBase, IImportExportService
+public partial class ImportExportService : Automapper.ServiceWithIdentityCheck.ServiceBase, IImportExportService
 {
   /// <summary>
   /// Reads a plain (not encrypted) zip of "TYPE/Name.cs" entries into unsaved script definitions,

@@ -15,7 +15,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.SerializeHelper.Extensions;
-using ErrorCode = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.ErrorCode;
 using Microsoft.EntityFrameworkCore;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
@@ -95,7 +94,7 @@ public partial class ImportExportService
             if (!parameters.ExceptionExport) 
                 await SetProposalLock(internalProposalId, entity, proposalExportResult, false);
             
-            return new Ok<ProposalExportResult>(Value: proposalExportResult);
+            return new Ok<ProposalExportResult>(value: proposalExportResult);
             
         }
         finally

@@ -386,7 +386,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
                 currentProposalCount++;
             }
   
-            var exportInfoResult = await this.ExportInfo(archive, dbContext, result);
+            var exportInfoResult = await this.WriteExportInformation(result, dbContext, archive);
             
             if(!exportInfoResult.Successful)
             {

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Pricelist;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ConstructionKit;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses;
@@ -820,7 +819,7 @@ public class PriceListService : ServiceBase, IPriceListService
         if (ConfigurationItemWithPriceList?.Branch() is { } && ConfigurationItemWithPriceList.Branch().FindAllInBreadth(item => item.Value.MasterStructureItemID.HasValue).Skip(1)
                                                       .Any(item => item.Value.MasterStructureItemID.HasValue) is false && priceListItem.Parent is { Parent.IsRoot: true })
         {
-            return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, ConfigurationItemWithPriceList.Value.ComponentID, TreeStructureItemInsertMode.Child, false);
+            return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, ConfigurationItemWithPriceList.Value.ComponentID, TreeStructureItemInsertMode.AddChild, false);
         }
 
         // No, search for previous construction kit item
@@ -861,7 +860,7 @@ public class PriceListService : ServiceBase, IPriceListService
         var parentReferenceItem = FindRelatedConfigurationItem(configurationSearchSource, priceListItem.Parent?.Value);
         if (parentReferenceItem != null)
         {
-            return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, parentReferenceItem.Value.ComponentID, TreeStructureItemInsertMode.Child, false);
+            return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, parentReferenceItem.Value.ComponentID, TreeStructureItemInsertMode.AddChild, false);
         }
 
         // No, try to insert parent construction kit item(!recursion) and then this item...
@@ -878,7 +877,7 @@ public class PriceListService : ServiceBase, IPriceListService
             return null;
         }
 
-        return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, parentItem.Value.ComponentID, TreeStructureItemInsertMode.Child, false);
+        return _configurationService.CreateConfigurationItemFromConstructionKitItem(_proposalService.CurrentProposal, priceListItem.Value, parentItem.Value.ComponentID, TreeStructureItemInsertMode.AddChild, false);
     }
 
     /// <summary>
@@ -1373,11 +1372,11 @@ public class PriceListService : ServiceBase, IPriceListService
             var insertParameters = new InsertConfigurationItemParameters(
                 childSubtree,
                 targetPriceListItem.Value.ComponentID,
-                TreeStructureItemInsertMode.Child,
+                TreeStructureItemInsertMode.AddChild,
                 ConfigurationItemOrigins.PriceList,
-                overwriteQuantityByAssignmentComponentId: true,
-                appendDeepCopyPostfixToTreeName: false,
-                copySpecialDataFlags: CopySpecialDataFlags.CopyConfigurationItemValueSource);
+                // overwriteQuantityByAssignmentComponentId: true, (InsertConfigurationItemParameters has no such parameter or member)
+                // appendDeepCopyPostfixToTreeName: false,
+                copySpecializedData: CopySpecialDataFlags.CopyConfigurationItemValueSource);
 
             _configurationService.InsertConfigurationItem(proposal, insertParameters, out _);
         }

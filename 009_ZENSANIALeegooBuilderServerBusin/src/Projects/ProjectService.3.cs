@@ -280,7 +280,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             {
                 // If the lock cannot be removed, the error from the DAC layer is returned. A
                 // missing login user ID is passed as Guid.Empty.
-                var lockErrorInfo = DACService.DeleteLockSectionEntry(IdentityService, LockSectionType.Project, projectID, null, IdentityService.LoginUserID ?? Guid.Empty, true);
+                var lockErrorInfo = DACService.DeleteLockSectionEntry(IdentityService, LockSectionType.LockProject, projectID, null, IdentityService.LoginUserID ?? Guid.Empty, true);
                 if (lockErrorInfo != null)
                 {
                     return lockErrorInfo;

@@ -61,8 +61,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                         {
                             // Display fields such as "Owner.LoginName" are filtered by their ID
                             // column instead, e.g. "Owner.LoginName" becomes "OwnerID".
-                            ReplaceFilterFieldNameEnding(ref key, ".LoginName", "ID");
-                            ReplaceFilterFieldNameEnding(ref key, ".FullName", "ID");
+                            Proposals.ProposalService.ReplaceFilterPropertyEnding(ref key, ".LoginName", "ID");
+                            Proposals.ProposalService.ReplaceFilterPropertyEnding(ref key, ".FullName", "ID");
                             List<QueryWhere> queryWheresForOptions = null;
                             const string myBreadCrumb = @"Project.";
                             QueryWhere.PredicateOperator predicateOperator;
@@ -96,8 +96,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 
                             // Runs after the operator was chosen from the key ending, since both
                             // "DateFrom" and "DateUntil" map to the same "Date" field.
-                            ReplaceFilterFieldNameEnding(ref key, "DateFrom", "Date");
-                            ReplaceFilterFieldNameEnding(ref key, "DateUntil", "Date");
+                            Proposals.ProposalService.ReplaceFilterPropertyEnding(ref key, "DateFrom", "Date");
+                            Proposals.ProposalService.ReplaceFilterPropertyEnding(ref key, "DateUntil", "Date");
 
                             // With option items this becomes a complex OR group holding the
                             // per-option conditions; an empty option list leaves it a plain AND

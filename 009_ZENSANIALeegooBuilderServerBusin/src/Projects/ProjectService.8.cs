@@ -32,7 +32,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
     /// <summary>
     /// Defines methods for interacting with projects and related entities.
     /// </summary>
-    public partial class ProjectService : ServiceWithIdentityCheck.ServiceBase, IProjectService
+    public partial class ProjectService : Automapper.ServiceWithIdentityCheck.ServiceBase, IProjectService
     {
         #region Query
 
@@ -575,7 +575,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             {
                 _logger.Error(exception, "There has been an error in GetIndexOfProject(...)");
 
-                return new Error<GetProjectIndexReturnArgs>(exception: exception, userMessage: $@"There has been an error in GetProjectIndexAsync: {exception.UnwindInnerExceptionTillLastMessageToString()}");
+                return new Error<GetProjectIndexReturnArgs>(exception: exception, shortMessage: $@"There has been an error in GetProjectIndexAsync: {exception.UnwindInnerExceptionTillLastMessageToString()}");
             }
         }
 

@@ -24,7 +24,6 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using System.Linq.Expressions;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Autofac;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationSetup;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {
@@ -443,7 +442,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 newProposal.ReferenceDate = DateTime.UtcNow;
                 newProposal.Owner1ID = userId;
                 newProposal.ProposalType = (int)ProposalTypes.BeforeConfiguration;
-                newProposal.BasicCurrency = _sysSettingsService.GetParameterValue(SysSettingsParameter.BasicCurrency);
+                newProposal.BasicCurrency = _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultCurrency);
                 newProposal.StatusBA = (int)StatusBAValues.Open;
                 newProposal.StatusGK = (int)StatusGKValues.InProgress;
                 // Both companies are loaded here because the currency, language and representative

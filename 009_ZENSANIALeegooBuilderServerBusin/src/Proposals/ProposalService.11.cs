@@ -134,7 +134,7 @@ public partial class ProposalService : ServiceBase, IProposalService
         // Shared editing applies only when the system has it and either no per-proposal setting is
         // enabled or this proposal has it switched on. A null proposal counts as switched off.
         var useConcurrentEngineering = _sysSettingsService.HasConcurrentEngineering()
-                                   && (!_sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.CESeparateSysSettingPerProposal) || (proposal?.ProposalHasConcurrentEngineering ?? false));
+                                   && (!_sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.ConcurrentEngineeringDependingOnProposal) || (proposal?.ProposalHasConcurrentEngineering ?? false));
         if (useConcurrentEngineering)
         {
             // Offline travel mode overrides every setting and turns shared editing off. It is only
@@ -160,7 +160,7 @@ public partial class ProposalService : ServiceBase, IProposalService
     private void InitializeProposalRoleBasedAccessHelper(Proposal proposal)
     {
         //Only continue if role based access is activated
-        if (!_sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.ProposalRoleBasedAccess))
+        if (!_sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.RoleBasedAccessForProjectsAndProposals))
         {
             // With role-based access switched off, no proposal permission info is loaded.
             return;

@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using Syncfusion.Licensing;
 using TXTextControl.DocumentServer;
-using validationService = ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals.ProposalValidationService;
 using Entity = ZENSANIA.LeegooBuilder.Server.Entities.Entity;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
@@ -19,7 +18,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 	using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 	using ZENSANIA.BasicHelpers.Extensions;
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-	using Consts = LeegooBuilderFramework.Common.Consts;
 	using AutoMapper;
 	using AutoMapper.QueryableExtensions;
 	using ZENSANIA.SerializeHelper;
@@ -28,11 +26,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 	using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 	using System.Collections.Concurrent;
 	using System.Transactions;
-	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreHelper;
+	using static ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CoreHelper;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 	using System.IO.Compression;
 	using ZENSANIA.SqlDataStructureHelper;
-    using validationService = ProposalValidationService;
 	using ZENSANIA.LeegooBuilder.Common.Security;
 	using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 	using Proposal = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal;

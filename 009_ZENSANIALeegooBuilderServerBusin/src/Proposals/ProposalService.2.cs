@@ -13,6 +13,8 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;
+using Proposal = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal;
+using ProposalCustomDefinitions = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalCustomDefinitions;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals;
 
@@ -191,7 +193,7 @@ public partial class ProposalService : ServiceBase, IProposalService
 
     private IQueryable<Proposal> ProcessOnLoadProposalsScript(IQueryable<Proposal> proposalsQueryable, ProjectAndProposalViewOptionalCustomScriptParameters projectAndProposalViewOptionalCustomScriptParameters)
     {
-        var scriptExecuteResult = ProgramEventService.LoadProposals(new()
+        var scriptExecuteResult = ProgramEventService.LoadProposals(new global::ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden.LoadProposalsEfArgs()
         {
             Proposals = proposalsQueryable,
         }, out var returnArgs, out var dispose);

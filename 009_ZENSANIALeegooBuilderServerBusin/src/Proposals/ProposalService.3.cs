@@ -27,6 +27,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using ProposalCustomDefinitions = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalCustomDefinitions;
+using LBUser = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.LBUser;
 
 public partial class ProposalService : ServiceBase, IProposalService
 {

@@ -47,7 +47,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			#region copy settings
 
 			CustomDefinitionInfos customDefinitionInfos = settings.CustomDefinitionInfos;
-			SystemViews proposalListSystemViewColumnTemplates = settings.SystemViewColumnTemplateItemList;
+			DataAccess.Core.System.SystemViews proposalListSystemViewColumnTemplates = settings.SystemViewColumnTemplateItemList;
 			Dictionary<string, SystemViewColumnTemplateItem> dictionarySystemProposalViewColumnTemplates = settings.DictionarySystemProposalViewColumnTemplates;
 			SysCodes sysCodes = settings.SysCodes;
 			string loginCultureInfoName = settings.LoginCultureInfoName;

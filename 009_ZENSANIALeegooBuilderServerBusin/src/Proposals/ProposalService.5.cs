@@ -16,7 +16,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Constants;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helpers;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommonTypes;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
@@ -34,9 +34,8 @@ using DTO = ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {
-    using Actions = ZENSANIA.LeegooBuilder.Common.ApplicationSecurity.Actions;
 
-    public partial class ProposalService : ServiceBase, IProposalService
+    public partial class ProposalService : Automapper.ServiceWithIdentityCheck.ServiceBase, IProposalService
     {
         /// <summary>
         /// The result maps appendix track numbers to internal proposal IDs. Starting from the given
@@ -125,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
         public Proposal CreateDummyProposal(List<TreeStructureItem<ConfigurationItem>> rootNodes)
         {
             Proposal newProposal = (Proposal)CurrentProposal.Clone();
-            Configuration.Configuration configuration = ConfigurationService.CreateDummyConfiguration(rootNodes);
+            Configuration configuration = ConfigurationService.CreateDummyConfiguration(rootNodes);
 
             newProposal.Configuration = configuration;
 
@@ -393,7 +392,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 //CopyProposalData-Klasse liefert an dieser Stelle keine Ergebnisse, um diese zu erhalten, wird hier die Konfiguration geladen.
                 TraceLogHelper.Log("CreateProposal: LoadConfiguration");
                 IConfigurationRepository configurationRepository = IdentityService.Repository<IConfigurationRepository>();
-                Configuration.Configuration configuration = configurationRepository.LoadConfiguration(newProposal.InternalProposalID);
+                Configuration configuration = configurationRepository.LoadConfiguration(newProposal.InternalProposalID);
                 newProposal.BeginUpdate();
                 //Aktuelle Konfiguration im Angebot setzen um die komplette tiefer liegende Struktur zu erhalten.
                 newProposal.Configuration = configuration;

@@ -12,7 +12,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.Security;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Ignos;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes;
@@ -114,7 +113,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 		/// <summary>
 		/// Used by the SAPTransferServer before Proposal is set => Don't remove!!!
 		/// </summary>
-		public CalculationData GetCalculationDataForProposal(Guid internalProposalId, string viewName, string language, Guid userID)
+		public DataAccess.Core.System.CalculationData GetCalculationDataForProposal(Guid internalProposalId, string viewName, string language, Guid userID)
 		{
 			using (new DebugStopWatch("GetCalculationDataForProposal"))
 			{
@@ -189,7 +188,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			return IdentityService.Repository<IProposalsRepository>().LoadByProposalID(proposalID);
 		}
 
-		public Proposals GetProposals(Guid projectID, IEnumerable<ProjectInfo> loadedProjectInfos = null)
+		public DataAccess.Core.Proposals.Proposals GetProposals(Guid projectID, IEnumerable<ProjectInfo> loadedProjectInfos = null)
 		{
 			using (new DebugStopWatch("GetProposals"))
 			{
@@ -214,7 +213,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			}
 		}
 
-		public Proposals GetFavoriteProposals(LBUser currentUser)
+		public DataAccess.Core.Proposals.Proposals GetFavoriteProposals(DataAccess.Core.System.LBUser currentUser)
 		{
 			var favorites = FavoritesService.GetFavorites(currentUser.UserID);
 			var favoriteProposalIds = new List<Guid>();
@@ -229,7 +228,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			FavoritesService.ClearFavoritesCache();
 		}
 
-		public Proposals GetProposalsByFilterConditions(Dictionary<string, object> filterConditions)
+		public DataAccess.Core.Proposals.Proposals GetProposalsByFilterConditions(Dictionary<string, object> filterConditions)
 		{
 			using (new DebugStopWatch("GetProposalsByFilterConditions"))
 			{
@@ -297,7 +296,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			return proposalsResponse;
 		}
 
-		private Proposals FullTextFilter(Proposals proposals, FilterQuery query)
+		private DataAccess.Core.Proposals.Proposals FullTextFilter(DataAccess.Core.Proposals.Proposals proposals, FilterQuery query)
 		{
 			try
 			{
@@ -314,7 +313,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 					return proposals;
 				}
 
-				var filteredProposals = new Proposals();
+				var filteredProposals = new DataAccess.Core.Proposals.Proposals();
 				// Shared across all proposals in this search and handed to each match check.
 				var singleThreadSearchResult = new HashSet<Guid>();
 				var i = 0;

@@ -48,7 +48,7 @@ public partial class ProposalService : ServiceBase, IProposalService
 
                 // The configured generator mode decides whether the text tables are searched at
                 // all.
-                var currentTextDocumentModeText = _sysSettingsService.GetParameterValue(SysSettingsParameter.SYSSET_CALCULATIONPOINTS_TEXTDOCUMENT);
+                var currentTextDocumentModeText = _sysSettingsService.GetParameterValue(SysSettingsParameter.DocumentGeneratorMode);
                 // Enum.Parse throws if the stored setting is not a DocumentGeneratorMode name. In
                 // TextControl mode the text search is used only when the client validator allows
                 // feature previews.

@@ -26,8 +26,7 @@ using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.EntityHelpers.Extensions;
 using Domain = ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses;
-using Extensions = ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers.Extensions;
-using RestrictionTypes = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.RestrictionTypes;
+using LoadProposalUserRightEnums = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.LoadProposalUserRightEnums;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {

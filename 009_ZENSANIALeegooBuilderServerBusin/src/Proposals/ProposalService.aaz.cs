@@ -29,6 +29,8 @@ using System.Linq.Expressions;
 using System.Runtime;
 using Proposal = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
+using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration.ConfigurationItem;
+using GlobalAttribute = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes.GlobalAttribute;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {

@@ -81,6 +81,12 @@ public partial class ScriptingService : ZENSANIA.LeegooBuilder.Server.BusinessLa
         public CustomScriptDto? Script { get; set; } = Items[0].RelatedObject as CustomScriptDto;
     }
 
+    private readonly record struct DocumentationExportContext(
+        ILookup<string, ScriptCheckoutIndexEntry> IndexedScriptsByFolder,
+        ILookup<string, ScriptCheckoutIndexEntry> IndexedDocumentationByFolder,
+        HashSet<string> CheckoutPaths,
+        HashSet<string> NewScriptFolders);
+
     #endregion
 
     /// <summary>
@@ -149,5 +155,13 @@ public partial class ScriptingService : ZENSANIA.LeegooBuilder.Server.BusinessLa
 
         // Reached when no identifier exists or the identifier matches no stored script.
         return (null, true);
+    }
+
+    private (CustomScriptDto? Script, bool IsOrphan)? FindScriptForDocumentationPath(string folder, ScriptCheckoutIndexEntry? documentationEntry,
+        ILookup<string, ScriptCheckoutIndexEntry> indexedScriptsByFolder, ILookup<string, ScriptCheckoutIndexEntry> indexedDocumentationByFolder,
+        HashSet<string> checkoutPaths, HashSet<string> newScriptFolders)
+    {
+        var context = new DocumentationExportContext(indexedScriptsByFolder, indexedDocumentationByFolder, checkoutPaths, newScriptFolders);
+        return TryResolveDocumentationScript(folder, documentationEntry, ref context);
     }
 }

@@ -622,7 +622,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
                     resultTree.FindInBreadth( item => item.Value.PropertyName == "Project" );
                 if ( projectTreeItem != null )
                 {
-                    resultTree.MoveTo( projectTreeItem, proposalNode, TreeStructureItemInsertMode.PreviousSibling );
+                    resultTree.MoveTo( projectTreeItem, proposalNode, TreeStructureItemInsertMode.Before );
                 }
 
                 // ConfigurationItem
@@ -2283,7 +2283,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
         {
             SubstitutionFields localAttributes = new SubstitutionFields();
 
-            ElementClasses elementClasses = ElementClassesService.LoadElementClasses( true );
+            DataAccess.Core.ElementClasses.ElementClasses elementClasses = ElementClassesService.LoadElementClasses( true );
             var localAttributeType = TypeOfHelper.TypeOfLocalAttribute;
             if ( elementClasses == null )
             {
@@ -2327,11 +2327,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
             {
                 IsHiddenInNavigator = false,
                 ConfigurableProducts = true,
-                MaxRowNumberUnlimited = true,
+                NotCheckMaxRowNumber = true,
                 WithGeneralLock = false,
             };
             var globalAttributeType = TypeOfHelper.TypeOfGlobalAttribute;
-            Elements elements = ElementsService.GetElementsWithFilter( filterQueryElements )?.ObjectData;
+            DataAccess.Core.Elements.Elements elements = ElementsService.GetElementsWithFilter( filterQueryElements )?.ObjectData;
             ConfiguratorAttributes queryResult =
                 GlobalAttributesService.LoadAllGlobalAttributesOfSpecificElements( elements );
 

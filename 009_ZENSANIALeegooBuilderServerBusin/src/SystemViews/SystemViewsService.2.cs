@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
                     HeaderText = "Anchor",
                     FieldCategory = FieldCategory.ClientData,
                     IsViewOnly = true,
-                    Width = null,
+                    Width = default,
                     Fixed = 1,
                     Status = " 111",
                     FieldDataType = FieldDataType.Email
@@ -227,7 +227,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
                     FieldCategory = FieldCategory.HardCoded,
                     Status = " 1",
                     IsViewOnly = true,
-                    Width = null,
+                    Width = default,
                     Fixed = null,
                     Digits = 2 ,
 

@@ -16,7 +16,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Dto;
+// using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Dto;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 // using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Extensions;
@@ -304,6 +304,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
             // receives the schema save result.
             SaveSystemViews(initialSystemViews);
             return err;
+
+            // An initial view of the new schema: a view of the module without columns, under the given name (else the
+            // module's name), so the module shows its default columns until the user arranges the view.
+            SystemView CreateInitialSystemView(int referenceNumber, ModuleName moduleName, string viewName = null)
+            {
+                var moduleNameText = CommonUtils.EnumToString(moduleName);
+                return IdentityService.Repository<ISystemViewsRepository>().NewSystemView(item.SystemViewHeaderID, new ViewItem
+                {
+                    ModuleName = moduleNameText,
+                    ReferenceName = viewName ?? moduleNameText,
+                    ReferenceNumber = referenceNumber
+                });
+            }
         }
 
         public CoreErrorInfo DeleteSystemViewSchema(Guid id)

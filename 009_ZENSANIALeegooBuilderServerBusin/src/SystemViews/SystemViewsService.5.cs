@@ -7,6 +7,7 @@ using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.PropertyExtensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
@@ -124,9 +125,9 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
         var loginLanguage = IdentityService.LoginLanguage;
         
         var viewNames = systemViewsRepository.GetViewNames(userId, tableType, false);
-        // With SystemViewName.None the first view name stored for this user and module is taken.
+        // With SystemViewName.Undefined the first view name stored for this user and module is taken.
         // If there is none, viewName is null.
-        var viewName = systemView != SystemViewName.None ? CommonUtils.EnumToString(systemView) : viewNames.FirstOrDefault();
+        var viewName = systemView != SystemViewName.Undefined ? CommonUtils.EnumToString(systemView) : viewNames.FirstOrDefault();
         var viewColumns = systemViewsRepository.GetViewColumnDefinitions(tableType, viewName, loginLanguage, userId, false);
         
         // An empty view, or one whose columns all lack a field name, is replaced by the default
@@ -215,7 +216,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
         var columns = columnsResult.Value!.Value!.ToList();
         if (columns.All(item => string.IsNullOrEmpty(item.FieldName)))
         {
-            columns = GetDefaultViewColumnDefinition(loadViewColumnsParameter.Module, loadViewColumnsParameter.SystemViewName).Cast<IViewColumnDefinition>().ToList();
+            columns = GetDefaultViewColumnDefinition(loadViewColumnsParameter.Module, CommonUtils.StringToEnum<SystemViewName>(loadViewColumnsParameter.SystemViewName)).Cast<IViewColumnDefinition>().ToList();
         }
 
         foreach (var column in columns)

@@ -100,7 +100,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
                 .Where(lk => queryable.Select(x => x.FieldName).Contains(lk.TERM_ID))
                 .ToDictionaryAsync(
                     x => x.TERM_ID, 
-                    x => x.SYS_CUSTOMLOCALISATION?.FirstOrDefault(x => x.LANGUAGE_ID == loginLanguage));
+                    x => x.SYS_CUSTOMLOCALISATION?.FirstOrDefault(x => x.SPRACHE == loginLanguage));
 
             dictionaryLocalisationTerms = dictCustomLocalisation;
 
@@ -111,7 +111,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
             // describes the stored query and not the defaults.
             if (!vcds.HasItems())
             {
-                vcds = GetDefaultViewColumnDefinition(parameter.Module, parameter.SystemViewName).Select(SystemViewItemMapper.ToSystemViewItem).ToList();
+                vcds = GetDefaultViewColumnDefinition(parameter.Module, CommonUtils.StringToEnum<SystemViewName>(parameter.SystemViewName)).Select(SystemViewItemMapper.ToSystemViewItem).ToList();
 
                 // DB-Tabelle laden
                 var dictCustomLocalisationTable = await ctx.SYS_CUSTOMLOCALISATIONKP
@@ -120,7 +120,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
                     .Where(lk => vcds.Select(x => x.FieldName).Contains(lk.TERM_ID))
                     .ToDictionaryAsync(
                         x => x.TERM_ID, 
-                        x => x.SYS_CUSTOMLOCALISATION?.FirstOrDefault(x => x.LANGUAGE_ID == loginLanguage));
+                        x => x.SYS_CUSTOMLOCALISATION?.FirstOrDefault(x => x.SPRACHE == loginLanguage));
 
                 dictionaryLocalisationTerms = dictCustomLocalisationTable;
             }

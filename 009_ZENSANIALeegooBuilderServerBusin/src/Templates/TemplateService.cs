@@ -788,7 +788,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
                     return Task.FromResult<Result<byte[]>>(args.Data);
                 }
 
-                return Task.FromResult(_templateDocumentAnalyzer.ApplyFixes(args.Data, args.IssueIds, args.Format));
+                return Task.FromResult<Result<byte[]>>(_templateDocumentAnalyzer.ApplyFixes(args.Data, args.IssueIds, args.Format));
             }
             catch (Exception e)
             {

@@ -386,7 +386,7 @@ public class TextService(
         {
             var sysSetting = await context.SYS_SETTINGS
                 .AsNoTracking()
-                .FirstOrDefaultAsync(x => x.PARAMETER == SysSettingsParameter.SAVED_TEXT_ELEMENT_TYPE_WIDTH.ToString().ToUpper());
+                .FirstOrDefaultAsync(x => x.PARAMETER == SysSettingsParameter.DefaultTextElementTypeWidth.ToString().ToUpper());
             var sysCodes = _sysCodesService.GetSysCodes("TEXTBAUSTEINART", _sysSettingsService.GetDefaultLanguage());
             var customWidths = new Dictionary<int, int>();
 

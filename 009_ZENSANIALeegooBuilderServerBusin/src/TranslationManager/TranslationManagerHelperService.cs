@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TranslationManager
                     return _translationManagerExportDirectory;
                 }
 
-                var directory = _sysettingsService.GetParameterValue(SysSettingsParameter.TranslationManagerSaveDirectory);
+                var directory = _sysettingsService.GetParameterValue(SysSettingsParameter.TranslationManagerDirectory);
 
                 if (directory.IsNullOrEmpty())
                 {
@@ -105,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TranslationManager
                     return _translationManagerImportDirectory;
                 }
                 
-                var directory = _sysettingsService.GetParameterValue(SysSettingsParameter.TranslationManagerSaveDirectory);
+                var directory = _sysettingsService.GetParameterValue(SysSettingsParameter.TranslationManagerDirectory);
 
                 if (directory.IsNullOrEmpty())
                 {

@@ -55,7 +55,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
             TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.CheckIfTravelModeIsInUse, "CheckIfTravelModeIsInUse()...");
             // The setting must be exactly "1". Any other value, including a missing one, leaves
             // isInUse false.
-            var travelModeServerInUse = _sysSettingsService.GetParameterValue(SysSettingsParameter.TravelModeIsNotConfigured) == "1";
+            var travelModeServerInUse = _sysSettingsService.GetParameterValue(SysSettingsParameter.IsTravelModeActivated) == "1";
             if (travelModeServerInUse)
             {
                 TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.CheckIfTravelModeIsInUse, "CheckIfTravelModeIsInUse()... -> TravelModeIsNotConfigured");

@@ -15,7 +15,6 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient;
 using Syncfusion.XlsIO;
-using Unit = ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums.Unit;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode;
 

@@ -26,7 +26,7 @@ using ZENSANIA.SerializeHelper;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode;
 
-public class TravelModeService : ServiceBase, ITravelModeService
+public partial class TravelModeService : ServiceBase, ITravelModeService
 {
     /// <summary>
     /// Runs synchronously despite its name; async work inside is awaited through
@@ -188,7 +188,7 @@ public class TravelModeService : ServiceBase, ITravelModeService
                             // The async export is run to completion on this thread so the result
                             // is set before it is read below. A null result leaves the exported
                             // list empty and skips the import.
-                            SynchronousAsyncRunner.Run(async () => exportProposalsResult = await _importExportService.ExportProposalsAsync(exportParameters));
+                            SynchronousAsyncRunner.Run(async () => exportProposalsResult = await _importExportService.ExportProposalAsync(exportParameters));
                             
                             if (exportProposalsResult is not null)
                                 exportedProposalInfos = exportProposalsResult.Value.ProposalExportResults.Select(prr => prr.ProposalInfo).ToList();

@@ -27,5 +27,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
   /// </summary>
   [CollectionDataContract(Name = "CompanyDic", ItemName = "Company", KeyName = "ID", ValueName = "Item")]
   public class CompanyDictionary : Dictionary<Guid, CompanyItem>
-  { }
+  {
+    // The companies keyed by their internal company ID, as the project list expects them.
+    public global::System.Collections.Hashtable ToHashtable() => new global::System.Collections.Hashtable(this);
+  }
 }

@@ -33,7 +33,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes
 		/// <param name="componentIDs">List of component ID.</param>
 		/// <param name="globalAttributeNames">List of attribute names.</param>
 		/// <returns>GlobalAttributes.</returns>
-		GlobalAttributesDictionary? GetGlobalAttributes(IList<Guid> componentIDs, List<string> globalAttributeNames);
+		GlobalAttributesDictionary? GetGlobalAttributes(IList<Guid> componentIDs, List<string> globalAttributeNames = null);
 
 		/// <summary>
 		/// Load GlobalAttribute by ConfiguratorAttributeID.

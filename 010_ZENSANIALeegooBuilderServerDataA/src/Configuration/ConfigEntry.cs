@@ -78,6 +78,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration {
 			get { return Status == 2; }
 		}
 
+		public bool IsCheckedOutForEditing => IsCheckedOut;
+
 		#region constructors
 		
 		public ConfigEntry()

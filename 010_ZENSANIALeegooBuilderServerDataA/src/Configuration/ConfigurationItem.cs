@@ -314,6 +314,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
         /// </summary>
         public bool IsModified => ObjectChangeTrackerExtensions.State(this) != ObjectState.Unchanged && !(ChangeTracker.OriginalValues.Count == 1 && ChangeTracker.OriginalValues.First().Key == nameof(SubstitutedDescription));
 
+        // the tracked state of the item in the loaded (checked-out) copy, as the validators compare it
+        public global::System.Data.DataRowState InternalCheckoutState => ChangeTracker.State switch { ObjectState.Added => global::System.Data.DataRowState.Added, ObjectState.Modified => global::System.Data.DataRowState.Modified, ObjectState.Deleted => global::System.Data.DataRowState.Deleted, _ => global::System.Data.DataRowState.Unchanged };
+
         public bool IsPriced => Element != null && Element.IsPriced;
         public bool IsPriceList => Element != null && Element.IsPriceList;
 
@@ -1784,6 +1787,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
             valueSourceString = new string(charArray);
             ValueSources = valueSourceString.TrimEnd();
         }
+
+        public bool IsValueSourceManually(ConfigurationItemPropertyWithValueSource propertyWithValueSource) =>
+            GetValueSource(propertyWithValueSource) == PropertyValueSource.Manually;
 
         /// <summary>
         /// An index past the end of the string, a null string or a space at the index all read as

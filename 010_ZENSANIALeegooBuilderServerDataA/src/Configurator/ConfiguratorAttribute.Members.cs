@@ -30,6 +30,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 					return CurrentDictionaryEntry.Description;
 				if (Dictionary?.Count == 1 && !string.IsNullOrEmpty(Dictionary[0]?.Description))
 					return Dictionary[0].Description;
+				if (!string.IsNullOrEmpty(FallbackDescription))
+					return FallbackDescription;
 				return string.Empty;
 			}
 			set
@@ -40,6 +42,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		}
 
 		public string AttributeGroupName => ConfiguratorAttributeGroup?.Description;
+
+		/// <summary>The description in the basic language, used when the current language has none (as on the group).</summary>
+		public string FallbackDescription { get; set; }
+
+		public int? AttributeGroupSequentialNumber => ConfiguratorAttributeGroup?.SequentialNumber;
+
+		/// <summary>Set by the maintenance service: the attribute of an attribute definition is used by a configurator.</summary>
+		public bool IsUsedInConfigurators { get; set; }
 
 		public bool IsStringAttribute => AttributeType == "S";
 
@@ -69,6 +79,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		{
 			get => MustFill == 1;
 			set => MustFill = value ? 1 : 0;
+		}
+
+		public bool IsFixed
+		{
+			get => Fixed == 1;
+			set => Fixed = value ? 1 : 0;
 		}
 
 		public bool IsLeading

@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 	public interface IConfiguratorAttributesRepository : IBaseRepository
 	{
 		ConfiguratorAttributes Load(Guid configuratorID);
-		ConfiguratorAttributes Load(Guid configuratorID, string language, string version);
+		ConfiguratorAttributes Load(Guid configuratorID, string language, string version = null);
 		ConfiguratorAttribute LoadByName(Guid configuratorID, string attributeName);
 		ConfiguratorAttribute LoadByNameWithValuesAndDictionaries(Guid configuratorID, string attributeName, string language);
 		ConfiguratorAttributes LoadAttributesByName(Guid? configuratorID, string attributeName);

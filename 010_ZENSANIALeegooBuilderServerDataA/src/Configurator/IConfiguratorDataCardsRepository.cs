@@ -18,7 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 	/// </summary>
 	public interface IConfiguratorDataCardsRepository : IBaseRepository
 	{
-		ConfiguratorDataCards Load(Guid configuratorID, string language);
+		ConfiguratorDataCards Load(Guid configuratorID, string language = null);
 		CoreErrorInfo DeleteByAttributeID(Guid configuratorAttributeID);
 		ConfiguratorDataCard LoadByPrimaryKey(Guid primaryKeyValue);
 		ConfiguratorDataCard LoadByPrimaryKey(Guid primaryKeyValue, bool isQueryControlFields);

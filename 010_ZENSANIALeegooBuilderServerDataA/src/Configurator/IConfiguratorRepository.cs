@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		Core.Configurator.Configurator Load();
 		Core.Configurator.Configurator LoadByType(bool isAttributeDefinition);
 		List<Guid?> LoadAllConfiguratorVersionGuids(Guid configuratorId);
-		ConfiguratorItem Load(Guid configuratorID, string language, LoadConfiguratorMode loadConfiguratorMode);
+		ConfiguratorItem Load(Guid configuratorID, string language, LoadConfiguratorMode loadConfiguratorMode = LoadConfiguratorMode.All);
 		ConfiguratorItem Load(string configuratorName);
 		ConfiguratorItem LoadVersion(Guid configuratorVersionID, string language, LoadConfiguratorMode loadConfiguratorMode);
 		ConfiguratorItem LoadByPrimaryKey(global::System.Guid primaryKeyValue);

@@ -131,5 +131,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         public ConstructionKit() { }
 
         public ConstructionKit(ConstructionKitItem rootItemValue) : base(rootItemValue) { }
+
+        /// <summary>Inserts the item right after its predecessor, on the predecessor's level.</summary>
+        public void Insert(ConstructionKitItem source, TreeStructureItem<ConstructionKitItem> predecessor) =>
+            Insert(source, predecessor, TreeStructureItemInsertMode.After);
     }
 }

@@ -546,23 +546,68 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         [EnumMember]
         CountOfProposalInSearchForSalesagent = 185,
 
-        // other names the business layer uses for the settings above (no EnumMember: the contract is unchanged)
-        BasicCurrency = DefaultCurrency,
-        BasicLanguage = DefaultLanguage, LanguageBasic = DefaultLanguage, Language = DefaultLanguage, ConfiguratorDefaultLanguage = DefaultLanguage,
-        LscDefaultLanguage = DefaultLanguage, LanguageForSubstitution = DefaultLanguage,
-        AlwaysIncludeCopyRelevant = SetCopyRelevant, CESeparateSysSettingPerProposal = ConcurrentEngineeringDependingOnProposal,
-        Changes_Change = QuantityChangedColor, Changes_Delete = QuantityIsNullColor, Changes_New = NewComponentColor,
-        ConfigurationItemCustomOriginsValue = CustomConfigurationItemOrigins, DisableDebugCache = DisableCachingOfConfiguratorVersions,
-        DocProcessingRules_MaxDocumentRecursionDepth = MaxDocumentRecursionDepth, DocumentStandardFolder = StandardFolder, S_DEFAULT_DOCUMENT_FOLDER = StandardFolder,
-        DokumentenBearbeitungModus = DocumentGeneratorMode, ELEMENTS_FULL_TEXT_SEARCH_MODE = DocumentGeneratorMode, SYSSET_CALCULATIONPOINTS_TEXTDOCUMENT = DocumentGeneratorMode,
-        EnableConfigurationProtocol = ConfigurationProtocol, IgnoreReleasedComponentOnRegenerate = IgnoreReleasedComponentsForRegeneration,
-        LscDescriptionCanBeSpecialized = DescriptionCanBeSpecialized, LscReferenceTextCanBeSpecialized = ReferenceTextCanBeSpecialized,
-        NameDerPositionFreitext = UsePersonPositionAsText, ProposalRoleBasedAccess = RoleBasedAccessForProjectsAndProposals,
-        SAVED_TEXT_ELEMENT_TYPE_WIDTH = DefaultTextElementTypeWidth, ScopeOfServiceBySerialPrint = UseScopeOfService,
-        StammCalculationFilterCriteria = CalcStammFilterCriteria, TranslationManagerSaveDirectory = TranslationManagerDirectory,
-        TravelModeIsNotConfigured = IsTravelModeActivated, UpdateCopyElementsWithMasterDataAdditionalProperties = AdditionalPropertiesForRefreshWithMasterData,
-        DOCUMENT_NAME_MASK = DocumentMask, DEFAULT_DOCUMENT_FOLDER_NAME = StandardFolder, REVISION_HISTORY = RevisionChangeHistoryInLongtext,
-        TEXT_CAN_BE_SPECIALIZED = ReferenceTextCanBeSpecialized, USE_SCOPE_OF_SERVICE = UseScopeOfService, SET_COPY_RELEVANT = SetCopyRelevant,
-        IS_FULLTEXT_SEARCH_ENABLED = LongtextFullTextSearch, MAX_DOCUMENT_RECURSION_DEPTH = MaxDocumentRecursionDepth
+        [EnumMember]
+        CURRENCYCODE = 186,
+
+        [EnumMember]
+        REGIONCULTURE = 187,
+
+        [EnumMember]
+        SCRIPT_COMMAND_TIMEOUT = 188,
+
+        [EnumMember]
+        SCALEINFO_RECORDCOUNT = 189,
+
+        [EnumMember]
+        LABELDESIGNER_WORDPROCESSOR = 190,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_EXPORT_FAILED = 191,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_EXPORT_SUCCESS = 192,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_IMPORT_FAILED = 193,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_IMPORT_SUCCESS = 194,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_JOBERROR = 195,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_BARLABELSERVICE = 196,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_SCRIPT_FAILED = 197,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_SCRIPT_SUCCESS = 198,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_USERLOCKED = 199,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_USERLOGIN = 200,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_USERLOGOFF = 201,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_USERLOGIN_FAILED = 202,
+
+        [EnumMember]
+        ENABLE_MAIL_ON_WEIGHINGSCALE_DIFFERENCE = 203,
+
+        [EnumMember]
+        SystemviewSystemstartname = 204,
+
+        [EnumMember]
+        CompressKonfigLongtext = 205,
+
+        [EnumMember]
+        TextModuleFilter = 206,
+
     }
 }

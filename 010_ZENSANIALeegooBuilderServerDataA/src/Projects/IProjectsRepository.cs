@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
         /// <param name="filterProject"></param>
         /// <returns></returns>
         TrackableCollection<Project> LoadHeaders(LBUser currentUser, List<LoadProjectUserRightEnums> listProjectUserRightEnums,
-            FilterQuery filterProject);
+            FilterQuery filterProject = null);
         
         /// <summary>
         /// Unlike LoadHeaders, this takes no user and no list of rights. Only the filter limits the

@@ -25,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
     [DatabaseTableMapping("KONFIG_PROJEKT")]
     [global::System.Runtime.Serialization.DataContract]
     [IsScriptRelevant]
-    public class Project : IProject, ICreatorModifier, ITreeStructureData, ICompressedFileData, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
+    public partial class Project : IProject, ICreatorModifier, ITreeStructureData, ICompressedFileData, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
 	{
 	    public override string ToString()
 	    {

@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         /// ProposalsResponse instead of Proposals. The other LoadHeaders overload takes no filter.
         /// Callers switching between the two must handle the different return type.
         /// </summary>
-        ProposalsResponse LoadHeaders(FilterQuery filterProposal, LBUser currentUser, List<LoadProposalUserRightEnums> listProposalUserRightEnums);
+        ProposalsResponse LoadHeaders(FilterQuery filterProposal, LBUser currentUser, List<LoadProposalUserRightEnums> listProposalUserRightEnums = null);
 
         /// <summary>
         /// Load proposal by ExternalID

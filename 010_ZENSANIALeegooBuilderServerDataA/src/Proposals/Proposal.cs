@@ -700,6 +700,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 					ChangeTracker.RecordOriginalValue(nameof(TargetCurrency), _TargetCurrency);
 					_TargetCurrency = value;
 					SendPropertyChanged(nameof(TargetCurrency));
+					SendTargetCurrencyChanged();
 				}
 			}
 		}
@@ -1650,6 +1651,25 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 					ChangeTracker.RecordOriginalValue(nameof(ValueSources), _ValueSources);
 					_ValueSources = value;
 					SendPropertyChanged(nameof(ValueSources));
+				}
+			}
+		}
+
+		[DatabaseFieldMapping(DbField = "SYS_PROFILE_ID")]
+		public Guid? _profileID;
+		[DatabaseFieldMapping(DbField = "SYS_PROFILE_ID")]
+		[DataMember]
+		public Guid? ProfileID
+		{
+			get => _profileID;
+			set
+			{
+				if (_profileID != value)
+				{
+					SendPropertyChanging(nameof(ProfileID));
+					ChangeTracker.RecordOriginalValue(nameof(ProfileID), _profileID);
+					_profileID = value;
+					SendPropertyChanged(nameof(ProfileID));
 				}
 			}
 		}

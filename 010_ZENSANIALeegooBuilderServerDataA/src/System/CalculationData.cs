@@ -17,7 +17,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         [DataMember]
         public IEnumerable<ViewColumnDefinition> Columns;
         [DataMember]
-        public IEnumerable<RowDataObject> RowDataObjects;
+        public IList<RowDataObject> RowDataObjects;
         [DataMember]
         public Guid ProposalId;
     }

@@ -26,6 +26,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         /// The IsViewOnly flag. indicates, that the value should only be displayed and cannot be changed by the user.
         /// </summary>
         [EnumMember(Value = "2")]
-        IsViewOnly = 0x2
+        IsViewOnly = 0x2,
+
+        // older names: view only; a value of the component's own calculation data (specialized)
+        ViewOnly = IsViewOnly,
+        ConfigCalculationData = IsSpecialized
     }
 }

@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 		/// <summary>
 		/// One person can map to several users, hence a collection result.
 		/// </summary>
-		LBUsers LoadByPersonID(Guid personID, bool isQueryControlFields);
+		LBUsers LoadByPersonID(Guid personID, bool isQueryControlFields = false);
 
 		LBUser LoadByPrimaryKey(Guid primaryKey);
 		LBUser LoadByPrimaryKey(Guid primaryKey, bool isQueryControlFields);

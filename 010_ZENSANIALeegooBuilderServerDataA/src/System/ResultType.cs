@@ -7,6 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
     {
         OK = 0,
         Error = 1,
-        Ok = OK
+        Ok = OK,
+        Success = OK
     }
 }

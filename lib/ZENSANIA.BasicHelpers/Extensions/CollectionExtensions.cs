@@ -64,4 +64,39 @@ public static class CollectionExtensions
     {
         return dictionary.TryAdd(key, value);
     }
+
+    /// <summary>
+    /// Orders the items so that every parent comes before its children (a parent is the item whose
+    /// key is the child's parent key); items without a parent in the list are the roots, and the
+    /// input order is kept within each level. Items on a cycle come last, in input order.
+    /// </summary>
+    public static List<T> TopologicalSort<T, TKey>(this IEnumerable<T> source, Func<T, TKey> key, Func<T, TKey?> parentKey)
+        where TKey : struct
+    {
+        var items = source.ToList();
+        var keys = new HashSet<TKey>(items.Select(key));
+        bool HasParentInList(T item) => parentKey(item) is TKey parent && keys.Contains(parent);
+        var children = items.Where(HasParentInList).ToLookup(item => parentKey(item)!.Value);
+
+        var result = new List<T>(items.Count);
+        var done = new HashSet<T>(ReferenceEqualityComparer.Instance as IEqualityComparer<T>);
+        var queue = new Queue<T>(items.Where(item => !HasParentInList(item)));
+        while (queue.Count > 0)
+        {
+            var item = queue.Dequeue();
+            if (!done.Add(item))
+                continue;
+            result.Add(item);
+            foreach (var child in children[key(item)])
+                queue.Enqueue(child);
+        }
+        result.AddRange(items.Where(item => !done.Contains(item)));
+        return result;
+    }
+
+    /// <summary>The items of a non-generic array (e.g. Enum.GetValues(typeof(X))) as a typed list.</summary>
+    public static List<T> ToList<T>(this Array array)
+    {
+        return array.Cast<T>().ToList();
+    }
 }

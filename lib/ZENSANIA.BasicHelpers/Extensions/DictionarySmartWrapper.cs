@@ -23,4 +23,15 @@ public class DictionarySmartWrapper<TKey, TValue>
     }
 
     public bool ContainsKey(TKey key) => Dictionary.ContainsKey(key);
+
+    /// <summary>Sets value and gives true only when the key is present; otherwise value stays as it was.</summary>
+    public bool TryGetValue(TKey key, ref TValue value)
+    {
+        if (key == null || !Dictionary.TryGetValue(key, out var found))
+            return false;
+        value = found;
+        return true;
+    }
+
+    public int Count => Dictionary.Count;
 }

@@ -68,6 +68,14 @@ public class QueryInclude
         return Task.FromResult(Create(keyExpression, includeExpression, values.Select(pair => ((object)pair.Key, pair.Value))));
     }
 
+    /// <summary>As above, for a nullable key whose values are keyed by the plain value.</summary>
+    public static Task<QueryInclude> CreateCustom<TSource, TValue, TKey>(IQueryable<TSource> query,
+        Expression<Func<TSource, TKey?>> keyExpression, Expression<Func<TSource, TValue>> includeExpression,
+        IDictionary<TKey, object> values) where TKey : struct
+    {
+        return Task.FromResult(Create(keyExpression, includeExpression, values.Select(pair => ((object)pair.Key, pair.Value))));
+    }
+
     private static QueryInclude Create<TSource, TKey, TValue>(Expression<Func<TSource, TKey>> keyExpression,
         Expression<Func<TSource, TValue>> includeExpression, IEnumerable<(object Key, object Value)> values)
     {

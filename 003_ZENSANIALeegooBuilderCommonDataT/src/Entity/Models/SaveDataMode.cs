@@ -28,6 +28,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models
 		/// </summary>
 		[ProtoEnum]
 		Update = 20,
-		Default = Auto
+		Default = Auto,
+		InsertNew = Insert, UpdateExisting = Update
 	}
 }

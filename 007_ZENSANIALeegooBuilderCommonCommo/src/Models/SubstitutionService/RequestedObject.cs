@@ -25,6 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SubstitutionService
         PersonItem = Person,
         CompanyItem = Company,
         LocalAttribute = LocalAttributes,
-        GlobalAttribute = GlobalAttributes
+        GlobalAttribute = GlobalAttributes,
+        All = Element | User | Person | Project | Proposal | Company | ConfigurationItem | LocalAttributes | GlobalAttributes | Template | TemplateSet | SerialPrint
     }
 }

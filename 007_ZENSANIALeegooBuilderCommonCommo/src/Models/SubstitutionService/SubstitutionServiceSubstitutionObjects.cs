@@ -1,10 +1,11 @@
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SubstitutionService
 {
     /// <summary>
-    /// What a substitution run produces, passed with its start objects to the substitution parser.
+    /// Property paths the substitution parser solves (passed as SubstitutionParseParameters' property name);
+    /// the description paths are computed from the dictionaries (SubstitutionRules).
     /// </summary>
-    public enum SubstitutionServiceSubstitutionObjects
+    public static class SubstitutionServiceSubstitutionObjects
     {
-        ConfigurationItemSubstitutedDescription
+        public const string ConfigurationItemSubstitutedDescription = "ConfigurationItem.SubstitutedDescription";
     }
 }

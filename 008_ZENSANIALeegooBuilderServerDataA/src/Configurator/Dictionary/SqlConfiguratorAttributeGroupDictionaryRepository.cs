@@ -5,6 +5,7 @@ using System.Linq;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
+using NullableReader = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configurator.Dictionary

@@ -54,9 +54,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                         SqlComponentCustomDefinitionsRepository rep = new SqlComponentCustomDefinitionsRepository(_CoreStartupInfo);
                         // No filter is passed, so every definition row for the table is returned.
                         rep.SelectComponentCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlComponentCustomDefinitionsRepository.dbComponentSequentialNumber),
-                            Callback: (Core.Configuration.ComponentCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlComponentCustomDefinitionsRepository.dbComponentSequentialNumber),
+                            doForAll: (Core.Configuration.ComponentCustomDefinitionItem x) =>
                             {
                                 // Components alone are wrapped in
                                 // ComponentBaseCustomDefinitionInfo. The other five tables use the
@@ -74,9 +74,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProposalCustomDefinitionsRepository rep = new SqlProposalCustomDefinitionsRepository(_CoreStartupInfo);
                         rep.SelectProposalCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlProposalCustomDefinitionsRepository.dbProposalSequentialNumber),
-                            Callback: (Core.Proposals.ProposalCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlProposalCustomDefinitionsRepository.dbProposalSequentialNumber),
+                            doForAll: (Core.Proposals.ProposalCustomDefinitionItem x) =>
                             {
                                 Core.System.CustomDefinitions.BaseCustomDefinitionInfo info = new DataAccess.Core.System.CustomDefinitions.BaseCustomDefinitionInfo(x);
                                 res.Add(info);
@@ -88,9 +88,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProjectCustomDefinitionsRepository rep = new SqlProjectCustomDefinitionsRepository(_CoreStartupInfo);
                         rep.SelectProjectCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlProjectCustomDefinitionsRepository.dbProjectSequentialNumber),
-                            Callback: (ProjectCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlProjectCustomDefinitionsRepository.dbProjectSequentialNumber),
+                            doForAll: (ProjectCustomDefinitionItem x) =>
                             {
                                 Core.System.CustomDefinitions.BaseCustomDefinitionInfo info = new DataAccess.Core.System.CustomDefinitions.BaseCustomDefinitionInfo(x);
                                 res.Add(info);
@@ -102,9 +102,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlElementCustomDefinitionsRepository rep = new SqlElementCustomDefinitionsRepository(_CoreStartupInfo);
                         rep.SelectElementCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlElementCustomDefinitionsRepository.dbElementSequentialNumber),
-                            Callback: (ElementCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlElementCustomDefinitionsRepository.dbElementSequentialNumber),
+                            doForAll: (ElementCustomDefinitionItem x) =>
                             {
                                 Core.System.CustomDefinitions.BaseCustomDefinitionInfo info = new DataAccess.Core.System.CustomDefinitions.BaseCustomDefinitionInfo(x);
                                 res.Add(info);
@@ -116,9 +116,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlConstructionKitCustomDefinitionsRepository rep = new SqlConstructionKitCustomDefinitionsRepository(_CoreStartupInfo);
                         rep.SelectConstructionKitCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlConstructionKitCustomDefinitionsRepository.dbConstructionKitSequentialNumber),
-                            Callback: (ConstructionKitCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlConstructionKitCustomDefinitionsRepository.dbConstructionKitSequentialNumber),
+                            doForAll: (ConstructionKitCustomDefinitionItem x) =>
                             {
                                 Core.System.CustomDefinitions.BaseCustomDefinitionInfo info = new DataAccess.Core.System.CustomDefinitions.BaseCustomDefinitionInfo(x);
                                 res.Add(info);
@@ -130,9 +130,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlCompanyCustomDefinitionsRepository rep = new SqlCompanyCustomDefinitionsRepository(_CoreStartupInfo);
                         rep.SelectCompanyCustomDefinitions(
-                            Query: null,
-                            Order: String.Format("{0}", SqlCompanyCustomDefinitionsRepository.dbCompanySequentialNumber),
-                            Callback: (CompanyCustomDefinitionItem x) =>
+                            @where: null,
+                            orderby: String.Format("{0}", SqlCompanyCustomDefinitionsRepository.dbCompanySequentialNumber),
+                            doForAll: (CompanyCustomDefinitionItem x) =>
                             {
                                 Core.System.CustomDefinitions.BaseCustomDefinitionInfo info = new DataAccess.Core.System.CustomDefinitions.BaseCustomDefinitionInfo(x);
                                 res.Add(info);
@@ -306,9 +306,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                         // formatted into the SQL text. Only the column name from the repository's
                         // constant is put into the filter string.
                         res = rep.CountComponentCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlComponentCustomDefinitionValuesRepository.dbComponentCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlComponentCustomDefinitionValuesRepository.dbComponentCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -316,9 +316,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProposalCustomDefinitionValuesRepository rep = new SqlProposalCustomDefinitionValuesRepository(_CoreStartupInfo);
                         res = rep.CountProposalCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlProposalCustomDefinitionValuesRepository.dbProposalCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlProposalCustomDefinitionValuesRepository.dbProposalCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -326,9 +326,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProjectCustomDefinitionValuesRepository rep = new SqlProjectCustomDefinitionValuesRepository(_CoreStartupInfo);
                         res = rep.CountProjectCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlProjectCustomDefinitionValuesRepository.dbProjectCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlProjectCustomDefinitionValuesRepository.dbProjectCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -336,9 +336,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlElementCustomDefinitionValuesRepository rep = new SqlElementCustomDefinitionValuesRepository(_CoreStartupInfo);
                         res = rep.CountElementCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlElementCustomDefinitionValuesRepository.dbElementCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlElementCustomDefinitionValuesRepository.dbElementCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -346,9 +346,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlConstructionKitCustomDefinitionValuesRepository rep = new SqlConstructionKitCustomDefinitionValuesRepository(_CoreStartupInfo);
                         res = rep.CountConstructionKitCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlConstructionKitCustomDefinitionValuesRepository.dbConstructionKitCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlConstructionKitCustomDefinitionValuesRepository.dbConstructionKitCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -356,9 +356,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlCompanyCustomDefinitionValuesRepository rep = new SqlCompanyCustomDefinitionValuesRepository(_CoreStartupInfo);
                         res = rep.CountCompanyCustomDefinitionValues(
-                            Query: String.Format("{0}=@p1", SqlCompanyCustomDefinitionValuesRepository.dbCompanyCustomDefinitionID),
+                            @where: String.Format("{0}=@p1", SqlCompanyCustomDefinitionValuesRepository.dbCompanyCustomDefinitionID),
                             new OneParameterMapper(),
-                            id
+                            new object[] { id }
                             ) > 0;
                     }
                     break;
@@ -382,7 +382,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                         // The result is true exactly when the repository's count comes back above
                         // zero.
                         res = rep.CountComponentCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;
@@ -390,7 +390,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProposalCustomDefinitionsRepository rep = new SqlProposalCustomDefinitionsRepository(_CoreStartupInfo);
                         res = rep.CountProposalCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;
@@ -398,7 +398,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlProjectCustomDefinitionsRepository rep = new SqlProjectCustomDefinitionsRepository(_CoreStartupInfo);
                         res = rep.CountProjectCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;
@@ -406,7 +406,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlElementCustomDefinitionsRepository rep = new SqlElementCustomDefinitionsRepository(_CoreStartupInfo);
                         res = rep.CountElementCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;
@@ -414,7 +414,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlConstructionKitCustomDefinitionsRepository rep = new SqlConstructionKitCustomDefinitionsRepository(_CoreStartupInfo);
                         res = rep.CountConstructionKitCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;
@@ -422,7 +422,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     {
                         SqlCompanyCustomDefinitionsRepository rep = new SqlCompanyCustomDefinitionsRepository(_CoreStartupInfo);
                         res = rep.CountCompanyCustomDefinitions(
-                            Query: String.Empty
+                            @where: String.Empty
                             ) > 0;
                     }
                     break;

@@ -21,6 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
 	using Microsoft.Practices.EnterpriseLibrary.Data;
 
 	using CustomTables = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables;
+	using MapBuilder = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.MapBuilder;
 
 	public static class CustomTablesHelper
 	{
@@ -391,7 +392,7 @@ order by i.name, ic.key_ordinal";
 						return SqlDbType.Int;
 					// Double maps to SQL float and Float to SQL real. The names cross on purpose,
 					// matching the .NET sizes.
-					case CustomTableColumnDataType.Double:
+					case CustomTableColumnDataType.Float:
 						return SqlDbType.Float;
 					case CustomTableColumnDataType.Decimal:
 						return SqlDbType.Decimal;
@@ -401,7 +402,7 @@ order by i.name, ic.key_ordinal";
 						return SqlDbType.NChar;
 					case CustomTableColumnDataType.DateTime:
 						return SqlDbType.DateTime;
-					case CustomTableColumnDataType.Float:
+					case CustomTableColumnDataType.Real:
 						return SqlDbType.Real;
 					case CustomTableColumnDataType.VarChar:
 						return SqlDbType.VarChar;
@@ -583,7 +584,7 @@ order by i.name, ic.key_ordinal";
 					return String.Format("ISNULL({0}, '{1}')", columnName, Guid.Empty);
 				case CustomTableColumnDataType.Int:
 				case CustomTableColumnDataType.Decimal:
-				case CustomTableColumnDataType.Double:
+				case CustomTableColumnDataType.Real:
 				case CustomTableColumnDataType.Float:
 					return "ISNULL(" + columnName + ", 0)";
 				case CustomTableColumnDataType.Char:

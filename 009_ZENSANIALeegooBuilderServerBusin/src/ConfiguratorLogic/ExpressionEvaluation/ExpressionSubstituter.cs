@@ -614,7 +614,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                 return true;
             }
 
-            var substituteModeEnum = SysCodesSubstituteModeEnums.SubstituteMode.ForTXTextControl;
+            var substituteModeEnum = (Enum)SysCodesSubstituteModeEnums.SubstituteMode.ForTXTextControl;
 
             if (textToCheck.StartsWith("Proposal.") || textToCheck.StartsWith("Project.") || textToCheck.StartsWith("ConfigurationItem."))
             {
@@ -664,8 +664,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             }
 
             var sfe = new SubstitutionFieldEvaluator(_identityService, proposal, project, startConfigurationItem, Owner.LogicConfiguratorItem, SysCodesDefaultLanguage);
-            if (sfe.EvaluateField(textToCheck, ref substitutedText, LoadConfigurationItemCustomDefinitionValues, substituteModeEnum))
+            if (sfe.EvaluateField(textToCheck, out var evaluatedField, LoadConfigurationItemCustomDefinitionValues, (SysCodesSubstituteModeEnums.SubstituteMode)substituteModeEnum))
             {
+                substitutedText = evaluatedField?.ToString();
                 return true;
             }
 

@@ -1,5 +1,4 @@
 using ZENSANIA.DataTransfer.DTO.Common;
-using ZENSANIA.DataTransfer.DTO.QueryTools;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
@@ -945,7 +944,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             }
 
             var loginLanguage = _identityService.LoginLanguage;
-            var languageForSubstitution = _sysSettingsService.GetParameterValue(SysSettingsParameter.LanguageForSubstitution);
+            var languageForSubstitution = _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
 
             var matchingElementAttributeValues =
                 _identityService.Repository<IElementsRepository>().GetElementAttributeValuesForElements(foundElements.Select(item => item.InternalElementID), loginLanguage, languageForSubstitution)

@@ -14,7 +14,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.SubstitutionService;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Model;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util;

@@ -810,7 +810,7 @@ public class SerialPrintSolver
     /// <param name="ins">Instruction</param>
     /// <param name="serialPrint"><see cref="SerialPrint"/> setting</param>
     /// <returns>The entry point tree structure item</returns>
-    private TreeStructureItem<ConfigurationItem> SelectEntryPoint(LogNode log, Environment env, Scope scope, SerialPrintInstruction ins, SerialPrint serialPrint)
+    private DataAccess.Core.TreeStructureItem<ConfigurationItem> SelectEntryPoint(LogNode log, Environment env, Scope scope, SerialPrintInstruction ins, SerialPrint serialPrint)
     {
         // Entry points are chosen in fixed priority: the serial print's custom entry point, then a
         // GUID in the instruction, then the scope's entry point, then the scope-of-service index,
@@ -842,7 +842,7 @@ public class SerialPrintSolver
             
             return entryPoint;
         }
-        else if (serialPrint.UsesScopeOfServiceIndex && _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.ScopeOfServiceBySerialPrint))
+        else if (serialPrint.UsesScopeOfServiceIndex && _sysSettingsService.IsSystemSettingEnabled(SysSettingsParameter.UseScopeOfService))
         {
             if (env.GenerationOptions.ScopeOfService == null)
             {

@@ -49,7 +49,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper
 
             // Read once when the instance is created. A change to the setting is not seen by an
             // existing instance.
-            BasicLanguage = sysSettingsService.GetParameterValue(SysSettingsParameter.BasicLanguage);
+            BasicLanguage = sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultLanguage);
         }
 
         public IConfiguratorMaintenanceService ConfiguratorMaintenanceService { get; }

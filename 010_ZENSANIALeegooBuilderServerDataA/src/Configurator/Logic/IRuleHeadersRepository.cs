@@ -18,7 +18,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic
 	/// </summary>
 	public interface IRuleHeadersRepository : IBaseRepository
 	{
-		RuleHeaders Load(global::System.Guid configuratorID, string version, RuleHeaderLogicType? ruleHeaderLogicType = null);
+		RuleHeaders Load(global::System.Guid configuratorID, string version = null, RuleHeaderLogicType? ruleHeaderLogicType = null);
 		RuleHeader LoadByPrimaryKey(global::System.Guid primaryKeyValue);
 		RuleHeader LoadByPrimaryKey(global::System.Guid primaryKeyValue, bool isQueryControlFields);
 		CoreErrorInfo Save(RuleHeader ruleHeader);

@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// The table of the type (DatabaseTableMapping).
 		/// </summary>
-		public static string GetTableName(Type type)
+		public static string GetTableName(this Type type)
 		{
 			var attribute = type.GetCustomAttribute<DatabaseTableMappingAttribute>(true);
 			if (attribute == null)
@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// The column of a property or field of the type (DatabaseFieldMapping).
 		/// </summary>
-		public static string GetFieldName(Type type, string memberName)
+		public static string GetFieldName(this Type type, string memberName)
 		{
 			foreach (var member in type.GetMember(memberName, MemberTypes.Property | MemberTypes.Field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
 			{
@@ -49,7 +49,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// The properties that form the primary key of the type.
 		/// </summary>
-		public static IList<PropertyInfo> KeyPropertiesCache(Type type)
+		public static IList<PropertyInfo> KeyPropertiesCache(this Type type)
 		{
 			return KeysCache.GetOrAdd(type, t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => p.GetCustomAttribute<DatabaseFieldMappingAttribute>(true)?.IsPrimaryKey == true)

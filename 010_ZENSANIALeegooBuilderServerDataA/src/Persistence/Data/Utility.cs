@@ -47,6 +47,22 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		}
 
 		/// <summary>
+		/// Puts one parameter per value (name0, name1, ...) in place of the placeholder {name} in the command text,
+		/// for an IN list; no values give NULL, which matches nothing.
+		/// </summary>
+		public static void AddArrayParameters<T>(this Microsoft.Practices.EnterpriseLibrary.Data.Database database, DbCommand command, string name, global::System.Collections.Generic.IEnumerable<T> values)
+		{
+			var names = new global::System.Collections.Generic.List<string>();
+			foreach (var value in values ?? global::System.Linq.Enumerable.Empty<T>())
+			{
+				var parameterName = name + names.Count;
+				AddParameter(command, parameterName, value);
+				names.Add(parameterName);
+			}
+			command.CommandText = command.CommandText.Replace("{" + name + "}", names.Count == 0 ? "NULL" : string.Join(", ", names));
+		}
+
+		/// <summary>
 		/// The DbType that holds values of the given .NET type.
 		/// </summary>
 		public static DbType GetDbTypeByType(Type type)

@@ -31,6 +31,9 @@ namespace ZENSANIA.DataTransfer.DTO.DynamicQuery
         [DataMember]
         public string Field { get; set; }
 
+        /// <summary>The same as Field; callers use both names.</summary>
+        public string FieldName { get => Field; set => Field = value; }
+
         [DataMember]
         public PredicateOperator Operator { get; set; }
 

@@ -4,5 +4,6 @@ namespace ZENSANIA.DataTransfer.Model.Scripts
     public class ExternalAssembly
     {
         public string AssemblyName { get; set; }
+        public AssemblyLocation AssemblyLocation { get; set; }
     }
 }

@@ -1,0 +1,10 @@
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations;
+
+/// <summary>
+/// Tells ConfigurationService.MoveConfigurationItemsAsync whether to run another move step.
+/// </summary>
+public enum MoveConfigurationItemsAlgorithmRepeatStatus
+{
+    Repeat,
+    Break
+}
