@@ -27,7 +27,7 @@ public class Script_011_UpdateUserRoles : IStartupScript
                             .Select(y => y.GroupID)
                             .Contains(x.UsergroupID)
                         && x.Resource == "Common" && x.Action == "Login"))
-                        lbUser.Role = UserRole.User;
+                        lbUser.Role = UserRole.Default;
                     else
                         lbUser.Role = UserRole.External;
             }

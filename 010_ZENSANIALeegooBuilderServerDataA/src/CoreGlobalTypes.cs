@@ -96,6 +96,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Classification.
 		/// </summary>
 		Classification = 9,
+		// used only in dynamic document sets
+		Function = 10,
+		Variable = 11,
 	}
 
 	/// <summary>
@@ -500,7 +503,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		// names the business layer uses
 		PriceList = ProductPriceList, Pricelist = ProductPriceList,
 		// combination-matrix constraints belong to the max variant structure
-		Matrix = MaxVariantStructure
+		Matrix = MaxVariantStructure,
+		// the single type allowed at the root
+		Element = 6
 	}
 
 	/// <summary>

@@ -76,6 +76,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		[EnumMember(Value = "14")]
 		ViewOwn,
 		[EnumMember(Value = "15")]
-		ClientData
+		ClientData,
+		[EnumMember(Value = "16")]
+		SECURED
 	}
 }

@@ -17,6 +17,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		Trim = 16,
 		ExcludeEntryComponent = 32,
 		EachElementOnce = 64,
+		UniqueComponents = 128,
+		AllComponentsUnique = 256,
 		CheckStartByScript = OutputConditionByScript, RemoveDuplicateElements = EachElementOnce
 	}
 }

@@ -12,6 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		CheckedOutForTravelingWithViewOnly = 3,
 		LockedByOtherUser = CheckedOutForTravelingByOtherUser,
 		LockedAsViewOnly = CheckedOutForTravelingWithViewOnly,
-		NoLock = NotInTravelMode, Lock = CheckedOutForTravelingWithFullAccess
+		NoLock = NotInTravelMode, Lock = CheckedOutForTravelingWithFullAccess,
+		UnSynced = 4
 	}
 }

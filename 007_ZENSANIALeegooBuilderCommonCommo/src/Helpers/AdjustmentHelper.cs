@@ -25,7 +25,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers
             return new List<Adjustment>
             {
                 // Load adjustments.
-                ConvertToAdjustment(settings.SingleOrDefault(x => x.ParameterName == SysSettingsParameter.Adjustments.ToString().ToUpper()))
+                ConvertToAdjustment(settings.SingleOrDefault(x => x.ParameterName == SysSettingsParameter.AdjustmentTest.ToString().ToUpper()))
             };
         }
 
@@ -70,7 +70,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers
             {
                 new Adjustment
                 {
-                    Identifier = SysSettingsParameter.Adjustments,
+                    Identifier = SysSettingsParameter.AdjustmentTest,
                     Active = false,
                     Category = "misc",
                     Name = "Adjustments",

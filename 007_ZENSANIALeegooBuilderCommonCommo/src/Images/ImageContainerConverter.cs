@@ -40,8 +40,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Images
 			switch (imageContainer.ImageFileType)
 			{
 				// 3D types hold no raster data, so a fixed placeholder is returned instead.
-				case ImageFileType.SolidConstruct3dScene:
-				case ImageFileType.SolidConstruct3dSymbol: 
+				case ImageFileType.Model3d_3ds:
+				case ImageFileType.Model3d_obj: 
 					return Get3dDefaultBitmap();
 
 				default:

@@ -1271,8 +1271,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses
                     _listOfElementType = new List<SysCodeItem>();
 
                     (_dynamicDocumentSet
-                        ? ((ElementType[])Enum.GetValues(typeof(ElementType))).Cast<ElementType>().Where(x => x != ElementType.None).ToList()
-                        : ((ElementType[])Enum.GetValues(typeof(ElementType))).Cast<ElementType>().Where(x => x != ElementType.None && x != ElementType.Function && x != ElementType.Variable).ToList()).ForEach(
+                        ? ((ElementType[])Enum.GetValues(typeof(ElementType))).Cast<ElementType>().Where(x => x != ElementType.Undefine).ToList()
+                        : ((ElementType[])Enum.GetValues(typeof(ElementType))).Cast<ElementType>().Where(x => x != ElementType.Undefine && x != ElementType.Function && x != ElementType.Variable).ToList()).ForEach(
                         x =>
                         {
                             _listOfElementType.Add(new SysCodeItem
@@ -1606,7 +1606,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses
                 if (_listOfBasicPriceEditable == null)
                 {
                     _listOfBasicPriceEditable = new List<SysCodeItem>();
-                    (from x in ((BasicPriceEditable[])Enum.GetValues(typeof(BasicPriceEditable))).Cast<BasicPriceEditable>() where x != BasicPriceEditable.NotSet select x).ToList().ForEach(
+                    (from x in ((BasicPriceEditable[])Enum.GetValues(typeof(BasicPriceEditable))).Cast<BasicPriceEditable>() where x != BasicPriceEditable.Undefine select x).ToList().ForEach(
                         x =>
                         {
                             _listOfBasicPriceEditable.Add(new SysCodeItem

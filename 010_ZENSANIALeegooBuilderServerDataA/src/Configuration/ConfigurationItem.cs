@@ -971,6 +971,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
 
         public List<string> DoNotAccumulate { get; set; }
 
+        public List<string> ProductGroupAttribueNamesOfInfluencingProductGroups { get; set; }
+
         public bool PricingLocked { get; set; }
         
         public bool PricingLockedInherited

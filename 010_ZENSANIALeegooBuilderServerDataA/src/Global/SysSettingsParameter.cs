@@ -609,5 +609,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
         [EnumMember]
         TextModuleFilter = 206,
 
+        [EnumMember]
+        EanContentExportClassBasicDescriptionLanguageIdent = 207,
+
     }
 }

@@ -1,0 +1,52 @@
+using System.Reflection;
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class CurrencyServiceTests
+{
+    // CustomDefinitionsService does not compile yet; these paths never use it, so any call to it fails the test.
+    public class NotUsed : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo targetMethod, object[] args) => throw new NotSupportedException(targetMethod.Name);
+    }
+
+    private static IContainer Build() => BusinessLayerContainer.Build(b =>
+        b.Register(_ => DispatchProxy.Create<ICustomDefinitionsService, NotUsed>()).As<ICustomDefinitionsService>().PreserveExistingDefaults());
+
+    private static ICurrencyService WithRange(IContainer container, DateTime from, DateTime to, double rate)
+    {
+        var currency = container.Resolve<ICurrencyService>();
+        var range = new ExchangeRateItem { DateFrom = from, DateTo = to, ExchangeRates = new ExchangeRates() };
+        range.ExchangeRates.Add(new ExchangeRateItem { SourceCurrency = "EUR", DestinationCurrency = "USD", DateFrom = from, DateTo = to, ExchangeRate = rate });
+        var error = currency.SaveExchangeRateRange(new List<ExchangeRateItem> { range });
+        Assert.True(error == null, error?.ToString());
+        return currency;
+    }
+
+    [Fact]
+    public void A_saved_range_gives_its_rate_for_a_date_inside_it_and_the_same_currency_gives_one()
+    {
+        using var database = new TestDatabase();
+        using var container = Build();
+        var currency = WithRange(container, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1.08);
+
+        Assert.Equal(1.08, currency.GetExchangeRateValue("EUR", "USD", new DateTime(2024, 6, 15)));
+        Assert.Equal(1, currency.GetExchangeRateValue("EUR", "EUR", new DateTime(2024, 6, 15)));
+    }
+
+    [Fact]
+    public void A_date_outside_every_range_gives_no_rate()
+    {
+        using var database = new TestDatabase();
+        using var container = Build();
+        var currency = WithRange(container, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1.08);
+
+        Assert.Null(currency.GetExchangeRateValue("EUR", "USD", new DateTime(2025, 1, 1)));
+        Assert.Null(currency.GetExchangeRateItem("EUR", "USD", new DateTime(2023, 12, 31)));
+    }
+}
