@@ -44,6 +44,19 @@ namespace ZENSANIA.DataTransfer.DTO.DynamicQuery
 
         [DataMember]
         public bool Descending { get; set; }
+
+        /// <summary>Descending as a direction; callers use both forms.</summary>
+        public QuerySortDirection Direction
+        {
+            get => Descending ? QuerySortDirection.Descending : QuerySortDirection.Ascending;
+            set => Descending = value == QuerySortDirection.Descending;
+        }
+    }
+
+    public enum QuerySortDirection
+    {
+        Ascending,
+        Descending
     }
 
     [DataContract]
