@@ -31,7 +31,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
             foreach (var entityType in model.GetEntityTypes().ToList())
             {
                 var type = entityType.ClrType;
-                var keyName = entityType.FindPrimaryKey()?.Properties.FirstOrDefault()?.Name;
+                var keyName = KeyName(entityType);
                 var candidates = entityType.GetProperties().Where(p => !p.IsShadowProperty()).Select(p => p.Name)
                     .Where(name => name.EndsWith("ID", StringComparison.OrdinalIgnoreCase) && name != keyName).ToList();
                 foreach (var navigation in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
@@ -49,9 +49,9 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                     }
 
                     var targetKey = target.FindPrimaryKey()?.Properties.FirstOrDefault();
-                    var keyType = targetKey == null ? null : Nullable.GetUnderlyingType(targetKey.ClrType) ?? targetKey.ClrType;
+                    var keyType = targetKey == null ? null : Underlying(targetKey.ClrType);
                     var matches = candidates.Where(name => name.StartsWith(navigation.Name, StringComparison.OrdinalIgnoreCase)
-                                                           && (Nullable.GetUnderlyingType(entityType.FindProperty(name).ClrType) ?? entityType.FindProperty(name).ClrType) == keyType).ToList();
+                                                           && Underlying(entityType.FindProperty(name).ClrType) == keyType).ToList();
                     var foreignKey = matches.FirstOrDefault(name => name.Equals(navigation.Name + "ID", StringComparison.OrdinalIgnoreCase))
                                      ?? (matches.Count == 1 ? matches[0] : matches.FirstOrDefault(name => name == targetKey?.Name));
                     if (foreignKey == null)
@@ -79,7 +79,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                         var elementType = element == null ? null : model.FindEntityType(element);
                         if (elementType != null)
                         {
-                            var ownerKey = entityType.FindPrimaryKey()?.Properties.FirstOrDefault()?.Name;
+                            var ownerKey = KeyName(entityType);
                             var foreignKey = new[] { collection.Name.StartsWith(element.Name + "_", StringComparison.Ordinal) ? collection.Name.Substring(element.Name.Length + 1) : null, ownerKey, entityType.ClrType.Name + "ID" }
                                 .FirstOrDefault(name => name != null && elementType.FindProperty(name) != null);
                             if (foreignKey != null && claimed.Add((element, foreignKey)))
@@ -132,5 +132,10 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                     .HasForeignKey(foreignKey);
             }
         }
+
+        private static string KeyName(Microsoft.EntityFrameworkCore.Metadata.IMutableEntityType entityType)
+            => entityType.FindPrimaryKey()?.Properties.FirstOrDefault()?.Name;
+
+        private static Type Underlying(Type type) => Nullable.GetUnderlyingType(type) ?? type;
     }
 }

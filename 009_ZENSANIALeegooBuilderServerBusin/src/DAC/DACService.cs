@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using Microsoft.Data.SqlClient;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
