@@ -26,6 +26,7 @@ try
 {
     var builder = new ContainerBuilder();
     builder.RegisterModule<BusinessLayerContainerModule>();
+    builder.RegisterType<NoClientCommunicationService>().As<IClientCommunicationService>();
     container = builder.Build();
 }
 catch (Exception exception)

@@ -363,6 +363,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities {
 			StoredFileMapping(modelBuilder);
 			StoredFileDataMapping(modelBuilder);
 			ScriptDocumentationMapping(modelBuilder);
+			ProposalListViewMapping(modelBuilder);
 			// Relationships are registered last, after every entity has its own mapping, so each
 			// navigation and foreign key can refer to types that are already configured. Adding a
 			// relationship to an entity requires that entity's mapping call to come before this

@@ -232,6 +232,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             builder.RegisterType<ProgramEventService>().As<Business.Contracts.Services.IProgramEventService>().InstancePerLifetimeScope();
             builder.RegisterType<ProjectService>().As<Business.Contracts.Services.IProjectService>().InstancePerLifetimeScope();
             builder.RegisterType<ProposalService>().As<Business.Contracts.Services.IProposalService>().InstancePerLifetimeScope();
+            builder.RegisterType<IndexServices.ProductService>().As<Business.Contracts.Services.IProductService>();
+            builder.RegisterType<IndexServices.ClassificationService>().As<Business.Contracts.Services.IClassificationService>();
+            builder.RegisterType<IndexServices.UserExportSettingsService>().As<Business.Contracts.Services.IUserExportSettingsService>();
+            builder.RegisterType<IndexServices.LeaveListService>().As<Business.Contracts.Services.ILeaveListService>();
+            builder.RegisterType<IndexServices.SalesMarketingProgramService>().As<Business.Contracts.Services.ISalesMarketingProgramService>();
             builder.RegisterType<ProposalChangesCollector>().As<IProposalChangesCollector>();
 
             builder.RegisterType<TelemetryService>().As<ITelemetryService>().InstancePerLifetimeScope();
@@ -299,7 +304,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // would outlive their scope.
             builder.RegisterType<MaterialListRepository>().As<IMaterialListRepository>().SingleInstance();
             builder.RegisterType<DynamicEntitiesService>().As<Business.Contracts.Services.IDynamicEntitiesService>().InstancePerLifetimeScope();
-            builder.RegisterType<CrmGatewayService>().As<Business.Contracts.Services.ICrmGatewayService>().InstancePerLifetimeScope();
+            builder.RegisterType<CrmGatewayService>().As<Business.Contracts.Services.ICrmGatewayService>().AsSelf().InstancePerLifetimeScope();
             builder.RegisterType<CustomTablesService>().As<Business.Contracts.Services.ICustomTablesService>();
             // CustomTableRepository is a singleton registered only as its concrete type. The same
             // rule applies: anything it captures lives for the whole application.

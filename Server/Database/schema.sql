@@ -2378,3 +2378,187 @@ CREATE TABLE [dbo].[SYS_WAEHRUNGSKURSE] (
 );
 INSERT INTO [dbo].[SYS_LOG] ([SYS_LOG_ID], [EVENT], [DATA_1]) VALUES ('00000000-0000-0000-0000-000000000001', N'DataVersion', N'1.0.0.0');
 INSERT INTO [dbo].[SYS_LOG] ([SYS_LOG_ID], [EVENT], [DATA_1]) VALUES ('00000000-0000-0000-0000-000000000002', N'MasterDataVersion', N'1.0.0.0');
+CREATE TABLE [dbo].[S4PMasterUnits] (
+    [ID] uniqueidentifier NOT NULL DEFAULT (newid()),
+    [ProposalDataID] uniqueidentifier,
+    [CustomerID] uniqueidentifier,
+    [Language] nvarchar(15),
+    [LONGTEXT_1] nvarchar(255),
+    [LONGTEXT_2] nvarchar(255),
+    [LONGTEXT_3] nvarchar(255),
+    [LONGTEXT_4] nvarchar(255),
+    [LONGTEXT_5] nvarchar(255),
+    PRIMARY KEY ([ID])
+);
+GO
+CREATE VIEW [dbo].[DLF_MERKMAL] AS
+    SELECT LOWER(CAST([FO_MERKMALDEF_ID] AS nvarchar(36))) AS [MERKMALID], [COMMENT_] AS [DEF]
+    FROM [dbo].[FO_MERKMALDEF];
+GO
+CREATE TABLE [dbo].[KONFIG_PROJEKT_STATUS] (
+    [KONFIG_PROJEKT_STATUS_ID] uniqueidentifier NOT NULL DEFAULT (newid()),
+    [NAME] nvarchar(255),
+    PRIMARY KEY ([KONFIG_PROJEKT_STATUS_ID])
+);
+CREATE TABLE [dbo].[KONFIG_CUSTOMVALUE] (
+    [KONFIG_CUSTOMVALUE_ID] uniqueidentifier NOT NULL DEFAULT (newid()),
+    [REFERENCEID] uniqueidentifier,
+    [SECONDARYREFERENCEID] uniqueidentifier,
+    [KONFIG_PROJEKT_CUSTOMDEFINITION_ID] uniqueidentifier,
+    [VALUE_INT] int,
+    [VALUE_STRING] nvarchar(max),
+    [VALUE_DATETIME] datetime,
+    [VALUE_BOOL] bit,
+    PRIMARY KEY ([KONFIG_CUSTOMVALUE_ID])
+);
+ALTER TABLE [dbo].[KONFIG_PROJEKT] ADD [STATUS] nvarchar(255);
+ALTER TABLE [dbo].[KONFIG_PROJEKT_CUSTOMDEFINITION] ADD [DEFNO] int NOT NULL DEFAULT (0);
+ALTER TABLE [dbo].[KONFIG_PROJEKT_CUSTOMDEFINITION] ADD [CREATIONTYPE] int NOT NULL DEFAULT (0);
+ALTER TABLE [dbo].[KONFIG_PROJEKT_CUSTOMDEFINITION] ADD [MULTISELECT] bit NOT NULL DEFAULT (0);
+GO
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [ADDTLCOLUMNA] nvarchar(100);
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [ADDTLCOLUMNB] nvarchar(100);
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [ADDTLCOLUMNC] nvarchar(100);
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [ADDTLCOLUMND] nvarchar(100);
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDA] uniqueidentifier;
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDB] uniqueidentifier;
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDC] uniqueidentifier;
+ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDD] uniqueidentifier;
+ALTER TABLE [dbo].[KONFIG_BELEG_CUSTOMDEFINITION] ADD [ADDTLCOLUMN] int;
+GO
+-- prop-main: proposal list view, the sysadmin project table and the company postal code view (ProposalService)
+CREATE TABLE [dbo].[ProposalListView] (
+    [InternalProposalID] uniqueidentifier NOT NULL,
+    [InternalProjectID] uniqueidentifier,
+    [ProposalType] int,
+    [MasterProposalID] uniqueidentifier,
+    [TotalPricingCalculated] decimal(18,4),
+    [OrderValue] decimal(18,4),
+    [MinimalProposalChecksum] nvarchar(64),
+    [ConfigurationChecksum] nvarchar(64),
+    [OrderAndManuFileDataChecksum] nvarchar(64),
+    [LastChange] datetime,
+    [ChangedById] uniqueidentifier,
+    [SalesMarketingProgramInternalID] uniqueidentifier,
+    [SalesMarketingProgram] nvarchar(255),
+    [OfferCurrency] nvarchar(255),
+    [ExternalProjectNumber] nvarchar(255),
+    [ForeignCompany] nvarchar(255),
+    [ForeignCompanyIdentificationNumber] nvarchar(255),
+    [ForeignCompaniesContractPartner] nvarchar(255),
+    [ProjectDescription] nvarchar(255),
+    [ProjectIdentificationNumber] nvarchar(255),
+    [DealerIdentificationNumber] uniqueidentifier,
+    [DealerPostalCode] nvarchar(255),
+    [DealerDescription] nvarchar(255),
+    [DealerContractPartner] nvarchar(255),
+    [ConsultantIdentificationNumber] uniqueidentifier,
+    [ConsultantPostalCode] nvarchar(255),
+    [ConsultantDescription] nvarchar(255),
+    [ConsultantContractPartner] nvarchar(255),
+    [ForeignCompanyEndUserIdentificationNumber] uniqueidentifier,
+    [ForeignCompanyEndUserPostalCode] nvarchar(255),
+    [ForeignCompanyEndUserDescription] nvarchar(255),
+    [ProposalNameSuggestion] nvarchar(255),
+    [ProposalName] nvarchar(255),
+    [CompanyID] nvarchar(255),
+    [CompanyIDValidityleDate] datetime,
+    [IsContractPartnerCompanyIDValid] bit,
+    [TaxIDOfLANDExporter] nvarchar(255),
+    [TaxIDOfLANDExporterValidityDate] datetime,
+    [IsTaxIDOfLANDExporterValid] bit,
+    [TaxIDOfCustomer] nvarchar(255),
+    [TaxIDOfCustomerValidityDate] datetime,
+    [IsTaxIDOfCustomerValid] bit,
+    [TaxIDOfFLRINTER] nvarchar(255),
+    [TaxIDOfFLRINTERValidityDate] datetime,
+    [IsTaxIDOfFLRINTERValid] bit,
+    [VariableCurrency] nvarchar(255),
+    [OfferDate] datetime,
+    [ProposalValidUntil] datetime,
+    [ProposalNumber] nvarchar(255),
+    [ProposalVersion] int,
+    [SetupLanguage] nvarchar(255),
+    [ConfigurationEditStatus] int,
+    [ConfigurationStatus] int,
+    [ProposalValidityStatusCode] int,
+    [EstimatedSalesValue] decimal(18,4),
+    [NegotiationStatus] nvarchar(255),
+    [TargetYear] int,
+    [ExternalProposalNumber] nvarchar(255),
+    [UserName] nvarchar(255),
+    [UserFirstName] nvarchar(255),
+    [UserLastName] nvarchar(255),
+    [UserEmail] nvarchar(255),
+    [IsChangedBasePrototype] bit,
+    [ProcessingInformationIt] bit,
+    [ProcessingInformationUserManual] bit,
+    [TotalProposalValue] decimal(18,4),
+    [SalesMarginAtTotalProposalValue] decimal(18,4),
+    [ContributetToRestructuringFund] bit,
+    [AllowProductGroupsToBeExtendend] bit,
+    [AllowProductGroupsToBeRestricted] bit,
+    [MasterProposalNumber] nvarchar(255),
+    [NameOfTender] nvarchar(255),
+    [PlaIdentificationNumber] nvarchar(255),
+    [ZPLIdNumber] nvarchar(255),
+    [IsUsingGlobalPLAAssortment] bit,
+    [IsUsingGlobalComponentList] bit,
+    [IsUsingAlternativeComponents] bit,
+    [ProjectCategoryDesignation] nvarchar(255),
+    [ProjectConditionFormSignDate] datetime,
+    [ProjectLifeTime] int,
+    [StartOfProjektDate] datetime,
+    [StartOfUseDate] datetime,
+    [TenderExpirationDate] datetime,
+    [TenderNotice] nvarchar(255),
+    [ProjectSumBeforeTest] decimal(18,4),
+    [IsAbsorbingFreightForwardingCosts] bit,
+    [IsAbsorbingTravelingCosts] bit,
+    [IsGeneratedFromLocalUser] bit,
+    [CreatedAt] datetime,
+    [CreatedById] uniqueidentifier,
+    [ProjectLevel] int,
+    [CalculationRateUsed] decimal(18,4),
+    [PriceCalculationType] int,
+    PRIMARY KEY ([InternalProposalID])
+);
+CREATE TABLE [dbo].[TBL_SYSADMIN_PROJECT] (
+    [InternalProjectID] uniqueidentifier NOT NULL,
+    [ProjectNumber] nvarchar(255),
+    [ProjectVersion] int,
+    [ProjectLevel] int,
+    [ProjectPLAIdentificationNumber] nvarchar(255),
+    [ProjectDescription] nvarchar(255),
+    [ProjectNameSuggestion] nvarchar(255),
+    [ExternalProjectNumber] nvarchar(255),
+    [Currency] nvarchar(255),
+    [SalesMarketingProgram] nvarchar(255),
+    [SalesMarketingProgramInternalID] uniqueidentifier,
+    [ForeignCompany] nvarchar(255),
+    [ForeignCompanyIdentificationNumber] nvarchar(255),
+    [ForeignCompaniesContact] nvarchar(255),
+    [Dealer] uniqueidentifier,
+    [DealerDescription] nvarchar(255),
+    [DealerContract] nvarchar(255),
+    [Consultant] uniqueidentifier,
+    [ConsultantDescription] nvarchar(255),
+    [ConsultantContact] nvarchar(255),
+    [ForeignCompanyEndUser] uniqueidentifier,
+    [ForeignCompanyEndUserDescription] nvarchar(255),
+    [ForeignCompanyEndUserContact] nvarchar(255),
+    [CompanyID] nvarchar(255),
+    [CompanyIDValidityDate] datetime,
+    [IsContractPartnerCompanyIDValid] bit,
+    [TaxIDOfLANDExporter] nvarchar(255),
+    [TaxIDOfLANDExporterValidityDate] datetime,
+    [IsTaxIDOfLANDExporterValid] bit,
+    [TaxIDOfCustomer] nvarchar(255),
+    [TaxIDOfCustomerValidityDate] datetime,
+    [IsTaxIDOfCustomerValid] bit,
+    [TaxIDOfFLRINTER] nvarchar(255),
+    [TaxIDOfFLRINTERValidityDate] datetime,
+    [IsTaxIDOfFLRINTERValid] bit,
+    PRIMARY KEY ([InternalProjectID])
+);
+CREATE VIEW [dbo].[ForeignCompanyOnlyPostalData] AS SELECT [STAMM_FIRMA_ID] AS [InternalForeignCompanyID], [PLZ] AS [PostalCode] FROM [dbo].[STAMM_FIRMA];

@@ -70,6 +70,13 @@ public static partial class Extensions
             action(item);
     }
 
+    // The same for untyped sequences (DataRowCollection and the like): each item as object.
+    public static void ForEach(this System.Collections.IEnumerable @this, Action<object> action)
+    {
+        foreach (object item in @this)
+            action(item);
+    }
+
     public static System.IO.MemoryStream ToMemoryStream(this byte[] @this)
     {
         return new System.IO.MemoryStream(@this);
@@ -117,6 +124,11 @@ public static partial class Extensions
     public static string ToShortDateString(this DateTime @this, string culture)
     {
         return @this.ToString("d", new System.Globalization.CultureInfo(culture));
+    }
+
+    public static string ToShortDateString(this DateTime @this, System.Globalization.CultureInfo culture)
+    {
+        return @this.ToString("d", culture);
     }
 
     // Copies the entries into a Hashtable keyed like the dictionary.

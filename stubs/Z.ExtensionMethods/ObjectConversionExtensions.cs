@@ -1,7 +1,7 @@
 // Stand-in for the conversion extension methods of Z.ExtensionMethods that the server calls (global namespace).
 using System;
 
-public static class ObjectConversionExtensions
+public static partial class Extensions
 {
     /// <summary>The value converted with Convert.ToInt32 (throws when it is no number).</summary>
     public static int ToInt32(this object value)

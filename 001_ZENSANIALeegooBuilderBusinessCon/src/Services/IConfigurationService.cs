@@ -21,6 +21,9 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
 	/// </summary>
 	public interface IConfigurationService
 	{
+    /// <summary>The value of the system setting named <paramref name="parameterName"/>; null for an unknown name.</summary>
+    System.Threading.Tasks.Task<string> LoadConfigurationParameterValueAsync(string parameterName);
+
     /// <summary>
     /// Returns the Configuration that is attached to the current Proposal
     /// </summary>

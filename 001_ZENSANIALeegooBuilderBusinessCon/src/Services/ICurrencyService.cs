@@ -13,6 +13,9 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
     public interface ICurrencyService
     {
         ExchangeRates GetPeriodOfValidityList();
+
+        /// <summary>The rate of the exchange rate row with the given id, rounded to <paramref name="decimals"/> places (inverted if asked); <paramref name="defaultRate"/> when there is none.</summary>
+        ZENSANIA.DataTransfer.DTO.Common.Result<double> GetMasterSalesPartnerCurrencyExchangeRateByInternalCurrencyId(ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IClientCommunicationService client, Guid internalCurrencyId, int decimals, double defaultRate, bool inverse);
         /// <summary>
         /// Both dates are nullable, so either end of the period can be left open.
         /// </summary>

@@ -136,6 +136,11 @@ public interface IProjectService
     /// </summary>
     CoreErrorInfo SaveProject(Project project, bool includeCustomDefinitionValues = true);
 
+    /// <summary>
+    /// Saves each project as SaveProject does; stops at the first failure and returns it (null when all were saved).
+    /// </summary>
+    CoreErrorInfo SetProjects(List<Project> projects);
+
 
     /// <summary>
     /// Returns the custom definition values stored for the project with the given internal ID.
@@ -250,4 +255,16 @@ public interface IProjectService
     /// row that holds it.
     /// </summary>
     Task<Result<GetProjectIndexReturnArgs>> GetProjectIndexAsync(GetProjectIndexArgs args);
+    /// <summary>
+    /// Sets a custom value of the project from an entry "Name=Value" (as pricing requirement when requirement is set).
+    /// </summary>
+    void AddProjectCustomDefinitionValue(Guid internalProjectId, string value, bool requirement = false, Project project = null);
+    /// <summary>
+    /// Sets the custom values of the project from entries "Name=Value" separated by ';' or line breaks.
+    /// </summary>
+    void AddProjectCustomDefinitionValues(Guid internalProjectId, string values, bool requirement = false, Project project = null);
+    /// <summary>
+    /// Sets the custom value that the data item names (PropertyName) to the data item's value.
+    /// </summary>
+    void AddProjectCustomDefinitionValues(Guid internalProjectId, DataTransferObjects.CrmGateway.CrmGatewayLeegooBuilderDataItem dataItem, bool requirement = false, Project project = null);
 }

@@ -568,4 +568,19 @@ public interface IProposalService
     /// </summary>
     bool RepresentsBooleanValue(string fieldName);
     #endregion
+
+    /// <summary>
+    /// Sets a custom value of the proposal from an entry "Name=Value".
+    /// </summary>
+    void AddProposalCustomDefinitionValue(Guid internalProposalId, string value, Proposal proposal = null);
+
+    /// <summary>
+    /// Adds the technologies named in the text (separated by ';', ',' or line breaks) that the proposal does not have yet.
+    /// </summary>
+    void AddTechnologies(Guid internalProposalId, string technologies, Proposal proposal = null);
+
+    /// <summary>
+    /// Adds the post-calculation cost items of the proposal that the value names ("LBID:id" or the id) to the proposal's configuration.
+    /// </summary>
+    void ImportCalculationData(Guid internalProposalId, string value, Proposal proposal = null);
 }

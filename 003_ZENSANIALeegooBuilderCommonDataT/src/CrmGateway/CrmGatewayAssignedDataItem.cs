@@ -12,7 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway
     [IsScriptRelevant]
     [Serializable]
     [DataContract]
-    public class CrmGatewayAssignedDataItem
+    public partial class CrmGatewayAssignedDataItem
     {
         /// <summary>
         /// Assignment Direction

@@ -9,7 +9,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway
     [IsScriptRelevant]
     [Serializable]
     [DataContract]
-    public class CrmGatewayLeegooBuilderDataItem : CrmGatewayDataItemBase
+    public partial class CrmGatewayLeegooBuilderDataItem : CrmGatewayDataItemBase
     {
         /// <summary>
         /// TypeDescription

@@ -277,6 +277,26 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
         }
 
+        /// <summary>Number of the definition; filter keys name a custom field by it ("CustomDefinition.12.Value").</summary>
+        [System.ComponentModel.DataAnnotations.Schema.Column("DEFNO")]
+        [System.Runtime.Serialization.DataMember]
+        public virtual int CustomDefinitionNo { get; set; }
+
+        /// <summary>How the field is edited (the creation types: text box, list box, search dialog, date picker, check box).</summary>
+        [System.ComponentModel.DataAnnotations.Schema.Column("CREATIONTYPE")]
+        [System.Runtime.Serialization.DataMember]
+        public virtual int CustomDefinitionType { get; set; }
+
+        /// <summary>True for a list box that takes several values.</summary>
+        [System.ComponentModel.DataAnnotations.Schema.Column("MULTISELECT")]
+        [System.Runtime.Serialization.DataMember]
+        public virtual bool CustomDefinitionMultiselect { get; set; }
+
+        /// <summary>The field's name in queries: "CustomDefinition." and the property name.</summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        [System.Runtime.Serialization.IgnoreDataMember]
+        public string CustomDefinitionAPIName => "CustomDefinition." + CustomPropertyName;
+
 
         [System.Runtime.Serialization.DataMember]
         [ProtoBuf.ProtoMember(5014)]
@@ -528,6 +548,11 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
         }
 
+
+        /// <summary>Name and data type of this value's definition, set after loading for the client.</summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        [System.Runtime.Serialization.IgnoreDataMember]
+        public object CustomDefinitions { get; set; }
 
         [System.Runtime.Serialization.DataMember]
         [ProtoBuf.ProtoMember(5009)]

@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     [GeneratedCodeAttribute("Devart Entity Developer", "")]
     [ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Attributes.SqlTable("FO_MERKMALDEFDICTIONARY")]
     [ProtoContract]
-    public class FO_MERKMALDEFDICTIONARY : INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FO_MERKMALDEFDICTIONARY : INotifyPropertyChanging, INotifyPropertyChanged
     {
         /// <summary>
         /// Creates an instance of FO_MERKMALDEFDICTIONARY class.

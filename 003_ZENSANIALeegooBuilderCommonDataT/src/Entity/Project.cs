@@ -1268,6 +1268,37 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
         }
 
+        /// <summary>Status text of the project; it holds the names of the project's statuses.</summary>
+        [DataMember]
+        [Column("STATUS")]
+        public virtual string Status { get; set; }
+
+        /// <summary>Sub-projects of a loaded tree; null until the project's children were loaded.</summary>
+        [NotMapped]
+        [DataMember]
+        public List<Project> SubProjects { get; set; }
+
+        /// <summary>False when the project has sub-projects in the loaded hierarchy.</summary>
+        [NotMapped]
+        [DataMember]
+        public bool IsLastItem { get; set; } = true;
+
+        /// <summary>Additional values set by name for the client (e.g. the lock state of a list entry).</summary>
+        [NotMapped]
+        [DataMember]
+        public Dictionary<string, object> Data { get; set; } = new Dictionary<string, object>();
+
+        /// <summary>Sets the additional value <paramref name="name"/>; raises PropertyChanged for it when asked.</summary>
+        public void SetData(string name, object value, bool raisePropertyChanged)
+        {
+            Data ??= new Dictionary<string, object>();
+            Data[name] = value;
+            if (raisePropertyChanged)
+            {
+                SendPropertyChanged(name);
+            }
+        }
+
         public virtual event PropertyChangingEventHandler PropertyChanging;
 
         public virtual event PropertyChangedEventHandler PropertyChanged;

@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     [System.CodeDom.Compiler.GeneratedCode("Devart Entity Developer", "")]
     [SqlTable("KONFIG_BELEG")]
     [ProtoContract]
-    public class Proposal : ICreatorModifier, ILBEntity, IProposal, ISupportsIsFavorite,
+    public partial class Proposal : ICreatorModifier, ILBEntity, IProposal, ISupportsIsFavorite,
         ISupportsCustomValues, INotifyPropertyChanging, INotifyPropertyChanged
     {
         #region Implementation of IProposal

@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
   [SqlTable("KONFIG_BELEG_CUSTOMDEFINITION")]
   [DataContract(IsReference = true)]
   [ProtoContract]
-  public class ProposalCustomDefinitions : ILBEntity, ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
+  public partial class ProposalCustomDefinitions : ILBEntity, ICreatorModifier, INotifyPropertyChanging, INotifyPropertyChanged
   {
 
     /// <summary>

@@ -1448,5 +1448,25 @@ public class ProposalChangesCollector : IProposalChangesCollector
     }
 
 
+    /// <summary>
+    /// Copies the key and the checksums of the state; the change stamp carries over only when this collector
+    /// records the same proposal, else nothing was changed through it.
+    /// </summary>
+    public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalServerState ApplyOnlyRecordedChanges(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalServerState state)
+    {
+        var recorded = Proposal != null && ChangeSet != null
+                       && string.Equals(Proposal.InternalProposalID.ToString(), state.InternalProposalID, StringComparison.OrdinalIgnoreCase);
+        return new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalServerState(state.Proposal)
+        {
+            InternalProposalID = state.InternalProposalID,
+            ProposalChecksum = state.ProposalChecksum,
+            MinimalProposalChecksum = state.MinimalProposalChecksum,
+            ConfigurationChecksum = state.ConfigurationChecksum,
+            OrderAndManuFileDataChecksum = state.OrderAndManuFileDataChecksum,
+            LastChange = recorded ? state.LastChange : null,
+            ChangedById = recorded ? state.ChangedById : null,
+        };
+    }
+
     #endregion
 }

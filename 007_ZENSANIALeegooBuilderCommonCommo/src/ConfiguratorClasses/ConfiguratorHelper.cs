@@ -511,6 +511,28 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
             return selectedRange;
         }
 
+        public static (string validFrom, string validTo) EnsureConfiguratorValidityRange(string validFrom, string validTo, string activeVersion, string storedValidFrom, string storedValidTo)
+        {
+            var selectedRange = EnsureConfiguratorValidityRange(validFrom, validTo);
+
+            // The item must stay valid in the configurator version being edited; a range that
+            // leaves that version out is not taken and the stored range stays.
+            if (string.IsNullOrWhiteSpace(activeVersion) ||
+                MatchToLimits(selectedRange.validFrom, selectedRange.validTo, NormalizeConfiguratorVersion(activeVersion)))
+            {
+                return selectedRange;
+            }
+
+            return EnsureConfiguratorValidityRange(storedValidFrom, storedValidTo);
+        }
+
+        public static (string validFrom, string validTo) EnsureConfiguratorValidityRangeWithoutOverlap(string validFrom, string validTo, IEnumerable<(string validFrom, string validTo)> otherRanges, string activeVersion, string storedValidFrom, string storedValidTo)
+        {
+            var selectedRange = EnsureConfiguratorValidityRange(validFrom, validTo, activeVersion, storedValidFrom, storedValidTo);
+
+            return EnsureConfiguratorValidityRangeWithoutOverlap(selectedRange.validFrom, selectedRange.validTo, otherRanges);
+        }
+
         public static bool MatchToLimits(string lowerLimit, string upperLimit, string compareValue)
         {
             // Limits are inclusive and compared ordinally. A null string sorts before any non-null

@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
 		public string ConfiguratorDescription { get; set; }
 
 		// filled by DocumentCreatorRepository for global attributes (sys codes, countries) and proposal attributes
-		public Guid AttributeID { get; set; }
+		public int? AttributeID { get; set; }
 
 		public string AttributeId { get; set; }
 

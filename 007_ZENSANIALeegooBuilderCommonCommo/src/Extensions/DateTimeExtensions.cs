@@ -4,6 +4,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions
 {
     public static class DateTimeExtensions
     {
+        /// <summary>The local time of the server.</summary>
+        public static System.DateTime Now => System.DateTime.Now;
+
         /// <summary>
         /// Date patterns of targetCulture with the month and day names of translationCulture.
         /// </summary>

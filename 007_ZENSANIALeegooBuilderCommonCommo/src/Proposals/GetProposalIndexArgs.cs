@@ -16,5 +16,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals
         public FilterControlItemValues FilterCriteria { get; set; }
         public QuerySettings QuerySettings { get; set; }
         public ProjectAndProposalViewOptionalCustomScriptParameters ProjectAndProposalViewOptionalCustomScriptParameters { get; set; }
+        /// <summary>The view's script parameters, as the index adapter takes them.</summary>
+        public ProjectAndProposalViewOptionalCustomScriptParameters Parameter => ProjectAndProposalViewOptionalCustomScriptParameters;
+        /// <summary>The proposal selected in the overview; handed back as the current proposal.</summary>
+        public Guid? SelectedInOverviewInternalProposalId { get; set; }
     }
 }

@@ -6,5 +6,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals
     public class GetProposalIndexReturnArgs
     {
         public int Index { get; set; }
+        /// <summary>The index rows of the proposal list, each proposal number with its lookup value.</summary>
+        public JsonArrayWrapper<ProposalsIndexData> IndexData { get; set; }
+        public System.Guid? CurrentProposal { get; set; }
+        public ProposalClusterTotals Totals { get; set; }
     }
 }

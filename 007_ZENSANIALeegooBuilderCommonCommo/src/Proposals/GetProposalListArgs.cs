@@ -25,5 +25,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals
         public Guid? ProjectId { get; set; }
         public QuerySettings QuerySettings { get; set; }
         public bool LoadRoleBasedPermittedProposals { get; set; }
+        /// <summary>Culture the loaded proposals are prepared in.</summary>
+        public string TranslationCulture { get; set; }
+        /// <summary>The query settings of the request as the dynamic query applies them.</summary>
+        public ProposalDynamicQuery DynamicQuery => QuerySettings == null ? null : new ProposalDynamicQuery { QuerySettings = QuerySettings };
     }
 }

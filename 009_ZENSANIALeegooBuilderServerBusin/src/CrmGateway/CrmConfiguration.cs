@@ -6,7 +6,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 {
-    public class CrmConfiguration
+    public partial class CrmConfiguration
     {
         private readonly ICachingService _cachingService;
         private TreeStructure<CrmGatewayImportDataItem> _crmGatewayCrmDataModel;

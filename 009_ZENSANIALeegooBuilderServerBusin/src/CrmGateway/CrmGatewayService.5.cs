@@ -371,7 +371,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 					
 						var newProposal = _proposalService.CreateNewProposal(project, projectModelID, projectModelColorVariantID, projectModelShowroomVariantID, DateTime.Now.AddDays(1000));
 						
-						project.Proposals.Add(newProposal);
+						project.ProposalsToProject_L.Add(newProposal);
 						
 						var projects = new List<Project>{project};
 						// Persists the project together with the newly added proposal before the

@@ -181,7 +181,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
                         if (projectPropertyInfo?.DatabaseRelevantType == null)
                         {
-                            LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Projekt:{project.OfferingNumber}:{project.ProjectName}");
+                            LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Projekt:{project.ProjectID}:{project.Description}");
                             break;
                         }
 
@@ -202,8 +202,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                                     using (Entity dbContext = _dbFactory.Create())
                                     {
                                         Proposal sourceProposal = dbContext
-                                            .GetEntityQuery<ProposalBase, Proposal>()
-                                            .FirstOrDefault(item => item.InternalProposalID == idValue);
+                                            .GetEntityQuery<Common.DataTransferObjects.Entity.Proposal, Proposal>()
+                                            .FirstOrDefault(item => item.InternalProposalID.ToString() == idValue);
                                         if (sourceProposal != null)
                                         {
                                             // Only items with calculation block type 4 are copied
@@ -287,7 +287,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                         {
                             case "PERSON":
                                 {
-                                    PersonBase personItem = null;
+                                    PersonItem personItem = null;
                                     // An empty value leaves personItem null, so
                                     // SetProposalProjectProperty clears the field rather than
                                     // skipping it.
@@ -301,7 +301,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                                                      personItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (personItem == null)
                                         {
-                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueConverter);
                                             // Only persons that carry a LeegooBuilderId are
                                             // collected for caching after the loop.
                                             if (personItem?.LeegooBuilderId != null)
@@ -314,7 +314,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                                 }
                             case "COMPANY":
                                 {
-                                    CompanyBase companyItem = null;
+                                    CompanyItem companyItem = null;
                                     if(!assignment.FinalValue.CorrespondsToEmptyValue())
                                     {
                                         // Companies follow the same lookup and collect rules as
@@ -323,7 +323,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                                                ?? companyItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (companyItem == null)
                                         {
-                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueConverter);
                                             if (companyItem?.LeegooBuilderId != null)
                                                 companyItemsToBeSaved.AddIfNotContained((CompanyItem)companyItem);
                                         }
@@ -359,7 +359,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                                     // The file name comes from the offering number, so offering
                                     // 4711 gives "ProjectDocumentation_4711.htm" in the temp
                                     // directory.
-                                    var filename = $"ProjectDocumentation_{project.OfferingNumber}.htm";
+                                    var filename = $"ProjectDocumentation_{project.ProjectID}.htm";
                                     var fullFilename = $"{ProjectDataExchangeFileyBascePath.LEEGOOBUILDER_TEMP_DIRECTORY}\\{filename}";
 
                                     // Only text without angle brackets goes through this
@@ -509,18 +509,18 @@ table.MsoNormalTable" + @"
                         switch (proposal.PropertyCache.GetValueOrDefault(assignment.InternalItemFullyQualifiedPropertyName)?.DatabaseRelevantType.ToUpperInvariant())
                         {
                             case null:
-                                LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Angebot:{proposal.OfferingNumber}:{proposal.ProposalName}");
+                                LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Angebot:{proposal.ProposalID}:{proposal.Title}");
                                 break;
                             case "PERSON":
                                 {
-                                    PersonBase personItem = null;
+                                    PersonItem personItem = null;
                                     if(!assignment.FinalValue.CorrespondsToEmptyValue())
                                     {
                                         personItem = personItemsToBeSaved.FirstOrDefault(item => item.LeegooBuilderId == assignment.FinalValue) ??
                                                      personItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (personItem == null)
                                         {
-                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueConverter);
                                             if (personItem?.LeegooBuilderId != null)
                                                 personItemsToBeSaved.AddIfNotContained((PersonItem)personItem);
                                         }
@@ -531,14 +531,14 @@ table.MsoNormalTable" + @"
                                 }
                             case "COMPANY":
                                 {
-                                    CompanyBase companyItem = null;
+                                    CompanyItem companyItem = null;
                                     if(!assignment.FinalValue.CorrespondsToEmptyValue())
                                     {
                                         companyItem = companyItemsToBeSaved.FirstOrDefault(item => item.LeegooBuilderId == assignment.FinalValue)
                                                ?? companyItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (companyItem == null)
                                         {
-                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueConverter);
                                             if (companyItem?.LeegooBuilderId != null)
                                                 companyItemsToBeSaved.AddIfNotContained((CompanyItem)companyItem);
                                         }
@@ -571,7 +571,7 @@ table.MsoNormalTable" + @"
 
                                     string text = assignment.FinalValue;
 
-                                    var filename = $"ProjectDocumentation_{project.OfferingNumber}.htm";
+                                    var filename = $"ProjectDocumentation_{project.ProjectID}.htm";
                                     var fullFilename = $"{ProjectDataExchangeFileyBascePath.LEEGOOBUILDER_TEMP_DIRECTORY}\\{filename}";
 
                                     if (!text.ContainsAny('<', '>'))
@@ -686,18 +686,18 @@ table.MsoNormalTable" + @"
                         switch (proposal.PropertyCache.GetValueOrDefault(assignment.InternalItemFullyQualifiedPropertyName)?.DatabaseRelevantType.ToUpperInvariant())
                         {
                             case null:
-                                LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Angebot:{proposal.OfferingNumber}:{proposal.ProposalName}");
+                                LogService.LogDebug("ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway.CrmGatewayService.ImportCrmData", $"EditCrmDataExchangeService.ImportCrmData: Property Nicht Gefunden: {assignment.InternalItemFullyQualifiedPropertyName}: Angebot:{proposal.ProposalID}:{proposal.Title}");
                                 break;
                             case "PERSON":
                                 {
-                                    PersonBase personItem = null;
+                                    PersonItem personItem = null;
                                     if (!assignment.FinalValue.CorrespondsToEmptyValue())
                                     {
                                         personItem = personItemsToBeSaved.FirstOrDefault(item => item.LeegooBuilderId == assignment.FinalValue) ??
                                                  personItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (personItem == null)
                                         {
-                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            personItem = CreateAndOrFindPerson(personItem, assignment.FinalValue, assignment.ValueConverter);
                                             if (personItem?.LeegooBuilderId != null)
                                                 personItemsToBeSaved.AddIfNotContained((PersonItem)personItem);
                                         }
@@ -708,14 +708,14 @@ table.MsoNormalTable" + @"
                                 }
                             case "COMPANY":
                                 {
-                                    CompanyBase companyItem = null;
+                                    CompanyItem companyItem = null;
                                     if(!assignment.FinalValue.CorrespondsToEmptyValue())
                                     {
                                         companyItem = companyItemsToBeSaved.FirstOrDefault(item => item.LeegooBuilderId == assignment.FinalValue)
                                                ?? companyItemsToBeSaved.FirstOrDefault(item => item.Lb9Id == assignment.FinalValue);
                                         if (companyItem == null)
                                         {
-                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueTranslationMapping);
+                                            companyItem = CreateAndOrFindCompany(companyItem, assignment.FinalValue, assignment.ValueConverter);
                                             if (companyItem?.LeegooBuilderId != null)
                                                 companyItemsToBeSaved.AddIfNotContained((CompanyItem)companyItem);
                                         }
@@ -729,7 +729,7 @@ table.MsoNormalTable" + @"
                                 _proposalService.AddProposalCustomDefinitionValue(proposal.InternalProposalID, assignment.CrmGatewayDataItem.DataValue, proposal);
                                 break;
                             default:
-                                EntityHelpers.SetPropertyValue(proposal, assignment.InternalItemFullyQualifiedPropertyName, assignment.FinalValue);
+                                EntityHelpers.PropertyPathHelpers.SetPropertyValue(proposal, assignment.InternalItemFullyQualifiedPropertyName, assignment.FinalValue);
                                 break;
                         }
                         break;

@@ -368,7 +368,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
                 "ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.FuzzyScript"
             };
 
-            var sourceCode = ScriptingService.WrapUsingsAndNamespace(scriptBuilder.ToString(), customScriptOneToOneValueConverterClassName, usingsList, treatAsExpression: false, syntaxCheckOnly: false);
+            var sourceCode = ScriptingService.WrapUsingsAndNamespace(scriptBuilder.ToString(), customScriptOneToOneValueConverterClassName, usingsList);
 
             // clear old assemblies
             Directory.GetFiles(folder, wildCardSearchFileName).ForEach(File.Delete);

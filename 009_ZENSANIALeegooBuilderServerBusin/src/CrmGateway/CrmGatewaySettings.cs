@@ -167,7 +167,7 @@ public class CrmGatewaySettings
             settings.CrmSystem = crmSystem;
         }
 
-        data?.Descendants("CrmGatewayLoginProperties").Nodes().ForEach(crmGatewayLoginPropertyNode =>
+        data?.Descendants("CrmGatewayLoginProperties").Elements().ForEach(crmGatewayLoginPropertyNode =>
         {
             var name = crmGatewayLoginPropertyNode.Descendants("Name").FirstOrDefault()?.Value;
             var cryptedValue = crmGatewayLoginPropertyNode.Descendants("CryptedValue").FirstOrDefault()?.Value;

@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Currency
     /// Service layer
     /// </summary>
     [IsScriptRelevant]
-    public class CurrencyService : ServiceBase, ICurrencyService
+    public partial class CurrencyService : ServiceBase, ICurrencyService
     {
         /// <summary>
         /// Each service instance holds its own rate lookup cache; nothing here expires entries, so

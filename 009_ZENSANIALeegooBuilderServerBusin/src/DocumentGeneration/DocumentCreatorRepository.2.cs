@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Support;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
@@ -211,13 +212,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             {
                 // No proposal specific entries
                 // next try for customer specific entries
-                var proposalRow = await context.ProposalData.AsNoTracking()
+                var proposalRow = await context.Proposal.AsNoTracking()
                     .Where(x => x.InternalProposalID == proposalId)
                     .FirstOrDefaultAsync();
                 // If no proposal row exists for the ID, proposalRow is null and this line throws;
                 // this method has no try/catch, so the exception reaches the caller instead of
                 // becoming an Error result.
-                var customerId = proposalRow.CustomerID;
+                var customerId = proposalRow.Company1ID;
                 s4pMasterUnits = await context.S4PMasterUnits.AsNoTracking()
                     .Where(x => x.CustomerID == customerId)
                     .ToListAsync();

@@ -2,6 +2,7 @@ using System.Data;
 using ZENSANIA.DataTransfer;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Security;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;

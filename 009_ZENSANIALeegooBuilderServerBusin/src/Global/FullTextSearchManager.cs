@@ -11,7 +11,7 @@ using NLog;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Global;
 
-public class FullTextSearchManager
+public partial class FullTextSearchManager
 {
     private static readonly Regex SafeIdentifier = new Regex("^[A-Za-z0-9_]+$", RegexOptions.Compiled);
     private static readonly HashSet<char> FtsStripChars = new HashSet<char>("\"*?!~()[]{}");

@@ -12,5 +12,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper
         ILogwatch Start(string msg);
 
         ILogwatch Start();
+
+        /// <summary>Writes a time mark with the message to the log.</summary>
+        void Watch(string msg);
     }
 }

@@ -24,5 +24,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper
         {
             return Start(null);
         }
+
+        public void Watch(string msg)
+        {
+            Logger.Debug($"{DateTime.Now:HH:mm:ss.fff} {msg}");
+        }
+
+        private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
     }
 }

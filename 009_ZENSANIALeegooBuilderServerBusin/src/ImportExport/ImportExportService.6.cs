@@ -199,7 +199,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                         entity.Element
                             .Where(x => stammbaseIds.Contains(x.InternalElementID))
                             .AsEnumerable()
-                            .ForEach(EnsureScript);
+                            .ForEach(element => EnsureScript(entity, element, stammbaseSysScriptskps));
 
                         // Tools with COMMANDTYPE 0 have their COMMANDPARAMETERS cleared in replace
                         // mode. Their old values are not carried over to the imported scripts.
@@ -253,7 +253,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                             .Where(definition => importedIds.Contains(definition.SYS_SCRIPTSKP_ID))
                             .Select(definition => (
                                 Name: definition.NAME,
-                                Type: definition.TYPE?.ToString() ?? string.Empty,
+                                Type: (string)(definition.TYPE?.ToString() ?? string.Empty),
                                 Id: definition.SYS_SCRIPTSKP_ID
                             ));
 

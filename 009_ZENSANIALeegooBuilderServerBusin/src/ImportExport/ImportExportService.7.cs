@@ -64,10 +64,10 @@ public partial class ImportExportService : Automapper.ServiceWithIdentityCheck.S
       var fileName = zipEntry.FullName[..^3]; //<-- remove the ".cs" extension
 
       //get the script type from the first matching value of the ScriptType enum
-      var prefix = Enum.GetValues<ScriptType>().FirstOrDefault(st => fileName.StartsWith($"{st}/"));
+      var prefix = Enum.GetValues<CustomScriptType>().FirstOrDefault(st => fileName.StartsWith($"{st}/"));
       // FirstOrDefault falls back to the enum's default value when no type folder matches, so
       // entries outside a known type folder are skipped without being counted or reported.
-      if (prefix is not ScriptType.UNKNOWN)
+      if (prefix is not CustomScriptType.Unknown)
       {
         // Only the "TYPE/" folder prefix is stripped, so for "CATROW/PriceRule" the name is
         // "PriceRule".
@@ -214,7 +214,7 @@ public partial class ImportExportService : Automapper.ServiceWithIdentityCheck.S
         continue;
       }
 
-      if (script.TYPE == ScriptType.CATROW)
+      if (script.TYPE == CustomScriptType.Element)
       {
         skippedNames.Add(script.NAME);
         continue;

@@ -240,7 +240,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
                     IsBusy = true, 
                     Percentage = i, 
                     Text = $"Export »{databaseName}« - {i}%",
-                }, contextClose: false);
+                }, translate: false);
             });
 #pragma warning restore CS0618 // Typ oder Element ist veraltet
             var backupper = new IndependendBackupper(null, progressHandler);

@@ -512,7 +512,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             {
                 // InternalProjectID is compared with a set of Guid? values, so a project matches
                 // only when its id appears in the user's FavoriteProject rows.
-                project.Favorite = favorites?.Contains(project.InternalProjectID) ?? false;
+                project.IsFavorite = favorites?.Contains(project.InternalProjectID) ?? false;
                 return new Ok();
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;

@@ -492,7 +492,7 @@ public partial class ProjectService : ServiceBase, IProjectService
 
                         // Favorites and the login user ID are passed so per-user values such as
                         // the favourite flag can be resolved.
-                        var value = locateProjectInstancePropertyReflectionType
+                        object value = locateProjectInstancePropertyReflectionType
                             .GetValueFromProjectSubProperty(project, sysCodes,
                                 propertyPath,
                                 hashtableUsers, FavoritesService.GetFavorites,

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;

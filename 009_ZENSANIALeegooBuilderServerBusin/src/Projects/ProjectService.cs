@@ -498,13 +498,13 @@ public partial class ProjectService : ServiceBase, IProjectService
                         var listOfFavoriteProjectIds = context.FavoriteProject.Where(p => p.UserID == IdentityService.LoginUserID).Select(p => p.InternalProjectID);
 
                         preparedQueryable = preparedQueryable.Where(p => listOfFavoriteProjectIds.Contains(p.InternalProjectID)
-                            && (p.Name.Contains(filterControl.Value.ToString())
+                            && (p.ProjectID.Contains(filterControl.Value.ToString())
                                 || p.Description.Contains(filterControl.Value.ToString())));
                     }
                     else
                     {
                         preparedQueryable = preparedQueryable.Where(p =>
-                            p.Name.Contains(filterControl.Value.ToString())
+                            p.ProjectID.Contains(filterControl.Value.ToString())
                             || p.Description.Contains(filterControl.Value.ToString()));
                     }
                     break;
@@ -513,7 +513,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                     // the cast throw.
                     var statusListIds = (Guid[])((Array)filterControl.Value).Clone();
                     var statusList = context.ProjectStatus.Where(x => statusListIds.Contains(x.InternalProjectStatusID))
-                        .AsEnumerable().Extract().ToList();
+                        .AsEnumerable().ToList();
                     // Status names become regex objects, but only their ToString text is used, so
                     // a project matches when its Status text contains a selected status name.
                     var statusRegexList = statusList.Select(x => new Regex($"{x.Name}")).ToList();
@@ -548,8 +548,8 @@ public partial class ProjectService : ServiceBase, IProjectService
                                             usedQuerySettings.Where.Add(new QueryWhere
                                             {
                                                 Field = $"{propertyName}",
-                                                Value = $"{filterControl.Value}",
-                                                Operator = $"{QueryOperators.EqualTo}"
+                                                Value = new SerializableObject($"{filterControl.Value}"),
+                                                Operator = QueryWhere.PredicateOperator.Equal
                                             });
                                         }
                                     }

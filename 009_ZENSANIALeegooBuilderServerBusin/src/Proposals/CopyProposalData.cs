@@ -243,7 +243,7 @@ public class CopyProposalData
         ChangeEntityId(copyProposalEntityLists.ComponentTexts, _newProposal.InternalProposalID, changedDict);
         TraceLogHelper.Log("CreateProposal: Copy KONFIG_DOC_BELEG");
         // Only documents that are flagged as referenced, or that are in category 20, are copied.
-        copyProposalEntityLists.ProposalDocuments = (from x in entity.ProposalDocument.Where(x => x.ProposalID == _sourceProposal.InternalProposalID && ((x.Switches.HasFlag(DocumentSwitch.IsReferenced) || x.Category == 20))).AsNoTracking()
+        copyProposalEntityLists.ProposalDocuments = (from x in entity.ProposalDocument.Where(x => x.ProposalID == _sourceProposal.InternalProposalID && ((x.Switches.HasFlag(DocumentSwitch.IsReferenced) || (int)x.Category == 20))).AsNoTracking()
                                                      select x).ToList();
         EntityExtensions.LoadRelatedDocumentData(entity, copyProposalEntityLists.ProposalDocuments);
         copyProposalEntityLists.ProposalDocumentData = (from x in copyProposalEntityLists.ProposalDocuments

@@ -441,9 +441,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
                 newProposal.ReferenceDate = DateTime.UtcNow;
                 newProposal.Owner1ID = userId;
-                newProposal.ProposalType = (int)ProposalTypes.BeforeConfiguration;
+                newProposal.ProposalType = (int)ProposalTypeEnums.ProposalType.Offer;
                 newProposal.BasicCurrency = _sysSettingsService.GetParameterValue(SysSettingsParameter.DefaultCurrency);
-                newProposal.StatusBA = (int)StatusBAValues.Open;
+                newProposal.StatusBA = (int)ProposalStatusBAEnums.StatusBA.Created;
                 newProposal.StatusGK = (int)StatusGKValues.InProgress;
                 // Both companies are loaded here because the currency, language and representative
                 // defaults below are read from Company2.

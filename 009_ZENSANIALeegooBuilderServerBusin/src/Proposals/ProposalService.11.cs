@@ -23,7 +23,7 @@ public partial class ProposalService : ServiceBase, IProposalService
     private Configuration BuildRestrictedConfiguration(Proposal proposal, Configuration fullConfiguration)
     {
         var restrictedConfiguration = new Configuration();
-        Guid loginUserID = IdentityService.LoginUserID;
+        Guid loginUserID = IdentityService.LoginUserID ?? Guid.Empty;
 
         //first get all ConfigEntries with a CheckOutStatus for editing
         List<ConfigEntry> allCheckedOutConfigEntries = IdentityService.Repository<IConfigEntriesRepository>().LoadByProposal(proposal.InternalProposalID).Where(gdm => gdm.IsCheckedOutForEditing).ToList();

@@ -93,8 +93,8 @@ public partial class ProposalService : ServiceBase, IProposalService
                     new QueryWhere()
                     {
                         Field = fieldName,
-                        Operator = QueryWhereOperator.Like,
-                        Value = keyValuePair.Value
+                        Operator = QueryWhere.PredicateOperator.Like,
+                        Value = new ZENSANIA.DataTransfer.DTO.DynamicCollection.SerializableObject(keyValuePair.Value)
                     });
             });
 
@@ -148,13 +148,13 @@ public partial class ProposalService : ServiceBase, IProposalService
 
             filterProp?.ForEach(filterCrit =>
             {
-                var filterDictionary = new Dictionary<string, ZENSANIA.DataTransfer.DTO.DynamicCollection.SerializableObject>()
+                var filterDictionary = new Dictionary<string, object>()
                 {
                     {"CustomDefinitionName", filterCrit.Key  },
                 };
                 var filterCriteria = new ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers.FilterControlItemValues(filterDictionary);
                 var customDefQuery = (from proposalCustomDefinition in context.ProposalCustomDefinitions
-                                      where proposalCustomDefinition.Name == filterCrit.Key
+                                      where proposalCustomDefinition.CustomPropertyName == filterCrit.Key
                                       select proposalCustomDefinition);
 
                 QuerySettings querySettings;

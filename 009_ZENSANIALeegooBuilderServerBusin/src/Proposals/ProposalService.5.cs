@@ -287,7 +287,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 newProposal.ProposalIDMainNumber = proposalIdMainPart;
                 newProposal.ProposalIDIndexNumber = proposalIdAppendixPart;
                 newProposal.ReferenceDate = DateTime.UtcNow;
-                newProposal.StatusFixed = (Int32)ProposalStatus.NotReleased;
+                newProposal.StatusFixed = (Int32)StatusFixed.UnReleased;
                 newProposal.ReleaseDate = null;
                 newProposal.ViewOnlyByUserType = ProposalViewOnlyByUserType.Off;
 
@@ -415,7 +415,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         {
                             createNewProposalIdArgs.SourceProposal.Configuration = configurationRepository.LoadConfiguration(createNewProposalIdArgs.SourceProposal.InternalProposalID);
                         }
-                        List<ConfigurationItem> sourceItems = createNewProposalIdArgs.SourceProposal.Configuration!.ToList();
+                        IList<ConfigurationItem> sourceItems = createNewProposalIdArgs.SourceProposal.Configuration!.ToList();
                         foreach (ConfigurationItem configurationItem in newProposal.Configuration!.ToList())
                         {
                             // Items with a negative AbsoluteIndex have no counterpart in the

@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 return new Error<ProposalInfos>(proposalResponse.ErrorInfo.Message) { Value = new ProposalInfos { CoreErrorInfo = proposalResponse.ErrorInfo } };
 
             var proposalInfos = new ProposalInfos();
-            var proposalInfoList = GetProposalsGridPropertyAndValueList(proposalGridPropertyAndValueListSettings, proposals: proposalResponse.ObjectData);
+            var proposalInfoList = GetProposalsGridPropertyAndValueList(proposalGridPropertyAndValueListSettings, null, loadedProposals: proposalResponse.ObjectData);
             proposalInfos.AddRange(proposalInfoList);
             return new Ok<ProposalInfos>(proposalInfos);
         }

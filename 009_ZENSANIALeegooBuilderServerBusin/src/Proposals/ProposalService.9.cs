@@ -292,7 +292,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			}
 			else
 			{
-				if (!ServerValidator.ValidatePrerequisitesRemoveLockOnProposal(proposal, lbUser, usergroupMemberUserIDs, ref message))
+				if (!ServerValidator.ValidatePrerequisitesRemoveLockOnProposal(proposal, lbUser, usergroupMemberUserIDs, out message))
 				{
 					// A proposal that is already unlocked is not an error here; processing
 					// continues so counter and SYS_LOG are still reset.
@@ -480,7 +480,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 					// "Price (:Currency)" yields token ":Currency".
 					foreach (string substitute in viewColumnDefinition.HeaderText.Split('/', ' ', '(', ')', ';', '|', '=', ','))
 					{
-						if (substitute.StartsWith(":") && evaluator.EvaluateField(substitute.Remove(0, 1), ref value, LoadConfigurationItemCustomDefinitionValues, ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ReadOnly))
+						if (substitute.StartsWith(":") && evaluator.EvaluateField(substitute.Remove(0, 1), out value, LoadConfigurationItemCustomDefinitionValues, ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ReadOnly))
 							viewColumnDefinition.HeaderText = viewColumnDefinition.HeaderText.Replace(substitute, value.ToString());
 					}
 				}

@@ -13,7 +13,7 @@ using ZENSANIA.BasicHelpers.Helpers;
 using ZENSANIA.DataTransfer.DTO;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.DataTransfer.DTO.DynamicQuery;
-using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.BasicHelpers.Extensions;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Caching;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses.Contracts;
@@ -26,7 +26,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.ComplementTables;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Project;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Extensions;
 using ZENSANIA.LeegooBuilder.Common.Security;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims;
@@ -53,7 +53,6 @@ using Proposal = ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Propos
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 {
-    [IsScriptRelevant]
     public partial class ProposalService : Automapper.ServiceWithIdentityCheck.ServiceBase, IProposalService
     {
         private const string CustomDefinitionBreadCrumb = "Proposal.CustomDefinition.";
@@ -165,7 +164,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             // without null checks.
             if (args.FilterCriteria == null)
             {
-                args.FilterCriteria = new FilterCriteria();
+                args.FilterCriteria = new Common.CommonTypes.Helpers.FilterControlItemValues();
             }
             _logwatch.Watch("Start ProposalService.GetProposalIndex");
             _logwatch.Watch("Start ProposalIndexAdapter.CreateAdapter from ProposalService.GetProposalIndex");
@@ -189,7 +188,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 _componentContext.Resolve<ISalesMarketingProgramService>(),
                 _componentContext.Resolve<ISysProfileService>(),
                 _componentContext.Resolve<ILBUsersService>(),
-                _componentContext.Resolve<CrmGatewayService>(),
+                _componentContext.Resolve<CrmGateway.CrmGatewayService>(),
                 parameter: args.Parameter
                 );
             if (!createAdapterResult.Successful)
@@ -258,7 +257,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             var totals = GetProposalClusterTotals(applyQueryResult.QueryInfo, adapter, normalProposalsIds, args.FilterCriteria);
             var ret = new GetProposalIndexReturnArgs
             {
-                Index = new JsonArrayWrapper<ProposalsIndexData>([..applyQueryResult.Value]),
+                IndexData = new JsonArrayWrapper<ProposalsIndexData>([..applyQueryResult.Value]),
                 CurrentProposal = args.SelectedInOverviewInternalProposalId,
                 Totals = totals,
             };

@@ -20,7 +20,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
     [IsScriptRelevantAttribute()]
     [DataContract()]
     [DatabaseTableMapping("STAMM_FIRMA")]
-    public class CompanyItem: ICompanyItem, IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
+    public partial class CompanyItem: ICompanyItem, IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields
     {
         #region Primitive Properties
     

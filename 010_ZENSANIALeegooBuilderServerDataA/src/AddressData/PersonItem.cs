@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
 	[IsScriptRelevant]
 	[DataContract]
 	[DatabaseTableMapping("STAMM_KONTAKT")]
-	public class PersonItem : IPersonItem, ICreatorModifier, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
+	public partial class PersonItem : IPersonItem, ICreatorModifier, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
 	{
 
         #region Fields

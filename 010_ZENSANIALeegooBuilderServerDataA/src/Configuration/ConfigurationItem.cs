@@ -27,7 +27,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
     [IsScriptRelevant]
     [DataContract]
     [DatabaseTableMapping("KONFIG_BASE")]
-    public class ConfigurationItem : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
+    public partial class ConfigurationItem : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
                                                ,IConfigurationItem, ICreatorModifier
     {
         /// <summary>

@@ -15,7 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
     /// Class for database table "SYS_CODES"
     /// </summary>
     [DataContract, DatabaseTableMapping("SYS_CODES"), IsScriptRelevant]
-    public class SysCodeItem : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields
+    public partial class SysCodeItem : IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields
     {
         #region private fields
 

@@ -7,7 +7,7 @@ using System.Linq;
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global
 {
     [IsScriptRelevant]
-    public class SysCodes : LeegooBuilderContainer<SysCodeItem>
+    public partial class SysCodes : LeegooBuilderContainer<SysCodeItem>
     {
         /// <summary>
         /// This is a lazy per-group cache filled on first lookup. Items added to or removed from

@@ -8,7 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
     /// Collection of project custom values, with lookup by property name.
     /// </summary>
     [IsScriptRelevant]
-	public class ProjectCustomDefinitionValues : LeegooBuilderContainer<ProjectCustomDefinitionValueItem>
+	public partial class ProjectCustomDefinitionValues : LeegooBuilderContainer<ProjectCustomDefinitionValueItem>
 	{
         public ProjectCustomDefinitionValueItem this[string propertyName]
         {

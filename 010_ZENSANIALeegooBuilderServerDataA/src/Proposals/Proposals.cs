@@ -7,6 +7,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
     /// </summary>
     public class Proposals : LeegooBuilderContainer<Proposal>
     {
+        /// <summary>Proposals loaded since the last reset; the index request resets it.</summary>
+        public static int LoadCount { get; set; }
+
         public Proposals()
         { }
         public Proposals(List<Proposal> list)

@@ -23,6 +23,28 @@ public static class StringExtensions
         return text.Substring(0, position) + replace + text.Substring(position + search.Length);
     }
 
+    /// <summary>Replaces only the first occurrence of <paramref name="search"/>, compared as <paramref name="comparison"/> says.</summary>
+    public static string ReplaceFirst(this string text, string search, string replace, StringComparison comparison)
+    {
+        if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(search))
+            return text;
+        int position = text.IndexOf(search, comparison);
+        if (position < 0)
+            return text;
+        return text.Substring(0, position) + replace + text.Substring(position + search.Length);
+    }
+
+    /// <summary>Replaces only the last occurrence of <paramref name="search"/>.</summary>
+    public static string ReplaceLast(this string text, string search, string replace)
+    {
+        if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(search))
+            return text;
+        int position = text.LastIndexOf(search, StringComparison.Ordinal);
+        if (position < 0)
+            return text;
+        return text.Substring(0, position) + replace + text.Substring(position + search.Length);
+    }
+
     /// <summary>
     /// True when the text stands for "no value": null, blank, or an empty HTML/RTF body
     /// (markup with no visible text).

@@ -47,7 +47,8 @@ internal static class QueryExpressionBuilder
 
     private static Expression Compare(Expression member, QueryWhere.PredicateOperator op, object value)
     {
-        if (op == QueryWhere.PredicateOperator.Contains)
+        // Like matches the text anywhere in the value, as LIKE '%text%'.
+        if (op == QueryWhere.PredicateOperator.Contains || op == QueryWhere.PredicateOperator.Like)
         {
             var text = Expression.Constant(value?.ToString() ?? string.Empty);
             Expression asText = member.Type == typeof(string) ? member : Expression.Call(member, nameof(ToString), Type.EmptyTypes);

@@ -35,5 +35,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses.C
         /// this will clear the internal collection of proposal changes and set the contextual proposal to null
         /// </remarks>
         public void Discard();
+
+        /// <summary>
+        /// The save state of the given proposal as far as this collector recorded changes to it.
+        /// </summary>
+        public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalServerState ApplyOnlyRecordedChanges(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ProposalServerState state);
     }
 }

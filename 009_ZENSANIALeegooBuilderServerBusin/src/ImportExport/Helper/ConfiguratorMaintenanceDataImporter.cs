@@ -573,7 +573,7 @@ internal class ConfiguratorMaintenanceDataImporter
 
       foreach (var importCalcItem in importRowData.CalculationDataValues.Where(importCalcItem => importCalcItem.Value != null))
       {
-         var calculationField = new CalculationField(importCalcItem.Key, FieldDataType.String, null) { Value = importCalcItem.Value };
+         var calculationField = new CalculationField(importCalcItem.Key, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.FieldDataType.String, null) { Value = importCalcItem.Value };
          ruleAssignment.CalculationFields.Add(importCalcItem.Key, calculationField);
       }
 
@@ -663,7 +663,7 @@ internal class ConfiguratorMaintenanceDataImporter
 
       constructionKitItem.Element = element;
       constructionKitItem.ConstructionKitHeader = constructionKitHeader;
-      constructionKitItem.StatusType = ConstructionKitStatusType.New;
+      constructionKitItem.StatusType = ConstructionKitStatusType.Must;
       constructionKitItem.AlternativeItemID = predecessorConstructionKitItem.AlternativeItemID;
       constructionKitHeader.ConstructionKit.Insert(constructionKitItem, predecessorConstructionKitItem.TreeItem);
 

@@ -24,6 +24,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		public TransactionManager(Database database)
 		{
 			Database = database ?? throw new ArgumentNullException(nameof(database));
+			// Callers take the connection before they begin the transaction on it (e.g. for SqlBulkCopy).
+			_connection = Database.CreateConnection();
 		}
 
 		public Database Database { get; }
@@ -43,7 +45,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		{
 			if (IsOpen)
 				throw new InvalidOperationException("The transaction is already open.");
-			_connection = Database.CreateConnection();
+			_connection ??= Database.CreateConnection();
 			_connection.Open();
 			_transaction = _connection.BeginTransaction(isolationLevel);
 		}

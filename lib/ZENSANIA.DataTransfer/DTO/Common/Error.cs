@@ -29,6 +29,13 @@ namespace ZENSANIA.DataTransfer.DTO.Common
         {
             Successful = false;
         }
+
+        /// <summary>As <see cref="Error(OperationResult)"/>, with its own short message where one is given.</summary>
+        public Error(OperationResult other, string shortMessage)
+            : this(other)
+        {
+            if (shortMessage != null) ShortMessage = shortMessage;
+        }
     }
 
     /// <summary>A failed result of an operation that yields a value.</summary>

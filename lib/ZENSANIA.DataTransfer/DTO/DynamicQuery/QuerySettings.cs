@@ -28,6 +28,14 @@ namespace ZENSANIA.DataTransfer.DTO.DynamicQuery
         [DataMember]
         public string DistinctBy { get; set; }
 
+        /// <summary>True for a list loaded as a tree (parents with their children), false for a flat list.</summary>
+        [DataMember]
+        public bool? Hierarchical { get; set; }
+
+        /// <summary>Names of the properties to aggregate.</summary>
+        [DataMember]
+        public List<string> Aggregates { get; set; }
+
         /// <summary>Asks for the position of one item in the sorted result.</summary>
         [DataMember]
         public QueryIndex QueryIndex { get; set; }

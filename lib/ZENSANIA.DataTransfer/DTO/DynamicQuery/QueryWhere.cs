@@ -15,7 +15,8 @@ namespace ZENSANIA.DataTransfer.DTO.DynamicQuery
             GreaterThanOrEqual,
             LessThan,
             LessThanOrEqual,
-            Contains
+            Contains,
+            Like
         }
 
         public enum PredicateCondition

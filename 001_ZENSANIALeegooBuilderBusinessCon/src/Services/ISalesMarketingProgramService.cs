@@ -1,0 +1,7 @@
+namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
+{
+    /// <summary>The SalesMarketingProgram service the proposal index adapter is handed; the adapter calls no member of it.</summary>
+    public interface ISalesMarketingProgramService
+    {
+    }
+}

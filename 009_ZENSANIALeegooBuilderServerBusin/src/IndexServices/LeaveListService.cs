@@ -1,0 +1,8 @@
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+
+namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices
+{
+    public class LeaveListService : ILeaveListService
+    {
+    }
+}
