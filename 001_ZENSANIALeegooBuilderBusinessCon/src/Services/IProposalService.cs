@@ -319,6 +319,12 @@ public interface IProposalService
         out MessageInfo errorMessageInfo);
 
     /// <summary>
+    /// Creates a new proposal in the given (saved) project under a generated proposal ID, valid until the given date.
+    /// Throws when the proposal cannot be created.
+    /// </summary>
+    Proposal CreateNewProposal(Project project, string modelId, string colorVariantId, string showroomVariantId, DateTime validUntil);
+
+    /// <summary>
     /// Gets attributes (local and global) for a specified component (configuration item).
     /// </summary>
     /// <param name="configurationItemID">The  <see cref="Guid"/>of the component</param>

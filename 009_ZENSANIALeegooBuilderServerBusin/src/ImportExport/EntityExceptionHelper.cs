@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Validation;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
 {

@@ -4,47 +4,23 @@ using System.Linq;
 using System.Threading.Tasks;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Classes;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Klacks;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.BackupSchedule;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.Stock;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.User;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
+using static ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings.StaticData;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TravelMode;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Stock;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.Entities;
-using ZENSANIA.LeegooBuilder.Common.Tools;
-using ZENSANIA.LeegooBuilder.Common.Tools.Stock;
-using ZENSANIA.LeegooBuilder.Common.XmlSchemas.Metadata;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.ServiceWithIdentityCheck;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.DataService;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.LocalizationHelper;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.LocalizationHelper.Interfaces;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.MailSender;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.RightManagement;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptingRightsManagement;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Security;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Stock;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Utilities;
-using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Utilities.ProtobufSerializer;
-using ZENSANIA.LeegooBuilder.Server.CrmGateway.CrmGatewayCommon;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Backup;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Interface;
-using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.KlacksBSM;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence;
 using ZENSANIA.LeegooBuilder.Server.Entities;
-using ZENSANIA.LeegooBuilder.Server.XmlAccess.XmlSchemas.Data;
 using ZENSANIA.SqlDataStructureHelper;
 using ZENSANIA.SqlServerAndDatabaseHelper;
 using ZENSANIA.SqlServerAndDatabaseHelper.Tsql;
@@ -171,13 +147,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
 
 			if (hasFullAccess)
 			{
-				proposalEntity.TravelModeLockState = TravelModeLockState.FullAccess;
+				proposalEntity.TravelModeLockState = TravelModeLockState.CheckedOutForTravelingWithFullAccess;
 			}
 
 			// This check runs after full access, so a proposal in both lists ends up read-only.
 			if (isViewOnly)
 			{
-				proposalEntity.TravelModeLockState = TravelModeLockState.Readonly;
+				proposalEntity.TravelModeLockState = TravelModeLockState.CheckedOutForTravelingWithViewOnly;
 			}
 
 			return true;

@@ -21,7 +21,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     [IsScriptRelevant]
     [DataContract()]
     [DatabaseTableMapping( "STAMM_BASE" )]
-    public class Element: ILockedByUserID, IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces.IElement, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ICreatorModifier
+    public partial class Element: ILockedByUserID, IObjectWithChangeTracker, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IControlFields, IBaseControlFields, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces.IElement, ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces.ICreatorModifier
     {
         /******************************************************************************************************/
         #region Fields

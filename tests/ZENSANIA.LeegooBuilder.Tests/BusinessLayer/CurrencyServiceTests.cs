@@ -1,4 +1,3 @@
-using System.Reflection;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
@@ -9,15 +8,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class CurrencyServiceTests
 {
-    // CustomDefinitionsService does not compile yet; these paths never use it, so any call to it fails the test.
-    public class NotUsed : DispatchProxy
-    {
-        protected override object Invoke(MethodInfo targetMethod, object[] args) => throw new NotSupportedException(targetMethod.Name);
-    }
-
-    private static IContainer Build() => BusinessLayerContainer.Build(b =>
-        b.Register(_ => DispatchProxy.Create<ICustomDefinitionsService, NotUsed>()).As<ICustomDefinitionsService>().PreserveExistingDefaults());
-
     private static ICurrencyService WithRange(IContainer container, DateTime from, DateTime to, double rate)
     {
         var currency = container.Resolve<ICurrencyService>();
@@ -32,7 +22,7 @@ public class CurrencyServiceTests
     public void A_saved_range_gives_its_rate_for_a_date_inside_it_and_the_same_currency_gives_one()
     {
         using var database = new TestDatabase();
-        using var container = Build();
+        using var container = BusinessLayerContainer.Build();
         var currency = WithRange(container, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1.08);
 
         Assert.Equal(1.08, currency.GetExchangeRateValue("EUR", "USD", new DateTime(2024, 6, 15)));
@@ -43,7 +33,7 @@ public class CurrencyServiceTests
     public void A_date_outside_every_range_gives_no_rate()
     {
         using var database = new TestDatabase();
-        using var container = Build();
+        using var container = BusinessLayerContainer.Build();
         var currency = WithRange(container, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1.08);
 
         Assert.Null(currency.GetExchangeRateValue("EUR", "USD", new DateTime(2025, 1, 1)));

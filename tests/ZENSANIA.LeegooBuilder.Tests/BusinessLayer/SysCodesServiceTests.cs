@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
@@ -10,20 +9,11 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class SysCodesServiceTests
 {
-    // CustomDefinitionsService does not compile yet; these paths never use it, so any call to it fails the test.
-    public class NotUsed : DispatchProxy
-    {
-        protected override object Invoke(MethodInfo targetMethod, object[] args) => throw new NotSupportedException(targetMethod.Name);
-    }
-
-    private static Autofac.IContainer Build() => BusinessLayerContainer.Build(b =>
-        b.Register(_ => DispatchProxy.Create<ICustomDefinitionsService, NotUsed>()).As<ICustomDefinitionsService>().PreserveExistingDefaults());
-
     [Fact]
     public void Saved_codes_are_read_back_and_a_second_save_clears_the_cached_set()
     {
         using var database = new TestDatabase();
-        using var container = Build();
+        using var container = BusinessLayerContainer.Build();
         var sysCodes = container.Resolve<ISysCodesService>();
 
         var item = new SysCodeItem { SystemTableID = Guid.NewGuid(), DataGroup = "UNITS", Language = "DE", Code = 1, SequentialNumber = 1, ShortText = "m", Text = "Meter" };
@@ -42,7 +32,7 @@ public class SysCodesServiceTests
     public void A_new_code_for_an_unknown_data_group_is_refused()
     {
         using var database = new TestDatabase();
-        using var container = Build();
+        using var container = BusinessLayerContainer.Build();
         var sysCodes = container.Resolve<ISysCodesService>();
 
         var e = Assert.Throws<Exception>(() => sysCodes.NewSysCodeItemDataGroup("NOSUCHGROUP", false, null, null));

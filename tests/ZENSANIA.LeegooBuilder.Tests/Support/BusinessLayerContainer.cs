@@ -10,6 +10,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution.Contracts;
 using ZENSANIA.LeegooBuilder.Common.Security.Services;
+using ZENSANIA.LeegooBuilder.Common.Validation.Server;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.ApplicationBehaviour;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Caching;
@@ -156,12 +157,14 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             builder.RegisterType<CurrencyService>().As<Business.Contracts.Services.ICurrencyService>().InstancePerLifetimeScope();
             builder.RegisterType<DictionaryService>().As<Business.Contracts.Services.IDictionaryService>();
             builder.RegisterType<DocumentGeneratorService>().As<IDocumentGeneratorService>();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.DocumentBuilder>().As<IDocumentBuilder>();
             builder.RegisterType<DocumentMerger>();
             builder.RegisterType<AsyncDocumentMerger>().PropertiesAutowired(PropertyWiringOptions.AllowCircularDependencies);
             builder.RegisterType<DocumentsDataAccess>();
             builder.RegisterType<SubstitutionFieldListBuilder>().As<ISubstitutionFieldListBuilder>();
             builder.RegisterType<DocumentGenerator>();
             builder.RegisterType<CustomDefinitionsContainer>().As<ICustomDefinitionsContainer>();
+            builder.RegisterType<CheckSubstitutionFieldSyntax>().As<ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution.ICheckSubstitutionFieldSyntax>().InstancePerLifetimeScope();
             builder.RegisterType<TranslationManagerHelperService>().As<Business.Contracts.Services.ITranslationManagerHelperService>();
             builder.RegisterType<ElementClassesService>().As<Business.Contracts.Services.IElementClassesService>().InstancePerLifetimeScope();
             builder.RegisterType<ElementsService>().As<Business.Contracts.Services.IElementsService>().InstancePerLifetimeScope();
@@ -170,6 +173,12 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             builder.RegisterType<ProductGroupsService>().As<Business.Contracts.Services.IProductGroupsService>();
             builder.RegisterType<ProgramEventService>().As<Business.Contracts.Services.IProgramEventService>().InstancePerLifetimeScope();
             builder.RegisterType<ProjectService>().As<Business.Contracts.Services.IProjectService>().InstancePerLifetimeScope();
+            builder.RegisterType<ProposalService>().As<Business.Contracts.Services.IProposalService>().InstancePerLifetimeScope();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices.ProductService>().As<Business.Contracts.Services.IProductService>();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices.ClassificationService>().As<Business.Contracts.Services.IClassificationService>();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices.UserExportSettingsService>().As<Business.Contracts.Services.IUserExportSettingsService>();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices.LeaveListService>().As<Business.Contracts.Services.ILeaveListService>();
+            builder.RegisterType<ZENSANIA.LeegooBuilder.Server.BusinessLayer.IndexServices.SalesMarketingProgramService>().As<Business.Contracts.Services.ISalesMarketingProgramService>();
             builder.RegisterType<ProposalChangesCollector>().As<IProposalChangesCollector>();
             builder.RegisterType<TelemetryService>().As<ITelemetryService>().InstancePerLifetimeScope();
             builder.RegisterType<ScriptingService>().As<Business.Contracts.Services.IScriptingService>().InstancePerLifetimeScope().OnActivated(x =>
@@ -187,6 +196,7 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             builder.RegisterType<SysCodesService>().As<Business.Contracts.Services.ISysCodesService>().InstancePerLifetimeScope();
             builder.RegisterType<SysProfileService>().As<Business.Contracts.Services.ISysProfileService>();
             builder.RegisterType<SysSettingsService>().As<ISysSettingsService>().InstancePerLifetimeScope();
+            builder.RegisterType<ServerValidator>().As<IServerValidator>();
             builder.RegisterType<ConfiguratorScriptEvaluator>().As<IConfiguratorScriptEvaluator>().InstancePerLifetimeScope();
             builder.RegisterType<ConfigurationCalculationDataService>().As<Business.Contracts.Services.IConfigurationCalculationDataService>();
             builder.RegisterType<LocalAttributesService>().As<Business.Contracts.Services.ILocalAttributesService>().InstancePerLifetimeScope();
@@ -209,9 +219,12 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             builder.RegisterType<CategoryService>().As<ICategoryService>();
             builder.RegisterType<NotificationService>().As<Business.Contracts.Services.INotificationService>();
             builder.RegisterType<SystemViewsService>().As<Business.Contracts.Services.ISystemViewsService>();
+            builder.RegisterType<TravelModeService>().As<Business.Contracts.Services.ITravelModeService>().InstancePerLifetimeScope();
             builder.RegisterType<ConfigurationProtocolService>().As<Business.Contracts.Services.IConfigurationProtocolService>().InstancePerLifetimeScope();
             builder.RegisterType<MaterialListService>().As<Business.Contracts.Services.IMaterialListService>();
             builder.RegisterType<MaterialListRepository>().As<IMaterialListRepository>().SingleInstance();
+            builder.RegisterType<DynamicEntitiesService>().As<Business.Contracts.Services.IDynamicEntitiesService>().InstancePerLifetimeScope();
+            builder.RegisterType<CrmGatewayService>().As<Business.Contracts.Services.ICrmGatewayService>().AsSelf().InstancePerLifetimeScope();
             builder.RegisterType<CustomTablesService>().As<Business.Contracts.Services.ICustomTablesService>();
             builder.RegisterType<CustomTableRepository>().SingleInstance();
             builder.RegisterType<ApplicationBehaviourService>().As<Business.Contracts.Services.IApplicationBehaviourService>();
