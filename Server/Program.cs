@@ -27,6 +27,7 @@ try
     var builder = new ContainerBuilder();
     builder.RegisterModule<BusinessLayerContainerModule>();
     builder.RegisterType<NoClientCommunicationService>().As<IClientCommunicationService>();
+    builder.RegisterType<ServerRuntimeInformation>().As<IRuntimeInformationService>();
     container = builder.Build();
 }
 catch (Exception exception)

@@ -42,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                         continue;
                     }
 
-                    if (entityType.GetTableName() != null && target.GetTableName() == entityType.GetTableName() && target.GetSchema() == entityType.GetSchema())
+                    if (target != entityType && entityType.GetTableName() != null && target.GetTableName() == entityType.GetTableName() && target.GetSchema() == entityType.GetSchema())
                     {
                         sharing[(type, target.ClrType)] = navigation.Name;
                         continue;
@@ -81,7 +81,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                         {
                             var ownerKey = KeyName(entityType);
                             var foreignKey = new[] { collection.Name.StartsWith(element.Name + "_", StringComparison.Ordinal) ? collection.Name.Substring(element.Name.Length + 1) : null, ownerKey, entityType.ClrType.Name + "ID" }
-                                .FirstOrDefault(name => name != null && elementType.FindProperty(name) != null);
+                                .FirstOrDefault(name => name != null && name != KeyName(elementType) && elementType.FindProperty(name) != null);
                             if (foreignKey != null && claimed.Add((element, foreignKey)))
                                 modelBuilder.Entity(entityType.ClrType).HasMany(element, collection.Name).WithOne().HasForeignKey(foreignKey);
                             else
@@ -127,9 +127,10 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
 
             foreach (var (type, navigation, foreignKey) in references)
             {
-                modelBuilder.Entity(type).HasOne(navigation.PropertyType, navigation.Name)
+                var relationship = modelBuilder.Entity(type).HasOne(navigation.PropertyType, navigation.Name)
                     .WithMany(inverses.TryGetValue(navigation, out var collection) ? collection : null)
                     .HasForeignKey(foreignKey);
+                if (navigation.PropertyType == type) relationship.OnDelete(DeleteBehavior.ClientNoAction); // trees are removed node by node
             }
         }
 

@@ -187,7 +187,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // ScriptContextBaseFactory is set in OnActivated instead of the constructor. The
             // factory in turn needs configurator services, so constructor injection would form a
             // cycle. The property is null while the constructor runs and must not be used there.
-            builder.RegisterType<ConfigurationService>().As<Business.Contracts.Services.IConfigurationService>().OnActivated(x =>
+            builder.RegisterType<ConfigurationService>().As<Business.Contracts.Services.IConfigurationService>().InstancePerLifetimeScope().OnActivated(x =>
             {
                 x.Instance.ScriptContextBaseFactory = x.Context.Resolve<IScriptContextBaseFactory>();
             });

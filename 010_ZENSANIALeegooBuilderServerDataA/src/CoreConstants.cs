@@ -90,14 +90,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
             // Matches the Description text, or the member name when no Description is set. No
             // match gives null, and two members with the same text make SingleOrDefault throw.
             return Enum.GetValues(typeof(CalculationDataColumnDataType))
-               .OfType<CalculationDataColumnDataType?>()
+               .OfType<CalculationDataColumnDataType?>().Distinct()
                .Where(x => x.EnumToString() == aType).SingleOrDefault();
         }
 
         public static CustomTableColumnDataType? ToColumnDataType(string aType)
         {
             return Enum.GetValues(typeof(CustomTableColumnDataType))
-               .OfType<CustomTableColumnDataType?>()
+               .OfType<CustomTableColumnDataType?>().Distinct()
                .Where(x => x.EnumToString() == aType).SingleOrDefault();
         }
     }

@@ -145,7 +145,20 @@ namespace Microsoft.Data.SqlClient
             var table = _inner.GetSchemaTable();
             if (table == null || !table.Columns.Contains("DataType")) return table;
             for (int i = 0; i < table.Rows.Count && i < FieldCount; i++)
-                table.Rows[i]["DataType"] = GetFieldType(i);
+            {
+                var row = table.Rows[i];
+                row["DataType"] = GetFieldType(i);
+                // As SQL Server's schema: the type's base name, its declared length as ColumnSize (MAX as int.MaxValue),
+                // 255 as precision and scale of a non-numeric column, and no null in AllowDBNull.
+                var declared = Convert.ToString(row["DataTypeName"]) ?? string.Empty;
+                var open = declared.IndexOf('(');
+                row["DataTypeName"] = (open < 0 ? declared : declared[..open]).Trim().ToLowerInvariant();
+                var length = open < 0 ? null : declared[(open + 1)..].TrimEnd(')').Split(',')[0].Trim();
+                if (length != null) row["ColumnSize"] = length.Equals("max", StringComparison.OrdinalIgnoreCase) ? int.MaxValue : int.Parse(length);
+                if (row["NumericPrecision"] is DBNull) row["NumericPrecision"] = (short)255;
+                if (row["NumericScale"] is DBNull) row["NumericScale"] = (short)255;
+                if (row["AllowDBNull"] is DBNull) row["AllowDBNull"] = true;
+            }
             return table;
         }
     }

@@ -481,7 +481,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
     public void RemoveOldVersionSubFolders()
     {
-        string[] rootFolders = Directory.GetDirectories(SpecialFolderHelper.LocalAssemblyCacheFolder!);
+        string[] rootFolders = Directory.GetDirectories(FileNameHelper.CreateFolderIfNeccessary(SpecialFolderHelper.LocalAssemblyCacheFolder!));
         rootFolders.Sort();
         
         // Keep at most the last 3 versions

@@ -233,7 +233,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
                     viewNames = await db.SystemViewItem
                         .AsNoTracking()
                         .Where(x => x.SystemViewHeaderID == systemViewHeaderId &&
-                                    x.ModuleName == parameter.ModuleName.ToString() &&
+                                    x.ModuleName == parameter.ModuleName.EnumToString() &&
                                     x.ReferenceName != null &&
                                     x.ReferenceName != "")
                         .Select(x => x.ReferenceName)
@@ -284,7 +284,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 
             // This exclusion list must match the modules set up above. Otherwise a module would
             // get a second initial view with index 0.
-            Enum.GetValues<ModuleName>()
+            Enum.GetValues<ModuleName>().Distinct()
                 .Where(moduleName => moduleName != ModuleName.CalculationData &&
                                      moduleName != ModuleName.ProjectSelection &&
                                      moduleName != ModuleName.Configuration &&

@@ -90,6 +90,7 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             var builder = new ContainerBuilder();
             Register(builder);
             builder.RegisterType<NoClientCommunicationService>().As<ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IClientCommunicationService>();
+            builder.RegisterType<ServerRuntimeInformation>().As<ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IRuntimeInformationService>();
             configure?.Invoke(builder);
             return builder.Build();
         }
@@ -140,7 +141,7 @@ namespace ZENSANIA.LeegooBuilder.Tests.Support
             builder.RegisterType<TranslatorService>().As<ITranslatorService>();
             builder.RegisterType<UserSettingsService>().As<IUserSettingsService>(); 
             builder.RegisterType<ProjectAndConfigurationService>().As<IProjectAndConfigurationService>().InstancePerLifetimeScope();
-            builder.RegisterType<ConfigurationService>().As<Business.Contracts.Services.IConfigurationService>().OnActivated(x =>
+            builder.RegisterType<ConfigurationService>().As<Business.Contracts.Services.IConfigurationService>().InstancePerLifetimeScope().OnActivated(x =>
             {
                 x.Instance.ScriptContextBaseFactory = x.Context.Resolve<IScriptContextBaseFactory>();
             });

@@ -1,0 +1,182 @@
+using System.Globalization;
+using System.Reflection;
+using System.Security.Claims;
+using Autofac;
+using Microsoft.Data.SqlClient;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ICategoryService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ICategoryService;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
+using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+// Elements, element classes, product groups and categories (job 10).
+public class ElementsServiceTests
+{
+    // Logs a user in holding every claim SecurityAction defines, except those named in `without` ("Resource.Action").
+    internal static Guid LogIn(IContainer container, params string[] without)
+    {
+        var userId = Guid.NewGuid();
+        var claims = new List<Claim> { new("http://zensania/leegoobuilder/claims/userid", userId.ToString()) };
+        foreach (var resource in typeof(SecurityAction).GetNestedTypes())
+        {
+            foreach (var action in resource.GetProperties(BindingFlags.Public | BindingFlags.Static))
+            {
+                var name = $"{resource.Name}.{action.Name}";
+                if (!without.Contains(name))
+                {
+                    claims.Add(new Claim("http://zensania/leegoobuilder/claims/securityresourceaction", name));
+                }
+            }
+        }
+
+        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
+        Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(new LBUser { UserID = userId, LoginName = "anna" }));
+        return userId;
+    }
+
+    internal static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
+    {
+        using var connection = new SqlConnection(database.ConnectionString);
+        connection.Open();
+        using var command = new SqlCommand(sql, connection);
+        foreach (var (name, value) in parameters)
+        {
+            command.Parameters.AddWithValue(name, value);
+        }
+
+        command.ExecuteNonQuery();
+    }
+
+    [Fact]
+    public void A_new_element_is_saved_and_found_by_its_number()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        var response = elements.Save(element);
+
+        Assert.Null(response.ErrorInfo);
+        Assert.True(elements.ElementIDExists("E-100"));
+        Assert.Equal(element.InternalElementID, elements.LoadByElementID("E-100").InternalElementID);
+        Assert.Equal(element.InternalElementID, elements.LoadInternalElementIDForElementID("E-100"));
+    }
+
+    [Fact]
+    public void A_taken_element_number_is_refused_and_kept_when_no_script_offers_another()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var first = elements.NewElement();
+        first.ElementID = "E-100";
+        Assert.Null(elements.Save(first).ErrorInfo);
+
+        var second = elements.NewElement();
+        second.ElementID = "E-100";
+        var response = elements.Save(second);
+
+        Assert.NotNull(response.ErrorInfo);
+        Assert.Contains("ElementIDAlreadyExists", response.ErrorInfo.Message);
+        Assert.Equal("E-100", second.ElementID);
+        Assert.Equal(first.InternalElementID, elements.LoadByElementID("E-100").InternalElementID);
+    }
+
+    [Fact]
+    public void A_user_without_the_create_claim_cannot_save_a_new_element()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, "Element.Create");
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+
+        var response = elements.Save(element);
+
+        Assert.NotNull(response.ErrorInfo);
+        Assert.False(elements.ElementIDExists("E-100"));
+    }
+
+    [Fact]
+    public void A_saved_element_class_is_listed_although_the_list_was_cached_before()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        Assert.Empty(classes.LoadElementClasses().InDepth.Where(x => x.LFDNR == "K1"));
+
+        var item = new ElementClassItem { InternalClassificationID = Guid.NewGuid(), LFDNR = "K1", SequentialNumber = 1, Dictionary = new ElementClassDictionary() };
+        Assert.Null(classes.Save(item));
+
+        Assert.Contains(classes.LoadElementClasses().InDepth, x => x.InternalClassificationID == item.InternalClassificationID);
+    }
+
+    [Fact]
+    public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_refused_when_its_program_event_fails()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        Execute(database, "INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
+        var groups = container.Resolve<IProductGroupsService>();
+        ExtendedProductGroupItem Group(string text)
+        {
+            var group = new ExtendedProductGroupItem { ProductGroupID = Guid.NewGuid(), ProductGroup = 0, SequentialNumber = 0 };
+            group.SysCodes.Add(new SysCodeItem { SystemTableID = Guid.NewGuid(), DataGroup = "PRODGRP", Language = "DE", Code = 0, SequentialNumber = 0, Text = text });
+            return group;
+        }
+
+        var first = Group("Pumpen");
+        var second = Group("Ventile");
+
+        Assert.Null(groups.SaveProductGroup(first).ErrorInfo);
+        Assert.Null(groups.SaveProductGroup(second).ErrorInfo);
+
+        Assert.Equal(new int?[] { 1, 2 }, new[] { first.ProductGroup, second.ProductGroup });
+
+        // No script handles the CreateNewProductGroup event on a fresh database: the event reports an error.
+        var refused = groups.NewProductGroup(out var created);
+        Assert.False(refused.Successful);
+        Assert.Null(created);
+    }
+
+    [Fact]
+    public void Removing_a_category_keeps_its_children_or_removes_them_with_it()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var categories = container.Resolve<ICategoryService>();
+        var names = new Dictionary<CultureInfo, string> { [new CultureInfo("de-DE")] = "Pumpen" };
+        var root = categories.NewCategory(names, null, CategoryType.Image);
+        var middle = categories.NewCategory(names, root, CategoryType.Image);
+        var leaf = categories.NewCategory(names, middle, CategoryType.Image);
+        var other = categories.NewCategory(names, middle, CategoryType.Image);
+        Assert.Equal("Pumpen", Assert.Single(categories.GetCategoryById(leaf).Descriptions).Text);
+        Assert.Equal(new[] { leaf, other }.OrderBy(x => x), categories.GetSubCategories(middle).OrderBy(x => x));
+
+        categories.RemoveCategory(other, removeChildren: false);
+        Assert.Null(categories.GetCategoryById(other));
+        Assert.Equal(new[] { leaf }, categories.GetSubCategories(middle));
+
+        categories.RemoveCategory(root, removeChildren: true);
+        Assert.Null(categories.GetCategoryById(root));
+        Assert.Null(categories.GetCategoryById(middle));
+        Assert.Null(categories.GetCategoryById(leaf));
+    }
+}

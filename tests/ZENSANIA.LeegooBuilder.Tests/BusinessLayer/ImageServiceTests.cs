@@ -1,0 +1,82 @@
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Files;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+// Job 16: images and stored files.
+public class ImageServiceTests
+{
+    private static void LogIn(IContainer container, params string[] rights)
+    {
+        var claims = new List<System.Security.Claims.Claim> { new("http://zensania/leegoobuilder/claims/userid", Guid.NewGuid().ToString()) };
+        claims.AddRange(rights.Select(right => new System.Security.Claims.Claim(LeegooBuilderClaimTypes.LeegooBuilderSecurityResourceAction, right)));
+        container.Resolve<IIdentityService>().SetCurrentUser(new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(claims, "test")));
+    }
+
+    [Fact]
+    public void A_saved_image_keeps_its_data_when_only_its_description_changes_and_is_listed_by_category()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = container.Resolve<IImageService>();
+        var category = Guid.NewGuid();
+        var bytes = new byte[] { 137, 80, 78, 71, 1, 2, 3 };
+
+        var id = service.SaveImage(new Image { ImageId = "logo", Description = "Logo", CategoryID = category, Data = new ImageData(bytes) }).Value;
+        Assert.True(service.SaveImage(new Image { ImageId = "other", Description = "Other", Data = new ImageData(new byte[] { 1 }) }).Successful);
+        Assert.True(service.SaveImage(new Image { ID = id, ImageId = "logo", Description = "New logo", CategoryID = category }).Successful);
+
+        Assert.Equal(bytes, service.LoadImageData(id).Value);
+        var listed = Assert.Single(service.LoadImages(new LoadImagesArgs { CategoryID = category }).Value);
+        Assert.Equal("New logo", listed.Description);
+        Assert.Equal(2, service.LoadImages(new LoadImagesArgs()).Value.Count);
+
+        Assert.True(service.DeleteImage(id).Successful);
+        Assert.Equal("RecordDoesNotExist", service.DeleteImage(id).ShortMessage);
+        Assert.Equal("RecordDoesNotExist", service.LoadImageData(id).ShortMessage);
+    }
+
+    [Fact]
+    public void A_compressed_file_comes_back_as_sent_and_its_extension_is_taken_from_the_name()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var files = container.Resolve<IFileService>();
+        var bytes = System.Text.Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat("manual text ", 200)));
+
+        LogIn(container, "DocumentationFiles.ManageAll");
+        var saved = files.Save(new StoredFile { Name = "manual.pdf", IsCompressed = true, Data = new StoredFileData(bytes) });
+        Assert.True(saved.Successful, saved.ShortMessage);
+
+        var loaded = files.Load(new LoadFileArgs { FileId = saved.Value, IncludeFileData = true }).Value;
+        Assert.Equal(".pdf", loaded.Extension);
+        Assert.Equal(bytes.Length, loaded.Size);
+        Assert.Equal(bytes, loaded.Data.Bytes);
+        Assert.Equal(bytes, files.LoadData(saved.Value).Value);
+        Assert.Equal("File name is required.", files.Save(new StoredFile { Name = " ", Data = new StoredFileData(bytes) }).ShortMessage);
+        Assert.Equal("Extension is required.", files.Save(new StoredFile { Name = "manual", Data = new StoredFileData(bytes) }).ShortMessage);
+        Assert.Equal("File not found.", files.Save(new StoredFile { StoredFileID = Guid.NewGuid(), Name = "a.txt", Data = new StoredFileData(bytes) }).ShortMessage);
+    }
+
+    [Fact]
+    public void Files_need_the_documentation_rights()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var files = container.Resolve<IFileService>();
+
+        LogIn(container);
+        Assert.Equal("NotAllowedToManageAllDocumentationFiles", files.Save(new StoredFile { Name = "a.txt", Data = new StoredFileData(new byte[] { 1 }) }).ShortMessage);
+        Assert.Equal("NotAllowedToSeeAllDocumentationFiles", files.LoadData(Guid.NewGuid()).ShortMessage);
+
+        LogIn(container, "DocumentationFiles.SeeAll");
+        Assert.Equal("File not found.", files.LoadData(Guid.NewGuid()).ShortMessage);
+    }
+}
