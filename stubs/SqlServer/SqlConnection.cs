@@ -74,6 +74,28 @@ namespace Microsoft.Data.SqlClient
 
         public new SqlCommand CreateCommand() => new SqlCommand { Connection = this };
 
+        // SQL Server's "Columns" schema collection (restrictions: catalog, schema, table, column), read from the
+        // INFORMATION_SCHEMA view of the stand-in; other collections are SQLite's.
+        public override DataTable GetSchema(string collectionName, string[] restrictionValues)
+        {
+            if (!string.Equals(collectionName, "Columns", StringComparison.OrdinalIgnoreCase))
+                return base.GetSchema(collectionName, restrictionValues);
+            using var command = CreateCommand();
+            command.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE (@table IS NULL OR TABLE_NAME = @table) AND (@column IS NULL OR COLUMN_NAME = @column)";
+            command.Parameters.AddWithValue("@table", (object)restrictionValues?.ElementAtOrDefault(2) ?? DBNull.Value);
+            command.Parameters.AddWithValue("@column", (object)restrictionValues?.ElementAtOrDefault(3) ?? DBNull.Value);
+            var table = new DataTable(collectionName);
+            using var reader = command.ExecuteReader();
+            for (int i = 0; i < reader.FieldCount; i++) table.Columns.Add(reader.GetName(i), typeof(object));
+            var values = new object[reader.FieldCount];
+            while (reader.Read())
+            {
+                reader.GetValues(values);
+                table.Rows.Add(values);
+            }
+            return table;
+        }
+
         protected override DbCommand CreateDbCommand() => CreateCommand();
 
         public new SqlTransaction BeginTransaction() => BeginTransaction(IsolationLevel.Unspecified);

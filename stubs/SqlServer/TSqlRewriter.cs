@@ -51,6 +51,7 @@ namespace Microsoft.Data.SqlClient
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
+            Batch(t);
             Guards(t);
             Functions(t);
             Top(t);
@@ -199,6 +200,33 @@ namespace Microsoft.Data.SqlClient
                     t[i] = new Token(Kind.Word, "changes()");
                 else if (tok.Is("COLLATE") && n < t.Count && t[n].Kind == Kind.Word)
                     t[n] = new Token(Kind.Word, t[n].Text.Contains("_CS", StringComparison.OrdinalIgnoreCase) || t[n].Text.Contains("BIN", StringComparison.OrdinalIgnoreCase) ? "BINARY" : "NOCASE");
+            }
+        }
+
+        // A batch wrapped in BEGIN … END: the wrapper goes, and each statement that starts a line at depth 0 gets its ';'
+        // (an INSERT's own SELECT excepted).
+        private static void Batch(List<Token> t)
+        {
+            int first = Next(t, -1), last = Prev(t, t.Count);
+            if (!IsAt(t, first, "BEGIN") || IsAt(t, Next(t, first), "TRAN") || IsAt(t, Next(t, first), "TRANSACTION") || !IsAt(t, last, "END")) return;
+            t[first] = new Token(Kind.Space, " ");
+            t[last] = new Token(Kind.Space, " ");
+            int depth = 0;
+            bool insertWithoutSelect = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (t[i].Is("(")) depth++;
+                else if (t[i].Is(")")) depth--;
+                else if (depth == 0 && (t[i].Is("SELECT") || t[i].Is("INSERT") || t[i].Is("UPDATE") || t[i].Is("DELETE")))
+                {
+                    int p = Prev(t, i);
+                    bool startsLine = i > 0 && t[i - 1].Kind == Kind.Space && t[i - 1].Text.Contains('\n');
+                    if (t[i].Is("SELECT") && insertWithoutSelect) { insertWithoutSelect = false; continue; }
+                    if (p < 0 || !startsLine || t[p].Is(";") || t[p].Is("UNION") || t[p].Is("ALL") || t[p].Is("EXCEPT") || t[p].Is("INTERSECT")) { insertWithoutSelect = t[i].Is("INSERT"); continue; }
+                    t.Insert(i++, new Token(Kind.Symbol, ";"));
+                    insertWithoutSelect = t[i].Is("INSERT");
+                }
+                else if (t[i].Is("VALUES")) insertWithoutSelect = false;
             }
         }
 

@@ -178,7 +178,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 // removed, so a duplicate row would remain.
                 ProjectUserAccess userRole = await entity.ProjectUserAccess.FirstOrDefaultAsync(x => x.UserAccessRole == userRoleAssignment.UserAccessRole
                                                                                               && x.InternalProjectID == userRoleAssignment.ReferenceID
-                                                                                              && x.LBUser.UserID == userRoleAssignment.UserID);
+                                                                                              && x.UserID == userRoleAssignment.UserID);
                 // A missing assignment is reported as an Error result and is not thrown.
                 if (userRole == null)
                     return new Error("Assignment for project and user not found");

@@ -631,7 +631,7 @@ public partial class ProjectService : ServiceBase, IProjectService
             var existingEntry = context.ProjectUserAccess.FirstOrDefault(x =>
                 x.UserAccessRole == userRoleAssignment.UserAccessRole &&
                 x.InternalProjectID == userRoleAssignment.ReferenceID &&
-                x.LBUser.UserID == userRoleAssignment.UserID);
+                x.UserID == userRoleAssignment.UserID);
 
             if (existingEntry is not null)
             {

@@ -110,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 await using var db = _dbFactory.Create();
                 // The match is on role, proposal and user together. A missing assignment still
                 // returns Ok, so deleting twice succeeds.
-                var data = await db.ProposalUserAccess.FirstOrDefaultAsync(x => x.UserAccessRole == userRoleAssignment.UserAccessRole && x.InternalProposalID == userRoleAssignment.ReferenceID && x.LBUser.UserID == userRoleAssignment.UserID);
+                var data = await db.ProposalUserAccess.FirstOrDefaultAsync(x => x.UserAccessRole == userRoleAssignment.UserAccessRole && x.InternalProposalID == userRoleAssignment.ReferenceID && x.UserID == userRoleAssignment.UserID);
                 if (data == null)
                 {
                     return new Ok();
@@ -627,7 +627,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 await using var db = _dbFactory.Create();
                 // An identical assignment that already exists returns Ok without a second row, so
                 // saving twice succeeds.
-                if (db.ProposalUserAccess.FirstOrDefault(x => x.UserAccessRole == userRoleAssignment.UserAccessRole && x.InternalProposalID == userRoleAssignment.ReferenceID && x.LBUser.UserID == userRoleAssignment.UserID) != null)
+                if (db.ProposalUserAccess.FirstOrDefault(x => x.UserAccessRole == userRoleAssignment.UserAccessRole && x.InternalProposalID == userRoleAssignment.ReferenceID && x.UserID == userRoleAssignment.UserID) != null)
                 {
                     return new Ok();
                 }

@@ -639,6 +639,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 
 		protected virtual void SendPropertyChanged(string propertyName)
 		{
+			if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
+				ChangeTracker.State = ObjectState.Modified;
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 

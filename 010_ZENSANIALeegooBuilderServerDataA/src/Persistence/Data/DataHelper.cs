@@ -155,6 +155,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 						}
 					}
 					afterSave?.Invoke(transactionManager, item);
+					item.AcceptChanges();
 				}
 				forEach?.Invoke(item);
 			}

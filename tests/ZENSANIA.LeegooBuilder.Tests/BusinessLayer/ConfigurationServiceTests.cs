@@ -1,0 +1,54 @@
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class ConfigurationServiceTests
+{
+    private static TreeStructureItem<ConfigurationItem> Add(Configuration configuration, TreeStructureItem<ConfigurationItem> parent, decimal? price, bool priced, string option = null)
+    {
+        var item = new ConfigurationItem { Element = new Element { IsPricedItem = priced ? 1 : 0 }, Aoselect = option };
+        item.VKField["VK1"] = price;
+        var node = new TreeStructureItem<ConfigurationItem>(configuration) { Value = item };
+        parent.Children.Add(node);
+        return node;
+    }
+
+    [Fact]
+    public void Accumulating_sums_priced_items_up_the_tree_without_options_and_resets_stale_assembly_totals()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, 100, priced: false);
+        Add(configuration, top, 10, priced: true);
+        Add(configuration, top, 5, priced: true, option: "A");
+        var assembly = Add(configuration, top, 50, priced: false);
+        Add(configuration, assembly, 3, priced: true);
+
+        container.Resolve<IConfigurationService>().Accumulate(configuration, "VK1");
+
+        Assert.Equal(3m, assembly.Value.VKField["VK1"]);
+        Assert.Equal(13m, top.Value.VKField["VK1"]);
+    }
+
+    [Fact]
+    public void A_sum_of_zero_is_stored_as_no_value()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, null, priced: false);
+        Add(configuration, top, 5, priced: true);
+        Add(configuration, top, -5, priced: true);
+
+        container.Resolve<IConfigurationService>().Accumulate(configuration, "VK1");
+
+        Assert.Null(top.Value.VKField["VK1"]);
+    }
+}

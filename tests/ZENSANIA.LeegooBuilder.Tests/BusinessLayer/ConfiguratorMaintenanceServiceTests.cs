@@ -1,0 +1,82 @@
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class ConfiguratorMaintenanceServiceTests
+{
+    // An attribute definition is a configurator row of its own; it is created without the configurator
+    // program event that a new configurator needs, so it serves as the maintained configurator here.
+    private static (IConfiguratorMaintenanceService Maintenance, ConfiguratorItem Definition) WithDefinition(IContainer container)
+    {
+        var maintenance = container.Resolve<IConfiguratorMaintenanceService>();
+        var error = maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "Doors" }, out var definition);
+        Assert.True(error == null, error?.Message);
+        return (maintenance, definition);
+    }
+
+    private static ConfiguratorAttribute SaveAttribute(IConfiguratorMaintenanceService maintenance, ConfiguratorAttribute attribute, string validFrom, string validTo)
+    {
+        attribute.ValidFrom = validFrom;
+        attribute.ValidTo = validTo;
+        var error = maintenance.SaveConfiguratorAttribute(attribute, null);
+        Assert.True(error == null, error?.Message);
+        return attribute;
+    }
+
+    private static ConfiguratorAttribute Reloaded(IConfiguratorMaintenanceService maintenance, ConfiguratorAttribute attribute, Guid version) =>
+        maintenance.LoadConfigurator(attribute.ConfiguratorID.Value, version).ConfiguratorAttributes.Single(item => item.ConfiguratorAttributeID == attribute.ConfiguratorAttributeID);
+
+    [Fact]
+    public void A_saved_attribute_gets_an_open_range_for_empty_bounds_and_a_widened_end_for_a_start_after_its_end()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (maintenance, definition) = WithDefinition(container);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, Guid.Empty);
+
+        var open = SaveAttribute(maintenance, maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _), " ", null);
+        var reversed = SaveAttribute(maintenance, maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _), "05.00", "02.00");
+
+        Assert.Equal(("00.00", "99.99"), (open.ValidFrom, open.ValidTo));
+        var loaded = Reloaded(maintenance, reversed, Guid.Empty);
+        Assert.Equal(("05.00", "99.99"), (loaded.ValidFrom, loaded.ValidTo));
+    }
+
+    [Fact]
+    public void A_range_that_leaves_out_the_active_version_is_not_taken_and_the_stored_range_stays()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (maintenance, definition) = WithDefinition(container);
+        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "03.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+        Assert.Equal("03.00", maintenance.ActiveConfiguratorVersionItem?.Version);
+        var saved = SaveAttribute(maintenance, maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "03.00", out _), "02.00", "04.00");
+
+        var outside = SaveAttribute(maintenance, Reloaded(maintenance, saved, version.ConfiguratorVersionID), "05.00", "06.00");
+        Assert.Equal(("02.00", "04.00"), (outside.ValidFrom, outside.ValidTo));
+
+        var inside = SaveAttribute(maintenance, Reloaded(maintenance, saved, version.ConfiguratorVersionID), "03.00", "03.00");
+        Assert.Equal(("03.00", "03.00"), (inside.ValidFrom, inside.ValidTo));
+        var loaded = Reloaded(maintenance, saved, version.ConfiguratorVersionID);
+        Assert.Equal(("03.00", "03.00"), (loaded.ValidFrom, loaded.ValidTo));
+    }
+
+    [Fact]
+    public void A_second_attribute_definition_with_a_used_or_numeric_name_is_refused()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (maintenance, _) = WithDefinition(container);
+
+        Assert.Equal("MSG_NameAlreadyExists", maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "Doors" }, out var twice)?.Message);
+        Assert.Null(twice);
+        Assert.Equal("MSG_NumberNotAllowedAsName", maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "12" }, out _)?.Message);
+    }
+}

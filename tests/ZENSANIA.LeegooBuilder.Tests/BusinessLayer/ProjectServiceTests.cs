@@ -1,0 +1,102 @@
+using System.Linq.Expressions;
+using System.Security.Claims;
+using Autofac;
+using Xunit;
+using ZENSANIA.DataTransfer.DTO.Common;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
+using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class ProjectServiceTests
+{
+    // Sets the current user as the host does after the token service: the user id claim and one claim per right.
+    internal static Guid LogIn(IContainer container, params Expression<Func<SecurityResource>>[] rights)
+    {
+        var user = new LBUser { UserID = Guid.NewGuid(), LoginName = "anna", IsPassive = 0 };
+        Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(user));
+        var claims = new List<Claim> { new(LeegooBuilderClaimTypes.Userid, user.UserID.ToString()) };
+        claims.AddRange(rights.Select(right => LeegooBuilderClaim.Create(right)));
+        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "LeegooBuilderAuthentication"))).Successful);
+        return user.UserID;
+    }
+
+    [Fact]
+    public void A_new_project_is_saved_and_loaded_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create);
+        var projects = container.Resolve<IProjectService>();
+
+        var created = projects.CreateNewProject("P-1", out var message);
+        Assert.NotNull(created);
+        created.Description = "Hall 3";
+        var saved = projects.SaveProject(created);
+        Assert.True(saved == null, saved?.Message);
+
+        var loaded = projects.GetProject(created.InternalProjectID);
+        Assert.NotSame(created, loaded);
+        Assert.Equal("P-1", loaded.ProjectID);
+        Assert.Equal("Hall 3", loaded.Description);
+        Assert.True(projects.ExistsProjectId("P-1"));
+        Assert.False(projects.ExistsProjectId("P-2"));
+    }
+
+    [Fact]
+    public void A_user_without_the_create_right_gets_no_project()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.ViewAll);
+        var projects = container.Resolve<IProjectService>();
+
+        Assert.Null(projects.CreateNewProject("P-1", out var message));
+        Assert.Equal("NotAllowedToCreateProject", message.MessageText);
+        Assert.False(projects.ExistsProjectId("P-1"));
+    }
+
+    [Fact]
+    public void The_project_list_shows_other_users_projects_only_with_a_view_right()
+    {
+        using var database = new TestDatabase();
+        Guid projectId;
+        using (var creator = BusinessLayerContainer.Build())
+        {
+            LogIn(creator, () => SecurityAction.Project.Create);
+            projectId = creator.Resolve<IProjectService>().CreateNewProject("P-1", out _).InternalProjectID;
+        }
+
+        using var viewer = BusinessLayerContainer.Build();
+        LogIn(viewer, () => SecurityAction.Project.ViewAll);
+        using var stranger = BusinessLayerContainer.Build();
+        LogIn(stranger, () => SecurityAction.Project.Create);
+
+        Assert.Contains(viewer.Resolve<IProjectService>().GetProjectInfos(), info => info.InternalProjectID == projectId);
+        Assert.DoesNotContain(stranger.Resolve<IProjectService>().GetProjectInfos(), info => info.InternalProjectID == projectId);
+    }
+
+    [Fact]
+    public void A_role_assignment_is_stored_once_and_deleted_once()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = LogIn(container, () => SecurityAction.Project.Create);
+        var projects = container.Resolve<IProjectService>();
+        var project = projects.CreateNewProject("P-1", out _);
+        var assignment = new UserRoleAssignment { ReferenceID = project.InternalProjectID, UserID = userId, UserAccessRole = 2 };
+
+        Assert.True(projects.SaveProjectUserRoleAssignment(assignment).Successful);
+        Assert.True(projects.SaveProjectUserRoleAssignment(assignment).Successful);
+        var stored = projects.LoadProjectUserRoleAssignments(project.InternalProjectID);
+        Assert.Equal(userId, Assert.Single(stored.Value).UserID);
+
+        Assert.True(projects.DeleteProjectUserRoleAssignment(assignment).Successful);
+        Assert.False(projects.DeleteProjectUserRoleAssignment(assignment).Successful);
+        Assert.Empty(projects.LoadProjectUserRoleAssignments(project.InternalProjectID).Value);
+    }
+}
