@@ -92,10 +92,8 @@ namespace ScriptingToolsAndUtilities
         /// </summary>
         public static void AddMsCoreLibs(List<string> imports, bool fullPath)
         {
-            var names = new[] { "mscorlib.dll", "netstandard.dll", "System.Runtime.dll", "System.Private.CoreLib.dll", "System.Collections.dll", "System.Linq.dll" };
-            AddMissing(imports, names
-                .Select(name => Path.Combine(RuntimeDirectory, name))
-                .Where(File.Exists)
+            AddMissing(imports, Directory.GetFiles(RuntimeDirectory, "*.dll")
+                .Where(path => Path.GetFileName(path) is "mscorlib.dll" or "netstandard.dll" || Path.GetFileName(path).StartsWith("System.")).Where(IsManagedAssembly)
                 .Select(path => fullPath ? path : Path.GetFileName(path)));
         }
 

@@ -25,7 +25,10 @@ namespace ScriptingToolsAndUtilities
             "System.Threading",
             "System.Threading.Tasks",
             "System.Xml",
-            "System.Xml.Linq"
+            "System.Xml.Linq",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces",
+            "ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine",
+            "ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals"
         };
 
         private static readonly string[] StaticUsings =

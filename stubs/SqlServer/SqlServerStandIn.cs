@@ -53,6 +53,7 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("sqltype_base", (string type) => TypeBase(type), isDeterministic: true);
             connection.CreateFunction("sqltype_arg", (string type, int index) => TypeArg(type, index), isDeterministic: true);
             connection.CreateFunction("object_name_part", (string name) => ObjectNamePart(name), isDeterministic: true);
+            connection.CreateFunction("schema_name", (long? id) => id == 1 ? "dbo" : null, isDeterministic: true);
             using var command = connection.CreateCommand();
             command.CommandText = CatalogViews.Replace("@catalog", "'" + catalog.Replace("'", "''") + "'")
                                               .Replace("@level", CompatibilityLevel.ToString(CultureInfo.InvariantCulture));
@@ -152,7 +153,8 @@ namespace Microsoft.Data.SqlClient
         }
 
         // The SQL Server catalog views the code reads, as temporary views named sys_x / information_schema_x
-        // (TSqlRewriter turns sys.x and INFORMATION_SCHEMA.X into these names).
+        // (TSqlRewriter turns sys.x and INFORMATION_SCHEMA.X into these names); standin_index_keys serves INDEX_COL / INDEXKEY_PROPERTY,
+        // standin_bits gives bit columns their declared type.
         private const string CatalogViews = @"
 CREATE TEMP VIEW IF NOT EXISTS sys_objects AS
   SELECT rowid AS object_id, name COLLATE NOCASE AS name, 1 AS schema_id,
@@ -162,7 +164,25 @@ CREATE TEMP VIEW IF NOT EXISTS sys_objects AS
          0 AS is_ms_shipped
   FROM main.sqlite_schema s WHERE type IN ('table', 'view', 'trigger') AND name NOT LIKE 'sqlite%'
   UNION ALL
-  SELECT 1000000 + rowid, name COLLATE NOCASE, 1, 'U', 'USER_TABLE', NULL, 0 FROM temp.sqlite_schema WHERE type = 'table';
+  SELECT 2000000 + s.rowid * 1000 + f.id, 'FK_' || s.name || '_' || f.""table"" || '_' || f.id, 1, 'F', 'FOREIGN_KEY_CONSTRAINT', s.rowid, 0
+  FROM main.sqlite_schema s JOIN pragma_foreign_key_list(s.name) f WHERE s.type = 'table' AND f.seq = 0
+  UNION ALL
+  SELECT 1000000 + rowid, name COLLATE NOCASE, 1, 'U', 'USER_TABLE', NULL, 0 FROM temp.sqlite_schema WHERE type = 'table' AND name <> 'standin_bits';
+CREATE TEMP TABLE IF NOT EXISTS standin_bits (value bit PRIMARY KEY);
+INSERT OR IGNORE INTO standin_bits VALUES (0), (1);
+CREATE TEMP VIEW IF NOT EXISTS sys_foreign_keys AS
+  SELECT o.object_id, o.name, o.schema_id, o.parent_object_id, r.object_id AS referenced_object_id,
+         CASE f.on_delete WHEN 'CASCADE' THEN 1 WHEN 'SET NULL' THEN 2 WHEN 'SET DEFAULT' THEN 3 ELSE 0 END AS delete_referential_action,
+         CASE f.on_delete WHEN 'CASCADE' THEN 'CASCADE' WHEN 'SET NULL' THEN 'SET_NULL' WHEN 'SET DEFAULT' THEN 'SET_DEFAULT' ELSE 'NO_ACTION' END AS delete_referential_action_desc
+  FROM sys_objects o JOIN sys_objects p ON p.object_id = o.parent_object_id JOIN pragma_foreign_key_list(p.name) f
+  JOIN sys_objects r ON r.type = 'U' AND r.name = f.""table"" WHERE o.type = 'F' AND f.seq = 0 AND o.object_id = 2000000 + p.object_id * 1000 + f.id;
+CREATE TEMP VIEW IF NOT EXISTS sys_foreign_key_columns AS
+  SELECT 2000000 + p.object_id * 1000 + f.id AS constraint_object_id, f.seq + 1 AS constraint_column_id, p.object_id AS parent_object_id,
+         pc.column_id AS parent_column_id, r.object_id AS referenced_object_id, rc.column_id AS referenced_column_id
+  FROM sys_objects p JOIN pragma_foreign_key_list(p.name) f JOIN sys_objects r ON r.type = 'U' AND r.name = f.""table""
+  JOIN sys_columns pc ON pc.object_id = p.object_id AND pc.name = f.""from""
+  JOIN sys_columns rc ON rc.object_id = r.object_id AND rc.name = IFNULL(f.""to"", (SELECT k.name FROM pragma_table_info(r.name) k WHERE k.pk = f.seq + 1))
+  WHERE p.type = 'U' AND p.object_id < 1000000;
 CREATE TEMP VIEW IF NOT EXISTS sys_tables AS
   SELECT object_id, name, schema_id, type, type_desc FROM sys_objects WHERE type = 'U';
 CREATE TEMP VIEW IF NOT EXISTS sys_views AS
@@ -186,16 +206,20 @@ CREATE TEMP VIEW IF NOT EXISTS sys_columns AS
   FROM sys_objects t JOIN pragma_table_info(t.name) c LEFT JOIN sys_types ty ON ty.name = sqltype_base(c.type)
   WHERE t.type IN ('U', 'V');
 CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS
-  SELECT t.object_id, i.name COLLATE NOCASE AS name, i.seq + 1 AS index_id, i.""unique"" AS is_unique, CASE i.origin WHEN 'pk' THEN 1 ELSE 0 END AS is_primary_key,
+  SELECT t.object_id, i.name COLLATE NOCASE AS name, i.seq + 1 AS index_id, b.value AS is_unique, CASE i.origin WHEN 'pk' THEN 1 ELSE 0 END AS is_primary_key,
          CASE i.origin WHEN 'u' THEN 1 ELSE 0 END AS is_unique_constraint,
          CASE i.origin WHEN 'pk' THEN 'CLUSTERED' ELSE 'NONCLUSTERED' END AS type_desc,
-         CASE i.origin WHEN 'pk' THEN 1 ELSE 2 END AS type
-  FROM sys_tables t JOIN pragma_index_list(t.name) i;
+         CASE i.origin WHEN 'pk' THEN 1 ELSE 2 END AS type, NULL AS filter_definition
+  FROM sys_tables t JOIN pragma_index_list(t.name) i JOIN standin_bits b ON b.value = i.""unique"";
 CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS
   SELECT i.object_id, i.index_id, x.seqno + 1 AS index_column_id, c.column_id, x.""desc"" AS is_descending_key, 0 AS is_included_column,
          x.seqno + 1 AS key_ordinal
   FROM sys_indexes i JOIN sys_tables t ON t.object_id = i.object_id JOIN pragma_index_xinfo(i.name) x
   JOIN sys_columns c ON c.object_id = i.object_id AND c.name = x.name WHERE x.key = 1;
+CREATE TEMP VIEW IF NOT EXISTS standin_index_keys AS
+  SELECT ic.object_id AS key_object_id, t.name AS key_table, ic.index_id AS key_index_id, ic.key_ordinal AS key_ordinal,
+         c.name AS key_column, ic.is_descending_key AS key_descending
+  FROM sys_index_columns ic JOIN sys_tables t ON t.object_id = ic.object_id JOIN sys_columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id;
 CREATE TEMP VIEW IF NOT EXISTS sys_databases AS
   SELECT 5 AS database_id, @catalog COLLATE NOCASE AS name, @level AS compatibility_level, 3 AS recovery_model, 'SIMPLE' AS recovery_model_desc,
          0 AS is_auto_shrink_on, 0 AS is_encrypted, 0 AS state, 'ONLINE' AS state_desc, 'Latin1_General_CI_AS' AS collation_name;

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
-// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN).
+// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN).
 using System.Collections.Concurrent;
 using System.Text;
 
@@ -204,13 +204,13 @@ namespace Microsoft.Data.SqlClient
         }
 
         // A batch wrapped in BEGIN … END: the wrapper goes, and each statement that starts a line at depth 0 gets its ';'
-        // (an INSERT's own SELECT excepted).
+        // (an INSERT's own SELECT excepted). So does an unwrapped batch of several SELECTs.
         private static void Batch(List<Token> t)
         {
             int first = Next(t, -1), last = Prev(t, t.Count);
-            if (!IsAt(t, first, "BEGIN") || IsAt(t, Next(t, first), "TRAN") || IsAt(t, Next(t, first), "TRANSACTION") || !IsAt(t, last, "END")) return;
-            t[first] = new Token(Kind.Space, " ");
-            t[last] = new Token(Kind.Space, " ");
+            bool wrapped = IsAt(t, first, "BEGIN") && !IsAt(t, Next(t, first), "TRAN") && !IsAt(t, Next(t, first), "TRANSACTION") && IsAt(t, last, "END");
+            if (!wrapped && (!IsAt(t, first, "SELECT") || t.Count(x => x.Is("SELECT")) < 2)) return;
+            if (wrapped) { t[first] = new Token(Kind.Space, " "); t[last] = new Token(Kind.Space, " "); }
             int depth = 0;
             bool insertWithoutSelect = false;
             for (int i = 0; i < t.Count; i++)
@@ -278,7 +278,7 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // ISNULL -> IFNULL, CONVERT(type, x) -> CAST(x AS type), OBJECT_ID(x) -> sub-select, DATEADD/DATEDIFF date parts, (MAX) -> (-1).
+        // ISNULL -> IFNULL, CONVERT(type, x) -> CAST(x AS type), OBJECT_ID / OBJECT_NAME / INDEX_COL / INDEXKEY_PROPERTY -> sub-selects, DATEADD/DATEDIFF date parts, (MAX) -> (-1).
         private static void Functions(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -307,6 +307,23 @@ namespace Microsoft.Data.SqlClient
                     var arg = string.Concat(t.Skip(open + 1).Take((comma < 0 ? close : comma) - open - 1).Select(x => x.Text));
                     Remove(t, i, close);
                     t[i] = new Token(Kind.Word, "(SELECT object_id FROM sys_objects WHERE name = object_name_part(" + arg + ") COLLATE NOCASE)");
+                }
+                else if (tok.Is("OBJECT_NAME") || tok.Is("INDEX_COL") || tok.Is("INDEXKEY_PROPERTY"))
+                {
+                    int close = Close(t, open);
+                    var args = new List<string>();
+                    for (int from = open, comma; from < close; from = comma)
+                    {
+                        comma = TopLevelComma(t, from, close);
+                        if (comma < 0) comma = close;
+                        args.Add("(" + Rewrite(string.Concat(t.Skip(from + 1).Take(comma - from - 1).Select(x => x.Text))) + ")");
+                    }
+                    Remove(t, i, close);
+                    t[i] = new Token(Kind.Word, tok.Is("OBJECT_NAME") ? "(SELECT o_n.name FROM sys_objects o_n WHERE o_n.object_id = " + args[0] + ")"
+                        : tok.Is("INDEX_COL") ? "(SELECT key_column FROM standin_index_keys WHERE key_table = object_name_part" + args[0]
+                                                + " COLLATE NOCASE AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")"
+                        : "(SELECT CASE WHEN " + args[3] + " = 'IsDescending' COLLATE NOCASE THEN key_descending END FROM standin_index_keys WHERE key_object_id = "
+                          + args[0] + " AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")");
                 }
                 else if (tok.Is("CONVERT"))
                 {

@@ -192,7 +192,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 listOfCompileParameters.Add(parameters);
             });
 
-            if (language == CompilerLanguage.Csharp)
+            if (language is CompilerLanguage.Csharp or CompilerLanguage.BestMatching)
             {
                 // All collected scripts are compiled in one call.
                 var result = StartCompilerInOwnProcess(listOfCompileParameters);

@@ -1,0 +1,33 @@
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class DynamicEntitiesServiceTests
+{
+    [Fact]
+    public void A_custom_table_becomes_a_dynamic_entity_whose_rows_can_be_read()
+    {
+        using var database = new TestDatabase();
+        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_COUNTRIES (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50), COUNTRY_ID uniqueidentifier NULL REFERENCES Z_COUNTRIES (ID))");
+        CustomTablesServiceTests.Execute(database, "CREATE INDEX IX_Z_REGIONS_NAME ON Z_REGIONS (NAME DESC)");
+        var country = Guid.NewGuid();
+        CustomTablesServiceTests.Execute(database, "INSERT INTO Z_COUNTRIES (ID, NAME) VALUES (@id, 'Norway')", ("@id", country));
+        CustomTablesServiceTests.Execute(database, "INSERT INTO Z_REGIONS (ID, NAME, COUNTRY_ID) VALUES (@id, 'North', @country)", ("@id", Guid.NewGuid()), ("@country", country));
+        using var container = BusinessLayerContainer.Build();
+        var tables = container.Resolve<ICustomTablesService>();
+        Assert.True(tables.CreateCustomTableInList("Z_COUNTRIES", setIsDynamicEntityRelevant: true).Successful);
+        Assert.True(tables.CreateCustomTableInList("Z_REGIONS", setIsDynamicEntityRelevant: true).Successful);
+        var entities = container.Resolve<IDynamicEntitiesService>();
+
+        Assert.NotNull(entities.EnsureInstanceIsCreated(skipRecompile: false));
+
+        Assert.False(entities.ErrorCreatingDynamicEntities);
+        var region = Assert.Single(entities.GetDynamicEntityInstance("Z_REGIONS"));
+        Assert.Equal("North", region.GetType().GetProperty("NAME").GetValue(region));
+        Assert.NotNull(region.GetType().GetProperty("Z_COUNTRIES"));
+    }
+}
