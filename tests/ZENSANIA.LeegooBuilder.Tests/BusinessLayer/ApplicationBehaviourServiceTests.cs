@@ -16,7 +16,7 @@ public class ApplicationBehaviourServiceTests
         Assert.Equal(Guid.Empty, behaviour.ReadCustomerIdFromDatabase());
 
         var customer = Guid.NewGuid();
-        CustomTablesServiceTests.Execute(database, "INSERT INTO SYS_LOG (SYS_LOG_ID, EVENT, DATA_1) VALUES (@id, 'ESPCUSTOMERID', @customer)",
+        database.Execute("INSERT INTO SYS_LOG (SYS_LOG_ID, EVENT, DATA_1) VALUES (@id, 'ESPCUSTOMERID', @customer)",
             ("@id", Guid.NewGuid()), ("@customer", customer.ToString()));
 
         Assert.Equal(customer, behaviour.ReadCustomerIdFromDatabase());

@@ -17,7 +17,7 @@ public class AttributeDefinitionsServiceTests
         ElementsServiceTests.LogIn(container);
         var width = Guid.NewGuid();
         var height = Guid.NewGuid();
-        ElementsServiceTests.Execute(database, "INSERT INTO FO_MERKMALDEF (FO_MERKMALDEF_ID, NAME) VALUES (@w, '@WIDTH'), (@h, '@HEIGHT')", ("@w", width), ("@h", height));
+        database.Execute("INSERT INTO FO_MERKMALDEF (FO_MERKMALDEF_ID, NAME) VALUES (@w, '@WIDTH'), (@h, '@HEIGHT')", ("@w", width), ("@h", height));
         var proposal = Guid.NewGuid();
         var first = Guid.NewGuid();
         var second = Guid.NewGuid();

@@ -1,5 +1,4 @@
 using Autofac;
-using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
@@ -10,23 +9,10 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class CalculationDataServiceTests
 {
-    private static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
-    {
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand(sql, connection);
-        foreach (var (name, value) in parameters)
-        {
-            command.Parameters.AddWithValue(name, value);
-        }
-
-        command.ExecuteNonQuery();
-    }
-
     private static Guid AddElement(TestDatabase database)
     {
         var id = Guid.NewGuid();
-        Execute(database, "INSERT INTO STAMM_BASE (STAMM_BASE_ID, MATNR) VALUES (@id, 'E1')", ("@id", id));
+        database.Execute("INSERT INTO STAMM_BASE (STAMM_BASE_ID, MATNR) VALUES (@id, 'E1')", ("@id", id));
         return id;
     }
 

@@ -31,10 +31,10 @@ public class ComplementTableServiceTests
     public void Copying_a_proposal_copies_its_complement_rows_under_a_new_key_and_deleting_removes_them()
     {
         using var database = new TestDatabase();
-        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_PROPOSAL_NOTES (ID uniqueidentifier NOT NULL PRIMARY KEY, KONFIG_BELEG_ID uniqueidentifier, NOTE nvarchar(50))");
+        database.Execute("CREATE TABLE Z_PROPOSAL_NOTES (ID uniqueidentifier NOT NULL PRIMARY KEY, KONFIG_BELEG_ID uniqueidentifier, NOTE nvarchar(50))");
         var (source, destination) = (new Proposal { InternalProposalID = Guid.NewGuid() }, new Proposal { InternalProposalID = Guid.NewGuid() });
         var sourceRow = Guid.NewGuid();
-        CustomTablesServiceTests.Execute(database, "INSERT INTO Z_PROPOSAL_NOTES (ID, KONFIG_BELEG_ID, NOTE) VALUES (@id, @proposal, 'call back')",
+        database.Execute("INSERT INTO Z_PROPOSAL_NOTES (ID, KONFIG_BELEG_ID, NOTE) VALUES (@id, @proposal, 'call back')",
             ("@id", sourceRow), ("@proposal", source.InternalProposalID));
         using var container = BusinessLayerContainer.Build();
         var complements = container.Resolve<IComplementTableService>();

@@ -29,9 +29,8 @@ public class ConcurrentEngineeringServiceTests
         var ownerId = ElementsServiceTests.LogIn(owner);
         var proposal = Guid.NewGuid();
         var (root, part, sub) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
-        ElementsServiceTests.Execute(database, "INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID) VALUES (@p, 'A-1')", ("@p", proposal));
-        ElementsServiceTests.Execute(database,
-            "INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, PAREN, POSI) VALUES (@r, @p, NULL, 0), (@a, @p, @r, 2), (@s, @p, @a, 0)",
+        database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID) VALUES (@p, 'A-1')", ("@p", proposal));
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, PAREN, POSI) VALUES (@r, @p, NULL, 0), (@a, @p, @r, 2), (@s, @p, @a, 0)",
             ("@r", root), ("@a", part), ("@s", sub), ("@p", proposal));
 
         var checkedOut = Run(owner, EntryPointOperation.CheckoutComponent, proposal, part, out var error);

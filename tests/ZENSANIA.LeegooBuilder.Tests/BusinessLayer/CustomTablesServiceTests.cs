@@ -1,6 +1,5 @@
 using System.Security.Claims;
 using Autofac;
-using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
@@ -14,19 +13,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class CustomTablesServiceTests
 {
-    internal static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
-    {
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand(sql, connection);
-        foreach (var (name, value) in parameters)
-        {
-            command.Parameters.AddWithValue(name, value);
-        }
-
-        command.ExecuteNonQuery();
-    }
-
     // Logs a user in with the given permissions, as the security service sets the principal on the identity service.
     internal static Guid LogIn(IContainer container, params Claim[] permissions)
     {
@@ -40,7 +26,7 @@ public class CustomTablesServiceTests
     public void A_table_listed_as_custom_table_is_found_with_its_saved_description()
     {
         using var database = new TestDatabase();
-        Execute(database, "CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
         using var container = BusinessLayerContainer.Build();
         var tables = container.Resolve<ICustomTablesService>();
 
@@ -76,8 +62,8 @@ public class CustomTablesServiceTests
     public void A_query_that_changes_data_needs_the_permission_a_select_does_not()
     {
         using var database = new TestDatabase();
-        Execute(database, "CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
-        Execute(database, "INSERT INTO Z_REGIONS (ID, NAME) VALUES (@id, 'North')", ("@id", Guid.NewGuid()));
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        database.Execute("INSERT INTO Z_REGIONS (ID, NAME) VALUES (@id, 'North')", ("@id", Guid.NewGuid()));
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
         var tables = container.Resolve<ICustomTablesService>();

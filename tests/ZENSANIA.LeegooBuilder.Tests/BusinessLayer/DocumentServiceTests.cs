@@ -6,7 +6,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Templates;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
-using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -14,13 +13,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 // Job 15: stored project/proposal documents and the template inventory.
 public class DocumentServiceTests
 {
-    private static void LogIn(IContainer container, params string[] rights)
-    {
-        var claims = new List<System.Security.Claims.Claim> { new("http://zensania/leegoobuilder/claims/userid", Guid.NewGuid().ToString()) };
-        claims.AddRange(rights.Select(right => new System.Security.Claims.Claim(LeegooBuilderClaimTypes.LeegooBuilderSecurityResourceAction, right)));
-        container.Resolve<IIdentityService>().SetCurrentUser(new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(claims, "test")));
-    }
-
     private static byte[] WordDocument(string text)
     {
         var builder = new Aspose.Words.DocumentBuilder();
@@ -81,10 +73,10 @@ public class DocumentServiceTests
         var inventory = container.Resolve<ITemplateInventoryService>();
         var data = WordDocument("Template body");
 
-        LogIn(container);
+        TestUsers.LogIn(container);
         Assert.Equal("NotAllowedToAddTemplates", inventory.ImportInventoryItem(new ImportInventoryItemArgs("Offer.docx", data, null)).ShortMessage);
 
-        LogIn(container, "Scripting.ModifyTemplates");
+        TestUsers.LogIn(container, "Scripting.ModifyTemplates");
         var imported = inventory.ImportInventoryItem(new ImportInventoryItemArgs("Offer.docx", data, null));
         Assert.True(imported.Successful, imported.ShortMessage);
         Assert.Equal("Offer", imported.Value.Description);

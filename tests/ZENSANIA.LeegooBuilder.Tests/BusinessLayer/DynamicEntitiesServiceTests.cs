@@ -11,12 +11,12 @@ public class DynamicEntitiesServiceTests
     public void A_custom_table_becomes_a_dynamic_entity_whose_rows_can_be_read()
     {
         using var database = new TestDatabase();
-        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_COUNTRIES (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
-        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50), COUNTRY_ID uniqueidentifier NULL REFERENCES Z_COUNTRIES (ID))");
-        CustomTablesServiceTests.Execute(database, "CREATE INDEX IX_Z_REGIONS_NAME ON Z_REGIONS (NAME DESC)");
+        database.Execute("CREATE TABLE Z_COUNTRIES (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50), COUNTRY_ID uniqueidentifier NULL REFERENCES Z_COUNTRIES (ID))");
+        database.Execute("CREATE INDEX IX_Z_REGIONS_NAME ON Z_REGIONS (NAME DESC)");
         var country = Guid.NewGuid();
-        CustomTablesServiceTests.Execute(database, "INSERT INTO Z_COUNTRIES (ID, NAME) VALUES (@id, 'Norway')", ("@id", country));
-        CustomTablesServiceTests.Execute(database, "INSERT INTO Z_REGIONS (ID, NAME, COUNTRY_ID) VALUES (@id, 'North', @country)", ("@id", Guid.NewGuid()), ("@country", country));
+        database.Execute("INSERT INTO Z_COUNTRIES (ID, NAME) VALUES (@id, 'Norway')", ("@id", country));
+        database.Execute("INSERT INTO Z_REGIONS (ID, NAME, COUNTRY_ID) VALUES (@id, 'North', @country)", ("@id", Guid.NewGuid()), ("@country", country));
         using var container = BusinessLayerContainer.Build();
         var tables = container.Resolve<ICustomTablesService>();
         Assert.True(tables.CreateCustomTableInList("Z_COUNTRIES", setIsDynamicEntityRelevant: true).Successful);

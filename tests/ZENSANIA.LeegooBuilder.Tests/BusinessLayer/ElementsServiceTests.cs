@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Reflection;
 using System.Security.Claims;
 using Autofac;
-using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
@@ -42,19 +41,6 @@ public class ElementsServiceTests
         Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
         Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(new LBUser { UserID = userId, LoginName = "anna" }));
         return userId;
-    }
-
-    internal static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
-    {
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand(sql, connection);
-        foreach (var (name, value) in parameters)
-        {
-            command.Parameters.AddWithValue(name, value);
-        }
-
-        command.ExecuteNonQuery();
     }
 
     [Fact]
@@ -133,7 +119,7 @@ public class ElementsServiceTests
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
-        Execute(database, "INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
+        database.Execute("INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
         var groups = container.Resolve<IProductGroupsService>();
         ExtendedProductGroupItem Group(string text)
         {

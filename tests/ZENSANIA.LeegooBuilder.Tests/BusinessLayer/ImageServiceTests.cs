@@ -5,7 +5,6 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Files;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
-using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -13,13 +12,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 // Job 16: images and stored files.
 public class ImageServiceTests
 {
-    private static void LogIn(IContainer container, params string[] rights)
-    {
-        var claims = new List<System.Security.Claims.Claim> { new("http://zensania/leegoobuilder/claims/userid", Guid.NewGuid().ToString()) };
-        claims.AddRange(rights.Select(right => new System.Security.Claims.Claim(LeegooBuilderClaimTypes.LeegooBuilderSecurityResourceAction, right)));
-        container.Resolve<IIdentityService>().SetCurrentUser(new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(claims, "test")));
-    }
-
     [Fact]
     public void A_saved_image_keeps_its_data_when_only_its_description_changes_and_is_listed_by_category()
     {
@@ -51,7 +43,7 @@ public class ImageServiceTests
         var files = container.Resolve<IFileService>();
         var bytes = System.Text.Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat("manual text ", 200)));
 
-        LogIn(container, "DocumentationFiles.ManageAll");
+        TestUsers.LogIn(container, "DocumentationFiles.ManageAll");
         var saved = files.Save(new StoredFile { Name = "manual.pdf", IsCompressed = true, Data = new StoredFileData(bytes) });
         Assert.True(saved.Successful, saved.ShortMessage);
 
@@ -72,11 +64,11 @@ public class ImageServiceTests
         using var container = BusinessLayerContainer.Build();
         var files = container.Resolve<IFileService>();
 
-        LogIn(container);
+        TestUsers.LogIn(container);
         Assert.Equal("NotAllowedToManageAllDocumentationFiles", files.Save(new StoredFile { Name = "a.txt", Data = new StoredFileData(new byte[] { 1 }) }).ShortMessage);
         Assert.Equal("NotAllowedToSeeAllDocumentationFiles", files.LoadData(Guid.NewGuid()).ShortMessage);
 
-        LogIn(container, "DocumentationFiles.SeeAll");
+        TestUsers.LogIn(container, "DocumentationFiles.SeeAll");
         Assert.Equal("File not found.", files.LoadData(Guid.NewGuid()).ShortMessage);
     }
 }

@@ -13,7 +13,7 @@ public class MaintenanceServiceTests
     public void Recreating_the_dynamic_entities_compiles_only_after_the_structure_changed()
     {
         using var database = new TestDatabase();
-        CustomTablesServiceTests.Execute(database, "CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
         using var container = BusinessLayerContainer.Build();
         Assert.True(container.Resolve<ICustomTablesService>().CreateCustomTableInList("Z_REGIONS", setIsDynamicEntityRelevant: true).Successful);
         Assert.NotNull(container.Resolve<IDynamicEntitiesService>().EnsureInstanceIsCreated(skipRecompile: false));
@@ -22,7 +22,7 @@ public class MaintenanceServiceTests
         Assert.True(maintenance.ReCreateDynamicEntities(new ReCreateDynamicEntitiesParameters(), out var unchanged).Successful);
         Assert.False(unchanged.AssemblyHasBeenRecompiled);
 
-        CustomTablesServiceTests.Execute(database, "ALTER TABLE Z_REGIONS ADD CODE nvarchar(10)");
+        database.Execute("ALTER TABLE Z_REGIONS ADD CODE nvarchar(10)");
         Assert.True(maintenance.ReCreateDynamicEntities(new ReCreateDynamicEntitiesParameters(), out var changed).Successful);
         Assert.True(changed.AssemblyHasBeenRecompiled);
         Assert.NotNull(changed.DynamicEntitiesAssembly.GetTypes().Single(type => type.Name == "Z_REGIONS").GetProperty("CODE"));

@@ -41,8 +41,7 @@ public class NotificationServiceTests
         var user = Guid.NewGuid();
         foreach (var (message, age) in new[] { ("old", 200), ("recent", 100) })
         {
-            CustomTablesServiceTests.Execute(database,
-                "INSERT INTO SYS_TRACELOG (SYS_TRACELOG_ID, SEVERITY, ORIGIN, MESSAGE, REC_DATE, CHG_DATE, REC_USER, CHG_USER) VALUES (@id, 'Info', 'Shell', @message, @date, @date, @user, @user)",
+            database.Execute("INSERT INTO SYS_TRACELOG (SYS_TRACELOG_ID, SEVERITY, ORIGIN, MESSAGE, REC_DATE, CHG_DATE, REC_USER, CHG_USER) VALUES (@id, 'Info', 'Shell', @message, @date, @date, @user, @user)",
                 ("@id", Guid.NewGuid()), ("@message", message), ("@date", DateTime.Today.AddDays(-age)), ("@user", user));
         }
         using var container = BusinessLayerContainer.Build();

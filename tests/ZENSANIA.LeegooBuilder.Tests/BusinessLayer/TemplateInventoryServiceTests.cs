@@ -4,7 +4,6 @@ using Xunit;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Templates;
-using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -12,13 +11,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 // Job 15: the template inventory.
 public class TemplateInventoryServiceTests
 {
-    private static void LogIn(IContainer container, params string[] rights)
-    {
-        var claims = new List<System.Security.Claims.Claim> { new("http://zensania/leegoobuilder/claims/userid", Guid.NewGuid().ToString()) };
-        claims.AddRange(rights.Select(right => new System.Security.Claims.Claim(LeegooBuilderClaimTypes.LeegooBuilderSecurityResourceAction, right)));
-        container.Resolve<IIdentityService>().SetCurrentUser(new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(claims, "test")));
-    }
-
     private static byte[] WordDocument(string text)
     {
         var builder = new Aspose.Words.DocumentBuilder();
@@ -36,10 +28,10 @@ public class TemplateInventoryServiceTests
         var inventory = container.Resolve<ITemplateInventoryService>();
         var data = WordDocument("Template body");
 
-        LogIn(container);
+        TestUsers.LogIn(container);
         Assert.Equal("NotAllowedToAddTemplates", inventory.ImportInventoryItem(new ImportInventoryItemArgs("Offer.docx", data, null)).ShortMessage);
 
-        LogIn(container, "Scripting.ModifyTemplates");
+        TestUsers.LogIn(container, "Scripting.ModifyTemplates");
         var imported = inventory.ImportInventoryItem(new ImportInventoryItemArgs("Offer.docx", data, null));
         Assert.True(imported.Successful, imported.ShortMessage);
         Assert.Equal("Offer", imported.Value.Description);

@@ -1,5 +1,4 @@
 using Autofac;
-using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -9,29 +8,16 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 // What runs on the master database alone; going offline needs a second local SQL Server, which this machine has not.
 public class TravelModeServiceTests
 {
-    private static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
-    {
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand(sql, connection);
-        foreach (var (name, value) in parameters)
-        {
-            command.Parameters.AddWithValue(name, value);
-        }
-
-        command.ExecuteNonQuery();
-    }
-
     [Fact]
     public void A_travelling_user_is_listed_with_host_start_and_person_name_and_others_are_not()
     {
         using var database = new TestDatabase();
         var userId = Guid.NewGuid();
         var personId = Guid.NewGuid();
-        Execute(database, "INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, TRAVELING, STAMM_KONTAKT_ID) VALUES (@id, 'anna', '1|laptop-7|20261213093000', @person)",
+        database.Execute("INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, TRAVELING, STAMM_KONTAKT_ID) VALUES (@id, 'anna', '1|laptop-7|20261213093000', @person)",
             ("@id", userId), ("@person", personId));
-        Execute(database, "INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, VORNAME, NAME) VALUES (@id, 'Anna', 'Berg')", ("@id", personId));
-        Execute(database, "INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, STAMM_KONTAKT_ID) VALUES (@id, 'ben', @person)",
+        database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, VORNAME, NAME) VALUES (@id, 'Anna', 'Berg')", ("@id", personId));
+        database.Execute("INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, STAMM_KONTAKT_ID) VALUES (@id, 'ben', @person)",
             ("@id", Guid.NewGuid()), ("@person", Guid.NewGuid()));
         using var container = BusinessLayerContainer.Build();
         var travelMode = container.Resolve<ITravelModeService>();

@@ -53,10 +53,10 @@ public class ValidationServiceTests
         var (root, middle, leaf) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
         foreach (var (component, parent) in new[] { (root, (Guid?)null), (middle, root), (leaf, middle) })
         {
-            CustomTablesServiceTests.Execute(database, "INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, PAREN, KONFIG_BELEG_ID) VALUES (@id, @parent, @proposal)",
+            database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, PAREN, KONFIG_BELEG_ID) VALUES (@id, @parent, @proposal)",
                 ("@id", component), ("@parent", (object)parent ?? DBNull.Value), ("@proposal", proposal));
         }
-        CustomTablesServiceTests.Execute(database, "INSERT INTO KONFIG_ENTRY (KONFIG_ENTRY_ID, KONFIG_BASE_ID, SYS_BENUTZER_ID, STATUS) VALUES (@id, @component, @user, 1)",
+        database.Execute("INSERT INTO KONFIG_ENTRY (KONFIG_ENTRY_ID, KONFIG_BASE_ID, SYS_BENUTZER_ID, STATUS) VALUES (@id, @component, @user, 1)",
             ("@id", Guid.NewGuid()), ("@component", middle), ("@user", Guid.NewGuid()));
         using var container = BusinessLayerContainer.Build();
         var validator = container.Resolve<IServerValidator>();

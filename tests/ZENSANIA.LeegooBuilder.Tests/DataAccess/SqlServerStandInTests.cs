@@ -15,26 +15,13 @@ namespace ZENSANIA.LeegooBuilder.Tests.DataAccess;
 // The code's own T-SQL, run by its repositories and managers against a fresh database file of the stand-in.
 public class SqlServerStandInTests
 {
-    private static void Execute(TestDatabase database, string sql, params (string Name, object Value)[] parameters)
-    {
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand(sql, connection);
-        foreach (var (name, value) in parameters)
-        {
-            command.Parameters.AddWithValue(name, value);
-        }
-
-        command.ExecuteNonQuery();
-    }
-
     [Fact]
     public void A_TOP_select_returns_the_first_rows_in_order_and_ISNULL_numbers_an_empty_table_from_one()
     {
         using var database = new TestDatabase();
         foreach (var text in new[] { "gamma", "alpha", "beta" })
         {
-            Execute(database, "INSERT INTO STAMM_ATTRVALDICTIONARY (STAMM_ATTRVALDICTIONARY_ID, SPRACHE, OBJTEXT) VALUES (@id, 'de', @text)",
+            database.Execute("INSERT INTO STAMM_ATTRVALDICTIONARY (STAMM_ATTRVALDICTIONARY_ID, SPRACHE, OBJTEXT) VALUES (@id, 'de', @text)",
                 ("@id", Guid.NewGuid()), ("@text", text));
         }
 
@@ -43,7 +30,7 @@ public class SqlServerStandInTests
 
         var definitions = new SqlCompanyCustomDefinitionsRepository(new SqlCoreStartupInfo());
         Assert.Equal(1, definitions.NewCompanyCustomDefinitionItem().SequentialNumber);
-        Execute(database, "INSERT INTO STAMM_FIRMA_CUSTOMDEFINITION (STAMM_FIRMA_CUSTOMDEFINITION_ID, LFD) VALUES (@id, 4)", ("@id", Guid.NewGuid()));
+        database.Execute("INSERT INTO STAMM_FIRMA_CUSTOMDEFINITION (STAMM_FIRMA_CUSTOMDEFINITION_ID, LFD) VALUES (@id, 4)", ("@id", Guid.NewGuid()));
         Assert.Equal(5, definitions.NewCompanyCustomDefinitionItem().SequentialNumber);
     }
 
@@ -57,7 +44,7 @@ public class SqlServerStandInTests
         var missing = await manager.RebuildFullTextIndexAsync(new RebuildFullTextIndexArgs { TableName = "Z_DOCUMENTS" });
         Assert.Contains("'Z_DOCUMENTS' does not exist", missing.ShortMessage);
 
-        Execute(database, "CREATE TABLE Z_DOCUMENTS (ID uniqueidentifier NOT NULL, CONTENT varbinary(max))");
+        database.Execute("CREATE TABLE Z_DOCUMENTS (ID uniqueidentifier NOT NULL, CONTENT varbinary(max))");
         var existing = await manager.RebuildFullTextIndexAsync(new RebuildFullTextIndexArgs { TableName = "Z_DOCUMENTS" });
         Assert.DoesNotContain("does not exist", existing.ToString());
     }
@@ -66,7 +53,7 @@ public class SqlServerStandInTests
     public void A_bulk_copy_import_replaces_the_term_headers_with_the_file_rows()
     {
         using var database = new TestDatabase();
-        Execute(database, "INSERT INTO SYS_LOCALISATIONKP (SYS_LOCALISATIONKP_ID, TERM_ID) VALUES (@id, 'Old')", ("@id", Guid.NewGuid()));
+        database.Execute("INSERT INTO SYS_LOCALISATIONKP (SYS_LOCALISATIONKP_ID, TERM_ID) VALUES (@id, 'Old')", ("@id", Guid.NewGuid()));
 
         var table = new DataTable("SYS_LOCALISATIONKP");
         table.Columns.Add("SYS_LOCALISATIONKP_ID", typeof(Guid));
