@@ -26,6 +26,8 @@ namespace ScriptingToolsAndUtilities
             "System.Threading.Tasks",
             "System.Xml",
             "System.Xml.Linq",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden",
             "ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces",
             "ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine",
             "ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals"

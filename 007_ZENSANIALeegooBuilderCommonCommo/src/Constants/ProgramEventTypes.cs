@@ -1,7 +1,8 @@
 namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
 {
     /// <summary>
-    /// The script program events; a member name is the name of its handler method.
+    /// The script program events; a member name is the name of its program event script, and the event's hook in
+    /// ScriptEngineBase carries it in its ProgramEvent attribute.
     /// </summary>
     public enum ProgramEventTypes
     {
@@ -9,14 +10,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         ApplicationClosing,
         ApplicationStarted,
         AttributeSpecialRequirementModified,
-        AttributesSpecialRequirementModified,
         Calculate,
         Calculated,
         Calculating,
         CalculationDataChanged,
         CalculationViewInitialized,
         ChangedToTravelMode,
-        ChangingToTraveMode,
         ChangingToTravelMode,
         CheckConfiguratorLogic,
         CheckCustomRights,
@@ -55,7 +54,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         CustomScript_OnInsideConfigurationItemChanged,
         CustomScript_OnInsideConfigurationItemRemoved,
         CustomScript_OnOpenProposal,
-        DeleteComponent,
         DeleteConfigurationItem,
         DeleteProposal,
         DocumentEmailSending,
@@ -84,16 +82,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         LoadElements,
         LoadProjects,
         LoadProposals,
-        LoadingElements,
-        LoadingProjects,
-        LoadingProposals,
         MoveComponentCheck,
         NavigatedFrom,
         NavigatedTo,
-        OnConfigurationItemInserted,
-        OnConfiguratorLoaded,
         OnOpenNewProposalDialog,
-        OpeningNewProposalDialog,
         PriceListClosed,
         PriceListLoaded,
         ProductConstructionKitItemsInserted,
@@ -109,16 +101,26 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         SerialPrintComponentFilter,
         SerialPrintStarting,
         SetDivisionNumber,
-        SettingDivisionNumber,
         ShowConfigurationTree,
         ShowHelpInformation,
-        ShowingConfigurationTree,
         ShowingConfiguratorAttributes,
         SubconfigurationFinished,
         SubstituteValue,
         UpdatingComponentConfiguratorVersion,
         UserChanged,
         ValidateNewProposalId,
-        _4_DoCalculate
+        _4_DoCalculate,
+        // The same events under the other spelling their callers or hooks use.
+        AttributesSpecialRequirementModified = AttributeSpecialRequirementModified,
+        ChangingToTraveMode = ChangingToTravelMode,
+        OnConfigurationItemInserted = ConfigurationItemInserted,
+        OnConfiguratorLoaded = ConfiguratorLoaded,
+        DeleteComponent = DeleteConfigurationItem,
+        LoadingElements = LoadElements,
+        LoadingProjects = LoadProjects,
+        LoadingProposals = LoadProposals,
+        OpeningNewProposalDialog = OnOpenNewProposalDialog,
+        SettingDivisionNumber = SetDivisionNumber,
+        ShowingConfigurationTree = ShowConfigurationTree
     }
 }

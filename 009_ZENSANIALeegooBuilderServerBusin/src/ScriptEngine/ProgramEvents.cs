@@ -56,9 +56,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
 						dto = scriptingService.InitializeProgramEvent(dto, programEventType);
 						dto.Name = name;
-						// New default scripts are saved as already signed, with the name set after
+						// New default scripts are saved as already released, with the name set after
 						// initialisation so the initialiser cannot overwrite it.
-						dto.Status = CustomScriptStatus.Signed;
+						dto.Status = CustomScriptStatus.Released;
 
 						scriptingService.SaveScript(dto);
 
@@ -109,10 +109,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				if (functionName != null)
 				{
 					var returnType = useImplementationOfNewEntityClasses ? "Result" : "void";
-					// Drops the first two characters of the enum name, so the override name is the
-					// event name without that prefix; for example "OnSave" becomes "Save". Every
-					// name must be at least two characters long, or the range throws.
-					var methodSignature = "public override " + returnType + " " + (functionName[2..]) + "(";
+					// The override takes the name of the hook it overrides.
+					var methodSignature = "public override " + returnType + " " + methodInfo.Name + "(";
 
 					for (var i = 0; i < arguments.Count(); i++)
 					{

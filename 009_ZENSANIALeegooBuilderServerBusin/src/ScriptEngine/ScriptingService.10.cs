@@ -444,6 +444,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				}
 			}
 
+			// The program's own event scripts are written once, by the first logged-in user whose call builds the cache.
+			if (IdentityService.LoginUserID is not null && !_cachingService.GlobalData.Exists(Cache.Global.Scripting.EnsureExistanceOfProgramEventMethodsAlreadyChecked))
+			{
+				_cachingService.GlobalData.Store(Cache.Global.Scripting.EnsureExistanceOfProgramEventMethodsAlreadyChecked, true);
+				ProgramEvents.EnsureExistanceOfProgramEventMethods(scriptCache, this, IsScriptInTestMode, IdentityService);
+			}
+
 			// Runs on every call, rebuild or not, so new external builds are picked up. Its result
 			// does not affect the return value.
 			var externalDebugAssemblyUpdated = TryLoadLatestExternalDebugAssembly(throwOnFailure: false);

@@ -215,6 +215,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 					var scriptCache = GetScriptCache();
 					var customScript = missingCustomScriptVersions.First(script => script.ScriptVersionId == compileReturnParameter.ScriptVersionId);
 					AddToCompiledScripts(customScript, compileReturnParameter.CompilationResult);
+					result.Add(compileReturnParameter.CompilerMessages);
 
 					// update used header infomrations
 					// The cached script object may be a different instance from the caller's DTOs.

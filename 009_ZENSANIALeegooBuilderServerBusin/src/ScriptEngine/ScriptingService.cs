@@ -60,7 +60,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
     private const string ExternalDebugAssemblySearchPattern = "MainModule.SourceCodeEditorUtilities.Scripting.ScriptExternalDebug_*.dll";
     private const string WaitForDebuggerMarkerFileName = ".wait-for-debugger";
     private const int DefaultDebuggerAttachTimeoutSeconds = 300;
-    private static readonly List<string> ProgramEventsWithOnlineHelpTopic;
+    private static readonly List<string> ProgramEventsWithOnlineHelpTopic = new(); // no online help topics ship with the server
     private readonly ICachingService _cachingService;
     private readonly ChecksumValidator _checksumValidator;
     private readonly IClientCommunicationService _client;

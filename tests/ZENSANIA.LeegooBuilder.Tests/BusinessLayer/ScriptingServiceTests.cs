@@ -2,6 +2,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
@@ -56,14 +57,39 @@ public class ScriptingServiceTests
     }
 
     [Fact]
-    public void A_program_event_without_a_script_has_no_implementation_and_gives_no_id()
+    public void A_saved_custom_script_runs_on_its_arguments()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         LogInNewUser(container);
-        var events = container.Resolve<IProgramEventService>();
+        var script = Script("Doubler", "public override object Main(CustomScriptArgs args) { return int.Parse(args.CustomParameter) * 2; }");
+        container.Resolve<IScriptingService>().SaveScript(script);
 
-        Assert.False(events.HasImplementation(ProgramEventTypes.CreateNewElementId));
-        Assert.Null(events.GenerateNewElementId(new ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden.CreateNewElementIdArgs()));
+        var run = container.Resolve<IProjectAndConfigurationService>().ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "21" });
+
+        Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+        Assert.Equal(42, Assert.Single(run.ScriptExecuteResult.ReturnValues));
+    }
+
+    [Fact]
+    public void A_fresh_database_gets_a_default_script_per_event_and_a_released_event_script_runs_when_its_event_fires()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var scripting = container.Resolve<IScriptingService>();
+        var events = container.Resolve<IProgramEventService>();
+        var elementIdArgs = new ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden.CreateNewElementIdArgs();
+
+        var deleteProposal = scripting.LoadScriptByName(nameof(ProgramEventTypes.DeleteProposal), CustomScriptType.ProgramEvent);
+        Assert.Contains("public override void DeleteProposal(DeleteProposalArgs inputParameters, out Boolean canDelete, out String errorMessageText)", deleteProposal.SourceCode);
+        Assert.Contains(scripting.LoadScriptList(CustomScriptType.ProgramEvent), info => info.Name == nameof(ProgramEventTypes.DeleteProposal));
+        // The default id script only says it is not implemented: no id.
+        Assert.Null(events.GenerateNewElementId(elementIdArgs));
+
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewElementId,
+            "public override void CreateNewElementId(CreateNewElementIdArgs inputParameters, out string newElementId) { newElementId = \"E-\" + 7; }");
+
+        Assert.Equal("E-7", events.GenerateNewElementId(elementIdArgs));
     }
 }

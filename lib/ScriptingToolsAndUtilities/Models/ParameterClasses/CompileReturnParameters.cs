@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Text.Json.Serialization;
 using ScriptingToolsAndUtilities.Models.CompilerMessages;
 
@@ -31,9 +32,29 @@ namespace ScriptingToolsAndUtilities.Models.ParameterClasses
         public byte[] GeneratedPdb { get; set; }
 
         /// <summary>
-        /// Set when the assembly was loaded in this process; not written to the result file.
+        /// The compiled assembly loaded in this process (from the kept binaries, else from the file the compile
+        /// was copied to) with the compile's messages; an unsuccessful compile has no assembly. Not written to the result file.
         /// </summary>
         [JsonIgnore]
-        public CompilationResult CompilationResult { get; set; }
+        public CompilationResult CompilationResult
+        {
+            get => _compilationResult ??= Load();
+            set => _compilationResult = value;
+        }
+
+        private CompilationResult _compilationResult;
+
+        private CompilationResult Load()
+        {
+            var location = CompilerMessages?.AssemblyLocation;
+            var assemblyBytes = CompiledAssembly ?? (Successful && File.Exists(location) ? File.ReadAllBytes(location) : null);
+            if (assemblyBytes == null)
+            {
+                return new CompilationResult(false, CompilerMessages);
+            }
+            var pdbLocation = location == null ? null : Path.ChangeExtension(location, ".pdb");
+            var pdbBytes = GeneratedPdb ?? (File.Exists(pdbLocation) ? File.ReadAllBytes(pdbLocation) : null);
+            return new CompilationResult(true, CompilerMessages, Assembly.Load(assemblyBytes, pdbBytes)) { Language = "CSharp" };
+        }
     }
 }
