@@ -2,6 +2,7 @@ using System.Security.Claims;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
@@ -85,5 +86,29 @@ public class CompaniesAndPersonsServiceTests
         Assert.True(service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).Successful);
         Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
         Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).ShortMessage);
+    }
+
+    [Fact]
+    public void A_new_company_and_a_new_person_get_the_ids_of_the_customers_scheme_and_are_initialised_by_their_event_scripts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = LogIn(container, out _);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewCompanyId,
+            "public override void CreateNewCompanyId(CreateNewCompanyIdArgs inputParameters, out string newCompanyId) { newCompanyId = \"K-\" + inputParameters.Instance.Name1; }");
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewPersonId,
+            "public override void CreateNewPersonId(CreateNewPersonIdArgs inputParameters, out string newPersonId) { newPersonId = inputParameters.Company.CompanyID + \"-1\"; }");
+        TestScripts.SaveEventScript(container, ProgramEventTypes.InitializeNewPerson,
+            "public override void InitializeNewPerson(InitializeNewPersonArgs inputParameters, out InitializeNewPersonReturnArgs initializeNewPersonReturnArgs) { inputParameters.Person.Name = inputParameters.Company.Name1; initializeNewPersonReturnArgs = new InitializeNewPersonReturnArgs(); }");
+
+        var company = service.InitCompany(new InitCompanyParameter { Company = new CompanyItem { Name1 = "Acme", Town = "Berlin" } });
+        Assert.True(company.Successful, company.ShortMessage);
+        Assert.Equal("K-Acme", company.Value.CompanyID);
+        var saved = service.SaveCompany(new SaveCompanyParameter(company.Value, SaveDataMode.InsertNew)).Value;
+
+        var person = service.InitPerson(new InitPersonParameter { InternalCompanyID = saved.InternalCompanyID });
+        Assert.True(person.Successful, person.ShortMessage);
+        Assert.Equal("K-Acme-1", person.Value.PersonID);
+        Assert.Equal("Acme", person.Value.Name);
     }
 }

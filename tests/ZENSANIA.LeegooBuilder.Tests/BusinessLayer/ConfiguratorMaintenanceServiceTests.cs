@@ -2,7 +2,9 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -78,5 +80,25 @@ public class ConfiguratorMaintenanceServiceTests
         Assert.Equal("MSG_NameAlreadyExists", maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "Doors" }, out var twice)?.Message);
         Assert.Null(twice);
         Assert.Equal("MSG_NumberNotAllowedAsName", maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "12" }, out _)?.Message);
+    }
+
+    [Fact]
+    public void A_new_configurator_on_a_kit_is_allowed_by_its_default_event_script_and_a_second_on_the_same_kit_is_refused()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Hall kit";
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+
+        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
+        Assert.True(error == null, error?.Message);
+        Assert.Equal("Hall", configurator.Name);
+
+        var second = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall 2", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out _, out _);
+        Assert.Equal("MSG_ConstructionKitAlreadyUsed", second.Message);
     }
 }

@@ -8,22 +8,20 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Construction kits (job 10). A fresh database has no CreateNewProductConstructionKit script, so the service refuses to
-// create a header; the header itself is made by the headers repository the service uses, then saved through the service.
+// Construction kits (job 10). A new header is allowed by the default CreateNewProductConstructionKit script of a fresh
+// database, then saved through the service.
 public class ConstructionKitServiceTests
 {
     [Fact]
-    public void A_saved_kit_header_is_listed_its_name_is_taken_case_insensitively_and_it_is_deleted_again()
+    public void A_new_kit_header_is_saved_listed_its_name_is_taken_case_insensitively_and_it_is_deleted_again()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var kits = container.Resolve<IConstructionKitService>();
 
-        Assert.False(kits.NewConstructionKitHeader(out var refused).Successful);
-        Assert.Null(refused);
-
-        var header = container.Resolve<IIdentityService>().Repository<IConstructionKitHeadersRepository>().NewConstructionKitHeader();
+        var created = kits.NewConstructionKitHeader(out var header);
+        Assert.True(created.Successful, created.ShortMessage);
         header.Name = "Hall kit";
         header.TypeOfMasterStructure = (int)MasterStructureType.MaxVariantStructure;
         var saved = kits.Save(header, new SaveConstructionKitHeaderSettings());

@@ -4,6 +4,7 @@ using System.Security.Claims;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ICategoryService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ICategoryService;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
@@ -114,7 +115,7 @@ public class ElementsServiceTests
     }
 
     [Fact]
-    public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_refused_when_its_program_event_fails()
+    public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_allowed_by_its_default_event_script()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
@@ -136,10 +137,26 @@ public class ElementsServiceTests
 
         Assert.Equal(new int?[] { 1, 2 }, new[] { first.ProductGroup, second.ProductGroup });
 
-        // No script handles the CreateNewProductGroup event on a fresh database: the event reports an error.
-        var refused = groups.NewProductGroup(out var created);
-        Assert.False(refused.Successful);
-        Assert.Null(created);
+        var allowed = groups.NewProductGroup(out var created);
+        Assert.True(allowed.Successful, allowed.ShortMessage);
+        Assert.NotNull(created);
+    }
+
+    [Fact]
+    public void A_new_element_gets_its_number_from_the_customers_scheme_and_a_new_element_and_element_class_are_allowed_by_their_default_event_scripts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewElementId,
+            "public override void CreateNewElementId(CreateNewElementIdArgs inputParameters, out string newElementId) { newElementId = \"E-\" + 100; }");
+        var elements = container.Resolve<IElementsService>();
+
+        var element = elements.NewElement(true);
+        Assert.Equal("E-100", element.ElementID);
+        Assert.True(elements.FireOnCreateNewElement(element).Successful);
+        Assert.True(container.Resolve<IElementClassesService>().NewElementClassItem(out var elementClass).Successful);
+        Assert.NotNull(elementClass);
     }
 
     [Fact]

@@ -1,7 +1,14 @@
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -22,5 +29,60 @@ public class ProjectAndConfigurationServiceTests
         Assert.NotNull(project);
         Assert.True(hosted.ExistsProjectId("P-1"));
         Assert.Equal("P-1", container.Resolve<IProjectService>().GetProject(project.InternalProjectID).ProjectID);
+    }
+
+    [Fact]
+    public void A_new_project_id_comes_from_the_customers_id_scheme()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewProjectId,
+            "public override void CreateNewProjectId(CreateNewProjectIdArgs inputParameters, out string newProjectId, out bool isProjectIdValid) { newProjectId = \"P-\" + 1; isProjectIdValid = true; }");
+
+        var id = container.Resolve<IProjectAndConfigurationService>().GenerateNewProjectId(new CreateNewProjectIdArgs(), out var valid);
+
+        Assert.Equal("P-1", id);
+        Assert.True(valid);
+    }
+
+    // The client asks for the id of the new proposal, then creates the proposal under it.
+    internal static Proposal CreateProposal(IContainer container, string projectId)
+    {
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        var project = hosted.CreateNewProject(projectId, out _);
+        var id = hosted.GenerateNewProposalId(NewProposalCreationMode.New, project.InternalProjectID, Guid.Empty, out var mainPart, out var appendixPart, out _);
+        var proposal = hosted.CreateNewProposal(new CreateNewProposalIdArgs { CreationMode = NewProposalCreationMode.New, DestinationProject = project }, id, mainPart, appendixPart,
+            container.Resolve<IIdentityService>().LoginUserID.Value, new ClientDetails(), out var error);
+        Assert.True(proposal != null, error?.MessageText ?? error?.TermId);
+        return proposal;
+    }
+
+    // A customer's proposal id scheme and the main configuration kit a new proposal starts from.
+    internal static void PrepareProposals(IContainer container)
+    {
+        container.Resolve<IIdentityService>().LoginLanguage = "de";
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewProposalId,
+            "public override void CreateNewProposalId(CreateNewProposalIdArgs inputParameters, out string newProposalId, out EditableProposalIdDefinition editableProposalIdDefinition, out string proposalIdMainPart, out string proposalIdAppendixPart) "
+            + "{ proposalIdMainPart = inputParameters.DestinationProject.ProjectID; proposalIdAppendixPart = \"A\"; newProposalId = proposalIdMainPart + \"-\" + proposalIdAppendixPart; editableProposalIdDefinition = null; }");
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Main";
+        kit.TypeOfMasterStructure = (int)MasterStructureType.MainConfiguration;
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+    }
+
+    [Fact]
+    public void A_new_proposal_gets_the_id_of_the_customers_scheme_and_passes_the_default_validation_and_creation_scripts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        PrepareProposals(container);
+
+        var proposal = CreateProposal(container, "P-7");
+
+        Assert.Equal("P-7-A", proposal.ProposalID);
+        Assert.Equal("P-7-A", container.Resolve<IProposalService>().GetProposal(new GetProposalArgs(proposal.InternalProposalID)).Value.ProposalID);
     }
 }

@@ -1,31 +1,20 @@
 using Autofac;
-using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
-using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class ProposalServiceTests
 {
-    // A proposal row in a new project. Creating one runs the customer's proposal-id scripts, which a fresh database
-    // lacks, and the proposal repository's save runs a T-SQL BEGIN/END block the stand-in does not take yet.
-    private static (Guid ProjectId, Guid ProposalId) SaveProposal(TestDatabase database, IContainer container, string proposalId)
+    // A proposal in a new project, created as the client creates it (the customer's id scheme gives "<project>-A").
+    private static (Guid ProjectId, Guid ProposalId) SaveProposal(IContainer container, string projectId)
     {
-        var project = container.Resolve<IProjectService>().CreateNewProject("P-" + proposalId, out _);
-        var id = Guid.NewGuid();
-        using var connection = new SqlConnection(database.ConnectionString);
-        connection.Open();
-        using var command = new SqlCommand("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID) VALUES (@id, @proposalId, @projectId)", connection);
-        command.Parameters.AddWithValue("@id", id);
-        command.Parameters.AddWithValue("@proposalId", proposalId);
-        command.Parameters.AddWithValue("@projectId", project.InternalProjectID);
-        command.ExecuteNonQuery();
-        return (project.InternalProjectID, id);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, projectId);
+        return (proposal.InternalProjectID.Value, proposal.InternalProposalID);
     }
 
     [Fact]
@@ -33,14 +22,15 @@ public class ProposalServiceTests
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
-        ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
-        var first = SaveProposal(database, container, "A-1");
-        var second = SaveProposal(database, container, "A-2");
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var first = SaveProposal(container, "A");
+        var second = SaveProposal(container, "B");
         var proposals = container.Resolve<IProposalService>();
 
         var loaded = proposals.GetProposal(new GetProposalArgs(first.ProposalId));
         Assert.True(loaded.Successful, loaded.ShortMessage);
-        Assert.Equal("A-1", loaded.Value.ProposalID);
+        Assert.Equal("A-A", loaded.Value.ProposalID);
         var list = proposals.GetProposalList(new GetProposalListArgs { ProjectId = second.ProjectId });
         Assert.True(list.Successful, list.ShortMessage);
         Assert.Equal(second.ProposalId, Assert.Single(list.Value.Value).InternalProposalID);
@@ -52,8 +42,9 @@ public class ProposalServiceTests
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
-        var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
-        var proposalId = SaveProposal(database, container, "A-1").ProposalId;
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposalId = SaveProposal(container, "A").ProposalId;
         var proposals = container.Resolve<IProposalService>();
         var assignment = new UserRoleAssignment { ReferenceID = proposalId, UserID = userId, UserAccessRole = 2 };
 
@@ -63,5 +54,19 @@ public class ProposalServiceTests
 
         Assert.True(proposals.DeleteProposalUserRoleAssignment(assignment).Successful);
         Assert.Empty(proposals.LoadProposalUserRoleAssignments(proposalId).Value);
+    }
+
+    [Fact]
+    public void A_proposal_that_its_default_event_script_lets_go_is_deleted()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = SaveProposal(container, "A");
+        var proposals = container.Resolve<IProposalService>();
+
+        Assert.True(proposals.DeleteProposal("A-A", container.Resolve<ILBUsersService>(), container.Resolve<ICompaniesAndPersonsService>(), container.Resolve<IScriptingService>(), out var message), message);
+        Assert.False(proposals.GetProposal(new GetProposalArgs(proposal.ProposalId)).Successful);
     }
 }
