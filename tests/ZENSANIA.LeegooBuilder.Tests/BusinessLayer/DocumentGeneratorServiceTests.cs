@@ -1,0 +1,33 @@
+using System.IO;
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class DocumentGeneratorServiceTests
+{
+    [Fact]
+    public void A_proposal_document_is_generated_after_the_default_generating_event_script_lets_it_go()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Write("Dear customer");
+        using var template = new MemoryStream();
+        builder.Document.Save(template, Aspose.Words.SaveFormat.Docx);
+
+        var preview = container.Resolve<IDocumentGeneratorService>().GeneratePreview(new GeneratePreviewArgs
+        {
+            ProposalID = proposal.InternalProposalID, Mode = GenerationMode.Template, TemplateData = template.ToArray(), LanguageOptions = new LanguageOptions("DE", "DE", "de-DE")
+        });
+
+        Assert.True(preview.Successful, preview.ShortMessage);
+        Assert.Contains("Dear customer", new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText());
+    }
+}
