@@ -7,8 +7,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
     /// </summary>
     public partial class CreateNewProposalArgs
     {
-        [DataMember(Order = 90)]
-        public Guid? ProjectInternalId { get; set; }
+        /// <summary>
+        /// The project the proposal is made in: the ProjectID the client sends.
+        /// </summary>
+        public Guid? ProjectInternalId { get => ProjectID; set => ProjectID = value ?? Guid.Empty; }
 
         [DataMember(Order = 100)]
         public string ProposalName { get; set; }

@@ -2,6 +2,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -68,5 +69,24 @@ public class ProposalServiceTests
 
         Assert.True(proposals.DeleteProposal("A-A", container.Resolve<ILBUsersService>(), container.Resolve<ICompaniesAndPersonsService>(), container.Resolve<IScriptingService>(), out var message), message);
         Assert.False(proposals.GetProposal(new GetProposalArgs(proposal.ProposalId)).Successful);
+    }
+
+    [Fact]
+    public void A_proposal_of_the_other_form_is_made_in_the_project_the_client_names()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var projectId = Guid.NewGuid();
+        // The project as the project table of this form holds it; no service of the program writes that table.
+        database.Execute("INSERT INTO TBL_SYSADMIN_PROJECT (InternalProjectID, ProjectNumber, ProjectVersion, ProjectDescription, Currency) VALUES (@id, 'P-1', 1, 'Hall 3', 'EUR')", ("@id", projectId));
+
+        var created = container.Resolve<IProjectAndConfigurationService>().CreateNewProposal(new CreateNewProposalArgs
+        {
+            ProjectID = projectId, ProposalName = "Offer", ProposalVersion = 1, ProposalValidUntil = DateTime.Today.AddDays(30), CreationDate = DateTime.Today
+        });
+
+        Assert.True(created.Successful, created.ShortMessage);
+        Assert.Equal("Hall 3", ((ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value).ProjectDescription);
     }
 }
