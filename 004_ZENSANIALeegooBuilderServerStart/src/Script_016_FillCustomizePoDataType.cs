@@ -83,7 +83,7 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
             try
             {
                 foreach (var item in entity.SYS_CUSTOMIZEAVAILABLE
-                             .Where(x => x.DATATYP != null && x.DATATYP != FieldDataType.Undefined)
+                             .Where(x => x.DATATYP != null && x.DATATYP != FieldDataType.Unknown)
                              .AsEnumerable())
                 {
                     // Each template row is registered under both its property name and its field
@@ -294,7 +294,7 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
         // String.
         return normalized switch
         {
-            "INT" or "INTEGER" => FieldDataType.Integer,
+            "INT" or "INTEGER" => FieldDataType.Int32,
             "NUMERIC" or "DECIMAL" or "FLOAT" or "MONEY" or "DOUBLE" or "REAL" => FieldDataType.Decimal,
             "DATETIME" => FieldDataType.DateTime,
             "BIT" or "BOOLEAN" or "BOOL" => FieldDataType.Boolean,
@@ -308,7 +308,7 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
     private static FieldDataType MapDataType(string? dattyp)
     {
         if (string.Equals(dattyp, "I", StringComparison.OrdinalIgnoreCase))
-            return FieldDataType.Integer;
+            return FieldDataType.Int32;
 
         if (string.Equals(dattyp, "R", StringComparison.OrdinalIgnoreCase))
             return FieldDataType.Decimal;
@@ -323,7 +323,7 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
     {
         // Blank keys and missing or Undefined types are never stored, which keeps every stored
         // value usable.
-        if (lookup == null || string.IsNullOrWhiteSpace(key) || dataType is null or FieldDataType.Undefined)
+        if (lookup == null || string.IsNullOrWhiteSpace(key) || dataType is null or FieldDataType.Unknown)
         {
             return;
         }
@@ -338,7 +338,7 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
         string? fieldName,
         out FieldDataType dataType)
     {
-        dataType = FieldDataType.Undefined;
+        dataType = FieldDataType.Unknown;
         if (lookup == null || string.IsNullOrWhiteSpace(fieldName))
         {
             return false;

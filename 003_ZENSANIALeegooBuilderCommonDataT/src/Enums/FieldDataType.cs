@@ -57,13 +57,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		[EnumMember]ScriptData,
 		// types the calculation services give their columns (appended, earlier values stay)
 		[EnumMember]TextControl,
-		[EnumMember]Cues256,
-		Undefined = Unknown,
-		// names of the SQL column types for the members above (no contract members of their own)
-		Integer = Int32, IntegerNullable = Int32Nullable, Long = Int64, LongNullable = Int64Nullable, Short = Int16, ShortNullable = Int16Nullable,
-		UInteger = UInt32, UIntegerNullable = UInt32Nullable, ULong = UInt64, ULongNullable = UInt64Nullable, UShort = UInt16, UShortNullable = UInt16Nullable,
-		Float = Single, FloatNullable = SingleNullable, Real = Single, Binary = ArrayByte, NVarChar = String,
-		Bool = Boolean, DoublePrecFloat = Double
+		[EnumMember]Cues256
 
 	}
 }

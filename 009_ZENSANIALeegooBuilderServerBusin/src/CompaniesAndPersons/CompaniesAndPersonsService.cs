@@ -139,7 +139,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
                                           await dataTransferContext.CompanyItem.FirstOrDefaultAsync(x =>
                                               x.CompanyID == parameter.Company.CompanyID) ??
                                           await dataTransferContext.CompanyItem.FirstOrDefaultAsync(x =>
-                                              x.ExternalID == parameter.Company.ExternalID);
+                                              parameter.Company.ExternalID != null && x.ExternalID == parameter.Company.ExternalID);
                         if (companyItem == null) return new Error("Company not found");
                         dataTransferContext.CompanyItem.Remove(companyItem);
                         await dataTransferContext.SaveChangesAsync();

@@ -628,7 +628,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
 
         private ConfigurationCalculationDataType GetDataTypeFromColumnDefinition(IViewColumnDefinition columnDefinition)
         {
-            var fieldDataType = columnDefinition.FieldDataType ?? FieldDataType.Undefined;
+            var fieldDataType = columnDefinition.FieldDataType ?? FieldDataType.Unknown;
 
             if (FieldDataTypeHelper.IsFloat(fieldDataType))
             {
@@ -667,10 +667,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
             return dataType switch
             {
                 ConfigurationCalculationDataType.StammComponentIdText => FieldDataType.Cues256,
-                ConfigurationCalculationDataType.Bool => FieldDataType.Bool,
+                ConfigurationCalculationDataType.Bool => FieldDataType.Boolean,
                 ConfigurationCalculationDataType.Datetime => FieldDataType.DateTime,
                 ConfigurationCalculationDataType.Date => FieldDataType.Date,
-                ConfigurationCalculationDataType.Float => FieldDataType.DoublePrecFloat,
+                ConfigurationCalculationDataType.Float => FieldDataType.Double,
                 ConfigurationCalculationDataType.Integer => FieldDataType.Int32,
                 ConfigurationCalculationDataType.Text => FieldDataType.Cues256,
                 _ => throw new NotSupportedException("Unknown dataType"),
@@ -1433,7 +1433,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                 // Construct CalculationField
                 if (calculationField == null)
                 {
-                    FieldDataType fieldDataType = FieldDataType.Undefined;
+                    FieldDataType fieldDataType = FieldDataType.Unknown;
 
                     if (configurationItem.BaseCalculationDataItem != null && configurationItem.BaseCalculationDataItem.CalculationFields.Count > 0)
                         fieldDataType = configurationItem.BaseCalculationDataItem.CalculationFields[regularFieldName].DataType;

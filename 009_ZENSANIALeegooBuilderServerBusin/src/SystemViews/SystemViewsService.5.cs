@@ -390,7 +390,7 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
                 {
                     newSystemItem.Comment = source.Comment;
                 }
-                if (source.FieldDataType != FieldDataType.Undefined)
+                if (source.FieldDataType != FieldDataType.Unknown)
                 {
                     newSystemItem.DataType = source.FieldDataType;
                 }

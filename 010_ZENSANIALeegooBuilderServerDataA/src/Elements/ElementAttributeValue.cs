@@ -198,9 +198,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             else if(IsText)
                 return FieldDataTypeHelper.GetFieldDataType(FieldDataType.String);
             else if(IsInteger)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Integer);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Int32);
             else
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Real);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Single);
         }
 
         /// <summary>

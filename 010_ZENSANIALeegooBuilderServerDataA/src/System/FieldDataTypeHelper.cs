@@ -69,7 +69,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
 
         /// <summary>
         /// The name comparison is case-insensitive. A null or unlisted name (e.g. "bit", "money",
-        /// "xml") yields Unknown. String and Binary ignore allowNulls, because reference types
+        /// "xml") yields Unknown. String and ArrayByte ignore allowNulls, because reference types
         /// carry null themselves.
         /// </summary>
         public static FieldDataType GetFieldDataType(this string dataTypeName, bool allowNulls)
@@ -88,13 +88,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
                     dataType = allowNulls ? FieldDataType.CharNullable : FieldDataType.Char;
                     break;
                 case "int":
-                    dataType = allowNulls ? FieldDataType.IntegerNullable : FieldDataType.Integer;
+                    dataType = allowNulls ? FieldDataType.Int32Nullable : FieldDataType.Int32;
                     break;
                 case "bigint":
-                    dataType = allowNulls ? FieldDataType.LongNullable : FieldDataType.Long;
+                    dataType = allowNulls ? FieldDataType.Int64Nullable : FieldDataType.Int64;
                     break;
                 case "smallint":
-                    dataType = allowNulls ? FieldDataType.ShortNullable : FieldDataType.Short;
+                    dataType = allowNulls ? FieldDataType.Int16Nullable : FieldDataType.Int16;
                     break;
                 case "tinyint":
                     dataType = allowNulls ? FieldDataType.ByteNullable : FieldDataType.Byte;
@@ -103,14 +103,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
                     dataType = allowNulls ? FieldDataType.GuidNullable : FieldDataType.Guid;
                     break;
                 case "real":
-                    dataType = allowNulls ? FieldDataType.FloatNullable : FieldDataType.Float;
+                    dataType = allowNulls ? FieldDataType.SingleNullable : FieldDataType.Single;
                     break;
                 case "numeric":
                 case "decimal":
                     dataType = allowNulls ? FieldDataType.DecimalNullable : FieldDataType.Decimal;
                     break;
                 // SQL "float" is 64-bit, so it maps to Double; "real" above is 32-bit and maps to
-                // Float.
+                // Single.
                 case "float":
                     dataType = allowNulls ? FieldDataType.DoubleNullable : FieldDataType.Double;
                     break;
@@ -128,7 +128,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
                 case "image":
                 case "binary":
                 case "varbinary":
-                    dataType = FieldDataType.Binary;
+                    dataType = FieldDataType.ArrayByte;
                     break;
             }
 
@@ -207,18 +207,18 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         }
 
         /// <summary>
-        /// Float and FloatNullable are grouped with the integer kinds here.
+        /// Single and SingleNullable are grouped with the integer kinds here.
         /// </summary>
         public static bool IsInteger(this FieldDataType dataType)
         {
-            return dataType is FieldDataType.ShortNullable or FieldDataType.Short
-                or FieldDataType.IntegerNullable or FieldDataType.Integer
-                or FieldDataType.LongNullable or FieldDataType.Long
+            return dataType is FieldDataType.Int16Nullable or FieldDataType.Int16
+                or FieldDataType.Int32Nullable or FieldDataType.Int32
+                or FieldDataType.Int64Nullable or FieldDataType.Int64
                 or FieldDataType.SByteNullable or FieldDataType.SByte
-                or FieldDataType.FloatNullable or FieldDataType.Float
-                or FieldDataType.UIntegerNullable or FieldDataType.UInteger
-                or FieldDataType.UShortNullable or FieldDataType.UShort
-                or FieldDataType.ULongNullable or FieldDataType.ULong;
+                or FieldDataType.SingleNullable or FieldDataType.Single
+                or FieldDataType.UInt32Nullable or FieldDataType.UInt32
+                or FieldDataType.UInt16Nullable or FieldDataType.UInt16
+                or FieldDataType.UInt64Nullable or FieldDataType.UInt64;
         }
 
         public static bool IsNullable(this Type type)

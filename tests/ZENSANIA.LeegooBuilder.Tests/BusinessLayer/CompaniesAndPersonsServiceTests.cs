@@ -66,7 +66,7 @@ public class CompaniesAndPersonsServiceTests
     }
 
     [Fact]
-    public void A_person_is_only_initialised_for_an_existing_company_and_a_deleted_company_is_gone()
+    public void A_person_is_only_initialised_for_an_existing_company_and_a_delete_removes_only_the_company_asked_for()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
@@ -82,8 +82,11 @@ public class CompaniesAndPersonsServiceTests
         Assert.Equal(company.InternalCompanyID, init.Value.InternalCompanyID);
         Assert.True(init.Value.IsActiveB);
 
+        service.SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-2", Name1 = "Other" }, SaveDataMode.InsertNew));
+        Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-9" })).ShortMessage);
         Assert.True(service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).Successful);
         Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
+        Assert.True(service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-2" }).Successful);
         Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).ShortMessage);
     }
 }

@@ -9,12 +9,12 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class CustomDefinitionsServiceTests
 {
-    private static BaseCustomDefinitionInfo NewDefinition(ICustomDefinitionsService definitions, string fieldName, string propertyName)
+    private static BaseCustomDefinitionInfo NewDefinition(ICustomDefinitionsService definitions, string fieldName, string propertyName, string dataType = "nvarchar")
     {
         var item = definitions.NewCustomDefinitionsInfos(CustomDefinitionTableType.Project);
         item.CustomFieldName = fieldName;
         item.CustomPropertyName = propertyName;
-        item.CustomDataType = "nvarchar";
+        item.CustomDataType = dataType;
         item.CustomFieldLength = 50;
         return item;
     }
@@ -60,5 +60,30 @@ public class CustomDefinitionsServiceTests
         Assert.Empty(definitions.GetCustomDefinitionsInfos(CustomDefinitionTableType.Project));
         Assert.Single(definitions.GetCustomDefinitionsInfos(CustomDefinitionTableType.Project, updateTableTypeInCache: true));
         Assert.Single(definitions.GetCustomDefinitionsInfos(CustomDefinitionTableType.Project));
+    }
+
+    [Fact]
+    public void A_value_of_every_data_type_is_saved_and_loaded_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var definitions = container.Resolve<ICustomDefinitionsService>();
+        var values = new Dictionary<string, object>
+        {
+            ["NVARCHAR"] = "north", ["INT"] = 42, ["FLOAT"] = 1.5f, ["BOOLEAN"] = true,
+            ["DATETIME"] = new DateTime(2024, 5, 6, 7, 8, 9), ["DATE"] = new DateTime(2024, 5, 6),
+        };
+        Assert.Null(definitions.Save(values.Keys.Select(type => NewDefinition(definitions, "CUST_" + type, "Value" + type, type)).ToList()));
+        var projectId = Guid.NewGuid();
+
+        foreach (var value in definitions.GetCustomDefinitionValuesInfos(CustomDefinitionTableType.Project, projectId, "de"))
+        {
+            value.Value = values[value.CustomDataType];
+            Assert.Null(definitions.Save(value));
+        }
+
+        var loaded = definitions.GetCustomDefinitionValuesInfos(CustomDefinitionTableType.Project, projectId, "de");
+        Assert.Equal(values.Count, loaded.Count);
+        Assert.All(loaded, value => Assert.Equal(values[value.CustomDataType], value.Value));
     }
 }

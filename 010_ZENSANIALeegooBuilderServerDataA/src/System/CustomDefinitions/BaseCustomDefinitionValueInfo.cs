@@ -178,13 +178,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions
             if (this.IsDate)
                 return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Date);
             if (this.IsNVarChar)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.NVarChar);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.String);
             if (this.IsInteger)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Integer);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Int32);
             if (this.IsBoolean)
                 return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Boolean);
             else
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Float);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Single);
         }
 
         [IgnoreDataMember]
