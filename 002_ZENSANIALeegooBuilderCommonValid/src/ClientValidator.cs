@@ -481,7 +481,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation
             private bool IsAttributeNotInherited(ConfiguratorAttributeInfo attributeInfo, out string errorMessage)
             {
                 // A null attributeInfo is reported as inherited.
-                if (attributeInfo != null && attributeInfo.ValueSource != LogicAttributeValueSource.Inherited)
+                if (attributeInfo != null && attributeInfo.ValueSource != LogicAttributeValueSource.Inheritance)
                 {
                     errorMessage = null;
                     return true;

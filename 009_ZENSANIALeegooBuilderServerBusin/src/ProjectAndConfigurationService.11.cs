@@ -281,7 +281,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         {
             // The target project is reloaded with all loading flags so the move works on the
             // complete project; project.Value is used without checking the result.
-            var project = ProjectService.GetProject(new GetProjectArgs(targetProject.InternalProjectID, ProjectLoadingFlags.AllInclusive));
+            var project = ProjectService.GetProject(new GetProjectArgs(targetProject.InternalProjectID, ProjectLoadingFlags.All));
             return ProposalService.MoveProposalsToProject(proposals, project.Value, out reasons);
         }
         
@@ -480,10 +480,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// <br />
         /// WARNING: The method automatically creates a new script if it does not exist!
         /// </summary>
-        public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.None)
+        public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Unknown)
         {
-            // The scriptType argument is ignored; the lookup always uses CustomScriptType.None.
-            return ScriptingService.LoadScriptByName(scriptName, CustomScriptType.None);
+            // The scriptType argument is ignored; the lookup always uses CustomScriptType.Unknown.
+            return ScriptingService.LoadScriptByName(scriptName, CustomScriptType.Unknown);
         }
 
         public OperationResult EnsureSecondImplementationExists(CustomScriptDto customScript, out bool sourceCodeChanged, 

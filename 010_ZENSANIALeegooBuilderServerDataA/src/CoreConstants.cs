@@ -97,7 +97,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
         public static CustomTableColumnDataType? ToColumnDataType(string aType)
         {
             return Enum.GetValues(typeof(CustomTableColumnDataType))
-               .OfType<CustomTableColumnDataType?>().Distinct()
+               .OfType<CustomTableColumnDataType?>()
                .Where(x => x.EnumToString() == aType).SingleOrDefault();
         }
     }

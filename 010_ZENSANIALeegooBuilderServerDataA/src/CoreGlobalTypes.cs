@@ -225,12 +225,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[EnumMember]
 		Company = 6,
-		// name CustomDefinitionsInfoDictionaryClass uses: an offer is a proposal
-		Offer = Proposal,
-		COMPONENT = Component, PROPOSAL = Proposal, PROJECT = Project, ELEMENT = Element, CONSTRUCTIONKIT = ConstructionKit, COMPANY = Company,
-		ConfigurationItem = Component,
-		// names the business layer uses
-		Components = Component, KonfigComponent = Component, COMPANYITEM = Company, TemplateElement = Element
 	}
 
 	/// <summary>
@@ -465,15 +459,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[Description("bit")]
 		Boolean,
-		// other names of the members above (same SQL type names)
-		[Description("uniqueidentifier")] Guid = Uniqueidentifier,
-		[Description("int")] Int = Integer,
-		[Description("numeric")] Decimal = Numeric,
-		[Description("nvarchar")] String = NVarChar,
-		[Description("nvarchar")] NText = NVarChar,
-		[Description("varchar")] Text = VarChar,
-		[Description("datetimeoffset")] DateTimeOffset = Datetimeoffset,
-		[Description("bit")] Bit = Boolean,
 	}
 	/// <summary>
 	/// Specifies the type of different structure types.
@@ -550,13 +535,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		Script,
 		// a value set through the API, neither typed in by the user nor by a script (stored: appended)
 		User = 12,
-		// names the business layer uses
-		Undefined = None, UNDEFINED = None, DEFAULT = Default, FORCED_BY_RANGE = OnlyOneValueValid, IsSetByRule = RuleAssignment,
-		Manual = ManuallyInput, MANUAL = ManuallyInput, IsSetManually = ManuallyInput, SET_BY_SCRIPT = Script,
-		// inherited values (from configuration values) make the attribute view only
-		INHERITED = Inheritance, Inherited = Inheritance, IsViewOnly = Inheritance, ConfigurationValues = Inheritance,
-		// names 007 ConfiguratorAttributeInfo uses: a value set by a script; a value copied from another attribute (appended, nothing sets it yet)
-		SCRIPT_ASSIGN = Script, ATTRIBUTE_COPY = 13
+		// name 007 ConfiguratorAttributeInfo uses: a value copied from another attribute (appended, nothing sets it yet)
+		ATTRIBUTE_COPY = 13
 	}
 
 	/// <summary>
@@ -650,20 +630,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		ShoppingCart,
 		Undefined,
-		// names the business layer uses
-		[Description("CalculationEditor")] Calculation = CalculationEditor, [Description("CalculationEditor")] CalculationData = CalculationEditor, [Description("ConfigurationEditor")] Configuration = ConfigurationEditor, [Description("PriceListEditor")] PriceList = PriceListEditor,
-		[Description("ElementData")] ConfigurationEditorElement = ElementData, [Description("ProductConfigurationList")] ProductConfiguration = ProductConfigurationList,
-		// older names of the views' modules; the Description keeps EnumToString at the stored name
-		[Description("CalculationEditor")] Artikelliste = CalculationEditor,
-		[Description("ConfigurationEditor")] ChannelSettings = ConfigurationEditor,
-		[Description("Elements")] InWorkChannelSettings = Elements,
-		[Description("ProjectList")] Projektierung = ProjectList,
-		[Description("ProposalList")] Angebote = ProposalList,
-		[Description("ConstructionKit")] KonstruktionsKits = ConstructionKit,
-		[Description("ElementData")] ConfigurationElements = ElementData,
-		[Description("Configurator")] Konfigurator = Configurator,
-		[Description("PricingEditor")] Preisfindung = PricingEditor,
-		[Description("PriceListEditor")] Preisliste = PriceListEditor
 	}
 
 	/// <summary>
@@ -722,10 +688,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Shows own user group projects and the projects of the owner of the olwn user group projects.
 		/// </summary>
 		OwnUserGroupProjectsRegardingOwner,
-		// names the business layer uses (one per project right)
-		All = AllProjects, LoginUserIsOwner = AllProjects, OwnOnly = OwnProjects, LoginUserIsResponsible = OwnProjects,
-		OwnBusinessField = OwnBusifieldProjects, LoginUserIsInBusifield = OwnBusifieldProjects, OwnCompany = OwnSupplierProjects, LoginUserIsInSupplier = OwnSupplierProjects,
-		OwnGroupMember = OwnUserGroupProjects, LoginUserIsInGroup = OwnUserGroupProjects, OwnOwnerGroupMember = OwnUserGroupProjectsRegardingOwner, LoginUserIsGroupOwner = OwnUserGroupProjectsRegardingOwner
 	}
 
 	/// <summary>
@@ -773,14 +735,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Shows own user group proposals and the proposals of the owner of the own user group proposals and the proposals he has locked.
 		/// </summary>
 		OwnUserGroupProposalsRegardingOwner3,
-		// names the business layer uses (one per proposal right)
-		All = AllProposals, AccessAll = AllProposals, LoginUserIsOwner = AllProposals, OnlyPersonal = OwnProposals, Creator = OwnProposals, LoginUserIsResponsible = OwnProposals,
-		Busifield = OwnBusifieldProposals, BusinessField = OwnBusifieldProposals, LoginUserIsInBusifield = OwnBusifieldProposals,
-		Supplier = OwnSupplierProposals, Company = OwnSupplierProposals, LoginUserIsInSupplier = OwnSupplierProposals,
-		Usergroup = OwnUserGroupProposals, GroupUsers = OwnUserGroupProposals, LoginUserIsInGroup = OwnUserGroupProposals,
-		SalesOwner1 = OwnUserGroupProposalsRegardingOwner1, Owner1User = OwnUserGroupProposalsRegardingOwner1, LoginUserIsGroupOwner = OwnUserGroupProposalsRegardingOwner1,
-		SalesOwner2 = OwnUserGroupProposalsRegardingOwner2, Owner2User = OwnUserGroupProposalsRegardingOwner2, LoginUserIsGroupOwnerSolutionProvider = OwnUserGroupProposalsRegardingOwner2,
-		SalesOwner3 = OwnUserGroupProposalsRegardingOwner3, Owner3User = OwnUserGroupProposalsRegardingOwner3, LoginUserIsGroupOwnerSolutionProviderSupplier = OwnUserGroupProposalsRegardingOwner3
 	}
 
 	/// <summary>
@@ -1106,7 +1060,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// No priority (+) for manual value.
 		/// </summary>
 		None = '0',
-		BaseData = None,
 
 		/// <summary>
 		/// Priority (+) for manual value.
@@ -1122,10 +1075,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// Script value.
 		/// </summary>
 		Script = '3',
-		// names the business layer uses ('0' = base data, also the not overwritable mark 48 of ComponentCustomValues)
-		Default = None, MasterData = None, MasterdataDefault = None, Unmodified = None, NotOverwrittable = None, ConstructionKitItemQuantity = None,
-		Manual = Manually, ManuallyChanged = Manually, User = Manually, UserGUI = Manually, UserDefinedPropEditor = Manually, PriceListItemQuantity = Manually,
-		Configurator = Logic, LogicLock = Logic, FromScript = Script, ScriptGenerated = Script, ScriptProgramEvent = Script, Custom = Script
 	}
 
 	/// <summary>

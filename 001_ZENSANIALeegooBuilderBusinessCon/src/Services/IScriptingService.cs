@@ -180,7 +180,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
         /// <param name="scriptName">Unique name of the script.</param>
         /// <param name="scriptType"> type of the script.</param>
         /// <returns>The script record for the name or <code>Null</code>.</returns>
-        CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Undefined);
+        CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Unknown);
 
         /// <summary>
         /// Returns a script record by the scripts unique name.<br/>
@@ -190,7 +190,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
         /// <param name="scriptName">Unique name of the script.</param>
         /// <param name="scriptType">Type of the script.</param>
         /// <returns>The script record for the name or <code>Null</code>.</returns>
-        CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Undefined);
+        CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Unknown);
 
         /// <summary>
         /// Returns a script record by script type and script name<br/>

@@ -368,7 +368,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             errorMessage = null;
             // Only the user who is editing the script, that is the modifier of a script in
             // testing, may cancel the edit. A null script is refused with the same message.
-            if (customScript != null && customScript.Status == CustomScriptStatus.Testing && customScript.ModifierId == userId)
+            if (customScript != null && customScript.Status == CustomScriptStatus.Editing && customScript.ModifierId == userId)
             {
                 return true;
             }
@@ -382,7 +382,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             // A script in testing at version 1 has never been released, so there is nothing to
             // toggle back to. The null check comes in this condition first so that a null script
             // falls through to the next test.
-            if (customScript != null && customScript.Status == CustomScriptStatus.Testing && customScript.Version == 1)
+            if (customScript != null && customScript.Status == CustomScriptStatus.Editing && customScript.Version == 1)
             {
                 errorMessage = "ScriptHasNoReleasedVersion";
                 return false;
@@ -400,7 +400,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             errorMessage = null;
             // At least one script in the list must be in testing and modified by this user. An
             // empty list is refused.
-            if (customScriptInfos.Any(item => item.Status == CustomScriptStatus.Testing && item.ModifierId == userId))
+            if (customScriptInfos.Any(item => item.Status == CustomScriptStatus.Editing && item.ModifierId == userId))
             {
                 return true;
             }
@@ -426,7 +426,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             errorMessage = null;
             // Release follows the same rule as cancel: the script must be in testing and held by
             // the current user.
-            if (customScript != null && customScript.Status == CustomScriptStatus.Testing && customScript.ModifierId == userId)
+            if (customScript != null && customScript.Status == CustomScriptStatus.Editing && customScript.ModifierId == userId)
             {
                 return true;
             }

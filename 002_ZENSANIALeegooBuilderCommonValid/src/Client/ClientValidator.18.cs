@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
         {
             switch (customScriptType)
             {
-                case CustomScriptType.ScriptTool:
+                case CustomScriptType.UserScript:
                     return false;
                 case CustomScriptType.Workflow:
                     return false;

@@ -1944,7 +1944,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             // check version
             var result = ValidatePrerequisitesDeleteCustomScriptVersion(customScript, language, out errorMessage, out usedByList);
             
-            if (result && customScript.Type == CustomScriptType.ToolScripts)
+            if (result && customScript.Type == CustomScriptType.UserScript)
             {
                 result = !IsScriptUsedByAnyToolsMenuItem(customScript, language, out usedByList);
             }
@@ -1965,16 +1965,16 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
             {
                 // Undefined scripts, program event scripts and any type not listed keep isNotUsed
                 // false, so they can never be deleted here.
-                case CustomScriptType.Undefined:
+                case CustomScriptType.Unknown:
                     isNotUsed = false; 
                     break;
-                case CustomScriptType.ConfiguratorAttributeScripts:
+                case CustomScriptType.Configurator:
                     isNotUsed = !IsScriptUsedByAnyConfigurator(customScript, out usedByListPartial);
                     break;
-                case CustomScriptType.StructureItemScripts:
+                case CustomScriptType.Element:
                     isNotUsed = !IsScriptUsedByAnyElement(customScript, out usedByListPartial);
                     break;
-                case CustomScriptType.ToolScripts:
+                case CustomScriptType.UserScript:
                     isNotUsed = true;
                     // Only versions up to 1 are checked against tool menu items here. Later
                     // versions pass this step.
@@ -1983,15 +1983,15 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
                         isNotUsed = !IsScriptUsedByAnyToolsMenuItem(customScript, language, out usedByListPartial);
                     }
                     break;
-                case CustomScriptType.ProgramEventScripts:
+                case CustomScriptType.ProgramEvent:
                     isNotUsed = false;
                     // For program events the usedByList carries a key in place of a list.
                     usedByListPartial = "NotAllowedToDeleteProgramEvent";
                     break;
-                case CustomScriptType.Snippets:
+                case CustomScriptType.Snippet:
                     isNotUsed = !IsSnippetUsedByAnyOtherUserScript(customScript, out usedByListPartial);
                     break;
-                case CustomScriptType.ScriptHelpers:
+                case CustomScriptType.ScriptHelper:
                     isNotUsed = !IsScriptHelperUsedByAnyOtherUserScript(customScript, out usedByListPartial);
                     break;
             }
@@ -2189,7 +2189,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
                 var scriptsUsingScriptHelper = ec.SYS_SCRIPTSVERSIONS
                     .Where(item => item.SYS_SCRIPTSKP_ID != customScript.ScriptsKpId
                                    && item.SCRIPT != null
-                                   && (item.STATUS == CustomScriptStatus.Released
+                                   && (item.STATUS == CustomScriptStatus.Release
                                        || item.STATUS == CustomScriptStatus.Locked)
                                    && classNames.Any(className => item.SCRIPT.Contains(className)))
                     .Select(script => new

@@ -10,10 +10,7 @@ public enum CustomScriptStatus
     Editing,
     Release,
     History,
-    // The other names callers use: the same three states, then states of their own.
-    Released = Release, Live = Release, Productive = Release, PUBLISHED = Release, Active = Release, Approved = Release,
-    DEVELOPMENT = Editing, Coding = Editing, Test = Editing, Testing = Editing, InTest = Editing, ToBeApproved = Editing,
-    Archived = History, Archive = History, Inactive = History, Invalid = History,
+    // states callers use beyond the four above
     Signed = 4,
     NewInstance = 5,
     Locked = 6

@@ -13,13 +13,8 @@ public enum CustomScriptType
     UserScript,
     Snippet,
     ScriptHelper,
-    // The other names callers use: the kinds above under other names, then kinds of their own.
-    None = Unknown, Undefined = Unknown,
-    ConfiguratorAttributeScripts = Configurator, StructureItemScripts = Element,
-    ProgramEventScripts = ProgramEvent, CustomCode = ProgramEvent,
-    ToolScripts = UserScript, ScriptTool = UserScript, Extension = UserScript,
-    Snippets = Snippet, ScriptHelpers = ScriptHelper, ScriptingHelpers = ScriptHelper, Helper = ScriptHelper,
-    ToolPalette = 7, Toolbox = ToolPalette,
+    // kinds callers use beyond the ones above
+    ToolPalette = 7,
     Workflow = 8,
     ClientConfiguratorLogic = 9,
     NewInstance = 10,

@@ -16,8 +16,5 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 		AttributeDefinition = 90,
 		AttributeValue = 100,
 		Unknown = 0, IntGutachten = 110, DevPlan = 120, KalkZuValuCalcs = 130, Geheimhaltung = 140, Kalkulation = 150, Konstruktionsbeschreibung = 160,
-		// names the business layer uses
-		TemplateDocument = Template, ElementTextHeader = ElementText, Project = ProjectLongtitle, ProjectData = ProjectLongtitle, Proposal = ProposalLongtitle, ProposalData = ProposalLongtitle,
-		FeatureHelp = AttributeDefinition, AttributeDefinitionHelpText = AttributeDefinition, FeatureValueHelp = AttributeValue, AttributeValueHelpText = AttributeValue
 	}
 }

@@ -18,18 +18,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
         InvalidFormulaExpression,
         NumericAttributeHasStringValues,
         NumericAttributeUsesStringValueInRule,
-        ExpressionError = InvalidAttributeValueAssignment,
-        ExpressionRangeValueError = AssignedAttributeValueNotInRange,
-        NumericTabIndexDuplicates = DuplicateTabIndexes,
-        ValidFromToMismatch = ValidityRangeMismatch,
-        AttributeValueWithSuppressedBlanks = AttributeValueWithSurroundingBlanks,
-        WrongSyntax = AttributeRuleAssignmentQueryWithBlanks,
-        StringConditionOperators = InvalidConditionOperatorForNotMultiselect,
-        MultiselectStrictConditionOperators = InvalidConditionOperatorForMultiselect,
-        MasterUnknown = InvalidExpressionForConditionAttribute,
-        FormulaExpressionAoError = InvalidFormulaExpression,
-        NumericValueContainsInvalidCharacter = NumericAttributeHasStringValues,
-        AttributeConditionNumericValueContainsInvalidCharacter = NumericAttributeUsesStringValueInRule,
     }
 
     /// <summary>

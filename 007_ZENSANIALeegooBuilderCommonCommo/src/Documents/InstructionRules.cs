@@ -11,8 +11,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents
     {
       return op switch
       {
-        Operator.BooleanIsTrue or Operator.BooleanIsFalse or
-        Operator.IsNotEmpty or Operator.IsEmpty => true,
+        Operator.True or Operator.False or
+        Operator.NotNull or Operator.Null => true,
         _ => false,
       };
     }

@@ -65,12 +65,6 @@ public enum InteractionType
     ToggleBack,
     OnSubstituteValue,
     TransparentContainer,
-    Component = ComponentText,
-    Longtext = TextPreserve,
-    SerialPrintTable = SerialPrint,
-    NoteProject = ProjectNote,
-    NoteProposal = ProposalNote,
-    DescriptionProperty = ComponentDescription
 }
 
 /// <summary>
@@ -151,22 +145,6 @@ public enum Operator
     /// Not contained
     /// </summary>
     NotContained,
-    BooleanIsTrue = True,
-    BooleanIsFalse = False,
-    IsEmpty = Null,
-    IsNotEmpty = NotNull,
-    Equals = Equal,
-    NotEquals = NotEqual,
-    IsGreater = Greater,
-    IsLesser = Lesser,
-    IsGreaterOrEquals = GreaterOrEqual,
-    IsLesserOrEquals = LesserOrEqual,
-    IsNull = Null,
-    IsNotNull = NotNull,
-    IsBooleanTrue = True,
-    IsBooleanFalse = False,
-    Contains = Contained,
-    NotContains = NotContained
 }
 
 /// <summary>

@@ -408,14 +408,7 @@ public enum ProjectLoadingFlags
     /// Has children
     /// </summary>
     HasChildren = 128,
-    AllInclusive = All,
     // names ProjectService uses
-    Company1Item = Companies,
-    Owner = Users,
-    Creator = CreatorAndModifier,
-    CustomDefinitions = CustomValues,
-    Favorites = IsFavorite,
-    SetIsLastItemFromHierarchy = HasChildren,
     SData1 = 256,
     SData2 = 512,
     SData3 = 1024,

@@ -180,7 +180,7 @@ public class ScriptCache
     /// Returns the version with the given status, or the Live version if none has it; when Live was
     /// asked for and is missing, null.
     /// </summary>
-    public CustomScriptDto? GetForKpId(Guid scriptKpId, CustomScriptStatus status = CustomScriptStatus.Live)
+    public CustomScriptDto? GetForKpId(Guid scriptKpId, CustomScriptStatus status = CustomScriptStatus.Release)
     {
         if (!_scripts.TryGetValue(scriptKpId, out var versionScripts))
         {
@@ -188,7 +188,7 @@ public class ScriptCache
         }
         // First check if there is the version requested
         // If not, fallback to live
-        return versionScripts.FirstOrDefault(x => x.Value.Status == status).Value ?? versionScripts.FirstOrDefault(x => x.Value.Status == CustomScriptStatus.Live).Value;
+        return versionScripts.FirstOrDefault(x => x.Value.Status == status).Value ?? versionScripts.FirstOrDefault(x => x.Value.Status == CustomScriptStatus.Release).Value;
     }
 
     /// <summary>
@@ -203,8 +203,8 @@ public class ScriptCache
     {
         // This is the status that will be tested
         CustomScriptStatus status = overwriteStatus ?? (isScriptInTestMode.Invoke(scriptKpId)
-            ? CustomScriptStatus.Test
-            : CustomScriptStatus.Live);
+            ? CustomScriptStatus.Editing
+            : CustomScriptStatus.Release);
         return GetForKpId(scriptKpId, status);
     }
 
@@ -236,7 +236,7 @@ public class ScriptCache
         }
         // Prefers Test; otherwise the order among the remaining versions follows dictionary
         // enumeration and is not fixed.
-        return byKpId.Values.FirstOrDefault(x => x.Status == CustomScriptStatus.Test) ??
+        return byKpId.Values.FirstOrDefault(x => x.Status == CustomScriptStatus.Editing) ??
                byKpId.Values.FirstOrDefault();
     }
 

@@ -83,7 +83,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 
         public bool IsInvalidAndDisabled => !IsValid && !IsEnabled;
 
-        public bool IsValueManually => ValueSource == LogicAttributeValueSource.MANUAL;
+        public bool IsValueManually => ValueSource == LogicAttributeValueSource.ManuallyInput;
 
 
         [DataMember]
@@ -285,7 +285,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 
                 // Text values set by a script or copied from another attribute are shown in their
                 // localized form when one exists. The raw value is used otherwise.
-                if ((IsTextType && ValueSource.EqualsAny(LogicAttributeValueSource.SCRIPT_ASSIGN, LogicAttributeValueSource.ATTRIBUTE_COPY)) && !string.IsNullOrEmpty(LocalizedTextAttributeValue))
+                if ((IsTextType && ValueSource.EqualsAny(LogicAttributeValueSource.Script, LogicAttributeValueSource.ATTRIBUTE_COPY)) && !string.IsNullOrEmpty(LocalizedTextAttributeValue))
                 {
                     return LocalizedTextAttributeValue;
                 }

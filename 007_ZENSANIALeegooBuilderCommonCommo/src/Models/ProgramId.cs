@@ -15,12 +15,5 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         CompaniesView,
         DynamicDataCustomerView,
         PartyForProposal,
-        AdminB = ProjectAndProposalView,
-        ConfigEditor = ConfigEditorView,
-        Configurator = ConfiguratorView,
-        DocumentGenerator = DocumentGeneratorView,
-        Documents = DocumentsView,
-        Elements = ElementsView,
-        Party = CompaniesView
     }
 }

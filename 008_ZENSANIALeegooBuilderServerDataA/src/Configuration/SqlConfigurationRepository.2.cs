@@ -27,7 +27,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
         private static string dbFieldNameParent = DataHelper.GetFieldName(typeof(ConfigurationItem), "ParentID");
         private static string dbFieldNamePosi = DataHelper.GetFieldName(typeof(ConfigurationItem), "Posi");
         private static string dbFieldNameInternalProposalID = DataHelper.GetFieldName(typeof(ConfigurationItem), "InternalProposalID");
-        private static string moduleName = CommonUtils.EnumToString(ModuleName.Configuration);
+        private static string moduleName = CommonUtils.EnumToString(ModuleName.ConfigurationEditor);
         /// <summary>
         /// The type must have exactly one key property, otherwise Single() throws when the class is
         /// first used.

@@ -219,7 +219,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 
         // Company1 and Company2 are flags, so both may be requested at once. A company is loaded
         // only when its ID is set.
-        if ((companiesSet & LoadCompaniesSet.Company1) != 0)
+        if ((companiesSet & LoadCompaniesSet.Company1ID) != 0)
         {
             if (project.Company1ID.HasValue)
             {
@@ -227,7 +227,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
             }
         }
 
-        if ((companiesSet & LoadCompaniesSet.Company2) != 0)
+        if ((companiesSet & LoadCompaniesSet.Company2ID) != 0)
         {
             if (project.Company2ID.HasValue)
             {

@@ -495,7 +495,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
         {
             proposal.BeginUpdate();
             
-            if ((personsSet & LoadPersonsSet.Person1ID) == LoadPersonsSet.Person1ID)
+            if ((personsSet & LoadPersonsSet.Person1) == LoadPersonsSet.Person1)
             {
                 if (proposal.Person1ID != null)
                 {
@@ -503,7 +503,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.Person2ID) == LoadPersonsSet.Person2ID)
+            if ((personsSet & LoadPersonsSet.Person2) == LoadPersonsSet.Person2)
             {
                 if (proposal.Person2ID != null)
                 {
@@ -511,7 +511,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.Person3ID) == LoadPersonsSet.Person3ID)
+            if ((personsSet & LoadPersonsSet.Person3) == LoadPersonsSet.Person3)
             {
                 if (proposal.Person3ID != null)
                 {
@@ -519,7 +519,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.Person4ID) == LoadPersonsSet.Person4ID)
+            if ((personsSet & LoadPersonsSet.Person4) == LoadPersonsSet.Person4)
             {
                 if (proposal.Person4ID != null)
                 {
@@ -527,7 +527,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.PersonSignature1ID) == LoadPersonsSet.PersonSignature1ID)
+            if ((personsSet & LoadPersonsSet.PersonSignature1) == LoadPersonsSet.PersonSignature1)
             {
                 if (proposal.PersonSignature1ID != null)
                 {
@@ -535,7 +535,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.PersonSignature2ID) == LoadPersonsSet.PersonSignature2ID)
+            if ((personsSet & LoadPersonsSet.PersonSignature2) == LoadPersonsSet.PersonSignature2)
             {
                 if (proposal.PersonSignature2ID != null)
                 {
@@ -543,7 +543,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
                 }
             }
 
-            if ((personsSet & LoadPersonsSet.RepresentativePersonID) == LoadPersonsSet.RepresentativePersonID)
+            if ((personsSet & LoadPersonsSet.RepresentativePerson) == LoadPersonsSet.RepresentativePerson)
             {
                 if (proposal.RepresentativePersonID != null)
                 {

@@ -379,14 +379,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
             // For the article list the settings are keyed per view name, e.g. view "Std" clears
             // "CalculationViewModel.CalculationGridColumns[Std].ColumnWidths" and its
             // HiddenColumns and ColumnOrder siblings.
-            if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Artikelliste))
+            if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.CalculationEditor))
             {
                 //calculationview / artikelliste                
                 newDbCommand("CalculationViewModel.CalculationGridColumns[" + viewname + "].HiddenColumns", ctxArticleList);
                 newDbCommand("CalculationViewModel.CalculationGridColumns[" + viewname + "].ColumnWidths", ctxArticleList);
                 newDbCommand("CalculationViewModel.CalculationGridColumns[" + viewname + "].ColumnOrder", ctxArticleList);
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ChannelSettings))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ConfigurationEditor))
             {
                 const string ctxEditConfigLink = "ConfigurationEditorViewModel";
                 //configurationnodeview
@@ -396,43 +396,43 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                 else if (viewname == CommonUtils.EnumToString(SystemViewName.ConfigurationArticles))
                     newDbCommand("ConfigurationEditorView.BarManager.LayoutControl.LayoutGroup.LayoutGroup.DXTabControl.DXTabItem.LayoutControl.LayoutGroup.TreeListControl.SourceConfigurationTreeList", ctxEditConfigLink);
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.InWorkChannelSettings))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Elements))
             {
                 const string ctxElements = "ElementsViewModel";
                 //elementsview
                 newDbCommand("ElementsView.LayoutControl.LayoutGroup.LayoutGroup.ElementsGridView.GridControl.gridElements", ctxElements);
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Projektierung))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ProjectList))
             {
                 const string ctxProjectsAndProposals = "ProjectsAndProposalsViewModel";
 
                 //projectview
                 newDbCommand("ProjectsAndProposalsView.LayoutControl.LayoutGroup.LayoutGroup.TreeListControl.TreeListControlProjects", ctxProjectsAndProposals);
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Angebote))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ProposalList))
             {
                 //proposalview
                 newDbCommand("ProjectsAndProposalsView.LayoutControl.LayoutGroup.LayoutGroup.GridControl.GridControlProposals", "ProjectsAndProposalsViewModel");
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.KonstruktionsKits))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ConstructionKit))
             {
                 const string ctxConstructionKit = "ConstructionKitViewModel";
                 newDbCommand("ConstructionKitView.BarManager.LayoutControl.LayoutGroup.LayoutGroup.LayoutGroup.LayoutItem.TrackTreeListControl.treeListKit", ctxConstructionKit);
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ConfigurationElements))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.ElementData))
             {
                 newDbCommand("ConfigurationEditorView.BarManager.LayoutControl.LayoutGroup.LayoutGroup.DXTabControl.DXTabItem.GridControl.ElementsGridControl", "ConfigurationEditorViewModel");
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Konfigurator))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Configurator))
             {
                 newDbCommand("ConfiguratorView.DockLayoutManager.LayoutGroup.LayoutPanel.LayoutPanelContentPresenter.LayoutControl.LayoutGroup.TreeListControl.TreeListControlConfiguration", "ConfiguratorViewModel");
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Preisfindung))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.PricingEditor))
             {
                 //pricingdialog - view
                 newDbCommand("DialogView.Grid.ContentControl.PricingDialogView.LayoutControl.LayoutGroup.TreeListControl.PricingItemsTreeListControl", "PricingDialogViewModel");
             }
-            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.Preisliste))
+            else if (systemView.ModuleName == CommonUtils.EnumToString(ModuleName.PriceListEditor))
             {
                 //pricelistdialog - view
                 newDbCommand("DialogView.Grid.ContentControl.PricelistDialogView.DockPanel.TreeListControl.PriceListItemsTree", "PricelistDialogViewModel");

@@ -1040,7 +1040,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
             componentIds.ForEach(item =>
             {
                 var treeItem = ProposalService.CurrentProposal.Configuration.FindInDepth(i => i.ComponentID == item);
-                SetValue(configurationCalculationDataColumn, treeItem, replaceValue, searchValue, PropertyValueSource.Unmodified, calculationDataColumnView, out var _, out _);
+                SetValue(configurationCalculationDataColumn, treeItem, replaceValue, searchValue, PropertyValueSource.None, calculationDataColumnView, out var _, out _);
             });
         }
 
@@ -1122,7 +1122,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                     // script cannot trigger itself again.
                     if (programEventMethodArgs?.SettedValue != null)
                     {
-                        var errorInfo2 = SetValue(configurationCalculationDataColumn, configurationItem, programEventMethodArgs.SettedValue?.ToString(), null, PropertyValueSource.ScriptProgramEvent, calculationDataColumnView, out resultValue, out var errorInfo3, true);
+                        var errorInfo2 = SetValue(configurationCalculationDataColumn, configurationItem, programEventMethodArgs.SettedValue?.ToString(), null, PropertyValueSource.Script, calculationDataColumnView, out resultValue, out var errorInfo3, true);
                         if (errorInfo3 != null)
                             (errorInfo ?? (errorInfo = errorInfo3)).Message = $"unable to set value to '{programEventMethodArgs.SettedValue}' within the program event script 'OnCalculationDataChangedEvent()'.\nReason:\n{errorInfo?.Message ?? "n/a"}";
                     }
@@ -1137,7 +1137,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                                 item.ConfigurationTreeItem.Value,
                                 WcfObjectToStringConvertHelper.Convert(item.Value),
                                 null,
-                                PropertyValueSource.ScriptProgramEvent,
+                                PropertyValueSource.Script,
                                 calculationDataColumnView,
                                 out var _,
                                 out _,
@@ -1188,7 +1188,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
 
             // An empty selection marks the value source as unmodified, a non-empty one as user
             // defined.
-            PropertyValueSource valueSource = !string.IsNullOrEmpty(newValue) ? PropertyValueSource.UserDefinedPropEditor : PropertyValueSource.Unmodified;
+            PropertyValueSource valueSource = !string.IsNullOrEmpty(newValue) ? PropertyValueSource.Manually : PropertyValueSource.None;
 
             configurationItem.AoSelectPropertyValueSource = valueSource;
         }
@@ -1216,7 +1216,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
             configurationItem.GroupCharacteristicsField[index] = newValue;
 
             configurationItem.GroupCharacteristicsValueSourceField[index] = configurationItem.Element.GroupCharacteristicsField[index] != newValue
-                ? PropertyValueSource.UserDefinedPropEditor : PropertyValueSource.Unmodified;
+                ? PropertyValueSource.Manually : PropertyValueSource.None;
 
             resultValue = newValue;
 
@@ -1328,14 +1328,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
 
                 propertyInfo?.SetValue(configurationItem, newValue);
                 // Values that the helper treats as "none" leave the property source unmodified.
-                PropertyValueSource propertyValueSource = !ConfigurationItemHelper.MustSetValueSourceToNone(newValue) ? PropertyValueSource.UserDefinedPropEditor : PropertyValueSource.Unmodified;
+                PropertyValueSource propertyValueSource = !ConfigurationItemHelper.MustSetValueSourceToNone(newValue) ? PropertyValueSource.Manually : PropertyValueSource.None;
                 ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(configurationItem, dataColumn.FieldName, propertyValueSource);
 
             }
             else
             {
                 var customValues = CustomDefinitionsService.GetComponentCustomValues(configurationItem);
-                resultValue = customValues.AssignValue(dataColumn.FieldName, value?.ToString(), PropertyValueSource.UserDefinedPropEditor);
+                resultValue = customValues.AssignValue(dataColumn.FieldName, value?.ToString(), PropertyValueSource.Manually);
             }
         }
 
@@ -1353,7 +1353,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                 // Quantity must not be empty. Set it to 1
                 propertyInfo.SetValue(configurationItem, 1d);
                 resultValue = 1d;
-                ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(configurationItem, fieldName, PropertyValueSource.Unmodified);
+                ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(configurationItem, fieldName, PropertyValueSource.None);
                 return true;
             }
 
@@ -1363,7 +1363,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                 var elementInfo = configurationItem.Element.GetType().GetProperty(fieldName);
                 resultValue = elementInfo.GetValue(configurationItem.Element);
                 propertyInfo.SetValue(configurationItem, resultValue);
-                ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(configurationItem, fieldName, PropertyValueSource.Unmodified);
+                ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(configurationItem, fieldName, PropertyValueSource.None);
                 return true;
             }
 
@@ -1600,7 +1600,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
 
             // The source follows the raw input, so a numeric attribute with unparsable text still
             // keeps the requested source although its value is null.
-            localAttributeInfo.PropertyValueSource = convertedValue != null ? valueSource : PropertyValueSource.Unmodified;
+            localAttributeInfo.PropertyValueSource = convertedValue != null ? valueSource : PropertyValueSource.None;
             localAttributeInfo.PropertyValueSourceRequested = localAttributeInfo.PropertyValueSource;
 
             LocalAttributesService.SetLocalAttribute(ProposalService, ProposalService.CurrentProposal.InternalProposalID, configurationItem.ComponentID, localAttributeInfo);

@@ -225,7 +225,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
                         ComponentID                   = configurationItem.ComponentID,
                         InternalProposalID            = configurationItem.InternalProposalID,
                         // set the PropertyValueSource unconditionally, because of proposal data import / convertion
-                        PropertyValueSource = PropertyValueSource.Default
+                        PropertyValueSource = PropertyValueSource.None
                     };
 
                     // If the item has no LocalAttributes collection, the new entry is not kept on
@@ -240,7 +240,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
 
                 // A script never overwrites a value a user set, unless it writes the same text;
                 // the call then returns before the value and source change.
-                if ( isSetByScript.GetValueOrDefault()  && localAttribute.PropertyValueSource == PropertyValueSource.User && localAttribute.AttributeValue != localAttributeInfo.DataValue?.ToString() )
+                if ( isSetByScript.GetValueOrDefault()  && localAttribute.PropertyValueSource == PropertyValueSource.Manually && localAttribute.AttributeValue != localAttributeInfo.DataValue?.ToString() )
                 {
                     return;
                 }
@@ -260,11 +260,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
                 // in the info, then one derived from the value. Default is stored as null.
                 if ( overwriteValueSource != null )
                 {
-                    localAttribute.PropertyValueSource = overwriteValueSource == PropertyValueSource.Default ? null : overwriteValueSource;
+                    localAttribute.PropertyValueSource = overwriteValueSource == PropertyValueSource.None ? null : overwriteValueSource;
                 }
                 else if ( localAttributeInfo.PropertyValueSourceRequested != null )
                 {
-                    localAttribute.PropertyValueSource = localAttributeInfo.PropertyValueSourceRequested == PropertyValueSource.Default ? null : localAttributeInfo.PropertyValueSourceRequested;
+                    localAttribute.PropertyValueSource = localAttributeInfo.PropertyValueSourceRequested == PropertyValueSource.None ? null : localAttributeInfo.PropertyValueSourceRequested;
                 }
                 else
                 {
@@ -272,7 +272,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
                     // script or a user set it.
                     localAttribute.PropertyValueSource = string.IsNullOrEmpty(localAttribute.AttributeValue)
                                  ? null
-                                 : isSetByScript.GetValueOrDefault() ? PropertyValueSource.FromScript : PropertyValueSource.User;
+                                 : isSetByScript.GetValueOrDefault() ? PropertyValueSource.Script : PropertyValueSource.Manually;
                 }
             }
             else if (localAttribute != null)

@@ -738,8 +738,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                 case nameof(ConfigurationItem.F20):
                     return true;
                 default:
-                    return ConfigurationItemHelper.GetValueSourceFromConfigurationItemProperty(configurationItem, propertyName) == PropertyValueSource.Manual ||
-                           ConfigurationItemHelper.GetOriginalValueSourceFromConfigurationItemProperty(configurationItem, propertyName) == PropertyValueSource.Manual;
+                    return ConfigurationItemHelper.GetValueSourceFromConfigurationItemProperty(configurationItem, propertyName) == PropertyValueSource.Manually ||
+                           ConfigurationItemHelper.GetOriginalValueSourceFromConfigurationItemProperty(configurationItem, propertyName) == PropertyValueSource.Manually;
             }
         }
 

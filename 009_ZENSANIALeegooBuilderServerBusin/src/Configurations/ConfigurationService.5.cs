@@ -58,7 +58,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             // wird im gleich Zuge überarbeitet, sodass es zu diseer VerknüpfungID keine glenaue korrespondierende global Id die neu gesetzt wurde
             // gibt. Dieses führt zu einer Inkonsistenz zwischen LocalAttribute und GlobalAttribute, da das Baugruppenattribute zunächst
             // kurz gelöscht und anschließend neu angelegt wird.
-            List<LocalAttribute>? clonableLocalAttributes = source?.Value?.LocalAttributes?.Where(item => item.PropertyValueSource != PropertyValueSource.Configurator).ToList();
+            List<LocalAttribute>? clonableLocalAttributes = source?.Value?.LocalAttributes?.Where(item => item.PropertyValueSource != PropertyValueSource.Logic).ToList();
             if (clonableLocalAttributes != null)
             {
                 // One new id is fetched per cloned attribute in a single call; the list is indexed

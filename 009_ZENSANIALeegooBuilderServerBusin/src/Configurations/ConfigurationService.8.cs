@@ -256,7 +256,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
         if(defnitionsValueField == null)
             return true;
 
-        return !(defnitionsValueField.PropertyValueSource == PropertyValueSource.ManuallyChanged);
+        return !(defnitionsValueField.PropertyValueSource == PropertyValueSource.Manually);
     }
 
     /// <summary>
@@ -269,7 +269,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
     {
         bool CheckValueSource(PropertyValueSource valueSource)
         {
-            return valueSource != PropertyValueSource.ManuallyChanged;
+            return valueSource != PropertyValueSource.Manually;
         }
 
         var refreshingConfigurationWithMasterDataArgs = new RefreshingConfigurationWithMasterDataArgs(configuration);
@@ -356,7 +356,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
                 if(!string.IsNullOrEmpty(name))
                 {
                     Extensions.SetPropertyValue(componentToCheck, name, value);
-                    Extensions.SetPropertyValue(componentToCheck, name + "ValueSource", PropertyValueSource.MasterData);
+                    Extensions.SetPropertyValue(componentToCheck, name + "ValueSource", PropertyValueSource.None);
                 }
             }
 
@@ -431,7 +431,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
                         if(CheckValueSource(componentToCheck.GroupCharacteristicsValueSourceField[stringIndex]))
                         {
                             componentToCheck.GroupCharacteristicsField[stringIndex] = groupCharacteristics[stringIndex];
-                            componentToCheck.GroupCharacteristicsValueSourceField[stringIndex] = PropertyValueSource.MasterData;
+                            componentToCheck.GroupCharacteristicsValueSourceField[stringIndex] = PropertyValueSource.None;
                         }
                     }
                 }
@@ -452,7 +452,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
                             if(customDefinitionValue != null)
                             {
                                 customDefinitionValue.StringValue = null;
-                                customDefinitionValue.PropertyValueSource = PropertyValueSource.MasterData;
+                                customDefinitionValue.PropertyValueSource = PropertyValueSource.None;
                             }
 
                             InitializeCustomDefinitionValues(componentToCheck, element, customDefinitionPropertyName);
@@ -476,7 +476,7 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
 
         // Only component custom definitions linked to an element custom definition are offered.
         // Their names carry the "CustomDefinition." prefix that the refresh strips again.
-        foreach(var customDefinitionInfo in customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Components, false).Where(item => item is ComponentBaseCustomDefinitionInfo { ElementCustomDefinitionID: not null }))
+        foreach(var customDefinitionInfo in customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Component, false).Where(item => item is ComponentBaseCustomDefinitionInfo { ElementCustomDefinitionID: not null }))
         {
             result.Add("CustomDefinition." + customDefinitionInfo.CustomPropertyName);
         }

@@ -652,7 +652,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             {
                 // The source is marked as configuration values even when the result came from the
                 // else value.
-                foundExpressionValueAssignment.ValueSource = DataAccess.Core.LogicAttributeValueSource.ConfigurationValues;
+                foundExpressionValueAssignment.ValueSource = DataAccess.Core.LogicAttributeValueSource.Inheritance;
             }
 
             return true;

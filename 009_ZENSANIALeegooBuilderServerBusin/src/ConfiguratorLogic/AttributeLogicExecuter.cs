@@ -625,7 +625,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 }
                 else if (attribute.IsValueInherited)
                 {
-                    attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                    attribute.ValueSource = LogicAttributeValueSource.None;
                 }
             }
 
@@ -700,7 +700,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 }
 
                 // No rule matched and nothing else supplied a value, so the default value is used.
-                if (!ruleMatch && attribute.ValueSource == LogicAttributeValueSource.Undefined)
+                if (!ruleMatch && attribute.ValueSource == LogicAttributeValueSource.None)
                 {
                     Result result = attribute.SetValueFromDefault();
                     if (!result.Successful)
@@ -754,7 +754,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 // and the previous value is restored so rules or defaults can set it.
                 if (attribute.AttributeValue == "")
                 {
-                    attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                    attribute.ValueSource = LogicAttributeValueSource.None;
                     attribute.ResetToOldValue();
                 }
                 else
@@ -767,7 +767,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     }
 
                     // A non-empty inherited value makes the attribute view only.
-                    attribute.ValueSource = LogicAttributeValueSource.IsViewOnly;
+                    attribute.ValueSource = LogicAttributeValueSource.Inheritance;
                     attribute.IsViewOnly = true;
 
                     if (attributeInheritance.FindInheritedValue(
@@ -783,7 +783,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             }
             else if (attribute.IsValueInherited)
             {
-                attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                attribute.ValueSource = LogicAttributeValueSource.None;
             }
         }
 
@@ -932,7 +932,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 if (!string.IsNullOrEmpty(attributeRuleAssignment.Value))
                 {
                     // set ValueSource to attribute rule should avoid overwrittng of value when subsequent rules overrule, which is the cause in BC1787 line 40.
-                    attribute.ValueSource = LogicAttributeValueSource.IsSetByRule;
+                    attribute.ValueSource = LogicAttributeValueSource.RuleAssignment;
                     if (EvaluateSpecialExpression(attributeRuleAssignment.Value, out ExpressionValueAssignment expressionValueAssignment))
                     {
                         if (!string.IsNullOrEmpty(expressionValueAssignment.Value))
@@ -943,10 +943,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                         {
                             attribute.SpecialRequirement = expressionValueAssignment.SpecialRequirement;
                         }
-                        if (expressionValueAssignment.ValueSource != LogicAttributeValueSource.Undefined)
+                        if (expressionValueAssignment.ValueSource != LogicAttributeValueSource.None)
                         {
                             attribute.ValueSource = expressionValueAssignment.ValueSource;
-                            if (expressionValueAssignment.ValueSource == LogicAttributeValueSource.IsViewOnly)
+                            if (expressionValueAssignment.ValueSource == LogicAttributeValueSource.Inheritance)
                             {
                                 attribute.IsViewOnly = !expressionValueAssignment.IsElseValueUsed;
                             }
@@ -1049,7 +1049,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                         ShowConfiguratorStatusOnClient("LengthOfAttributeValueExceedsLimit", this.StartConfigurationItem?.TreeItem, $"{attribute.Name} -> {newAttributeValue.Length}");
                     }
                 }
-                else if (attribute.ValueSource != LogicAttributeValueSource.IsSetByRule)
+                else if (attribute.ValueSource != LogicAttributeValueSource.RuleAssignment)
                 {
                     Result result = attribute.SetValueFromDefault();
                     if (!result.Successful)
@@ -1083,7 +1083,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     {
                         attribute.SetAttributeValueUnchanged();
                     }
-                    attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                    attribute.ValueSource = LogicAttributeValueSource.None;
                 }
 
                 AddBoolLogicTraceInfo(resultTraceTreeItem, "Relevant", attributeRuleAssignment.Relevant, attribute.IsRelevant);
@@ -1379,7 +1379,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
         /// </summary>
         private static Result SetDefaultForAttribute(LogicAttribute attribute)
         {
-            if (attribute.ValueSource != LogicAttributeValueSource.Undefined)
+            if (attribute.ValueSource != LogicAttributeValueSource.None)
             {
                 attribute.CheckValidity(false);
                 return new Ok();
@@ -1406,9 +1406,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 {
                     if (LogicAttributes.TryFindByName(depAttributName, out LogicAttribute dependentAttribute))
                     {
-                        if (dependentAttribute.ValueSource == LogicAttributeValueSource.IsSetManually)
+                        if (dependentAttribute.ValueSource == LogicAttributeValueSource.ManuallyInput)
                         {
-                            dependentAttribute.ValueSource = LogicAttributeValueSource.Undefined;
+                            dependentAttribute.ValueSource = LogicAttributeValueSource.None;
                         }
                     }
                 }
@@ -1447,7 +1447,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     if (configurationItem.GlobalAttributes != null)
                     {
                         List<GlobalAttribute> validityAttributes =
-                            configurationItem.GlobalAttributes.ToList().Where(item => item.ValueSource == (int)LogicAttributeValueSource.IsViewOnly).ToList();
+                            configurationItem.GlobalAttributes.ToList().Where(item => item.ValueSource == (int)LogicAttributeValueSource.Inheritance).ToList();
                         if (!validityAttributes.Any())
                         {
                             continue;

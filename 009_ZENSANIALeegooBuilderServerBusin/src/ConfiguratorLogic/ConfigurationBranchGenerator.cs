@@ -547,7 +547,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     var value = propertyInfo.GetValue(localConfigurationItem);
                     // A value the user entered in the GUI is never overwritten by logic.
                     if (ConfigurationItemHelper.GetValueSourceFromConfigurationItemProperty(proposalConfigurationItem, propertyName) !=
-                        PropertyValueSource.UserGUI)
+                        PropertyValueSource.Manually)
                     {
                         if (propertyName == nameof(ConfigurationItem.Flags))
                         {
@@ -567,7 +567,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                                      PropertyValueSource.Logic))
                                 {
                                     if (proposalConfigurationItem.GroupCharacteristicsValueSourceField[indexString] !=
-                                        PropertyValueSource.UserGUI)
+                                        PropertyValueSource.Manually)
                                     {
                                         proposalConfigurationItem.GroupCharacteristicsField[indexString] =
                                             localConfigurationItem.GroupCharacteristicsField[indexString];
@@ -737,7 +737,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     // Only values from logic or script are merged, and a proposal attribute set by
                     // the user or by a script keeps its value.
                     if (valueSource == PropertyValueSource.Logic ||
-                        valueSource == PropertyValueSource.ScriptGenerated)
+                        valueSource == PropertyValueSource.Script)
                     {
                         var proposalLocalAttribute = proposalConfigurationItem.LocalAttributes.FirstOrDefault(
                             item => item.LocalAttributeID == localAttributeFromLocalConfiguration.LocalAttributeID);
@@ -754,8 +754,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                             proposalConfigurationItem.LocalAttributes.Add(proposalLocalAttribute);
                         }
 
-                        if (proposalLocalAttribute.PropertyValueSource != PropertyValueSource.UserGUI
-                         && proposalLocalAttribute.PropertyValueSource != PropertyValueSource.ScriptGenerated)
+                        if (proposalLocalAttribute.PropertyValueSource != PropertyValueSource.Manually
+                         && proposalLocalAttribute.PropertyValueSource != PropertyValueSource.Script)
                         {
                             // The text "<NULL>" from the configurator stands for clearing the
                             // value.
@@ -774,7 +774,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         private static bool IsMasterDataDefault(PropertyValueSource? valueSource)
         {
-            return valueSource == null || valueSource == PropertyValueSource.MasterdataDefault;
+            return valueSource == null || valueSource == PropertyValueSource.None;
         }
 
         private static void RefreshUnsourcedProposalDefault(ConfigurationItem proposalConfigurationItem,
@@ -867,7 +867,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     string customPropertyName = componentCustomDefinitionValueItem.ComponentCustomDefinitionItem.CustomPropertyName;
                     var propertyValueSources = componentCustomCustomDefinitionValueDefinitions.PropertyValueSources;
                     if (propertyValueSources?.ContainsKey(customPropertyName) == true &&
-                        propertyValueSources[customPropertyName] == PropertyValueSource.UserGUI) continue;
+                        propertyValueSources[customPropertyName] == PropertyValueSource.Manually) continue;
 
                     if (componentCustomDefinitionValueItem.ChangeTracker.State == ObjectState.Deleted)
                     {

@@ -1468,7 +1468,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
     public void SetAttributeValue(Guid configuratorAttributeID, string attributeValue, bool isManuallyInput = true)
     {
       var valueSource = isManuallyInput
-        ? LogicAttributeValueSource.Manual
+        ? LogicAttributeValueSource.ManuallyInput
         : LogicAttributeValueSource.User;
 
       if (!isManuallyInput && CommonUtils.IsCalledByScriptEngine())
@@ -1492,7 +1492,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
       // A value entered manually can only be replaced by another manual entry; user and script
       // values leave it untouched.
-      if (attributeValueSource == LogicAttributeValueSource.Manual || !logicAttribute.IsValueManually)
+      if (attributeValueSource == LogicAttributeValueSource.ManuallyInput || !logicAttribute.IsValueManually)
       {
         // A script that sets an empty value restores the default instead of storing the empty
         // string.

@@ -67,7 +67,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 		public LogicAttributeValueSource ValueSource { get; set; }
 		public int? RequirementStatus { get; set; }
 		public string InformationText { get; set; }
-		public bool IsSetByDefault => ValueSource == LogicAttributeValueSource.DEFAULT || ValueSource == LogicAttributeValueSource.FORCED_BY_RANGE;
+		public bool IsSetByDefault => ValueSource == LogicAttributeValueSource.Default || ValueSource == LogicAttributeValueSource.OnlyOneValueValid;
 		public bool HasSpecialValues
 		{
 			get
@@ -88,9 +88,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
 		public bool IsValid { get; set; }
 		
-		public bool IsValueManually => ValueSource == LogicAttributeValueSource.MANUAL;
-		public bool IsValueInherited => ValueSource == LogicAttributeValueSource.INHERITED;
-		public bool IsValueSetByScript => ValueSource == LogicAttributeValueSource.SET_BY_SCRIPT;
+		public bool IsValueManually => ValueSource == LogicAttributeValueSource.ManuallyInput;
+		public bool IsValueInherited => ValueSource == LogicAttributeValueSource.Inheritance;
+		public bool IsValueSetByScript => ValueSource == LogicAttributeValueSource.Script;
 		
 		public bool IsNumericType => LogicAttributeType.EqualsAny(LogicAttributeType.NUMERIC_ONLY_ROUND_CHECK, LogicAttributeType.Numeric);
 
@@ -196,7 +196,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 }
             }
 
-            ValueSource = LogicAttributeValueSource.UNDEFINED;
+            ValueSource = LogicAttributeValueSource.None;
             IsProcessed = false;
             IsVisible = true;
             IsRelevant = true;
@@ -438,7 +438,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     AttributeValue = defaultValue.ToString();
                 }
 
-                ValueSource = LogicAttributeValueSource.DEFAULT;
+                ValueSource = LogicAttributeValueSource.Default;
             }
             else
             {
@@ -454,7 +454,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             if (RangeItems.CountSelectableItems == 1)
             {
                 AttributeValue = RangeItems.GetSingleRangeItem();
-                ValueSource = LogicAttributeValueSource.FORCED_BY_RANGE;
+                ValueSource = LogicAttributeValueSource.OnlyOneValueValid;
             }
         }
 
@@ -472,7 +472,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
         {
             AttributeValue = "";
             SetAttributeValueUnchanged();
-            ValueSource = LogicAttributeValueSource.UNDEFINED;
+            ValueSource = LogicAttributeValueSource.None;
             RangeItems.SetSelectableForAllItems(true);
             NumericRange = null;
         }

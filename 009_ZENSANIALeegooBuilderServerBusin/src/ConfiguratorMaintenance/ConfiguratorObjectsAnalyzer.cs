@@ -122,7 +122,7 @@ internal class ConfiguratorObjectsAnalyzer
                 {
                     if (!IsValidAttributeValueExpression(expression, configuratorAttribute))
                     {
-                        AddUsageInfo(ruleHeader, configuratorAttribute.Name + $" [{configuratorAttribute.AttributeType}]", expression, ConfiguratorObjectErrorType.ExpressionError);
+                        AddUsageInfo(ruleHeader, configuratorAttribute.Name + $" [{configuratorAttribute.AttributeType}]", expression, ConfiguratorObjectErrorType.InvalidAttributeValueAssignment);
                     }
                     // Check if the expression is a string attrbiute value and if this value is in the range
                     else if (IsValueOfStringAttribute(expression, configuratorAttribute))
@@ -133,7 +133,7 @@ internal class ConfiguratorObjectsAnalyzer
                                 ruleHeader,
                                 configuratorAttribute.Name + $" [{configuratorAttribute.AttributeType}]",
                                 expression + $" [{attributeRuleAssignment.Range}]",
-                                ConfiguratorObjectErrorType.ExpressionRangeValueError);
+                                ConfiguratorObjectErrorType.AssignedAttributeValueNotInRange);
                         }
                     }
                 }
@@ -322,7 +322,7 @@ internal class ConfiguratorObjectsAnalyzer
         // side.
         foreach (KeyValuePair<GUIDefinition, int> assignment in duplicatedTabIndexes.OrderBy(item => item.Value))
         {
-            AddUsageInfo(assignment.Key, $"Tabindex={assignment.Value}", ConfiguratorObjectErrorType.NumericTabIndexDuplicates);
+            AddUsageInfo(assignment.Key, $"Tabindex={assignment.Value}", ConfiguratorObjectErrorType.DuplicateTabIndexes);
         }
     }
 
@@ -335,7 +335,7 @@ internal class ConfiguratorObjectsAnalyzer
                      .Where(item => string.IsNullOrWhiteSpace(item.ValidFrom) || string.IsNullOrWhiteSpace(item.ValidTo))
                      .OrderBy(item => item.Name))
         {
-            AddUsageInfo(attribute, GetEmptyValidityRangeDetail(attribute.ValidFrom, attribute.ValidTo), ConfiguratorObjectErrorType.ValidFromToMismatch);
+            AddUsageInfo(attribute, GetEmptyValidityRangeDetail(attribute.ValidFrom, attribute.ValidTo), ConfiguratorObjectErrorType.ValidityRangeMismatch);
         }
 
         foreach (ConfiguratorAttribute attribute in _configuratorItem.ConfiguratorAttributes
@@ -343,7 +343,7 @@ internal class ConfiguratorObjectsAnalyzer
                                     string.Compare(item.ValidTo, item.ValidFrom, StringComparison.OrdinalIgnoreCase) < 0)
                      .OrderBy(item => item.Name))
         {
-            AddUsageInfo(attribute, attribute.ValidFrom + " > " + attribute.ValidTo, ConfiguratorObjectErrorType.ValidFromToMismatch);
+            AddUsageInfo(attribute, attribute.ValidFrom + " > " + attribute.ValidTo, ConfiguratorObjectErrorType.ValidityRangeMismatch);
         }
 
         foreach (ConfiguratorAttribute attribute in _configuratorItem.ConfiguratorAttributes)
@@ -353,7 +353,7 @@ internal class ConfiguratorObjectsAnalyzer
                          .Where(item => string.IsNullOrWhiteSpace(item.ValidFrom) || string.IsNullOrWhiteSpace(item.ValidTo))
                          .Select(item => new { item.AttributeValue, item.ValidFrom, item.ValidTo }))
             {
-                AddUsageInfo(attribute, $"[{attributeValue.AttributeValue}] {GetEmptyValidityRangeDetail(attributeValue.ValidFrom, attributeValue.ValidTo)}", ConfiguratorObjectErrorType.ValidFromToMismatch).UsageType =
+                AddUsageInfo(attribute, $"[{attributeValue.AttributeValue}] {GetEmptyValidityRangeDetail(attributeValue.ValidFrom, attributeValue.ValidTo)}", ConfiguratorObjectErrorType.ValidityRangeMismatch).UsageType =
                     ConfiguratorObjectUsageType.AttributeValue;
             }
 
@@ -361,7 +361,7 @@ internal class ConfiguratorObjectsAnalyzer
                          .Where(item => !string.IsNullOrWhiteSpace(item.ValidFrom) && !string.IsNullOrWhiteSpace(item.ValidTo) &&
                                         string.Compare(item.ValidTo, item.ValidFrom, StringComparison.OrdinalIgnoreCase) < 0))
             {
-                AddUsageInfo(attribute, $"[{attributeValue.AttributeValue}] {attributeValue.ValidFrom} > {attributeValue.ValidTo}", ConfiguratorObjectErrorType.ValidFromToMismatch).UsageType =
+                AddUsageInfo(attribute, $"[{attributeValue.AttributeValue}] {attributeValue.ValidFrom} > {attributeValue.ValidTo}", ConfiguratorObjectErrorType.ValidityRangeMismatch).UsageType =
                     ConfiguratorObjectUsageType.AttributeValue;
             }
         }
@@ -402,7 +402,7 @@ internal class ConfiguratorObjectsAnalyzer
             string detail = string.IsNullOrWhiteSpace(logic.ValidFrom) || string.IsNullOrWhiteSpace(logic.ValidTo)
                 ? GetEmptyValidityRangeDetail(logic.ValidFrom, logic.ValidTo)
                 : logic.ValidFrom + " > " + logic.ValidTo;
-            AddUsageInfo(logic, $"{assignment.Value}", detail, ConfiguratorObjectErrorType.ValidFromToMismatch);
+            AddUsageInfo(logic, $"{assignment.Value}", detail, ConfiguratorObjectErrorType.ValidityRangeMismatch);
         }
     }
 
@@ -421,7 +421,7 @@ internal class ConfiguratorObjectsAnalyzer
             // space such as tabs is not.
             foreach (var attributeValue in attribute.ConfiguratorAttributeValues.Where(item => item.AttributeValue.StartsWith(@" ") || item.AttributeValue.EndsWith(@" ")))
             {
-                AddUsageInfo(attribute, $"'{attributeValue.AttributeValue}'", ConfiguratorObjectErrorType.AttributeValueWithSuppressedBlanks)
+                AddUsageInfo(attribute, $"'{attributeValue.AttributeValue}'", ConfiguratorObjectErrorType.AttributeValueWithSurroundingBlanks)
                     .UsageType = ConfiguratorObjectUsageType.AttributeValue;
             }
         }
@@ -447,7 +447,7 @@ internal class ConfiguratorObjectsAnalyzer
             {
                 if (HasExpressionQueryWithBlanks(attributeRuleAssignment.Value, queryNames))
                 {
-                    AddUsageInfo(ruleHeader, configuratorAttribute.Name + $" [{configuratorAttribute.AttributeType}]", attributeRuleAssignment.Value, ConfiguratorObjectErrorType.WrongSyntax);
+                    AddUsageInfo(ruleHeader, configuratorAttribute.Name + $" [{configuratorAttribute.AttributeType}]", attributeRuleAssignment.Value, ConfiguratorObjectErrorType.AttributeRuleAssignmentQueryWithBlanks);
                 }
             }
         }
@@ -526,7 +526,7 @@ internal class ConfiguratorObjectsAnalyzer
                     // variable is reported as unknown.
                     if (!IsValidFieldSyntax(conditionRow.AttributeName) && !ExpressionSubstituter.IsSystemVariable(conditionRow.AttributeName))
                     {
-                        AddUsageInfo(ruleHeader, logicName, conditionRow.AttributeName, ConfiguratorObjectErrorType.MasterUnknown);
+                        AddUsageInfo(ruleHeader, logicName, conditionRow.AttributeName, ConfiguratorObjectErrorType.InvalidExpressionForConditionAttribute);
                     }
                 }
                 else if (conditionRowAttribute.IsStringAttribute)
@@ -538,7 +538,7 @@ internal class ConfiguratorObjectsAnalyzer
                         foreach (KeyValuePair<int, RuleConditionValue> operatorAndValue in conditionRow.OperatorAndValueInfos.Where(item => !string.IsNullOrEmpty(item.Value.Operator) && item.Value.Operator.EqualsAny([">", ">=", "<", "<="])))
                         {
                             AddUsageInfo(ruleHeader, logicName, $"{conditionRowAttribute.Name} {operatorAndValue.Value}", 
-                                ConfiguratorObjectErrorType.MultiselectStrictConditionOperators);
+                                ConfiguratorObjectErrorType.InvalidConditionOperatorForMultiselect);
                         }
 
                         continue;
@@ -549,7 +549,7 @@ internal class ConfiguratorObjectsAnalyzer
                     foreach (KeyValuePair<int, RuleConditionValue> operatorAndValue in conditionRow.OperatorAndValueInfos.Where(item => !string.IsNullOrEmpty(item.Value.Operator) && item.Value.Operator.EqualsAny(["I+", "I-"])))
                     {
                         AddUsageInfo(ruleHeader, logicName, $"{conditionRowAttribute.Name} {operatorAndValue.Value}", 
-                            ConfiguratorObjectErrorType.StringConditionOperators);
+                            ConfiguratorObjectErrorType.InvalidConditionOperatorForNotMultiselect);
                     }
                 }
             }
@@ -579,7 +579,7 @@ internal class ConfiguratorObjectsAnalyzer
                     if (!IsValidFormulaExpression(expression))
                     {
                         ConstructionKitItem? constructionKitItem = _configuratorItem.ConstructionKitHeader.ConstructionKit.FindInDepth(item => item.MasterStructureItemID == ruleHeader.MasterStructureItemID);
-                        AddUsageInfo(ruleHeader, $"{constructionKitItem.TreeItem.PathAsString} {constructionKitItem}", expression, ConfiguratorObjectErrorType.FormulaExpressionAoError);
+                        AddUsageInfo(ruleHeader, $"{constructionKitItem.TreeItem.PathAsString} {constructionKitItem}", expression, ConfiguratorObjectErrorType.InvalidFormulaExpression);
                     }
                 }
             }
@@ -619,7 +619,7 @@ internal class ConfiguratorObjectsAnalyzer
                 .Where(item => !string.IsNullOrWhiteSpace(item)).ToList();
             if (attributeValues.Count > 0)
             {
-                AddUsageInfo(numericAttribute, string.Join("|", attributeValues), ConfiguratorObjectErrorType.NumericValueContainsInvalidCharacter).UsageType = ConfiguratorObjectUsageType.AttributeValue;
+                AddUsageInfo(numericAttribute, string.Join("|", attributeValues), ConfiguratorObjectErrorType.NumericAttributeHasStringValues).UsageType = ConfiguratorObjectUsageType.AttributeValue;
             }
         }
 
@@ -666,7 +666,7 @@ internal class ConfiguratorObjectsAnalyzer
                     foreach (var filteredExpression in GetInvalidStringValuePartsForNumericAttribute(expression, conditionRowAttribute))
                     {
                         AddUsageInfo(ruleHeader, logicName, $"{conditionRowAttribute.Name} {operatorAndValue.Value.Operator} {filteredExpression}", 
-                            ConfiguratorObjectErrorType.AttributeConditionNumericValueContainsInvalidCharacter);
+                            ConfiguratorObjectErrorType.NumericAttributeUsesStringValueInRule);
                     }
                 }
             }
@@ -690,7 +690,7 @@ internal class ConfiguratorObjectsAnalyzer
                 {
                     foreach (string filteredExpression in GetInvalidStringValuePartsForNumericAttribute(assignment.Value, ruleHeaderAttribute))
                     {
-                        AddUsageInfo(ruleHeader, logicName, $"{ruleHeaderAttribute.Name} = {filteredExpression}", ConfiguratorObjectErrorType.AttributeConditionNumericValueContainsInvalidCharacter);
+                        AddUsageInfo(ruleHeader, logicName, $"{ruleHeaderAttribute.Name} = {filteredExpression}", ConfiguratorObjectErrorType.NumericAttributeUsesStringValueInRule);
                     }
                 }
 
@@ -707,7 +707,7 @@ internal class ConfiguratorObjectsAnalyzer
 
                     foreach (string filteredExpression in GetInvalidStringValuePartsForNumericAttributeRange(rangeText, ruleHeaderAttribute))
                     {
-                        AddUsageInfo(ruleHeader, logicName, $"{ruleHeaderAttribute.Name} [{assignment.Range}] {filteredExpression}", ConfiguratorObjectErrorType.AttributeConditionNumericValueContainsInvalidCharacter);
+                        AddUsageInfo(ruleHeader, logicName, $"{ruleHeaderAttribute.Name} [{assignment.Range}] {filteredExpression}", ConfiguratorObjectErrorType.NumericAttributeUsesStringValueInRule);
                     }
                 }
             }

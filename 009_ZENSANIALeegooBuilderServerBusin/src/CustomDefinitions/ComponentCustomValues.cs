@@ -58,7 +58,7 @@ public class ComponentCustomValues : IComponentCustomValues
                 // Null marks the item deleted and pins its source to NotOverwrittable, so later
                 // element-based initialisation sees it as fixed.
                 customDefinitionValue.MarkAsDeleted();
-                customDefinitionValue.PropertyValueSource = PropertyValueSource.NotOverwrittable;
+                customDefinitionValue.PropertyValueSource = PropertyValueSource.None;
             }
             else
             {
@@ -207,7 +207,7 @@ public class ComponentCustomValues : IComponentCustomValues
         if (value == null)
         {
             customDefinitionValue.MarkAsDeleted();
-            customDefinitionValue.PropertyValueSource = PropertyValueSource.NotOverwrittable;
+            customDefinitionValue.PropertyValueSource = PropertyValueSource.None;
         }
         else
         {
@@ -297,7 +297,7 @@ public class ComponentCustomValues : IComponentCustomValues
                 if (CanSetCustomValueFromElementCustomValue(componentBaseCustomDefinitionInfo, elementCustomDefinitionValueItem, elementCustomDefinitionValueItem.StringValue))
                 {
                     // Values copied from the element are marked NotOverwrittable.
-                    SetCustomDefinitionValue(GetCustomDefinitionValue(componentBaseCustomDefinitionInfo.CustomPropertyName), elementCustomDefinitionValueItem.StringValue, PropertyValueSource.NotOverwrittable);
+                    SetCustomDefinitionValue(GetCustomDefinitionValue(componentBaseCustomDefinitionInfo.CustomPropertyName), elementCustomDefinitionValueItem.StringValue, PropertyValueSource.None);
                     ret = true;
                 }
             }

@@ -28,7 +28,7 @@ public class CustomDefinitionsInfoDictionaryClass
         {
             {"Project", service.GetCustomDefinitionsInfos(CustomDefinitionTableType.Project)},
 
-            {"Proposal", service.GetCustomDefinitionsInfos(CustomDefinitionTableType.Offer)},
+            {"Proposal", service.GetCustomDefinitionsInfos(CustomDefinitionTableType.Proposal)},
 
             {"ConfigurationItem", service.GetCustomDefinitionsInfos(CustomDefinitionTableType.Component)},
 

@@ -364,13 +364,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTools
 
             // Every call must run, so the result of each call is placed on the left of "||".
             // Putting "modified" on the left would skip the remaining calls once it became true.
-            var modified = AddStaticViewItem(CustomTools, ProgramId.AdminB, "Project & Proposals", "Project & Proposals", "Import/Export");
-            modified = AddStaticViewItem(CustomTools, ProgramId.ConfigEditor, "ConfigEditor", "ConfigEditor") || modified;
-            modified = AddStaticViewItem(CustomTools, ProgramId.Configurator, "Configurator", "Configurator") || modified;
-            modified = AddStaticViewItem(CustomTools, ProgramId.DocumentGenerator, "DocumentGenerator", "DocumentGenerator") || modified;
-            modified = AddStaticViewItem(CustomTools, ProgramId.Documents, "Documents", "Documents") || modified;
-            modified = AddStaticViewItem(CustomTools, ProgramId.Elements, "Elements", "Elements") || modified;
-            modified = AddStaticViewItem(CustomTools, ProgramId.Party, "Companies & Persons", "Companies", "Persons") || modified;
+            var modified = AddStaticViewItem(CustomTools, ProgramId.ProjectAndProposalView, "Project & Proposals", "Project & Proposals", "Import/Export");
+            modified = AddStaticViewItem(CustomTools, ProgramId.ConfigEditorView, "ConfigEditor", "ConfigEditor") || modified;
+            modified = AddStaticViewItem(CustomTools, ProgramId.ConfiguratorView, "Configurator", "Configurator") || modified;
+            modified = AddStaticViewItem(CustomTools, ProgramId.DocumentGeneratorView, "DocumentGenerator", "DocumentGenerator") || modified;
+            modified = AddStaticViewItem(CustomTools, ProgramId.DocumentsView, "Documents", "Documents") || modified;
+            modified = AddStaticViewItem(CustomTools, ProgramId.ElementsView, "Elements", "Elements") || modified;
+            modified = AddStaticViewItem(CustomTools, ProgramId.CompaniesView, "Companies & Persons", "Companies", "Persons") || modified;
             modified = AddStaticViewItem(CustomTools, ProgramId.PartyForProposal, "Companies & Persons (Proposal)", "Company1", "Company2", "Company3", "Company4") || modified;
 
             if (modified) Save();

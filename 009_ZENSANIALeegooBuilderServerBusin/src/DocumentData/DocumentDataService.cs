@@ -41,7 +41,7 @@ public class DocumentDataService : Automapper.ServiceWithIdentityCheck.ServiceBa
     private static readonly HashSet<DocumentKind> KindsWithStyleTemplate = new()
     {
         DocumentKind.Unknown,
-        DocumentKind.Proposal,
+        DocumentKind.ProposalLongtitle,
         DocumentKind.IntGutachten,
         DocumentKind.DevPlan,
         DocumentKind.KalkZuValuCalcs,

@@ -31,7 +31,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 await using var context = _dbFactory.Create();
                 switch (kind)
                 {
-                    case DocumentKind.TemplateDocument:
+                    case DocumentKind.Template:
                         return await context.TemplateData.AsNoTracking()
                             .Where(x => x.TemplateID == id)
                             .Select(x => x.Bytes)
@@ -61,22 +61,22 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             .Where(x => x.ProjectDocumentID == id)
                             .Select(x => x.Bytes)
                             .FirstOrDefaultAsync();
-                    case DocumentKind.ProjectData:
+                    case DocumentKind.ProjectLongtitle:
                         return await context.ProjectData.AsNoTracking()
                             .Where(x => x.InternalProjectID == id)
                             .Select(x => x.Bytes)
                             .FirstOrDefaultAsync();
-                    case DocumentKind.ProposalData:
+                    case DocumentKind.ProposalLongtitle:
                         return await context.ProposalData.AsNoTracking()
                             .Where(x => x.InternalProposalID == id)
                             .Select(x => x.Bytes)
                             .FirstOrDefaultAsync();
-                    case DocumentKind.AttributeDefinitionHelpText:
+                    case DocumentKind.AttributeDefinition:
                         return await context.AttributeDefinitionHelpText.AsNoTracking()
                             .Where(x => x.FO_MERKMALDEF_ID == id)
                             .Select(x => x.Bytes)
                             .FirstOrDefaultAsync();
-                    case DocumentKind.AttributeValueHelpText:
+                    case DocumentKind.AttributeValue:
                         return await context.AttributeValueHelpText.AsNoTracking()
                             .Where(x => x.FO_MERKMALVAL_ID == id)
                             .Select(x => x.Bytes)

@@ -93,7 +93,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 context.Entry(component).State = EntityState.Modified;
                             }
                             break;
-                        case DocumentKind.Project:
+                        case DocumentKind.ProjectLongtitle:
                             {
                                 // For projects and proposals the bytes go into LongTitle, not into
                                 // a Data property.
@@ -103,7 +103,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 context.Entry(component).State = EntityState.Modified;
                             }
                             break;
-                        case DocumentKind.Proposal:
+                        case DocumentKind.ProposalLongtitle:
                             {
                                 Proposal component = await context.Proposal
                                     .FirstAsync(x => x.InternalProposalID == id);
@@ -111,7 +111,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 context.Entry(component).State = EntityState.Modified;
                             }
                             break;
-                        case DocumentKind.FeatureHelp:
+                        case DocumentKind.AttributeDefinition:
                             {
                                 // HelpText is loaded with Include so the new help text object
                                 // takes the place of the tracked one instead of being added beside
@@ -121,7 +121,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 context.Entry(component).State = EntityState.Modified;
                             }
                             break;
-                        case DocumentKind.FeatureValueHelp:
+                        case DocumentKind.AttributeValue:
                             {
                                 FO_MERKMALVAL component = await context.FO_MERKMALVAL.Include(x => x.HelpText).FirstAsync(x => x.FO_MERKMALVAL_ID == id);
                                 component.HelpText = new AttributeValueHelpText(bytes);

@@ -117,7 +117,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
 								// Prefers a Released version, otherwise takes the first one.
 								// Whichever is chosen is written with the "(Release)" suffix,
 								// whatever its actual status.
-								var version = script.SYS_SCRIPTSVERSIONS.FirstOrDefault(y => y.STATUS == CustomScriptStatus.Released) ?? script.SYS_SCRIPTSVERSIONS.First();
+								var version = script.SYS_SCRIPTSVERSIONS.FirstOrDefault(y => y.STATUS == CustomScriptStatus.Release) ?? script.SYS_SCRIPTSVERSIONS.First();
 								// Versions with other status values than these four are not
 								// exported as files.
 								var historyVersions = script.SYS_SCRIPTSVERSIONS.Where(y => y.STATUS == CustomScriptStatus.History);

@@ -228,8 +228,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                         // as Invalid, Invalid and Productive, whatever their earlier status.
                         foreach (var scriptVersions in versionsGroupedById)
                         {
-                            scriptVersions.ForEach(x => x.STATUS = CustomScriptStatus.Invalid);
-                            scriptVersions.OrderByDescending(x => x.VERSION).First().STATUS = CustomScriptStatus.Productive;
+                            scriptVersions.ForEach(x => x.STATUS = CustomScriptStatus.History);
+                            scriptVersions.OrderByDescending(x => x.VERSION).First().STATUS = CustomScriptStatus.Release;
                         }
 
                         entity.BulkSaveChanges();

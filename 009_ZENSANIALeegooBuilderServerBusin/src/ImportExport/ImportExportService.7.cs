@@ -205,7 +205,7 @@ public partial class ImportExportService : Automapper.ServiceWithIdentityCheck.S
         var newVersion = LbMapper.Map<SYS_SCRIPTSVERSIONS>(scriptVersion);
         // Existing versions are archived before the new one is added, so only the imported version
         // keeps its status.
-        entity.SYS_SCRIPTSVERSIONS.ForEach(x => x.STATUS = CustomScriptStatus.Archive);
+        entity.SYS_SCRIPTSVERSIONS.ForEach(x => x.STATUS = CustomScriptStatus.History);
         // The checksum is computed after the version number and script id are set, presumably
         // because they feed into it.
         newVersion.CHECKSUM = CalculateChecksum(newVersion);

@@ -894,7 +894,7 @@ public class PriceListService : ServiceBase, IPriceListService
         var quantity = updatedTreeStructureItem.Value.Quantity ?? priceListItemInfo.Quantity;
         // When the quantity came from the kit, the price list record's quantity takes precedence
         // over the configuration item's value.
-        if (updatedTreeStructureItem.Value.QuantityValueSource == PropertyValueSource.ConstructionKitItemQuantity)
+        if (updatedTreeStructureItem.Value.QuantityValueSource == PropertyValueSource.None)
         {
             quantity = priceListItemInfo.Quantity;
         }
@@ -914,11 +914,11 @@ public class PriceListService : ServiceBase, IPriceListService
         var quantityDifference = priceListItemInfo.Quantity - priceListItemInfo.ConstructionKitItem?.Quantity;
         if (Math.Abs(quantityDifference ?? 0) > 1e-08)
         {
-            updatedTreeStructureItem.Value.QuantityValueSource = PropertyValueSource.PriceListItemQuantity;
+            updatedTreeStructureItem.Value.QuantityValueSource = PropertyValueSource.Manually;
         }
         else
         {
-            updatedTreeStructureItem.Value.QuantityValueSource = PropertyValueSource.ConstructionKitItemQuantity;
+            updatedTreeStructureItem.Value.QuantityValueSource = PropertyValueSource.None;
         }
 
         updatedTreeStructureItem.Value.Quantity = quantity;

@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
         {
             try
             {
-                if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.CustomDefinitions))
+                if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.CustomValues))
                 {
                     await InitializeProjectCustomDefinitionsCache();
                 }
@@ -152,23 +152,23 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     List<string>? selectedColumns = PrepareColumnsToSelect(parameter.QuerySettings?.PropertySelection?.Properties);
 
                     List<QueryInclude> includes = new List<QueryInclude>();
-                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Company1Item) ||
+                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Companies) ||
                         selectedColumns?.Any(x => x == "Company1Item") == true)
                         includes.Add(await QueryInclude.CreateSingle<Project, CompanyItem, Guid?>(queryable, p => p.Company1ID,
                             p => p.Company1, Context.CompanyItem, p => p.InternalCompanyID));
                     // This branch tests the Company1Item flag, so Company2 is loaded whenever
                     // Company1 is requested.
-                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Company1Item) ||
+                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Companies) ||
                         selectedColumns?.Any(x => x == "Company2Item") == true)
                         includes.Add(await QueryInclude.CreateSingle<Project, CompanyItem, Guid?>(queryable, p => p.Company2ID,
                             p => p.Company2, Context.CompanyItem, p => p.InternalCompanyID));
-                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Owner) ||
+                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Users) ||
                         selectedColumns?.Any(x => x == "Owner") == true)
                         includes.Add(await QueryInclude.CreateSingle(queryable,
                             p => p.OwnerID, p => p.Owner,
                             Context.LBUser.AsNoTracking().Include(x => x.PersonItem), p => p.UserID, user =>
                                 new { user.UserID, user.LoginName, user.LastLogin, user.PersonItem }));
-                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Creator) ||
+                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.CreatorAndModifier) ||
                         selectedColumns?.Any(x => x == "Creator") == true)
                     {
                         includes.Add(await QueryInclude.CreateSingle(queryable,
@@ -183,7 +183,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                                 new { user.UserID, user.LoginName, user.LastLogin, user.PersonItem }));
                     }
 
-                    bool loadCustomDefinitions = parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.CustomDefinitions) ||
+                    bool loadCustomDefinitions = parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.CustomValues) ||
                                                  selectedColumns?.Any(x => x == "CustomDefinitions") == true ||
                                                  selectedColumns?.Any(x => x.StartsWith("CustomDefinitions.")) == true;
 
@@ -208,7 +208,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     // Specify QueryPostProcessors for direct post-processing on child entities
                     List<QueryPostProcessor<Project>>? postProcessors = new List<QueryPostProcessor<Project>>();
 
-                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.Favorites) ||
+                    if (parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.IsFavorite) ||
                         selectedColumns?.Any(x => x == "Favorites") == true)
                     {
                         var postProcessor = new PostProcessorFavoritesClass();
@@ -271,7 +271,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                         // because under a filter the children found by the join may not be the
                         // ones shown.
                         if (parameter.QuerySettings?.DistinctBy == null &&
-                            parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.SetIsLastItemFromHierarchy) &&
+                            parameter.LoadingFlags.HasFlag(ProjectLoadingFlags.HasChildren) &&
                             !IsFilterUsed(parameter))
                         {
                             // Get last item indicator

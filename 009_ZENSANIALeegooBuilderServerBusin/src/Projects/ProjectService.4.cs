@@ -67,49 +67,49 @@ public partial class ProjectService : ServiceBase, IProjectService
         // rights are held.
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageAll))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsOwner);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.AllProjects);
         else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                  () => SecurityAction.Project.ViewAll))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsOwner);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.AllProjects);
 
         // ManageOwn has no view-only counterpart here, so LoginUserIsResponsible is added only for
         // the manage right.
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageOwn))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsResponsible);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnProjects);
 
         // For business field, supplier, user group and group owner, the manage right is checked
         // first and the view right only as a fallback, so each of these enums appears once
         // whichever of the two rights the user holds.
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageOwnBusifield))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInBusifield);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnBusifieldProjects);
         else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                      () => SecurityAction.Project.ViewOwnBusifield))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInBusifield);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnBusifieldProjects);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageOwnSupplier))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInSupplier);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnSupplierProjects);
         else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                      () => SecurityAction.Project.ViewOwnSupplier))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInSupplier);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnSupplierProjects);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageOwnUsergroup))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInGroup);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnUserGroupProjects);
         else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                      () => SecurityAction.Project.ViewOwnUserGroup))
-            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.LoginUserIsInGroup);
+            returnListOfLoadProjectUserRightEnums.Add(LoadProjectUserRightEnums.OwnUserGroupProjects);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Project.ManageOwnUsergroupOwner))
             returnListOfLoadProjectUserRightEnums.Add(
-                LoadProjectUserRightEnums.LoginUserIsGroupOwner);
+                LoadProjectUserRightEnums.OwnUserGroupProjectsRegardingOwner);
         else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                      () => SecurityAction.Project.ViewOwnUserGroupOwner))
             returnListOfLoadProjectUserRightEnums.Add(
-                LoadProjectUserRightEnums.LoginUserIsGroupOwner);
+                LoadProjectUserRightEnums.OwnUserGroupProjectsRegardingOwner);
 
         return returnListOfLoadProjectUserRightEnums;
     }
@@ -127,40 +127,40 @@ public partial class ProjectService : ServiceBase, IProjectService
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageAll))
-            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.LoginUserIsOwner);
+            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.AllProposals);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwn))
-            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.LoginUserIsResponsible);
+            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.OwnProposals);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnBusifield))
-            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.LoginUserIsInBusifield);
+            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.OwnBusifieldProposals);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnSupplier))
-            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.LoginUserIsInSupplier);
+            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.OwnSupplierProposals);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnUsergroup))
-            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.LoginUserIsInGroup);
+            returnListOfProposalUserRightEnums.Add(LoadProposalUserRightEnums.OwnUserGroupProposals);
 
         // The three group owner rights map to three distinct enums, so a user may hold any
         // combination of them.
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnUsergroupOwner1))
             returnListOfProposalUserRightEnums.Add(
-                LoadProposalUserRightEnums.LoginUserIsGroupOwner);
+                LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner1);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnUsergroupOwner2))
             returnListOfProposalUserRightEnums.Add(
-                LoadProposalUserRightEnums.LoginUserIsGroupOwnerSolutionProvider);
+                LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner2);
 
         if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal,
                 () => SecurityAction.Proposal.ManageOwnUsergroupOwner3))
             returnListOfProposalUserRightEnums.Add(
-                LoadProposalUserRightEnums.LoginUserIsGroupOwnerSolutionProviderSupplier);
+                LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner3);
 
         return returnListOfProposalUserRightEnums;
     }

@@ -163,7 +163,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 var currentLBUser = CurrentLBUser;
 
                 // 2. Have all Rights, does not need rights check, return queryable as it is.
-                if (userrights.Contains(LoadProjectUserRightEnums.All))
+                if (userrights.Contains(LoadProjectUserRightEnums.AllProjects))
                     return new Ok<IQueryable<Common.DataTransferObjects.Entity.Project>>(queryable);
 
                 // userGroups of current user
@@ -198,10 +198,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 
                     switch (userright)
                     {
-                        case LoadProjectUserRightEnums.OwnOnly:
+                        case LoadProjectUserRightEnums.OwnProjects:
                             predicateInner = p => p.CreatorID == LoginUserID;
                             break;
-                        case LoadProjectUserRightEnums.OwnBusinessField:
+                        case LoadProjectUserRightEnums.OwnBusifieldProjects:
                             if (currentBusinessField != null)
                             {
                                 // Copy into a plain local so the expression tree captures an int
@@ -210,7 +210,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                                 predicateInner = p => p.BusinessField == bussinessField;
                             }
                             break;
-                        case LoadProjectUserRightEnums.OwnCompany:
+                        case LoadProjectUserRightEnums.OwnSupplierProjects:
                             if (userCompanyID != null)
                             {
                                 var userCompanyIDLocal = userCompanyID.Value;
@@ -223,7 +223,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                                     predicateInner = p => p.Company2ID == userCompanyIDLocal;
                             }
                             break;
-                        case LoadProjectUserRightEnums.OwnGroupMember:
+                        case LoadProjectUserRightEnums.OwnUserGroupProjects:
                             if (userGroups.HasItems())
                             {
                                 // user in the same groups
@@ -234,7 +234,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                                     predicateInner = p => usersInSameGroups.Contains(p.CreatorID);
                             }
                             break;
-                        case LoadProjectUserRightEnums.OwnOwnerGroupMember:
+                        case LoadProjectUserRightEnums.OwnUserGroupProjectsRegardingOwner:
                             if (userGroups.HasItems())
                             {
                                 // user in the same groups

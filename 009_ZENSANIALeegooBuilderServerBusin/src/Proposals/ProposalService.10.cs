@@ -73,31 +73,31 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.Company1)}")
                     && proposal.Company1 == null)
                 {
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1ID);
                 }
 
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.Company2)}")
                     && proposal.Company2 == null)
                 {
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company2);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company2ID);
                 }
 
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.Company3)}")
                     && proposal.Company3 == null)
                 {
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company3);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company3ID);
                 }
 
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.Company4)}")
                     && proposal.Company4 == null)
                 {
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company4);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company4ID);
                 }
 
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.RepresentativeCompany)}")
                     && proposal.RepresentativeCompany == null)
                 {
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.RepresentativeCompany);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.RepresentativeCompanyID);
                 }
 
                 if (propertyName.Contains($"{nameof(Proposal)}.{nameof(Proposal.Owner1)}")
@@ -447,7 +447,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 newProposal.StatusGK = (int)StatusGKValues.InProgress;
                 // Both companies are loaded here because the currency, language and representative
                 // defaults below are read from Company2.
-                IdentityService.Repository<IProposalsRepository>().LoadCompanies(newProposal, LoadCompaniesSet.Company1 | LoadCompaniesSet.Company2);
+                IdentityService.Repository<IProposalsRepository>().LoadCompanies(newProposal, LoadCompaniesSet.Company1ID | LoadCompaniesSet.Company2ID);
 
                 // Without a Company2, the target currency, exchange rate, language and
                 // representatives are left unset.

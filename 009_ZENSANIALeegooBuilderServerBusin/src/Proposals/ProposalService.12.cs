@@ -58,7 +58,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
 				// All overrides every other right, so the query goes back unchanged and the rest
 				// of the work is skipped.
-				if (listOfProposalUserRightEnums.Contains(LoadProposalUserRightEnums.All))
+				if (listOfProposalUserRightEnums.Contains(LoadProposalUserRightEnums.AllProposals))
 				{
 					return new Ok<IQueryable<Proposal>>(queryable);
 				}
@@ -103,10 +103,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 				// Group members are loaded only when a right needs them. This saves two queries
 				// for users with only Creator, BusinessField or Company rights.
 				var needUserGroupsAndAssignments = listOfProposalUserRightEnums.Any(r =>
-					r == LoadProposalUserRightEnums.Owner1User ||
-					r == LoadProposalUserRightEnums.Owner2User ||
-					r == LoadProposalUserRightEnums.Owner3User ||
-					r == LoadProposalUserRightEnums.GroupUsers
+					r == LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner1 ||
+					r == LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner2 ||
+					r == LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner3 ||
+					r == LoadProposalUserRightEnums.OwnUserGroupProposals
 				);
 
 				var relevantIds = new List<Guid>();
@@ -145,13 +145,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
 					switch (userRight)
 					{
-						case LoadProposalUserRightEnums.Creator:
+						case LoadProposalUserRightEnums.OwnProposals:
 							// CreatorID is compared with the login user ID, or with Guid.Empty
 							// when no one is logged in.
 							filterExpression = p => p.CreatorID == loginUserId;
 							break;
 
-						case LoadProposalUserRightEnums.BusinessField:
+						case LoadProposalUserRightEnums.OwnBusifieldProposals:
 							if (businessField != null)
 							{
 								// The value is copied into a local so the expression captures a
@@ -161,7 +161,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							}
 							break;
 
-						case LoadProposalUserRightEnums.Company:
+						case LoadProposalUserRightEnums.OwnSupplierProposals:
 							if (userCompanyId != null)
 							{
 								var supplierId = userCompanyId.Value;
@@ -186,7 +186,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							}
 							break;
 
-						case LoadProposalUserRightEnums.GroupUsers:
+						case LoadProposalUserRightEnums.OwnUserGroupProposals:
 							// An empty member list adds no condition here. If this is the only
 							// right, the result is an empty query.
 							if (relevantIds.HasItems())
@@ -200,7 +200,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							}
 							break;
 
-						case LoadProposalUserRightEnums.Owner1User:
+						case LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner1:
 							if (relevantIds.HasItems())
 							{
 								var owner1Users = relevantIds;
@@ -210,7 +210,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							}
 							break;
 
-						case LoadProposalUserRightEnums.Owner2User:
+						case LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner2:
 							if (relevantIds.HasItems())
 							{
 								var owner2Users = relevantIds;
@@ -220,7 +220,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							}
 							break;
 
-						case LoadProposalUserRightEnums.Owner3User:
+						case LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner3:
 							if (relevantIds.HasItems())
 							{
 								var owner3Users = relevantIds;

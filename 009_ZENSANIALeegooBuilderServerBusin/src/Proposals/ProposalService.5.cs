@@ -98,19 +98,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             {
                 case CompanyRoleEnumClass.Role.Company1:
                     CurrentProposal.Company1ID = changeCompanyArgs.InternalCompanyID;
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company1);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company1ID);
                     break;
                 case CompanyRoleEnumClass.Role.Company2:
                     CurrentProposal.Company2ID = changeCompanyArgs.InternalCompanyID;
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company2);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company2ID);
                     break;
                 case CompanyRoleEnumClass.Role.Company3:
                     CurrentProposal.Company3ID = changeCompanyArgs.InternalCompanyID;
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company3);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company3ID);
                     break;
                 case CompanyRoleEnumClass.Role.Company4:
                     CurrentProposal.Company4ID = changeCompanyArgs.InternalCompanyID;
-                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company4);
+                    IdentityService.Repository<IProposalsRepository>().LoadCompanies(CurrentProposal, LoadCompaniesSet.Company4ID);
                     break;
                 default:
                     throw new ArgumentException($"Unknown Role {changeCompanyArgs.CompanyRole}");

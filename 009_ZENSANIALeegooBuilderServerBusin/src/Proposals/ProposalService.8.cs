@@ -109,7 +109,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
             // Vehicle manufacturer companies are not loaded here, and only the listed persons and
             // signatures are loaded.
-            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1And2 | LoadCompaniesSet.CompanyLocal | LoadCompaniesSet.CompanyProject);
+            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1AndCompany2 | LoadCompaniesSet.Company3ID | LoadCompaniesSet.Company4ID);
             IdentityService.Repository<IProposalsRepository>().LoadPersons(proposal, LoadPersonsSet.Person1 | LoadPersonsSet.Person2 | LoadPersonsSet.Person3 | LoadPersonsSet.Person4 | LoadPersonsSet.PersonSignature1 | LoadPersonsSet.PersonSignature2);
             IdentityService.Repository<IProposalsRepository>().LoadCustomDefinitionValues(proposal);
         }
@@ -172,9 +172,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             if (proposal.CompaniesPersonsAndOwnersAlreadyLoaded)
                 return;
 
-            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1And2);
-            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.CompanyLocal | LoadCompaniesSet.CompanyProject);
-            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.VehicleManufacturer);
+            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company1AndCompany2);
+            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.Company3ID | LoadCompaniesSet.Company4ID);
+            IdentityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.RepresentativeCompanyID);
 
             // The owner assignments are grouped between BeginUpdate and EndUpdate so the proposal
             // handles the three changes as one update. An owner is looked up only when its ID is

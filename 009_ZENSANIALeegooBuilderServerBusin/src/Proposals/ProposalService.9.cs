@@ -98,19 +98,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 					switch (modifiedProperty)
 					{
 						case Proposal.PropertyNames.Company1ID:
-							loadCompanies |= LoadCompaniesSet.Company1;
+							loadCompanies |= LoadCompaniesSet.Company1ID;
 							break;
 						case Proposal.PropertyNames.Company2ID:
-							loadCompanies |= LoadCompaniesSet.Company2;
+							loadCompanies |= LoadCompaniesSet.Company2ID;
 							break;
 						case Proposal.PropertyNames.Company3ID:
-							loadCompanies |= LoadCompaniesSet.Company3;
+							loadCompanies |= LoadCompaniesSet.Company3ID;
 							break;
 						case Proposal.PropertyNames.Company4ID:
-							loadCompanies |= LoadCompaniesSet.Company4;
+							loadCompanies |= LoadCompaniesSet.Company4ID;
 							break;
 						case Proposal.PropertyNames.RepresentativeCompanyID:
-							loadCompanies |= LoadCompaniesSet.Representative;
+							loadCompanies |= LoadCompaniesSet.RepresentativeCompanyID;
 							break;
 
 						case Proposal.PropertyNames.Person1ID:
@@ -126,10 +126,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 							loadPersons |= LoadPersonsSet.Person4;
 							break;
 						case Proposal.PropertyNames.PersonSignature1ID:
-							loadPersons |= LoadPersonsSet.Signature1;
+							loadPersons |= LoadPersonsSet.PersonSignature1;
 							break;
 						case Proposal.PropertyNames.PersonSignature2ID:
-							loadPersons |= LoadPersonsSet.Signature2;
+							loadPersons |= LoadPersonsSet.PersonSignature2;
 							break;
 						default:
 							continue;

@@ -274,65 +274,65 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			// that right at most once.
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageAll))
 			{
-				userRights.Add(LoadProposalUserRightEnums.AccessAll);
+				userRights.Add(LoadProposalUserRightEnums.AllProposals);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewAll))
 			{
-				userRights.Add(LoadProposalUserRightEnums.AccessAll);
+				userRights.Add(LoadProposalUserRightEnums.AllProposals);
 			}
 			// Unlike the other scopes, OnlyPersonal is granted only by ManageOwn and has no View
 			// counterpart.
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwn))
 			{
-				userRights.Add(LoadProposalUserRightEnums.OnlyPersonal);
+				userRights.Add(LoadProposalUserRightEnums.OwnProposals);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnBusifield))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Busifield);
+				userRights.Add(LoadProposalUserRightEnums.OwnBusifieldProposals);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnBusifield))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Busifield);
+				userRights.Add(LoadProposalUserRightEnums.OwnBusifieldProposals);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnSupplier))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Supplier);
+				userRights.Add(LoadProposalUserRightEnums.OwnSupplierProposals);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnSupplier))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Supplier);
+				userRights.Add(LoadProposalUserRightEnums.OwnSupplierProposals);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnUsergroup))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Usergroup);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposals);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnUserGroup))
 			{
-				userRights.Add(LoadProposalUserRightEnums.Usergroup);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposals);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnUsergroupOwner1))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner1);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner1);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnUserGroupOwner1))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner1);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner1);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnUsergroupOwner2))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner2);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner2);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnUserGroupOwner2))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner2);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner2);
 			}
 			if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ManageOwnUsergroupOwner3))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner3);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner3);
 			}
 			else if (LeegooBuilderPrincipalPermission.CheckAccess(IdentityService.ClaimsPrincipal, () => SecurityAction.Proposal.ViewOwnUserGroupOwner3))
 			{
-				userRights.Add(LoadProposalUserRightEnums.SalesOwner3);
+				userRights.Add(LoadProposalUserRightEnums.OwnUserGroupProposalsRegardingOwner3);
 			}
 			// A user holding none of these permissions gets an empty list.
 			return userRights;

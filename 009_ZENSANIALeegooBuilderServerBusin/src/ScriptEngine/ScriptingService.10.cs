@@ -398,10 +398,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			var scriptCache = GetScriptCache();
 			// Returns the Testing version for users who have this script in test mode and the
 			// Released version for everyone else.
-			return scriptCache.GetForKpId(customScriptVersion.ScriptsKpId, IsScriptInTestMode(customScriptVersion.ScriptsKpId) ? CustomScriptStatus.Testing : CustomScriptStatus.Released);
+			return scriptCache.GetForKpId(customScriptVersion.ScriptsKpId, IsScriptInTestMode(customScriptVersion.ScriptsKpId) ? CustomScriptStatus.Editing : CustomScriptStatus.Release);
 		}
 
-		public CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Extension)
+		public CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
 			var scriptCache = GetScriptCache();
 			var cachedScript = scriptCache.GetByName(scriptType, scriptName, IsScriptInTestMode);
@@ -461,7 +461,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			return LoadScriptFromDatabase(id);
 		}
 
-		public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Extension)
+		public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
 			var result = GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
 			return result;

@@ -137,7 +137,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             {
                 Name = item.Name ?? "n/a",
                 Type = ReadTypeFromFolderName(item),
-                Status = CustomScriptStatus.Active,
+                Status = CustomScriptStatus.Release,
                 Category = null,
                 SourceCode = item.Content == null ? null : Encoding.UTF8.GetString(item.Content),
                 CreationDate = DateTime.UtcNow,

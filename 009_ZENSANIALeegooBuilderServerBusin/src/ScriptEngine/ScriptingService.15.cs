@@ -37,7 +37,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
         await using (var db = _dbFactory.Create())
         {
-            var scripts = await db.SYS_SCRIPTSVERSIONS.AsNoTracking().Include(x => x.SYS_SCRIPTSKP).Where(x => x.STATUS == CustomScriptStatus.Productive || x.STATUS == CustomScriptStatus.Test || x.STATUS == null).ToListAsync();
+            var scripts = await db.SYS_SCRIPTSVERSIONS.AsNoTracking().Include(x => x.SYS_SCRIPTSKP).Where(x => x.STATUS == CustomScriptStatus.Release || x.STATUS == CustomScriptStatus.Editing || x.STATUS == null).ToListAsync();
             // Both creator and modifier ids go into one distinct list, so every login name is
             // fetched in a single query.
             List<Guid> usedUserIds = scripts.Select(item => item.REC_USER)

@@ -497,7 +497,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 return returnParam is not null ? ToCustomScriptInfo(returnParam) : null;
             }
 
-            if (script?.Status == CustomScriptStatus.Active)
+            if (script?.Status == CustomScriptStatus.Release)
             {
                 this.GetScriptCache().RemovebyKpId(script.ScriptsKpId);
             }

@@ -70,8 +70,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			// dropped here. No cache lookup, compilation or message is produced for them.
 			var usedCustomScriptVersions = customScriptVersions.Where(customScript => !String.IsNullOrEmpty(customScript.SourceCode)
 				 && customScript.Status is
-					 CustomScriptStatus.ToBeApproved or
-					 CustomScriptStatus.Approved).ToList();
+					 CustomScriptStatus.Editing or
+					 CustomScriptStatus.Release).ToList();
 
 			var usedDetails = new Dictionary<Guid, LocalAssemblyRepositoryEntry>();
 
@@ -273,7 +273,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			newVersion.ScriptsKpId = script.ScriptsKpId;
 
 			// Every new version starts as ToBeApproved, whatever the status of the source script.
-			newVersion.Status = CustomScriptStatus.ToBeApproved;
+			newVersion.Status = CustomScriptStatus.Editing;
 			newVersion.IsTestMode = script.IsTestMode;
 
 			// Copy editable atributes
@@ -390,7 +390,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			{
 				// Only program event scripts whose name parses case-insensitively as a
 				// ProgramEventTypes value are checked. All other scripts return success unchanged.
-				if (customScript.Type == CustomScriptType.ProgramEventScripts
+				if (customScript.Type == CustomScriptType.ProgramEvent
 						&& !String.IsNullOrEmpty(customScript.Name)
 						&& Enum.TryParse(customScript.Name, true, out ProgramEventTypes programEventType))
 				{

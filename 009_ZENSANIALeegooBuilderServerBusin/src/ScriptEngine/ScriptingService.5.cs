@@ -161,7 +161,7 @@ public partial class ScriptingService
             // is changed in place and then saved, so the caller's instance changes as well.
             snippet.SourceCode =
                 ScriptSourceCodeAnalyzer.ConvertSnippetSourceToScriptHelper(snippet.SourceCode, snippet.Name);
-            snippet.Type = CustomScriptType.ScriptingHelpers;
+            snippet.Type = CustomScriptType.ScriptHelper;
 
             SaveScript(snippet);
             return new Ok<CustomScriptDto>(snippet);
@@ -184,7 +184,7 @@ public partial class ScriptingService
         // status and in test mode for the current user.
         if (customScript.Type != CustomScriptType.ProgramEvent)
         {
-            result.Status = CustomScriptStatus.Coding;
+            result.Status = CustomScriptStatus.Editing;
             result.IsInTestModeByCurrentUser = true;
         }
 

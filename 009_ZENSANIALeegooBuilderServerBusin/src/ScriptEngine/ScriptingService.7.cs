@@ -59,7 +59,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
         List<SYS_SCRIPTSVERSIONS> scriptsOfCategory = scripts
             .AsNoTracking()
-            .Where(item => item.SYS_SCRIPTSKP.TYPE == scriptType && (item.STATUS == CustomScriptStatus.Released || item.STATUS == CustomScriptStatus.InTest))
+            .Where(item => item.SYS_SCRIPTSKP.TYPE == scriptType && (item.STATUS == CustomScriptStatus.Release || item.STATUS == CustomScriptStatus.Editing))
             .OrderBy(item => item.STATUS)
             .ToList();
 
@@ -99,7 +99,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
         IEnumerable<SYS_SCRIPTSVERSIONS> scriptsOfCategory = scripts
                 .AsNoTracking()
                 .Include(x => x.SYS_SCRIPTSKP)
-                .Where(item => versionIds.Contains(item.SYS_SCRIPTSVERSIONS_ID) && (item.STATUS == CustomScriptStatus.Released || item.STATUS == CustomScriptStatus.InTest))
+                .Where(item => versionIds.Contains(item.SYS_SCRIPTSVERSIONS_ID) && (item.STATUS == CustomScriptStatus.Release || item.STATUS == CustomScriptStatus.Editing))
                 .Distinct()
                 .OrderBy(item => item.STATUS);
 
@@ -277,7 +277,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
         // Only versions in test whose last modifier is the given user are released; the result is
         // true even when nothing matched.
         GetScriptCache().GetAllVersions()
-            .Where(item => item.Status == CustomScriptStatus.InTest && item.ModifierId == userId)
+            .Where(item => item.Status == CustomScriptStatus.Editing && item.ModifierId == userId)
             .ForEach(item => ReleaseScriptVersion(item.ScriptVersionId, comment));
 
         return true;
@@ -299,7 +299,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
         }
 
         script.ReleaseComment = comment;
-        script.Status = CustomScriptStatus.Released;
+        script.Status = CustomScriptStatus.Release;
         script.IsInTestModeByCurrentUser = false;
         using (Entity entity = _dbFactory.Create())
         {
@@ -308,7 +308,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
             List<SYS_SCRIPTSVERSIONS> oldTestScripts = entity.SYS_SCRIPTSVERSIONS.Where(item => item.SYS_SCRIPTSKP_ID == script.ScriptsKpId && item.VERSION < script.Version).ToList();
             if (oldTestScripts.HasItems())
             {
-                oldTestScripts.AsEnumerable().ForEach(x => x.STATUS = CustomScriptStatus.Archived);
+                oldTestScripts.AsEnumerable().ForEach(x => x.STATUS = CustomScriptStatus.History);
                 // Archived rows are saved before the cache entries are dropped, so a failed save
                 // leaves the cache matching the database.
                 _ = entity.SaveChanges();

@@ -137,7 +137,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                 _checksumValidator.UpdateChecksum(script);
                 scriptToSave.CHECKSUM = script.Checksum;
                 // Only these three types change the script list the client shows.
-                _mustClientRefreshScriptList = script.Type.EqualsAny(CustomScriptType.NewInstance, CustomScriptType.ClientConfiguratorLogic, CustomScriptType.Toolbox);
+                _mustClientRefreshScriptList = script.Type.EqualsAny(CustomScriptType.NewInstance, CustomScriptType.ClientConfiguratorLogic, CustomScriptType.ToolPalette);
             }
             else
             {

@@ -97,7 +97,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             // Helper scripts are emitted straight into the namespace. All other types get a
             // wrapper class deriving from ScriptEngineBase, and the closing brace for that class
             // is written under the same condition further down.
-            if (customScript.Type != CustomScriptType.Helper)
+            if (customScript.Type != CustomScriptType.ScriptHelper)
             {
                 finalsource.WriteLine("public class ScriptFile_" + sanitizedName + " : ScriptEngineBase\n{");
                 finalsource.WriteLine(" /// <summary> Default constructor </summary>\n");
@@ -119,7 +119,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             finalsource.WriteLine(sourceCodeOutSideSnippets.ToString());
             // Closes the wrapper class opened above. It must use the same condition, or the braces
             // in the generated file will not balance.
-            if (customScript.Type != CustomScriptType.Helper)
+            if (customScript.Type != CustomScriptType.ScriptHelper)
             {
                 finalsource.WriteLine("}\n");
             }
@@ -221,7 +221,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                     ProposalService.CurrentProposal = currentProposal;
                 }
 
-                script = LoadScriptByName(ProgramEventAttribute.ProgramEventMethodName(programEventType), CustomScriptType.CustomCode);
+                script = LoadScriptByName(ProgramEventAttribute.ProgramEventMethodName(programEventType), CustomScriptType.ProgramEvent);
                 script = GetRightVersion(script);
 
                 if (script is null)

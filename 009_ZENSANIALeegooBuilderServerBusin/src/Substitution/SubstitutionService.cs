@@ -162,15 +162,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
             SubstitutionFields serialPrintProperties = CollectProperties( typeof (SerialPrint) );
 
             // CustomDefinition
-            AddCustomDefinitionInfos( companyPersonProperties, CustomDefinitionTableType.COMPANYITEM,
+            AddCustomDefinitionInfos( companyPersonProperties, CustomDefinitionTableType.Company,
                 TypeOfHelper.TypeOfCompanyItem, "CompanyItem" );
-            AddCustomDefinitionInfos( configurationItemProperties, CustomDefinitionTableType.COMPONENT,
+            AddCustomDefinitionInfos( configurationItemProperties, CustomDefinitionTableType.Component,
                 TypeOfHelper.TypeOfConfigurationItem, "ConfigurationItem" );
-            AddCustomDefinitionInfos( proposalProperties, CustomDefinitionTableType.PROPOSAL,
+            AddCustomDefinitionInfos( proposalProperties, CustomDefinitionTableType.Proposal,
                 TypeOfHelper.TypeOfProposal, "Proposal" );
-            AddCustomDefinitionInfos( projectProperties, CustomDefinitionTableType.PROJECT, TypeOfHelper.TypeOfProject,
+            AddCustomDefinitionInfos( projectProperties, CustomDefinitionTableType.Project, TypeOfHelper.TypeOfProject,
                 "Project" );
-            AddCustomDefinitionInfos( elementProperties, CustomDefinitionTableType.ELEMENT, TypeOfHelper.TypeOfElement,
+            AddCustomDefinitionInfos( elementProperties, CustomDefinitionTableType.Element, TypeOfHelper.TypeOfElement,
                 "Element" );
 
             // GroupCharacteristics

@@ -244,8 +244,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemCodes {
                 AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Proposal, false), SysCodePropertyCategory.Proposal);
                 AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Project, false), SysCodePropertyCategory.Project);
                 AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Company, false), SysCodePropertyCategory.Company);
-                AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.TemplateElement, false), SysCodePropertyCategory.TemplateItem);
-                AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.ConfigurationItem, false), SysCodePropertyCategory.ConfigurationItem);
+                AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Element, false), SysCodePropertyCategory.TemplateItem);
+                AddIfSysCode(_customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Component, false), SysCodePropertyCategory.ConfigurationItem);
             }
             return result;
         }

@@ -233,7 +233,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
                     viewNames = await db.SystemViewItem
                         .AsNoTracking()
                         .Where(x => x.SystemViewHeaderID == systemViewHeaderId &&
-                                    x.ModuleName == parameter.ModuleName.EnumToString() &&
+                                    x.ModuleName == parameter.ModuleName.ToString() &&
                                     x.ReferenceName != null &&
                                     x.ReferenceName != "")
                         .Select(x => x.ReferenceName)
@@ -272,24 +272,24 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
             // initial views, with index 0 and index 1.
             var initialSystemViews = new SystemViews
             {
-                CreateInitialSystemView(0, ModuleName.CalculationData, "Calculation Data"),
+                CreateInitialSystemView(0, ModuleName.CalculationEditor, "Calculation Data"),
                 CreateInitialSystemView(0, ModuleName.ProjectSelection, "ProjectSelection"),
-                CreateInitialSystemView(0, ModuleName.Configuration, "Configuration"),
-                CreateInitialSystemView(1, ModuleName.Configuration, "SourceConfiguration"),
+                CreateInitialSystemView(0, ModuleName.ConfigurationEditor, "Configuration"),
+                CreateInitialSystemView(1, ModuleName.ConfigurationEditor, "SourceConfiguration"),
                 CreateInitialSystemView(0, ModuleName.Configurator, "Configurator"),
-                CreateInitialSystemView(0, ModuleName.PriceList, "PriceList"),
+                CreateInitialSystemView(0, ModuleName.PriceListEditor, "PriceList"),
                 CreateInitialSystemView(0, ModuleName.ProjectList, "ProjectList"),
                 CreateInitialSystemView(0, ModuleName.ProposalList, "ProposalList")
             };
 
             // This exclusion list must match the modules set up above. Otherwise a module would
             // get a second initial view with index 0.
-            Enum.GetValues<ModuleName>().Distinct()
-                .Where(moduleName => moduleName != ModuleName.CalculationData &&
+            Enum.GetValues<ModuleName>()
+                .Where(moduleName => moduleName != ModuleName.CalculationEditor &&
                                      moduleName != ModuleName.ProjectSelection &&
-                                     moduleName != ModuleName.Configuration &&
+                                     moduleName != ModuleName.ConfigurationEditor &&
                                      moduleName != ModuleName.Configurator &&
-                                     moduleName != ModuleName.PriceList &&
+                                     moduleName != ModuleName.PriceListEditor &&
                                      moduleName != ModuleName.ProjectList &&
                                      moduleName != ModuleName.ProposalList)
                 .ToList()
@@ -372,7 +372,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 
         public IEnumerable<SystemViewColumnTemplateItem> GetAvailableFilterRelationItems()
         {
-            var dynamicColumns = GetSystemViewColumnTemplates(ModuleName.Calculation.EnumToString());
+            var dynamicColumns = GetSystemViewColumnTemplates(ModuleName.CalculationEditor.EnumToString());
             var availableColumns = new List<SystemViewColumnTemplateItem>();
             // These field category numbers select data columns, property class columns and
             // property item columns.

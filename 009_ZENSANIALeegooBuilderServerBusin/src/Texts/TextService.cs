@@ -164,7 +164,7 @@ public class TextService(
         args.Language ??= _sysSettingsService.GetDefaultLanguage();
         var result = new LoadAttributeHelpTextResult
         {
-            Kind = DocumentKind.AttributeValueHelpText,
+            Kind = DocumentKind.AttributeValue,
             AttributeValueName = value.MWERT,
             AttributeName = await LoadAttributeDefinitionName(context, args.AttributeID, args.Language)
         };
@@ -194,7 +194,7 @@ public class TextService(
         args.Language ??= _sysSettingsService.GetDefaultLanguage();
         var result = new LoadAttributeHelpTextResult
         {
-            Kind = DocumentKind.AttributeDefinitionHelpText,
+            Kind = DocumentKind.AttributeDefinition,
             AttributeName = await LoadAttributeDefinitionName(context, args.AttributeID, args.Language)
         };
 
@@ -446,7 +446,7 @@ public class TextService(
 
             foreach (var text in texts)
             {
-                var bytes = await _repository.LoadBinaries(DocumentKind.ElementTextHeader, text.ElementTextID);
+                var bytes = await _repository.LoadBinaries(DocumentKind.ElementText, text.ElementTextID);
                 text.Data = new ElementTextData(bytes);
             }
 

@@ -948,7 +948,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                 // The source becomes BaseData only if it was not already manual and the new value
                 // matches the element's flag. Once a value source is Manually, it stays Manually.
                 var valueFromBaseData = LockedValueSource != PropertyValueSource.Manually && Element.Flag11_Locked == value;
-                LockedValueSource = valueFromBaseData ? PropertyValueSource.BaseData : PropertyValueSource.Manually;
+                LockedValueSource = valueFromBaseData ? PropertyValueSource.None : PropertyValueSource.Manually;
 
                 SendPropertyChanged(nameof(Locked));
             }
@@ -1397,281 +1397,281 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
         [Category(@"Pricing")]
         public PricingField F01
         {
-            get => GetPricingField(VarFieldType.F01);
-            set => SetPricingField(VarFieldType.F01, value, nameof(F01));
+            get => GetPricingField(VarFieldType.PGStatement_F01);
+            set => SetPricingField(VarFieldType.PGStatement_F01, value, nameof(F01));
         }
 
         [Category(@"Pricing")]
         public PricingField F02
         {
-            get => GetPricingField(VarFieldType.F02);
-            set => SetPricingField(VarFieldType.F02, value, nameof(F02));
+            get => GetPricingField(VarFieldType.PGStatement_F02);
+            set => SetPricingField(VarFieldType.PGStatement_F02, value, nameof(F02));
         }
 
         [Category(@"Pricing")]
         public PricingField F03
         {
-            get => GetPricingField(VarFieldType.F03);
-            set => SetPricingField(VarFieldType.F03, value, nameof(F03));
+            get => GetPricingField(VarFieldType.PGStatement_F03);
+            set => SetPricingField(VarFieldType.PGStatement_F03, value, nameof(F03));
         }
 
         [Category(@"Pricing")]
         public PricingField F04
         {
-            get => GetPricingField(VarFieldType.F04);
-            set => SetPricingField(VarFieldType.F04, value, nameof(F04));
+            get => GetPricingField(VarFieldType.PGStatement_F04);
+            set => SetPricingField(VarFieldType.PGStatement_F04, value, nameof(F04));
         }
 
         [Category(@"Pricing")]
         public PricingField F05
         {
-            get => GetPricingField(VarFieldType.F05);
-            set => SetPricingField(VarFieldType.F05, value, nameof(F05));
+            get => GetPricingField(VarFieldType.PGStatement_F05);
+            set => SetPricingField(VarFieldType.PGStatement_F05, value, nameof(F05));
         }
 
         [Category(@"Pricing")]
         public PricingField F06
         {
-            get => GetPricingField(VarFieldType.F06);
-            set => SetPricingField(VarFieldType.F06, value, nameof(F06));
+            get => GetPricingField(VarFieldType.PGStatement_F06);
+            set => SetPricingField(VarFieldType.PGStatement_F06, value, nameof(F06));
         }
 
         [Category(@"Pricing")]
         public PricingField F07
         {
-            get => GetPricingField(VarFieldType.F07);
-            set => SetPricingField(VarFieldType.F07, value, nameof(F07));
+            get => GetPricingField(VarFieldType.PGStatement_F07);
+            set => SetPricingField(VarFieldType.PGStatement_F07, value, nameof(F07));
         }
 
         [Category(@"Pricing")]
         public PricingField F08
         {
-            get => GetPricingField(VarFieldType.F08);
-            set => SetPricingField(VarFieldType.F08, value, nameof(F08));
+            get => GetPricingField(VarFieldType.PGStatement_F08);
+            set => SetPricingField(VarFieldType.PGStatement_F08, value, nameof(F08));
         }
 
         [Category(@"Pricing")]
         public PricingField F09
         {
-            get => GetPricingField(VarFieldType.F09);
-            set => SetPricingField(VarFieldType.F09, value, nameof(F09));
+            get => GetPricingField(VarFieldType.PGStatement_F09);
+            set => SetPricingField(VarFieldType.PGStatement_F09, value, nameof(F09));
         }
 
         [Category(@"Pricing")]
         public PricingField F10
         {
-            get => GetPricingField(VarFieldType.F10);
-            set => SetPricingField(VarFieldType.F10, value, nameof(F10));
+            get => GetPricingField(VarFieldType.PGStatement_F10);
+            set => SetPricingField(VarFieldType.PGStatement_F10, value, nameof(F10));
         }
 
         [Category(@"Pricing")]
         public PricingField F11
         {
-            get => GetPricingField(VarFieldType.F11);
-            set => SetPricingField(VarFieldType.F11, value, nameof(F11));
+            get => GetPricingField(VarFieldType.PGStatement_F11);
+            set => SetPricingField(VarFieldType.PGStatement_F11, value, nameof(F11));
         }
 
         [Category(@"Pricing")]
         public PricingField F12
         {
-            get => GetPricingField(VarFieldType.F12);
-            set => SetPricingField(VarFieldType.F12, value, nameof(F12));
+            get => GetPricingField(VarFieldType.PGStatement_F12);
+            set => SetPricingField(VarFieldType.PGStatement_F12, value, nameof(F12));
         }
 
         [Category(@"Pricing")]
         public PricingField F13
         {
-            get => GetPricingField(VarFieldType.F13);
-            set => SetPricingField(VarFieldType.F13, value, nameof(F13));
+            get => GetPricingField(VarFieldType.PGStatement_F13);
+            set => SetPricingField(VarFieldType.PGStatement_F13, value, nameof(F13));
         }
 
         [Category(@"Pricing")]
         public PricingField F14
         {
-            get => GetPricingField(VarFieldType.F14);
-            set => SetPricingField(VarFieldType.F14, value, nameof(F14));
+            get => GetPricingField(VarFieldType.PGStatement_F14);
+            set => SetPricingField(VarFieldType.PGStatement_F14, value, nameof(F14));
         }
 
         [Category(@"Pricing")]
         public PricingField F15
         {
-            get => GetPricingField(VarFieldType.F15);
-            set => SetPricingField(VarFieldType.F15, value, nameof(F15));
+            get => GetPricingField(VarFieldType.PGStatement_F15);
+            set => SetPricingField(VarFieldType.PGStatement_F15, value, nameof(F15));
         }
 
         [Category(@"Pricing")]
         public PricingField F16
         {
-            get => GetPricingField(VarFieldType.F16);
-            set => SetPricingField(VarFieldType.F16, value, nameof(F16));
+            get => GetPricingField(VarFieldType.PGStatement_F16);
+            set => SetPricingField(VarFieldType.PGStatement_F16, value, nameof(F16));
         }
 
         [Category(@"Pricing")]
         public PricingField F17
         {
-            get => GetPricingField(VarFieldType.F17);
-            set => SetPricingField(VarFieldType.F17, value, nameof(F17));
+            get => GetPricingField(VarFieldType.PGStatement_F17);
+            set => SetPricingField(VarFieldType.PGStatement_F17, value, nameof(F17));
         }
 
         [Category(@"Pricing")]
         public PricingField F18
         {
-            get => GetPricingField(VarFieldType.F18);
-            set => SetPricingField(VarFieldType.F18, value, nameof(F18));
+            get => GetPricingField(VarFieldType.PGStatement_F18);
+            set => SetPricingField(VarFieldType.PGStatement_F18, value, nameof(F18));
         }
 
         [Category(@"Pricing")]
         public PricingField F19
         {
-            get => GetPricingField(VarFieldType.F19);
-            set => SetPricingField(VarFieldType.F19, value, nameof(F19));
+            get => GetPricingField(VarFieldType.PGStatement_F19);
+            set => SetPricingField(VarFieldType.PGStatement_F19, value, nameof(F19));
         }
 
         [Category(@"Pricing")]
         public PricingField F20
         {
-            get => GetPricingField(VarFieldType.F20);
-            set => SetPricingField(VarFieldType.F20, value, nameof(F20));
+            get => GetPricingField(VarFieldType.PGStatement_F20);
+            set => SetPricingField(VarFieldType.PGStatement_F20, value, nameof(F20));
         }
 
         [Category(@"Pricing")]
         public PricingField F21
         {
-            get => GetPricingField(VarFieldType.F21);
-            set => SetPricingField(VarFieldType.F21, value, nameof(F21));
+            get => GetPricingField(VarFieldType.PGStatement_F21);
+            set => SetPricingField(VarFieldType.PGStatement_F21, value, nameof(F21));
         }
 
         [Category(@"Pricing")]
         public PricingField F22
         {
-            get => GetPricingField(VarFieldType.F22);
-            set => SetPricingField(VarFieldType.F22, value, nameof(F22));
+            get => GetPricingField(VarFieldType.PGStatement_F22);
+            set => SetPricingField(VarFieldType.PGStatement_F22, value, nameof(F22));
         }
 
         [Category(@"Pricing")]
         public PricingField F23
         {
-            get => GetPricingField(VarFieldType.F23);
-            set => SetPricingField(VarFieldType.F23, value, nameof(F23));
+            get => GetPricingField(VarFieldType.PGStatement_F23);
+            set => SetPricingField(VarFieldType.PGStatement_F23, value, nameof(F23));
         }
 
         [Category(@"Pricing")]
         public PricingField F24
         {
-            get => GetPricingField(VarFieldType.F24);
-            set => SetPricingField(VarFieldType.F24, value, nameof(F24));
+            get => GetPricingField(VarFieldType.PGStatement_F24);
+            set => SetPricingField(VarFieldType.PGStatement_F24, value, nameof(F24));
         }
 
         [Category(@"Pricing")]
         public PricingField F25
         {
-            get => GetPricingField(VarFieldType.F25);
-            set => SetPricingField(VarFieldType.F25, value, nameof(F25));
+            get => GetPricingField(VarFieldType.PGStatement_F25);
+            set => SetPricingField(VarFieldType.PGStatement_F25, value, nameof(F25));
         }
 
         [Category(@"Pricing")]
         public PricingField F26
         {
-            get => GetPricingField(VarFieldType.F26);
-            set => SetPricingField(VarFieldType.F26, value, nameof(F26));
+            get => GetPricingField(VarFieldType.PGStatement_F26);
+            set => SetPricingField(VarFieldType.PGStatement_F26, value, nameof(F26));
         }
 
         [Category(@"Pricing")]
         public PricingField F27
         {
-            get => GetPricingField(VarFieldType.F27);
-            set => SetPricingField(VarFieldType.F27, value, nameof(F27));
+            get => GetPricingField(VarFieldType.PGStatement_F27);
+            set => SetPricingField(VarFieldType.PGStatement_F27, value, nameof(F27));
         }
 
         [Category(@"Pricing")]
         public PricingField F28
         {
-            get => GetPricingField(VarFieldType.F28);
-            set => SetPricingField(VarFieldType.F28, value, nameof(F28));
+            get => GetPricingField(VarFieldType.PGStatement_F28);
+            set => SetPricingField(VarFieldType.PGStatement_F28, value, nameof(F28));
         }
 
         [Category(@"Pricing")]
         public PricingField F29
         {
-            get => GetPricingField(VarFieldType.F29);
-            set => SetPricingField(VarFieldType.F29, value, nameof(F29));
+            get => GetPricingField(VarFieldType.PGStatement_F29);
+            set => SetPricingField(VarFieldType.PGStatement_F29, value, nameof(F29));
         }
 
         [Category(@"Pricing")]
         public PricingField F30
         {
-            get => GetPricingField(VarFieldType.F30);
-            set => SetPricingField(VarFieldType.F30, value, nameof(F30));
+            get => GetPricingField(VarFieldType.PGStatement_F30);
+            set => SetPricingField(VarFieldType.PGStatement_F30, value, nameof(F30));
         }
 
         [Category(@"Pricing")]
         public PricingField F31
         {
-            get => GetPricingField(VarFieldType.F31);
-            set => SetPricingField(VarFieldType.F31, value, nameof(F31));
+            get => GetPricingField(VarFieldType.PGStatement_F31);
+            set => SetPricingField(VarFieldType.PGStatement_F31, value, nameof(F31));
         }
 
         [Category(@"Pricing")]
         public PricingField F32
         {
-            get => GetPricingField(VarFieldType.F32);
-            set => SetPricingField(VarFieldType.F32, value, nameof(F32));
+            get => GetPricingField(VarFieldType.PGStatement_F32);
+            set => SetPricingField(VarFieldType.PGStatement_F32, value, nameof(F32));
         }
 
         [Category(@"Pricing")]
         public PricingField F33
         {
-            get => GetPricingField(VarFieldType.F33);
-            set => SetPricingField(VarFieldType.F33, value, nameof(F33));
+            get => GetPricingField(VarFieldType.PGStatement_F33);
+            set => SetPricingField(VarFieldType.PGStatement_F33, value, nameof(F33));
         }
 
         [Category(@"Pricing")]
         public PricingField F34
         {
-            get => GetPricingField(VarFieldType.F34);
-            set => SetPricingField(VarFieldType.F34, value, nameof(F34));
+            get => GetPricingField(VarFieldType.PGStatement_F34);
+            set => SetPricingField(VarFieldType.PGStatement_F34, value, nameof(F34));
         }
 
         [Category(@"Pricing")]
         public PricingField F35
         {
-            get => GetPricingField(VarFieldType.F35);
-            set => SetPricingField(VarFieldType.F35, value, nameof(F35));
+            get => GetPricingField(VarFieldType.PGStatement_F35);
+            set => SetPricingField(VarFieldType.PGStatement_F35, value, nameof(F35));
         }
 
         [Category(@"Pricing")]
         public PricingField F36
         {
-            get => GetPricingField(VarFieldType.F36);
-            set => SetPricingField(VarFieldType.F36, value, nameof(F36));
+            get => GetPricingField(VarFieldType.PGStatement_F36);
+            set => SetPricingField(VarFieldType.PGStatement_F36, value, nameof(F36));
         }
 
         [Category(@"Pricing")]
         public PricingField F37
         {
-            get => GetPricingField(VarFieldType.F37);
-            set => SetPricingField(VarFieldType.F37, value, nameof(F37));
+            get => GetPricingField(VarFieldType.PGStatement_F37);
+            set => SetPricingField(VarFieldType.PGStatement_F37, value, nameof(F37));
         }
 
         [Category(@"Pricing")]
         public PricingField F38
         {
-            get => GetPricingField(VarFieldType.F38);
-            set => SetPricingField(VarFieldType.F38, value, nameof(F38));
+            get => GetPricingField(VarFieldType.PGStatement_F38);
+            set => SetPricingField(VarFieldType.PGStatement_F38, value, nameof(F38));
         }
 
         [Category(@"Pricing")]
         public PricingField F39
         {
-            get => GetPricingField(VarFieldType.F39);
-            set => SetPricingField(VarFieldType.F39, value, nameof(F39));
+            get => GetPricingField(VarFieldType.PGStatement_F39);
+            set => SetPricingField(VarFieldType.PGStatement_F39, value, nameof(F39));
         }
 
         [Category(@"Pricing")]
         public PricingField F40
         {
-            get => GetPricingField(VarFieldType.F40);
-            set => SetPricingField(VarFieldType.F40, value, nameof(F40));
+            get => GetPricingField(VarFieldType.PGStatement_F40);
+            set => SetPricingField(VarFieldType.PGStatement_F40, value, nameof(F40));
         }
 
         public bool EditStateWasReleased
@@ -2790,7 +2790,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
                 if (IsPricingItemEffective != value)
                 {
                     Flag9_PricingItem = value;
-                    PricingItemValueSource = Element.Flag9_PricingItem == value ? PropertyValueSource.BaseData : PropertyValueSource.Manually;
+                    PricingItemValueSource = Element.Flag9_PricingItem == value ? PropertyValueSource.None : PropertyValueSource.Manually;
                     SendPropertyChanged(nameof(IsPricingItemEffective));
                 }
             }

@@ -21,7 +21,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
         Svg = 7,
         Model3d_3ds = 100,
         Model3d_obj = 101,
-        BMP = Bitmap, JPEG = Jpeg, GIF = Gif, ICO = Icon, WMF = Metafile, PNG = Png, TIFF = Tiff, SVG = Svg, Autocad3DS = Model3d_3ds, OBJ = Model3d_obj,
     }
     #endregion
 }

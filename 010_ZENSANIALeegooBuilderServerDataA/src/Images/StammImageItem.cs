@@ -30,16 +30,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
         // throw, so reading this property on an unfilled record fails.
         switch (FileType)
         {
-          case 0: return ImageFileType.BMP;
-          case 1: return ImageFileType.JPEG;
-          case 2: return ImageFileType.GIF;
-          case 3: return ImageFileType.ICO;
-          case 4: return ImageFileType.WMF;
-          case 5: return ImageFileType.PNG;
-          case 6: return ImageFileType.TIFF;
-          case 7: return ImageFileType.SVG;
-          case 100: return ImageFileType.Autocad3DS;
-          case 101: return ImageFileType.OBJ;
+          case 0: return ImageFileType.Bitmap;
+          case 1: return ImageFileType.Jpeg;
+          case 2: return ImageFileType.Gif;
+          case 3: return ImageFileType.Icon;
+          case 4: return ImageFileType.Metafile;
+          case 5: return ImageFileType.Png;
+          case 6: return ImageFileType.Tiff;
+          case 7: return ImageFileType.Svg;
+          case 100: return ImageFileType.Model3d_3ds;
+          case 101: return ImageFileType.Model3d_obj;
         }
 
         throw new NotSupportedException("Unknown FileType " + FileType);
@@ -55,16 +55,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
     {
       switch (fileType)
       {
-        case ImageFileType.BMP: return ".bmp";
-        case ImageFileType.JPEG: return ".jpg";
-        case ImageFileType.GIF: return ".gif";
-        case ImageFileType.ICO: return ".ico";
-        case ImageFileType.WMF: return ".wmf";
-        case ImageFileType.PNG: return ".png";
-        case ImageFileType.TIFF: return ".tif";
-        case ImageFileType.SVG: return ".svg";
-        case ImageFileType.Autocad3DS: return ".3ds";
-        case ImageFileType.OBJ: return ".obj";
+        case ImageFileType.Bitmap: return ".bmp";
+        case ImageFileType.Jpeg: return ".jpg";
+        case ImageFileType.Gif: return ".gif";
+        case ImageFileType.Icon: return ".ico";
+        case ImageFileType.Metafile: return ".wmf";
+        case ImageFileType.Png: return ".png";
+        case ImageFileType.Tiff: return ".tif";
+        case ImageFileType.Svg: return ".svg";
+        case ImageFileType.Model3d_3ds: return ".3ds";
+        case ImageFileType.Model3d_obj: return ".obj";
       }
     
       throw new NotSupportedException("Unknown FileType " + fileType);
@@ -76,20 +76,20 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
       // include the leading dot, and a null argument throws before the switch is reached.
       switch (fileExtension.ToLower())
       {
-        case ".bmp": return ImageFileType.BMP;
-        case ".dip": return ImageFileType.BMP;
-        case ".jpg": return ImageFileType.JPEG;
-        case ".jpeg": return ImageFileType.JPEG;
-        case ".gif": return ImageFileType.GIF;
-        case ".ico": return ImageFileType.ICO;
-        case ".wmf": return ImageFileType.WMF;
-        case ".emf": return ImageFileType.WMF;
-        case ".png": return ImageFileType.PNG;
-        case ".tiff": return ImageFileType.TIFF;
-        case ".tif": return ImageFileType.TIFF;
-        case ".svg": return ImageFileType.SVG;
-        case ".3ds": return ImageFileType.Autocad3DS;
-        case ".obj": return ImageFileType.OBJ;
+        case ".bmp": return ImageFileType.Bitmap;
+        case ".dip": return ImageFileType.Bitmap;
+        case ".jpg": return ImageFileType.Jpeg;
+        case ".jpeg": return ImageFileType.Jpeg;
+        case ".gif": return ImageFileType.Gif;
+        case ".ico": return ImageFileType.Icon;
+        case ".wmf": return ImageFileType.Metafile;
+        case ".emf": return ImageFileType.Metafile;
+        case ".png": return ImageFileType.Png;
+        case ".tiff": return ImageFileType.Tiff;
+        case ".tif": return ImageFileType.Tiff;
+        case ".svg": return ImageFileType.Svg;
+        case ".3ds": return ImageFileType.Model3d_3ds;
+        case ".obj": return ImageFileType.Model3d_obj;
       }
 
       // Any extension not listed, including an empty string, throws rather than falling back to a

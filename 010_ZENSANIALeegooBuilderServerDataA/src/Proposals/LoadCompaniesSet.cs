@@ -37,10 +37,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         /// Load all company IDs
         /// </summary>
         All = Company1ID | Company2ID | Company3ID | Company4ID | RepresentativeCompanyID,
-        Company1 = Company1ID, Company2 = Company2ID,
         // names the business layer uses
-        Type1 = Company1ID, Type2 = Company2ID, Company1And2 = Company1ID | Company2ID, Company1AndCompany2 = Company1ID | Company2ID,
-        Company3 = Company3ID, Company4 = Company4ID, CompanyLocal = Company3ID, CompanyProject = Company4ID,
-        Representative = RepresentativeCompanyID, RepresentativeCompany = RepresentativeCompanyID, TypeRepresentative = RepresentativeCompanyID, VehicleManufacturer = RepresentativeCompanyID
+        Company1AndCompany2 = Company1ID | Company2ID,
     }
 }

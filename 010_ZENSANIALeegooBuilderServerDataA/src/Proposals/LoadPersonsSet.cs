@@ -47,7 +47,5 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         /// Load all person IDs
         /// </summary>
         All = Person1 | Person2 | Person3 | Person4 | PersonSignature1 | PersonSignature2 | RepresentativePerson,
-        Person1ID = Person1, Person2ID = Person2, Person3ID = Person3, Person4ID = Person4, PersonSignature1ID = PersonSignature1, PersonSignature2ID = PersonSignature2, RepresentativePersonID = RepresentativePerson,
-        Representative = RepresentativePerson, Signature1 = PersonSignature1, Signature2 = PersonSignature2
     }
 }

@@ -27,7 +27,7 @@ public class ScriptingServiceTests
         ScriptVersionId = Guid.NewGuid(),
         Name = name,
         Type = CustomScriptType.UserScript,
-        Status = CustomScriptStatus.Approved,
+        Status = CustomScriptStatus.Release,
         SourceCode = source
     };
 

@@ -21,7 +21,7 @@ public class SystemViewsServiceTests
         Assert.Null(views.SaveSystemViewSchema(schema));
 
         Assert.Contains(views.LoadSystemViewSchemaHeaders(), x => x.SystemViewHeaderID == schema.SystemViewHeaderID && x.Name == "Sales");
-        var names = views.LoadViewNames(new LoadViewNamesParameter { ModuleName = ModuleName.Configuration, SystemViewHeaderId = schema.SystemViewHeaderID });
+        var names = views.LoadViewNames(new LoadViewNamesParameter { ModuleName = ModuleName.ConfigurationEditor, SystemViewHeaderId = schema.SystemViewHeaderID });
         Assert.True(names.Successful, names.ShortMessage);
         Assert.Equal(new[] { "Configuration", "SourceConfiguration" }, names.Value.OrderBy(x => x));
     }

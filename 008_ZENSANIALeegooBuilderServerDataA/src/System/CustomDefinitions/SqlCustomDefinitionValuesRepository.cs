@@ -39,29 +39,29 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
             // values.
             switch (tableType)
             {
-                case CustomDefinitionTableType.COMPONENT:
+                case CustomDefinitionTableType.Component:
                     SqlComponentCustomDefinitionValuesRepository componentCustomDefinitionValuesRepository = new SqlComponentCustomDefinitionValuesRepository(_CoreStartupInfo);
                     // Each loaded item is wrapped in BaseCustomDefinitionValueInfo so all six
                     // tables come back in one common collection type.
                     componentCustomDefinitionValuesRepository.LoadByComponentID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
-                case CustomDefinitionTableType.PROPOSAL:
+                case CustomDefinitionTableType.Proposal:
                     SqlProposalCustomDefinitionValuesRepository proposalCustomDefinitionValuesRepository = new SqlProposalCustomDefinitionValuesRepository(_CoreStartupInfo);
                     proposalCustomDefinitionValuesRepository.LoadByProposalID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
-                case CustomDefinitionTableType.PROJECT:
+                case CustomDefinitionTableType.Project:
                     SqlProjectCustomDefinitionValuesRepository projectCustomDefinitionValuesRepository = new SqlProjectCustomDefinitionValuesRepository(_CoreStartupInfo);
                     projectCustomDefinitionValuesRepository.LoadByProjectID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
-                case CustomDefinitionTableType.ELEMENT:
+                case CustomDefinitionTableType.Element:
                     SqlElementCustomDefinitionValuesRepository elementCustomDefinitionValuesRepository = new SqlElementCustomDefinitionValuesRepository(_CoreStartupInfo);
                     elementCustomDefinitionValuesRepository.LoadByElementID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
-                case CustomDefinitionTableType.CONSTRUCTIONKIT:
+                case CustomDefinitionTableType.ConstructionKit:
                     SqlConstructionKitCustomDefinitionValuesRepository constructionKitCustomDefinitionValuesRepository = new SqlConstructionKitCustomDefinitionValuesRepository(_CoreStartupInfo);
                     constructionKitCustomDefinitionValuesRepository.LoadByConstructionKitID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
-                case CustomDefinitionTableType.COMPANY:
+                case CustomDefinitionTableType.Company:
                     SqlCompanyCustomDefinitionValuesRepository companyCustomDefinitionValuesRepository = new SqlCompanyCustomDefinitionValuesRepository(_CoreStartupInfo);
                     companyCustomDefinitionValuesRepository.LoadByCompanyID(id, language).ForEach(x => res.Add(new BaseCustomDefinitionValueInfo(x)));
                     break;
@@ -80,30 +80,30 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
             CoreErrorInfo res = null;
             switch (item.TypeInfo)
             {
-                case CustomDefinitionTableType.COMPONENT:
+                case CustomDefinitionTableType.Component:
                     SqlComponentCustomDefinitionValuesRepository componentCustomDefinitionValuesRepository = new SqlComponentCustomDefinitionValuesRepository(_CoreStartupInfo);
                     // The "as" cast yields null when Item is not the class matching TypeInfo, so
                     // TypeInfo and the runtime type of Item must agree for the save to receive the
                     // item.
                     res = componentCustomDefinitionValuesRepository.Save(item.Item as ComponentCustomDefinitionValueItem);
                     break;
-                case CustomDefinitionTableType.PROPOSAL:
+                case CustomDefinitionTableType.Proposal:
                     SqlProposalCustomDefinitionValuesRepository proposalCustomDefinitionValuesRepository = new SqlProposalCustomDefinitionValuesRepository(_CoreStartupInfo);
                     res = proposalCustomDefinitionValuesRepository.Save(item.Item as ProposalCustomDefinitionValueItem);
                     break;
-                case CustomDefinitionTableType.PROJECT:
+                case CustomDefinitionTableType.Project:
                     SqlProjectCustomDefinitionValuesRepository projectCustomDefinitionValuesRepository = new SqlProjectCustomDefinitionValuesRepository(_CoreStartupInfo);
                     res = projectCustomDefinitionValuesRepository.Save(item.Item as ProjectCustomDefinitionValueItem);
                     break;
-                case CustomDefinitionTableType.ELEMENT:
+                case CustomDefinitionTableType.Element:
                     SqlElementCustomDefinitionValuesRepository elementCustomDefinitionValuesRepository = new SqlElementCustomDefinitionValuesRepository(_CoreStartupInfo);
                     res = elementCustomDefinitionValuesRepository.Save(item.Item as ElementCustomDefinitionValueItem);
                     break;
-                case CustomDefinitionTableType.CONSTRUCTIONKIT:
+                case CustomDefinitionTableType.ConstructionKit:
                     SqlConstructionKitCustomDefinitionValuesRepository constructionKitCustomDefinitionValuesRepository = new SqlConstructionKitCustomDefinitionValuesRepository(_CoreStartupInfo);
                     res = constructionKitCustomDefinitionValuesRepository.Save(item.Item as ConstructionKitCustomDefinitionValueItem);
                     break;
-                case CustomDefinitionTableType.COMPANY:
+                case CustomDefinitionTableType.Company:
                     SqlCompanyCustomDefinitionValuesRepository companyCustomDefinitionValuesRepository = new SqlCompanyCustomDefinitionValuesRepository(_CoreStartupInfo);
                     res = companyCustomDefinitionValuesRepository.Save(item.Item as CompanyCustomDefinitionValueItem);
                     break;

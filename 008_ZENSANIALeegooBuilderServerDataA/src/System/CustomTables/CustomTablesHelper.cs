@@ -360,14 +360,14 @@ order by i.name, ic.key_ordinal";
 				return String.Format(CultureInfo.InvariantCulture, "[{0}]({1})", EscapeIdentifier(column.ColumnDataTypeString), column.ColumnLength == -1 ? "MAX" : column.ColumnLength.ToString());
 			}
 			if (column.ColumnDataType == CustomTableColumnDataType.DateTime2 ||
-				column.ColumnDataType == CustomTableColumnDataType.DateTimeOffset ||
+				column.ColumnDataType == CustomTableColumnDataType.Datetimeoffset ||
 				column.ColumnDataType == CustomTableColumnDataType.Time)
 			{
 				// For these types ColumnLength holds the fractional-seconds precision. For
 				// example, 7 gives [datetime2](7).
 				return String.Format(CultureInfo.InvariantCulture, "[{0}]({1})", EscapeIdentifier(column.ColumnDataTypeString), column.ColumnLength);
 			}
-			if (column.ColumnDataType == CustomTableColumnDataType.Decimal)
+			if (column.ColumnDataType == CustomTableColumnDataType.Numeric)
 			{
 				// ColumnLength is the precision and ColumnScale the scale. For example, 18 and 2
 				// give [decimal](18,2).
@@ -386,15 +386,15 @@ order by i.name, ic.key_ordinal";
 			{
 				switch (dataType.Value)
 				{
-					case CustomTableColumnDataType.Guid:
+					case CustomTableColumnDataType.Uniqueidentifier:
 						return SqlDbType.UniqueIdentifier;
-					case CustomTableColumnDataType.Int:
+					case CustomTableColumnDataType.Integer:
 						return SqlDbType.Int;
 					// Double maps to SQL float and Float to SQL real. The names cross on purpose,
 					// matching the .NET sizes.
 					case CustomTableColumnDataType.Float:
 						return SqlDbType.Float;
-					case CustomTableColumnDataType.Decimal:
+					case CustomTableColumnDataType.Numeric:
 						return SqlDbType.Decimal;
 					case CustomTableColumnDataType.NVarChar:
 						return SqlDbType.NVarChar;
@@ -410,7 +410,7 @@ order by i.name, ic.key_ordinal";
 						return SqlDbType.Char;
 					case CustomTableColumnDataType.DateTime2:
 						return SqlDbType.DateTime2;
-					case CustomTableColumnDataType.DateTimeOffset:
+					case CustomTableColumnDataType.Datetimeoffset:
 						return SqlDbType.DateTimeOffset;
 					case CustomTableColumnDataType.Date:
 						return SqlDbType.Date;
@@ -422,7 +422,7 @@ order by i.name, ic.key_ordinal";
 						return SqlDbType.VarBinary;
 					case CustomTableColumnDataType.Image:
 						return SqlDbType.Image;
-					case CustomTableColumnDataType.Bit:
+					case CustomTableColumnDataType.Boolean:
 						return SqlDbType.Bit;
 					default:
 						break;
@@ -578,12 +578,12 @@ order by i.name, ic.key_ordinal";
 
 			switch (column.ColumnDataType)
 			{
-				case CustomTableColumnDataType.Guid:
+				case CustomTableColumnDataType.Uniqueidentifier:
 					// Guid.Empty formats as the all-zero GUID string, which SQL Server converts to
 					// uniqueidentifier.
 					return String.Format("ISNULL({0}, '{1}')", columnName, Guid.Empty);
-				case CustomTableColumnDataType.Int:
-				case CustomTableColumnDataType.Decimal:
+				case CustomTableColumnDataType.Integer:
+				case CustomTableColumnDataType.Numeric:
 				case CustomTableColumnDataType.Real:
 				case CustomTableColumnDataType.Float:
 					return "ISNULL(" + columnName + ", 0)";
@@ -600,11 +600,11 @@ order by i.name, ic.key_ordinal";
 					return "ISNULL(" + columnName + ", CONVERT(DATE, cast(0 as datetime)))";
 				case CustomTableColumnDataType.DateTime2:
 					return "ISNULL(" + columnName + ", CONVERT(DATETIME2, cast(0 as datetime)))";
-				case CustomTableColumnDataType.DateTimeOffset:
+				case CustomTableColumnDataType.Datetimeoffset:
 					return "ISNULL(" + columnName + ", CONVERT(DATETIMEOFFSET, cast(0 as datetime)))";
 				case CustomTableColumnDataType.Time:
 					return "ISNULL(" + columnName + ", CONVERT(TIME, cast(0 as datetime)))";
-				case CustomTableColumnDataType.Bit:
+				case CustomTableColumnDataType.Boolean:
 					return "ISNULL(" + columnName + ", CONVERT(BIT, 0))";
 				default:
 					break;

@@ -482,9 +482,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                                 column.ReadOnly = customTableColumn.IsPrimaryKey && customTableColumn.DataType == typeof(Guid);
                                 column.AllowDBNull = customTableColumn.AllowNulls;
 
-                                if ((customTableColumn.ColumnDataType == CustomTableColumnDataType.Text)
-                                    || (customTableColumn.ColumnDataType == CustomTableColumnDataType.NText)
-                                    || (customTableColumn.ColumnDataType == CustomTableColumnDataType.String)
+                                if ((customTableColumn.ColumnDataType == CustomTableColumnDataType.VarChar)
+                                    || (customTableColumn.ColumnDataType == CustomTableColumnDataType.NVarChar)
+                                    || (customTableColumn.ColumnDataType == CustomTableColumnDataType.NVarChar)
                                     || (customTableColumn.ColumnDataType == CustomTableColumnDataType.Binary))
                                 {
                                     column.MaxLength = customTableColumn.ColumnLength;

@@ -631,12 +631,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                 {
                     if (project.Company1 == null && project.Company1ID != null)
                     {
-                        _identityService.Repository<IProjectsRepository>().LoadCompanies(project, LoadCompaniesSet.Type1);
+                        _identityService.Repository<IProjectsRepository>().LoadCompanies(project, LoadCompaniesSet.Company1ID);
                     }
 
                     if (project.Company2 == null && project.Company2ID != null)
                     {
-                        _identityService.Repository<IProjectsRepository>().LoadCompanies(project, LoadCompaniesSet.Type2);
+                        _identityService.Repository<IProjectsRepository>().LoadCompanies(project, LoadCompaniesSet.Company2ID);
                     }
 
                     if (project.Owner == null && project.OwnerID != null)
@@ -654,12 +654,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             {
                 if (proposal.RepresentativeCompany == null && proposal.RepresentativeCompanyID != null)
                 {
-                    _identityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.TypeRepresentative);
+                    _identityService.Repository<IProposalsRepository>().LoadCompanies(proposal, LoadCompaniesSet.RepresentativeCompanyID);
                 }
 
                 if (proposal.RepresentativePerson == null && proposal.RepresentativePersonID != null)
                 {
-                    _identityService.Repository<IProposalsRepository>().LoadPersons(proposal, LoadPersonsSet.Representative);
+                    _identityService.Repository<IProposalsRepository>().LoadPersons(proposal, LoadPersonsSet.RepresentativePerson);
                 }
             }
 

@@ -122,7 +122,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
         /// Loaded once on first use and then cached for the lifetime of this evaluator.
         /// </summary>
         private CustomDefinitionInfos ComponentCustomDefinitionInfos => _componentCustomDefinitionInfos ?? (_componentCustomDefinitionInfos =
-            _customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.KonfigComponent, false));
+            _customDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Component, false));
 
         private CalculationDataColumns CalculationDataColumns => _calculationDataColumns ??
         (_calculationDataColumns = _identityService.Repository<ICalculationDataAdminRepository>().GetCalculationDataColumns(CalculationDataTableType.KonfigCalculationdata));
@@ -258,7 +258,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
         }
 
         /// <summary>
-        /// Sets configuration item property via <see cref="PropertyValueSource.LogicLock"/>; same-value set can reactivate LogicLock via change tracker.
+        /// Sets configuration item property via <see cref="PropertyValueSource.Logic"/>; same-value set can reactivate LogicLock via change tracker.
         /// See <see cref="ConfigurationItemHelper.ApplyPricingItemValueSourceAfterSetFieldFromLogic(ConfigurationItem, string, object)"/>.
         /// </summary>
         private void SetValueWithChangeTracker(PropertyInfo configurationItemProperty, object value)
@@ -471,7 +471,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                     ConfigurationItemHelper.SetValueSourceOnConfigurationItemProperty(
                         _configurationItem,
                         configurationItemPropertyName,
-                        PropertyValueSource.LogicLock);
+                        PropertyValueSource.Logic);
                 }
             }
             else if (configurationItemPropertyName.StartsWith(SpecializedDescriptionExpression))
@@ -602,7 +602,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             _configurationItem.GroupCharacteristicsField[result[0]] = !boolValue;
             _configurationItem.GroupCharacteristicsField[result[0]] = boolValue;
 
-            _configurationItem.GroupCharacteristicsValueSourceField[result[0]] = PropertyValueSource.LogicLock;
+            _configurationItem.GroupCharacteristicsValueSourceField[result[0]] = PropertyValueSource.Logic;
 
             return new Ok<string>(string.Join("=", result[0], value));
         }
@@ -777,7 +777,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
 
             localAttribute.AttributeValue = value;
             localAttribute.LocalAttributeValueID = baseLocalAttributeInfo.LocalAttributeValueID;
-            localAttribute.PropertyValueSource = PropertyValueSource.LogicLock;
+            localAttribute.PropertyValueSource = PropertyValueSource.Logic;
 
             if (warnings.Any())
             {

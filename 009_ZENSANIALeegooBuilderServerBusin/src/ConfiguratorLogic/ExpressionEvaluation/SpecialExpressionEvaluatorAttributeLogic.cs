@@ -276,7 +276,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             }
             if (attribute.IsValueManually)
             {
-                attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                attribute.ValueSource = LogicAttributeValueSource.None;
             }
         }
 
@@ -284,7 +284,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
         {
             if (attribute.IsValueSetByScript)
             {
-                attribute.ValueSource = LogicAttributeValueSource.Undefined;
+                attribute.ValueSource = LogicAttributeValueSource.None;
             }
         }
 
@@ -343,7 +343,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             }
             if (valueSourceManual)
             {
-                attribute.ValueSource = LogicAttributeValueSource.Manual;
+                attribute.ValueSource = LogicAttributeValueSource.ManuallyInput;
             }
         }
 

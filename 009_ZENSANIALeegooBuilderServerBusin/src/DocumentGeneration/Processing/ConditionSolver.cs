@@ -307,11 +307,11 @@ public class ConditionSolver
                     // The first characteristic that is true decides the result: true for
                     // Equals/Contains, false for NotEquals/NotContains. Any other operator goes
                     // through the whole list and then falls back to true.
-                    if (ins.Operator is Operator.Equals or Operator.Contains)
+                    if (ins.Operator is Operator.Equal or Operator.Contained)
                     {
                         if (result) return new EvaluationResult(true, $"Item has group characteristic " + ac);
                     }
-                    if (ins.Operator is Operator.NotEquals or Operator.NotContains)
+                    if (ins.Operator is Operator.NotEqual or Operator.NotContained)
                     {
                         if (result) return new EvaluationResult(false, $"Item has group characteristic " + ac);
                     }
@@ -319,7 +319,7 @@ public class ConditionSolver
                         
                 // No listed characteristic was true. Equals/Contains gives false. Every other
                 // operator gives true, not only the negated ones.
-                if (ins.Operator is Operator.Equals or Operator.Contains)
+                if (ins.Operator is Operator.Equal or Operator.Contained)
                 {
                     return new EvaluationResult(false, $"Item does not have any of the group characteristics " + ins2.Content);
                 }
@@ -342,20 +342,20 @@ public class ConditionSolver
                     // loop continues, and the operator reaches the fallback result of false.
                     if (int.TryParse(ch, out int id) && id == scope.ConfigurationItem.ElementGroup)
                     {
-                        if (ins.Operator is Operator.Equals or Operator.Contains)
+                        if (ins.Operator is Operator.Equal or Operator.Contained)
                         {
                             return new EvaluationResult(true, $"Component {scope.ConfigurationItem.Position} is in group {id}");
                         }
-                        if (ins.Operator is Operator.NotEquals or Operator.NotContains)
+                        if (ins.Operator is Operator.NotEqual or Operator.NotContained)
                         {
                             return new EvaluationResult(false, $"Component {scope.ConfigurationItem.Position} is in group {id}");
                         }
                     }
                 }
                         
-                if (ins.Operator is Operator.Equals or Operator.Contains)
+                if (ins.Operator is Operator.Equal or Operator.Contained)
                     return new EvaluationResult(false, $"Component " + scope.ConfigurationItem.Position + $" is not in any of the groups " + ins2.Content);
-                if (ins.Operator is Operator.NotEquals or Operator.NotContains)
+                if (ins.Operator is Operator.NotEqual or Operator.NotContained)
                     return new EvaluationResult(true, $"Component " + scope.ConfigurationItem.Position + $" is not in any of the groups " + ins2.Content);
 
                 return new EvaluationResult(false, "CheckType case " + propertyCheck.Data + " not implemented yet");
@@ -369,10 +369,10 @@ public class ConditionSolver
     {
         return op switch
         {
-            Operator.IsBooleanTrue => IsTrue(format, value),
-            Operator.IsBooleanFalse => !IsTrue(format, value),
-            Operator.IsNull => value == null,
-            Operator.IsNotNull => value != null,
+            Operator.True => IsTrue(format, value),
+            Operator.False => !IsTrue(format, value),
+            Operator.Null => value == null,
+            Operator.NotNull => value != null,
             _ => false
         };
     }
@@ -381,14 +381,14 @@ public class ConditionSolver
     {
         return op switch
         {
-            Operator.Equals => IsEqual(format, first, second),
-            Operator.NotEquals => !IsEqual(format, first, second),
-            Operator.IsGreater => IsGreater(format, first, second),
-            Operator.IsLesser => IsLesser(format, first, second),
-            Operator.IsGreaterOrEquals => IsGreater(format, first, second) || IsEqual(format, first, second),
-            Operator.IsLesserOrEquals => IsLesser(format, first, second) || IsEqual(format, first, second),
-            Operator.Contains => IsContained(first, second),
-            Operator.NotContains => !IsContained(first, second),
+            Operator.Equal => IsEqual(format, first, second),
+            Operator.NotEqual => !IsEqual(format, first, second),
+            Operator.Greater => IsGreater(format, first, second),
+            Operator.Lesser => IsLesser(format, first, second),
+            Operator.GreaterOrEqual => IsGreater(format, first, second) || IsEqual(format, first, second),
+            Operator.LesserOrEqual => IsLesser(format, first, second) || IsEqual(format, first, second),
+            Operator.Contained => IsContained(first, second),
+            Operator.NotContained => !IsContained(first, second),
             _ => false
         };
     }

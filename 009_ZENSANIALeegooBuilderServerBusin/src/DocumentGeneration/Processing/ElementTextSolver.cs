@@ -47,7 +47,7 @@ public class ElementTextSolver
 
         var hint = new InteractiveAreaInfo
         {
-            Type            = InteractionType.Longtext,
+            Type            = InteractionType.TextPreserve,
             ID              = ins.CatalogueId,
             TextElementType = GetTextType(ins),
             Language        = ins.Language
@@ -174,7 +174,7 @@ public class ElementTextSolver
 
         var hint = new InteractiveAreaInfo
         {
-            Type            = InteractionType.Component,
+            Type            = InteractionType.ComponentText,
             ID              = scope.ConfigurationItem?.ComponentID.ToString(),
             TextElementType = GetTextType(ins),
             Language        = ins.Language

@@ -520,7 +520,7 @@ public class InstructionProcessor
         {
             if (typeof(ConfigurationItem).IsAssignableFrom(result.ParentType) || typeof(Element).IsAssignableFrom(result.ParentType))
             {
-                return new InteractionResult(new InteractiveAreaInfo { Type = InteractionType.DescriptionProperty, Parameter = lastPropSteep!, ID = scope.ConfigurationItem!.ComponentID.ToString()!, Language = parseParameters.LanguageOptions.First }, result.ResultValue);
+                return new InteractionResult(new InteractiveAreaInfo { Type = InteractionType.ComponentDescription, Parameter = lastPropSteep!, ID = scope.ConfigurationItem!.ComponentID.ToString()!, Language = parseParameters.LanguageOptions.First }, result.ResultValue);
             }
         }
 
@@ -600,7 +600,7 @@ public class InstructionProcessor
 
         var iaInfo = new InteractiveAreaInfo
         {
-            Type = InteractionType.SerialPrintTable,
+            Type = InteractionType.SerialPrint,
             ID = ins.Data
         };
 

@@ -105,7 +105,7 @@ public class SpecialSolver
         if (bool.TryParse(ins.Parameter, out var par) && !par)
             return new TextResult(doc.GetTextContent());
 
-        return new SubDocumentResult(new InteractiveAreaInfo { Type = InteractionType.NoteProject }, doc);
+        return new SubDocumentResult(new InteractiveAreaInfo { Type = InteractionType.ProjectNote }, doc);
     }
 
     private ProcessingResult SolveProposalNote(LogNode log, Environment env, Scope scope,
@@ -123,7 +123,7 @@ public class SpecialSolver
         if (bool.TryParse(ins.Parameter, out var par) && !par)
             return new TextResult(doc.GetTextContent());
 
-        return new SubDocumentResult(new InteractiveAreaInfo { Type = InteractionType.NoteProposal }, doc);
+        return new SubDocumentResult(new InteractiveAreaInfo { Type = InteractionType.ProposalNote }, doc);
     }
 
     private ProcessingResult SolveCurrentPage(LogNode log, Environment env, Scope scope,

@@ -37,7 +37,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
         private CustomDefinitionInfos _companyDefinitions;
         private CustomDefinitionInfos CompanyDefinitions => _companyDefinitions ?? (_companyDefinitions = Context.CustomDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Company, false));
         private CustomDefinitionInfos _configurationItemDefinitons;
-        private CustomDefinitionInfos ConfigurationItemDefinitions => _configurationItemDefinitons ?? (_configurationItemDefinitons = Context.CustomDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.ConfigurationItem, false));
+        private CustomDefinitionInfos ConfigurationItemDefinitions => _configurationItemDefinitons ?? (_configurationItemDefinitons = Context.CustomDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Component, false));
         private CustomDefinitionInfos _elementDefinitions;
         private CustomDefinitionInfos ElementDefinitions => _elementDefinitions ?? (_elementDefinitions = Context.CustomDefinitionsService.GetCustomDefinitionsInfos(CustomDefinitionTableType.Element, false));
 
@@ -1008,7 +1008,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     return null;
                 }
 
-                // Values created from scripts are marked with PropertyValueSource.Custom, which
+                // Values created from scripts are marked with PropertyValueSource.Script, which
                 // only the configuration item variant sets.
                 var customValue = new ComponentCustomDefinitionValueItem
                 {
@@ -1017,7 +1017,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     ComponentCustomDefinitionID = Guid.Empty,
                     ComponentCustomValuesItemID = Guid.NewGuid(),
                     ComponentCustomDefinitionItem = definition?.Item as ComponentCustomDefinitionItem,
-                    PropertyValueSource = PropertyValueSource.Custom
+                    PropertyValueSource = PropertyValueSource.Script
                 };
                 if (item.ComponentCustomDefinitionValues == null)
                 {
