@@ -119,7 +119,6 @@ public class ElementsServiceTests
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
-        database.Execute("INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
         var groups = container.Resolve<IProductGroupsService>();
         ExtendedProductGroupItem Group(string text)
         {
