@@ -1,5 +1,6 @@
 // Stand-in for SqlClient's SqlCommand: runs the T-SQL text, rewritten by TSqlRewriter, as a SQLite command;
 // parameters go over as SQLite values (Guid as upper-case text, as EF Core's SQLite provider stores it).
+// A procedural batch goes to TSqlBatchRunner, which hands its plain statements back here one by one.
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
@@ -91,10 +92,17 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        public override int ExecuteNonQuery() => Run(c => c.ExecuteNonQuery(), -1);
+        // Set on the statements TSqlBatchRunner hands on: they go to SQLite as they are.
+        internal bool Plain { get; set; }
+
+        // A procedural batch (variables, control flow, cursors, #temp tables, dynamic SQL) runs in TSqlBatchRunner.
+        private TSqlBatchRunner Batch() => Plain || CommandType != CommandType.Text ? null : TSqlBatchRunner.For(this);
+
+        public override int ExecuteNonQuery() => Batch() is { } batch ? batch.NonQuery() : Run(c => c.ExecuteNonQuery(), -1);
 
         public override object ExecuteScalar()
         {
+            if (Batch() is { } batch) return batch.Scalar();
             return Run(c =>
             {
                 using var reader = new SqlDataReader(c.ExecuteReader(), _connection, CommandBehavior.Default);
@@ -106,6 +114,7 @@ namespace Microsoft.Data.SqlClient
 
         public new SqlDataReader ExecuteReader(CommandBehavior behavior)
         {
+            if (Batch() is { } batch) return batch.Reader(behavior);
             var command = Build();
             try
             {

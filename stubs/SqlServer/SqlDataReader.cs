@@ -1,6 +1,7 @@
 // Stand-in for SqlClient's SqlDataReader: reads a SQLite result and hands out values as SQL Server would
 // type them, by the column's declared SQL Server type (uniqueidentifier -> Guid, int -> Int32, bit -> Boolean,
-// datetime -> DateTime, decimal -> Decimal, ...); an untyped integer that fits comes back as Int32.
+// datetime -> DateTime, decimal -> Decimal, ...); an untyped integer that fits comes back as Int32. It also reads the
+// result sets a batch run by TSqlBatchRunner has gathered.
 using System.Collections;
 using System.Data;
 using System.Data.Common;
@@ -10,12 +11,12 @@ namespace Microsoft.Data.SqlClient
 {
     public class SqlDataReader : DbDataReader
     {
-        private readonly SqliteDataReader _inner;
+        private readonly DbDataReader _inner;
         private readonly SqlConnection _connection;
         private readonly CommandBehavior _behavior;
         private readonly SqliteCommand _command;
 
-        internal SqlDataReader(SqliteDataReader inner, SqlConnection connection, CommandBehavior behavior, SqliteCommand command = null)
+        internal SqlDataReader(DbDataReader inner, SqlConnection connection, CommandBehavior behavior, SqliteCommand command = null)
         {
             _inner = inner;
             _connection = connection;
@@ -107,8 +108,8 @@ namespace Microsoft.Data.SqlClient
             if (type == typeof(byte)) return _inner.GetByte(ordinal);
             if (type == typeof(bool)) return _inner.GetBoolean(ordinal);
             if (type == typeof(DateTime)) return _inner.GetDateTime(ordinal);
-            if (type == typeof(DateTimeOffset)) return _inner.GetDateTimeOffset(ordinal);
-            if (type == typeof(TimeSpan)) return _inner.GetTimeSpan(ordinal);
+            if (type == typeof(DateTimeOffset)) return _inner.GetFieldValue<DateTimeOffset>(ordinal);
+            if (type == typeof(TimeSpan)) return _inner.GetFieldValue<TimeSpan>(ordinal);
             if (type == typeof(decimal)) return _inner.GetDecimal(ordinal);
             if (type == typeof(double)) return _inner.GetDouble(ordinal);
             if (type == typeof(string)) return _inner.GetString(ordinal);
@@ -143,7 +144,7 @@ namespace Microsoft.Data.SqlClient
         public override DataTable GetSchemaTable()
         {
             var table = _inner.GetSchemaTable();
-            if (table == null || !table.Columns.Contains("DataType")) return table;
+            if (table == null || !table.Columns.Contains("DataType") || !table.Columns.Contains("DataTypeName")) return table;
             for (int i = 0; i < table.Rows.Count && i < FieldCount; i++)
             {
                 var row = table.Rows[i];
