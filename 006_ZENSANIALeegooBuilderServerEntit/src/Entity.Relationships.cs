@@ -12,8 +12,9 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
         /// foreign key property: the one named after the navigation (Creator → CreatorID), else the one starting
         /// with the navigation's name (SystemViewWeb → SystemViewWebHeaderID), preferring the target's key name; its type must be the key's.
         /// A collection on the target is paired with that reference: the only one, else the one ending like the
-        /// collection (SystemUserRoleWeb ↔ SystemViewWeb). A collection no reference points back at is bound to the element's key named after
-        /// it (FO_MERKMALDEF_FO_CONFIGURATORKP_ID → FO_CONFIGURATORKP_ID) or the owner's key. A navigation without a key is not mapped. Entities sharing one table are linked
+        /// collection (SystemUserRoleWeb ↔ SystemViewWeb). A collection no reference points back at is bound to the element's property named after
+        /// it (FO_MERKMALDEF_FO_CONFIGURATORKP_ID → FO_CONFIGURATORKP_ID) or after the owner's key, by property or column name (never to a shadow
+        /// property EF's conventions made, whose column would clash with the real one). A navigation without a key is not mapped. Entities sharing one table are linked
         /// one-to-one on their keys to the one named after the table (else the one with most properties), through the navigation between them if any.
         /// </summary>
         private void RelationshipsMapping(ModelBuilder modelBuilder)
@@ -52,7 +53,8 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                     var keyType = targetKey == null ? null : Underlying(targetKey.ClrType);
                     var matches = candidates.Where(name => name.StartsWith(navigation.Name, StringComparison.OrdinalIgnoreCase)
                                                            && Underlying(entityType.FindProperty(name).ClrType) == keyType).ToList();
-                    var foreignKey = matches.FirstOrDefault(name => name.Equals(navigation.Name + "ID", StringComparison.OrdinalIgnoreCase))
+                    var foreignKey = NamedForeignKeys.TryGetValue((type, navigation.Name), out var named) ? named
+                                     : matches.FirstOrDefault(name => name.Equals(navigation.Name + "ID", StringComparison.OrdinalIgnoreCase))
                                      ?? (matches.Count == 1 ? matches[0] : matches.FirstOrDefault(name => name == targetKey?.Name));
                     if (foreignKey == null)
                     {
@@ -81,7 +83,8 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                         {
                             var ownerKey = KeyName(entityType);
                             var foreignKey = new[] { collection.Name.StartsWith(element.Name + "_", StringComparison.Ordinal) ? collection.Name.Substring(element.Name.Length + 1) : null, ownerKey, entityType.ClrType.Name + "ID" }
-                                .FirstOrDefault(name => name != null && name != KeyName(elementType) && elementType.FindProperty(name) != null);
+                                .Select(name => elementType.GetProperties().FirstOrDefault(p => !p.IsShadowProperty() && (p.Name == name || p.GetColumnName() == name))?.Name)
+                                .FirstOrDefault(name => name != null && name != KeyName(elementType));
                             if (foreignKey != null && claimed.Add((element, foreignKey)))
                                 modelBuilder.Entity(entityType.ClrType).HasMany(element, collection.Name).WithOne().HasForeignKey(foreignKey);
                             else
@@ -133,6 +136,17 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
                 if (navigation.PropertyType == type) relationship.OnDelete(DeleteBehavior.ClientNoAction); // trees are removed node by node
             }
         }
+
+        /// <summary>
+        /// Reference navigations whose foreign key the naming rule cannot find (its name does not start with the navigation's).
+        /// </summary>
+        private static readonly Dictionary<(Type, string), string> NamedForeignKeys = new()
+        {
+            [(typeof(Common.DataTransferObjects.Entity.ConfigurationItem), "Element")] = "InternalElementID",
+            [(typeof(Common.DataTransferObjects.Entity.ComponentDocument), "ConfigurationItem")] = "ComponentID",
+            [(typeof(Common.DataTransferObjects.Entity.ScriptDocumentation), "File")] = "StoredFileID",
+            [(typeof(Common.DataTransferObjects.Entity.LBUser), "PersonItem")] = "PersonID",
+        };
 
         private static string KeyName(Microsoft.EntityFrameworkCore.Metadata.IMutableEntityType entityType)
             => entityType.FindPrimaryKey()?.Properties.FirstOrDefault()?.Name;

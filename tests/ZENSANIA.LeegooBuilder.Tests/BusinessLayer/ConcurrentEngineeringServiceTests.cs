@@ -47,6 +47,7 @@ public class ConcurrentEngineeringServiceTests
         var service = owner.Resolve<IConcurrentEngineeringService>();
         var info = Assert.Single(service.LoadCheckoutInfos(new LoadEntryPointInfoSettings { InternalProposalID = proposal, OnlyCheckedout = true }));
         Assert.Equal((part, ownerId), (info.ComponentID.Value, info.UserID.Value));
+        Assert.Contains(service.LoadEntryPointInfos(new LoadEntryPointInfoSettings { InternalProposalID = proposal }), x => x.ComponentID == part);
 
         using (var other = BusinessLayerContainer.Build())
         {

@@ -71,4 +71,27 @@ public class ImageServiceTests
         TestUsers.LogIn(container, "DocumentationFiles.SeeAll");
         Assert.Equal("File not found.", files.LoadData(Guid.NewGuid()).ShortMessage);
     }
+
+    [Fact]
+    public void Imported_script_documentation_is_listed_with_its_file_and_exported_again()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var documentation = container.Resolve<IScriptDocumentationService>();
+        var script = Guid.NewGuid();
+        database.Execute("INSERT INTO SYS_SCRIPTSKP (SYS_SCRIPTSKP_ID, NAME) VALUES (@id, 'Pricing')", ("@id", script));
+        TestUsers.LogIn(container, "DocumentationFiles.ManageScriptDocumentation", "DocumentationFiles.SeeScriptDocumentation");
+
+        var imported = documentation.ImportFiles(new ImportScriptDocumentationFilesArgs
+        {
+            ScriptId = script, Files = { new ScriptDocumentationExportFile { ScriptId = script, FileName = "guide.txt", Data = new byte[] { 1, 2, 3 } } },
+        });
+        Assert.True(imported.Successful, imported.ShortMessage);
+
+        var listed = documentation.LoadList(script);
+        Assert.True(listed.Successful, listed.ShortMessage);
+        Assert.Contains(listed.Value, x => x.StoredFileID != Guid.Empty && x.File.StoredFileID == x.StoredFileID);
+        Assert.True(documentation.HasExportableDocumentation(new List<Guid> { script }).Value);
+        Assert.Contains(documentation.LoadExportableFiles(new List<Guid> { script }).Value, x => x.Data.SequenceEqual(new byte[] { 1, 2, 3 }));
+    }
 }

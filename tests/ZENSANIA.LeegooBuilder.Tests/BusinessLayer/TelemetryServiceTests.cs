@@ -31,6 +31,9 @@ public class TelemetryServiceTests
         Assert.Equal(3, summary.Value.PerHostMetric.TotalValues);
         Assert.Null(summary.Value.PerUserMetric);
         Assert.Equal(1, telemetry.GetTelemetryCount().Value);
+        var entries = telemetry.LoadTelemetryEntries(new LoadTelemetryEntriesParameters { LoadAllItems = true });
+        Assert.True(entries.Successful, entries.ShortMessage);
+        Assert.Equal(2, entries.Value.Length);
     }
 
     [Fact]
