@@ -1,6 +1,7 @@
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -38,5 +39,29 @@ public class CurrencyServiceTests
 
         Assert.Null(currency.GetExchangeRateValue("EUR", "USD", new DateTime(2025, 1, 1)));
         Assert.Null(currency.GetExchangeRateItem("EUR", "USD", new DateTime(2023, 12, 31)));
+    }
+
+    [Fact]
+    public void The_rates_of_a_saved_range_are_listed_for_its_period_and_a_new_range_opens_today()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container);
+        var sysCodes = container.Resolve<ISysCodesService>();
+        foreach (var (code, name) in new[] { (1, "EUR"), (2, "USD") })
+        {
+            var group = sysCodes.NewSysCodeItemDataGroup("WAEHRUNG", false, code, code);
+            foreach (var item in group.DicOfSysCodes.Values) item.ShortText = name;
+            sysCodes.Save(new SysCodesDataGroup(new[] { group }));
+        }
+        var (from, to) = (new DateTime(2024, 1, 1), new DateTime(2024, 12, 31));
+        var currency = WithRange(container, from, to, 1.08);
+
+        var rate = Assert.Single(currency.GetExchangeRates("EUR", from, to));
+        Assert.Equal(("USD", 1.08), (rate.DestinationCurrency, rate.ExchangeRate));
+        Assert.Null(Assert.Single(currency.GetExchangeRates("EUR", from, new DateTime(2024, 6, 30))).ExchangeRate);
+        var range = currency.NewExchangeRateRange("EUR");
+        Assert.Equal((DateTime.Today, "EUR"), (range.DateFrom, range.SourceCurrency));
+        Assert.Equal("USD", Assert.Single(range.ExchangeRates).DestinationCurrency);
     }
 }

@@ -53,4 +53,19 @@ public class DocumentDataServiceTests
         Assert.Null(service.LoadBinaries(new LoadBinariesArgs(DocumentKind.ProjectDocument, Guid.NewGuid())).Value);
         Assert.Equal("NoDataProvided", service.LoadBinaries(new LoadBinariesArgs(DocumentKind.ProjectDocument, Guid.Empty)).ShortMessage);
     }
+
+    [Fact]
+    public void A_proposal_without_languages_takes_the_login_language_and_culture()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container, "Proposal.Load");
+        var proposal = Guid.NewGuid();
+        database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID) VALUES (@id, 'A-1')", ("@id", proposal));
+
+        var defaults = container.Resolve<IDocumentDataService>().LoadLanguageDefaults(new LoadLanguageDefaultsArgs { ProposalID = proposal });
+
+        Assert.True(defaults.Successful, defaults.ShortMessage);
+        Assert.Equal(("de-DE", "de-DE"), (defaults.Value.First, defaults.Value.Culture));
+    }
 }

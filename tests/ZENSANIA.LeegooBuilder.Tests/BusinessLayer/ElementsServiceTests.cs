@@ -14,6 +14,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.Start;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -38,7 +39,7 @@ public class ElementsServiceTests
             }
         }
 
-        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
+        Assert.True(Login.Begin(container, new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
         Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(new LBUser { UserID = userId, LoginName = "anna" }));
         return userId;
     }

@@ -41,4 +41,29 @@ public class LBUsersServiceTests
         Assert.NotEmpty(stored);
         Assert.NotEqual(stored, users.GetLBUserForUserID(second.UserID, forceReload: true).Password);
     }
+
+    [Fact]
+    public void A_group_assigned_to_an_otherwise_unchanged_user_is_saved()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var users = container.Resolve<ILBUsersService>();
+        LBUsergroup Group(string name)
+        {
+            var group = users.NewLBUserGroup();
+            group.Name = name;
+            Assert.Null(users.SaveLBUserGroup(group));
+            return group;
+        }
+        var (sales, service) = (Group("Sales"), Group("Service"));
+        var user = new LBUser { UserID = Guid.NewGuid(), LoginName = "anna", UserGroupAssignments = new LBUsergroupAssignments() };
+        user.UserGroupAssignments.Add(new LBUsergroupAssignment { LBUsergroupAssignmentID = Guid.NewGuid(), GroupID = sales.GroupID, UserID = user.UserID });
+        Assert.Null(users.SaveLBUser(user));
+
+        var loaded = users.LoadLBUsers().Single(x => x.UserID == user.UserID);
+        loaded.UserGroupAssignments.Add(new LBUsergroupAssignment { LBUsergroupAssignmentID = Guid.NewGuid(), GroupID = service.GroupID, UserID = user.UserID });
+        Assert.Null(users.SaveLBUser(loaded));
+
+        Assert.Equal(new[] { sales.GroupID, service.GroupID }.OrderBy(x => x), users.GetUserAssignedGroups(user.UserID).OrderBy(x => x));
+    }
 }

@@ -8,6 +8,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.Start;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -21,7 +22,7 @@ public class ProjectServiceTests
         Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(user));
         var claims = new List<Claim> { new(LeegooBuilderClaimTypes.Userid, user.UserID.ToString()) };
         claims.AddRange(rights.Select(right => LeegooBuilderClaim.Create(right)));
-        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "LeegooBuilderAuthentication"))).Successful);
+        Assert.True(Login.Begin(container, new ClaimsPrincipal(new ClaimsIdentity(claims, "LeegooBuilderAuthentication"))).Successful);
         return user.UserID;
     }
 

@@ -1,4 +1,3 @@
-using System.Globalization;
 using Autofac;
 using Microsoft.Data.SqlClient;
 using Xunit;
@@ -20,9 +19,6 @@ public class SubstitutionServiceTests
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
-        var identity = container.Resolve<IIdentityService>();
-        identity.LoginLanguage = "DE";
-        identity.LoginCulture = new CultureInfo("de-DE");
         var project = container.Resolve<IProjectService>().CreateNewProject("P-7", out _);
         var proposalId = Guid.NewGuid();
         using (var connection = new SqlConnection(database.ConnectionString))

@@ -38,4 +38,21 @@ public class SysCodesServiceTests
         var e = Assert.Throws<Exception>(() => sysCodes.NewSysCodeItemDataGroup("NOSUCHGROUP", false, null, null));
         Assert.Equal("DataGroup name is invalid", e.Message);
     }
+
+    [Fact]
+    public void A_new_code_of_a_system_data_group_gets_a_row_for_each_system_language()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container);
+        var sysCodes = container.Resolve<ISysCodesService>();
+
+        var group = sysCodes.NewSysCodeItemDataGroup("PRODGRP", false, 4, null);
+        Assert.Equal(new[] { "de-DE", "en-GB" }, group.DicOfSysCodes.Keys.OrderBy(x => x));
+        group.DicOfSysCodes["de-DE"].Text = "Pumpen";
+        group.DicOfSysCodes["en-GB"].Text = "Pumps";
+        sysCodes.Save(new SysCodesDataGroup(new[] { group }));
+
+        Assert.Equal("Pumps", Assert.Single(sysCodes.GetSysCodes("PRODGRP", "en-GB")).Text);
+    }
 }

@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader;
@@ -121,7 +122,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		/// <summary>
 		/// Writes each item by its change state: Added is inserted, Modified updated, Deleted
 		/// deleted, Unchanged left alone. beforeSave and afterSave run around the statement of an
-		/// item, forEach after it.
+		/// item, afterSave also for an unchanged item (its children may have changed), forEach after it.
 		/// </summary>
 		public static void Save<T>(TransactionManager transactionManager, IEnumerable<T> items, Action<TransactionManager, T> beforeSave, Action<TransactionManager, T> afterSave, Action<T> forEach, ICoreStartupInfo coreStartupInfo = null) where T : IObjectWithChangeTracker
 		{
@@ -154,9 +155,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 							Update(transactionManager, item);
 						}
 					}
-					afterSave?.Invoke(transactionManager, item);
-					item.AcceptChanges();
 				}
+				afterSave?.Invoke(transactionManager, item);
+				if (state != ObjectState.Unchanged)
+					item.AcceptChanges();
 				forEach?.Invoke(item);
 			}
 		}
@@ -191,14 +193,20 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		}
 
 		/// <summary>
-		/// Adds one parameter for each public property of the object (e.g. an anonymous type).
+		/// Adds one parameter for each public property of the object (e.g. an anonymous type), named after the
+		/// property; where the command text does not name it, the n-th property binds @pn as the SQL's numbered
+		/// parameters (new { DATEFROM, DATETO } for DATUMVON=@p1 and DATUMBIS=@p2).
 		/// </summary>
 		internal static void AddParameters(DbCommand command, object parameters)
 		{
 			if (parameters == null)
 				return;
-			foreach (var property in parameters.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-				Utility.AddParameter(command, property.Name, ToDbValue(property.GetValue(parameters)));
+			var properties = parameters.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+			for (var i = 0; i < properties.Length; i++)
+			{
+				var named = Regex.IsMatch(command.CommandText ?? "", "@" + Regex.Escape(properties[i].Name) + @"\b", RegexOptions.IgnoreCase);
+				Utility.AddParameter(command, named ? properties[i].Name : "p" + (i + 1), ToDbValue(properties[i].GetValue(parameters)));
+			}
 		}
 
 		/// <summary>

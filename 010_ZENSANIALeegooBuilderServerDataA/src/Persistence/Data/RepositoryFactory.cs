@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 
 namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 {
 	/// <summary>
 	/// Maps repository interfaces (and a name, default none) to an implementation type or instance.
-	/// A type is created on each resolve, with the startup info when it has such a constructor.
+	/// A type is created on each resolve, with the startup info when it has such a constructor, and with the
+	/// repositories it asks for when it has a constructor taking them.
 	/// </summary>
 	public class RepositoryFactory : IRepositoryFactory
 	{
@@ -45,6 +47,15 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 				throw new InvalidOperationException($"No repository is registered for {type.FullName}" + (string.IsNullOrEmpty(name) ? "." : $" under the name '{name}'."));
 			if (!(registration is Type implementation))
 				return registration;
+
+			// A constructor that also asks for other repositories (the greediest such) gets them, made with the same startup info.
+			var withRepositories = implementation.GetConstructors()
+				.Where(c => c.GetParameters().Any(p => p.ParameterType != typeof(ICoreStartupInfo))
+				            && c.GetParameters().All(p => p.ParameterType == typeof(ICoreStartupInfo) || _registrations.ContainsKey((p.ParameterType, string.Empty))))
+				.OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+			if (withRepositories != null)
+				return withRepositories.Invoke(withRepositories.GetParameters()
+					.Select(p => p.ParameterType == typeof(ICoreStartupInfo) ? coreStartupInfo ?? SqlCoreStartupInfo.Empty : Resolve(p.ParameterType, null, coreStartupInfo)).ToArray());
 
 			var withStartupInfo = implementation.GetConstructor(new[] { typeof(ICoreStartupInfo) });
 			if (withStartupInfo != null && (coreStartupInfo != null || implementation.GetConstructor(Type.EmptyTypes) == null))
