@@ -15,6 +15,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.Start;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -39,7 +40,7 @@ public class ElementsServiceTests
             }
         }
 
-        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
+        Assert.True(Login.Begin(container, new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
         Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(new LBUser { UserID = userId, LoginName = "anna" }));
         return userId;
     }
@@ -120,7 +121,6 @@ public class ElementsServiceTests
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
-        database.Execute("INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
         var groups = container.Resolve<IProductGroupsService>();
         ExtendedProductGroupItem Group(string text)
         {
