@@ -58,7 +58,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 						dto.Name = name;
 						// New default scripts are saved as already released, with the name set after
 						// initialisation so the initialiser cannot overwrite it.
-						dto.Status = CustomScriptStatus.Released;
+						dto.Status = CustomScriptStatus.Release;
 
 						scriptingService.SaveScript(dto);
 
