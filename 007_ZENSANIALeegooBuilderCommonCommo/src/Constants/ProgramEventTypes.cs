@@ -16,7 +16,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         CalculationDataChanged,
         CalculationViewInitialized,
         ChangedToTravelMode,
-        ChangingToTravelMode,
+        ChangingToTraveMode,
         CheckConfiguratorLogic,
         CheckCustomRights,
         CheckSpecialRequirements,
@@ -109,18 +109,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         UpdatingComponentConfiguratorVersion,
         UserChanged,
         ValidateNewProposalId,
-        _4_DoCalculate,
-        // The same events under the other spelling their callers or hooks use.
-        AttributesSpecialRequirementModified = AttributeSpecialRequirementModified,
-        ChangingToTraveMode = ChangingToTravelMode,
-        OnConfigurationItemInserted = ConfigurationItemInserted,
-        OnConfiguratorLoaded = ConfiguratorLoaded,
-        DeleteComponent = DeleteConfigurationItem,
-        LoadingElements = LoadElements,
-        LoadingProjects = LoadProjects,
-        LoadingProposals = LoadProposals,
-        OpeningNewProposalDialog = OnOpenNewProposalDialog,
-        SettingDivisionNumber = SetDivisionNumber,
-        ShowingConfigurationTree = ShowConfigurationTree
+        _4_DoCalculate
     }
 }

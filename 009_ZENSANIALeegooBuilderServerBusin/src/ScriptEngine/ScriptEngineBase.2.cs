@@ -60,7 +60,7 @@ public partial class ScriptEngineBase : IDisposable
         throw new ScriptNotImplementedException("Method PriceListLoaded(PriceListLoadedArgs inputParameters) not found!");
     }
 
-    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.AttributesSpecialRequirementModified)]
+    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.AttributeSpecialRequirementModified)]
     [ProgramEventCategory(Common.CommonTypes.Constants.ProgramEventCategory.ProductCatalogue)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn die Sonderanforderung eines Merkmals geändert wurde.")]
     [ProgramEventInputparameterDescriptions("attribute: Merkmal, dessen Sonderanforderung geändert wurde.")]

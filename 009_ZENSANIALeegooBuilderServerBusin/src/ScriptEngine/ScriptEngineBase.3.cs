@@ -15,7 +15,7 @@ public partial class ScriptEngineBase : IDisposable
     /// ScriptNotImplementedException. An override that calls base therefore throws instead of doing
     /// nothing. It should take its body from the no-operation source code attribute instead.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.ShowingConfigurationTree)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.ShowConfigurationTree)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.Configurator)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn der Konfigurationsbaum zu einem Beleg zum ersten Mal im Konfigurator oder Konfigeditor gefüllt wird")]
     [ProgramEventInputparameterDescriptions("Inputparameter verpackt in eigener Klasse: Proposal, ConfigurationTreeContext")]
@@ -53,7 +53,7 @@ public partial class ScriptEngineBase : IDisposable
     /// Older LoadingProjects signature. It returns nothing, and its result travels only through the
     /// out parameter, which is null in the no-operation body.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadingProjects)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadProjects)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProjectDialog)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn die Projekte geladen werden")]
     [ProgramEventInputparameterDescriptions("loadProjectsArgs: Parameterklasse")]
@@ -73,7 +73,7 @@ public partial class ScriptEngineBase : IDisposable
     /// signature.
     /// </summary>
     [ProgramEventSupportsNewEntityClasses(true)]
-    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.LoadingProjects)]
+    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.LoadProjects)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProjectDialog)]
     [ProgramEventFunctionDescription("Invoked when loading projects")]
     [ProgramEventInputparameterDescriptions("loadProjectsArgs: parameter class")]
@@ -92,7 +92,7 @@ public partial class ScriptEngineBase : IDisposable
     /// <summary>
     /// Older LoadingProposals signature, with the void return and the out parameter only.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadingProposals)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadProposals)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProposalDialog)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn die Belege geladen werden")]
     [ProgramEventInputparameterDescriptions("loadProposalsArgs: Parameterklasse")]
@@ -110,7 +110,7 @@ public partial class ScriptEngineBase : IDisposable
     /// Result.
     /// </summary>
     [ProgramEventSupportsNewEntityClasses(true)]
-    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.LoadingProposals)]
+    [ProgramEvent(Common.CommonTypes.Constants.ProgramEventTypes.LoadProposals)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProposalDialog)]
     [ProgramEventFunctionDescription("Invoked when loading proposals")]
     [ProgramEventInputparameterDescriptions("loadProposalsArgs: parameter class")]
@@ -129,7 +129,7 @@ public partial class ScriptEngineBase : IDisposable
     /// <summary>
     /// Element-loading hook. Its no-operation body sets loadElementsReturnArgs to null.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadingElements)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadElements)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ElementWindow)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn die Belege geladen werden")]
     [ProgramEventInputparameterDescriptions("loadElementsArgs: Parameterklasse")]
@@ -145,7 +145,7 @@ public partial class ScriptEngineBase : IDisposable
 
     #region Proposal Creation
 
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.OpeningNewProposalDialog)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.OnOpenNewProposalDialog)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProposalDialog)]
     [ProgramEventFunctionDescription("Wird aufgerufen, wenn der Dialog zum Anlegen eines neuen Beleges geöffnet wird")]
     [ProgramEventInputparameterDescriptions("OpenNewProposalDialogArgs: Parameterklasse")]
@@ -230,7 +230,7 @@ public partial class ScriptEngineBase : IDisposable
     /// can only be passed back through setDivisionNumberArgs. That is also why it has no output
     /// description and no no-operation source code attribute.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.SettingDivisionNumber)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.SetDivisionNumber)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.Configurator)]
     [ProgramEventFunctionDescription("Wird aufgerufen zur Erzeugung von Gliederugsnummern nach dem Kalkulieren")]
     [ProgramEventInputparameterDescriptions("setDivisionNumberArgs: Parameterklasse")]
@@ -247,7 +247,7 @@ public partial class ScriptEngineBase : IDisposable
     /// Fires before switching into travel mode. The next hook fires after the switch, and the third
     /// fires before returning. Each has its own argument and return types.
     /// </summary>
-    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.ChangingToTravelMode)]
+    [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.ChangingToTraveMode)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.TravelMode)]
     [ProgramEventFunctionDescription("Wird aufgerufen, bevor in den TravelMode gewechselt wird")]
     [ProgramEventInputparameterDescriptions("changingToTravelModeArgs: Parameterklasse")]

@@ -278,7 +278,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// The event type is DeleteComponent while the method is DeleteConfigurationItem. Both
         /// names refer to this one hook. The template permits the delete.
         /// </summary>
-        [ProgramEvent(ProgramEventTypes.DeleteComponent)]
+        [ProgramEvent(ProgramEventTypes.DeleteConfigurationItem)]
         [ProgramEventCategory(ProgramEventCategory.ProjectElementLogicComponents)]
         [ProgramEventFunctionDescription("Löscht eine Komponente.")]
         [ProgramEventInputparameterDescriptions("configurationItem: Komponente, die gelöscht werden soll")]
@@ -298,7 +298,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// Called after the insert has already happened, unlike InsertComponentCheck, which runs
         /// before and can refuse. An override cannot veto the insert from here.
         /// </summary>
-        [ProgramEvent(ProgramEventTypes.OnConfigurationItemInserted)]
+        [ProgramEvent(ProgramEventTypes.ConfigurationItemInserted)]
         [ProgramEventCategory(ProgramEventCategory.ProjectElementLogicComponents)]
         [ProgramEventFunctionDescription("Wird aufgerufen, sobald eine neue Komponente in die Konfiguration eingefügt wurde.")]
         [ProgramEventInputparameterDescriptions("configurationItem: Komponente, die eingefügt wurde")]
@@ -314,7 +314,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// runningInBatchMode tells an override whether it is running inside the batch run of
         /// sub-configurators, where no user is there to interact.
         /// </summary>
-        [ProgramEvent(ProgramEventTypes.OnConfiguratorLoaded)]
+        [ProgramEvent(ProgramEventTypes.ConfiguratorLoaded)]
         [ProgramEventCategory(ProgramEventCategory.ConfigurationLogic)]
         [ProgramEventFunctionDescription("Wird aufgerufen, sobald ein Konfigurator geladen wurde.")]
         [ProgramEventInputparameterDescriptions("configurationItem: aktuelle konfigurierbare Komponente",
