@@ -1,6 +1,8 @@
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
@@ -50,5 +52,27 @@ public class ConfigurationServiceTests
         container.Resolve<IConfigurationService>().Accumulate(configuration, "VK1");
 
         Assert.Null(top.Value.VKField["VK1"]);
+    }
+
+    [Fact]
+    public void An_element_inserted_into_a_proposal_runs_the_customers_inserted_event_script()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.ConfigurationItemInserted,
+            "public override void ConfigurationItemInserted(ConfigurationItemInsertedArgs inputParameters)\n{\n    inputParameters.ConfigurationItem.Value.Quantity = 7;\n}");
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        Assert.Null(elements.Save(element).ErrorInfo);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
+            new CreateConfigurationItemParameters(element.InternalElementID, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+
+        Assert.True(inserted != null, error);
+        Assert.Equal(7, inserted.Value.Quantity);
     }
 }

@@ -61,7 +61,6 @@ public class ProjectAndConfigurationServiceTests
     // A customer's proposal id scheme and the main configuration kit a new proposal starts from.
     internal static void PrepareProposals(IContainer container)
     {
-        container.Resolve<IIdentityService>().LoginLanguage = "de";
         TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewProposalId,
             "public override void CreateNewProposalId(CreateNewProposalIdArgs inputParameters, out string newProposalId, out EditableProposalIdDefinition editableProposalIdDefinition, out string proposalIdMainPart, out string proposalIdAppendixPart) "
             + "{ proposalIdMainPart = inputParameters.DestinationProject.ProjectID; proposalIdAppendixPart = \"A\"; newProposalId = proposalIdMainPart + \"-\" + proposalIdAppendixPart; editableProposalIdDefinition = null; }");
