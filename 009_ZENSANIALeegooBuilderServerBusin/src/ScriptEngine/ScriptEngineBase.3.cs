@@ -50,7 +50,7 @@ public partial class ScriptEngineBase : IDisposable
     #region Project Load
 
     /// <summary>
-    /// Older LoadingProjects signature. It returns nothing, and its result travels only through the
+    /// Older LoadProjects signature. It returns nothing, and its result travels only through the
     /// out parameter, which is null in the no-operation body.
     /// </summary>
     [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadProjects)]
@@ -66,7 +66,7 @@ public partial class ScriptEngineBase : IDisposable
     }
 
     /// <summary>
-    /// Second overload for the same LoadingProjects event, marked as supporting the new entity
+    /// Second overload for the same LoadProjects event, marked as supporting the new entity
     /// classes. It differs from the one above in its argument types and in returning a Result. Both
     /// overloads carry the same event id, so anything that looks hooks up by that id alone finds
     /// two methods and has to tell them apart by the SupportsNewEntityClasses flag or the
@@ -90,7 +90,7 @@ public partial class ScriptEngineBase : IDisposable
     #region Proposals Load
 
     /// <summary>
-    /// Older LoadingProposals signature, with the void return and the out parameter only.
+    /// Older LoadProposals signature, with the void return and the out parameter only.
     /// </summary>
     [ProgramEvent(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventTypes.LoadProposals)]
     [ProgramEventCategory(ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants.ProgramEventCategory.ProposalDialog)]
@@ -105,7 +105,7 @@ public partial class ScriptEngineBase : IDisposable
     }
 
     /// <summary>
-    /// Entity-class counterpart of the LoadingProposals hook above, with the same event id. Like
+    /// Entity-class counterpart of the LoadProposals hook above, with the same event id. Like
     /// the project overload, its no-operation body has to assign the out value and also return a
     /// Result.
     /// </summary>

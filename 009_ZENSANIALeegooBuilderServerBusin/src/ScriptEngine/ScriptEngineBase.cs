@@ -275,8 +275,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         }
 
         /// <summary>
-        /// The event type is DeleteComponent while the method is DeleteConfigurationItem. Both
-        /// names refer to this one hook. The template permits the delete.
+        /// The event and the method are both DeleteConfigurationItem. The template permits the
+        /// delete.
         /// </summary>
         [ProgramEvent(ProgramEventTypes.DeleteConfigurationItem)]
         [ProgramEventCategory(ProgramEventCategory.ProjectElementLogicComponents)]
