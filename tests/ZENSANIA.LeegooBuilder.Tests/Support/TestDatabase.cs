@@ -7,8 +7,8 @@ using ZENSANIA.LeegooBuilder.Server.Start;
 namespace ZENSANIA.LeegooBuilder.Tests.Support;
 
 /// <summary>
-/// A fresh database for one test, created from the start's schema in a folder of its own, and set as the
-/// database of StaticData and DataRepository as the start sets it.
+/// A fresh database for one test, created from the start's schema in a folder of its own (with its local assembly
+/// cache), and set as the database of StaticData and DataRepository as the start sets it.
 /// </summary>
 public sealed class TestDatabase : IDisposable
 {
@@ -17,6 +17,8 @@ public sealed class TestDatabase : IDisposable
     public TestDatabase()
     {
         SqlServerStandIn.DataFolder = _folder;
+        // Compiled scripts and the dynamic entities assembly go beside the database, not into the machine's shared cache.
+        StaticData.AppSettings.LocalAssemblyCacheFolder = Path.Combine(_folder, "LAC");
         ConnectionString = "Data Source=localhost;Initial Catalog=LeegooBuilder;Integrated Security=True";
         DatabaseSchema.CreateIfMissing(ConnectionString);
         StaticData.ConnectionString = ConnectionString;
