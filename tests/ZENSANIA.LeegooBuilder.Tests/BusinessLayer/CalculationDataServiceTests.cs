@@ -36,6 +36,9 @@ public class CalculationDataServiceTests
         var rows = container.Resolve<IElementsService>().GetStammCalculationData(element).ToDictionary(item => item.ElementCalculationDataID);
         Assert.Equal(today.AddDays(9), rows[first.ElementCalculationDataID].ValidTo);
         Assert.Equal(today.AddYears(1), rows[second.ElementCalculationDataID].ValidTo);
+
+        Assert.Null(calculation.DeleteElementCalculationData(second.ElementCalculationDataID)?.Message);
+        Assert.Equal(first.ElementCalculationDataID, Assert.Single(container.Resolve<IElementsService>().GetStammCalculationData(element)).ElementCalculationDataID);
     }
 
     [Fact]

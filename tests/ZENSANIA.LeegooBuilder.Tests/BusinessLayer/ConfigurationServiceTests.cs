@@ -51,4 +51,25 @@ public class ConfigurationServiceTests
 
         Assert.Null(top.Value.VKField["VK1"]);
     }
+
+    [Fact]
+    public void Components_with_documents_are_flagged_as_specialised_and_checked_only_when_all_are_saved()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (proposal, checkedPart, openPart) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, POSI) VALUES (@a, @p, 0), (@b, @p, 1)", ("@a", checkedPart), ("@b", openPart), ("@p", proposal));
+        database.Execute("INSERT INTO KONFIG_TEXT (KONFIG_TEXT_ID, KONFIG_BASE_ID, BASTATUS) VALUES (@x, @a, 1), (@y, @b, 1), (@z, @b, 0)",
+            ("@x", Guid.NewGuid()), ("@y", Guid.NewGuid()), ("@z", Guid.NewGuid()), ("@a", checkedPart), ("@b", openPart));
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, null, priced: false);
+        (top.Value.ComponentID, top.Value.InternalProposalID) = (checkedPart, proposal);
+        var child = Add(configuration, top, null, priced: false);
+        child.Value.ComponentID = openPart;
+
+        container.Resolve<IConfigurationService>().SetHasAnySpecializedLongTextFlag(configuration);
+
+        Assert.Equal((true, true), (top.Value.HasAnySpecializedLongText, top.Value.AllSpecializedLongTextChecked));
+        Assert.Equal((true, false), (child.Value.HasAnySpecializedLongText, child.Value.AllSpecializedLongTextChecked));
+    }
 }
