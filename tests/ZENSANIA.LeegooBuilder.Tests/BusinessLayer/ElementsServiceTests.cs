@@ -63,6 +63,24 @@ public class ElementsServiceTests
     }
 
     [Fact]
+    public void The_descriptions_saved_with_an_element_load_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        element.Dictionary ??= new ElementDictionaryEntries();
+        element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = "de-DE", Description = "Pumpe" });
+
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        Assert.Equal("Pumpe", Assert.Single(elements.LoadDictionary(element.InternalElementID)).Description);
+        Assert.Equal("Pumpe", elements.LoadByElementID("E-100").Dictionary.Single(x => x.Language == "de-DE").Description);
+    }
+
+    [Fact]
     public void A_taken_element_number_is_refused_and_kept_when_no_script_offers_another()
     {
         using var database = new TestDatabase();
