@@ -38,6 +38,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
 				.Select(i => new ExportedProposalInfo
 				{
 					ProposalID = i.ProposalId,
+					InternalProposalID = i.ProposalInfo.InternalProposalID,
 					ProposalNumber = i.ProposalNumber,
 					CustomerName = i.CustomerName,
 					Description = i.Description
@@ -47,6 +48,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
 				.Select(i => new ExportedProjectInfo
 				{
 					ProjectId = i.ProjectId,
+					InternalProjectID = i.ProjectInfo.InternalProjectID,
 					ProjectNumber = i.ProjectNumber,
 					CustomerName = i.CustomerName,
 					Description = i.Description
