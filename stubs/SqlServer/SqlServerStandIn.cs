@@ -44,6 +44,7 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("sysdatetime", () => DateTime.Now);
             connection.CreateFunction("getutcdate", () => DateTime.UtcNow);
             connection.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
+            connection.CreateFunction("newsequentialid", () => Guid.NewGuid().ToString().ToUpperInvariant());
             connection.CreateFunction("len", (string s) => s == null ? (int?)null : s.TrimEnd(' ').Length, isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s) => CharIndex(find, s, 1), isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s, int start) => CharIndex(find, s, start), isDeterministic: true);

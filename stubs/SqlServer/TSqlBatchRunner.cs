@@ -29,7 +29,7 @@ namespace Microsoft.Data.SqlClient
         }
 
         private static readonly ConcurrentDictionary<string, TSqlScript> Scripts = new();
-        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|TRY)\b|@@|#", RegexOptions.IgnoreCase);
+        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|BEGIN)\b|@@|#|\bDELETE\s+(?!FROM\b)", RegexOptions.IgnoreCase);
         private static int _tableNumber;
 
         private readonly SqlCommand _command;
@@ -65,11 +65,18 @@ namespace Microsoft.Data.SqlClient
         private static bool IsPlain(TSqlStatement statement) => statement switch
         {
             SelectStatement s => s.Into == null && !(s.QueryExpression is QuerySpecification q && q.SelectElements.Any(e => e is SelectSetVariable)),
-            InsertStatement or UpdateStatement or DeleteStatement or DropTableStatement => true,
-            CreateTableStatement c => !c.Definition.ColumnDefinitions.Any(d => d.IdentityOptions != null),
+            DeleteStatement d => d.DeleteSpecification.FromClause == null && Previous(d, d.DeleteSpecification.Target.FirstTokenIndex) == TSqlTokenType.From,
+            InsertStatement or UpdateStatement or DropTableStatement => true,
+            CreateTableStatement c => !c.Definition.ColumnDefinitions.Any(d => d.IdentityOptions != null || d.DefaultConstraint?.Expression is FunctionCall),
             ExecuteStatement e => e.ExecuteSpecification.ExecutableEntity is ExecutableProcedureReference p && !IsExecuteSql(p),
             _ => false
         };
+
+        private static TSqlTokenType Previous(TSqlFragment fragment, int index)
+        {
+            while (fragment.ScriptTokenStream[--index].TokenType is TSqlTokenType.WhiteSpace or TSqlTokenType.SingleLineComment or TSqlTokenType.MultilineComment) { }
+            return fragment.ScriptTokenStream[index].TokenType;
+        }
 
         private static bool IsExecuteSql(ExecutableProcedureReference p)
             => string.Equals(p.ProcedureReference?.ProcedureReference?.Name?.BaseIdentifier?.Value, "sp_executesql", StringComparison.OrdinalIgnoreCase);
@@ -176,6 +183,12 @@ namespace Microsoft.Data.SqlClient
                 case SelectStatement s:
                     Select(s);
                     return Flow.Next;
+                case DeleteStatement s:
+                    Count(Delete(s));
+                    return Flow.Next;
+                case UpdateStatement s when s.UpdateSpecification.FromClause != null:
+                    Count(UpdateFrom(s));
+                    return Flow.Next;
                 default:
                     var text = Text(statement, statement.FirstTokenIndex, statement.LastTokenIndex, out var p2);
                     Count(NonQuery(text, p2));
@@ -209,8 +222,8 @@ namespace Microsoft.Data.SqlClient
                 for (int i = a.FirstTokenIndex; i < a.Expression.FirstTokenIndex; i++) skip.Add(i);
             if (s.Into != null)
             {
-                int into = s.Into.FirstTokenIndex - 1;
-                while (s.ScriptTokenStream[into].TokenType != TSqlTokenType.Into) into--;
+                int into = s.Into.FirstTokenIndex;
+                while (s.ScriptTokenStream[--into].TokenType != TSqlTokenType.Into) { }
                 for (int i = into; i <= s.Into.LastTokenIndex; i++) skip.Add(i);
             }
             var rows = Query(Text(s, s.FirstTokenIndex, s.LastTokenIndex, out var parameters, skip), parameters);
@@ -227,12 +240,70 @@ namespace Microsoft.Data.SqlClient
                 var name = Text(s.Into, s.Into.FirstTokenIndex, s.Into.LastTokenIndex, out _);
                 NonQuery("CREATE TABLE " + name + " (" + string.Join(", ", rows.Columns.Cast<DataColumn>()
                     .Select(c => "\"" + c.ColumnName + "\" " + c.ExtendedProperties["type"])) + ")", new Dictionary<string, object>());
-                var insert = "INSERT INTO " + name + " VALUES (" + string.Join(", ", rows.Columns.Cast<DataColumn>().Select(c => "@p" + c.Ordinal)) + ")";
-                foreach (DataRow row in rows.Rows)
-                    NonQuery(insert, rows.Columns.Cast<DataColumn>().ToDictionary(c => "@p" + c.Ordinal, c => row[c]));
-                Count(rows.Rows.Count);
+                Count(NonQuery("INSERT INTO " + name + " " + Text(s, s.FirstTokenIndex, s.LastTokenIndex, out _, skip), parameters));
             }
             else _results.Add(rows);
+        }
+
+        // DELETE [FROM] t [FROM a JOIN t ON …] [WHERE …] → DELETE FROM t WHERE rowid IN (SELECT t.rowid FROM a JOIN t ON … [WHERE …]),
+        // t being a table or the alias of one in the FROM clause.
+        private int Delete(DeleteStatement s)
+        {
+            var d = s.DeleteSpecification;
+            var parts = new Parts(this);
+            var where = d.WhereClause == null ? "" : "WHERE " + parts.Of(d.WhereClause.SearchCondition);
+            if (d.FromClause == null)
+                return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "DELETE FROM " + parts.Of(d.Target) + where, parts.Parameters);
+            var (table, alias) = Target(d.Target, d.FromClause, parts);
+            return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "DELETE FROM " + table + " WHERE rowid IN (SELECT " + alias + ".rowid "
+                            + parts.Of(d.FromClause) + where + ")", parts.Parameters);
+        }
+
+        // UPDATE t SET c = v, … FROM a JOIN t ON … [WHERE w] → UPDATE t AS standin_target SET c = (SELECT v FROM a JOIN t ON … WHERE (w) AND
+        // t.rowid = standin_target.rowid), … WHERE rowid IN (SELECT t.rowid FROM a JOIN t ON … [WHERE w]).
+        private int UpdateFrom(UpdateStatement s)
+        {
+            var u = s.UpdateSpecification;
+            var parts = new Parts(this);
+            var (table, alias) = Target(u.Target, u.FromClause, parts);
+            var from = parts.Of(u.FromClause);
+            var where = u.WhereClause == null ? "" : parts.Of(u.WhereClause.SearchCondition);
+            var sets = u.SetClauses.Cast<AssignmentSetClause>().Select(c => c.Column.MultiPartIdentifier.Identifiers.Last().Value + " = (SELECT "
+                + parts.Of(c.NewValue) + from + " WHERE " + (where.Length > 0 ? "(" + where + ") AND " : "") + alias + ".rowid = standin_target.rowid)");
+            return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "UPDATE " + table + " AS standin_target SET " + string.Join(", ", sets)
+                            + " WHERE rowid IN (SELECT " + alias + ".rowid " + from + (where.Length > 0 ? "WHERE " + where : "") + ")", parts.Parameters);
+        }
+
+        // The table a DELETE / UPDATE … FROM changes and the name its rows go by in the FROM clause.
+        private static (string Table, string Alias) Target(TableReference target, FromClause from, Parts parts)
+        {
+            var name = ((NamedTableReference)target).SchemaObject;
+            var tables = new NamedTables();
+            from.Accept(tables);
+            var aliased = tables.All.FirstOrDefault(t => string.Equals(t.Alias?.Value, name.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase));
+            return (parts.Of(aliased?.SchemaObject ?? name).TrimEnd(), parts.Of(name).TrimEnd());
+        }
+
+        // Texts of fragments of one statement, their parameters gathered.
+        private sealed class Parts
+        {
+            private readonly TSqlBatchRunner _runner;
+            public readonly Dictionary<string, object> Parameters = new();
+            public Parts(TSqlBatchRunner runner) => _runner = runner;
+
+            public string Of(TSqlFragment f)
+            {
+                if (f == null) return string.Empty;
+                var text = _runner.Text(f, f.FirstTokenIndex, f.LastTokenIndex, out var p);
+                foreach (var pair in p) Parameters[pair.Key] = pair.Value;
+                return text + " ";
+            }
+        }
+
+        private sealed class NamedTables : TSqlFragmentVisitor
+        {
+            public readonly List<NamedTableReference> All = new();
+            public override void Visit(NamedTableReference node) => All.Add(node);
         }
 
         // EXEC(@sql) / sp_executesql @sql, N'@a int, @b nvarchar(10) OUTPUT', @a = 1, @b = @x OUTPUT: the text runs as a
@@ -338,24 +409,30 @@ namespace Microsoft.Data.SqlClient
 
         // The text of tokens from..to for SQLite's side: variables stay parameters (collected with their values), table
         // variables become their #table, @@FETCH_STATUS / @@ROWCOUNT / @@ERROR / @@TRANCOUNT parameters of their value;
-        // IDENTITY columns of a table definition become SQLite's INTEGER PRIMARY KEY; skipped tokens are left out.
+        // IDENTITY columns of a table definition become SQLite's INTEGER PRIMARY KEY, a DEFAULT f() is bracketed; skipped tokens are left out.
         private string Text(TSqlFragment fragment, int from, int to, out Dictionary<string, object> parameters, HashSet<int> skip = null)
         {
             parameters = new Dictionary<string, object>();
-            var identity = new Dictionary<int, ColumnDefinition>();
+            var replaced = new Dictionary<int, (int End, string Text)>();
             var definition = fragment as TableDefinition ?? (fragment as CreateTableStatement)?.Definition;
-            foreach (var column in definition?.ColumnDefinitions.Where(c => c.IdentityOptions != null) ?? Enumerable.Empty<ColumnDefinition>())
-                identity[column.FirstTokenIndex] = column;
+            foreach (var column in definition?.ColumnDefinitions ?? new List<ColumnDefinition>())
+            {
+                if (column.IdentityOptions != null)
+                    replaced[column.FirstTokenIndex] = (column.LastTokenIndex, "\"" + column.ColumnIdentifier.Value + "\" INTEGER PRIMARY KEY");
+                else if (column.DefaultConstraint?.Expression is FunctionCall call)
+                    replaced[call.FirstTokenIndex] = (call.LastTokenIndex, "(" + string.Concat(Enumerable.Range(call.FirstTokenIndex, call.LastTokenIndex - call.FirstTokenIndex + 1)
+                        .Select(i => fragment.ScriptTokenStream[i].Text)) + ")");
+            }
             var text = new StringBuilder();
             var tokens = fragment.ScriptTokenStream;
             for (int i = from; i <= to; i++)
             {
                 var token = tokens[i];
                 if (skip?.Contains(i) == true) continue;
-                if (identity.TryGetValue(i, out var column))
+                if (replaced.TryGetValue(i, out var replacement))
                 {
-                    text.Append(tokens[column.ColumnIdentifier.FirstTokenIndex].Text).Append(" INTEGER PRIMARY KEY");
-                    i = column.LastTokenIndex;
+                    text.Append(replacement.Text);
+                    i = replacement.End;
                 }
                 else if (token.TokenType != TSqlTokenType.Variable) text.Append(token.Text);
                 else if (_tables.TryGetValue(token.Text, out var table)) text.Append(table);

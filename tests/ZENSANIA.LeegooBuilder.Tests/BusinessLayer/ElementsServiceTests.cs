@@ -9,6 +9,7 @@ using ICategoryService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IC
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
@@ -164,5 +165,69 @@ public class ElementsServiceTests
         Assert.Null(categories.GetCategoryById(root));
         Assert.Null(categories.GetCategoryById(middle));
         Assert.Null(categories.GetCategoryById(leaf));
+    }
+
+    private static ElementClassItem SaveClass(IElementClassesService classes, string number, int position, Guid? parent = null)
+    {
+        var item = new ElementClassItem
+        {
+            InternalClassificationID = Guid.NewGuid(), ParentInternalClassificationID = parent, LFDNR = number, SequentialNumber = position, Dictionary = new ElementClassDictionary()
+        };
+        Assert.Null(classes.Save(item));
+        return item;
+    }
+
+    [Fact]
+    public void A_sub_class_with_elements_is_in_use_so_its_parent_is_kept_while_the_sub_class_goes_with_its_elements_moved_up()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var elements = container.Resolve<IElementsService>();
+        var parent = SaveClass(classes, "K1", 1);
+        var child = SaveClass(classes, "K1.1", 2, parent.InternalClassificationID);
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        element.InternalClassificationID = child.InternalClassificationID;
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        var inUse = Assert.Single(classes.GetElementClassesInUse(parent.InternalClassificationID, "de"));
+        Assert.Equal(child.InternalClassificationID, inUse.InternalClassificationID);
+        Assert.True(inUse.IsUsedByElements);
+        Assert.NotNull(classes.DeleteElementClass(parent.InternalClassificationID, new DeleteByPrimaryKeySettings()));
+
+        var settings = new DeleteByPrimaryKeySettings { EnabledMoveElement = true, MoveToForElement = parent.InternalClassificationID };
+        Assert.Null(classes.DeleteElementClass(child.InternalClassificationID, settings)?.Message);
+        Assert.Equal(parent.InternalClassificationID, elements.LoadByElementID("E-100").InternalClassificationID);
+        Assert.DoesNotContain(classes.LoadElementClasses().InDepth, x => x.InternalClassificationID == child.InternalClassificationID);
+    }
+
+    [Fact]
+    public void A_copied_element_class_is_a_sibling_behind_its_original_with_the_new_text_and_copies_of_its_attribute_definitions()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var root = SaveClass(classes, "K1", 1);
+        var original = SaveClass(classes, "K1.1", 2, root.InternalClassificationID);
+        var other = SaveClass(classes, "K2", 3);
+        var width = new AttributeDefinitionItem { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = original.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" };
+        var tree = classes.LoadElementClasses();
+        Assert.Null(classes.Save(tree, new List<AttributeDefinitionItem> { width }));
+
+        var response = classes.Copy(original.InternalClassificationID, "Kopie", "de");
+
+        Assert.Null(response.ErrorInfo);
+        var items = (List<ElementClassItem>)response.ObjectData;
+        var copy = items[0];
+        Assert.Equal(root.InternalClassificationID, copy.ParentInternalClassificationID);
+        Assert.Equal(3, copy.SequentialNumber);
+        Assert.Equal("Kopie", copy.Description("de"));
+        Assert.Equal(other.InternalClassificationID, Assert.Single(items.Skip(1)).InternalClassificationID);
+        var copied = Assert.Single(container.Resolve<IAttributeDefinitionsService>().GetAttributeDefinitionByClassificationID(copy.InternalClassificationID));
+        Assert.Equal("WIDTH", copied.AttributeName);
+        Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
 }
