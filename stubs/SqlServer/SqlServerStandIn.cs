@@ -45,6 +45,10 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("getutcdate", () => DateTime.UtcNow);
             connection.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
             connection.CreateFunction("newsequentialid", () => Guid.NewGuid().ToString().ToUpperInvariant());
+            connection.CreateFunction("left", (string s, int n) => s == null ? null : n < 0 ? throw new ArgumentException("Invalid length parameter passed to the LEFT or SUBSTRING function.") : s[..Math.Min(n, s.Length)], isDeterministic: true);
+            connection.CreateFunction("right", (string s, int n) => s == null ? null : n < 0 ? throw new ArgumentException("Invalid length parameter passed to the RIGHT function.") : s[^Math.Min(n, s.Length)..], isDeterministic: true);
+            connection.CreateFunction("stuff", (string s, int start, int length, string insert) => s == null || start < 1 || start > s.Length || length < 0 ? null
+                : s[..(start - 1)] + insert + s[Math.Min(s.Length, start - 1 + length)..], isDeterministic: true);
             connection.CreateFunction("len", (string s) => s == null ? (int?)null : s.TrimEnd(' ').Length, isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s) => CharIndex(find, s, 1), isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s, int start) => CharIndex(find, s, start), isDeterministic: true);

@@ -186,6 +186,14 @@ namespace Microsoft.Data.SqlClient
                 case DeleteStatement s:
                     Count(Delete(s));
                     return Flow.Next;
+                case InsertStatement s when s.InsertSpecification.OutputIntoClause != null || s.InsertSpecification.OutputClause != null:
+                    Count(InsertOutput(s));
+                    return Flow.Next;
+                case AlterTableAddTableElementStatement s when s.Definition.ColumnDefinitions.Count > 1:
+                    foreach (var column in s.Definition.ColumnDefinitions)
+                        NonQuery("ALTER TABLE " + Text(s.SchemaObjectName, s.SchemaObjectName.FirstTokenIndex, s.SchemaObjectName.LastTokenIndex, out _) + " ADD "
+                                 + Text(column, column.FirstTokenIndex, column.LastTokenIndex, out _), new Dictionary<string, object>());
+                    return Flow.Next;
                 case UpdateStatement s when s.UpdateSpecification.FromClause != null:
                     Count(UpdateFrom(s));
                     return Flow.Next;
@@ -274,6 +282,31 @@ namespace Microsoft.Data.SqlClient
                             + " WHERE rowid IN (SELECT " + alias + ".rowid " + from + (where.Length > 0 ? "WHERE " + where : "") + ")", parts.Parameters);
         }
 
+        // INSERT … OUTPUT inserted.c [INTO t] …: SQLite's RETURNING c gives the rows, which go into t or to the caller.
+        private int InsertOutput(InsertStatement s)
+        {
+            var spec = s.InsertSpecification;
+            var output = (TSqlFragment)spec.OutputIntoClause ?? spec.OutputClause;
+            var skip = new HashSet<int>(Enumerable.Range(output.FirstTokenIndex, output.LastTokenIndex - output.FirstTokenIndex + 1));
+            var parts = new Parts(this);
+            var returning = (spec.OutputIntoClause?.SelectColumns ?? spec.OutputClause.SelectColumns)
+                .Select(c => Regex.Replace(parts.Of(c), @"\b(inserted|deleted)\.", "", RegexOptions.IgnoreCase));
+            var text = Text(s, s.FirstTokenIndex, s.LastTokenIndex, out var parameters, skip) + " RETURNING " + string.Join(", ", returning);
+            foreach (var pair in parts.Parameters) parameters[pair.Key] = pair.Value;
+            var rows = Query(text, parameters);
+            if (spec.OutputIntoClause == null)
+                _results.Add(rows);
+            else
+            {
+                var into = spec.OutputIntoClause;
+                var target = parts.Of(into.IntoTable) + (into.IntoTableColumns.Count == 0 ? "" : "(" + string.Join(", ", into.IntoTableColumns.Select(c => parts.Of(c))) + ")");
+                foreach (DataRow row in rows.Rows)
+                    NonQuery("INSERT INTO " + target + " VALUES (" + string.Join(", ", rows.Columns.Cast<DataColumn>().Select(c => "@p" + c.Ordinal)) + ")",
+                        rows.Columns.Cast<DataColumn>().ToDictionary(c => "@p" + c.Ordinal, c => row[c] is DBNull ? null : row[c]));
+            }
+            return rows.Rows.Count;
+        }
+
         // The table a DELETE / UPDATE … FROM changes and the name its rows go by in the FROM clause.
         private static (string Table, string Alias) Target(TableReference target, FromClause from, Parts parts)
         {
@@ -297,6 +330,77 @@ namespace Microsoft.Data.SqlClient
                 var text = _runner.Text(f, f.FirstTokenIndex, f.LastTokenIndex, out var p);
                 foreach (var pair in p) Parameters[pair.Key] = pair.Value;
                 return text + " ";
+            }
+        }
+
+        // T-SQL resolves a bare column of a JOIN's ON clause among the tables joined so far, SQLite among all tables of the FROM:
+        // such a column gets the name of the one table in the join's scope that has it.
+        private void QualifyJoinColumns(TSqlFragment fragment, int from, int to, Dictionary<int, (int End, string Text)> replaced)
+        {
+            var joins = new Joins();
+            fragment.Accept(joins);
+            foreach (var join in joins.All.Where(j => j.FirstTokenIndex >= from && j.LastTokenIndex <= to))
+            {
+                var scope = new List<TableReference>();
+                Scope(join, scope);
+                if (scope.Any(t => t is not NamedTableReference)) continue;
+                var columns = new BareColumns();
+                join.SearchCondition.Accept(columns);
+                foreach (var column in columns.All)
+                {
+                    var owners = scope.Cast<NamedTableReference>().Where(t => HasColumn(t.SchemaObject.BaseIdentifier.Value, column.MultiPartIdentifier.Identifiers[0].Value)).ToList();
+                    if (owners.Count == 1)
+                        replaced[column.FirstTokenIndex] = (column.LastTokenIndex, (owners[0].Alias?.Value ?? owners[0].SchemaObject.BaseIdentifier.Value) + "." + column.MultiPartIdentifier.Identifiers[0].Value);
+                }
+            }
+        }
+
+        private static void Scope(TableReference table, List<TableReference> scope)
+        {
+            if (table is JoinTableReference join) { Scope(join.FirstTableReference, scope); Scope(join.SecondTableReference, scope); }
+            else if (table is JoinParenthesisTableReference parenthesis) Scope(parenthesis.Join, scope);
+            else scope.Add(table);
+        }
+
+        private readonly Dictionary<string, HashSet<string>> _columns = new(StringComparer.OrdinalIgnoreCase);
+
+        private bool HasColumn(string table, string column)
+        {
+            if (!_columns.TryGetValue(table, out var names))
+            {
+                names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                foreach (DataRow row in Query("SELECT name FROM pragma_table_info(@table)", new Dictionary<string, object> { ["@table"] = table }).Rows)
+                    names.Add((string)row[0]);
+                _columns[table] = names;
+            }
+            return names.Contains(column);
+        }
+
+        private sealed class Joins : TSqlFragmentVisitor
+        {
+            public readonly List<QualifiedJoin> All = new();
+            public override void Visit(QualifiedJoin node) => All.Add(node);
+        }
+
+        // Columns named without table, outside subqueries.
+        private sealed class BareColumns : TSqlFragmentVisitor
+        {
+            public readonly List<ColumnReferenceExpression> All = new();
+            public override void Visit(ColumnReferenceExpression node)
+            {
+                if (node.ColumnType == ColumnType.Regular && node.MultiPartIdentifier?.Count == 1) All.Add(node);
+            }
+            public override void ExplicitVisit(ScalarSubquery node) { }
+        }
+
+        private sealed class XmlPathSubqueries : TSqlFragmentVisitor
+        {
+            public readonly List<ScalarSubquery> All = new();
+
+            public override void Visit(ScalarSubquery node)
+            {
+                if (node.QueryExpression is QuerySpecification { ForClause: XmlForClause xml } && xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Path))
+                    All.Add(node);
             }
         }
 
@@ -423,8 +527,24 @@ namespace Microsoft.Data.SqlClient
                     replaced[call.FirstTokenIndex] = (call.LastTokenIndex, "(" + string.Concat(Enumerable.Range(call.FirstTokenIndex, call.LastTokenIndex - call.FirstTokenIndex + 1)
                         .Select(i => fragment.ScriptTokenStream[i].Text)) + ")");
             }
-            var text = new StringBuilder();
             var tokens = fragment.ScriptTokenStream;
+            var subqueries = new XmlPathSubqueries();
+            fragment.Accept(subqueries);
+            foreach (var q in subqueries.All.Where(q => q.FirstTokenIndex >= from && q.LastTokenIndex <= to))
+            {
+                // (SELECT x … FOR XML PATH('')) joins the texts of its rows: (SELECT group_concat(x, '') FROM (SELECT x …)).
+                var spec = (QuerySpecification)q.QueryExpression;
+                int forToken = spec.ForClause.FirstTokenIndex;
+                while (tokens[forToken].TokenType != TSqlTokenType.For) forToken--;
+                var found = new Dictionary<string, object>();
+                var values = spec.SelectElements.Select(e => e is SelectScalarExpression x ? x.Expression : (TSqlFragment)e)
+                    .Select(e => { var t = Text(e, e.FirstTokenIndex, e.LastTokenIndex, out var p); foreach (var pair in p) found[pair.Key] = pair.Value; return t; });
+                var rest = Text(q, spec.SelectElements[^1].LastTokenIndex + 1, forToken - 1, out var restParameters);
+                foreach (var pair in restParameters.Concat(found)) parameters[pair.Key] = pair.Value;
+                replaced[q.FirstTokenIndex] = (q.LastTokenIndex, "(SELECT group_concat(standin_xml, '') FROM (SELECT " + string.Join(" || ", values) + " AS standin_xml " + rest + "))");
+            }
+            QualifyJoinColumns(fragment, from, to, replaced);
+            var text = new StringBuilder();
             for (int i = from; i <= to; i++)
             {
                 var token = tokens[i];

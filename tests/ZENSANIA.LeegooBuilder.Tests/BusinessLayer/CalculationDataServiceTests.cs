@@ -74,4 +74,26 @@ public class CalculationDataServiceTests
         Assert.True(materials.HasElementAnyMaterialList(element).Value);
         Assert.False(materials.HasElementAnyMaterialList(Guid.NewGuid()).Value);
     }
+
+    [Fact]
+    public void A_copied_period_is_a_new_row_of_the_source_with_the_new_dates_and_the_source_ends_the_day_before()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var calculation = container.Resolve<ICalculationDataService>();
+        var element = AddElement(database);
+        var today = DateTime.Today;
+        var source = Row(element, today.AddYears(-1), today.AddYears(1));
+        Assert.Null(calculation.InsertElementCalculationData(source)?.Message);
+
+        var copy = Row(element, today.AddDays(10), today.AddYears(2));
+        copy.ElementCalculationDataID = source.ElementCalculationDataID;
+        var response = calculation.CopyElementCalculationData(copy);
+
+        Assert.Null(response.ErrorInfo?.Message);
+        var rows = container.Resolve<IElementsService>().GetStammCalculationData(element).ToDictionary(item => item.ElementCalculationDataID);
+        Assert.Equal(2, rows.Count);
+        Assert.Equal(today.AddDays(9), rows[source.ElementCalculationDataID].ValidTo);
+        Assert.Equal((today.AddDays(10), today.AddYears(2)), (rows[response.ObjectData.NewID].ValidFrom, rows[response.ObjectData.NewID].ValidTo));
+    }
 }

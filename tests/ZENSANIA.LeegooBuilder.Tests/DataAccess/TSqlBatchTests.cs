@@ -54,7 +54,7 @@ SELECT 'not reached'");
     }
 
     [Fact]
-    public void A_cursor_walks_a_temp_table_with_an_IDENTITY_column_and_SELECT_INTO_and_a_table_variable_take_its_rows()
+    public void A_cursor_walks_a_temp_table_with_an_IDENTITY_column_and_SELECT_INTO_and_OUTPUT_INTO_a_table_variable_take_its_rows()
     {
         using var database = new TestDatabase();
         var sets = Read(database, @"
@@ -70,17 +70,18 @@ FETCH NEXT FROM c INTO @name
 WHILE @@FETCH_STATUS = 0
 BEGIN
     SET @all = @all + @name
-    INSERT INTO @t (Name) VALUES (@name)
+    INSERT INTO #names (Name) OUTPUT inserted.Name INTO @t VALUES (@name)
     FETCH NEXT FROM c INTO @name
 END
 CLOSE c
 DEALLOCATE c
 SELECT Number, Name INTO #copy FROM #names WHERE Name = 'b'
-DROP TABLE #names
-SELECT @all, (SELECT COUNT(*) FROM @t)
-SELECT Number, Name FROM #copy");
 
-        Assert.Equal(new object[] { "ba", 2 }, sets[0][0]);
+SELECT @all, (SELECT COUNT(*) FROM @t), (SELECT MAX(Number) FROM #names)
+SELECT Number, Name FROM #copy
+DROP TABLE #names");
+
+        Assert.Equal(new object[] { "ba", 2, 4 }, sets[0][0]);
         Assert.Equal(new object[] { 2, "b" }, sets[1][0]);
     }
 
