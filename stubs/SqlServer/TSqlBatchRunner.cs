@@ -2,6 +2,8 @@
 // BEGIN…END, WHILE, BREAK/CONTINUE, RETURN, TRY/CATCH, cursors, #temp tables (IDENTITY columns, SELECT … INTO #t) or dynamic
 // SQL (EXEC(@sql), sp_executesql) is parsed by ScriptDom and run here statement by statement. Each plain statement goes,
 // with the variables as parameters, through TSqlRewriter to SQLite; the result sets of its SELECTs come back in order.
+// Statements SQLite spells otherwise are rebuilt from the parse here: DELETE/UPDATE … FROM joins, INSERT … OUTPUT [INTO],
+// FOR XML PATH('') text aggregation, ALTER TABLE … ADD of several columns, bare columns of a JOIN's ON clause (T-SQL scope).
 using System.Collections.Concurrent;
 using System.Data;
 using System.Globalization;
@@ -350,7 +352,7 @@ namespace Microsoft.Data.SqlClient
                 {
                     var owners = scope.Cast<NamedTableReference>().Where(t => HasColumn(t.SchemaObject.BaseIdentifier.Value, column.MultiPartIdentifier.Identifiers[0].Value)).ToList();
                     if (owners.Count == 1)
-                        replaced[column.FirstTokenIndex] = (column.LastTokenIndex, (owners[0].Alias?.Value ?? owners[0].SchemaObject.BaseIdentifier.Value) + "." + column.MultiPartIdentifier.Identifiers[0].Value);
+                        replaced[column.FirstTokenIndex] = (column.LastTokenIndex, "\"" + (owners[0].Alias?.Value ?? owners[0].SchemaObject.BaseIdentifier.Value) + "\".\"" + column.MultiPartIdentifier.Identifiers[0].Value + "\"");
                 }
             }
         }

@@ -99,4 +99,29 @@ SELECT @result");
         Assert.Equal("dynamic", sets[0][0][0]);
         Assert.Equal(42, sets[1][0][0]);
     }
+
+    [Fact]
+    public void Joined_UPDATE_and_DELETE_FOR_XML_PATH_a_bare_ON_column_ALTER_TABLE_ADD_of_two_columns_and_TRY_CATCH_run_as_on_SQL_Server()
+    {
+        using var database = new TestDatabase();
+        var sets = Read(database, @"
+CREATE TABLE #a (Id int, Name nvarchar(20))
+CREATE TABLE #b (Ref int, Text nvarchar(20), Keep int)
+CREATE TABLE #c (Ref int, Keep int)
+INSERT INTO #a VALUES (1, 'one'), (2, 'two'), (3, 'three')
+INSERT INTO #b VALUES (1, 'eins', 1), (2, 'zwei', 0)
+INSERT INTO #c VALUES (1, 1), (2, 1), (3, 1)
+UPDATE a SET a.Name = b.Text FROM #a a, #b b WHERE b.Ref = a.Id
+DELETE a FROM #a a JOIN #b b ON b.Ref = a.Id AND Keep = 0 JOIN #c c ON c.Ref = a.Id
+ALTER TABLE #a ADD Extra1 int DEFAULT 5, Extra2 int
+BEGIN TRY
+    INSERT INTO #missing VALUES (1)
+END TRY
+BEGIN CATCH
+    INSERT INTO #a (Id, Name) VALUES (9, 'caught')
+END CATCH
+SELECT stuff((SELECT ',' + Name FROM #a ORDER BY Id FOR XML PATH('')), 1, 1, ''), MAX(Extra1) FROM #a");
+
+        Assert.Equal(new object[] { "eins,three,caught", 5 }, sets[0][0]);
+    }
 }
