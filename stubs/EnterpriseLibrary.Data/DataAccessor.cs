@@ -1,4 +1,5 @@
-// Stand-in for Enterprise Library's DataAccessor<T> and its SQL-string accessor: runs a query and maps each row.
+// Stand-in for Enterprise Library's DataAccessor<T> and its SQL-string accessor: runs a query and maps each row;
+// an accessor on a given connection opens it if need be and leaves it open for the caller.
 using System.Data;
 using System.Data.Common;
 
@@ -22,7 +23,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         {
         }
 
-        // With a connection the query runs on it (and its temporary tables); the connection stays open.
+        // With a connection the query runs on it (and its temporary tables); the connection is opened if need be and stays open.
         internal SqlStringAccessor(Database database, DbConnection connection, string sqlString, IParameterMapper parameterMapper, IRowMapper<TResult> rowMapper)
         {
             _database = database ?? throw new ArgumentNullException(nameof(database));
@@ -48,7 +49,11 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             using (command)
             {
                 if (_connection != null)
+                {
                     command.Connection = _connection;
+                    if (_connection.State != ConnectionState.Open)
+                        _connection.Open();
+                }
                 using (IDataReader reader = _database.ExecuteReader(command))
                 {
                     while (reader.Read())

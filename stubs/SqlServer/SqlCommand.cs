@@ -1,5 +1,6 @@
 // Stand-in for SqlClient's SqlCommand: runs the T-SQL text, rewritten by TSqlRewriter, as a SQLite command;
-// parameters go over as SQLite values (Guid as upper-case text, as EF Core's SQLite provider stores it).
+// parameters go over as SQLite values (Guid as upper-case text, as EF Core's SQLite provider stores it);
+// a completed transaction is left off the command.
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
@@ -35,11 +36,16 @@ namespace Microsoft.Data.SqlClient
             set => _connection = (SqlConnection)value;
         }
 
-        public new SqlTransaction Transaction { get => _transaction; set => _transaction = value; }
+        // As SqlClient does, a committed or rolled back transaction is left off the command.
+        public new SqlTransaction Transaction
+        {
+            get => _transaction = _transaction?.Connection == null ? null : _transaction;
+            set => _transaction = value;
+        }
 
         protected override DbTransaction DbTransaction
         {
-            get => _transaction;
+            get => Transaction;
             set => _transaction = (SqlTransaction)value;
         }
 
@@ -63,7 +69,7 @@ namespace Microsoft.Data.SqlClient
             var command = new SqliteCommand(TSqlRewriter.Rewrite(text), _connection)
             {
                 CommandTimeout = CommandTimeout,
-                Transaction = (_transaction ?? _connection.CurrentTransaction)?.Inner
+                Transaction = (Transaction ?? _connection.CurrentTransaction)?.Inner
             };
             foreach (SqlParameter parameter in _parameters)
             {

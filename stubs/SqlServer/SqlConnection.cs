@@ -1,5 +1,6 @@
 // Stand-in for SqlClient's SqlConnection: a SQLite connection to the file of the connection string's
 // Initial Catalog (see SqlServerStandIn). Data Source and security settings are read but need no server.
+// Opening registers the server's functions (SqlServerStandIn) and the xml type's methods (SqlXmlMethods).
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
@@ -64,6 +65,7 @@ namespace Microsoft.Data.SqlClient
         {
             base.Open();
             SqlServerStandIn.Prepare(this, _catalog);
+            SqlXmlMethods.Register(this);
         }
 
         public override Task OpenAsync(CancellationToken cancellationToken)

@@ -1,4 +1,5 @@
-// Stand-in for SqlClient's SqlTransaction: wraps the SQLite transaction of a SqlConnection.
+// Stand-in for SqlClient's SqlTransaction: wraps the SQLite transaction of a SqlConnection; once committed or
+// rolled back it has no connection.
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
@@ -8,6 +9,7 @@ namespace Microsoft.Data.SqlClient
     public class SqlTransaction : DbTransaction
     {
         private readonly SqlConnection _connection;
+        private bool _completed;
 
         internal SqlTransaction(SqlConnection connection, SqliteTransaction inner)
         {
@@ -18,9 +20,9 @@ namespace Microsoft.Data.SqlClient
 
         internal SqliteTransaction Inner { get; }
 
-        public new SqlConnection Connection => _connection;
+        public new SqlConnection Connection => _completed ? null : _connection;
 
-        protected override DbConnection DbConnection => _connection;
+        protected override DbConnection DbConnection => Connection;
 
         public override IsolationLevel IsolationLevel => Inner.IsolationLevel;
 
@@ -48,6 +50,7 @@ namespace Microsoft.Data.SqlClient
 
         private void Done()
         {
+            _completed = true;
             if (_connection.CurrentTransaction == this)
                 _connection.CurrentTransaction = null;
         }

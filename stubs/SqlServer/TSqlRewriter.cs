@@ -1,6 +1,8 @@
 // Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
-// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN).
+// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, COLUMNPROPERTY, sys.dm_db_index_physical_stats,
+// IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods),
+// OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals compared as '{…}' or in lower case).
 using System.Collections.Concurrent;
 using System.Text;
 
@@ -24,6 +26,10 @@ namespace Microsoft.Data.SqlClient
         {
             "uniqueidentifier", "int", "bigint", "smallint", "tinyint", "bit", "datetime", "datetime2", "date", "smalldatetime", "time",
             "datetimeoffset", "decimal", "numeric", "money", "float", "real", "varbinary", "binary", "image", "xml"
+        };
+        private static readonly HashSet<string> IndexOptions = new(StringComparer.OrdinalIgnoreCase)
+        {
+            "PAD_INDEX", "STATISTICS_NORECOMPUTE", "SORT_IN_TEMPDB", "IGNORE_DUP_KEY", "DROP_EXISTING", "ONLINE", "ALLOW_ROW_LOCKS", "ALLOW_PAGE_LOCKS", "FILLFACTOR", "DATA_COMPRESSION"
         };
         private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text" };
 
@@ -51,6 +57,7 @@ namespace Microsoft.Data.SqlClient
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
+            Xml(t);
             Batch(t);
             Guards(t);
             Functions(t);
@@ -203,6 +210,41 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
+        // x.nodes('path') [AS] R(c) -> (SELECT value AS c FROM json_each(xml_nodes(x, 'path'))) AS R; c.value('path', 'type') ->
+        // xml_value(c, 'path', 'type'); OPTION (…) query hints go; a GUID literal compared with = or <> is written as stored.
+        private static void Xml(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (t[i].Is("OPTION") && IsAt(t, Next(t, i), "("))
+                {
+                    Remove(t, i, Close(t, Next(t, i)));
+                    continue;
+                }
+                if (t[i].Kind == Kind.String && (IsAt(t, Prev(t, i), "=") || IsAt(t, Prev(t, i), ">")) && (Guid.TryParseExact(t[i].Text.Trim('\''), "D", out var guid) || Guid.TryParseExact(t[i].Text.Trim('\''), "B", out guid)))
+                    t[i] = new Token(Kind.String, "'" + guid.ToString().ToUpperInvariant() + "'");
+                if (t[i].Kind != Kind.Word || !(t[i].Is("nodes") || t[i].Is("value")) || !IsAt(t, Prev(t, i), ".") || !IsAt(t, Next(t, i), "("))
+                    continue;
+                int dot = Prev(t, i), start = Prev(t, dot);
+                while (IsAt(t, Prev(t, start), ".") && Prev(t, Prev(t, start)) >= 0) start = Prev(t, Prev(t, start));
+                var subject = string.Concat(t.Skip(start).Take(dot - start).Select(x => x.Text));
+                int open = Next(t, i), close = Close(t, open);
+                var args = string.Concat(t.Skip(open + 1).Take(close - open - 1).Select(x => x.Text));
+                if (t[i].Is("value"))
+                {
+                    Remove(t, start, close);
+                    t[start] = new Token(Kind.Word, "xml_value(" + subject + ", " + args + ")");
+                    continue;
+                }
+                int alias = Next(t, close);
+                if (IsAt(t, alias, "AS")) alias = Next(t, alias);
+                int columns = Next(t, alias), end = Close(t, columns);
+                var (column, name) = (t[Next(t, columns)].Text, t[alias].Text);
+                Remove(t, start, end);
+                t[start] = new Token(Kind.Word, "(SELECT value AS " + column + " FROM json_each(xml_nodes(" + subject + ", " + args + "))) AS " + name);
+            }
+        }
+
         // A batch wrapped in BEGIN … END: the wrapper goes, and each statement that starts a line at depth 0 gets its ';'
         // (an INSERT's own SELECT excepted). So does an unwrapped batch of several SELECTs.
         private static void Batch(List<Token> t)
@@ -325,6 +367,26 @@ namespace Microsoft.Data.SqlClient
                         : "(SELECT CASE WHEN " + args[3] + " = 'IsDescending' COLLATE NOCASE THEN key_descending END FROM standin_index_keys WHERE key_object_id = "
                           + args[0] + " AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")");
                 }
+                else if (tok.Is("COLUMNPROPERTY"))
+                {
+                    int close = Close(t, open);
+                    var args = new List<string>();
+                    for (int from = open, comma; from < close; from = comma)
+                    {
+                        comma = TopLevelComma(t, from, close);
+                        if (comma < 0) comma = close;
+                        args.Add("(" + Rewrite(string.Concat(t.Skip(from + 1).Take(comma - from - 1).Select(x => x.Text))) + ")");
+                    }
+                    Remove(t, i, close);
+                    t[i] = new Token(Kind.Word, "(SELECT CASE WHEN " + args[2] + " = 'IsIdentity' COLLATE NOCASE THEN c_p.is_identity END FROM sys_columns c_p WHERE c_p.object_id = "
+                                                + args[0] + " AND c_p.name = " + args[1] + ")");
+                }
+                else if (tok.Is("sys_dm_db_index_physical_stats"))
+                {
+                    // SQLite keeps no fragmentation figure: every index reports 0.
+                    Remove(t, i, Close(t, open));
+                    t[i] = new Token(Kind.Word, "(SELECT object_id, index_id, type_desc || ' INDEX' AS index_type_desc, 0.0 AS avg_fragmentation_in_percent FROM sys_indexes)");
+                }
                 else if (tok.Is("CONVERT"))
                 {
                     int close = Close(t, open);
@@ -395,13 +457,31 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively.
+        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively;
+        // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first).
         private static void Ddl(List<Token> t)
         {
             bool inTableDdl = false;
             for (int i = 0; i < t.Count; i++)
             {
-                if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
+                if (t[i].Is("CLUSTERED") || t[i].Is("NONCLUSTERED"))
+                    t[i] = new Token(Kind.Space, " ");
+                else if ((t[i].Is("ON") && IsAt(t, Prev(t, i), ")") || t[i].Is("TEXTIMAGE_ON"))
+                         && Next(t, i) < t.Count && t[Next(t, i)].Text.Trim('"').Equals("PRIMARY", StringComparison.OrdinalIgnoreCase))
+                    Remove(t, i, Next(t, i));
+                else if (t[i].Is("WITH") && IsAt(t, Next(t, i), "(") && IndexOptions.Contains(t[Next(t, Next(t, i))].Text))
+                {
+                    int close = Close(t, Next(t, i));
+                    var options = string.Concat(t.Skip(i).Take(close - i).Select(x => x.Text)).Replace(" ", "");
+                    Remove(t, i, close);
+                    int create = i, name = -1;
+                    while (create > 0 && !t[create].Is("CREATE")) create--;
+                    for (int k = create; k < i && name < 0; k++)
+                        if (t[k].Is("INDEX")) name = Next(t, k);
+                    if (options.Contains("DROP_EXISTING=ON", StringComparison.OrdinalIgnoreCase) && name > 0)
+                        t.Insert(create, new Token(Kind.Word, "DROP INDEX IF EXISTS " + t[name].Text + "; "));
+                }
+                else if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
                 {
                     inTableDdl = true;
                     int name = Next(t, Next(t, i));

@@ -1,3 +1,4 @@
+using DeleteByPrimaryKeySettings = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.DeleteByPrimaryKeySettings;
 using System.Security.Claims;
 using Autofac;
 using Xunit;
@@ -85,5 +86,21 @@ public class CompaniesAndPersonsServiceTests
         Assert.True(service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).Successful);
         Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
         Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).ShortMessage);
+    }
+
+    [Fact]
+    public void Deleting_by_id_marks_the_company_first_and_then_removes_it_and_a_person()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = LogIn(container, out _);
+        var company = service.SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        var person = service.SavePerson(new SavePersonParameter(new PersonItem { PersonID = "P-1", Name = "Meyer", InternalCompanyID = company.InternalCompanyID }, SaveDataMode.InsertNew)).Value;
+
+        Assert.Null(service.DeletePerson(person.InternalPersonID));
+        Assert.Null(service.DeleteCompany(company.InternalCompanyID, new DeleteByPrimaryKeySettings()));
+
+        Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
+        Assert.Empty(service.LoadPersons(new LoadPersonsParameter { CompanyID = company.InternalCompanyID }).Value.Value);
     }
 }

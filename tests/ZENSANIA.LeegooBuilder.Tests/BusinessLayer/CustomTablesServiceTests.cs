@@ -78,4 +78,28 @@ public class CustomTablesServiceTests
         Assert.Null(tables.ExecuteCustomSqlQuery(new SqlQuery("SELECT NAME FROM Z_REGIONS"), out rows, false, identity));
         Assert.Empty(rows.Rows);
     }
+
+    [Fact]
+    public void A_designed_table_is_created_with_its_key_and_index_and_its_rows_are_queried()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var tables = container.Resolve<ICustomTablesService>();
+        var table = Table.Create();
+        table.TableName = "Z_PARTS";
+        table.CreateOrModifyPrimaryKeyColumn();
+        table.Columns.Add(new Column { ColumnName = "NAME", ColumnDataTypeString = "nvarchar", AllowNulls = true });
+        var index = new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables.Index { Name = "IX_Z_PARTS_NAME" };
+        index.Columns.Add(new IndexColumn("NAME"));
+        table.Indexes.Add(index);
+
+        var error = tables.SaveCustomTableDesign(table);
+        Assert.True(error == null, error?.Message);
+        database.Execute("INSERT INTO Z_PARTS (Z_PARTS_ID, NAME) VALUES (@id, 'Bolt')", ("@id", Guid.NewGuid()));
+
+        Assert.Equal(new[] { ("Z_PARTS_ID", true), ("NAME", false) }, tables.GetCustomTableColumns("Z_PARTS").Select(column => (column.ColumnName, column.IsPrimaryKey)));
+        Assert.Equal("IX_Z_PARTS_NAME", Assert.Single(tables.GetCustomTableIndexes("Z_PARTS"), x => !x.IsPrimaryKey).Name);
+        Assert.Null(tables.ExecuteCustomTableQuery(new TableQuery(table), out var rows));
+        Assert.Equal("Bolt", Assert.Single(rows.Rows.Cast<System.Data.DataRow>())["NAME"]);
+    }
 }

@@ -165,4 +165,21 @@ public class ElementsServiceTests
         Assert.Null(categories.GetCategoryById(middle));
         Assert.Null(categories.GetCategoryById(leaf));
     }
+
+    [Fact]
+    public void All_saved_elements_are_listed()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        foreach (var number in new[] { "E-1", "E-2" })
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+        }
+
+        Assert.Equal(new[] { "E-1", "E-2" }, elements.GetElements().Select(element => element.ElementID).OrderBy(id => id));
+    }
 }

@@ -27,4 +27,19 @@ public class MaintenanceServiceTests
         Assert.True(changed.AssemblyHasBeenRecompiled);
         Assert.NotNull(changed.DynamicEntitiesAssembly.GetTypes().Single(type => type.Name == "Z_REGIONS").GetProperty("CODE"));
     }
+
+    [Fact]
+    public void The_index_fragmentation_lists_the_indexes_of_the_tables()
+    {
+        using var database = new TestDatabase();
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        database.Execute("CREATE INDEX IX_Z_REGIONS_NAME ON Z_REGIONS (NAME)");
+        using var container = BusinessLayerContainer.Build();
+
+        var result = container.Resolve<IMaintenanceService>().GetIndexFragmentation(new GetIndexFragmentationParameters(), out var fragmentation);
+
+        Assert.True(result.Successful, result.ShortMessage);
+        var index = Assert.Single(fragmentation.IndexFragmentaton, item => item.IndexName == "IX_Z_REGIONS_NAME");
+        Assert.Equal(("Z_REGIONS", "dbo", 0d), (index.TableName, index.SchemaName, index.Fragmentation));
+    }
 }

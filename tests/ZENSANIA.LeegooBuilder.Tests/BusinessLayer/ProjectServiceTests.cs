@@ -99,4 +99,23 @@ public class ProjectServiceTests
         Assert.False(projects.DeleteProjectUserRoleAssignment(assignment).Successful);
         Assert.Empty(projects.LoadProjectUserRoleAssignments(project.InternalProjectID).Value);
     }
+
+    [Fact]
+    public void Project_infos_are_loaded_for_the_requested_ids_only_in_number_order()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create);
+        var projects = container.Resolve<IProjectService>();
+        var ids = new[] { "P-3", "P-1", "P-2" }.Select(number =>
+        {
+            var project = projects.CreateNewProject(number, out _);
+            Assert.Null(projects.SaveProject(project));
+            return project.InternalProjectID;
+        }).ToList();
+
+        var infos = projects.GetProjectInfoList(new List<Guid> { ids[0], ids[1] });
+
+        Assert.Equal(new[] { "P-1", "P-3" }, infos.Select(info => info.ProjectID));
+    }
 }

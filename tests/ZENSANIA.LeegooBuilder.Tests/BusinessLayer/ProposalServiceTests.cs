@@ -1,3 +1,6 @@
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using Autofac;
 using Microsoft.Data.SqlClient;
 using Xunit;
@@ -63,5 +66,22 @@ public class ProposalServiceTests
 
         Assert.True(proposals.DeleteProposalUserRoleAssignment(assignment).Successful);
         Assert.Empty(proposals.LoadProposalUserRoleAssignments(proposalId).Value);
+    }
+
+    [Fact]
+    public void The_proposals_of_a_project_are_listed_with_their_customer()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        var company = container.Resolve<ICompaniesAndPersonsService>()
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        var proposal = SaveProposal(database, container, "A-1");
+        database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
+
+        var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
+
+        Assert.Equal("A-1", Assert.Single(proposals).ProposalID);
+        Assert.Equal("Acme", proposals[0].Company1.Name1);
     }
 }

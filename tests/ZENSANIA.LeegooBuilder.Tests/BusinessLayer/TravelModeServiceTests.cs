@@ -1,3 +1,4 @@
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
@@ -27,5 +28,25 @@ public class TravelModeServiceTests
         Assert.Equal("laptop-7", traveller.HostName);
         Assert.Equal(new DateTime(2026, 12, 13, 9, 30, 0), traveller.StartingDateTime);
         Assert.Equal("Anna Berg", traveller.Name);
+    }
+
+    [Fact]
+    public void Resetting_a_user_clears_the_travel_flag_and_the_proposal_locks_held_by_the_user()
+    {
+        using var database = new TestDatabase();
+        var userId = Guid.NewGuid();
+        var proposalId = Guid.NewGuid();
+        database.Execute("INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, TRAVELING, STAMM_KONTAKT_ID) VALUES (@id, 'anna', '1|laptop-7|20261213093000', @person)",
+            ("@id", userId), ("@person", Guid.NewGuid()));
+        database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, TMLOCKED, TMLOCKID) VALUES (@id, 'A-1', 1, @user)", ("@id", proposalId), ("@user", userId));
+        using var container = BusinessLayerContainer.Build();
+        var travelMode = container.Resolve<ITravelModeService>();
+        Assert.Single(travelMode.GetCurrentlyTravelingUsers());
+
+        Assert.True(travelMode.ResetTravelModeForUser(userId).Successful);
+
+        Assert.Empty(travelMode.GetCurrentlyTravelingUsers());
+        var proposal = container.Resolve<IProposalService>().GetProposal(new GetProposalArgs(proposalId));
+        Assert.Null(proposal.Value.TravelModeLockID);
     }
 }
