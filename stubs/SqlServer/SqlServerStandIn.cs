@@ -233,7 +233,10 @@ CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS
          sqltype_base(c.type) AS DATA_TYPE,
          CASE WHEN sqltype_base(c.type) IN ('char','varchar','nchar','nvarchar','binary','varbinary','text','ntext') THEN sqltype_arg(c.type, 1) END AS CHARACTER_MAXIMUM_LENGTH,
          CASE WHEN sqltype_base(c.type) IN ('decimal','numeric') THEN sqltype_arg(c.type, 1) END AS NUMERIC_PRECISION,
-         CASE WHEN sqltype_base(c.type) IN ('decimal','numeric') THEN IFNULL(sqltype_arg(c.type, 2), 0) END AS NUMERIC_SCALE
+         CASE WHEN sqltype_base(c.type) IN ('decimal','numeric') THEN IFNULL(sqltype_arg(c.type, 2), 0) END AS NUMERIC_SCALE,
+         CASE sqltype_base(c.type) WHEN 'datetime' THEN 3 WHEN 'smalldatetime' THEN 0 WHEN 'date' THEN 0
+           WHEN 'datetime2' THEN IFNULL(sqltype_arg(c.type, 1), 7) WHEN 'time' THEN IFNULL(sqltype_arg(c.type, 1), 7)
+           WHEN 'datetimeoffset' THEN IFNULL(sqltype_arg(c.type, 1), 7) END AS DATETIME_PRECISION
   FROM information_schema_tables t JOIN pragma_table_info(t.TABLE_NAME) c;
 CREATE TEMP VIEW IF NOT EXISTS information_schema_table_constraints AS
   SELECT @catalog AS CONSTRAINT_CATALOG, 'dbo' AS CONSTRAINT_SCHEMA, 'PK_' || t.name AS CONSTRAINT_NAME, @catalog AS TABLE_CATALOG,

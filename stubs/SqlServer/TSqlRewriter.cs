@@ -2,7 +2,8 @@
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
 // sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, COLUMNPROPERTY, sys.dm_db_index_physical_stats,
 // IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods),
-// OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals compared as '{…}' or in lower case).
+// OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals written '{…}' or compared in lower case;
+// ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR runs as a no-op, SQLite keeping no default for an existing column).
 using System.Collections.Concurrent;
 using System.Text;
 
@@ -211,7 +212,7 @@ namespace Microsoft.Data.SqlClient
         }
 
         // x.nodes('path') [AS] R(c) -> (SELECT value AS c FROM json_each(xml_nodes(x, 'path'))) AS R; c.value('path', 'type') ->
-        // xml_value(c, 'path', 'type'); OPTION (…) query hints go; a GUID literal compared with = or <> is written as stored.
+        // xml_value(c, 'path', 'type'); OPTION (…) query hints go; a braced GUID literal, or one compared with = or <>, is written as stored.
         private static void Xml(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -221,7 +222,8 @@ namespace Microsoft.Data.SqlClient
                     Remove(t, i, Close(t, Next(t, i)));
                     continue;
                 }
-                if (t[i].Kind == Kind.String && (IsAt(t, Prev(t, i), "=") || IsAt(t, Prev(t, i), ">")) && (Guid.TryParseExact(t[i].Text.Trim('\''), "D", out var guid) || Guid.TryParseExact(t[i].Text.Trim('\''), "B", out guid)))
+                if (t[i].Kind == Kind.String && (Guid.TryParseExact(t[i].Text.Trim('\''), "B", out var guid)
+                                                 || (IsAt(t, Prev(t, i), "=") || IsAt(t, Prev(t, i), ">")) && Guid.TryParseExact(t[i].Text.Trim('\''), "D", out guid)))
                     t[i] = new Token(Kind.String, "'" + guid.ToString().ToUpperInvariant() + "'");
                 if (t[i].Kind != Kind.Word || !(t[i].Is("nodes") || t[i].Is("value")) || !IsAt(t, Prev(t, i), ".") || !IsAt(t, Next(t, i), "("))
                     continue;
@@ -458,7 +460,8 @@ namespace Microsoft.Data.SqlClient
         }
 
         // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively;
-        // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first).
+        // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first);
+        // a default added to an existing column by ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR is not kept.
         private static void Ddl(List<Token> t)
         {
             bool inTableDdl = false;
@@ -480,6 +483,15 @@ namespace Microsoft.Data.SqlClient
                         if (t[k].Is("INDEX")) name = Next(t, k);
                     if (options.Contains("DROP_EXISTING=ON", StringComparison.OrdinalIgnoreCase) && name > 0)
                         t.Insert(create, new Token(Kind.Word, "DROP INDEX IF EXISTS " + t[name].Text + "; "));
+                }
+                else if (t[i].Is("ALTER") && IsAt(t, Next(t, i), "TABLE") && t.Skip(i).TakeWhile(x => !x.Is(";")).Any(x => x.Is("DEFAULT"))
+                         && t.Skip(i).TakeWhile(x => !x.Is(";")).Any(x => x.Is("FOR")))
+                {
+                    // ADD CONSTRAINT … DEFAULT (…) FOR column: SQLite cannot give an existing column a default, so it stays without.
+                    int end = i;
+                    while (end + 1 < t.Count && !t[end + 1].Is(";")) end++;
+                    Remove(t, i, end);
+                    t[i] = new Token(Kind.Word, "SELECT 1 WHERE 0");
                 }
                 else if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
                 {

@@ -181,4 +181,24 @@ public class ElementsServiceTests
 
         Assert.Equal(new[] { "E-1", "E-2" }, elements.GetElements().Select(element => element.ElementID).OrderBy(id => id));
     }
+
+    [Fact]
+    public void Deleting_elements_by_id_removes_only_those()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+            return element.InternalElementID;
+        }).ToList();
+
+        Assert.Null(elements.DeleteElements(new[] { ids[0], ids[2] }));
+
+        Assert.Equal("E-2", Assert.Single(elements.GetElements()).ElementID);
+    }
 }

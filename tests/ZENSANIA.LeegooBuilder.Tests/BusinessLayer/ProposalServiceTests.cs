@@ -73,7 +73,7 @@ public class ProposalServiceTests
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
-        ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Proposal.ViewAll);
         var company = container.Resolve<ICompaniesAndPersonsService>()
             .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
         var proposal = SaveProposal(database, container, "A-1");

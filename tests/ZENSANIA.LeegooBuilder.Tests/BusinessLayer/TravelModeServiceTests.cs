@@ -34,10 +34,10 @@ public class TravelModeServiceTests
     public void Resetting_a_user_clears_the_travel_flag_and_the_proposal_locks_held_by_the_user()
     {
         using var database = new TestDatabase();
-        var userId = Guid.NewGuid();
-        var proposalId = Guid.NewGuid();
+        var (userId, personId, proposalId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
         database.Execute("INSERT INTO SYS_BENUTZER (SYS_BENUTZER_ID, USERNAME, TRAVELING, STAMM_KONTAKT_ID) VALUES (@id, 'anna', '1|laptop-7|20261213093000', @person)",
-            ("@id", userId), ("@person", Guid.NewGuid()));
+            ("@id", userId), ("@person", personId));
+        database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, NAME) VALUES (@id, 'Berg')", ("@id", personId));
         database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, TMLOCKED, TMLOCKID) VALUES (@id, 'A-1', 1, @user)", ("@id", proposalId), ("@user", userId));
         using var container = BusinessLayerContainer.Build();
         var travelMode = container.Resolve<ITravelModeService>();

@@ -34,7 +34,7 @@ public class TSqlRewriterTests
             ("@x", $"<Values><Value>{a}</Value></Values><Values><Value>{b}</Value></Values>"));
         var attributes = Query(database, "SELECT x.v.value('.', 'int') FROM @x.nodes('vs/v/@a') AS x(v)", ("@x", "<vs><v a=\"7\"/><v a=\"8\"/></vs>"));
 
-        Assert.Equal(new object[] { a, b }, elements.Select(row => row[0]));
+        Assert.Equal(new[] { a, b }, elements.Select(row => Guid.Parse((string)row[0])));
         Assert.Equal(new object[] { 7, 8 }, attributes.Select(row => row[0]));
     }
 

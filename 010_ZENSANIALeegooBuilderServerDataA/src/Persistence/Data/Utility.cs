@@ -40,7 +40,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 			var symbol = DataRepository.Provider.SqlParameterSymbol;
 			parameter.ParameterName = string.IsNullOrEmpty(symbol) || name.StartsWith(symbol, StringComparison.Ordinal) ? name : symbol + name;
 			parameter.Direction = ParameterDirection.Input;
-			if (value != null && value is not DBNull)
+			if (value is ZENSANIA.LeegooBuilder.Server.DataAccess.Core.CustomParamValue custom)
+			{
+				// A custom where clause's value names its own type (e.g. Xml for an id list).
+				parameter.DbType = custom.ParamType;
+				value = custom.ParamValue;
+			}
+			else if (value != null && value is not DBNull)
 				parameter.DbType = GetDbTypeByType(value.GetType());
 			parameter.Value = value ?? DBNull.Value;
 			command.Parameters.Add(parameter);
