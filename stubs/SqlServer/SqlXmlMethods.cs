@@ -1,6 +1,7 @@
 // Stand-in for SQL Server's xml type methods: TSqlRewriter turns x.nodes('path') AS R(c) into a json_each over
 // xml_nodes(x, 'path') (each node as its own XML text, an attribute or text node as an element holding its value),
-// and c.value('path', 'type') into xml_value(c, 'path', 'type'). Registered on every opened SqlConnection.
+// and c.value('path', 'type') into xml_value(c, 'path', 'type'); FOR XML AUTO writes its values with xml_escape.
+// Registered on every opened SqlConnection.
 using System.Globalization;
 using System.Text.Json;
 using System.Xml.Linq;
@@ -15,6 +16,7 @@ namespace Microsoft.Data.SqlClient
         {
             connection.CreateFunction("xml_nodes", (string xml, string path) => Nodes(xml, path), isDeterministic: true);
             connection.CreateFunction("xml_value", (string node, string path, string type) => Value(node, path, type), isDeterministic: true);
+            connection.CreateFunction("xml_escape", (string text) => System.Security.SecurityElement.Escape(text), isDeterministic: true);
         }
 
         // A fragment may have several top-level elements; it is read under one wrapper, so '/x' starts at the wrapper.

@@ -1,7 +1,7 @@
 // Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
 // sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, COLUMNPROPERTY, sys.dm_db_index_physical_stats,
-// IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods),
+// IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods), FOR XML AUTO,
 // OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals written '{…}' or compared in lower case;
 // ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR runs as a no-op, SQLite keeping no default for an existing column).
 using System.Collections.Concurrent;
@@ -36,9 +36,11 @@ namespace Microsoft.Data.SqlClient
 
         public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
 
-        // UPDATE a SET a.X = ... FROM T AS a [INNER] JOIN T2 AS b ON cond [WHERE w]  →  UPDATE T AS a SET X = ... FROM T2 AS b WHERE (cond) AND (w)
+        // UPDATE a SET a.X = ... FROM T AS a [INNER] JOIN T2 AS b ON cond [further joins] [WHERE w]
+        //   →  UPDATE T AS a SET X = ... FROM T2 AS b [further joins] WHERE (cond) AND (w)
         private static readonly System.Text.RegularExpressions.Regex UpdateFromJoin = new(
-            @"^\s*UPDATE\s+(?<alias>\w+)\s+SET\s+(?<set>.*?)\s+FROM\s+(?<table>[\w.\[\]]+)\s+(?:AS\s+)?\k<alias>\s+(?:INNER\s+)?JOIN\s+(?<joined>[\w.\[\]]+)\s+(?:AS\s+)?(?<joinedAlias>\w+)\s+ON\s+(?<on>.*?)(?:\s+WHERE\s+(?<where>.*?))?\s*(?<end>;?)\s*$",
+            @"^\s*UPDATE\s+(?<alias>\w+)\s+SET\s+(?<set>.*?)\s+FROM\s+(?<table>[\w.\[\]#]+)\s+(?:AS\s+)?\k<alias>\s+(?:INNER\s+)?JOIN\s+(?<joined>[\w.\[\]]+)\s+(?:AS\s+)?(?<joinedAlias>\w+)\s+ON\s+(?<on>.*?)"
+            + @"(?<joins>\s+(?:(?:LEFT|RIGHT|INNER|FULL|CROSS)\s+)?(?:OUTER\s+)?JOIN\s+.*?)?(?:\s+WHERE\s+(?<where>.*?))?\s*(?<end>;?)\s*$",
             System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
 
         private static string UpdateWithJoin(string sql)
@@ -50,7 +52,7 @@ namespace Microsoft.Data.SqlClient
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             var where = "(" + m.Groups["on"].Value + ")" + (m.Groups["where"].Success ? " AND (" + m.Groups["where"].Value + ")" : "");
             return "UPDATE " + m.Groups["table"].Value + " AS " + alias + " SET " + set.Trim() + " FROM " + m.Groups["joined"].Value + " AS "
-                   + m.Groups["joinedAlias"].Value + " WHERE " + where + m.Groups["end"].Value;
+                   + m.Groups["joinedAlias"].Value + m.Groups["joins"].Value + " WHERE " + where + m.Groups["end"].Value;
         }
 
         private static string Translate(string sql)
@@ -59,6 +61,7 @@ namespace Microsoft.Data.SqlClient
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
             Xml(t);
+            ForXmlAuto(t);
             Batch(t);
             Guards(t);
             Functions(t);
@@ -244,6 +247,49 @@ namespace Microsoft.Data.SqlClient
                 var (column, name) = (t[Next(t, columns)].Text, t[alias].Text);
                 Remove(t, start, end);
                 t[start] = new Token(Kind.Word, "(SELECT value AS " + column + " FROM json_each(xml_nodes(" + subject + ", " + args + "))) AS " + name);
+            }
+        }
+
+        // SELECT a AS x, b FROM T t … FOR XML AUTO[, ROOT('r')] -> one text: [<r>]<t x="…" b="…"/>…[</r>], NULL without rows.
+        private static void ForXmlAuto(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("FOR") || !IsAt(t, Next(t, i), "XML") || !IsAt(t, Next(t, Next(t, i)), "AUTO")) continue;
+                int select = i, from = -1, depth = 0;
+                for (; select >= 0 && !(depth == 0 && t[select].Is("SELECT")); select--)
+                {
+                    if (t[select].Is(")")) depth++;
+                    else if (t[select].Is("(")) depth--;
+                    else if (depth == 0 && t[select].Is("FROM")) from = select;
+                }
+                int end = Next(t, Next(t, i)), rootAt = Next(t, end);
+                string root = null;
+                if (IsAt(t, rootAt, ",") && IsAt(t, Next(t, rootAt), "ROOT"))
+                {
+                    end = Close(t, Next(t, Next(t, rootAt)));
+                    root = t[Next(t, Next(t, Next(t, rootAt)))].Text.Trim('\'');
+                }
+                int table = Next(t, from), alias = Next(t, table);
+                if (IsAt(t, alias, "AS")) alias = Next(t, alias);
+                var element = (alias < t.Count && t[alias].Kind is Kind.Word or Kind.Quoted && !IsAt(t, alias, "JOIN") && !IsAt(t, alias, "WHERE") && !IsAt(t, alias, "INNER")
+                               && !IsAt(t, alias, "LEFT") ? t[alias] : t[table]).Text.Trim('"');
+                Remove(t, i, end);
+                var list = new List<Token> { new(Kind.Word, " CASE WHEN COUNT(*) = 0 THEN NULL ELSE '" + (root == null ? "" : "<" + root + ">") + "' || group_concat('<" + element + "'") };
+                for (int item = select, comma; item < from; item = comma)
+                {
+                    comma = TopLevelComma(t, item, from);
+                    if (comma < 0) comma = from;
+                    int last = Prev(t, comma), before = Prev(t, last);
+                    bool named = IsAt(t, before, "AS") || before > item && t[before].Kind is Kind.Word or Kind.Quoted && !IsAt(t, before, "SELECT");
+                    int exprEnd = named ? (IsAt(t, before, "AS") ? Prev(t, before) : before) : last;
+                    list.Add(new Token(Kind.Word, " || IFNULL(' " + t[last].Text.Trim('"') + "=\"' || xml_escape("));
+                    list.AddRange(t.Skip(item + 1).Take(exprEnd - item));
+                    list.Add(new Token(Kind.Word, ") || '\"', '')"));
+                }
+                list.Add(new Token(Kind.Word, " || '/>', '') || '" + (root == null ? "" : "</" + root + ">") + "' END "));
+                t.RemoveRange(select + 1, from - select - 1);
+                t.InsertRange(select + 1, list);
             }
         }
 

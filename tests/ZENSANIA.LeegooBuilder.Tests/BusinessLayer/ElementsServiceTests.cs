@@ -183,6 +183,31 @@ public class ElementsServiceTests
     }
 
     [Fact]
+    public void An_elements_attribute_values_list_its_class_attributes_with_the_stored_values_and_by_name_only_those_named()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId, heightId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1), (@h, @c, 'HEIGHT', 'N', 2)",
+            ("@w", widthId), ("@h", heightId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+
+        var values = elements.GetElementAttributeValues(element.InternalElementID, "de");
+
+        Assert.Equal(new[] { ("HEIGHT", null), ("WIDTH", "100") }, values.OrderBy(x => x.AttributeName).Select(x => (x.AttributeName, x.Value?.ToString())));
+        var named = elements.GetElementAttributeValues(element.InternalElementID, "de", new List<string> { "WIDTH" });
+        Assert.Equal("100", Assert.Single(named).Value.ToString());
+    }
+
+    [Fact]
     public void Deleting_elements_by_id_removes_only_those()
     {
         using var database = new TestDatabase();

@@ -39,6 +39,20 @@ public class TSqlRewriterTests
     }
 
     [Fact]
+    public void For_xml_auto_writes_one_element_per_row_under_its_root_and_nothing_without_rows()
+    {
+        using var database = new TestDatabase();
+        database.Execute("INSERT INTO STAMM_FIRMA (STAMM_FIRMA_ID, FIRMAID, NAME1) VALUES (@a, 'C-1', 'A & B'), (@b, 'C-2', NULL)",
+            ("@a", new Guid("00000000-0000-0000-0000-000000000001")), ("@b", new Guid("00000000-0000-0000-0000-000000000002")));
+
+        var xml = Query(database, "SELECT (SELECT FIRMAID AS n, f.NAME1 FROM STAMM_FIRMA f FOR XML AUTO, ROOT('fs'))");
+        var none = Query(database, "SELECT (SELECT FIRMAID FROM STAMM_FIRMA f WHERE 1 = 0 FOR XML AUTO, ROOT('fs'))");
+
+        Assert.Equal("<fs><f n=\"C-1\" NAME1=\"A &amp; B\"/><f n=\"C-2\"/></fs>", Assert.Single(xml)[0]);
+        Assert.Equal(DBNull.Value, Assert.Single(none)[0]);
+    }
+
+    [Fact]
     public void A_braced_or_lower_case_guid_literal_matches_the_stored_uniqueidentifier()
     {
         using var database = new TestDatabase();
