@@ -84,4 +84,21 @@ public class ProposalServiceTests
         Assert.Equal("A-1", Assert.Single(proposals).ProposalID);
         Assert.Equal("Acme", proposals[0].Company1.Name1);
     }
+
+    [Fact]
+    public void Local_attributes_are_read_back_per_requested_component()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (first, second, other) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        foreach (var (component, value) in new[] { (first, "10"), (first, "11"), (second, "20"), (other, "30") })
+            database.Execute("INSERT INTO KONFIG_DATALOCAL (KONFIG_DATALOCAL_ID, KONFIG_BASE_ID, TDATA) VALUES (@id, @component, @value)",
+                ("@id", Guid.NewGuid()), ("@component", component), ("@value", value));
+
+        var attributes = container.Resolve<IProposalService>().GetLocalAttributes(new List<Guid> { first, second });
+
+        Assert.Equal(new[] { "10", "11" }, attributes[first].Select(x => x.AttributeValue).OrderBy(x => x));
+        Assert.Equal("20", Assert.Single(attributes[second]).AttributeValue);
+        Assert.False(attributes.ContainsKey(other));
+    }
 }
