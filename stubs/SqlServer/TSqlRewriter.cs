@@ -28,6 +28,16 @@ namespace Microsoft.Data.SqlClient
             "uniqueidentifier", "int", "bigint", "smallint", "tinyint", "bit", "datetime", "datetime2", "date", "smalldatetime", "time",
             "datetimeoffset", "decimal", "numeric", "money", "float", "real", "varbinary", "binary", "image", "xml"
         };
+        // The column of ALTER TABLE t ADD CONSTRAINT c DEFAULT (…) FOR column starting at i, else -1.
+        private static int DefaultFor(List<Token> t, int i)
+        {
+            int k = Next(t, Next(t, Next(t, i)));
+            if (!IsAt(t, k, "ADD") || !IsAt(t, Next(t, k), "CONSTRAINT") || !IsAt(t, k = Next(t, Next(t, Next(t, k))), "DEFAULT")) return -1;
+            k = Next(t, k);
+            if (IsAt(t, k, "(")) k = Close(t, k);
+            return IsAt(t, Next(t, k), "FOR") ? Next(t, Next(t, k)) : -1;
+        }
+
         private static readonly HashSet<string> IndexOptions = new(StringComparer.OrdinalIgnoreCase)
         {
             "PAD_INDEX", "STATISTICS_NORECOMPUTE", "SORT_IN_TEMPDB", "IGNORE_DUP_KEY", "DROP_EXISTING", "ONLINE", "ALLOW_ROW_LOCKS", "ALLOW_PAGE_LOCKS", "FILLFACTOR", "DATA_COMPRESSION"
@@ -530,14 +540,11 @@ namespace Microsoft.Data.SqlClient
                     if (options.Contains("DROP_EXISTING=ON", StringComparison.OrdinalIgnoreCase) && name > 0)
                         t.Insert(create, new Token(Kind.Word, "DROP INDEX IF EXISTS " + t[name].Text + "; "));
                 }
-                else if (t[i].Is("ALTER") && IsAt(t, Next(t, i), "TABLE") && t.Skip(i).TakeWhile(x => !x.Is(";")).Any(x => x.Is("DEFAULT"))
-                         && t.Skip(i).TakeWhile(x => !x.Is(";")).Any(x => x.Is("FOR")))
+                else if (t[i].Is("ALTER") && IsAt(t, Next(t, i), "TABLE") && DefaultFor(t, i) is var column and > 0)
                 {
                     // ADD CONSTRAINT … DEFAULT (…) FOR column: SQLite cannot give an existing column a default, so it stays without.
-                    int end = i;
-                    while (end + 1 < t.Count && !t[end + 1].Is(";")) end++;
-                    Remove(t, i, end);
-                    t[i] = new Token(Kind.Word, "SELECT 1 WHERE 0");
+                    Remove(t, i, column);
+                    t[i] = new Token(Kind.Word, "SELECT 1 WHERE 0;");
                 }
                 else if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
                 {

@@ -64,10 +64,11 @@ public class TSqlRewriterTests
     }
 
     [Fact]
-    public void Clustered_keys_filegroups_and_index_options_are_accepted_and_drop_existing_replaces_the_index()
+    public void Clustered_keys_filegroups_added_defaults_and_index_options_are_accepted_and_drop_existing_replaces_the_index()
     {
         using var database = new TestDatabase();
         database.Execute("CREATE TABLE [dbo].[Z_T]([ID] [int] NOT NULL, [N] nvarchar(10), CONSTRAINT [PK_Z_T] PRIMARY KEY CLUSTERED ([ID] ASC)) ON [PRIMARY]");
+        database.Execute("ALTER TABLE [dbo].[Z_T] ADD  CONSTRAINT [DF_Z_T_N]  DEFAULT ('x') FOR [N]");
         database.Execute("CREATE NONCLUSTERED INDEX [IX_Z_T] ON [dbo].[Z_T] ([N] ASC) WITH (PAD_INDEX = OFF, DROP_EXISTING = OFF) ON [PRIMARY]");
         database.Execute("CREATE UNIQUE NONCLUSTERED INDEX [IX_Z_T] ON [dbo].[Z_T] ([N] DESC) WITH (PAD_INDEX = OFF, DROP_EXISTING = ON) ON [PRIMARY]");
 
