@@ -1,4 +1,3 @@
-using DeleteByPrimaryKeySettings = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.DeleteByPrimaryKeySettings;
 using System.Security.Claims;
 using Autofac;
 using Xunit;
@@ -8,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 using ZENSANIA.LeegooBuilder.Tests.Support;
+using DeleteByPrimaryKeySettings = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.DeleteByPrimaryKeySettings;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
@@ -92,7 +92,7 @@ public class CompaniesAndPersonsServiceTests
     }
 
     [Fact]
-    public void Deleting_by_id_marks_the_company_first_and_then_removes_it_and_a_person()
+    public void A_company_and_a_person_deleted_by_id_are_gone()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();

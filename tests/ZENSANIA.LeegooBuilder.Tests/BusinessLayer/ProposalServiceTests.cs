@@ -1,13 +1,13 @@
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
-using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using Autofac;
 using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
