@@ -398,10 +398,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			var scriptCache = GetScriptCache();
 			// Returns the Testing version for users who have this script in test mode and the
 			// Released version for everyone else.
-			return scriptCache.GetForKpId(customScriptVersion.ScriptsKpId, IsScriptInTestMode(customScriptVersion.ScriptsKpId) ? CustomScriptStatus.Testing : CustomScriptStatus.Released);
+			return scriptCache.GetForKpId(customScriptVersion.ScriptsKpId, IsScriptInTestMode(customScriptVersion.ScriptsKpId) ? CustomScriptStatus.Editing : CustomScriptStatus.Release);
 		}
 
-		public CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Extension)
+		public CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
 			var scriptCache = GetScriptCache();
 			var cachedScript = scriptCache.GetByName(scriptType, scriptName, IsScriptInTestMode);
@@ -444,6 +444,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				}
 			}
 
+			// The program's own event scripts are written once, by the first logged-in user whose call builds the cache.
+			if (IdentityService.LoginUserID is not null && !_cachingService.GlobalData.Exists(Cache.Global.Scripting.EnsureExistanceOfProgramEventMethodsAlreadyChecked))
+			{
+				_cachingService.GlobalData.Store(Cache.Global.Scripting.EnsureExistanceOfProgramEventMethodsAlreadyChecked, true);
+				ProgramEvents.EnsureExistanceOfProgramEventMethods(scriptCache, this, IsScriptInTestMode, IdentityService);
+			}
+
 			// Runs on every call, rebuild or not, so new external builds are picked up. Its result
 			// does not affect the return value.
 			var externalDebugAssemblyUpdated = TryLoadLatestExternalDebugAssembly(throwOnFailure: false);
@@ -461,7 +468,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			return LoadScriptFromDatabase(id);
 		}
 
-		public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Extension)
+		public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
 			var result = GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
 			return result;
