@@ -226,6 +226,31 @@ public class ElementsServiceTests
     }
 
     [Fact]
+    public void The_attribute_values_of_a_proposals_configuration_items_are_read_per_component()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1)", ("@w", widthId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+        var (proposal, component) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, STAMM_BASE_ID) VALUES (@c, @p, @e)", ("@c", component), ("@p", proposal), ("@e", element.InternalElementID));
+
+        var infos = elements.GetElementBaseLocalAttributeInfosByProposal(proposal, "de", "de");
+
+        var width = Assert.Single(Assert.Single(infos, x => x.Key == component).Value);
+        Assert.Equal(("WIDTH", "100"), (width.AttributeName, width.BaseDataValue?.ToString()));
+    }
+
+    [Fact]
     public void Deleting_elements_by_id_removes_only_those()
     {
         using var database = new TestDatabase();
