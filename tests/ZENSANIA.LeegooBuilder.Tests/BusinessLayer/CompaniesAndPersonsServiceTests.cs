@@ -8,6 +8,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 using ZENSANIA.LeegooBuilder.Tests.Support;
+using DeleteByPrimaryKeySettings = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.DeleteByPrimaryKeySettings;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
@@ -113,5 +114,21 @@ public class CompaniesAndPersonsServiceTests
         Assert.True(person.Successful, person.ShortMessage);
         Assert.Equal("K-Acme-1", person.Value.PersonID);
         Assert.Equal("Acme", person.Value.Name);
+    }
+
+    [Fact]
+    public void A_company_and_a_person_deleted_by_id_are_gone()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = LogIn(container, out _);
+        var company = service.SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        var person = service.SavePerson(new SavePersonParameter(new PersonItem { PersonID = "P-1", Name = "Meyer", InternalCompanyID = company.InternalCompanyID }, SaveDataMode.InsertNew)).Value;
+
+        Assert.Null(service.DeletePerson(person.InternalPersonID));
+        Assert.Null(service.DeleteCompany(company.InternalCompanyID, new DeleteByPrimaryKeySettings()));
+
+        Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
+        Assert.Empty(service.LoadPersons(new LoadPersonsParameter { CompanyID = company.InternalCompanyID }).Value.Value);
     }
 }

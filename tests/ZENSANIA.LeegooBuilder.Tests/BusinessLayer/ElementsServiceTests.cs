@@ -265,4 +265,91 @@ public class ElementsServiceTests
         Assert.Equal("WIDTH", copied.AttributeName);
         Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
+
+    [Fact]
+    public void All_saved_elements_are_listed()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        foreach (var number in new[] { "E-1", "E-2" })
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+        }
+
+        Assert.Equal(new[] { "E-1", "E-2" }, elements.GetElements().Select(element => element.ElementID).OrderBy(id => id));
+    }
+
+    [Fact]
+    public void An_elements_attribute_values_list_its_class_attributes_with_the_stored_values_and_by_name_only_those_named()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId, heightId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1), (@h, @c, 'HEIGHT', 'N', 2)",
+            ("@w", widthId), ("@h", heightId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+
+        var values = elements.GetElementAttributeValues(element.InternalElementID, "de");
+
+        Assert.Equal(new[] { ("HEIGHT", null), ("WIDTH", "100") }, values.OrderBy(x => x.AttributeName).Select(x => (x.AttributeName, x.Value?.ToString())));
+        var named = elements.GetElementAttributeValues(element.InternalElementID, "de", new List<string> { "WIDTH" });
+        Assert.Equal("100", Assert.Single(named).Value.ToString());
+    }
+
+    [Fact]
+    public void The_attribute_values_of_a_proposals_configuration_items_are_read_per_component()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1)", ("@w", widthId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+        var (proposal, component) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, STAMM_BASE_ID) VALUES (@c, @p, @e)", ("@c", component), ("@p", proposal), ("@e", element.InternalElementID));
+
+        var infos = elements.GetElementBaseLocalAttributeInfosByProposal(proposal, "de", "de");
+
+        var width = Assert.Single(Assert.Single(infos, x => x.Key == component).Value);
+        Assert.Equal(("WIDTH", "100"), (width.AttributeName, width.BaseDataValue?.ToString()));
+    }
+
+    [Fact]
+    public void Deleting_elements_by_id_removes_only_those()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+            return element.InternalElementID;
+        }).ToList();
+
+        Assert.Null(elements.DeleteElements(new[] { ids[0], ids[2] }));
+
+        Assert.Equal("E-2", Assert.Single(elements.GetElements()).ElementID);
+    }
 }

@@ -6,6 +6,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Tests.Support;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
@@ -88,5 +90,40 @@ public class ProposalServiceTests
 
         Assert.True(created.Successful, created.ShortMessage);
         Assert.Equal("Hall 3", ((ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value).ProjectDescription);
+    }
+
+    [Fact]
+    public void The_proposals_of_a_project_are_listed_with_their_customer()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var company = container.Resolve<ICompaniesAndPersonsService>()
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        var proposal = SaveProposal(container, "A");
+        database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
+
+        var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
+
+        Assert.Equal("A-A", Assert.Single(proposals).ProposalID);
+        Assert.Equal("Acme", proposals[0].Company1.Name1);
+    }
+
+    [Fact]
+    public void Local_attributes_are_read_back_per_requested_component()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (first, second, other) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        foreach (var (component, value) in new[] { (first, "10"), (first, "11"), (second, "20"), (other, "30") })
+            database.Execute("INSERT INTO KONFIG_DATALOCAL (KONFIG_DATALOCAL_ID, KONFIG_BASE_ID, TDATA) VALUES (@id, @component, @value)",
+                ("@id", Guid.NewGuid()), ("@component", component), ("@value", value));
+
+        var attributes = container.Resolve<IProposalService>().GetLocalAttributes(new List<Guid> { first, second });
+
+        Assert.Equal(new[] { "10", "11" }, attributes[first].Select(x => x.AttributeValue).OrderBy(x => x));
+        Assert.Equal("20", Assert.Single(attributes[second]).AttributeValue);
+        Assert.False(attributes.ContainsKey(other));
     }
 }
