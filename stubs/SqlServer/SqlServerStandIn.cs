@@ -8,7 +8,7 @@ using Microsoft.Data.Sqlite;
 
 namespace Microsoft.Data.SqlClient
 {
-    public static class SqlServerStandIn
+    public static partial class SqlServerStandIn
     {
         private static string _dataFolder;
 
@@ -54,10 +54,12 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("sqltype_arg", (string type, int index) => TypeArg(type, index), isDeterministic: true);
             connection.CreateFunction("object_name_part", (string name) => ObjectNamePart(name), isDeterministic: true);
             connection.CreateFunction("schema_name", (long? id) => id == 1 ? "dbo" : null, isDeterministic: true);
+            ChangeTracking.Prepare(connection, catalog);
             using var command = connection.CreateCommand();
             command.CommandText = CatalogViews.Replace("@catalog", "'" + catalog.Replace("'", "''") + "'")
                                               .Replace("@level", CompatibilityLevel.ToString(CultureInfo.InvariantCulture));
             command.ExecuteNonQuery();
+            ChangeTracking.PrepareViews(connection);
         }
 
         // T-SQL LIKE: % and _ wildcards, [abc] / [^abc] sets, optional ESCAPE, case-insensitive.
@@ -162,12 +164,12 @@ CREATE TEMP VIEW IF NOT EXISTS sys_objects AS
          CASE type WHEN 'table' THEN 'USER_TABLE' WHEN 'view' THEN 'VIEW' WHEN 'trigger' THEN 'SQL_TRIGGER' ELSE 'INTERNAL_TABLE' END AS type_desc,
          (SELECT p.rowid FROM main.sqlite_schema p WHERE p.type = 'table' AND p.name = s.tbl_name AND s.type = 'trigger') AS parent_object_id,
          0 AS is_ms_shipped
-  FROM main.sqlite_schema s WHERE type IN ('table', 'view', 'trigger') AND name NOT LIKE 'sqlite%'
+  FROM main.sqlite_schema s WHERE type IN ('table', 'view', 'trigger') AND name NOT LIKE 'sqlite%' AND name NOT LIKE 'standin%'
   UNION ALL
   SELECT 2000000 + s.rowid * 1000 + f.id, 'FK_' || s.name || '_' || f.""table"" || '_' || f.id, 1, 'F', 'FOREIGN_KEY_CONSTRAINT', s.rowid, 0
   FROM main.sqlite_schema s JOIN pragma_foreign_key_list(s.name) f WHERE s.type = 'table' AND f.seq = 0
   UNION ALL
-  SELECT 1000000 + rowid, name COLLATE NOCASE, 1, 'U', 'USER_TABLE', NULL, 0 FROM temp.sqlite_schema WHERE type = 'table' AND name <> 'standin_bits';
+  SELECT 1000000 + rowid, name COLLATE NOCASE, 1, 'U', 'USER_TABLE', NULL, 0 FROM temp.sqlite_schema WHERE type = 'table' AND name NOT LIKE 'standin%';
 CREATE TEMP TABLE IF NOT EXISTS standin_bits (value bit PRIMARY KEY);
 INSERT OR IGNORE INTO standin_bits VALUES (0), (1);
 CREATE TEMP VIEW IF NOT EXISTS sys_foreign_keys AS
@@ -221,8 +223,9 @@ CREATE TEMP VIEW IF NOT EXISTS standin_index_keys AS
          c.name AS key_column, ic.is_descending_key AS key_descending
   FROM sys_index_columns ic JOIN sys_tables t ON t.object_id = ic.object_id JOIN sys_columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id;
 CREATE TEMP VIEW IF NOT EXISTS sys_databases AS
-  SELECT 5 AS database_id, @catalog COLLATE NOCASE AS name, @level AS compatibility_level, 3 AS recovery_model, 'SIMPLE' AS recovery_model_desc,
-         0 AS is_auto_shrink_on, 0 AS is_encrypted, 0 AS state, 'ONLINE' AS state_desc, 'Latin1_General_CI_AS' AS collation_name;
+  SELECT database_id, name COLLATE NOCASE AS name, @level AS compatibility_level, 3 AS recovery_model, 'SIMPLE' AS recovery_model_desc,
+         0 AS is_auto_shrink_on, 0 AS is_encrypted, 0 AS state, 'ONLINE' AS state_desc, 'Latin1_General_CI_AS' AS collation_name
+  FROM standin_catalogs;
 CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS
   SELECT @catalog AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name COLLATE NOCASE AS TABLE_NAME,
          CASE type WHEN 'V' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE

@@ -48,6 +48,7 @@ namespace Microsoft.Data.SqlClient
 
         private static string Translate(string sql)
         {
+            sql = ChangeTracking.Rewrite(sql);
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);

@@ -1,11 +1,16 @@
 using Autofac;
+using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.TravelMode;
+using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// What runs on the master database alone; going offline needs a second local SQL Server, which this machine has not.
 public class TravelModeServiceTests
 {
     [Fact]
@@ -27,5 +32,41 @@ public class TravelModeServiceTests
         Assert.Equal("laptop-7", traveller.HostName);
         Assert.Equal(new DateTime(2026, 12, 13, 9, 30, 0), traveller.StartingDateTime);
         Assert.Equal("Anna Berg", traveller.Name);
+    }
+
+    // The local SQL Server is this machine (the stand-in's HostName setting); the trip catalog is a second file beside the central one.
+    [Fact]
+    public void A_traveller_changes_a_proposal_in_the_local_catalog_and_the_central_database_holds_it_after_the_return()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+        var proposalId = Guid.NewGuid();
+        database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID, NOTIZ) VALUES (@id, 'A-1', @project, 'Before')",
+            ("@id", proposalId), ("@project", project.InternalProjectID));
+        var travelMode = container.Resolve<ITravelModeService>();
+        var candidates = new TravelModeProposalCandidates();
+        candidates.FullAccess.Add(new ProposalCandidate(new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal { InternalProposalID = proposalId, ProposalID = "A-1" }));
+        var local = new SqlCredentials { ServerName = SqlServerStandIn.HostName, DatabaseName = "LeegooBuilderTrip", SqlServerAuthenticationMode = SqlServerAuthenticationMode.WindowsAuthentication };
+
+        Assert.DoesNotContain(travelMode.CheckTravelModePrerequisits(), problem => !problem.Fixed);
+        var away = travelMode.ChangeToTravelMode(local, candidates);
+
+        Assert.True(away.Successful, away.DetailedMessage + away.Exception);
+        Assert.Equal(userId, Assert.Single(travelMode.GetCurrentlyTravelingUsers()).UserId);
+        using (var trip = new SqlConnection($"Data Source={SqlServerStandIn.HostName};Initial Catalog=LeegooBuilderTrip;Integrated Security=True"))
+        {
+            trip.Open();
+            new SqlCommand($"UPDATE KONFIG_BELEG SET NOTIZ = 'After' WHERE KONFIG_BELEG_ID = '{proposalId}'", trip).ExecuteNonQuery();
+        }
+
+        var back = travelMode.QuitTravelMode(candidates);
+
+        Assert.True(back.Successful, back.DetailedMessage + back.Exception);
+        using var central = new SqlConnection(database.ConnectionString);
+        central.Open();
+        Assert.Equal("After", new SqlCommand($"SELECT NOTIZ FROM KONFIG_BELEG WHERE KONFIG_BELEG_ID = '{proposalId}'", central).ExecuteScalar());
+        Assert.Empty(travelMode.GetCurrentlyTravelingUsers());
     }
 }
