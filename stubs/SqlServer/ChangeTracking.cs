@@ -56,6 +56,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("standin_data_folder", () => SqlServerStandIn.DataFolder);
             connection.CreateFunction("standin_create_database", (string name) => CreateDatabase(name));
             connection.CreateFunction("standin_drop_database", (string name) => DropDatabase(name));
+            connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
+            connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
             connection.CreateFunction("standin_enable_change_tracking", (string table) => EnableTable(connection, table));
             connection.CreateFunction("standin_disable_change_tracking", (string table) => DisableTable(connection, table));
             using var command = connection.CreateCommand();
@@ -157,6 +159,35 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             return 1;
         }
 
+        // ALTER TABLE … ADD CONSTRAINT of a default or a foreign key: the table's stored CREATE TABLE text gets the
+        // column's DEFAULT or the constraint (neither changes the rows on disk, so SQLite lets the text be edited).
+        private static int AddToTable(SqliteConnection connection, string table, string column, string clause)
+        {
+            var sql = (string)Scalar(connection, "SELECT sql FROM sqlite_schema WHERE type = 'table' AND name = @t COLLATE NOCASE", table)
+                      ?? throw new InvalidOperationException($"Cannot find the object \"{table}\" because it does not exist or you do not have permissions.");
+            int end = sql.LastIndexOf(')'), at = end;
+            if (column != null)
+            {
+                var start = Regex.Match(sql, @"[(,]\s*(""" + Regex.Escape(column) + @"""|\[" + Regex.Escape(column) + @"\]|" + Regex.Escape(column) + @")\s", RegexOptions.IgnoreCase);
+                if (!start.Success) throw new InvalidOperationException($"Invalid column name '{column}'.");
+                int depth = 0;
+                for (at = start.Index + start.Length; at < end && !(depth == 0 && sql[at] == ','); at++)
+                    depth += sql[at] == '(' ? 1 : sql[at] == ')' ? -1 : 0;
+            }
+            sql = sql.Substring(0, at).TrimEnd() + (column != null ? " " : ", ") + clause + sql.Substring(at);
+            var version = (long)Scalar(connection, "PRAGMA schema_version", table);
+            Execute(connection, "PRAGMA writable_schema = ON");
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "UPDATE sqlite_schema SET sql = @sql WHERE type = 'table' AND name = @t COLLATE NOCASE";
+                command.Parameters.AddWithValue("@sql", sql);
+                command.Parameters.AddWithValue("@t", table);
+                command.ExecuteNonQuery();
+            }
+            Execute(connection, $"PRAGMA schema_version = {version + 1}; PRAGMA writable_schema = OFF");
+            return 1;
+        }
+
         private static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
         private static object Scalar(SqliteConnection connection, string sql, string table)
@@ -178,7 +209,9 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
         private const string Name = @"\[?(?:dbo\]?\.\[?)?([^\]\s.]+)\]?";
         private const string Nothing = "SELECT 0 WHERE 0";
 
-        private static readonly (Regex Pattern, string Replacement)[] Rules =
+        private static string Literal(Group group) => "'" + group.Value.Replace("'", "''") + "'";
+
+        private static readonly (Regex Pattern, MatchEvaluator Replacement)[] Rules = new (Regex, object)[]
         {
             (new(@"^\s*USE\s*\[?\w+\]?[ \t]*(\r?\n|$)", Options), ""),
             (new(@"^\s*CREATE\s+DATABASE\s*\[?([^\]\s]+)\]?.*$", Options), "SELECT standin_create_database('$1')"),
@@ -190,6 +223,14 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*ALTER\s+DATABASE\s*\S+\s+SET\s+CHANGE_TRACKING\s*=\s*OFF\s*$", Options), "DELETE FROM standin_change_tracking_databases"),
             (new(@"^\s*(ALTER\s+DATABASE\b|EXEC\s+msdb\.dbo\.sp_delete_database_backuphistory\b|IF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+name\s+FROM\s+sys\.filegroups\b|SET\s+(ANSI_NULLS|QUOTED_IDENTIFIER)\s+(ON|OFF)\s*$).*$", Options), Nothing),
             (new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options), "SELECT standin_data_folder() AS $1"),
+            (new(@"\b(PRIMARY\s+KEY|UNIQUE)\s+(NON)?CLUSTERED\b", Options), "$1"),
+            (new(@"\bCREATE\s+(UNIQUE\s+)?(NON)?CLUSTERED\s+INDEX\b", Options), "CREATE $1INDEX"),
+            (new(@"\)\s*WITH\s*\([^()]*\)\s*ON\s*\[PRIMARY\]", Options), ")"),
+            (new(@"\)\s*ON\s*\[PRIMARY\](\s*TEXTIMAGE_ON\s*\[PRIMARY\])?", Options), ")"),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s+(\S+)\s+UNIQUE\s*(\(.*\))\s*$", Options), "CREATE UNIQUE INDEX [$2] ON [$1] $3"),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s*\S+\s+DEFAULT\s*\((.*)\)\s*FOR\s*\[?([^\]\s]+)\]?\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_default({Literal(m.Groups[1])}, {Literal(m.Groups[3])}, {Literal(m.Groups[2])})")),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?ADD\s+(CONSTRAINT\s*\S+\s+FOREIGN\s+KEY\b.*?)\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_constraint({Literal(m.Groups[1])}, {Literal(m.Groups[2])})")),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?CHECK\s+CONSTRAINT\b.*$", Options), Nothing),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+ENABLE\s+CHANGE_TRACKING\b.*$", Options), "SELECT standin_enable_change_tracking('$1')"),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+DISABLE\s+CHANGE_TRACKING\s*$", Options), "SELECT standin_disable_change_tracking('$1')"),
             (new(@"CHANGETABLE\s*\(\s*CHANGES\s+" + Name + @"\s*,\s*(@?\w+)\s*\)", Options),
@@ -203,7 +244,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
                 "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, (IFNULL((SELECT SUM(pgsize) FROM dbstat WHERE name = t.name), 0) + 8191) / 8192 AS p FROM sys_tables t);"
                 + " SELECT s.size_kb AS $1 FROM (SELECT 1) LEFT JOIN standin_table_sizes s ON s.object_id IN ($2)"),
             (new(@";\s*IF\s+@@ROWCOUNT\s*=\s*0\s+INSERT\s+INTO\s+([^(]+\([^)]*\))\s*VALUES\s*\((.*)\)\s*$", Options), "; INSERT INTO $1 SELECT $2 WHERE changes() = 0"),
-        };
+        }.Select(rule => (rule.Item1, rule.Item2 as MatchEvaluator ?? (m => m.Result((string)rule.Item2)))).ToArray();
 
         /// <summary>The server-level and change-tracking statements of a batch, in SQLite's terms; other text as it is.</summary>
         internal static string Rewrite(string sql)

@@ -232,7 +232,7 @@ CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS
   FROM sys_objects WHERE type IN ('U', 'V') AND object_id < 1000000;
 CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS
   SELECT @catalog AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, t.TABLE_NAME, c.name COLLATE NOCASE AS COLUMN_NAME, c.cid + 1 AS ORDINAL_POSITION,
-         c.dflt_value AS COLUMN_DEFAULT, CASE WHEN c.""notnull"" = 1 OR c.pk > 0 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
+         '(' || c.dflt_value || ')' AS COLUMN_DEFAULT, CASE WHEN c.""notnull"" = 1 OR c.pk > 0 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
          sqltype_base(c.type) AS DATA_TYPE,
          CASE WHEN sqltype_base(c.type) IN ('char','varchar','nchar','nvarchar','binary','varbinary','text','ntext') THEN sqltype_arg(c.type, 1) END AS CHARACTER_MAXIMUM_LENGTH,
          CASE WHEN sqltype_base(c.type) IN ('decimal','numeric') THEN sqltype_arg(c.type, 1) END AS NUMERIC_PRECISION,
