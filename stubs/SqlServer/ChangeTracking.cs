@@ -1,8 +1,10 @@
 // Stand-in for the SQL Server instance's server-level answers and its change tracking, on the SQLite files:
 // SERVERPROPERTY (HostName is this machine); every catalog file of the data folder is a row of sys.databases,
 // DB_ID gives each a fixed id, CREATE / DROP DATABASE make and remove a file, other ALTER DATABASE options,
-// USE, SET ANSI_NULLS / QUOTED_IDENTIFIER and the backup history are accepted without effect; the DefaultData
-// path read by xp_instance_regread is the data folder; sys.allocation_units gives a table's size from SQLite's pages.
+// USE, SET ANSI_NULLS / QUOTED_IDENTIFIER and the backup history
+// are accepted without effect, TRUNCATE TABLE deletes the rows; the DefaultData
+// path read by xp_instance_regread is the data folder; sys.allocation_units gives a table's size
+// in 8 KB pages, counting 200 bytes a row.
 // Change tracking works for real: ALTER DATABASE … SET CHANGE_TRACKING keeps the database's settings and version in
 // standin_change_tracking_databases; ALTER TABLE … ENABLE CHANGE_TRACKING gives the table triggers that count the
 // version up for each changed row and note the row's primary key, operation and version in standin_change_tracking;
@@ -58,6 +60,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("standin_drop_database", (string name) => DropDatabase(name));
             connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
             connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
+            connection.CreateFunction("standin_table_pages", (string table) => ((long)Scalar(connection, $"SELECT COUNT(*) FROM {Quote(table)}", table) * RowBytes + 8191) / 8192);
             connection.CreateFunction("standin_enable_change_tracking", (string table) => EnableTable(connection, table));
             connection.CreateFunction("standin_disable_change_tracking", (string table) => DisableTable(connection, table));
             using var command = connection.CreateCommand();
@@ -81,6 +84,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             command.CommandText = Views;
             command.ExecuteNonQuery();
         }
+
+        private const long RowBytes = 200;
 
         private static object ServerProperty(string name) => name?.ToLowerInvariant() switch
         {
@@ -223,6 +228,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*ALTER\s+DATABASE\s*\S+\s+SET\s+CHANGE_TRACKING\s*=\s*OFF\s*$", Options), "DELETE FROM standin_change_tracking_databases"),
             (new(@"^\s*(ALTER\s+DATABASE\b|EXEC\s+msdb\.dbo\.sp_delete_database_backuphistory\b|IF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+name\s+FROM\s+sys\.filegroups\b|SET\s+(ANSI_NULLS|QUOTED_IDENTIFIER)\s+(ON|OFF)\s*$).*$", Options), Nothing),
             (new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options), "SELECT standin_data_folder() AS $1"),
+            (new(@"^\s*TRUNCATE\s+TABLE\s+" + Name + @"\s*$", Options), "DELETE FROM [$1]"),
             (new(@"\b(PRIMARY\s+KEY|UNIQUE)\s+(NON)?CLUSTERED\b", Options), "$1"),
             (new(@"\bCREATE\s+(UNIQUE\s+)?(NON)?CLUSTERED\s+INDEX\b", Options), "CREATE $1INDEX"),
             (new(@"\)\s*WITH\s*\([^()]*\)\s*ON\s*\[PRIMARY\]", Options), ")"),
@@ -241,7 +247,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*SELECT\s+CHANGE_TRACKING_MIN_VALID_VERSION\s*\((.*)\)\s*;?\s*$", Options), "SELECT t.min_valid_version FROM (SELECT 1) LEFT JOIN sys_change_tracking_tables t ON t.object_id = ($1)"),
             (new(@"^\s*SELECT\s+DB_ID\s*\(\s*\)\s*;?\s*$", Options), "SELECT database_id FROM sys_databases WHERE name = db_name() COLLATE NOCASE"),
             (new(@"^\s*select\s+SUM\(total_pages\)\s*\*\s*8\s+as\s+(\w+)\s+from\s+sys\.allocation_units\s+where\s+container_id\s+in\s*\((.*)\)\s*$", Options),
-                "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, (IFNULL((SELECT SUM(pgsize) FROM dbstat WHERE name = t.name), 0) + 8191) / 8192 AS p FROM sys_tables t);"
+                "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, standin_table_pages(t.name) AS p FROM sys_tables t);"
                 + " SELECT s.size_kb AS $1 FROM (SELECT 1) LEFT JOIN standin_table_sizes s ON s.object_id IN ($2)"),
             (new(@";\s*IF\s+@@ROWCOUNT\s*=\s*0\s+INSERT\s+INTO\s+([^(]+\([^)]*\))\s*VALUES\s*\((.*)\)\s*$", Options), "; INSERT INTO $1 SELECT $2 WHERE changes() = 0"),
         }.Select(rule => (rule.Item1, rule.Item2 as MatchEvaluator ?? (m => m.Result((string)rule.Item2)))).ToArray();

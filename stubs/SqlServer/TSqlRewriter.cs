@@ -25,7 +25,7 @@ namespace Microsoft.Data.SqlClient
             "uniqueidentifier", "int", "bigint", "smallint", "tinyint", "bit", "datetime", "datetime2", "date", "smalldatetime", "time",
             "datetimeoffset", "decimal", "numeric", "money", "float", "real", "varbinary", "binary", "image", "xml"
         };
-        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text" };
+        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text", "uniqueidentifier" };
 
         public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
 
@@ -396,7 +396,7 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively.
+        // CREATE TABLE #x -> CREATE TEMP TABLE; text and uniqueidentifier columns of CREATE/ALTER TABLE compare case-insensitively.
         private static void Ddl(List<Token> t)
         {
             bool inTableDdl = false;

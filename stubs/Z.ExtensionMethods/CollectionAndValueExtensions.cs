@@ -63,10 +63,10 @@ public static partial class Extensions
         return value;
     }
 
-    // Runs the action on each item in order.
+    // Runs the action on each item in order; as the library, on a copy taken first, so the action may change the source.
     public static void ForEach<T>(this IEnumerable<T> @this, Action<T> action)
     {
-        foreach (T item in @this)
+        foreach (T item in @this.ToArray())
             action(item);
     }
 
