@@ -2,10 +2,11 @@ using Autofac;
 using Microsoft.Data.SqlClient;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Enums;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.TravelMode;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -39,8 +40,16 @@ public class TravelModeServiceTests
     public void A_traveller_changes_a_proposal_in_the_local_catalog_and_the_central_database_holds_it_after_the_return()
     {
         using var database = new TestDatabase();
+        // An installation's customer id and export key, which encrypt the proposals carried over.
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
         using var container = BusinessLayerContainer.Build();
         var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        var personId = Guid.NewGuid();
+        database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, VORNAME, NAME) VALUES (@id, 'Anna', 'Berg')", ("@id", personId));
+        var users = container.Resolve<ILBUsersService>();
+        var user = users.GetLBUserForUserID(userId);
+        user.PersonID = personId;
+        Assert.Null(users.SaveLBUser(user));
         var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
         var proposalId = Guid.NewGuid();
         database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID, NOTIZ) VALUES (@id, 'A-1', @project, 'Before')",
@@ -53,7 +62,7 @@ public class TravelModeServiceTests
         Assert.DoesNotContain(travelMode.CheckTravelModePrerequisits(), problem => !problem.Fixed);
         var away = travelMode.ChangeToTravelMode(local, candidates);
 
-        Assert.True(away.Successful, away.DetailedMessage + away.Exception);
+        Assert.True(away.Successful, away.ShortMessage + away.DetailedMessage + away.Exception);
         Assert.Equal(userId, Assert.Single(travelMode.GetCurrentlyTravelingUsers()).UserId);
         using (var trip = new SqlConnection($"Data Source={SqlServerStandIn.HostName};Initial Catalog=LeegooBuilderTrip;Integrated Security=True"))
         {
@@ -63,10 +72,11 @@ public class TravelModeServiceTests
 
         var back = travelMode.QuitTravelMode(candidates);
 
-        Assert.True(back.Successful, back.DetailedMessage + back.Exception);
+        Assert.True(back.Successful, back.ShortMessage + back.DetailedMessage + back.Exception);
         using var central = new SqlConnection(database.ConnectionString);
         central.Open();
         Assert.Equal("After", new SqlCommand($"SELECT NOTIZ FROM KONFIG_BELEG WHERE KONFIG_BELEG_ID = '{proposalId}'", central).ExecuteScalar());
         Assert.Empty(travelMode.GetCurrentlyTravelingUsers());
+        StaticData.AppSettings = new LeegooAppSettings();
     }
 }
