@@ -2,6 +2,7 @@ using System.Security.Claims;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
@@ -66,7 +67,7 @@ public class CompaniesAndPersonsServiceTests
     }
 
     [Fact]
-    public void A_person_is_only_initialised_for_an_existing_company_and_a_deleted_company_is_gone()
+    public void A_person_is_only_initialised_for_an_existing_company_and_a_delete_removes_only_the_company_asked_for()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
@@ -82,8 +83,35 @@ public class CompaniesAndPersonsServiceTests
         Assert.Equal(company.InternalCompanyID, init.Value.InternalCompanyID);
         Assert.True(init.Value.IsActiveB);
 
+        service.SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-2", Name1 = "Other" }, SaveDataMode.InsertNew));
+        Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-9" })).ShortMessage);
         Assert.True(service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).Successful);
         Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
+        Assert.True(service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-2" }).Successful);
         Assert.Equal("Company not found", service.DeleteCompany(new DeleteCompanyParameter(new CompanyItem { CompanyID = "C-1" })).ShortMessage);
+    }
+
+    [Fact]
+    public void A_new_company_and_a_new_person_get_the_ids_of_the_customers_scheme_and_are_initialised_by_their_event_scripts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = LogIn(container, out _);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewCompanyId,
+            "public override void CreateNewCompanyId(CreateNewCompanyIdArgs inputParameters, out string newCompanyId) { newCompanyId = \"K-\" + inputParameters.Instance.Name1; }");
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewPersonId,
+            "public override void CreateNewPersonId(CreateNewPersonIdArgs inputParameters, out string newPersonId) { newPersonId = inputParameters.Company.CompanyID + \"-1\"; }");
+        TestScripts.SaveEventScript(container, ProgramEventTypes.InitializeNewPerson,
+            "public override void InitializeNewPerson(InitializeNewPersonArgs inputParameters, out InitializeNewPersonReturnArgs initializeNewPersonReturnArgs) { inputParameters.Person.Name = inputParameters.Company.Name1; initializeNewPersonReturnArgs = new InitializeNewPersonReturnArgs(); }");
+
+        var company = service.InitCompany(new InitCompanyParameter { Company = new CompanyItem { Name1 = "Acme", Town = "Berlin" } });
+        Assert.True(company.Successful, company.ShortMessage);
+        Assert.Equal("K-Acme", company.Value.CompanyID);
+        var saved = service.SaveCompany(new SaveCompanyParameter(company.Value, SaveDataMode.InsertNew)).Value;
+
+        var person = service.InitPerson(new InitPersonParameter { InternalCompanyID = saved.InternalCompanyID });
+        Assert.True(person.Successful, person.ShortMessage);
+        Assert.Equal("K-Acme-1", person.Value.PersonID);
+        Assert.Equal("Acme", person.Value.Name);
     }
 }
