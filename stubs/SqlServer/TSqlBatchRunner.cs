@@ -87,8 +87,17 @@ namespace Microsoft.Data.SqlClient
         {
             foreach (SqlParameter parameter in _command.Parameters)
                 _variables[Name(parameter.ParameterName)] = new Variable { Value = parameter.Value is DBNull ? null : parameter.Value };
-            foreach (var batch in script.Batches)
-                Execute(batch.Statements);
+            try
+            {
+                foreach (var batch in script.Batches)
+                    Execute(batch.Statements);
+            }
+            finally
+            {
+                // Table variables end with their batch.
+                foreach (var table in _tables.Values)
+                    NonQuery("DROP TABLE IF EXISTS " + table, new Dictionary<string, object>());
+            }
             foreach (SqlParameter parameter in _command.Parameters)
                 if (parameter.Direction != ParameterDirection.Input && _variables.TryGetValue(Name(parameter.ParameterName), out var v))
                     parameter.Value = v.Value ?? DBNull.Value;
