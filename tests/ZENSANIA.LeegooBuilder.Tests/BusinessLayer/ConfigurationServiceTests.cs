@@ -1,6 +1,8 @@
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
@@ -50,5 +52,48 @@ public class ConfigurationServiceTests
         container.Resolve<IConfigurationService>().Accumulate(configuration, "VK1");
 
         Assert.Null(top.Value.VKField["VK1"]);
+    }
+
+    [Fact]
+    public void Components_with_documents_are_flagged_as_specialised_and_checked_only_when_all_are_saved()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (proposal, checkedPart, openPart) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, POSI) VALUES (@a, @p, 0), (@b, @p, 1)", ("@a", checkedPart), ("@b", openPart), ("@p", proposal));
+        database.Execute("INSERT INTO KONFIG_TEXT (KONFIG_TEXT_ID, KONFIG_BASE_ID, BASTATUS) VALUES (@x, @a, 1), (@y, @b, 1), (@z, @b, 0)",
+            ("@x", Guid.NewGuid()), ("@y", Guid.NewGuid()), ("@z", Guid.NewGuid()), ("@a", checkedPart), ("@b", openPart));
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, null, priced: false);
+        (top.Value.ComponentID, top.Value.InternalProposalID) = (checkedPart, proposal);
+        var child = Add(configuration, top, null, priced: false);
+        child.Value.ComponentID = openPart;
+
+        container.Resolve<IConfigurationService>().SetHasAnySpecializedLongTextFlag(configuration);
+
+        Assert.Equal((true, true), (top.Value.HasAnySpecializedLongText, top.Value.AllSpecializedLongTextChecked));
+        Assert.Equal((true, false), (child.Value.HasAnySpecializedLongText, child.Value.AllSpecializedLongTextChecked));
+    }
+
+    [Fact]
+    public void An_element_inserted_into_a_proposal_runs_the_customers_inserted_event_script()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.ConfigurationItemInserted,
+            "public override void ConfigurationItemInserted(ConfigurationItemInsertedArgs inputParameters)\n{\n    inputParameters.ConfigurationItem.Value.Quantity = 7;\n}");
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        Assert.Null(elements.Save(element).ErrorInfo);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
+            new CreateConfigurationItemParameters(element.InternalElementID, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+
+        Assert.True(inserted != null, error);
+        Assert.Equal(7, inserted.Value.Quantity);
     }
 }

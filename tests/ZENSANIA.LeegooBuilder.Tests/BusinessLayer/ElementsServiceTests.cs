@@ -4,6 +4,7 @@ using System.Security.Claims;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ICategoryService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ICategoryService;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
@@ -15,6 +16,7 @@ using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
+using ZENSANIA.LeegooBuilder.Server.Start;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -39,7 +41,7 @@ public class ElementsServiceTests
             }
         }
 
-        Assert.True(container.Resolve<IIdentityService>().SetCurrentUser(new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
+        Assert.True(Login.Begin(container, new ClaimsPrincipal(new ClaimsIdentity(claims, "test"))).Successful);
         Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(new LBUser { UserID = userId, LoginName = "anna" }));
         return userId;
     }
@@ -60,6 +62,24 @@ public class ElementsServiceTests
         Assert.True(elements.ElementIDExists("E-100"));
         Assert.Equal(element.InternalElementID, elements.LoadByElementID("E-100").InternalElementID);
         Assert.Equal(element.InternalElementID, elements.LoadInternalElementIDForElementID("E-100"));
+    }
+
+    [Fact]
+    public void The_descriptions_saved_with_an_element_load_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        element.Dictionary ??= new ElementDictionaryEntries();
+        element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = "de-DE", Description = "Pumpe" });
+
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        Assert.Equal("Pumpe", Assert.Single(elements.LoadDictionary(element.InternalElementID)).Description);
+        Assert.Equal("Pumpe", elements.LoadByElementID("E-100").Dictionary.Single(x => x.Language == "de-DE").Description);
     }
 
     [Fact]
@@ -115,12 +135,11 @@ public class ElementsServiceTests
     }
 
     [Fact]
-    public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_refused_when_its_program_event_fails()
+    public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_allowed_by_its_default_event_script()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
-        database.Execute("INSERT INTO SYS_DATAGROUP (SYS_DATAGROUP_ID, DATAGRP, CUSTOMIZEFLAG) VALUES (@id, 'PRODGRP', 0)", ("@id", Guid.NewGuid()));
         var groups = container.Resolve<IProductGroupsService>();
         ExtendedProductGroupItem Group(string text)
         {
@@ -137,10 +156,26 @@ public class ElementsServiceTests
 
         Assert.Equal(new int?[] { 1, 2 }, new[] { first.ProductGroup, second.ProductGroup });
 
-        // No script handles the CreateNewProductGroup event on a fresh database: the event reports an error.
-        var refused = groups.NewProductGroup(out var created);
-        Assert.False(refused.Successful);
-        Assert.Null(created);
+        var allowed = groups.NewProductGroup(out var created);
+        Assert.True(allowed.Successful, allowed.ShortMessage);
+        Assert.NotNull(created);
+    }
+
+    [Fact]
+    public void A_new_element_gets_its_number_from_the_customers_scheme_and_a_new_element_and_element_class_are_allowed_by_their_default_event_scripts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewElementId,
+            "public override void CreateNewElementId(CreateNewElementIdArgs inputParameters, out string newElementId) { newElementId = \"E-\" + 100; }");
+        var elements = container.Resolve<IElementsService>();
+
+        var element = elements.NewElement(true);
+        Assert.Equal("E-100", element.ElementID);
+        Assert.True(elements.FireOnCreateNewElement(element).Successful);
+        Assert.True(container.Resolve<IElementClassesService>().NewElementClassItem(out var elementClass).Successful);
+        Assert.NotNull(elementClass);
     }
 
     [Fact]
