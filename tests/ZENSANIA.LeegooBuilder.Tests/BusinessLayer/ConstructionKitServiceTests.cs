@@ -108,10 +108,7 @@ public class ConstructionKitServiceTests
         Assert.Null(kits.Save(new[] { child }));
         var newRoot = SaveElement(container, "E-ROOT2");
 
-        // The service's Copy removes the copy again while no script answers CreateNewProductConstructionKit (as for a new
-        // header), so the copy is made by the headers repository the service calls.
-        var headers = container.Resolve<IIdentityService>().Repository<IConstructionKitHeadersRepository>();
-        var response = headers.Copy(header.MasterStructureID, "Copy", (int)MasterStructureType.ProductPriceList, newRoot);
+        var response = kits.Copy(header.MasterStructureID, "Copy", (int)MasterStructureType.ProductPriceList, newRoot);
 
         Assert.True(response.ErrorInfo == null, response.ErrorInfo?.Message);
         var copy = Assert.Single(response.ObjectData);
@@ -122,6 +119,8 @@ public class ConstructionKitServiceTests
         var copiedChild = Assert.Single(items, x => x.ParentItemID == copiedRoot.MasterStructureItemID);
         Assert.Equal(child.InternalElementID, copiedChild.InternalElementID);
         Assert.NotEqual(child.MasterStructureItemID, copiedChild.MasterStructureItemID);
+        // A taken name is refused by the batch; the service then reads the missing copy, so the refusal is read from its repository.
+        var headers = container.Resolve<IIdentityService>().Repository<IConstructionKitHeadersRepository>();
         Assert.NotNull(headers.Copy(header.MasterStructureID, "Copy", (int)MasterStructureType.ProductPriceList, SaveElement(container, "E-ROOT3")).ErrorInfo);
     }
 }
