@@ -1,6 +1,11 @@
 using Autofac;
 using Xunit;
+using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
+using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -29,5 +34,50 @@ public class ImportExportServiceTests
         Assert.True(imported.Successful, imported.Exception?.ToString());
         var standard = Assert.Single(container.Resolve<CustomLocalisationService>().GetLocalisation("Greeting.Hello"));
         Assert.Equal("Servus", Assert.Single(standard.CustomLocalisationItems).Term);
+    }
+
+    [Fact]
+    public void Two_exported_proposals_are_imported_into_another_fresh_database()
+    {
+        var settings = StaticData.AppSettings;
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
+        try
+        {
+            var file = new MemoryStream();
+            var proposals = new List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+            using (var database = new TestDatabase())
+            using (var container = BusinessLayerContainer.Build())
+            {
+                ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+                var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+                foreach (var (proposal, i) in proposals.Select((x, i) => (x, i)))
+                {
+                    database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID) VALUES (@id, @number, @project)",
+                        ("@id", proposal), ("@number", "A-" + i), ("@project", project.InternalProjectID));
+                    database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, POSI) VALUES (@id, @proposal, 0)", ("@id", Guid.NewGuid()), ("@proposal", proposal));
+                }
+
+                var exported = container.Resolve<IImportExportService>().ExportProposalAsync(new ExportProposalParameters { ProposalIds = proposals, Stream = file }).Result;
+                Assert.True(exported.Successful, exported.ShortMessage);
+                Assert.All(exported.Value.ProposalExportResults, x => Assert.True(x.Result.Successful, string.Join("\n", x.LogEntries.Select(e => e.Message))));
+            }
+
+            using (var database = new TestDatabase())
+            using (var container = BusinessLayerContainer.Build())
+            {
+                ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+                var imported = container.Resolve<IImportExportService>().ImportProposalsAsync(new ImportProposalParameters { Stream = new MemoryStream(file.ToArray()), ExportedProposalInfos = new() }).Result;
+
+                Assert.True(imported.Successful, imported.ShortMessage);
+                Assert.All(imported.Value.ImportedProposalResults, x => Assert.True(x.Result.Successful, string.Join("\n", x.LogEntries.Select(e => e.Message))));
+                Assert.Equal(2, imported.Value.ImportedProposals.Count);
+                var loaded = imported.Value.ImportedProposals.Select(x => container.Resolve<IProposalService>().GetProposal(new GetProposalArgs(x.InternalProposalID)).Value.ProposalID);
+                Assert.Equal(new[] { "A-0", "A-1" }, loaded.OrderBy(x => x));
+            }
+        }
+        finally
+        {
+            StaticData.AppSettings = settings;
+        }
     }
 }
