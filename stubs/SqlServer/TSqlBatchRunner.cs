@@ -2,6 +2,8 @@
 // BEGIN…END, WHILE, BREAK/CONTINUE, RETURN, TRY/CATCH, cursors, #temp tables (IDENTITY columns, SELECT … INTO #t) or dynamic
 // SQL (EXEC(@sql), sp_executesql) is parsed by ScriptDom and run here statement by statement. Each plain statement goes,
 // with the variables as parameters, through TSqlRewriter to SQLite; the result sets of its SELECTs come back in order.
+// Statements SQLite spells otherwise are rebuilt from the parse here: DELETE/UPDATE … FROM joins, INSERT … OUTPUT [INTO],
+// FOR XML PATH('') text aggregation, ALTER TABLE … ADD of several columns, bare columns of a JOIN's ON clause (T-SQL scope).
 using System.Collections.Concurrent;
 using System.Data;
 using System.Globalization;
@@ -29,7 +31,7 @@ namespace Microsoft.Data.SqlClient
         }
 
         private static readonly ConcurrentDictionary<string, TSqlScript> Scripts = new();
-        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|TRY)\b|@@|#", RegexOptions.IgnoreCase);
+        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|BEGIN)\b|@@|#|\bDELETE\s+(?!FROM\b)", RegexOptions.IgnoreCase);
         private static int _tableNumber;
 
         private readonly SqlCommand _command;
@@ -65,11 +67,18 @@ namespace Microsoft.Data.SqlClient
         private static bool IsPlain(TSqlStatement statement) => statement switch
         {
             SelectStatement s => s.Into == null && !(s.QueryExpression is QuerySpecification q && q.SelectElements.Any(e => e is SelectSetVariable)),
-            InsertStatement or UpdateStatement or DeleteStatement or DropTableStatement => true,
-            CreateTableStatement c => !c.Definition.ColumnDefinitions.Any(d => d.IdentityOptions != null),
+            DeleteStatement d => d.DeleteSpecification.FromClause == null && Previous(d, d.DeleteSpecification.Target.FirstTokenIndex) == TSqlTokenType.From,
+            InsertStatement or UpdateStatement or DropTableStatement => true,
+            CreateTableStatement c => !c.Definition.ColumnDefinitions.Any(d => d.IdentityOptions != null || d.DefaultConstraint?.Expression is FunctionCall),
             ExecuteStatement e => e.ExecuteSpecification.ExecutableEntity is ExecutableProcedureReference p && !IsExecuteSql(p),
             _ => false
         };
+
+        private static TSqlTokenType Previous(TSqlFragment fragment, int index)
+        {
+            while (fragment.ScriptTokenStream[--index].TokenType is TSqlTokenType.WhiteSpace or TSqlTokenType.SingleLineComment or TSqlTokenType.MultilineComment) { }
+            return fragment.ScriptTokenStream[index].TokenType;
+        }
 
         private static bool IsExecuteSql(ExecutableProcedureReference p)
             => string.Equals(p.ProcedureReference?.ProcedureReference?.Name?.BaseIdentifier?.Value, "sp_executesql", StringComparison.OrdinalIgnoreCase);
@@ -78,8 +87,17 @@ namespace Microsoft.Data.SqlClient
         {
             foreach (SqlParameter parameter in _command.Parameters)
                 _variables[Name(parameter.ParameterName)] = new Variable { Value = parameter.Value is DBNull ? null : parameter.Value };
-            foreach (var batch in script.Batches)
-                Execute(batch.Statements);
+            try
+            {
+                foreach (var batch in script.Batches)
+                    Execute(batch.Statements);
+            }
+            finally
+            {
+                // Table variables end with their batch.
+                foreach (var table in _tables.Values)
+                    NonQuery("DROP TABLE IF EXISTS " + table, new Dictionary<string, object>());
+            }
             foreach (SqlParameter parameter in _command.Parameters)
                 if (parameter.Direction != ParameterDirection.Input && _variables.TryGetValue(Name(parameter.ParameterName), out var v))
                     parameter.Value = v.Value ?? DBNull.Value;
@@ -176,6 +194,20 @@ namespace Microsoft.Data.SqlClient
                 case SelectStatement s:
                     Select(s);
                     return Flow.Next;
+                case DeleteStatement s:
+                    Count(Delete(s));
+                    return Flow.Next;
+                case InsertStatement s when s.InsertSpecification.OutputIntoClause != null || s.InsertSpecification.OutputClause != null:
+                    Count(InsertOutput(s));
+                    return Flow.Next;
+                case AlterTableAddTableElementStatement s when s.Definition.ColumnDefinitions.Count > 1:
+                    foreach (var column in s.Definition.ColumnDefinitions)
+                        NonQuery("ALTER TABLE " + Text(s.SchemaObjectName, s.SchemaObjectName.FirstTokenIndex, s.SchemaObjectName.LastTokenIndex, out _) + " ADD "
+                                 + Text(column, column.FirstTokenIndex, column.LastTokenIndex, out _), new Dictionary<string, object>());
+                    return Flow.Next;
+                case UpdateStatement s when s.UpdateSpecification.FromClause != null:
+                    Count(UpdateFrom(s));
+                    return Flow.Next;
                 default:
                     var text = Text(statement, statement.FirstTokenIndex, statement.LastTokenIndex, out var p2);
                     Count(NonQuery(text, p2));
@@ -209,8 +241,8 @@ namespace Microsoft.Data.SqlClient
                 for (int i = a.FirstTokenIndex; i < a.Expression.FirstTokenIndex; i++) skip.Add(i);
             if (s.Into != null)
             {
-                int into = s.Into.FirstTokenIndex - 1;
-                while (s.ScriptTokenStream[into].TokenType != TSqlTokenType.Into) into--;
+                int into = s.Into.FirstTokenIndex;
+                while (s.ScriptTokenStream[--into].TokenType != TSqlTokenType.Into) { }
                 for (int i = into; i <= s.Into.LastTokenIndex; i++) skip.Add(i);
             }
             var rows = Query(Text(s, s.FirstTokenIndex, s.LastTokenIndex, out var parameters, skip), parameters);
@@ -227,12 +259,166 @@ namespace Microsoft.Data.SqlClient
                 var name = Text(s.Into, s.Into.FirstTokenIndex, s.Into.LastTokenIndex, out _);
                 NonQuery("CREATE TABLE " + name + " (" + string.Join(", ", rows.Columns.Cast<DataColumn>()
                     .Select(c => "\"" + c.ColumnName + "\" " + c.ExtendedProperties["type"])) + ")", new Dictionary<string, object>());
-                var insert = "INSERT INTO " + name + " VALUES (" + string.Join(", ", rows.Columns.Cast<DataColumn>().Select(c => "@p" + c.Ordinal)) + ")";
-                foreach (DataRow row in rows.Rows)
-                    NonQuery(insert, rows.Columns.Cast<DataColumn>().ToDictionary(c => "@p" + c.Ordinal, c => row[c]));
-                Count(rows.Rows.Count);
+                Count(NonQuery("INSERT INTO " + name + " " + Text(s, s.FirstTokenIndex, s.LastTokenIndex, out _, skip), parameters));
             }
             else _results.Add(rows);
+        }
+
+        // DELETE [FROM] t [FROM a JOIN t ON …] [WHERE …] → DELETE FROM t WHERE rowid IN (SELECT t.rowid FROM a JOIN t ON … [WHERE …]),
+        // t being a table or the alias of one in the FROM clause.
+        private int Delete(DeleteStatement s)
+        {
+            var d = s.DeleteSpecification;
+            var parts = new Parts(this);
+            var where = d.WhereClause == null ? "" : "WHERE " + parts.Of(d.WhereClause.SearchCondition);
+            if (d.FromClause == null)
+                return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "DELETE FROM " + parts.Of(d.Target) + where, parts.Parameters);
+            var (table, alias) = Target(d.Target, d.FromClause, parts);
+            return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "DELETE FROM " + table + " WHERE rowid IN (SELECT " + alias + ".rowid "
+                            + parts.Of(d.FromClause) + where + ")", parts.Parameters);
+        }
+
+        // UPDATE t SET c = v, … FROM a JOIN t ON … [WHERE w] → UPDATE t AS standin_target SET c = (SELECT v FROM a JOIN t ON … WHERE (w) AND
+        // t.rowid = standin_target.rowid), … WHERE rowid IN (SELECT t.rowid FROM a JOIN t ON … [WHERE w]).
+        private int UpdateFrom(UpdateStatement s)
+        {
+            var u = s.UpdateSpecification;
+            var parts = new Parts(this);
+            var (table, alias) = Target(u.Target, u.FromClause, parts);
+            var from = parts.Of(u.FromClause);
+            var where = u.WhereClause == null ? "" : parts.Of(u.WhereClause.SearchCondition);
+            var sets = u.SetClauses.Cast<AssignmentSetClause>().Select(c => c.Column.MultiPartIdentifier.Identifiers.Last().Value + " = (SELECT "
+                + parts.Of(c.NewValue) + from + " WHERE " + (where.Length > 0 ? "(" + where + ") AND " : "") + alias + ".rowid = standin_target.rowid)");
+            return NonQuery(parts.Of(s.WithCtesAndXmlNamespaces) + "UPDATE " + table + " AS standin_target SET " + string.Join(", ", sets)
+                            + " WHERE rowid IN (SELECT " + alias + ".rowid " + from + (where.Length > 0 ? "WHERE " + where : "") + ")", parts.Parameters);
+        }
+
+        // INSERT … OUTPUT inserted.c [INTO t] …: SQLite's RETURNING c gives the rows, which go into t or to the caller.
+        private int InsertOutput(InsertStatement s)
+        {
+            var spec = s.InsertSpecification;
+            var output = (TSqlFragment)spec.OutputIntoClause ?? spec.OutputClause;
+            var skip = new HashSet<int>(Enumerable.Range(output.FirstTokenIndex, output.LastTokenIndex - output.FirstTokenIndex + 1));
+            var parts = new Parts(this);
+            var returning = (spec.OutputIntoClause?.SelectColumns ?? spec.OutputClause.SelectColumns)
+                .Select(c => Regex.Replace(parts.Of(c), @"\b(inserted|deleted)\.", "", RegexOptions.IgnoreCase));
+            var text = Text(s, s.FirstTokenIndex, s.LastTokenIndex, out var parameters, skip) + " RETURNING " + string.Join(", ", returning);
+            foreach (var pair in parts.Parameters) parameters[pair.Key] = pair.Value;
+            var rows = Query(text, parameters);
+            if (spec.OutputIntoClause == null)
+                _results.Add(rows);
+            else
+            {
+                var into = spec.OutputIntoClause;
+                var target = parts.Of(into.IntoTable) + (into.IntoTableColumns.Count == 0 ? "" : "(" + string.Join(", ", into.IntoTableColumns.Select(c => parts.Of(c))) + ")");
+                foreach (DataRow row in rows.Rows)
+                    NonQuery("INSERT INTO " + target + " VALUES (" + string.Join(", ", rows.Columns.Cast<DataColumn>().Select(c => "@p" + c.Ordinal)) + ")",
+                        rows.Columns.Cast<DataColumn>().ToDictionary(c => "@p" + c.Ordinal, c => row[c] is DBNull ? null : row[c]));
+            }
+            return rows.Rows.Count;
+        }
+
+        // The table a DELETE / UPDATE … FROM changes and the name its rows go by in the FROM clause.
+        private static (string Table, string Alias) Target(TableReference target, FromClause from, Parts parts)
+        {
+            var name = ((NamedTableReference)target).SchemaObject;
+            var tables = new NamedTables();
+            from.Accept(tables);
+            var aliased = tables.All.FirstOrDefault(t => string.Equals(t.Alias?.Value, name.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase));
+            return (parts.Of(aliased?.SchemaObject ?? name).TrimEnd(), parts.Of(name).TrimEnd());
+        }
+
+        // Texts of fragments of one statement, their parameters gathered.
+        private sealed class Parts
+        {
+            private readonly TSqlBatchRunner _runner;
+            public readonly Dictionary<string, object> Parameters = new();
+            public Parts(TSqlBatchRunner runner) => _runner = runner;
+
+            public string Of(TSqlFragment f)
+            {
+                if (f == null) return string.Empty;
+                var text = _runner.Text(f, f.FirstTokenIndex, f.LastTokenIndex, out var p);
+                foreach (var pair in p) Parameters[pair.Key] = pair.Value;
+                return text + " ";
+            }
+        }
+
+        // T-SQL resolves a bare column of a JOIN's ON clause among the tables joined so far, SQLite among all tables of the FROM:
+        // such a column gets the name of the one table in the join's scope that has it.
+        private void QualifyJoinColumns(TSqlFragment fragment, int from, int to, Dictionary<int, (int End, string Text)> replaced)
+        {
+            var joins = new Joins();
+            fragment.Accept(joins);
+            foreach (var join in joins.All.Where(j => j.FirstTokenIndex >= from && j.LastTokenIndex <= to))
+            {
+                var scope = new List<TableReference>();
+                Scope(join, scope);
+                if (scope.Any(t => t is not NamedTableReference)) continue;
+                var columns = new BareColumns();
+                join.SearchCondition.Accept(columns);
+                foreach (var column in columns.All)
+                {
+                    var owners = scope.Cast<NamedTableReference>().Where(t => HasColumn(t.SchemaObject.BaseIdentifier.Value, column.MultiPartIdentifier.Identifiers[0].Value)).ToList();
+                    if (owners.Count == 1)
+                        replaced[column.FirstTokenIndex] = (column.LastTokenIndex, "\"" + (owners[0].Alias?.Value ?? owners[0].SchemaObject.BaseIdentifier.Value) + "\".\"" + column.MultiPartIdentifier.Identifiers[0].Value + "\"");
+                }
+            }
+        }
+
+        private static void Scope(TableReference table, List<TableReference> scope)
+        {
+            if (table is JoinTableReference join) { Scope(join.FirstTableReference, scope); Scope(join.SecondTableReference, scope); }
+            else if (table is JoinParenthesisTableReference parenthesis) Scope(parenthesis.Join, scope);
+            else scope.Add(table);
+        }
+
+        private readonly Dictionary<string, HashSet<string>> _columns = new(StringComparer.OrdinalIgnoreCase);
+
+        private bool HasColumn(string table, string column)
+        {
+            if (!_columns.TryGetValue(table, out var names))
+            {
+                names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                foreach (DataRow row in Query("SELECT name FROM pragma_table_info(@table)", new Dictionary<string, object> { ["@table"] = table }).Rows)
+                    names.Add((string)row[0]);
+                _columns[table] = names;
+            }
+            return names.Contains(column);
+        }
+
+        private sealed class Joins : TSqlFragmentVisitor
+        {
+            public readonly List<QualifiedJoin> All = new();
+            public override void Visit(QualifiedJoin node) => All.Add(node);
+        }
+
+        // Columns named without table, outside subqueries.
+        private sealed class BareColumns : TSqlFragmentVisitor
+        {
+            public readonly List<ColumnReferenceExpression> All = new();
+            public override void Visit(ColumnReferenceExpression node)
+            {
+                if (node.ColumnType == ColumnType.Regular && node.MultiPartIdentifier?.Count == 1) All.Add(node);
+            }
+            public override void ExplicitVisit(ScalarSubquery node) { }
+        }
+
+        private sealed class XmlPathSubqueries : TSqlFragmentVisitor
+        {
+            public readonly List<ScalarSubquery> All = new();
+
+            public override void Visit(ScalarSubquery node)
+            {
+                if (node.QueryExpression is QuerySpecification { ForClause: XmlForClause xml } && xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Path))
+                    All.Add(node);
+            }
+        }
+
+        private sealed class NamedTables : TSqlFragmentVisitor
+        {
+            public readonly List<NamedTableReference> All = new();
+            public override void Visit(NamedTableReference node) => All.Add(node);
         }
 
         // EXEC(@sql) / sp_executesql @sql, N'@a int, @b nvarchar(10) OUTPUT', @a = 1, @b = @x OUTPUT: the text runs as a
@@ -338,24 +524,46 @@ namespace Microsoft.Data.SqlClient
 
         // The text of tokens from..to for SQLite's side: variables stay parameters (collected with their values), table
         // variables become their #table, @@FETCH_STATUS / @@ROWCOUNT / @@ERROR / @@TRANCOUNT parameters of their value;
-        // IDENTITY columns of a table definition become SQLite's INTEGER PRIMARY KEY; skipped tokens are left out.
+        // IDENTITY columns of a table definition become SQLite's INTEGER PRIMARY KEY, a DEFAULT f() is bracketed; skipped tokens are left out.
         private string Text(TSqlFragment fragment, int from, int to, out Dictionary<string, object> parameters, HashSet<int> skip = null)
         {
             parameters = new Dictionary<string, object>();
-            var identity = new Dictionary<int, ColumnDefinition>();
+            var replaced = new Dictionary<int, (int End, string Text)>();
             var definition = fragment as TableDefinition ?? (fragment as CreateTableStatement)?.Definition;
-            foreach (var column in definition?.ColumnDefinitions.Where(c => c.IdentityOptions != null) ?? Enumerable.Empty<ColumnDefinition>())
-                identity[column.FirstTokenIndex] = column;
-            var text = new StringBuilder();
+            foreach (var column in definition?.ColumnDefinitions ?? new List<ColumnDefinition>())
+            {
+                if (column.IdentityOptions != null)
+                    replaced[column.FirstTokenIndex] = (column.LastTokenIndex, "\"" + column.ColumnIdentifier.Value + "\" INTEGER PRIMARY KEY");
+                else if (column.DefaultConstraint?.Expression is FunctionCall call)
+                    replaced[call.FirstTokenIndex] = (call.LastTokenIndex, "(" + string.Concat(Enumerable.Range(call.FirstTokenIndex, call.LastTokenIndex - call.FirstTokenIndex + 1)
+                        .Select(i => fragment.ScriptTokenStream[i].Text)) + ")");
+            }
             var tokens = fragment.ScriptTokenStream;
+            var subqueries = new XmlPathSubqueries();
+            fragment.Accept(subqueries);
+            foreach (var q in subqueries.All.Where(q => q.FirstTokenIndex >= from && q.LastTokenIndex <= to))
+            {
+                // (SELECT x … FOR XML PATH('')) joins the texts of its rows: (SELECT group_concat(x, '') FROM (SELECT x …)).
+                var spec = (QuerySpecification)q.QueryExpression;
+                int forToken = spec.ForClause.FirstTokenIndex;
+                while (tokens[forToken].TokenType != TSqlTokenType.For) forToken--;
+                var found = new Dictionary<string, object>();
+                var values = spec.SelectElements.Select(e => e is SelectScalarExpression x ? x.Expression : (TSqlFragment)e)
+                    .Select(e => { var t = Text(e, e.FirstTokenIndex, e.LastTokenIndex, out var p); foreach (var pair in p) found[pair.Key] = pair.Value; return t; });
+                var rest = Text(q, spec.SelectElements[^1].LastTokenIndex + 1, forToken - 1, out var restParameters);
+                foreach (var pair in restParameters.Concat(found)) parameters[pair.Key] = pair.Value;
+                replaced[q.FirstTokenIndex] = (q.LastTokenIndex, "(SELECT group_concat(standin_xml, '') FROM (SELECT " + string.Join(" || ", values) + " AS standin_xml " + rest + "))");
+            }
+            QualifyJoinColumns(fragment, from, to, replaced);
+            var text = new StringBuilder();
             for (int i = from; i <= to; i++)
             {
                 var token = tokens[i];
                 if (skip?.Contains(i) == true) continue;
-                if (identity.TryGetValue(i, out var column))
+                if (replaced.TryGetValue(i, out var replacement))
                 {
-                    text.Append(tokens[column.ColumnIdentifier.FirstTokenIndex].Text).Append(" INTEGER PRIMARY KEY");
-                    i = column.LastTokenIndex;
+                    text.Append(replacement.Text);
+                    i = replacement.End;
                 }
                 else if (token.TokenType != TSqlTokenType.Variable) text.Append(token.Text);
                 else if (_tables.TryGetValue(token.Text, out var table)) text.Append(table);

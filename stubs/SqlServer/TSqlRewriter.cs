@@ -1,6 +1,9 @@
 // Stand-in for SQL Server's T-SQL dialect: the one place where the T-SQL spellings the code sends are
 // turned into SQLite SQL (brackets, dbo., N'', TOP, ISNULL, CONVERT, string +, #temp tables, GO,
-// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN).
+// sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, COLUMNPROPERTY, sys.dm_db_index_physical_stats,
+// IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods), FOR XML AUTO,
+// OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals written '{…}' or compared in lower case;
+// ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR runs as a no-op, SQLite keeping no default for an existing column).
 using System.Collections.Concurrent;
 using System.Text;
 
@@ -25,13 +28,29 @@ namespace Microsoft.Data.SqlClient
             "uniqueidentifier", "int", "bigint", "smallint", "tinyint", "bit", "datetime", "datetime2", "date", "smalldatetime", "time",
             "datetimeoffset", "decimal", "numeric", "money", "float", "real", "varbinary", "binary", "image", "xml"
         };
-        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text" };
+        // The column of ALTER TABLE t ADD CONSTRAINT c DEFAULT (…) FOR column starting at i, else -1.
+        private static int DefaultFor(List<Token> t, int i)
+        {
+            int k = Next(t, Next(t, Next(t, i)));
+            if (!IsAt(t, k, "ADD") || !IsAt(t, Next(t, k), "CONSTRAINT") || !IsAt(t, k = Next(t, Next(t, Next(t, k))), "DEFAULT")) return -1;
+            k = Next(t, k);
+            if (IsAt(t, k, "(")) k = Close(t, k);
+            return IsAt(t, Next(t, k), "FOR") ? Next(t, Next(t, k)) : -1;
+        }
+
+        private static readonly HashSet<string> IndexOptions = new(StringComparer.OrdinalIgnoreCase)
+        {
+            "PAD_INDEX", "STATISTICS_NORECOMPUTE", "SORT_IN_TEMPDB", "IGNORE_DUP_KEY", "DROP_EXISTING", "ONLINE", "ALLOW_ROW_LOCKS", "ALLOW_PAGE_LOCKS", "FILLFACTOR", "DATA_COMPRESSION"
+        };
+        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text", "uniqueidentifier" };
 
         public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
 
-        // UPDATE a SET a.X = ... FROM T AS a [INNER] JOIN T2 AS b ON cond [WHERE w]  →  UPDATE T AS a SET X = ... FROM T2 AS b WHERE (cond) AND (w)
+        // UPDATE a SET a.X = ... FROM T AS a [INNER] JOIN T2 AS b ON cond [further joins] [WHERE w]
+        //   →  UPDATE T AS a SET X = ... FROM T2 AS b [further joins] WHERE (cond) AND (w)
         private static readonly System.Text.RegularExpressions.Regex UpdateFromJoin = new(
-            @"^\s*UPDATE\s+(?<alias>\w+)\s+SET\s+(?<set>.*?)\s+FROM\s+(?<table>[\w.\[\]]+)\s+(?:AS\s+)?\k<alias>\s+(?:INNER\s+)?JOIN\s+(?<joined>[\w.\[\]]+)\s+(?:AS\s+)?(?<joinedAlias>\w+)\s+ON\s+(?<on>.*?)(?:\s+WHERE\s+(?<where>.*?))?\s*(?<end>;?)\s*$",
+            @"^\s*UPDATE\s+(?<alias>\w+)\s+SET\s+(?<set>.*?)\s+FROM\s+(?<table>[\w.\[\]#]+)\s+(?:AS\s+)?\k<alias>\s+(?:INNER\s+)?JOIN\s+(?<joined>[\w.\[\]]+)\s+(?:AS\s+)?(?<joinedAlias>\w+)\s+ON\s+(?<on>.*?)"
+            + @"(?<joins>\s+(?:(?:LEFT|RIGHT|INNER|FULL|CROSS)\s+)?(?:OUTER\s+)?JOIN\s+.*?)?(?:\s+WHERE\s+(?<where>.*?))?\s*(?<end>;?)\s*$",
             System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
 
         private static string UpdateWithJoin(string sql)
@@ -43,14 +62,17 @@ namespace Microsoft.Data.SqlClient
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             var where = "(" + m.Groups["on"].Value + ")" + (m.Groups["where"].Success ? " AND (" + m.Groups["where"].Value + ")" : "");
             return "UPDATE " + m.Groups["table"].Value + " AS " + alias + " SET " + set.Trim() + " FROM " + m.Groups["joined"].Value + " AS "
-                   + m.Groups["joinedAlias"].Value + " WHERE " + where + m.Groups["end"].Value;
+                   + m.Groups["joinedAlias"].Value + m.Groups["joins"].Value + " WHERE " + where + m.Groups["end"].Value;
         }
 
         private static string Translate(string sql)
         {
+            sql = ChangeTracking.Rewrite(sql);
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
+            Xml(t);
+            ForXmlAuto(t);
             Batch(t);
             Guards(t);
             Functions(t);
@@ -203,6 +225,85 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
+        // x.nodes('path') [AS] R(c) -> (SELECT value AS c FROM json_each(xml_nodes(x, 'path'))) AS R; c.value('path', 'type') ->
+        // xml_value(c, 'path', 'type'); OPTION (…) query hints go; a braced GUID literal, or one compared with = or <>, is written as stored.
+        private static void Xml(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (t[i].Is("OPTION") && IsAt(t, Next(t, i), "("))
+                {
+                    Remove(t, i, Close(t, Next(t, i)));
+                    continue;
+                }
+                if (t[i].Kind == Kind.String && (Guid.TryParseExact(t[i].Text.Trim('\''), "B", out var guid)
+                                                 || (IsAt(t, Prev(t, i), "=") || IsAt(t, Prev(t, i), ">")) && Guid.TryParseExact(t[i].Text.Trim('\''), "D", out guid)))
+                    t[i] = new Token(Kind.String, "'" + guid.ToString().ToUpperInvariant() + "'");
+                if (t[i].Kind != Kind.Word || !(t[i].Is("nodes") || t[i].Is("value")) || !IsAt(t, Prev(t, i), ".") || !IsAt(t, Next(t, i), "("))
+                    continue;
+                int dot = Prev(t, i), start = Prev(t, dot);
+                while (IsAt(t, Prev(t, start), ".") && Prev(t, Prev(t, start)) >= 0) start = Prev(t, Prev(t, start));
+                var subject = string.Concat(t.Skip(start).Take(dot - start).Select(x => x.Text));
+                int open = Next(t, i), close = Close(t, open);
+                var args = string.Concat(t.Skip(open + 1).Take(close - open - 1).Select(x => x.Text));
+                if (t[i].Is("value"))
+                {
+                    Remove(t, start, close);
+                    t[start] = new Token(Kind.Word, "xml_value(" + subject + ", " + args + ")");
+                    continue;
+                }
+                int alias = Next(t, close);
+                if (IsAt(t, alias, "AS")) alias = Next(t, alias);
+                int columns = Next(t, alias), end = Close(t, columns);
+                var (column, name) = (t[Next(t, columns)].Text, t[alias].Text);
+                Remove(t, start, end);
+                t[start] = new Token(Kind.Word, "(SELECT value AS " + column + " FROM json_each(xml_nodes(" + subject + ", " + args + "))) AS " + name);
+            }
+        }
+
+        // SELECT a AS x, b FROM T t … FOR XML AUTO[, ROOT('r')] -> one text: [<r>]<t x="…" b="…"/>…[</r>], NULL without rows.
+        private static void ForXmlAuto(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("FOR") || !IsAt(t, Next(t, i), "XML") || !IsAt(t, Next(t, Next(t, i)), "AUTO")) continue;
+                int select = i, from = -1, depth = 0;
+                for (; select >= 0 && !(depth == 0 && t[select].Is("SELECT")); select--)
+                {
+                    if (t[select].Is(")")) depth++;
+                    else if (t[select].Is("(")) depth--;
+                    else if (depth == 0 && t[select].Is("FROM")) from = select;
+                }
+                int end = Next(t, Next(t, i)), rootAt = Next(t, end);
+                string root = null;
+                if (IsAt(t, rootAt, ",") && IsAt(t, Next(t, rootAt), "ROOT"))
+                {
+                    end = Close(t, Next(t, Next(t, rootAt)));
+                    root = t[Next(t, Next(t, Next(t, rootAt)))].Text.Trim('\'');
+                }
+                int table = Next(t, from), alias = Next(t, table);
+                if (IsAt(t, alias, "AS")) alias = Next(t, alias);
+                var element = (alias < t.Count && t[alias].Kind is Kind.Word or Kind.Quoted && !IsAt(t, alias, "JOIN") && !IsAt(t, alias, "WHERE") && !IsAt(t, alias, "INNER")
+                               && !IsAt(t, alias, "LEFT") ? t[alias] : t[table]).Text.Trim('"');
+                Remove(t, i, end);
+                var list = new List<Token> { new(Kind.Word, " CASE WHEN COUNT(*) = 0 THEN NULL ELSE '" + (root == null ? "" : "<" + root + ">") + "' || group_concat('<" + element + "'") };
+                for (int item = select, comma; item < from; item = comma)
+                {
+                    comma = TopLevelComma(t, item, from);
+                    if (comma < 0) comma = from;
+                    int last = Prev(t, comma), before = Prev(t, last);
+                    bool named = IsAt(t, before, "AS") || before > item && t[before].Kind is Kind.Word or Kind.Quoted && !IsAt(t, before, "SELECT");
+                    int exprEnd = named ? (IsAt(t, before, "AS") ? Prev(t, before) : before) : last;
+                    list.Add(new Token(Kind.Word, " || IFNULL(' " + t[last].Text.Trim('"') + "=\"' || xml_escape("));
+                    list.AddRange(t.Skip(item + 1).Take(exprEnd - item));
+                    list.Add(new Token(Kind.Word, ") || '\"', '')"));
+                }
+                list.Add(new Token(Kind.Word, " || '/>', '') || '" + (root == null ? "" : "</" + root + ">") + "' END "));
+                t.RemoveRange(select + 1, from - select - 1);
+                t.InsertRange(select + 1, list);
+            }
+        }
+
         // A batch wrapped in BEGIN … END: the wrapper goes, and each statement that starts a line at depth 0 gets its ';'
         // (an INSERT's own SELECT excepted). So does an unwrapped batch of several SELECTs.
         private static void Batch(List<Token> t)
@@ -325,6 +426,26 @@ namespace Microsoft.Data.SqlClient
                         : "(SELECT CASE WHEN " + args[3] + " = 'IsDescending' COLLATE NOCASE THEN key_descending END FROM standin_index_keys WHERE key_object_id = "
                           + args[0] + " AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")");
                 }
+                else if (tok.Is("COLUMNPROPERTY"))
+                {
+                    int close = Close(t, open);
+                    var args = new List<string>();
+                    for (int from = open, comma; from < close; from = comma)
+                    {
+                        comma = TopLevelComma(t, from, close);
+                        if (comma < 0) comma = close;
+                        args.Add("(" + Rewrite(string.Concat(t.Skip(from + 1).Take(comma - from - 1).Select(x => x.Text))) + ")");
+                    }
+                    Remove(t, i, close);
+                    t[i] = new Token(Kind.Word, "(SELECT CASE WHEN " + args[2] + " = 'IsIdentity' COLLATE NOCASE THEN c_p.is_identity END FROM sys_columns c_p WHERE c_p.object_id = "
+                                                + args[0] + " AND c_p.name = " + args[1] + ")");
+                }
+                else if (tok.Is("sys_dm_db_index_physical_stats"))
+                {
+                    // SQLite keeps no fragmentation figure: every index reports 0.
+                    Remove(t, i, Close(t, open));
+                    t[i] = new Token(Kind.Word, "(SELECT object_id, index_id, type_desc || ' INDEX' AS index_type_desc, 0.0 AS avg_fragmentation_in_percent FROM sys_indexes)");
+                }
                 else if (tok.Is("CONVERT"))
                 {
                     int close = Close(t, open);
@@ -395,13 +516,38 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively.
+        // CREATE TABLE #x -> CREATE TEMP TABLE; text and uniqueidentifier columns of CREATE/ALTER TABLE compare case-insensitively;
+        // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first);
+        // a default added to an existing column by ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR is not kept.
         private static void Ddl(List<Token> t)
         {
             bool inTableDdl = false;
             for (int i = 0; i < t.Count; i++)
             {
-                if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
+                if (t[i].Is("CLUSTERED") || t[i].Is("NONCLUSTERED"))
+                    t[i] = new Token(Kind.Space, " ");
+                else if ((t[i].Is("ON") && IsAt(t, Prev(t, i), ")") || t[i].Is("TEXTIMAGE_ON"))
+                         && Next(t, i) < t.Count && t[Next(t, i)].Text.Trim('"').Equals("PRIMARY", StringComparison.OrdinalIgnoreCase))
+                    Remove(t, i, Next(t, i));
+                else if (t[i].Is("WITH") && IsAt(t, Next(t, i), "(") && IndexOptions.Contains(t[Next(t, Next(t, i))].Text))
+                {
+                    int close = Close(t, Next(t, i));
+                    var options = string.Concat(t.Skip(i).Take(close - i).Select(x => x.Text)).Replace(" ", "");
+                    Remove(t, i, close);
+                    int create = i, name = -1;
+                    while (create > 0 && !t[create].Is("CREATE")) create--;
+                    for (int k = create; k < i && name < 0; k++)
+                        if (t[k].Is("INDEX")) name = Next(t, k);
+                    if (options.Contains("DROP_EXISTING=ON", StringComparison.OrdinalIgnoreCase) && name > 0)
+                        t.Insert(create, new Token(Kind.Word, "DROP INDEX IF EXISTS " + t[name].Text + "; "));
+                }
+                else if (t[i].Is("ALTER") && IsAt(t, Next(t, i), "TABLE") && DefaultFor(t, i) is var column and > 0)
+                {
+                    // ADD CONSTRAINT … DEFAULT (…) FOR column: SQLite cannot give an existing column a default, so it stays without.
+                    Remove(t, i, column);
+                    t[i] = new Token(Kind.Word, "SELECT 1 WHERE 0;");
+                }
+                else if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && IsAt(t, Next(t, i), "TABLE"))
                 {
                     inTableDdl = true;
                     int name = Next(t, Next(t, i));

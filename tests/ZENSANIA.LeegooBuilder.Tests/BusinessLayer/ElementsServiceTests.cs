@@ -10,6 +10,7 @@ using ICategoryService = ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.IC
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
@@ -61,6 +62,24 @@ public class ElementsServiceTests
         Assert.True(elements.ElementIDExists("E-100"));
         Assert.Equal(element.InternalElementID, elements.LoadByElementID("E-100").InternalElementID);
         Assert.Equal(element.InternalElementID, elements.LoadInternalElementIDForElementID("E-100"));
+    }
+
+    [Fact]
+    public void The_descriptions_saved_with_an_element_load_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        element.Dictionary ??= new ElementDictionaryEntries();
+        element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = "de-DE", Description = "Pumpe" });
+
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        Assert.Equal("Pumpe", Assert.Single(elements.LoadDictionary(element.InternalElementID)).Description);
+        Assert.Equal("Pumpe", elements.LoadByElementID("E-100").Dictionary.Single(x => x.Language == "de-DE").Description);
     }
 
     [Fact]
@@ -181,5 +200,156 @@ public class ElementsServiceTests
         Assert.Null(categories.GetCategoryById(root));
         Assert.Null(categories.GetCategoryById(middle));
         Assert.Null(categories.GetCategoryById(leaf));
+    }
+
+    private static ElementClassItem SaveClass(IElementClassesService classes, string number, int position, Guid? parent = null)
+    {
+        var item = new ElementClassItem
+        {
+            InternalClassificationID = Guid.NewGuid(), ParentInternalClassificationID = parent, LFDNR = number, SequentialNumber = position, Dictionary = new ElementClassDictionary()
+        };
+        Assert.Null(classes.Save(item));
+        return item;
+    }
+
+    [Fact]
+    public void A_sub_class_with_elements_is_in_use_so_its_parent_is_kept_while_the_sub_class_goes_with_its_elements_moved_up()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var elements = container.Resolve<IElementsService>();
+        var parent = SaveClass(classes, "K1", 1);
+        var child = SaveClass(classes, "K1.1", 2, parent.InternalClassificationID);
+        var element = elements.NewElement();
+        element.ElementID = "E-100";
+        element.InternalClassificationID = child.InternalClassificationID;
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        var inUse = Assert.Single(classes.GetElementClassesInUse(parent.InternalClassificationID, "de"));
+        Assert.Equal(child.InternalClassificationID, inUse.InternalClassificationID);
+        Assert.True(inUse.IsUsedByElements);
+        Assert.NotNull(classes.DeleteElementClass(parent.InternalClassificationID, new DeleteByPrimaryKeySettings()));
+
+        var settings = new DeleteByPrimaryKeySettings { EnabledMoveElement = true, MoveToForElement = parent.InternalClassificationID };
+        Assert.Null(classes.DeleteElementClass(child.InternalClassificationID, settings)?.Message);
+        Assert.Equal(parent.InternalClassificationID, elements.LoadByElementID("E-100").InternalClassificationID);
+        Assert.DoesNotContain(classes.LoadElementClasses().InDepth, x => x.InternalClassificationID == child.InternalClassificationID);
+    }
+
+    [Fact]
+    public void A_copied_element_class_is_a_sibling_behind_its_original_with_the_new_text_and_copies_of_its_attribute_definitions()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var root = SaveClass(classes, "K1", 1);
+        var original = SaveClass(classes, "K1.1", 2, root.InternalClassificationID);
+        var other = SaveClass(classes, "K2", 3);
+        var width = new AttributeDefinitionItem { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = original.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" };
+        var tree = classes.LoadElementClasses();
+        Assert.Null(classes.Save(tree, new List<AttributeDefinitionItem> { width }));
+
+        var response = classes.Copy(original.InternalClassificationID, "Kopie", "de");
+
+        Assert.Null(response.ErrorInfo);
+        var items = (List<ElementClassItem>)response.ObjectData;
+        var copy = items[0];
+        Assert.Equal(root.InternalClassificationID, copy.ParentInternalClassificationID);
+        Assert.Equal(3, copy.SequentialNumber);
+        Assert.Equal("Kopie", copy.Description("de"));
+        Assert.Equal(other.InternalClassificationID, Assert.Single(items.Skip(1)).InternalClassificationID);
+        var copied = Assert.Single(container.Resolve<IAttributeDefinitionsService>().GetAttributeDefinitionByClassificationID(copy.InternalClassificationID));
+        Assert.Equal("WIDTH", copied.AttributeName);
+        Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
+    }
+
+    [Fact]
+    public void All_saved_elements_are_listed()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        foreach (var number in new[] { "E-1", "E-2" })
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+        }
+
+        Assert.Equal(new[] { "E-1", "E-2" }, elements.GetElements().Select(element => element.ElementID).OrderBy(id => id));
+    }
+
+    [Fact]
+    public void An_elements_attribute_values_list_its_class_attributes_with_the_stored_values_and_by_name_only_those_named()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId, heightId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1), (@h, @c, 'HEIGHT', 'N', 2)",
+            ("@w", widthId), ("@h", heightId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+
+        var values = elements.GetElementAttributeValues(element.InternalElementID, "de");
+
+        Assert.Equal(new[] { ("HEIGHT", null), ("WIDTH", "100") }, values.OrderBy(x => x.AttributeName).Select(x => (x.AttributeName, x.Value?.ToString())));
+        var named = elements.GetElementAttributeValues(element.InternalElementID, "de", new List<string> { "WIDTH" });
+        Assert.Equal("100", Assert.Single(named).Value.ToString());
+    }
+
+    [Fact]
+    public void The_attribute_values_of_a_proposals_configuration_items_are_read_per_component()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var (classId, widthId) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
+        database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1)", ("@w", widthId), ("@c", classId));
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.InternalClassificationID = classId;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
+            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+        var (proposal, component) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, STAMM_BASE_ID) VALUES (@c, @p, @e)", ("@c", component), ("@p", proposal), ("@e", element.InternalElementID));
+
+        var infos = elements.GetElementBaseLocalAttributeInfosByProposal(proposal, "de", "de");
+
+        var width = Assert.Single(Assert.Single(infos, x => x.Key == component).Value);
+        Assert.Equal(("WIDTH", "100"), (width.AttributeName, width.BaseDataValue?.ToString()));
+    }
+
+    [Fact]
+    public void Deleting_elements_by_id_removes_only_those()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+            return element.InternalElementID;
+        }).ToList();
+
+        Assert.Null(elements.DeleteElements(new[] { ids[0], ids[2] }));
+
+        Assert.Equal("E-2", Assert.Single(elements.GetElements()).ElementID);
     }
 }
