@@ -1,5 +1,4 @@
-// Stand-in for Enterprise Library's DataAccessor<T> and its SQL-string accessor: runs a query and maps each row;
-// an accessor on a given connection opens it if need be and leaves it open for the caller.
+// Stand-in for Enterprise Library's DataAccessor<T> and its SQL-string accessor: runs a query and maps each row.
 using System.Data;
 using System.Data.Common;
 
@@ -23,7 +22,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         {
         }
 
-        // With a connection the query runs on it (and its temporary tables); the connection is opened if need be and stays open.
+        // With a connection the query runs on it (and its temporary tables); the connection stays open.
         internal SqlStringAccessor(Database database, DbConnection connection, string sqlString, IParameterMapper parameterMapper, IRowMapper<TResult> rowMapper)
         {
             _database = database ?? throw new ArgumentNullException(nameof(database));
@@ -49,11 +48,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             using (command)
             {
                 if (_connection != null)
-                {
                     command.Connection = _connection;
-                    if (_connection.State != ConnectionState.Open)
-                        _connection.Open();
-                }
                 using (IDataReader reader = _database.ExecuteReader(command))
                 {
                     while (reader.Read())

@@ -12,6 +12,7 @@ using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
@@ -248,6 +249,30 @@ public class ElementsServiceTests
 
         var width = Assert.Single(Assert.Single(infos, x => x.Key == component).Value);
         Assert.Equal(("WIDTH", "100"), (width.AttributeName, width.BaseDataValue?.ToString()));
+    }
+
+    [Fact]
+    public void Of_the_elements_in_an_xml_filter_only_those_no_configuration_uses_are_listed_as_unused()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            Assert.Null(elements.Save(element).ErrorInfo);
+            return element.InternalElementID;
+        }).ToList();
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, STAMM_BASE_ID) VALUES (@id, @e)", ("@id", Guid.NewGuid()), ("@e", ids[1]));
+        var filter = new FilterElement
+        {
+            FilterMode = ElementsFilterMode.XMLQueryWantedTable,
+            XmlWhere = $"<STAMM_BASEs><STAMM_BASE STAMM_BASE_ID=\"{ids[0]}\"/><STAMM_BASE STAMM_BASE_ID=\"{ids[1]}\"/></STAMM_BASEs>"
+        };
+
+        Assert.Equal("E-1", Assert.Single(elements.GetUnusedInfoFiltered(filter, "de")).ElementID);
     }
 
     [Fact]

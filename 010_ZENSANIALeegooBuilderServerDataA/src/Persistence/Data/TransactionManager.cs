@@ -30,7 +30,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 
 		public Database Database { get; }
 
-		public DbConnection Connection => _connection;
+		// The repositories run their commands (and temporary tables) on this connection without a transaction too, so it is handed out open.
+		public DbConnection Connection
+		{
+			get
+			{
+				if (_connection != null && _connection.State != ConnectionState.Open)
+					_connection.Open();
+				return _connection;
+			}
+		}
 
 		public DbTransaction TransactionObject => _transaction;
 
@@ -46,7 +55,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 			if (IsOpen)
 				throw new InvalidOperationException("The transaction is already open.");
 			_connection ??= Database.CreateConnection();
-			_connection.Open();
+			if (_connection.State != ConnectionState.Open)
+				_connection.Open();
 			_transaction = _connection.BeginTransaction(isolationLevel);
 		}
 
@@ -114,6 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		public void Dispose()
 		{
 			Rollback();
+			Close();
 			GC.SuppressFinalize(this);
 		}
 
