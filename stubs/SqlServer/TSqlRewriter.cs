@@ -42,7 +42,7 @@ namespace Microsoft.Data.SqlClient
         {
             "PAD_INDEX", "STATISTICS_NORECOMPUTE", "SORT_IN_TEMPDB", "IGNORE_DUP_KEY", "DROP_EXISTING", "ONLINE", "ALLOW_ROW_LOCKS", "ALLOW_PAGE_LOCKS", "FILLFACTOR", "DATA_COMPRESSION"
         };
-        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text" };
+        private static readonly HashSet<string> TextTypes = new(StringComparer.OrdinalIgnoreCase) { "nvarchar", "varchar", "nchar", "char", "ntext", "text", "uniqueidentifier" };
 
         public static string Rewrite(string sql) => string.IsNullOrEmpty(sql) ? sql : Cache.GetOrAdd(sql, Translate);
 
@@ -67,6 +67,7 @@ namespace Microsoft.Data.SqlClient
 
         private static string Translate(string sql)
         {
+            sql = ChangeTracking.Rewrite(sql);
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
             Names(t);
@@ -515,7 +516,7 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // CREATE TABLE #x -> CREATE TEMP TABLE; text columns of CREATE/ALTER TABLE compare case-insensitively;
+        // CREATE TABLE #x -> CREATE TEMP TABLE; text and uniqueidentifier columns of CREATE/ALTER TABLE compare case-insensitively;
         // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first);
         // a default added to an existing column by ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR is not kept.
         private static void Ddl(List<Token> t)

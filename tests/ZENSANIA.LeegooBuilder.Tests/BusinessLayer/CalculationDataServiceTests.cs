@@ -36,6 +36,9 @@ public class CalculationDataServiceTests
         var rows = container.Resolve<IElementsService>().GetStammCalculationData(element).ToDictionary(item => item.ElementCalculationDataID);
         Assert.Equal(today.AddDays(9), rows[first.ElementCalculationDataID].ValidTo);
         Assert.Equal(today.AddYears(1), rows[second.ElementCalculationDataID].ValidTo);
+
+        Assert.Null(calculation.DeleteElementCalculationData(second.ElementCalculationDataID)?.Message);
+        Assert.Equal(first.ElementCalculationDataID, Assert.Single(container.Resolve<IElementsService>().GetStammCalculationData(element)).ElementCalculationDataID);
     }
 
     [Fact]
@@ -73,5 +76,27 @@ public class CalculationDataServiceTests
         Assert.Equal("SCREW", Assert.Single(materials.LoadMaterialItemInfosForElementCalculationData(second.ElementCalculationDataID).Value).MaterialDataID);
         Assert.True(materials.HasElementAnyMaterialList(element).Value);
         Assert.False(materials.HasElementAnyMaterialList(Guid.NewGuid()).Value);
+    }
+
+    [Fact]
+    public void A_copied_period_is_a_new_row_of_the_source_with_the_new_dates_and_the_source_ends_the_day_before()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var calculation = container.Resolve<ICalculationDataService>();
+        var element = AddElement(database);
+        var today = DateTime.Today;
+        var source = Row(element, today.AddYears(-1), today.AddYears(1));
+        Assert.Null(calculation.InsertElementCalculationData(source)?.Message);
+
+        var copy = Row(element, today.AddDays(10), today.AddYears(2));
+        copy.ElementCalculationDataID = source.ElementCalculationDataID;
+        var response = calculation.CopyElementCalculationData(copy);
+
+        Assert.Null(response.ErrorInfo?.Message);
+        var rows = container.Resolve<IElementsService>().GetStammCalculationData(element).ToDictionary(item => item.ElementCalculationDataID);
+        Assert.Equal(2, rows.Count);
+        Assert.Equal(today.AddDays(9), rows[source.ElementCalculationDataID].ValidTo);
+        Assert.Equal((today.AddDays(10), today.AddYears(2)), (rows[response.ObjectData.NewID].ValidFrom, rows[response.ObjectData.NewID].ValidTo));
     }
 }

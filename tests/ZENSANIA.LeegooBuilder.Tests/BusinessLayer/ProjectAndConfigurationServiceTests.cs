@@ -1,3 +1,4 @@
+using System.Data;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
@@ -6,10 +7,12 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
-using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
+using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ProductGroups;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -61,7 +64,6 @@ public class ProjectAndConfigurationServiceTests
     // A customer's proposal id scheme and the main configuration kit a new proposal starts from.
     internal static void PrepareProposals(IContainer container)
     {
-        container.Resolve<IIdentityService>().LoginLanguage = "de";
         TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewProposalId,
             "public override void CreateNewProposalId(CreateNewProposalIdArgs inputParameters, out string newProposalId, out EditableProposalIdDefinition editableProposalIdDefinition, out string proposalIdMainPart, out string proposalIdAppendixPart) "
             + "{ proposalIdMainPart = inputParameters.DestinationProject.ProjectID; proposalIdAppendixPart = \"A\"; newProposalId = proposalIdMainPart + \"-\" + proposalIdAppendixPart; editableProposalIdDefinition = null; }");
@@ -84,6 +86,33 @@ public class ProjectAndConfigurationServiceTests
 
         Assert.Equal("P-7-A", proposal.ProposalID);
         Assert.Equal("P-7-A", container.Resolve<IProposalService>().GetProposal(new GetProposalArgs(proposal.InternalProposalID)).Value.ProposalID);
+    }
+
+    [Fact]
+    public void The_KPI_figures_count_elements_per_business_field_and_sum_the_fields_that_have_figures()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        container.Resolve<IIdentityService>().LoginLanguage = "DE";
+        var code = new SysCodeItem { SystemTableID = Guid.NewGuid(), DataGroup = "BUSIFIELD", Language = "DE", Code = 1, SequentialNumber = 1, ShortText = "Halls", Text = "Halls" };
+        var field = new SysCodeItemDataGroup { DataGroup = "BUSIFIELD", Code = 1 };
+        field.DicOfSysCodes["DE"] = code;
+        container.Resolve<ISysCodesService>().Save(new SysCodesDataGroup(new[] { field }));
+        var group = new ExtendedProductGroupItem { ProductGroupID = Guid.NewGuid(), ProductGroup = 0, SequentialNumber = 0, BusinessField = 1 };
+        group.SysCodes.Add(new SysCodeItem { SystemTableID = Guid.NewGuid(), DataGroup = "PRODGRP", Language = "DE", Code = 0, SequentialNumber = 0, Text = "Pumps" });
+        Assert.Null(container.Resolve<IProductGroupsService>().SaveProductGroup(group).ErrorInfo);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.ProductGroupID = group.ProductGroupID;
+        Assert.Null(elements.Save(element).ErrorInfo);
+
+        var tables = container.Resolve<IProjectAndConfigurationService>().GetKpiInfo();
+
+        var counted = tables[0].Rows.Cast<DataRow>().Single(row => (string)row["kpi"] == "CountElements");
+        Assert.Equal((1, 0, 1), ((int)counted["BF1: Halls"], (int)counted["NoBFassigned"], (int)counted["SumOfKPIs"]));
+        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
     }
 
     [Fact]
