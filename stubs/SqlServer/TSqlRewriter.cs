@@ -65,8 +65,14 @@ namespace Microsoft.Data.SqlClient
                    + m.Groups["joinedAlias"].Value + m.Groups["joins"].Value + " WHERE " + where + m.Groups["end"].Value;
         }
 
+        // CREATE … INDEX name … WITH (… DROP_EXISTING = ON …): the index is dropped first.
+        private static readonly System.Text.RegularExpressions.Regex DropExisting = new(
+            @"^\s*CREATE\s+(?:UNIQUE\s+)?(?:(?:NON)?CLUSTERED\s+)?INDEX\s+(?<name>\[[^\]]+\]|\S+)(?=.*\bDROP_EXISTING\s*=\s*ON\b)",
+            System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+
         private static string Translate(string sql)
         {
+            sql = DropExisting.Replace(sql, m => "DROP INDEX IF EXISTS " + m.Groups["name"].Value + ";\n" + m.Value);
             sql = ChangeTracking.Rewrite(sql);
             sql = UpdateWithJoin(sql);
             var t = Tokenize(sql).Where(x => x.Kind != Kind.Space || x.Text.Length > 0).ToList();
@@ -532,14 +538,7 @@ namespace Microsoft.Data.SqlClient
                 else if (t[i].Is("WITH") && IsAt(t, Next(t, i), "(") && IndexOptions.Contains(t[Next(t, Next(t, i))].Text))
                 {
                     int close = Close(t, Next(t, i));
-                    var options = string.Concat(t.Skip(i).Take(close - i).Select(x => x.Text)).Replace(" ", "");
                     Remove(t, i, close);
-                    int create = i, name = -1;
-                    while (create > 0 && !t[create].Is("CREATE")) create--;
-                    for (int k = create; k < i && name < 0; k++)
-                        if (t[k].Is("INDEX")) name = Next(t, k);
-                    if (options.Contains("DROP_EXISTING=ON", StringComparison.OrdinalIgnoreCase) && name > 0)
-                        t.Insert(create, new Token(Kind.Word, "DROP INDEX IF EXISTS " + t[name].Text + "; "));
                 }
                 else if (t[i].Is("ALTER") && IsAt(t, Next(t, i), "TABLE") && DefaultFor(t, i) is var column and > 0)
                 {
