@@ -11,7 +11,6 @@
 // CHANGE_TRACKING_CURRENT_VERSION(), CHANGE_TRACKING_MIN_VALID_VERSION(), CHANGETABLE(CHANGES t, v) (rows changed
 // after v: I inserted since, U updated, D deleted) and sys.change_tracking_tables / _databases read them.
 // The stand-in's own tables, views and triggers are named standin_*, which the catalog views leave out.
-// "UPDATE …; IF @@ROWCOUNT = 0 INSERT … VALUES (…)" becomes an INSERT … SELECT … WHERE changes() = 0.
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -214,6 +213,11 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
         private const string Name = @"\[?(?:dbo\]?\.\[?)?([^\]\s.]+)\]?";
         private const string Nothing = "SELECT 0 WHERE 0";
 
+        private static readonly Regex RegRead = new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options);
+
+        /// <summary>A batch the stand-in answers whole (the registry read of the default data path), not statement by statement.</summary>
+        internal static bool AnswersWhole(string sql) => sql != null && RegRead.IsMatch(sql);
+
         private static string Literal(Group group) => "'" + group.Value.Replace("'", "''") + "'";
 
         private static readonly (Regex Pattern, MatchEvaluator Replacement)[] Rules = new (Regex, object)[]
@@ -227,7 +231,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
                 "UPDATE standin_change_tracking_databases SET retention_period = $1, retention_period_units = CASE upper('$2') WHEN 'MINUTES' THEN 1 WHEN 'HOURS' THEN 2 ELSE 3 END, is_auto_cleanup_on = upper('$3') = 'ON'"),
             (new(@"^\s*ALTER\s+DATABASE\s*\S+\s+SET\s+CHANGE_TRACKING\s*=\s*OFF\s*$", Options), "DELETE FROM standin_change_tracking_databases"),
             (new(@"^\s*(ALTER\s+DATABASE\b|EXEC\s+msdb\.dbo\.sp_delete_database_backuphistory\b|IF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+name\s+FROM\s+sys\.filegroups\b|SET\s+(ANSI_NULLS|QUOTED_IDENTIFIER)\s+(ON|OFF)\s*$).*$", Options), Nothing),
-            (new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options), "SELECT standin_data_folder() AS $1"),
+            (RegRead, "SELECT standin_data_folder() AS $1"),
             (new(@"^\s*TRUNCATE\s+TABLE\s+" + Name + @"\s*$", Options), "DELETE FROM [$1]"),
             (new(@"\b(PRIMARY\s+KEY|UNIQUE)\s+(NON)?CLUSTERED\b", Options), "$1"),
             (new(@"\bCREATE\s+(UNIQUE\s+)?(NON)?CLUSTERED\s+INDEX\b", Options), "CREATE $1INDEX"),
@@ -249,7 +253,6 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*select\s+SUM\(total_pages\)\s*\*\s*8\s+as\s+(\w+)\s+from\s+sys\.allocation_units\s+where\s+container_id\s+in\s*\((.*)\)\s*$", Options),
                 "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, standin_table_pages(t.name) AS p FROM sys_tables t);"
                 + " SELECT s.size_kb AS $1 FROM (SELECT 1) LEFT JOIN standin_table_sizes s ON s.object_id IN ($2)"),
-            (new(@";\s*IF\s+@@ROWCOUNT\s*=\s*0\s+INSERT\s+INTO\s+([^(]+\([^)]*\))\s*VALUES\s*\((.*)\)\s*$", Options), "; INSERT INTO $1 SELECT $2 WHERE changes() = 0"),
         }.Select(rule => (rule.Item1, rule.Item2 as MatchEvaluator ?? (m => m.Result((string)rule.Item2)))).ToArray();
 
         /// <summary>The server-level and change-tracking statements of a batch, in SQLite's terms; other text as it is.</summary>

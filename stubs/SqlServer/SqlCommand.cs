@@ -102,7 +102,7 @@ namespace Microsoft.Data.SqlClient
         internal bool Plain { get; set; }
 
         // A procedural batch (variables, control flow, cursors, #temp tables, dynamic SQL) runs in TSqlBatchRunner.
-        private TSqlBatchRunner Batch() => Plain || CommandType != CommandType.Text ? null : TSqlBatchRunner.For(this);
+        private TSqlBatchRunner Batch() => Plain || CommandType != CommandType.Text || ChangeTracking.AnswersWhole(CommandText) ? null : TSqlBatchRunner.For(this);
 
         public override int ExecuteNonQuery() => Batch() is { } batch ? batch.NonQuery() : Run(c => c.ExecuteNonQuery(), -1);
 

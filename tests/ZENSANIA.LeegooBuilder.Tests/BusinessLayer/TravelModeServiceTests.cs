@@ -64,7 +64,7 @@ public class TravelModeServiceTests
         // An installation's customer id and export key, which encrypt the proposals carried over.
         StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
         using var container = BusinessLayerContainer.Build();
-        var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+        var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Proposal.DeleteAll);
         var personId = Guid.NewGuid();
         database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, VORNAME, NAME) VALUES (@id, 'Anna', 'Berg')", ("@id", personId));
         var users = container.Resolve<ILBUsersService>();

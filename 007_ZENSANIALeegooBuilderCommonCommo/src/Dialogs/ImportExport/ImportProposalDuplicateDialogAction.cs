@@ -8,7 +8,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Dialogs.ImportExport
         Skip,
         Overwrite,
         OverwriteNoCheck,
-        Replace,
-        Appendix
+        Appendix,
+        // travel mode's name for overwriting the proposal it carries back (the import knows Overwrite)
+        Replace = Overwrite
     }
 }
