@@ -55,8 +55,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("db_id", () => DatabaseId(catalog));
             connection.CreateFunction("db_id", (string name) => (int?)DatabaseId(name));
             connection.CreateFunction("standin_data_folder", () => SqlServerStandIn.DataFolder);
-            connection.CreateFunction("standin_create_database", (string name) => CreateDatabase(name));
-            connection.CreateFunction("standin_drop_database", (string name) => DropDatabase(name));
+            connection.CreateFunction("standin_create_database", (string name) => Listed(connection, name, CreateDatabase(name)));
+            connection.CreateFunction("standin_drop_database", (string name) => Listed(connection, name, DropDatabase(name)));
             connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
             connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
             connection.CreateFunction("standin_table_pages", (string table) => ((long)Scalar(connection, $"SELECT COUNT(*) FROM {Quote(table)}", table) * RowBytes + 8191) / 8192);
@@ -110,7 +110,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             return (short)(5 + hash);
         }
 
-        private static int CreateDatabase(string name)
+        private static bool CreateDatabase(string name)
         {
             var file = SqlServerStandIn.FileFor(name);
             if (File.Exists(file))
@@ -118,10 +118,21 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             using (var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()))
                 connection.Open();
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()));
+            return true;
+        }
+
+        // The connection's sys.databases follows its own CREATE / DROP DATABASE at once (others on their next open).
+        private static int Listed(SqliteConnection connection, string name, bool created)
+        {
+            using var command = connection.CreateCommand();
+            command.CommandText = created ? "INSERT INTO standin_catalogs VALUES (@id, @name)" : "DELETE FROM standin_catalogs WHERE name = @name COLLATE NOCASE";
+            command.Parameters.AddWithValue("@id", DatabaseId(name));
+            command.Parameters.AddWithValue("@name", name);
+            command.ExecuteNonQuery();
             return 1;
         }
 
-        private static int DropDatabase(string name)
+        private static bool DropDatabase(string name)
         {
             var file = SqlServerStandIn.FileFor(name);
             if (!File.Exists(file))
@@ -129,7 +140,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file, DefaultTimeout = 15 }.ToString()));
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()));
             File.Delete(file);
-            return 1;
+            return false;
         }
 
         // The table's triggers note each changed row under its primary key, counting the database's version up.
