@@ -11,7 +11,6 @@
 // CHANGE_TRACKING_CURRENT_VERSION(), CHANGE_TRACKING_MIN_VALID_VERSION(), CHANGETABLE(CHANGES t, v) (rows changed
 // after v: I inserted since, U updated, D deleted) and sys.change_tracking_tables / _databases read them.
 // The stand-in's own tables, views and triggers are named standin_*, which the catalog views leave out.
-// "UPDATE …; IF @@ROWCOUNT = 0 INSERT … VALUES (…)" becomes an INSERT … SELECT … WHERE changes() = 0.
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -56,8 +55,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("db_id", () => DatabaseId(catalog));
             connection.CreateFunction("db_id", (string name) => (int?)DatabaseId(name));
             connection.CreateFunction("standin_data_folder", () => SqlServerStandIn.DataFolder);
-            connection.CreateFunction("standin_create_database", (string name) => CreateDatabase(name));
-            connection.CreateFunction("standin_drop_database", (string name) => DropDatabase(name));
+            connection.CreateFunction("standin_create_database", (string name) => Listed(connection, name, CreateDatabase(name)));
+            connection.CreateFunction("standin_drop_database", (string name) => Listed(connection, name, DropDatabase(name)));
             connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
             connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
             connection.CreateFunction("standin_table_pages", (string table) => ((long)Scalar(connection, $"SELECT COUNT(*) FROM {Quote(table)}", table) * RowBytes + 8191) / 8192);
@@ -111,7 +110,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             return (short)(5 + hash);
         }
 
-        private static int CreateDatabase(string name)
+        private static bool CreateDatabase(string name)
         {
             var file = SqlServerStandIn.FileFor(name);
             if (File.Exists(file))
@@ -119,10 +118,21 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             using (var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()))
                 connection.Open();
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()));
+            return true;
+        }
+
+        // The connection's sys.databases follows its own CREATE / DROP DATABASE at once (others on their next open).
+        private static int Listed(SqliteConnection connection, string name, bool created)
+        {
+            using var command = connection.CreateCommand();
+            command.CommandText = created ? "INSERT INTO standin_catalogs VALUES (@id, @name)" : "DELETE FROM standin_catalogs WHERE name = @name COLLATE NOCASE";
+            command.Parameters.AddWithValue("@id", DatabaseId(name));
+            command.Parameters.AddWithValue("@name", name);
+            command.ExecuteNonQuery();
             return 1;
         }
 
-        private static int DropDatabase(string name)
+        private static bool DropDatabase(string name)
         {
             var file = SqlServerStandIn.FileFor(name);
             if (!File.Exists(file))
@@ -130,7 +140,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file, DefaultTimeout = 15 }.ToString()));
             SqliteConnection.ClearPool(new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file }.ToString()));
             File.Delete(file);
-            return 1;
+            return false;
         }
 
         // The table's triggers note each changed row under its primary key, counting the database's version up.
@@ -214,6 +224,11 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
         private const string Name = @"\[?(?:dbo\]?\.\[?)?([^\]\s.]+)\]?";
         private const string Nothing = "SELECT 0 WHERE 0";
 
+        private static readonly Regex RegRead = new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options);
+
+        /// <summary>A batch the stand-in answers whole (the registry read of the default data path), not statement by statement.</summary>
+        internal static bool AnswersWhole(string sql) => sql != null && RegRead.IsMatch(sql);
+
         private static string Literal(Group group) => "'" + group.Value.Replace("'", "''") + "'";
 
         private static readonly (Regex Pattern, MatchEvaluator Replacement)[] Rules = new (Regex, object)[]
@@ -227,7 +242,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
                 "UPDATE standin_change_tracking_databases SET retention_period = $1, retention_period_units = CASE upper('$2') WHEN 'MINUTES' THEN 1 WHEN 'HOURS' THEN 2 ELSE 3 END, is_auto_cleanup_on = upper('$3') = 'ON'"),
             (new(@"^\s*ALTER\s+DATABASE\s*\S+\s+SET\s+CHANGE_TRACKING\s*=\s*OFF\s*$", Options), "DELETE FROM standin_change_tracking_databases"),
             (new(@"^\s*(ALTER\s+DATABASE\b|EXEC\s+msdb\.dbo\.sp_delete_database_backuphistory\b|IF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+name\s+FROM\s+sys\.filegroups\b|SET\s+(ANSI_NULLS|QUOTED_IDENTIFIER)\s+(ON|OFF)\s*$).*$", Options), Nothing),
-            (new(@"^\s*declare\s+@DefaultData\b.*xp_instance_regread.*\bselect\s+isnull\(@DefaultData,\s*@MasterData\)\s+(\w+)\s*$", Options), "SELECT standin_data_folder() AS $1"),
+            (RegRead, "SELECT standin_data_folder() AS $1"),
             (new(@"^\s*TRUNCATE\s+TABLE\s+" + Name + @"\s*$", Options), "DELETE FROM [$1]"),
             (new(@"\b(PRIMARY\s+KEY|UNIQUE)\s+(NON)?CLUSTERED\b", Options), "$1"),
             (new(@"\bCREATE\s+(UNIQUE\s+)?(NON)?CLUSTERED\s+INDEX\b", Options), "CREATE $1INDEX"),
@@ -249,7 +264,6 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*select\s+SUM\(total_pages\)\s*\*\s*8\s+as\s+(\w+)\s+from\s+sys\.allocation_units\s+where\s+container_id\s+in\s*\((.*)\)\s*$", Options),
                 "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, standin_table_pages(t.name) AS p FROM sys_tables t);"
                 + " SELECT s.size_kb AS $1 FROM (SELECT 1) LEFT JOIN standin_table_sizes s ON s.object_id IN ($2)"),
-            (new(@";\s*IF\s+@@ROWCOUNT\s*=\s*0\s+INSERT\s+INTO\s+([^(]+\([^)]*\))\s*VALUES\s*\((.*)\)\s*$", Options), "; INSERT INTO $1 SELECT $2 WHERE changes() = 0"),
         }.Select(rule => (rule.Item1, rule.Item2 as MatchEvaluator ?? (m => m.Result((string)rule.Item2)))).ToArray();
 
         /// <summary>The server-level and change-tracking statements of a batch, in SQLite's terms; other text as it is.</summary>
