@@ -4,7 +4,8 @@
 // USE, SET ANSI_NULLS / QUOTED_IDENTIFIER and the backup history
 // are accepted without effect, TRUNCATE TABLE deletes the rows; the DefaultData
 // path read by xp_instance_regread is the data folder; sys.allocation_units gives a table's size
-// in 8 KB pages, counting 200 bytes a row.
+// in 8 KB pages, counting 200 bytes a row; ALTER TABLE … ADD CONSTRAINT writes a DEFAULT or a FOREIGN KEY into the
+// table's stored definition and makes a UNIQUE one a unique index, … CHECK CONSTRAINT is accepted.
 // Change tracking works for real: ALTER DATABASE … SET CHANGE_TRACKING keeps the database's settings and version in
 // standin_change_tracking_databases; ALTER TABLE … ENABLE CHANGE_TRACKING gives the table triggers that count the
 // version up for each changed row and note the row's primary key, operation and version in standin_change_tracking;
@@ -244,11 +245,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*(ALTER\s+DATABASE\b|EXEC\s+msdb\.dbo\.sp_delete_database_backuphistory\b|IF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+name\s+FROM\s+sys\.filegroups\b|SET\s+(ANSI_NULLS|QUOTED_IDENTIFIER)\s+(ON|OFF)\s*$).*$", Options), Nothing),
             (RegRead, "SELECT standin_data_folder() AS $1"),
             (new(@"^\s*TRUNCATE\s+TABLE\s+" + Name + @"\s*$", Options), "DELETE FROM [$1]"),
-            (new(@"\b(PRIMARY\s+KEY|UNIQUE)\s+(NON)?CLUSTERED\b", Options), "$1"),
-            (new(@"\bCREATE\s+(UNIQUE\s+)?(NON)?CLUSTERED\s+INDEX\b", Options), "CREATE $1INDEX"),
-            (new(@"\)\s*WITH\s*\([^()]*\)\s*ON\s*\[PRIMARY\]", Options), ")"),
-            (new(@"\)\s*ON\s*\[PRIMARY\](\s*TEXTIMAGE_ON\s*\[PRIMARY\])?", Options), ")"),
-            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s+(\S+)\s+UNIQUE\s*(\(.*\))\s*$", Options), "CREATE UNIQUE INDEX [$2] ON [$1] $3"),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s+(\S+)\s+UNIQUE\s+(?:NON)?(?:CLUSTERED\s*)?(\([^()]*\)).*$", Options), "CREATE UNIQUE INDEX [$2] ON [$1] $3"),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s*\S+\s+DEFAULT\s*\((.*)\)\s*FOR\s*\[?([^\]\s]+)\]?\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_default({Literal(m.Groups[1])}, {Literal(m.Groups[3])}, {Literal(m.Groups[2])})")),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?ADD\s+(CONSTRAINT\s*\S+\s+FOREIGN\s+KEY\b.*?)\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_constraint({Literal(m.Groups[1])}, {Literal(m.Groups[2])})")),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?CHECK\s+CONSTRAINT\b.*$", Options), Nothing),

@@ -3,7 +3,7 @@
 // sys.* / INFORMATION_SCHEMA views, OBJECT_ID, OBJECT_NAME, INDEX_COL, INDEXKEY_PROPERTY, COLUMNPROPERTY, sys.dm_db_index_physical_stats,
 // IF [NOT] EXISTS guards around CREATE/DROP, COLLATE, UPDATE … FROM … JOIN, the xml methods nodes() and value() (see SqlXmlMethods), FOR XML AUTO,
 // OPTION (…) hints, CLUSTERED / NONCLUSTERED, ON [PRIMARY] and index WITH (…) options, GUID literals written '{…}' or compared in lower case;
-// ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR runs as a no-op, SQLite keeping no default for an existing column).
+// ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR runs as a no-op where ChangeTracking's rewrite, which keeps the default, does not take it).
 using System.Collections.Concurrent;
 using System.Text;
 
