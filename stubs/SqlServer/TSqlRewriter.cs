@@ -415,7 +415,7 @@ namespace Microsoft.Data.SqlClient
                     Remove(t, i, close);
                     t[i] = new Token(Kind.Word, "(SELECT object_id FROM sys_objects WHERE name = object_name_part(" + arg + ") COLLATE NOCASE)");
                 }
-                else if (tok.Is("OBJECT_NAME") || tok.Is("INDEX_COL") || tok.Is("INDEXKEY_PROPERTY"))
+                else if (tok.Is("OBJECT_NAME") || tok.Is("INDEX_COL") || tok.Is("INDEXKEY_PROPERTY") || tok.Is("COLUMNPROPERTY"))
                 {
                     int close = Close(t, open);
                     var args = new List<string>();
@@ -429,22 +429,10 @@ namespace Microsoft.Data.SqlClient
                     t[i] = new Token(Kind.Word, tok.Is("OBJECT_NAME") ? "(SELECT o_n.name FROM sys_objects o_n WHERE o_n.object_id = " + args[0] + ")"
                         : tok.Is("INDEX_COL") ? "(SELECT key_column FROM standin_index_keys WHERE key_table = object_name_part" + args[0]
                                                 + " COLLATE NOCASE AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")"
+                        : tok.Is("COLUMNPROPERTY") ? "(SELECT CASE WHEN " + args[2] + " = 'IsIdentity' COLLATE NOCASE THEN c_p.is_identity END FROM sys_columns c_p WHERE c_p.object_id = "
+                                                     + args[0] + " AND c_p.name = " + args[1] + ")"
                         : "(SELECT CASE WHEN " + args[3] + " = 'IsDescending' COLLATE NOCASE THEN key_descending END FROM standin_index_keys WHERE key_object_id = "
                           + args[0] + " AND key_index_id = " + args[1] + " AND key_ordinal = " + args[2] + ")");
-                }
-                else if (tok.Is("COLUMNPROPERTY"))
-                {
-                    int close = Close(t, open);
-                    var args = new List<string>();
-                    for (int from = open, comma; from < close; from = comma)
-                    {
-                        comma = TopLevelComma(t, from, close);
-                        if (comma < 0) comma = close;
-                        args.Add("(" + Rewrite(string.Concat(t.Skip(from + 1).Take(comma - from - 1).Select(x => x.Text))) + ")");
-                    }
-                    Remove(t, i, close);
-                    t[i] = new Token(Kind.Word, "(SELECT CASE WHEN " + args[2] + " = 'IsIdentity' COLLATE NOCASE THEN c_p.is_identity END FROM sys_columns c_p WHERE c_p.object_id = "
-                                                + args[0] + " AND c_p.name = " + args[1] + ")");
                 }
                 else if (tok.Is("sys_dm_db_index_physical_stats"))
                 {

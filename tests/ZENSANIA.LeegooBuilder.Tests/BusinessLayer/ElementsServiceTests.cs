@@ -267,6 +267,19 @@ public class ElementsServiceTests
         Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
 
+    private static Guid SaveElement(IElementsService elements, string number, Guid? classId = null)
+    {
+        var element = elements.NewElement();
+        element.ElementID = number;
+        if (classId != null)
+        {
+            element.InternalClassificationID = classId;
+        }
+
+        Assert.Null(elements.Save(element).ErrorInfo);
+        return element.InternalElementID;
+    }
+
     [Fact]
     public void All_saved_elements_are_listed()
     {
@@ -276,9 +289,7 @@ public class ElementsServiceTests
         var elements = container.Resolve<IElementsService>();
         foreach (var number in new[] { "E-1", "E-2" })
         {
-            var element = elements.NewElement();
-            element.ElementID = number;
-            Assert.Null(elements.Save(element).ErrorInfo);
+            SaveElement(elements, number);
         }
 
         Assert.Equal(new[] { "E-1", "E-2" }, elements.GetElements().Select(element => element.ElementID).OrderBy(id => id));
@@ -295,17 +306,14 @@ public class ElementsServiceTests
         database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1), (@h, @c, 'HEIGHT', 'N', 2)",
             ("@w", widthId), ("@h", heightId), ("@c", classId));
         var elements = container.Resolve<IElementsService>();
-        var element = elements.NewElement();
-        element.ElementID = "E-1";
-        element.InternalClassificationID = classId;
-        Assert.Null(elements.Save(element).ErrorInfo);
+        var elementId = SaveElement(elements, "E-1", classId);
         database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
-            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+            ("@id", Guid.NewGuid()), ("@e", elementId), ("@w", widthId));
 
-        var values = elements.GetElementAttributeValues(element.InternalElementID, "de");
+        var values = elements.GetElementAttributeValues(elementId, "de");
 
         Assert.Equal(new[] { ("HEIGHT", null), ("WIDTH", "100") }, values.OrderBy(x => x.AttributeName).Select(x => (x.AttributeName, x.Value?.ToString())));
-        var named = elements.GetElementAttributeValues(element.InternalElementID, "de", new List<string> { "WIDTH" });
+        var named = elements.GetElementAttributeValues(elementId, "de", new List<string> { "WIDTH" });
         Assert.Equal("100", Assert.Single(named).Value.ToString());
     }
 
@@ -319,14 +327,11 @@ public class ElementsServiceTests
         database.Execute("INSERT INTO STAMM_CLASSIFICATION (STAMM_CLASSIFICATION_ID) VALUES (@id)", ("@id", classId));
         database.Execute("INSERT INTO STAMM_ATTRDEF (STAMM_ATTRDEF_ID, STAMM_CLASSIFICATION_ID, NAME, DATTYP, LFD) VALUES (@w, @c, 'WIDTH', 'N', 1)", ("@w", widthId), ("@c", classId));
         var elements = container.Resolve<IElementsService>();
-        var element = elements.NewElement();
-        element.ElementID = "E-1";
-        element.InternalClassificationID = classId;
-        Assert.Null(elements.Save(element).ErrorInfo);
+        var elementId = SaveElement(elements, "E-1", classId);
         database.Execute("INSERT INTO STAMM_ATTRVAL (STAMM_ATTRVAL_ID, STAMM_BASE_ID, STAMM_ATTRDEF_ID, MWERT) VALUES (@id, @e, @w, '100')",
-            ("@id", Guid.NewGuid()), ("@e", element.InternalElementID), ("@w", widthId));
+            ("@id", Guid.NewGuid()), ("@e", elementId), ("@w", widthId));
         var (proposal, component) = (Guid.NewGuid(), Guid.NewGuid());
-        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, STAMM_BASE_ID) VALUES (@c, @p, @e)", ("@c", component), ("@p", proposal), ("@e", element.InternalElementID));
+        database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, STAMM_BASE_ID) VALUES (@c, @p, @e)", ("@c", component), ("@p", proposal), ("@e", elementId));
 
         var infos = elements.GetElementBaseLocalAttributeInfosByProposal(proposal, "de", "de");
 
@@ -341,13 +346,7 @@ public class ElementsServiceTests
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
         var elements = container.Resolve<IElementsService>();
-        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
-        {
-            var element = elements.NewElement();
-            element.ElementID = number;
-            Assert.Null(elements.Save(element).ErrorInfo);
-            return element.InternalElementID;
-        }).ToList();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number => SaveElement(elements, number)).ToList();
         database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, STAMM_BASE_ID) VALUES (@id, @e)", ("@id", Guid.NewGuid()), ("@e", ids[1]));
         var filter = new FilterElement
         {
@@ -365,13 +364,7 @@ public class ElementsServiceTests
         using var container = BusinessLayerContainer.Build();
         LogIn(container);
         var elements = container.Resolve<IElementsService>();
-        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number =>
-        {
-            var element = elements.NewElement();
-            element.ElementID = number;
-            Assert.Null(elements.Save(element).ErrorInfo);
-            return element.InternalElementID;
-        }).ToList();
+        var ids = new[] { "E-1", "E-2", "E-3" }.Select(number => SaveElement(elements, number)).ToList();
 
         Assert.Null(elements.DeleteElements(new[] { ids[0], ids[2] }));
 
