@@ -21,4 +21,17 @@ public class SysSettingsServiceTests
         Assert.Null(settings.SaveParameterValue(SysSettingsParameter.DefaultLanguage, "en"));
         Assert.Equal("en", settings.GetParameterValue(SysSettingsParameter.DefaultLanguage));
     }
+
+    // The server answers SERVERPROPERTY('IsFullTextInstalled') with 0 here, so only that is reported.
+    [Fact]
+    public void The_full_text_status_reports_a_server_without_full_text_search()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+
+        var status = container.Resolve<ISysSettingsService>().LoadFullTextSearchStatus();
+
+        Assert.True(status.Successful, status.ShortMessage);
+        Assert.False(status.Value.IsComponentInstalled);
+    }
 }
