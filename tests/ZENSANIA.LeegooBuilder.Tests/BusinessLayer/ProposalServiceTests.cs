@@ -126,4 +126,29 @@ public class ProposalServiceTests
         Assert.Equal("20", Assert.Single(attributes[second]).AttributeValue);
         Assert.False(attributes.ContainsKey(other));
     }
+
+    // Loading reads the items' attribute values through the repository's xml batch, in the configured document mode.
+    [Fact]
+    public void A_saved_configuration_loads_back_with_its_item()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        Assert.Null(elements.Save(element).ErrorInfo);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
+            new CreateConfigurationItemParameters(element.InternalElementID, Guid.Empty, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TreeStructureItemInsertMode.Last), out var insertError);
+        Assert.True(inserted != null, insertError);
+        var proposals = container.Resolve<IProposalService>();
+        Assert.Null(proposals.Save(proposal));
+
+        var configuration = proposals.LoadConfiguration(proposal.InternalProposalID, out var error);
+
+        Assert.True(configuration != null, error);
+        Assert.Equal(element.InternalElementID, Assert.Single(configuration.ToList()).InternalElementID);
+    }
 }
