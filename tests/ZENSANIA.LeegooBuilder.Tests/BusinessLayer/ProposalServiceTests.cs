@@ -127,9 +127,10 @@ public class ProposalServiceTests
         Assert.False(attributes.ContainsKey(other));
     }
 
-    // Loading reads the items' attribute values through the repository's xml batch, in the configured document mode.
+    // Loading reads the items' attribute values through the repository's xml batch, in the configured document mode;
+    // the navigator reads the local attributes of every item through the EF model.
     [Fact]
-    public void A_saved_configuration_loads_back_with_its_item()
+    public void A_saved_configuration_loads_back_with_its_item_and_the_navigator_reads_its_local_attributes()
     {
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
@@ -150,5 +151,6 @@ public class ProposalServiceTests
 
         Assert.True(configuration != null, error);
         Assert.Equal(element.InternalElementID, Assert.Single(configuration.ToList()).InternalElementID);
+        Assert.NotNull(container.Resolve<IConfigurationNavigatorService>().GetLocalAttributesForAllConfigurationItems(proposal.InternalProposalID));
     }
 }
