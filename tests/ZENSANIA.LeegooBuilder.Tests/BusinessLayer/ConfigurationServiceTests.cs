@@ -84,14 +84,11 @@ public class ConfigurationServiceTests
         ProjectAndConfigurationServiceTests.PrepareProposals(container);
         TestScripts.SaveEventScript(container, ProgramEventTypes.ConfigurationItemInserted,
             "public override void ConfigurationItemInserted(ConfigurationItemInsertedArgs inputParameters)\n{\n    inputParameters.ConfigurationItem.Value.Quantity = 7;\n}");
-        var elements = container.Resolve<IElementsService>();
-        var element = elements.NewElement();
-        element.ElementID = "E-1";
-        Assert.Null(elements.Save(element).ErrorInfo);
+        var elementId = ElementsServiceTests.SaveElement(container.Resolve<IElementsService>(), "E-1");
         var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
 
         var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
-            new CreateConfigurationItemParameters(element.InternalElementID, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
 
         Assert.True(inserted != null, error);
         Assert.Equal(7, inserted.Value.Quantity);

@@ -223,10 +223,7 @@ public class ElementsServiceTests
         var elements = container.Resolve<IElementsService>();
         var parent = SaveClass(classes, "K1", 1);
         var child = SaveClass(classes, "K1.1", 2, parent.InternalClassificationID);
-        var element = elements.NewElement();
-        element.ElementID = "E-100";
-        element.InternalClassificationID = child.InternalClassificationID;
-        Assert.Null(elements.Save(element).ErrorInfo);
+        SaveElement(elements, "E-100", child.InternalClassificationID);
 
         var inUse = Assert.Single(classes.GetElementClassesInUse(parent.InternalClassificationID, "de"));
         Assert.Equal(child.InternalClassificationID, inUse.InternalClassificationID);
@@ -267,7 +264,7 @@ public class ElementsServiceTests
         Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
 
-    private static Guid SaveElement(IElementsService elements, string number, Guid? classId = null)
+    internal static Guid SaveElement(IElementsService elements, string number, Guid? classId = null)
     {
         var element = elements.NewElement();
         element.ElementID = number;

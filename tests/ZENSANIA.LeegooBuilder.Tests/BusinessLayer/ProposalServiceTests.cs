@@ -136,13 +136,10 @@ public class ProposalServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         ProjectAndConfigurationServiceTests.PrepareProposals(container);
-        var elements = container.Resolve<IElementsService>();
-        var element = elements.NewElement();
-        element.ElementID = "E-1";
-        Assert.Null(elements.Save(element).ErrorInfo);
+        var elementId = ElementsServiceTests.SaveElement(container.Resolve<IElementsService>(), "E-1");
         var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
         var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
-            new CreateConfigurationItemParameters(element.InternalElementID, Guid.Empty, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TreeStructureItemInsertMode.Last), out var insertError);
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TreeStructureItemInsertMode.Last), out var insertError);
         Assert.True(inserted != null, insertError);
         var proposals = container.Resolve<IProposalService>();
         Assert.Null(proposals.Save(proposal));
@@ -150,7 +147,7 @@ public class ProposalServiceTests
         var configuration = proposals.LoadConfiguration(proposal.InternalProposalID, out var error);
 
         Assert.True(configuration != null, error);
-        Assert.Equal(element.InternalElementID, Assert.Single(configuration.ToList()).InternalElementID);
+        Assert.Equal(elementId, Assert.Single(configuration.ToList()).InternalElementID);
         Assert.NotNull(container.Resolve<IConfigurationNavigatorService>().GetLocalAttributesForAllConfigurationItems(proposal.InternalProposalID));
     }
 }
