@@ -4,6 +4,7 @@
 // with the variables as parameters, through TSqlRewriter to SQLite; the result sets of its SELECTs come back in order.
 // Statements SQLite spells otherwise are rebuilt from the parse here: DELETE/UPDATE … FROM joins, INSERT … OUTPUT [INTO],
 // FOR XML PATH('') text aggregation, ALTER TABLE … ADD of several columns, bare columns of a JOIN's ON clause (T-SQL scope).
+// PIVOT becomes a grouped subquery; SELECT @v = … that reads a variable it assigns runs row by row in order (a running total).
 using System.Collections.Concurrent;
 using System.Data;
 using System.Globalization;
@@ -231,7 +232,8 @@ namespace Microsoft.Data.SqlClient
                 Assign(into[i].Name, cursor.Rows.Rows[cursor.Position][i]);
         }
 
-        // SELECT @v = …: the last row's values go to the variables; SELECT … INTO t: a table of the result's columns and
+        // SELECT @v = …: the last row's values go to the variables (row by row in order, each seeing the values before, where an
+        // assignment reads a variable assigned here); SELECT … INTO t: a table of the result's columns and
         // rows; else the rows are a result set of the batch.
         private void Select(SelectStatement s)
         {
@@ -249,10 +251,23 @@ namespace Microsoft.Data.SqlClient
             _rowCount = rows.Rows.Count;
             if (assignments.Count > 0)
             {
-                foreach (DataRow row in rows.Rows)
+                var read = new Variables();
+                foreach (var a in assignments) a.Expression.Accept(read);
+                bool running = assignments.Any(a => read.All.Contains(a.Variable.Name));
+                int last = s.ScriptTokenStream[s.LastTokenIndex].TokenType == TSqlTokenType.Semicolon ? s.LastTokenIndex - 1 : s.LastTokenIndex;
+                for (int r = 0; r < rows.Rows.Count; r++)
+                {
+                    var row = rows.Rows[r];
+                    if (running)
+                    {
+                        var text = Text(s, s.FirstTokenIndex, last, out var current, skip);
+                        current["@standin_row"] = r;
+                        row = Query("SELECT * FROM (" + text + ") LIMIT 1 OFFSET @standin_row", current).Rows[0];
+                    }
                     for (int i = 0; i < assignments.Count; i++)
                         Assign(assignments[i].Variable.Name, assignments[i].AssignmentKind == AssignmentKind.Equals ? row[i]
                             : Add(_variables[assignments[i].Variable.Name].Value, row[i]));
+                }
             }
             else if (s.Into != null)
             {
@@ -421,6 +436,39 @@ namespace Microsoft.Data.SqlClient
             public override void Visit(NamedTableReference node) => All.Add(node);
         }
 
+        private sealed class Variables : TSqlFragmentVisitor
+        {
+            public readonly HashSet<string> All = new(StringComparer.OrdinalIgnoreCase);
+            public override void Visit(VariableReference node) => All.Add(node.Name);
+        }
+
+        // The outermost PIVOTs; those in a PIVOT's source are rebuilt with it.
+        private sealed class Pivots : TSqlFragmentVisitor
+        {
+            public readonly List<PivotedTableReference> All = new();
+            public override void ExplicitVisit(PivotedTableReference node) => All.Add(node);
+        }
+
+        // t PIVOT (AGG(v) FOR c IN ([x], …)) AS a → (SELECT <t's other columns>, AGG(CASE WHEN c = 'x' THEN v END) AS [x], … FROM t
+        // GROUP BY <t's other columns>) AS a, t's columns learnt by preparing it; AVG as SUM / COUNT, so integers average to an integer.
+        private string Pivot(PivotedTableReference p, Dictionary<string, object> parameters)
+        {
+            var source = Text(p.TableReference, p.TableReference.FirstTokenIndex, p.TableReference.LastTokenIndex, out var found);
+            foreach (var pair in found) parameters[pair.Key] = pair.Value;
+            static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+            var (value, pivot) = (p.ValueColumns[0].MultiPartIdentifier.Identifiers[^1].Value, p.PivotColumn.MultiPartIdentifier.Identifiers[^1].Value);
+            var others = Query("SELECT * FROM " + source + " LIMIT 0", found).Columns.Cast<DataColumn>().Select(c => c.ColumnName)
+                .Where(c => !c.Equals(value, StringComparison.OrdinalIgnoreCase) && !c.Equals(pivot, StringComparison.OrdinalIgnoreCase)).Select(Quote).ToList();
+            var aggregate = p.AggregateFunctionIdentifier.Identifiers[^1].Value;
+            var columns = p.InColumns.Select(x =>
+            {
+                var when = "CASE WHEN " + Quote(pivot) + " = '" + x.Value.Replace("'", "''") + "' THEN " + Quote(value) + " END";
+                return (aggregate.Equals("AVG", StringComparison.OrdinalIgnoreCase) ? "(SUM(" + when + ") / COUNT(" + when + "))" : aggregate + "(" + when + ")") + " AS " + Quote(x.Value);
+            });
+            return "(SELECT " + string.Join(", ", others.Concat(columns)) + " FROM " + source + (others.Count > 0 ? " GROUP BY " + string.Join(", ", others) : "")
+                   + ") AS " + Quote(p.Alias.Value);
+        }
+
         // EXEC(@sql) / sp_executesql @sql, N'@a int, @b nvarchar(10) OUTPUT', @a = 1, @b = @x OUTPUT: the text runs as a
         // batch of its own with only its parameters as variables; OUTPUT values go back.
         private void Dynamic(string sql, string declarations, List<ExecuteParameter> arguments)
@@ -554,6 +602,10 @@ namespace Microsoft.Data.SqlClient
                 foreach (var pair in restParameters.Concat(found)) parameters[pair.Key] = pair.Value;
                 replaced[q.FirstTokenIndex] = (q.LastTokenIndex, "(SELECT group_concat(standin_xml, '') FROM (SELECT " + string.Join(" || ", values) + " AS standin_xml " + rest + "))");
             }
+            var pivots = new Pivots();
+            fragment.Accept(pivots);
+            foreach (var pivot in pivots.All.Where(x => x.FirstTokenIndex >= from && x.LastTokenIndex <= to))
+                replaced[pivot.FirstTokenIndex] = (pivot.LastTokenIndex, Pivot(pivot, parameters));
             QualifyJoinColumns(fragment, from, to, replaced);
             var text = new StringBuilder();
             for (int i = from; i <= to; i++)

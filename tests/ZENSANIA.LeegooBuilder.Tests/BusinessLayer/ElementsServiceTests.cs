@@ -367,4 +367,34 @@ public class ElementsServiceTests
 
         Assert.Equal("E-2", Assert.Single(elements.GetElements()).ElementID);
     }
+
+    [Fact]
+    public void The_description_flags_per_system_language_mark_the_languages_with_a_description_and_by_list_only_the_elements_missing_one()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        foreach (var (number, languages) in new[] { ("E-1", new[] { "de-DE" }), ("E-2", new[] { "de-DE", "en-GB" }) })
+        {
+            var element = elements.NewElement();
+            element.ElementID = number;
+            element.Dictionary ??= new ElementDictionaryEntries();
+            foreach (var language in languages)
+            {
+                element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = language, Description = number + language });
+            }
+
+            Assert.Null(elements.Save(element).ErrorInfo);
+        }
+
+        var all = elements.GetWithoutDescriptionInfoAll("de-DE").OrderBy(x => x.ElementID).ToList();
+        Assert.Equal(new[] { "E-1", "E-2" }, all.Select(x => x.ElementID));
+        Assert.Equal("E-1de-DE", all[0].Description);
+        Assert.Equal(new Dictionary<string, bool> { ["de-DE"] = true, ["en-GB"] = false }, all[0].WithoutDescription);
+        Assert.Equal(new Dictionary<string, bool> { ["de-DE"] = true, ["en-GB"] = true }, all[1].WithoutDescription);
+        var missing = Assert.Single(elements.GetWithoutDescriptionInfoAll("de-DE", new List<string> { "de-DE", "en-GB" }));
+        Assert.Equal("E-1", missing.ElementID);
+        Assert.Equal(new Dictionary<string, bool> { ["de-DE"] = false, ["en-GB"] = true }, missing.WithoutDescription);
+    }
 }
