@@ -64,7 +64,8 @@ namespace Microsoft.Data.SqlClient
 
         public override Type GetFieldType(int ordinal) => DeclaredType(ordinal) ?? Natural(_inner.GetFieldType(ordinal));
 
-        private static Type Natural(Type type) => type == typeof(long) ? typeof(int) : type;
+        // A batch's result sets (a DataTableReader) are typed already.
+        private Type Natural(Type type) => type == typeof(long) && _inner is not DataTableReader ? typeof(int) : type;
 
         // The .NET type of the column's declared SQL Server type, or null for an expression / unknown type.
         private Type DeclaredType(int ordinal)
@@ -99,7 +100,7 @@ namespace Microsoft.Data.SqlClient
             if (type == null)
             {
                 var value = _inner.GetValue(ordinal);
-                return value is long l && l >= int.MinValue && l <= int.MaxValue ? (int)l : value;
+                return value is long l && l >= int.MinValue && l <= int.MaxValue && _inner is not DataTableReader ? (int)l : value;
             }
             if (type == typeof(Guid)) return _inner.GetGuid(ordinal);
             if (type == typeof(int)) return _inner.GetInt32(ordinal);

@@ -1,7 +1,8 @@
 // Stand-in for SQL Server's procedural T-SQL: a batch with variables (scalar and table), SET / SELECT @v =, IF/ELSE,
 // BEGIN…END, WHILE, BREAK/CONTINUE, RETURN, TRY/CATCH, cursors, #temp tables (IDENTITY columns, SELECT … INTO #t) or dynamic
 // SQL (EXEC(@sql), sp_executesql) is parsed by ScriptDom and run here statement by statement. Each plain statement goes,
-// with the variables as parameters, through TSqlRewriter to SQLite; the result sets of its SELECTs come back in order.
+// with the variables as parameters, through TSqlRewriter to SQLite; the result sets of its SELECTs come back in order
+// (a variable selected as a column in its declared type).
 // Statements SQLite spells otherwise are rebuilt from the parse here: DELETE/UPDATE … FROM joins, INSERT … OUTPUT [INTO],
 // FOR XML PATH('') text aggregation, ALTER TABLE … ADD of several columns, bare columns of a JOIN's ON clause (T-SQL scope).
 using System.Collections.Concurrent;
@@ -247,6 +248,7 @@ namespace Microsoft.Data.SqlClient
             }
             var rows = Query(Text(s, s.FirstTokenIndex, s.LastTokenIndex, out var parameters, skip), parameters);
             _rowCount = rows.Rows.Count;
+            if (assignments.Count == 0) VariableColumns(s.QueryExpression as QuerySpecification, rows);
             if (assignments.Count > 0)
             {
                 foreach (DataRow row in rows.Rows)
@@ -521,6 +523,43 @@ namespace Microsoft.Data.SqlClient
                 default: return value;
             }
         }
+
+        // A bare variable selected as a column comes back in the variable's declared type (a parameter's in its value's type),
+        // as SQL Server gives it; SELECT … INTO gives its column that type.
+        private void VariableColumns(QuerySpecification spec, DataTable rows)
+        {
+            if (spec == null || spec.SelectElements.Any(e => e is SelectStarExpression)) return;
+            for (int i = 0; i < spec.SelectElements.Count; i++)
+            {
+                if (spec.SelectElements[i] is not SelectScalarExpression { Expression: VariableReference v } || !_variables.TryGetValue(v.Name, out var variable)) continue;
+                var type = ClrType(variable.Type) ?? variable.Value?.GetType();
+                if (type == null) continue;
+                var value = variable.Value == null ? DBNull.Value : Convert.ChangeType(variable.Value, type, CultureInfo.InvariantCulture);
+                var old = rows.Columns[i];
+                var typed = rows.Columns.Add(null, type);
+                foreach (DataRow row in rows.Rows) row[typed] = value;
+                rows.Columns.Remove(old);
+                typed.ColumnName = old.ColumnName;
+                typed.SetOrdinal(i);
+                typed.ExtendedProperties["type"] = variable.Type ?? old.ExtendedProperties["type"];
+            }
+        }
+
+        private static Type ClrType(string type) => type switch
+        {
+            "uniqueidentifier" => typeof(Guid),
+            "int" => typeof(int),
+            "bigint" => typeof(long),
+            "smallint" => typeof(short),
+            "tinyint" => typeof(byte),
+            "bit" => typeof(bool),
+            "decimal" or "numeric" or "money" or "smallmoney" => typeof(decimal),
+            "float" => typeof(double),
+            "real" => typeof(float),
+            "datetime" or "datetime2" or "date" or "smalldatetime" => typeof(DateTime),
+            "nvarchar" or "varchar" or "nchar" or "char" or "ntext" or "text" or "sysname" => typeof(string),
+            _ => null
+        };
 
         // The text of tokens from..to for SQLite's side: variables stay parameters (collected with their values), table
         // variables become their #table, @@FETCH_STATUS / @@ROWCOUNT / @@ERROR / @@TRANCOUNT parameters of their value;

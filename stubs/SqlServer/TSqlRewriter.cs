@@ -385,7 +385,7 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // ISNULL -> IFNULL, CONVERT(type, x) -> CAST(x AS type), OBJECT_ID / OBJECT_NAME / INDEX_COL / INDEXKEY_PROPERTY -> sub-selects, DATEADD/DATEDIFF date parts, (MAX) -> (-1).
+        // ISNULL -> IFNULL … COLLATE NOCASE, CONVERT(type, x) -> CAST(x AS type), OBJECT_ID / OBJECT_NAME / INDEX_COL / INDEXKEY_PROPERTY -> sub-selects, DATEADD/DATEDIFF date parts, (MAX) -> (-1).
         private static void Functions(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -401,7 +401,12 @@ namespace Microsoft.Data.SqlClient
                 }
                 if (!IsAt(t, open, "(")) continue;
                 if (tok.Is("ISNULL"))
+                {
+                    // The result keeps SQL Server's case-insensitive comparison of text, which IFNULL would lose.
                     t[i] = new Token(Kind.Word, "IFNULL");
+                    int close = Close(t, open);
+                    if (!IsAt(t, Next(t, close), "COLLATE")) t.Insert(close + 1, new Token(Kind.Word, " COLLATE NOCASE"));
+                }
                 else if (tok.Is("DATEADD") || tok.Is("DATEDIFF"))
                 {
                     int part = Next(t, open);

@@ -119,8 +119,8 @@ public class ConstructionKitServiceTests
         var copiedChild = Assert.Single(items, x => x.ParentItemID == copiedRoot.MasterStructureItemID);
         Assert.Equal(child.InternalElementID, copiedChild.InternalElementID);
         Assert.NotEqual(child.MasterStructureItemID, copiedChild.MasterStructureItemID);
-        // A taken name is refused by the batch; the service then reads the missing copy, so the refusal is read from its repository.
+        // A taken name, in any case, is refused by the batch; the service then reads the missing copy, so the refusal is read from its repository.
         var headers = container.Resolve<IIdentityService>().Repository<IConstructionKitHeadersRepository>();
-        Assert.NotNull(headers.Copy(header.MasterStructureID, "Copy", (int)MasterStructureType.ProductPriceList, SaveElement(container, "E-ROOT3")).ErrorInfo);
+        Assert.NotNull(headers.Copy(header.MasterStructureID, "COPY", (int)MasterStructureType.ProductPriceList, SaveElement(container, "E-ROOT3")).ErrorInfo);
     }
 }
