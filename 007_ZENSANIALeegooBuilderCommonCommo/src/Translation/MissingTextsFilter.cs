@@ -16,8 +16,8 @@ public enum MissingTextsFilter
     Include = 20,
     [DataMember(Order = 30)]
     OnlyMissing = 30,
-    // names TextTranslationService uses for the same filters
-    OnlyTranslated = Ignore,
-    All = Include,
+    // names TextTranslationService uses for the same filters; the default Ignore restricts nothing
+    OnlyTranslated = Include,
+    All = Ignore,
     OnlyWithoutTranslation = OnlyMissing
 }

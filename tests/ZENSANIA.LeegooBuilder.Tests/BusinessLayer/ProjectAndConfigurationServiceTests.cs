@@ -1,14 +1,19 @@
 using System.Data;
+using System.Text;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
@@ -131,5 +136,34 @@ public class ProjectAndConfigurationServiceTests
         Assert.Equal(new[] { size }, ranges.Keys);
         Assert.Equal(new[] { "M", "S" }, ranges[size].Select(x => x.StringValue));
         Assert.Equal("Mittel", Assert.Single(ranges[size][0].Dictionary).Description);
+    }
+
+    [Fact]
+    public void The_translation_manager_lists_an_elements_saved_texts_with_its_descriptions_in_both_languages()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.Dictionary ??= new ElementDictionaryEntries();
+        foreach (var (language, description) in new[] { ("de-DE", "Pumpe"), ("en-US", "Pump") })
+        {
+            element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = language, Description = description });
+        }
+
+        Assert.Null(elements.Save(element).ErrorInfo);
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        foreach (var (language, text) in new[] { ("de-DE", "Eine Pumpe"), ("en-US", "A pump") })
+        {
+            hosted.AddOrUpdateDocument(new DocumentInfo(element.InternalElementID, null, DocumentType.Element, ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentFormat.PlainText, language, null, null, Guid.Empty, Encoding.Default.GetBytes(text), 1, false));
+        }
+
+        var found = hosted.LoadTranslationManagerElementsClass(new TranslationManagerElementParameterClass(null, "de-DE", "en-US", 1, null, false, true, 100, null, false, 0, false));
+
+        var entry = Assert.Single(found).Value;
+        Assert.Equal(("E-1", "Pumpe", "Pump"), (entry.SourceElementId, entry.SourceDescription, entry.TargetDescription));
+        Assert.NotEqual(entry.SourceElementDocumentId, entry.TargetElementDocumentId);
     }
 }

@@ -1,0 +1,41 @@
+using Autofac;
+using Xunit;
+using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
+using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Translation;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
+using ZENSANIA.LeegooBuilder.Tests.Support;
+
+namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
+
+public class TextTranslationServiceTests
+{
+    [Fact]
+    public void The_texts_saved_through_the_text_service_are_listed_for_translation_with_the_elements_description()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "E-1";
+        element.Dictionary ??= new ElementDictionaryEntries();
+        element.Dictionary.Add(new ElementDictionaryEntry { StammDictionaryID = Guid.NewGuid(), InternalElementID = element.InternalElementID, Language = "en-US", Description = "Pump" });
+        Assert.Null(elements.Save(element).ErrorInfo);
+        var texts = container.Resolve<ITextService>();
+        foreach (var language in new[] { "de-DE", "en-US" })
+        {
+            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = element.InternalElementID, Language = language, TextType = 1 } }).Successful);
+        }
+
+        var found = container.Resolve<TextTranslationService>().FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US", TextElementType = 1 } });
+
+        Assert.True(found.Successful, found.ShortMessage);
+        var entry = Assert.Single(found.Value);
+        Assert.Equal(("E-1", "Pump", "en-US"), (entry.ElementID, entry.Description, entry.TargetElementText.Language));
+        Assert.NotEqual(Guid.Empty, entry.TargetElementText.ElementTextID);
+    }
+}
