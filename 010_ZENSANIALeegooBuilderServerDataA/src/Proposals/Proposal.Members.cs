@@ -189,8 +189,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 		}
 
 		/// <summary>
-		/// A copy with its own change tracker and no event subscribers; the deep copy also copies the configuration tree,
-		/// the other referenced objects stay shared.
+		/// A copy with its own change tracker and no event subscribers, the other referenced objects stay shared.
+		/// The deep copy is a new proposal (copy and appendix modes insert it under a new key): it is Added and holds
+		/// none of the source's configuration tree, whose items keep the source's keys; its own configuration is
+		/// copied in the database and loaded after its first save.
 		/// </summary>
 		public object Clone(bool deep)
 		{
@@ -204,8 +206,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 			copy._changeTracker = _changeTracker?.Clone();
 			if (copy._changeTracker != null)
 				copy._changeTracker.Owner = copy;
-			if (deep && Configuration != null)
-				copy.Configuration = (Core.Configuration.Configuration)Configuration.Clone();
+			if (deep)
+			{
+				copy.Configuration = null;
+				copy.MarkAsAdded();
+			}
 			return copy;
 		}
 

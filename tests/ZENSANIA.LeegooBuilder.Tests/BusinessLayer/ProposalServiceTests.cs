@@ -2,12 +2,18 @@ using Autofac;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
@@ -149,5 +155,52 @@ public class ProposalServiceTests
         Assert.True(configuration != null, error);
         Assert.Equal(elementId, Assert.Single(configuration.ToList()).InternalElementID);
         Assert.NotNull(container.Resolve<IConfigurationNavigatorService>().GetLocalAttributesForAllConfigurationItems(proposal.InternalProposalID));
+    }
+
+    // The client asks for the id of the copy in the destination project, then creates the proposal from its source.
+    [Fact]
+    public void A_copied_proposal_has_its_own_keys_and_the_configuration_with_its_attribute_values_and_the_original_stays()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var elementClass = new ElementClassItem { InternalClassificationID = Guid.NewGuid(), LFDNR = "K1", SequentialNumber = 1, Dictionary = new ElementClassDictionary() };
+        Assert.Null(classes.Save(elementClass));
+        Assert.Null(classes.Save(classes.LoadElementClasses(), new List<AttributeDefinitionItem>
+            { new() { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = elementClass.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" } }));
+        var elements = container.Resolve<IElementsService>();
+        var elementId = ElementsServiceTests.SaveElement(elements, "E-1", elementClass.InternalClassificationID);
+        var width = Assert.Single(elements.GetElementAttributeValues(elementId, "de"));
+        width.Value = "100";
+        Assert.Null(elements.Save(width).ErrorInfo);
+        var source = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(source,
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TreeStructureItemInsertMode.Last), out var insertError);
+        Assert.True(inserted != null, insertError);
+        Assert.Single(inserted.Value.LocalAttributes).AttributeValue = "120";
+        var proposals = container.Resolve<IProposalService>();
+        Assert.Null(proposals.Save(source));
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        var project = hosted.CreateNewProject("P-2", out _);
+        var id = hosted.GenerateNewProposalId(NewProposalCreationMode.Copy, project.InternalProjectID, source.InternalProposalID, out var mainPart, out var appendixPart, out _);
+
+        var copy = hosted.CreateNewProposal(new CreateNewProposalIdArgs { CreationMode = NewProposalCreationMode.Copy, DestinationProject = project, SourceProposal = source },
+            id, mainPart, appendixPart, userId, new ClientDetails(), out var error);
+
+        Assert.True(copy != null, error?.MessageText ?? error?.TermId);
+        Assert.Equal("P-2-A", proposals.GetProposal(new GetProposalArgs(copy.InternalProposalID)).Value?.ProposalID);
+        var (copiedConfiguration, originalConfiguration) = (proposals.LoadConfiguration(copy.InternalProposalID, out var copyError), proposals.LoadConfiguration(source.InternalProposalID, out var sourceError));
+        Assert.True(copiedConfiguration != null && originalConfiguration != null, copyError ?? sourceError);
+        var (copied, original) = (Assert.Single(copiedConfiguration.ToList()), Assert.Single(originalConfiguration.ToList()));
+        Assert.Equal((elementId, elementId), (copied.InternalElementID, original.InternalElementID));
+        Assert.NotEqual(original.ComponentID, copied.ComponentID);
+        proposals.LoadLocalAttributes(copied);
+        proposals.LoadLocalAttributes(original);
+        var (copiedWidth, originalWidth) = (Assert.Single(copied.LocalAttributes), Assert.Single(original.LocalAttributes));
+        Assert.Equal(("120", "120"), (copiedWidth.AttributeValue, originalWidth.AttributeValue));
+        Assert.NotEqual(originalWidth.LocalConfigurationAttributeID, copiedWidth.LocalConfigurationAttributeID);
+        Assert.Equal((copy.InternalProposalID, copied.ComponentID), (copiedWidth.InternalProposalID, copiedWidth.ComponentID));
     }
 }

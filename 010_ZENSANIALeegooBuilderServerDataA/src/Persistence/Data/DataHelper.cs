@@ -121,8 +121,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 
 		/// <summary>
 		/// Writes each item by its change state: Added is inserted, Modified updated, Deleted
-		/// deleted, Unchanged left alone. beforeSave and afterSave run around the statement of an
-		/// item, afterSave also for an unchanged item (its children may have changed), forEach after it.
+		/// deleted, Unchanged left alone. beforeSave and afterSave run around the statement of every
+		/// item, an unchanged one too (its children may have changed; a proposal saves its configuration
+		/// before itself); the state is read after beforeSave, which may change it (a user setting's insert
+		/// becomes an update, an empty exchange rate is left out). forEach runs last.
 		/// </summary>
 		public static void Save<T>(TransactionManager transactionManager, IEnumerable<T> items, Action<TransactionManager, T> beforeSave, Action<TransactionManager, T> afterSave, Action<T> forEach, ICoreStartupInfo coreStartupInfo = null) where T : IObjectWithChangeTracker
 		{
@@ -132,10 +134,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 			{
 				if (item == null)
 					continue;
+				beforeSave?.Invoke(transactionManager, item);
 				var state = item.ChangeTracker.State;
 				if (state != ObjectState.Unchanged)
 				{
-					beforeSave?.Invoke(transactionManager, item);
 					if (state.HasFlag(ObjectState.Deleted))
 					{
 						Delete(transactionManager, item);
