@@ -4,6 +4,9 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -92,5 +95,42 @@ public class ConfigurationServiceTests
 
         Assert.True(inserted != null, error);
         Assert.Equal(7, inserted.Value.Quantity);
+    }
+
+    // Local attributes are read by name as the program reads them: a script through the navigator service, a description
+    // placeholder through the configuration service, which gives the attributes their definitions before it matches the name.
+    [Fact]
+    public void A_local_attribute_is_read_by_name_on_a_new_item_and_on_the_configuration_loaded_back()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.ConfigurationItemInserted,
+            "public override void ConfigurationItemInserted(ConfigurationItemInsertedArgs inputParameters)\n{\n    inputParameters.ConfigurationItem.Value.Quantity = Convert.ToDouble(ConfigurationNavigatorService.FindLocalAttributeByName(inputParameters.ConfigurationItem.Value, \"WIDTH\").DataValue);\n}");
+        var classes = container.Resolve<IElementClassesService>();
+        var elementClass = new ElementClassItem { InternalClassificationID = Guid.NewGuid(), LFDNR = "K1", SequentialNumber = 1, Dictionary = new ElementClassDictionary() };
+        Assert.Null(classes.Save(elementClass));
+        Assert.Null(classes.Save(classes.LoadElementClasses(), new List<AttributeDefinitionItem>
+            { new() { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = elementClass.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" } }));
+        var elements = container.Resolve<IElementsService>();
+        var elementId = ElementsServiceTests.SaveElement(elements, "E-1", elementClass.InternalClassificationID);
+        var width = Assert.Single(elements.GetElementAttributeValues(elementId, "de"));
+        width.Value = "100";
+        Assert.Null(elements.Save(width).ErrorInfo);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var configurations = container.Resolve<IConfigurationService>();
+
+        var inserted = configurations.CreateConfigurationItemFromElement(proposal, new CreateConfigurationItemParameters(elementId, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+
+        Assert.True(inserted != null, error);
+        Assert.Equal(100, inserted.Value.Quantity);
+        Assert.Single(inserted.Value.LocalAttributes).AttributeValue = "120";
+        Assert.Equal("W 120 mm", configurations.SubstituteDescription(inserted.Value, "W <|WIDTH.de|> mm", "de", "de-DE"));
+        var proposals = container.Resolve<IProposalService>();
+        Assert.Null(proposals.Save(proposal));
+        var loaded = Assert.Single(proposals.LoadConfiguration(proposal.InternalProposalID, out error)?.ToList() ?? []);
+        Assert.Equal("W 120 mm", configurations.SubstituteDescription(loaded, "W <|WIDTH.de|> mm", "de", "de-DE"));
+        Assert.Equal("120", container.Resolve<IConfigurationNavigatorService>().FindLocalAttributeByName(loaded, "WIDTH").DataValue);
     }
 }
