@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.DataTransfer.DTO.DynamicCollection;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData;
@@ -177,10 +178,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 			OnExecuteCalculationEvent?.Invoke(this, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Tells the listeners of calculated values; unlike a field's change it leaves the change state alone.
+		/// </summary>
 		public void RaisePropertyChangedEvent(params string[] propertyNames)
 		{
 			foreach (var propertyName in propertyNames)
-				SendPropertyChanged(propertyName);
+				PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 
 		public object Clone()

@@ -1704,6 +1704,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
 
 		protected virtual void SendPropertyChanged(string propertyName)
 		{
+			if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
+				ChangeTracker.State = ObjectState.Modified;
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 

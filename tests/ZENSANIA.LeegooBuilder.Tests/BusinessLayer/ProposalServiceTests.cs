@@ -46,6 +46,24 @@ public class ProposalServiceTests
         Assert.False(proposals.GetProposal(new GetProposalArgs(Guid.NewGuid())).Successful);
     }
 
+    // The client edits a loaded proposal and saves it through the hosted service.
+    [Fact]
+    public void An_edited_proposal_loads_back_with_its_edit()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposalId = SaveProposal(container, "A").ProposalId;
+        var proposals = container.Resolve<IProposalService>();
+        var proposal = proposals.GetProposal(proposalId, doNotUseCache: true);
+
+        proposal.Title = "Hall 3";
+        Assert.Null(container.Resolve<IProjectAndConfigurationService>().SaveProposal2(proposal));
+
+        Assert.Equal("Hall 3", proposals.GetProposal(proposalId, doNotUseCache: true).Title);
+    }
+
     [Fact]
     public void A_role_assignment_is_stored_once_and_deleted()
     {
