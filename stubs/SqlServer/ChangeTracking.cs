@@ -5,7 +5,10 @@
 // are accepted without effect, TRUNCATE TABLE deletes the rows; the DefaultData
 // path read by xp_instance_regread is the data folder; sys.allocation_units gives a table's size
 // in 8 KB pages, counting 200 bytes a row; ALTER TABLE … ADD CONSTRAINT writes a DEFAULT or a FOREIGN KEY into the
-// table's stored definition and makes a UNIQUE one a unique index, … CHECK CONSTRAINT is accepted.
+// table's stored definition and makes a UNIQUE one a unique index, … CHECK CONSTRAINT is accepted, … DROP CONSTRAINT of the
+// table's primary key is accepted (SQLite keeps a table's key; the travel-mode code drops the table next).
+// EXEC sp_fkeys 'name' lists the foreign keys that reference the table of that name, as SQL Server does: the name is one
+// part, so 'dbo.T' names no table and gives no rows.
 // Change tracking works for real: ALTER DATABASE … SET CHANGE_TRACKING keeps the database's settings and version in
 // standin_change_tracking_databases; ALTER TABLE … ENABLE CHANGE_TRACKING gives the table triggers that count the
 // version up for each changed row and note the row's primary key, operation and version in standin_change_tracking;
@@ -61,6 +64,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
             connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
             connection.CreateFunction("standin_table_pages", (string table) => ((long)Scalar(connection, $"SELECT COUNT(*) FROM {Quote(table)}", table) * RowBytes + 8191) / 8192);
+            connection.CreateFunction("standin_drop_constraint", (string table, string name) => DropConstraint(connection, table, name));
             connection.CreateFunction("standin_enable_change_tracking", (string table) => EnableTable(connection, table));
             connection.CreateFunction("standin_disable_change_tracking", (string table) => DisableTable(connection, table));
             using var command = connection.CreateCommand();
@@ -204,6 +208,15 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             return 1;
         }
 
+        private static int DropConstraint(SqliteConnection connection, string table, string name)
+        {
+            var sql = (string)Scalar(connection, "SELECT sql FROM sqlite_schema WHERE type = 'table' AND name = @t COLLATE NOCASE", table)
+                      ?? throw new InvalidOperationException($"Cannot find the object \"{table}\" because it does not exist or you do not have permissions.");
+            if (!Regex.IsMatch(sql, @"CONSTRAINT\s*[\[""]?" + Regex.Escape(name) + @"[\]""]?\s*PRIMARY\s+KEY", RegexOptions.IgnoreCase))
+                throw new InvalidOperationException($"'{name}' is not a constraint.");
+            return 1;
+        }
+
         private static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
         private static object Scalar(SqliteConnection connection, string sql, string table)
@@ -249,6 +262,8 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ADD\s+CONSTRAINT\s*\S+\s+DEFAULT\s*\((.*)\)\s*FOR\s*\[?([^\]\s]+)\]?\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_default({Literal(m.Groups[1])}, {Literal(m.Groups[3])}, {Literal(m.Groups[2])})")),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?ADD\s+(CONSTRAINT\s*\S+\s+FOREIGN\s+KEY\b.*?)\s*$", Options), (MatchEvaluator)(m => $"SELECT standin_add_constraint({Literal(m.Groups[1])}, {Literal(m.Groups[2])})")),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?CHECK\s+CONSTRAINT\b.*$", Options), Nothing),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+DROP\s+CONSTRAINT\s*\[?([^\]\s]+)\]?\s*$", Options), "SELECT standin_drop_constraint('$1', '$2')"),
+            (new(@"^\s*EXEC(?:UTE)?\s+sp_fkeys\s+N?'([^']*)'\s*$", Options), (MatchEvaluator)(m => ForeignKeysTo(Literal(m.Groups[1])))),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+ENABLE\s+CHANGE_TRACKING\b.*$", Options), "SELECT standin_enable_change_tracking('$1')"),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+DISABLE\s+CHANGE_TRACKING\s*$", Options), "SELECT standin_disable_change_tracking('$1')"),
             (new(@"CHANGETABLE\s*\(\s*CHANGES\s+" + Name + @"\s*,\s*(@?\w+)\s*\)", Options),
@@ -262,6 +277,16 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
                 "DELETE FROM standin_table_sizes; INSERT INTO standin_table_sizes SELECT object_id, p, p * 8 FROM (SELECT t.object_id, standin_table_pages(t.name) AS p FROM sys_tables t);"
                 + " SELECT s.size_kb AS $1 FROM (SELECT 1) LEFT JOIN standin_table_sizes s ON s.object_id IN ($2)"),
         }.Select(rule => (rule.Item1, rule.Item2 as MatchEvaluator ?? (m => m.Result((string)rule.Item2)))).ToArray();
+
+        // sp_fkeys' result set (its UPDATE_RULE / DELETE_RULE: 0 cascade, 1 no action, 2 set null, 3 set default).
+        private static string ForeignKeysTo(string table) => $@"SELECT db_name() AS PKTABLE_QUALIFIER, 'dbo' AS PKTABLE_OWNER, r.name AS PKTABLE_NAME,
+  rc.name AS PKCOLUMN_NAME, db_name() AS FKTABLE_QUALIFIER, 'dbo' AS FKTABLE_OWNER, p.name AS FKTABLE_NAME, pc.name AS FKCOLUMN_NAME,
+  k.constraint_column_id AS KEY_SEQ, 1 AS UPDATE_RULE, CASE f.delete_referential_action WHEN 0 THEN 1 WHEN 1 THEN 0 ELSE f.delete_referential_action END AS DELETE_RULE,
+  f.name AS FK_NAME, 'PK_' || r.name AS PK_NAME, 7 AS DEFERRABILITY
+FROM sys_foreign_keys f JOIN sys_foreign_key_columns k ON k.constraint_object_id = f.object_id JOIN sys_objects r ON r.object_id = f.referenced_object_id
+  JOIN sys_objects p ON p.object_id = f.parent_object_id JOIN sys_columns rc ON rc.object_id = r.object_id AND rc.column_id = k.referenced_column_id
+  JOIN sys_columns pc ON pc.object_id = p.object_id AND pc.column_id = k.parent_column_id
+WHERE r.name = {table} ORDER BY p.name, k.constraint_column_id";
 
         /// <summary>The server-level and change-tracking statements of a batch, in SQLite's terms; other text as it is.</summary>
         internal static string Rewrite(string sql)

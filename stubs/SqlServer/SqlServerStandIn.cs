@@ -59,6 +59,7 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("sqltype_arg", (string type, int index) => TypeArg(type, index), isDeterministic: true);
             connection.CreateFunction("object_name_part", (string name) => ObjectNamePart(name), isDeterministic: true);
             connection.CreateFunction("schema_name", (long? id) => id == 1 ? "dbo" : null, isDeterministic: true);
+            connection.CreateFunction("schema_id", (string name) => string.Equals(name, "dbo", StringComparison.OrdinalIgnoreCase) ? 1 : (int?)null, isDeterministic: true);
             ChangeTracking.Prepare(connection, catalog);
             using var command = connection.CreateCommand();
             command.CommandText = CatalogViews.Replace("@catalog", "'" + catalog.Replace("'", "''") + "'")

@@ -33,7 +33,7 @@ namespace Microsoft.Data.SqlClient
         }
 
         private static readonly ConcurrentDictionary<string, TSqlScript> Scripts = new();
-        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|BEGIN)\b|@@|#|\bDELETE\s+(?!FROM\b)", RegexOptions.IgnoreCase);
+        private static readonly Regex Procedural = new(@"\b(DECLARE|WHILE|IF|EXEC|EXECUTE|RETURN|BEGIN)\b|@@|#|\bDELETE\s+(?!FROM\b)|\bUPDATE\s+[\w.\[\]]+\s+SET\b(?:(?!\bSELECT\b).)*\bFROM\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static int _tableNumber;
 
         private readonly SqlCommand _command;
@@ -70,7 +70,8 @@ namespace Microsoft.Data.SqlClient
         {
             SelectStatement s => s.Into == null && !(s.QueryExpression is QuerySpecification q && q.SelectElements.Any(e => e is SelectSetVariable)),
             DeleteStatement d => d.DeleteSpecification.FromClause == null && Previous(d, d.DeleteSpecification.Target.FirstTokenIndex) == TSqlTokenType.From,
-            InsertStatement or UpdateStatement or DropTableStatement => true,
+            UpdateStatement u => u.UpdateSpecification.FromClause == null,
+            InsertStatement or DropTableStatement => true,
             CreateTableStatement c => !c.Definition.ColumnDefinitions.Any(d => d.IdentityOptions != null || d.DefaultConstraint?.Expression is FunctionCall),
             ExecuteStatement e => e.ExecuteSpecification.ExecutableEntity is ExecutableProcedureReference p && !IsExecuteSql(p),
             _ => false

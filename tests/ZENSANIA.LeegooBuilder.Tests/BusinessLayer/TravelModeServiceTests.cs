@@ -12,7 +12,7 @@ using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// What runs on the master database alone; going offline needs a second local SQL Server, which this machine has not.
+// Travel mode on the stand-in: the local SQL Server is this machine, the trip catalog a second file beside the central one.
 public class TravelModeServiceTests
 {
     [Fact]
@@ -56,14 +56,9 @@ public class TravelModeServiceTests
         Assert.Null(proposal.Value.TravelModeLockID);
     }
 
-    // The local SQL Server is this machine (the stand-in's HostName setting); the trip catalog is a second file beside the central one.
-    [Fact]
-    public void A_traveller_changes_a_proposal_in_the_local_catalog_and_the_central_database_holds_it_after_the_return()
+    // A logged-in user with a person, a proposal of a project to take along, and the trip catalog on this machine.
+    private static (Guid UserId, Guid PersonId, Guid ProposalId, TravelModeProposalCandidates Candidates, SqlCredentials Local) Traveller(TestDatabase database, IContainer container)
     {
-        using var database = new TestDatabase();
-        // An installation's customer id and export key, which encrypt the proposals carried over.
-        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
-        using var container = BusinessLayerContainer.Build();
         var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Proposal.DeleteAll);
         var personId = Guid.NewGuid();
         database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, VORNAME, NAME) VALUES (@id, 'Anna', 'Berg')", ("@id", personId));
@@ -75,10 +70,22 @@ public class TravelModeServiceTests
         var proposalId = Guid.NewGuid();
         database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID, NOTIZ) VALUES (@id, 'A-1', @project, 'Before')",
             ("@id", proposalId), ("@project", project.InternalProjectID));
-        var travelMode = container.Resolve<ITravelModeService>();
         var candidates = new TravelModeProposalCandidates();
         candidates.FullAccess.Add(new ProposalCandidate(new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal { InternalProposalID = proposalId, ProposalID = "A-1" }));
         var local = new SqlCredentials { ServerName = SqlServerStandIn.HostName, DatabaseName = "LeegooBuilderTrip", SqlServerAuthenticationMode = SqlServerAuthenticationMode.WindowsAuthentication };
+        return (userId, personId, proposalId, candidates, local);
+    }
+
+    // The local SQL Server is this machine (the stand-in's HostName setting); the trip catalog is a second file beside the central one.
+    [Fact]
+    public void A_traveller_changes_a_proposal_in_the_local_catalog_and_the_central_database_holds_it_after_the_return()
+    {
+        using var database = new TestDatabase();
+        // An installation's customer id and export key, which encrypt the proposals carried over.
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
+        using var container = BusinessLayerContainer.Build();
+        var (userId, _, proposalId, candidates, local) = Traveller(database, container);
+        var travelMode = container.Resolve<ITravelModeService>();
 
         Assert.DoesNotContain(travelMode.CheckTravelModePrerequisits(), problem => !problem.Fixed);
         var away = travelMode.ChangeToTravelMode(local, candidates);
@@ -98,6 +105,45 @@ public class TravelModeServiceTests
         central.Open();
         Assert.Equal("After", new SqlCommand($"SELECT NOTIZ FROM KONFIG_BELEG WHERE KONFIG_BELEG_ID = '{proposalId}'", central).ExecuteScalar());
         Assert.Empty(travelMode.GetCurrentlyTravelingUsers());
+        StaticData.AppSettings = new LeegooAppSettings();
+    }
+
+    // The second trip reuses the trip catalog: only the rows changed since the last change-over travel, both ways.
+    [Fact]
+    public void A_second_trip_carries_the_central_changes_out_and_the_local_ones_back()
+    {
+        using var database = new TestDatabase();
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
+        using var container = BusinessLayerContainer.Build();
+        var (_, personId, proposalId, candidates, local) = Traveller(database, container);
+        var travelMode = container.Resolve<ITravelModeService>();
+        object Trip(string sql)
+        {
+            using var trip = new SqlConnection($"Data Source={SqlServerStandIn.HostName};Initial Catalog=LeegooBuilderTrip;Integrated Security=True");
+            trip.Open();
+            return new SqlCommand(sql, trip).ExecuteScalar();
+        }
+        var (added, dropped) = (Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, NAME) VALUES (@id, 'Gone')", ("@id", dropped));
+        Assert.DoesNotContain(travelMode.CheckTravelModePrerequisits(), problem => !problem.Fixed);
+        Assert.True(travelMode.ChangeToTravelMode(local, candidates).Successful);
+        Assert.True(travelMode.QuitTravelMode(candidates).Successful);
+        database.Execute("UPDATE STAMM_KONTAKT SET NAME = 'Lind' WHERE STAMM_KONTAKT_ID = @id", ("@id", personId));
+        database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, NAME) VALUES (@id, 'New')", ("@id", added));
+        database.Execute("DELETE FROM STAMM_KONTAKT WHERE STAMM_KONTAKT_ID = @id", ("@id", dropped));
+
+        var away = travelMode.ChangeToTravelMode(local, candidates);
+
+        Assert.True(away.Successful, away.ShortMessage + away.DetailedMessage + away.Exception);
+        Assert.Equal("Lind", Trip($"SELECT NAME FROM STAMM_KONTAKT WHERE STAMM_KONTAKT_ID = '{personId}'"));
+        Assert.Equal("New", Trip($"SELECT NAME FROM STAMM_KONTAKT WHERE STAMM_KONTAKT_ID = '{added}'"));
+        Assert.Null(Trip($"SELECT NAME FROM STAMM_KONTAKT WHERE STAMM_KONTAKT_ID = '{dropped}'"));
+        Trip($"UPDATE KONFIG_BELEG SET NOTIZ = 'Second' WHERE KONFIG_BELEG_ID = '{proposalId}'");
+        var back = travelMode.QuitTravelMode(candidates);
+        Assert.True(back.Successful, back.ShortMessage + back.DetailedMessage + back.Exception);
+        using var central = new SqlConnection(database.ConnectionString);
+        central.Open();
+        Assert.Equal("Second", new SqlCommand($"SELECT NOTIZ FROM KONFIG_BELEG WHERE KONFIG_BELEG_ID = '{proposalId}'", central).ExecuteScalar());
         StaticData.AppSettings = new LeegooAppSettings();
     }
 }

@@ -98,4 +98,35 @@ public class ChangeTrackingTests
         Run(connection, "truncate table [dbo].[Z_PARENT]");
         Assert.Equal(0, Scalar(connection, "SELECT COUNT(*) FROM Z_PARENT"));
     }
+
+    // The incremental change-over's staging table: made beside its target, the target updated from it, then dropped.
+    [Fact]
+    public void A_staging_table_updates_its_target_and_is_dropped_after_its_referencing_keys_are_listed()
+    {
+        using var database = new TestDatabase();
+        using var connection = new SqlConnection(database.ConnectionString);
+        connection.Open();
+        Run(connection, "CREATE TABLE[dbo].[_SYS_LOG]\n(\n[SYS_LOG_ID] [uniqueidentifier] NOT NULL,\n[EVENT] [nvarchar](50) NULL,\nCONSTRAINT[PK__SYS_LOG] PRIMARY KEY CLUSTERED\n(\n[SYS_LOG_ID] ASC\n)) ON [PRIMARY]");
+        Run(connection, "CREATE TABLE Z_CHILD (Z_CHILD_ID uniqueidentifier NOT NULL PRIMARY KEY, SYS_LOG_ID uniqueidentifier NULL, CONSTRAINT FK_Z_CHILD FOREIGN KEY (SYS_LOG_ID) REFERENCES SYS_LOG (SYS_LOG_ID))");
+        var (changed, kept) = (Guid.NewGuid(), Guid.NewGuid());
+        Run(connection, $"INSERT INTO SYS_LOG (SYS_LOG_ID, EVENT) VALUES ('{changed}', 'old'), ('{kept}', 'old')");
+        Run(connection, $"INSERT INTO _SYS_LOG (SYS_LOG_ID, EVENT) VALUES ('{changed}', 'new')");
+        Assert.Equal(1, Scalar(connection, "select count(*) from sys.tables where name='_SYS_LOG' and schema_id = SCHEMA_ID('dbo')"));
+
+        Run(connection, "\r\nUPDATE dbo.[SYS_LOG] SET [SYS_LOG].[EVENT] = [_SYS_LOG].[EVENT] FROM dbo.[SYS_LOG] INNER JOIN [_SYS_LOG] ON([SYS_LOG].[SYS_LOG_ID] = [_SYS_LOG].[SYS_LOG_ID])");
+
+        Assert.Equal("new", Scalar(connection, $"SELECT EVENT FROM SYS_LOG WHERE SYS_LOG_ID = '{changed}'"));
+        Assert.Equal("old", Scalar(connection, $"SELECT EVENT FROM SYS_LOG WHERE SYS_LOG_ID = '{kept}'"));
+        using (var reader = new SqlCommand("EXEC sp_fkeys 'SYS_LOG'", connection).ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(("Z_CHILD", "SYS_LOG_ID", 1), (reader["FKTABLE_NAME"], reader["FKCOLUMN_NAME"], reader["DELETE_RULE"]));
+            Assert.False(reader.Read());
+        }
+        Assert.Null(Scalar(connection, "EXEC sp_fkeys 'dbo.SYS_LOG'"));
+        Assert.Throws<SqlException>(() => Run(connection, "alter table [dbo].[_SYS_LOG] drop constraint [PK_SYS_LOG]"));
+        Run(connection, "\r\nalter table [dbo].[_SYS_LOG] drop constraint [PK__SYS_LOG]");
+        Run(connection, "\r\ndrop table [dbo].[_SYS_LOG]");
+        Assert.Equal(0, Scalar(connection, "select count(*) from sys.tables where name='_SYS_LOG' and schema_id = SCHEMA_ID('dbo')"));
+    }
 }
