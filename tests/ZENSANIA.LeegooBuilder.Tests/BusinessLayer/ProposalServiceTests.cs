@@ -14,6 +14,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Models;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AttributeDefinitions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses;
+using ProposalItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
@@ -220,5 +221,87 @@ public class ProposalServiceTests
         Assert.Equal(("120", "120"), (copiedWidth.AttributeValue, originalWidth.AttributeValue));
         Assert.NotEqual(originalWidth.LocalConfigurationAttributeID, copiedWidth.LocalConfigurationAttributeID);
         Assert.Equal((copy.InternalProposalID, copied.ComponentID), (copiedWidth.InternalProposalID, copiedWidth.ComponentID));
+    }
+
+    // A customer's id scheme: an appendix is the next index of its source's number, any other proposal "<project>-A".
+    private const string IdScheme = "public override void CreateNewProposalId(CreateNewProposalIdArgs inputParameters, out string newProposalId, out EditableProposalIdDefinition editableProposalIdDefinition, out string proposalIdMainPart, out string proposalIdAppendixPart) "
+        + "{ var appendix = inputParameters.CreationMode.ToString() == \"Appendix\"; proposalIdMainPart = appendix ? inputParameters.SourceProposal.ProposalIDMainNumber : inputParameters.DestinationProject.ProjectID; "
+        + "proposalIdAppendixPart = appendix ? ((char)(inputParameters.SourceProposal.ProposalIDIndexNumber[0] + 1)).ToString() : \"A\"; newProposalId = proposalIdMainPart + \"-\" + proposalIdAppendixPart; editableProposalIdDefinition = null; }";
+
+    // The client asks for the new proposal's id, then creates it from the saved source (a proposal with one item).
+    private static (ProposalItem Source, ProposalItem Created, Guid ElementId) Create(IContainer container, Guid userId, NewProposalCreationMode mode, string destinationProjectId, Guid? customerId = null)
+    {
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.CreateNewProposalId, IdScheme);
+        var elementId = ElementsServiceTests.SaveElement(container.Resolve<IElementsService>(), "E-1");
+        var source = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(source,
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, ZENSANIA.LeegooBuilder.Server.DataAccess.Core.TreeStructureItemInsertMode.Last), out var insertError);
+        Assert.True(inserted != null, insertError);
+        inserted.Value.EditStateWasReleased = true;
+        Assert.Null(container.Resolve<IProposalService>().Save(source));
+        source = container.Resolve<IProposalService>().GetProposal(source.InternalProposalID, doNotUseCache: true);
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        var project = destinationProjectId == null ? hosted.GetProject(source.InternalProjectID.Value) : hosted.CreateNewProject(destinationProjectId, out _);
+        if (customerId != null)
+        {
+            project.Company2ID = customerId;
+            Assert.Null(hosted.SaveProject(project));
+        }
+        var id = hosted.GenerateNewProposalId(mode, project.InternalProjectID, source.InternalProposalID, out var mainPart, out var appendixPart, out _);
+        var created = hosted.CreateNewProposal(new CreateNewProposalIdArgs { CreationMode = mode, DestinationProject = project, SourceProposal = source },
+            id, mainPart, appendixPart, userId, new ClientDetails(), out var error);
+        Assert.True(created != null, error?.MessageText ?? error?.TermId);
+        return (source, created, elementId);
+    }
+
+    private static void AssertCopiedConfiguration(IProposalService proposals, ProposalItem source, ProposalItem created, Guid elementId)
+    {
+        var (copied, original) = (proposals.LoadConfiguration(created.InternalProposalID, out var copyError), proposals.LoadConfiguration(source.InternalProposalID, out var sourceError));
+        Assert.True(copied != null && original != null, copyError ?? sourceError);
+        var (copiedItem, originalItem) = (Assert.Single(copied.ToList()), Assert.Single(original.ToList()));
+        Assert.Equal((elementId, elementId), (copiedItem.InternalElementID, originalItem.InternalElementID));
+        Assert.NotEqual(originalItem.ComponentID, copiedItem.ComponentID);
+        Assert.Equal((false, true), (copiedItem.EditStateWasReleased, originalItem.EditStateWasReleased));
+    }
+
+    // The source is marked (StatusGK 1), saved and locked on a background task that the call does not wait for.
+    [Fact]
+    public void An_appendix_is_the_next_index_of_its_source_with_its_configuration_and_the_source_is_marked_and_stays_locked()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        var (source, appendix, elementId) = Create(container, userId, NewProposalCreationMode.Appendix, null);
+        var proposals = container.Resolve<IProposalService>();
+
+        var loaded = proposals.GetProposal(new GetProposalArgs(appendix.InternalProposalID)).Value;
+        Assert.Equal(("P-1-B", "P-1", "B", "P-1-A", source.InternalProjectID), (loaded?.ProposalID, loaded?.ProposalIDMainNumber, loaded?.ProposalIDIndexNumber, loaded?.ProposalIDOrigin, loaded?.InternalProjectID));
+        ProposalItem marked = null;
+        for (var i = 0; i < 100 && marked?.StatusGK != 1; i++, Thread.Sleep(50))
+            marked = proposals.GetProposal(source.InternalProposalID, doNotUseCache: true);
+        Assert.Equal((1, 2, "P-1-A"), (marked.StatusGK, proposals.GetProposal(appendix.InternalProposalID, doNotUseCache: true).StatusGK, marked.ProposalID));
+        Assert.Equal(userId, marked.StatusLK);
+        AssertCopiedConfiguration(proposals, source, appendix, elementId);
+    }
+
+    // A proposal made from a configuration takes the source's configuration and the defaults of a new offer.
+    [Fact]
+    public void A_proposal_from_a_configuration_has_the_configuration_and_the_defaults_of_a_new_offer()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        var customer = container.Resolve<ICompaniesAndPersonsService>()
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme", TargetCurrency = "USD", Language = "EN" }, SaveDataMode.InsertNew)).Value;
+        var (source, created, elementId) = Create(container, userId, NewProposalCreationMode.FromConfiguration, "P-2", customer.InternalCompanyID);
+        var proposals = container.Resolve<IProposalService>();
+
+        var loaded = proposals.GetProposal(new GetProposalArgs(created.InternalProposalID)).Value;
+        Assert.Equal(("P-2-A", "P-1-A", created.InternalProjectID), (loaded?.ProposalID, loaded?.ProposalIDOrigin, loaded?.InternalProjectID));
+        var offer = proposals.GetProposal(created.InternalProposalID, doNotUseCache: true);
+        Assert.Equal((userId, customer.InternalCompanyID, "USD", "EN"), (offer.Owner1ID, offer.Company2ID, offer.TargetCurrency, offer.Language1));
+        Assert.Equal((container.Resolve<ISysSettingsService>().GetParameterValue(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global.SysSettingsParameter.DefaultCurrency), 1), (offer.BasicCurrency, offer.ProposalType));
+        AssertCopiedConfiguration(proposals, source, created, elementId);
     }
 }

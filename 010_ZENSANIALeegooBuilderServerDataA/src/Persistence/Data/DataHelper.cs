@@ -130,7 +130,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 		{
 			if (items == null)
 				return;
-			foreach (var item in items.ToList())
+			// A trackable collection's removed items (its DeletedItems) are deleted first; once written they leave that list.
+			var trackable = items as TrackableCollection<T>;
+			foreach (var item in trackable != null ? trackable.ToList() : items.ToList())
 			{
 				if (item == null)
 					continue;
@@ -163,6 +165,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data
 					item.AcceptChanges();
 				forEach?.Invoke(item);
 			}
+			trackable?.DeletedItems.Clear();
 		}
 
 		/// <summary>
