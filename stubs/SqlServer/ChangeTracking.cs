@@ -217,7 +217,7 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             return 1;
         }
 
-        private static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+        internal static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
         private static object Scalar(SqliteConnection connection, string sql, string table)
         {

@@ -73,7 +73,13 @@ namespace Microsoft.Data.SqlClient
             var name = _inner.GetDataTypeName(ordinal)?.ToLowerInvariant() ?? string.Empty;
             int p = name.IndexOf('(');
             if (p >= 0) name = name.Substring(0, p);
-            return name.Trim().Trim('"') switch
+            return ClrType(name.Trim().Trim('"'));
+        }
+
+        // The .NET type of a SQL Server type name (lower case, no length), or null for an unknown one.
+        internal static Type ClrType(string name)
+        {
+            return name switch
             {
                 "uniqueidentifier" => typeof(Guid),
                 "int" => typeof(int),

@@ -458,18 +458,17 @@ namespace Microsoft.Data.SqlClient
         {
             var source = Text(p.TableReference, p.TableReference.FirstTokenIndex, p.TableReference.LastTokenIndex, out var found);
             foreach (var pair in found) parameters[pair.Key] = pair.Value;
-            static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
             var (value, pivot) = (p.ValueColumns[0].MultiPartIdentifier.Identifiers[^1].Value, p.PivotColumn.MultiPartIdentifier.Identifiers[^1].Value);
             var others = Query("SELECT * FROM " + source + " LIMIT 0", found).Columns.Cast<DataColumn>().Select(c => c.ColumnName)
-                .Where(c => !c.Equals(value, StringComparison.OrdinalIgnoreCase) && !c.Equals(pivot, StringComparison.OrdinalIgnoreCase)).Select(Quote).ToList();
+                .Where(c => !c.Equals(value, StringComparison.OrdinalIgnoreCase) && !c.Equals(pivot, StringComparison.OrdinalIgnoreCase)).Select(ChangeTracking.Quote).ToList();
             var aggregate = p.AggregateFunctionIdentifier.Identifiers[^1].Value;
             var columns = p.InColumns.Select(x =>
             {
-                var when = "CASE WHEN " + Quote(pivot) + " = '" + x.Value.Replace("'", "''") + "' THEN " + Quote(value) + " END";
-                return (aggregate.Equals("AVG", StringComparison.OrdinalIgnoreCase) ? "(SUM(" + when + ") / COUNT(" + when + "))" : aggregate + "(" + when + ")") + " AS " + Quote(x.Value);
+                var when = "CASE WHEN " + ChangeTracking.Quote(pivot) + " = '" + x.Value.Replace("'", "''") + "' THEN " + ChangeTracking.Quote(value) + " END";
+                return (aggregate.Equals("AVG", StringComparison.OrdinalIgnoreCase) ? "(SUM(" + when + ") / COUNT(" + when + "))" : aggregate + "(" + when + ")") + " AS " + ChangeTracking.Quote(x.Value);
             });
             return "(SELECT " + string.Join(", ", others.Concat(columns)) + " FROM " + source + (others.Count > 0 ? " GROUP BY " + string.Join(", ", others) : "")
-                   + ") AS " + Quote(p.Alias.Value);
+                   + ") AS " + ChangeTracking.Quote(p.Alias.Value);
         }
 
         // EXEC(@sql) / sp_executesql @sql, N'@a int, @b nvarchar(10) OUTPUT', @a = 1, @b = @x OUTPUT: the text runs as a
@@ -581,7 +580,7 @@ namespace Microsoft.Data.SqlClient
             for (int i = 0; i < spec.SelectElements.Count; i++)
             {
                 if (spec.SelectElements[i] is not SelectScalarExpression { Expression: VariableReference v } || !_variables.TryGetValue(v.Name, out var variable)) continue;
-                var type = ClrType(variable.Type) ?? variable.Value?.GetType();
+                var type = SqlDataReader.ClrType(variable.Type) ?? variable.Value?.GetType();
                 if (type == null) continue;
                 var value = variable.Value == null ? DBNull.Value : Convert.ChangeType(variable.Value, type, CultureInfo.InvariantCulture);
                 var old = rows.Columns[i];
@@ -593,22 +592,6 @@ namespace Microsoft.Data.SqlClient
                 typed.ExtendedProperties["type"] = variable.Type ?? old.ExtendedProperties["type"];
             }
         }
-
-        private static Type ClrType(string type) => type switch
-        {
-            "uniqueidentifier" => typeof(Guid),
-            "int" => typeof(int),
-            "bigint" => typeof(long),
-            "smallint" => typeof(short),
-            "tinyint" => typeof(byte),
-            "bit" => typeof(bool),
-            "decimal" or "numeric" or "money" or "smallmoney" => typeof(decimal),
-            "float" => typeof(double),
-            "real" => typeof(float),
-            "datetime" or "datetime2" or "date" or "smalldatetime" => typeof(DateTime),
-            "nvarchar" or "varchar" or "nchar" or "char" or "ntext" or "text" or "sysname" => typeof(string),
-            _ => null
-        };
 
         // The text of tokens from..to for SQLite's side: variables stay parameters (collected with their values), table
         // variables become their #table, @@FETCH_STATUS / @@ROWCOUNT / @@ERROR / @@TRANCOUNT parameters of their value;
