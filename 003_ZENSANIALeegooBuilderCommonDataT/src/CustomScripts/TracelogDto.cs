@@ -5,10 +5,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseClasses;
 namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 public class TracelogDto : DtoBaseClass, IDto
 {
-    /// <summary>
-    /// Parsed on every read; throws if Reference is null or not a valid GUID.
-    /// </summary>
-    public Guid PrimaryKey => Guid.Parse(Reference);
+    public Guid PrimaryKey { get; set; }
 
     public NotificationEvent NotificationEvent { get; set; }
     public EventSeverity Severity { get; set; }

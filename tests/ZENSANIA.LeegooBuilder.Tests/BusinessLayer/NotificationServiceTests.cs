@@ -52,4 +52,21 @@ public class NotificationServiceTests
         Assert.True(notifications.GetEvents(new GetEventsParameter(EventsFilter.NoFilter), out var events).Successful);
         Assert.Equal(new[] { "new", "recent" }, events.TracelogEntries.Select(x => x.Message).OrderBy(x => x));
     }
+
+    [Fact]
+    public void An_event_removed_by_the_primary_key_it_was_listed_with_is_gone()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var notifications = container.Resolve<INotificationService>();
+        var user = Guid.NewGuid();
+        Assert.True(notifications.InvokeEvent(Event(user, "kept"), out _).Successful);
+        Assert.True(notifications.InvokeEvent(Event(user, "removed"), out _).Successful);
+        Assert.True(notifications.GetEvents(new GetEventsParameter(EventsFilter.NoFilter), out var events).Successful);
+
+        Assert.True(notifications.RemoveEvents(new RemoveEventsParameter(new() { events.TracelogEntries.Single(x => x.Message == "removed").PrimaryKey }), out _).Successful);
+
+        Assert.True(notifications.GetEvents(new GetEventsParameter(EventsFilter.NoFilter), out var left).Successful);
+        Assert.Equal("kept", Assert.Single(left.TracelogEntries).Message);
+    }
 }
