@@ -28,9 +28,9 @@ public partial class ImportExportService
     {
         var importResult = new ProposalImportResult { ProposalInfo = exportedProposalInfo };
 
-        // Null when the proposal has no entry in the request's list. It then goes through the
-        // normal import path with no skip, delete or appendix handling.
-        var duplicateAction = parameters.ExportedProposalInfos.FirstOrDefault(x => x.InternalProposalID == exportedProposalInfo.InternalProposalID)?.DuplicateAction;
+        // Null when the request gives no list or the proposal has no entry in it. It then goes
+        // through the normal import path with no skip, delete or appendix handling.
+        var duplicateAction = parameters.ExportedProposalInfos?.FirstOrDefault(x => x.InternalProposalID == exportedProposalInfo.InternalProposalID)?.DuplicateAction;
 
         if (duplicateAction == ImportProposalDuplicateDialogAction.Skip)
         {

@@ -66,7 +66,7 @@ public class ImportExportServiceTests
             using (var container = BusinessLayerContainer.Build())
             {
                 ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
-                var imported = container.Resolve<IImportExportService>().ImportProposalsAsync(new ImportProposalParameters { Stream = new MemoryStream(file.ToArray()), ExportedProposalInfos = new() }).Result;
+                var imported = container.Resolve<IImportExportService>().ImportProposalsAsync(new ImportProposalParameters { Stream = new MemoryStream(file.ToArray()) }).Result;
 
                 Assert.True(imported.Successful, imported.ShortMessage);
                 Assert.All(imported.Value.ImportedProposalResults, x => Assert.True(x.Result.Successful, string.Join("\n", x.LogEntries.Select(e => e.Message))));
