@@ -549,9 +549,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTools
             {
                 throw new InstanceNotFoundException("Error in CreateCustomToolInfo: parent not found");
             }
-            // Create new TreeStructureItem from the new CustomToolInfo...
-            var newItem = new TreeStructureItem<CustomToolInfo>(parentItem.Owner);
-            newItem.Value = newCustomToolInfo;
+            // Add the new CustomToolInfo to its parent's children...
+            var newItem = parentItem.Children.Add(newCustomToolInfo);
 
             this.LinkGroupRights(newCustomToolInfo);
 

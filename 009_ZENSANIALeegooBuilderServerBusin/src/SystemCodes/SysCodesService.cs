@@ -184,16 +184,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemCodes {
         }
 
         /// <summary>
-        /// Unit conversions are cached under "Units" with no region, so clearing the "SysCodes"
-        /// region does not drop them.
+        /// Unit conversions are cached under "Units" in the "SysCodes" region, so every Save drops
+        /// them with the sys-code sets.
         /// </summary>
         public List<UnitsItem> GetUnitsConversion() {
-            var conversionUnits = _cachingService.GlobalData.Get<List<UnitsItem>>("Units", null);
+            var conversionUnits = _cachingService.GlobalData.Get<List<UnitsItem>>("Units", "SysCodes");
             if (conversionUnits != null) {
                 return conversionUnits;
             }
             conversionUnits = _unitsRepository.LoadConversionUnits();
-            _cachingService.GlobalData.Store("Units", conversionUnits);
+            _cachingService.GlobalData.Store("Units", conversionUnits, "SysCodes");
             return conversionUnits;
         }
 

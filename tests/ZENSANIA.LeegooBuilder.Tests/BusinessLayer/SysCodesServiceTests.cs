@@ -55,4 +55,18 @@ public class SysCodesServiceTests
 
         Assert.Equal("Pumps", Assert.Single(sysCodes.GetSysCodes("PRODGRP", "en-GB")).Text);
     }
+
+    [Fact]
+    public void A_unit_conversion_saved_after_a_read_is_used_by_the_next_read()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container);
+        var sysCodes = container.Resolve<ISysCodesService>();
+        Assert.Empty(sysCodes.GetUnitsConversion());
+
+        Assert.Null(sysCodes.Save(new UnitsItem { UnitsItemID = Guid.NewGuid(), SysUnit = 1, SysUnit2 = 2, Factor = 1000 }));
+
+        Assert.Equal(1000d, Assert.Single(sysCodes.GetUnitsConversion()).Factor);
+    }
 }
