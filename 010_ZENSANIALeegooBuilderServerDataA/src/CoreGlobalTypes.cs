@@ -648,9 +648,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		AttributesAndLogic = 1,
 		// modes the business layer uses: without any logic, and attributes without structure item logic
 		WithoutLogic = 2, AttributeView = 3,
-		// names the business layer uses
+		// names the business layer uses; the logic's modes load the kit and GUI definitions as editing does
 		AsEditMaster = All, Current = All, EditConfigurator = All, ConsumeConfigurator = AttributesAndLogic,
-		AlsoWithLogic = AttributesAndLogic, Normal = AttributesAndLogic, Visualization = AttributesAndLogic, LoadAsNotAssignedComponent = AttributesAndLogic, NoCheckOfConfiguratorIfVersionItemIsAlreadyLoaded = AttributesAndLogic
+		AlsoWithLogic = All, Normal = All, Visualization = All, LoadAsNotAssignedComponent = All, NoCheckOfConfiguratorIfVersionItemIsAlreadyLoaded = All
 	}
 
 	/// <summary>

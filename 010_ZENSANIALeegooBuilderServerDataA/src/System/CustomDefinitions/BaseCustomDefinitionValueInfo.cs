@@ -174,17 +174,17 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions
         public Type GetDataType()
         {
             if (this.IsDateTime)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.DateTime);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.DateTimeNullable);
             if (this.IsDate)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Date);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.DateNullable);
             if (this.IsNVarChar)
                 return FieldDataTypeHelper.GetFieldDataType(FieldDataType.String);
             if (this.IsInteger)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Int32);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Int32Nullable);
             if (this.IsBoolean)
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Boolean);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.BooleanNullable);
             else
-                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.Single);
+                return FieldDataTypeHelper.GetFieldDataType(FieldDataType.SingleNullable);
         }
 
         [IgnoreDataMember]
