@@ -1,7 +1,6 @@
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
-using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
@@ -17,8 +16,7 @@ public class ConfiguratorLoadTests
         using var database = new TestDatabase();
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
-        var maintenance = container.Resolve<IConfiguratorMaintenanceService>();
-        Assert.Null(maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "Doors" }, out var definition)?.Message);
+        var (maintenance, definition) = ConfiguratorMaintenanceServiceTests.WithDefinition(container);
         var kits = container.Resolve<IConstructionKitService>();
         Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
         kit.Name = "Hall kit";

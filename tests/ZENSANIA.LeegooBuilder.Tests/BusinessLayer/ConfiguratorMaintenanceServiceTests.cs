@@ -13,7 +13,7 @@ public class ConfiguratorMaintenanceServiceTests
 {
     // An attribute definition is a configurator row of its own; it is created without the configurator
     // program event that a new configurator needs, so it serves as the maintained configurator here.
-    private static (IConfiguratorMaintenanceService Maintenance, ConfiguratorItem Definition) WithDefinition(IContainer container)
+    internal static (IConfiguratorMaintenanceService Maintenance, ConfiguratorItem Definition) WithDefinition(IContainer container)
     {
         var maintenance = container.Resolve<IConfiguratorMaintenanceService>();
         var error = maintenance.CreateAttributeDefinition(new AttributeDefinitionCreationSettings { Name = "Doors" }, out var definition);
