@@ -319,7 +319,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		/// </summary>
 		[EnumMember]
 		ElementMaterial = 4,
-		// names the repositories use (KONFIG_/STAMM_ tables)
+		// names the repositories use (KONFIG_/STAMM_ tables); every name of a table is a field, so Enum.GetValues gives each
+		// table once per name (a loop over the tables takes them Distinct)
 		ConfigForCalculation = Component, StammForCalculation = Element, Stamm = Element, ConfigMaterial = ComponentMaterial, StammMaterial = ElementMaterial,
 		// names the business layer uses
 		Configuration = Component, KonfigCalculationdata = Component, ELEMENT = Element

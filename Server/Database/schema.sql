@@ -592,8 +592,6 @@ CREATE TABLE [dbo].[KONFIG_CALCULATIONDATA] (
     [CHG_DATE] datetime DEFAULT (getutcdate()),
     [REC_USER] uniqueidentifier,
     [CHG_USER] uniqueidentifier,
-    [GUEVON] datetime,
-    [GUEBIS] datetime,
     PRIMARY KEY ([KONFIG_CALCULATIONDATA_ID])
 );
 CREATE TABLE [dbo].[KONFIG_DATAGLOBAL] (

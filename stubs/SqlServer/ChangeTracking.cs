@@ -7,6 +7,8 @@
 // in 8 KB pages, counting 200 bytes a row; ALTER TABLE … ADD CONSTRAINT writes a DEFAULT or a FOREIGN KEY into the
 // table's stored definition and makes a UNIQUE one a unique index, … CHECK CONSTRAINT is accepted, … DROP CONSTRAINT of the
 // table's primary key is accepted (SQLite keeps a table's key; the travel-mode code drops the table next).
+// EXEC sp_rename 'T.column', 'new', 'COLUMN' renames the column; ALTER TABLE … ALTER COLUMN puts the new definition into the
+// table's stored definition (the values stay as SQLite keeps them).
 // EXEC sp_fkeys 'name' lists the foreign keys that reference the table of that name, as SQL Server does: the name is one
 // part, so 'dbo.T' names no table and gives no rows.
 // Change tracking works for real: ALTER DATABASE … SET CHANGE_TRACKING keeps the database's settings and version in
@@ -63,6 +65,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_allocation_units AS
             connection.CreateFunction("standin_drop_database", (string name) => Listed(connection, name, DropDatabase(name)));
             connection.CreateFunction("standin_add_default", (string table, string column, string value) => AddToTable(connection, table, column, "DEFAULT (" + TSqlRewriter.Rewrite(value) + ")"));
             connection.CreateFunction("standin_add_constraint", (string table, string definition) => AddToTable(connection, table, null, TSqlRewriter.Rewrite(definition)));
+            connection.CreateFunction("standin_alter_column", (string table, string column, string definition) => AddToTable(connection, table, column,
+                Regex.Replace(TSqlRewriter.Rewrite($"ALTER TABLE {Quote(table)} ADD {Quote(column)} {definition}"), @"^.*?\bADD\s+", "", Options), replace: true));
             connection.CreateFunction("standin_table_pages", (string table) => ((long)Scalar(connection, $"SELECT COUNT(*) FROM {Quote(table)}", table) * RowBytes + 8191) / 8192);
             connection.CreateFunction("standin_drop_constraint", (string table, string name) => DropConstraint(connection, table, name));
             connection.CreateFunction("standin_enable_change_tracking", (string table) => EnableTable(connection, table));
@@ -180,21 +184,23 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
         }
 
         // ALTER TABLE … ADD CONSTRAINT of a default or a foreign key: the table's stored CREATE TABLE text gets the
-        // column's DEFAULT or the constraint (neither changes the rows on disk, so SQLite lets the text be edited).
-        private static int AddToTable(SqliteConnection connection, string table, string column, string clause)
+        // column's DEFAULT or the constraint (neither changes the rows on disk, so SQLite lets the text be edited);
+        // ALTER COLUMN (replace) puts the new definition in the column's place (its declared type and nullability, which the
+        // catalog views read; SQLite keeps the stored values as they are).
+        private static int AddToTable(SqliteConnection connection, string table, string column, string clause, bool replace = false)
         {
             var sql = (string)Scalar(connection, "SELECT sql FROM sqlite_schema WHERE type = 'table' AND name = @t COLLATE NOCASE", table)
                       ?? throw new InvalidOperationException($"Cannot find the object \"{table}\" because it does not exist or you do not have permissions.");
-            int end = sql.LastIndexOf(')'), at = end;
+            int end = sql.LastIndexOf(')'), at = end, from = 0;
             if (column != null)
             {
                 var start = Regex.Match(sql, @"[(,]\s*(""" + Regex.Escape(column) + @"""|\[" + Regex.Escape(column) + @"\]|" + Regex.Escape(column) + @")\s", RegexOptions.IgnoreCase);
                 if (!start.Success) throw new InvalidOperationException($"Invalid column name '{column}'.");
                 int depth = 0;
-                for (at = start.Index + start.Length; at < end && !(depth == 0 && sql[at] == ','); at++)
+                for (from = start.Groups[1].Index, at = start.Index + start.Length; at < end && !(depth == 0 && sql[at] == ','); at++)
                     depth += sql[at] == '(' ? 1 : sql[at] == ')' ? -1 : 0;
             }
-            sql = sql.Substring(0, at).TrimEnd() + (column != null ? " " : ", ") + clause + sql.Substring(at);
+            sql = replace ? sql.Substring(0, from) + clause + sql.Substring(at) : sql.Substring(0, at).TrimEnd() + (column != null ? " " : ", ") + clause + sql.Substring(at);
             var version = (long)Scalar(connection, "PRAGMA schema_version", table);
             Execute(connection, "PRAGMA writable_schema = ON");
             using (var command = connection.CreateCommand())
@@ -264,6 +270,10 @@ DELETE FROM standin_change_tracking WHERE table_name = {n}; DELETE FROM standin_
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+(?:WITH\s+CHECK\s+)?CHECK\s+CONSTRAINT\b.*$", Options), Nothing),
             (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+DROP\s+CONSTRAINT\s*\[?([^\]\s]+)\]?\s*$", Options), "SELECT standin_drop_constraint('$1', '$2')"),
             (new(@"^\s*EXEC(?:UTE)?\s+sp_fkeys\s+N?'([^']*)'\s*$", Options), (MatchEvaluator)(m => ForeignKeysTo(Literal(m.Groups[1])))),
+            (new(@"^\s*EXEC(?:UTE)?\s+sp_rename\s+N?'(?:\[?dbo\]?\.)?\[?([^\].']+)\]?\.\[?([^\]']+)\]?'\s*,\s*N?'([^']+)'\s*,\s*'COLUMN'\s*;?\s*$", Options),
+                "ALTER TABLE [$1] RENAME COLUMN [$2] TO [$3]"),
+            (new(@"^\s*ALTER\s+TABLE\s*" + Name + @"\s+ALTER\s+COLUMN\s*\[?([^\]\s]+)\]?\s+(.*?)\s*;?\s*$", Options),
+                (MatchEvaluator)(m => $"SELECT standin_alter_column({Literal(m.Groups[1])}, {Literal(m.Groups[2])}, {Literal(m.Groups[3])})")),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+ENABLE\s+CHANGE_TRACKING\b.*$", Options), "SELECT standin_enable_change_tracking('$1')"),
             (new(@"^\s*ALTER\s+TABLE\s+" + Name + @"\s+DISABLE\s+CHANGE_TRACKING\s*$", Options), "SELECT standin_disable_change_tracking('$1')"),
             (new(@"CHANGETABLE\s*\(\s*CHANGES\s+" + Name + @"\s*,\s*(@?\w+)\s*\)", Options),

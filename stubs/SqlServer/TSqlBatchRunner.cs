@@ -502,7 +502,11 @@ namespace Microsoft.Data.SqlClient
 
         private bool Test(BooleanExpression predicate)
         {
-            var text = Text(predicate, predicate.FirstTokenIndex, predicate.LastTokenIndex, out var parameters);
+            // ScriptDom may start an EXISTS predicate at its '(' (IF EXISTS(SELECT * …)): the keyword is taken in.
+            int from = predicate.FirstTokenIndex;
+            if (Previous(predicate, from) == TSqlTokenType.Exists)
+                while (predicate.ScriptTokenStream[--from].TokenType != TSqlTokenType.Exists) { }
+            var text = Text(predicate, from, predicate.LastTokenIndex, out var parameters);
             return Convert.ToInt64(Scalar("SELECT CASE WHEN " + text + " THEN 1 ELSE 0 END", parameters)) == 1;
         }
 

@@ -194,7 +194,7 @@ namespace Microsoft.Data.SqlClient
             for (int k = from; k <= to && k < t.Count; k++) t[k] = new Token(Kind.Space, k == from ? " " : "");
         }
 
-        // dbo. and catalog prefixes, sys.x / INFORMATION_SCHEMA.X, GO lines, SET NOCOUNT, @@ROWCOUNT, COLLATE names.
+        // dbo. and catalog prefixes, sys.x / INFORMATION_SCHEMA.X, GO lines, SET NOCOUNT / ARITHABORT / NUMERIC_ROUNDABORT, @@ROWCOUNT, COLLATE names.
         private static void Names(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -222,7 +222,7 @@ namespace Microsoft.Data.SqlClient
                 }
                 else if (tok.Is("GO") && (Prev(t, i) < 0 || t[i - 1].Text.Contains('\n')) && (i + 1 >= t.Count || t[i + 1].Text.Contains('\n')))
                     t[i] = new Token(Kind.Symbol, ";");
-                else if (tok.Is("SET") && IsAt(t, n, "NOCOUNT"))
+                else if (tok.Is("SET") && (IsAt(t, n, "NOCOUNT") || IsAt(t, n, "ARITHABORT") || IsAt(t, n, "NUMERIC_ROUNDABORT")))
                     Remove(t, i, Next(t, n));
                 else if (tok.Kind == Kind.Param && tok.Text.Equals("@@ROWCOUNT", StringComparison.OrdinalIgnoreCase))
                     t[i] = new Token(Kind.Word, "changes()");
@@ -515,7 +515,7 @@ namespace Microsoft.Data.SqlClient
             }
         }
 
-        // CREATE TABLE #x -> CREATE TEMP TABLE; text and uniqueidentifier columns of CREATE/ALTER TABLE compare case-insensitively;
+        // CREATE TABLE #x -> CREATE TEMP TABLE, a comma before its ')' goes; text and uniqueidentifier columns of CREATE/ALTER TABLE compare case-insensitively;
         // CLUSTERED / NONCLUSTERED, [TEXTIMAGE_]ON [PRIMARY] and an index's WITH (…) options go (DROP_EXISTING = ON drops the index first);
         // a default added to an existing column by ALTER TABLE … ADD CONSTRAINT … DEFAULT … FOR is not kept.
         private static void Ddl(List<Token> t)
@@ -548,6 +548,8 @@ namespace Microsoft.Data.SqlClient
                         t[i] = new Token(Kind.Word, "CREATE TEMP");
                 }
                 else if (t[i].Is(";")) inTableDdl = false;
+                else if (inTableDdl && t[i].Is(",") && IsAt(t, Next(t, i), ")"))
+                    t[i] = new Token(Kind.Space, " "); // CREATE TABLE t (a int, b int,): SQL Server takes the last comma
                 else if (inTableDdl && t[i].Kind is Kind.Word or Kind.Quoted && TextTypes.Contains(t[i].Text.Trim('"')) && !IsAt(t, Prev(t, i), "AS")
                          && Prev(t, i) >= 0 && t[Prev(t, i)].Kind is Kind.Word or Kind.Quoted)
                 {

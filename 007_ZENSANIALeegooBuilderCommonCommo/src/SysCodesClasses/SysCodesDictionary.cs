@@ -1489,7 +1489,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.SysCodesClasses
                 {
                     _listOfCalculationDataTable = new List<SysCodeItem>();
 
-                    (from x in ((CalculationDataTableType[])Enum.GetValues(typeof(CalculationDataTableType))).Cast<CalculationDataTableType>() select x).ToList().ForEach(
+                    (from x in ((CalculationDataTableType[])Enum.GetValues(typeof(CalculationDataTableType))).Cast<CalculationDataTableType>() select x).Distinct().ToList().ForEach(
                         x =>
                         {
                             _listOfCalculationDataTable.Add(new SysCodeItem

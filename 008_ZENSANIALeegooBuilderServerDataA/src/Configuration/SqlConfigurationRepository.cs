@@ -684,9 +684,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 							if (ccd != null)
 							{
 								PropertyInfo prop1 = null;
-								if (DbFieldsCCDI.TryGetValue(item.FieldName, out prop1))
+								// User columns (the table's columns that are no member of the item) are its CalculationFields.
+								if (DbFieldsCCDI.TryGetValue(item.FieldName, out prop1) || ccd.CalculationFields.ContainsKey(item.FieldName))
 								{
-									cell.Value = DbFieldsCCDI[item.FieldName].GetValue(ccd, null);
+									cell.Value = prop1 != null ? prop1.GetValue(ccd, null) : ccd.CalculationFields[item.FieldName].Value;
 									// Only cells filled from component calculation data are
 									// flagged. Values from master data shown here are not flagged.
 									cell.CellDataObjectFlag = cell.CellDataObjectFlag | CellDataObjectFlag.ConfigCalculationData;
@@ -695,10 +696,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 							else if (scd != null)
 							{
 								PropertyInfo prop2 = null;
-								if (DbFieldsSCDI.TryGetValue(item.FieldName, out prop2))
+								if (DbFieldsSCDI.TryGetValue(item.FieldName, out prop2) || scd.CalculationFields.ContainsKey(item.FieldName))
 								{
 									cell.Value = FieldDataTypeHelper.ConvertFieldValue(
-										item.DataType, DbFieldsSCDI[item.FieldName].GetValue(scd, null));
+										item.DataType, prop2 != null ? prop2.GetValue(scd, null) : scd.CalculationFields[item.FieldName].Value);
 								}
 							}
 							break;
@@ -896,8 +897,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 										cachedCalcData[confItem.ComponentID] = ccd;
 									}
 
-									DataHelper.GetPropertyByFieldName(typeof(ConfigCalculationDataItem), item.Fieldname)
-										.SetValue(ccd, item.Value, null);
+									var property = DataHelper.GetPropertyByFieldName(typeof(ConfigCalculationDataItem), item.Fieldname);
+									if (property != null)
+										property.SetValue(ccd, item.Value, null);
+									// A user column goes to the item's CalculationFields (a new item has none of them yet).
+									else if (ccd.CalculationFields[item.Fieldname] is { } field)
+										field.Value = item.Value;
+									else
+										ccd.CalculationFields.Add(item.Fieldname, new CalculationField(item.Fieldname, FieldDataType.Unknown) { Value = item.Value });
 								}
 							}
 							break;

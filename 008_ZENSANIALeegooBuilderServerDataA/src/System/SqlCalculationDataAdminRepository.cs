@@ -425,7 +425,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                 };
 
 
-                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>())
+                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>().Distinct())
                 {
                     foreach (CalculationDataColumn column in tableColumns[tableType])
                     {
@@ -456,7 +456,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 
                 Dictionary<CalculationDataTableType, List<CalculationDataColumn>> oldPredefinedColumns = new Dictionary<CalculationDataTableType, List<CalculationDataColumn>>();
 
-                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>())
+                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>().Distinct())
                 {
                     if (changedStructure[tableType])
                     {
@@ -473,7 +473,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                     }
                 }
 
-                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>())
+                foreach (CalculationDataTableType tableType in Enum.GetValues(typeof(CalculationDataTableType)).Cast<CalculationDataTableType>().Distinct())
                 {
                     string tableName = CoreConstants.CalculationDataTableTypeValue(tableType);
                     // Every deleted user column is dropped from all four tables, whether or not it
