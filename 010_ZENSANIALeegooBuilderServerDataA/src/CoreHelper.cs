@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -36,6 +37,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 			var property = item.GetType().GetProperty(propertyName, MemberFlags);
 			if (property == null)
 				throw new ArgumentException($"{item.GetType().Name} has no property {propertyName}.", nameof(propertyName));
+			// Text, as a change set carries its values (ToString, so the current culture), is parsed to the property's type.
+			if (value is string text && !property.PropertyType.IsAssignableFrom(typeof(string)))
+				value = TypeDescriptor.GetConverter(property.PropertyType).ConvertFromString(null, CultureInfo.CurrentCulture, text);
 			property.SetValue(item, value, index);
 		}
 

@@ -180,17 +180,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 
         /// <summary>
         /// Keeps only the first value seen per property, so repeated edits still revert to the
-        /// value from before the first edit. Nothing is recorded for Added objects, because they
-        /// have no stored original.
+        /// value from before the first edit; a repeated edit moves the property to the end, so the
+        /// last entry names the property changed last. Nothing is recorded for Added objects,
+        /// because they have no stored original.
         /// </summary>
         public void RecordOriginalValue(string propertyName, object value)
         {
             if (_changeTrackingEnabled && _objectState != ObjectState.Added)
             {
-                if (!OriginalValues.ContainsKey(propertyName)) //only record the original value once
-                {
-                    OriginalValues[propertyName] = value;
-                }
+                if (OriginalValues.Remove(propertyName, out var firstValue)) value = firstValue; //only record the original value once
+                OriginalValues[propertyName] = value; // the property changed last stands last
             }
         }
 
@@ -264,7 +263,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
     }
 
     [CollectionDataContract(Name = "OriginalValuesDictionary", ItemName = "OriginalValues", KeyName = "Name", ValueName = "OriginalValue")]
-    public class OriginalValuesDictionary : Dictionary<string, object>
+    public class OriginalValuesDictionary : OrderedDictionary<string, object>
     {
         public OriginalValuesDictionary()
             : base() { }
