@@ -66,6 +66,22 @@ namespace Microsoft.Data.SqlClient
             base.Open();
             SqlServerStandIn.Prepare(this, _catalog);
             SqlXmlMethods.Register(this);
+            DropTempTables();
+        }
+
+        // SQL Server drops a session's #temp tables when it ends and resets a pooled connection before reuse;
+        // the pooled SQLite handle keeps its TEMP tables, so they go when the handle is opened again.
+        private void DropTempTables()
+        {
+            var names = new List<string>();
+            using (var command = new SqliteCommand("SELECT name FROM temp.sqlite_schema WHERE type = 'table' AND name LIKE '#%'", this))
+            using (var reader = command.ExecuteReader())
+                while (reader.Read()) names.Add(reader.GetString(0));
+            foreach (var name in names)
+            {
+                using var drop = new SqliteCommand("DROP TABLE temp.\"" + name.Replace("\"", "\"\"") + "\"", this);
+                drop.ExecuteNonQuery();
+            }
         }
 
         public override Task OpenAsync(CancellationToken cancellationToken)
