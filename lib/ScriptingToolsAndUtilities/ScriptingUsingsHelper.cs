@@ -28,7 +28,11 @@ namespace ScriptingToolsAndUtilities
             "System.Xml.Linq",
             "ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes",
             "ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismethoden",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Scripting",
             "ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.Models",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper",
+            "ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper",
             "ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine",
             "ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals"
         };

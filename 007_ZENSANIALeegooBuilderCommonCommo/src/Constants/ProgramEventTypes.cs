@@ -2,7 +2,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
 {
     /// <summary>
     /// The script program events; a member name is the name of its program event script, and the event's hook in
-    /// ScriptEngineBase carries it in its ProgramEvent attribute.
+    /// ScriptEngineBase carries it in its ProgramEvent attribute. No hook carries the CustomScript_On… members nor
+    /// ConfigurationOpen/ConfigurationClosed: the scripting service only compares against them, and they get no script.
     /// </summary>
     public enum ProgramEventTypes
     {
@@ -10,7 +11,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants
         ApplicationClosing,
         ApplicationStarted,
         AttributeSpecialRequirementModified,
-        Calculate,
         Calculated,
         Calculating,
         CalculationDataChanged,

@@ -447,6 +447,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 SourceProposal = sourceProposal
             };
             var executeResult = ScriptingService.ExecuteCustomProgramEvent(sourceProposal, ProgramEventTypes.CreateNewProposalId, createNewProposalIdArgs);
+            // A script that says it is not implemented is not configured: no id.
+            if (executeResult?.Exception?.InnerException is ScriptNotImplementedException)
+            {
+                proposalIdMainPart = proposalIdAppendixPart = null;
+                editableProposalIdDefinition = null;
+                return null;
+            }
+
             if (executeResult.HasErrors)
             {
                 // The first compiler error text is preferred. Only if it is empty does the general

@@ -38,8 +38,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				var name = Enum.GetName(programEventType);
 
 				// Enum members whose name starts with "OldImplementationOf" never get a script of
-				// their own.
-				if (name != null && !name.StartsWith("OldImplementationOf", StringComparison.InvariantCultureIgnoreCase))
+				// their own, nor do events that no hook of ScriptEngineBase carries.
+				if (name != null && !name.StartsWith("OldImplementationOf", StringComparison.InvariantCultureIgnoreCase)
+					&& GetProgramEventMethodInfo(programEventType, false) != null)
 				{
 					var programEvent = scriptCache.GetByName(CustomScriptType.ProgramEvent, name, isScriptInTestMode);
 

@@ -30,7 +30,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// from a script that ran and failed. Changing any body to a plain return would hide
         /// missing hooks and leave out parameters at whatever the body assigned.
         /// </summary>
-        [ProgramEvent(ProgramEventTypes.Calculate)]
+        [ProgramEvent(ProgramEventTypes._4_DoCalculate)]
         [ProgramEventCategory(ProgramEventCategory.ProposalLogic)]
         [ProgramEventFunctionDescription("Kalkuliert die Konfiguration.")]
         [ProgramEventInputparameterDescriptions("proposal: Beleg, der kalkuliert werden soll.")]

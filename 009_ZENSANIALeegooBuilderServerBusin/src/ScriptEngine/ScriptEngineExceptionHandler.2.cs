@@ -103,6 +103,11 @@ public class ScriptEngineExceptionHandler
     /// </summary>
     public void Indicate()
     {
+        // A script that says it is not implemented has not failed: the exception stays in the
+        // script's result, where the program event service reads it as "not configured".
+        if (_exception is ScriptNotImplementedException)
+            return;
+
         if (_customScript == null)
         {
             if (_exception is not null)

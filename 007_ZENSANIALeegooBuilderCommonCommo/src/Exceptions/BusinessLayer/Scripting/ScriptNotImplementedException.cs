@@ -14,4 +14,12 @@ public class ScriptNotImplementedException:BusinessLayerException
     {
 
     }
+
+    /// <summary>
+    /// Thrown by a script that says it does not implement its event (the default scripts of the id events).
+    /// </summary>
+    public ScriptNotImplementedException() : base()
+    {
+
+    }
 }
