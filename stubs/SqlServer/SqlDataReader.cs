@@ -157,7 +157,8 @@ namespace Microsoft.Data.SqlClient
                 var row = table.Rows[i];
                 row["DataType"] = GetFieldType(i);
                 // As SQL Server's schema: the type's base name, its declared length as ColumnSize (MAX as int.MaxValue),
-                // 255 as precision and scale of a non-numeric column, and no null in AllowDBNull.
+                // 255 as precision and scale of a non-numeric column, no null in AllowDBNull, and IsUnique only for a
+                // rowversion (SQL Server reports no unique index here, so a loaded DataTable gets no unique constraint).
                 var declared = Convert.ToString(row["DataTypeName"]) ?? string.Empty;
                 var open = declared.IndexOf('(');
                 row["DataTypeName"] = (open < 0 ? declared : declared[..open]).Trim().ToLowerInvariant();
@@ -166,6 +167,7 @@ namespace Microsoft.Data.SqlClient
                 if (row["NumericPrecision"] is DBNull) row["NumericPrecision"] = (short)255;
                 if (row["NumericScale"] is DBNull) row["NumericScale"] = (short)255;
                 if (row["AllowDBNull"] is DBNull) row["AllowDBNull"] = true;
+                if (table.Columns.Contains("IsUnique")) row["IsUnique"] = row["DataTypeName"] is "timestamp" or "rowversion";
             }
             return table;
         }

@@ -126,7 +126,8 @@ public class TravelModeServiceTests
         var (added, dropped) = (Guid.NewGuid(), Guid.NewGuid());
         database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, NAME) VALUES (@id, 'Gone')", ("@id", dropped));
         Assert.DoesNotContain(travelMode.CheckTravelModePrerequisits(), problem => !problem.Fixed);
-        Assert.True(travelMode.ChangeToTravelMode(local, candidates).Successful);
+        var first = travelMode.ChangeToTravelMode(local, candidates);
+        Assert.True(first.Successful, first.ShortMessage + first.DetailedMessage + first.Exception);
         Assert.True(travelMode.QuitTravelMode(candidates).Successful);
         database.Execute("UPDATE STAMM_KONTAKT SET NAME = 'Lind' WHERE STAMM_KONTAKT_ID = @id", ("@id", personId));
         database.Execute("INSERT INTO STAMM_KONTAKT (STAMM_KONTAKT_ID, NAME) VALUES (@id, 'New')", ("@id", added));
