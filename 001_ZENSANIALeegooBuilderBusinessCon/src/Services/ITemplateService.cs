@@ -63,7 +63,7 @@ namespace ZENSANIA.LeegooBuilder.Business.Contracts.Services
         /// <summary>
         /// Applies the same category to all the listed templates at once.
         /// </summary>
-        [OperationContract]
+        [OperationContract(Name = "SetTemplateCategoryForList")]
         void SetTemplateCategory(List<Guid> templateIds, Guid? categoryId);
 
         [OperationContract]
