@@ -270,15 +270,11 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
             return false;
         }
 
-        /// <summary>
-        /// If the user, their person or their business field is null, the project's field is
-        /// compared with null.
-        /// </summary>
         protected bool IsProjectOfOwnBusifield(Project selectedProject, LBUser user)
         {
             if (selectedProject != null)
             {
-                return selectedProject.BusinessField.Equals(user?.Person?.BusinessField);
+                return selectedProject.BusinessField != null && selectedProject.BusinessField.Equals(user?.Person?.BusinessField);
             }
 
             return false;
@@ -288,7 +284,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
         {
             if (selectedProjectInfo != null)
             {
-                return selectedProjectInfo.BusinessField.Equals(user?.Person?.BusinessField);
+                return selectedProjectInfo.BusinessField != null && selectedProjectInfo.BusinessField.Equals(user?.Person?.BusinessField);
             }
 
             return false;

@@ -298,7 +298,7 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Client
         {
             if (selectedProject is not null)
             {
-                return selectedProject.BusinessField == user?.Person?.BusinessField;
+                return selectedProject.BusinessField is not null && selectedProject.BusinessField == user?.Person?.BusinessField;
             }
 
             return false;

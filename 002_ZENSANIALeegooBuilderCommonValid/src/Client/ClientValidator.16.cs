@@ -588,9 +588,9 @@ public partial class ClientValidator : IClientValidator
     {
         if (proposal != null)
         {
-            // The proposal's business field is compared with the user's. A missing user or person
-            // means it is compared against null.
-            return proposal.BusinessField.Equals(user?.Person?.BusinessField);
+            // The proposal's business field is compared with the user's. A proposal without one
+            // matches no user.
+            return proposal.BusinessField != null && proposal.BusinessField.Equals(user?.Person?.BusinessField);
         }
         return false;
     }
