@@ -674,9 +674,8 @@ public partial class ClientValidator : IClientValidator
       return false;
     }
 
-    // The null-forgiving operator only silences the compiler. The caller must pass a non-null grid
-    // source, because Count is read directly.
-    if (filteredCalculationItems!.Count == 0)
+    // A missing grid source is treated like an empty one.
+    if (filteredCalculationItems is null || filteredCalculationItems.Count == 0)
     {
       errorMessage = nameof(Constants.ErrorMessages.NoItemsToChangeInCalculationDataGrid);
       return false;
