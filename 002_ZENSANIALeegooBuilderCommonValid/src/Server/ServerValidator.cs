@@ -2038,9 +2038,8 @@ namespace ZENSANIA.LeegooBuilder.Common.Validation.Server
 
         private bool IsScriptUsedByAnyElement(CustomScriptDto customScript, out string errorMessage)
         {
-            // Only the first 10 elements that have a script are fetched, so uses beyond those are
-            // not seen.
-            var maxAmountOfElementsToFetch = 10;
+            // All elements that have a script are fetched, so every use is seen.
+            var maxAmountOfElementsToFetch = int.MaxValue;
             var elements = IdentityService.Repository<IElementsRepository>().GetElementsWithFilter(
                 new FilterElement
                     {

@@ -2,6 +2,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -69,5 +70,28 @@ public class ValidationServiceTests
         Assert.Equal("AtLeastOneChildComponentIsAlreadyCheckedOut", childMessage);
         Assert.True(validator.ValidatePrerequisitesCheckoutComponent(Guid.NewGuid(), root, out var free));
         Assert.Null(free);
+    }
+
+    [Fact]
+    public void A_script_used_by_an_element_is_not_deleted_when_more_than_ten_elements_have_a_script()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var script = Guid.NewGuid();
+        for (var i = 0; i < 11; i++)
+        {
+            var element = elements.NewElement();
+            element.ElementID = "E" + i;
+            element.ScriptID = i == 10 ? script : Guid.NewGuid();
+            Assert.Null(elements.Save(element).ErrorInfo);
+        }
+        var validator = container.Resolve<IServerValidator>();
+
+        Assert.False(validator.ValidatePrerequisitesDeleteCustomScriptVersion(
+            new CustomScriptDto { Type = CustomScriptType.Element, ScriptVersionId = script }, "de", out var error, out var usedBy));
+        Assert.Equal("CannotDeleteScriptDueItIsInUse", error);
+        Assert.Single(usedBy.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
     }
 }
