@@ -105,6 +105,11 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.BaseClasses
 
             }
 
+            if (serializableObject == null)
+            {
+                return null;
+            }
+
             return $"unsupported type '{serializableObject?.GetType()}'";
 
         }
