@@ -169,10 +169,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts
 		[IgnoreDataMember]
 		public string ScriptIdAsString
 		{
-			// Backed by GroupId, not stored on its own. The setter uses Guid.Parse, so null throws
+			// Backed by ScriptId, not stored on its own. The setter uses Guid.Parse, so null throws
 			// ArgumentNullException and malformed text throws FormatException.
-			get => GroupId.ToString();
-			set => GroupId = Guid.Parse(value);
+			get => ScriptId.ToString();
+			set => ScriptId = Guid.Parse(value);
 		}
 
 		/// <summary>
