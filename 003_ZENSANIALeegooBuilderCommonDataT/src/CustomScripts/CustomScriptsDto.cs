@@ -93,10 +93,13 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts
 
 		public bool ScriptExists(string scriptName, out CustomScriptDto script)
 		{
-			// Case-insensitive invariant match on Name, and the first match wins.
-			script = Items.FirstOrDefault(item => item.Name.Equals(scriptName, StringComparison.InvariantCultureIgnoreCase));
+			lock (_lock)
+			{
+				// Case-insensitive invariant match on Name, and the first match wins.
+				script = Items.FirstOrDefault(item => item.Name.Equals(scriptName, StringComparison.InvariantCultureIgnoreCase));
 
-			return script != null;
+				return script != null;
+			}
 		}
 
 		public CustomScriptDto SingleOrDefault(Func<CustomScriptDto, bool> predicate)
@@ -121,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts
 		{
 			lock (_lock)
 			{
-				return Items.Where(predicate);
+				return Items.Where(predicate).ToList();
 			}
 		}
 
