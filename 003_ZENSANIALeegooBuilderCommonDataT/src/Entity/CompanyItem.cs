@@ -4,6 +4,7 @@ using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
@@ -205,8 +206,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     	}
 		IList<ICompanyItem> ICompanyItem.Children
         {
-            get { return (IList<ICompanyItem>) Children; }
-            set { Children = value as IList<CompanyItem>; }
+            get { return Children?.Cast<ICompanyItem>().ToList(); }
+            set { Children = value as IList<CompanyItem> ?? value?.Cast<CompanyItem>().ToList(); }
         }
 		
 		[NotMapped]
@@ -239,8 +240,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			
 		IList<IElement> ICompanyItem.Elements
         {
-            get { return (IList<IElement>) Elements; }
-            set { Elements = value as IList<Element>; }
+            get { return Elements?.Cast<IElement>().ToList(); }
+            set { Elements = value as IList<Element> ?? value?.Cast<Element>().ToList(); }
         }
 
         [NotMapped]
@@ -270,38 +271,38 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
         
 		IList<IPersonItem> ICompanyItem.Persons
         {
-            get { return (IList<IPersonItem>) Persons; }
-            set { Persons = value as IList<PersonItem>; }
+            get { return Persons?.Cast<IPersonItem>().ToList(); }
+            set { Persons = value as IList<PersonItem> ?? value?.Cast<PersonItem>().ToList(); }
         }
 
 		IList<IProposal> ICompanyItem.ProposalsToCompany1
         {
-            get { return (IList<IProposal>) ProposalsToCompany1; }
-            set { ProposalsToCompany1 = value as IList<Proposal>; }
+            get { return ProposalsToCompany1?.Cast<IProposal>().ToList(); }
+            set { ProposalsToCompany1 = value as IList<Proposal> ?? value?.Cast<Proposal>().ToList(); }
         }
         
 		IList<IProposal> ICompanyItem.ProposalsToCompany2
         {
-            get { return (IList<IProposal>) ProposalsToCompany2; }
-            set { ProposalsToCompany2 = value as IList<Proposal>; }
+            get { return ProposalsToCompany2?.Cast<IProposal>().ToList(); }
+            set { ProposalsToCompany2 = value as IList<Proposal> ?? value?.Cast<Proposal>().ToList(); }
         }
         
 		IList<IProposal> ICompanyItem.ProposalsToCompany3
         {
-            get { return (IList<IProposal>) ProposalsToCompany3; }
-            set { ProposalsToCompany3 = value as IList<Proposal>; }
+            get { return ProposalsToCompany3?.Cast<IProposal>().ToList(); }
+            set { ProposalsToCompany3 = value as IList<Proposal> ?? value?.Cast<Proposal>().ToList(); }
         }
         
 		IList<IProposal> ICompanyItem.ProposalsToCompany4
         {
-            get { return (IList<IProposal>) ProposalsToCompany4; }
-            set { ProposalsToCompany4 = value as IList<Proposal>; }
+            get { return ProposalsToCompany4?.Cast<IProposal>().ToList(); }
+            set { ProposalsToCompany4 = value as IList<Proposal> ?? value?.Cast<Proposal>().ToList(); }
         }
         
 		IList<IProposal> ICompanyItem.ProposalsToRepresentativeCompany
         {
-            get { return (IList<IProposal>) ProposalsToRepresentativeCompany; }
-            set { ProposalsToRepresentativeCompany = value as IList<Proposal>; }
+            get { return ProposalsToRepresentativeCompany?.Cast<IProposal>().ToList(); }
+            set { ProposalsToRepresentativeCompany = value as IList<Proposal> ?? value?.Cast<Proposal>().ToList(); }
         }
 
         [NotMapped]

@@ -506,37 +506,35 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
         #region ICompanyItem
         /// <summary>
         /// The interface exposes plain lists. The getter copies the tracked collection into a list.
-        /// The setter replaces the whole collection, and only elements of the concrete Element type
-        /// pass the as-cast.
+        /// The setter replaces the whole collection with the given elements.
         /// </summary>
         IList<IElement> ICompanyItem.Elements
         {
             get
             {
                 // return the elements as list
-                return (IList<IElement>)ObjectChangeTrackerExtensions.ToList<Elements.Element>(this.Elements);
+                return ObjectChangeTrackerExtensions.ToList<Elements.Element>(this.Elements).Cast<IElement>().ToList();
             }
             set
             {
                 // create the Collection from the enumerable value
-                this.Elements = new Elements.Elements(value as IList<Elements.Element>);
+                this.Elements = new Elements.Elements(value.Cast<Elements.Element>());
             }
         }
         /// <summary>
-        /// Children map onto Companies. The setter builds a new collection from the given list, and
-        /// a list not of CompanyItem becomes null through the as-cast.
+        /// Children map onto Companies. The setter builds a new collection from the given list.
         /// </summary>
         IList<ICompanyItem> ICompanyItem.Children
         {
             get
             {
                 // return the child companies as list
-                return (IList<ICompanyItem>)ObjectChangeTrackerExtensions.ToList<CompanyItem>(this.Companies);
+                return ObjectChangeTrackerExtensions.ToList<CompanyItem>(this.Companies).Cast<ICompanyItem>().ToList();
             }
             set
             {
                 // create the Collection from the enumerable value
-                this.Companies = new Companies(value as IList<CompanyItem>);
+                this.Companies = new Companies(value.Cast<CompanyItem>());
             }
         }
         /// <summary>
@@ -580,20 +578,19 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             }
         }
         /// <summary>
-        /// The setter replaces the whole Persons collection. The as-cast yields null for a list of
-        /// another concrete type.
+        /// The setter replaces the whole Persons collection.
         /// </summary>
         IList<IPersonItem> ICompanyItem.Persons
         {
             get
             {
                 // return the persons as list
-                return (IList<IPersonItem>)ObjectChangeTrackerExtensions.ToList<PersonItem>(this.Persons);
+                return ObjectChangeTrackerExtensions.ToList<PersonItem>(this.Persons).Cast<IPersonItem>().ToList();
             }
             set
             {
                 // create the Collection from the enumerable value
-                this.Persons = new Persons(value as IList<PersonItem>);
+                this.Persons = new Persons(value.Cast<PersonItem>());
             }
         }
         [Obsolete("This property will be used in future versions and is not used in the current version.")]
@@ -621,12 +618,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             get 
             {
                 // return proposalsToCompany1 as list
-                return (IList<IProposal>)ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany1);
+                return ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany1).Cast<IProposal>().ToList();
             }
             set 
             {
                 // create the Proposals from the enumerable value
-                this.ProposalsToCompany1 = new Proposals.Proposals(value as IList<Proposals.Proposal>);
+                this.ProposalsToCompany1 = new Proposals.Proposals(value.Cast<Proposals.Proposal>());
             }
         }
         IList<IProposal> ICompanyItem.ProposalsToCompany2
@@ -634,12 +631,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             get
             {
                 // return ProposalsToCompany2 as list
-                return (IList<IProposal>)ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany2);
+                return ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany2).Cast<IProposal>().ToList();
             }
             set
             {
                 // create the Proposals from the enumerable value
-                this.ProposalsToCompany2 = new Proposals.Proposals(value as IList<Proposals.Proposal>);
+                this.ProposalsToCompany2 = new Proposals.Proposals(value.Cast<Proposals.Proposal>());
             }
         }
         IList<IProposal> ICompanyItem.ProposalsToCompany3
@@ -647,12 +644,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             get
             {
                 // return ProposalsToCompany3 as list
-                return (IList<IProposal>)ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany3);
+                return ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany3).Cast<IProposal>().ToList();
             }
             set
             {
                 // create the Proposals from the enumerable value
-                this.ProposalsToCompany3 = new Proposals.Proposals(value as IList<Proposals.Proposal>);
+                this.ProposalsToCompany3 = new Proposals.Proposals(value.Cast<Proposals.Proposal>());
             }
         }
         IList<IProposal> ICompanyItem.ProposalsToCompany4
@@ -660,12 +657,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             get
             {
                 // return ProposalsToCompany4 as list
-                return (IList<IProposal>)ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany4);
+                return ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToCompany4).Cast<IProposal>().ToList();
             }
             set
             {
                 // create the Proposals from the enumerable value
-                this.ProposalsToCompany4 = new Proposals.Proposals(value as IList<Proposals.Proposal>);
+                this.ProposalsToCompany4 = new Proposals.Proposals(value.Cast<Proposals.Proposal>());
             }
         }
         IList<IProposal> ICompanyItem.ProposalsToRepresentativeCompany
@@ -673,12 +670,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData
             get
             {
                 // return ProposalsToRepresentativeCompany as list
-                return (IList<IProposal>)ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToRepresentativeCompany);
+                return ObjectChangeTrackerExtensions.ToList<Proposals.Proposal>(this.ProposalsToRepresentativeCompany).Cast<IProposal>().ToList();
             }
             set
             {
                 // create the Proposals from the enumerable value
-                this.ProposalsToRepresentativeCompany = new Proposals.Proposals(value as IList<Proposals.Proposal>);
+                this.ProposalsToRepresentativeCompany = new Proposals.Proposals(value.Cast<Proposals.Proposal>());
             }
         }
         /// <summary>
