@@ -232,11 +232,11 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
       get => Switches.HasFlag(Enums.ElementTextSwitch.ExportedForTranslation);
       set
       {
-        this.SendPropertyChanging("ExportedForTranslation");
+        this.SendPropertyChanging(nameof(IsExportedForTranslation));
         // Assigning through Switches raises Switches change events as well, and only when the
         // resulting value differs.
         Switches = value ? Switches | Enums.ElementTextSwitch.ExportedForTranslation : Switches & ~Enums.ElementTextSwitch.ExportedForTranslation;
-        this.SendPropertyChanged("ExportedForTranslation");
+        this.SendPropertyChanged(nameof(IsExportedForTranslation));
       }
     }
     
