@@ -150,7 +150,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
         #endregion
         #region "FavoriteProject" Property
 
-        IList<IFavoriteProject> IProject.FavoriteProject { get { return (IList<IFavoriteProject>)this.FavoriteProject; } set { this.FavoriteProject = value as IList<FavoriteProject>; } }
+        IList<IFavoriteProject> IProject.FavoriteProject { get { return this.FavoriteProject as IList<IFavoriteProject> ?? (this.FavoriteProject == null ? null : this.FavoriteProject.Cast<IFavoriteProject>().ToList()); } set { this.FavoriteProject = value as IList<FavoriteProject> ?? (value == null ? null : value.OfType<FavoriteProject>().ToList()); } }
 
         #endregion
         #region "Modifier" Property
@@ -181,7 +181,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
         #endregion
         #region "Parents" Property
 
-        IList<IProject> IProject.Parents { get { return (IList<IProject>)this.Parents; } set { this.Parents = value as IList<Project>; } }
+        IList<IProject> IProject.Parents { get { return this.Parents as IList<IProject> ?? (this.Parents == null ? null : this.Parents.Cast<IProject>().ToList()); } set { this.Parents = value as IList<Project> ?? (value == null ? null : value.OfType<Project>().ToList()); } }
 
         #endregion
         #region "Parent" Property
