@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -85,7 +86,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
         [IgnoreDataMember, NotMapped]
         IList<IFavoriteProposal> IProposal.FavoriteProposal
         {
-            get => (IList<IFavoriteProposal>) FavoriteProposal;
+            get => FavoriteProposal as IList<IFavoriteProposal> ?? FavoriteProposal?.Cast<IFavoriteProposal>().ToList();
             set => FavoriteProposal = value as IList<FavoriteProposal>;
         }
 
