@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Parameters
         /// <summary>
         /// Related users are included unless turned off.
         /// </summary>
-        [ProtoMember(903)]
+        [ProtoMember(903, IsRequired = true)]
         [DataMember]
         public bool IncludeRelatedUsers { get; set; } = true;
     }
