@@ -61,10 +61,9 @@ public class Script_009_ChangeRelationElementMaterialList : IStartupScript
                                               ValidTo = DateTime.MaxValue
                                       };
                     var result = context.ElementCalculationData.Add(newCalcData);
-                    // The ID is read before SaveChanges, so it is the value EF holds for the new
-                    // entity at that moment, not necessarily the database value.
-                    calcDataIds.Add(result.Entity.ElementCalculationDataID);
                     context.SaveChanges();
+                    // The ID is read after SaveChanges, so it is the database value.
+                    calcDataIds.Add(result.Entity.ElementCalculationDataID);
                 }
 
                 foreach (var newCalcDataId in calcDataIds)
@@ -78,9 +77,9 @@ public class Script_009_ChangeRelationElementMaterialList : IStartupScript
                     context.Database.ExecuteSqlRaw(updateCmd, newCalcDataId, internalElementId);
                 }
 
-                // Deletes every row of the element, including rows that already had a calculation
-                // link before this run.
-                var deleteCmd = @"delete from STAMM_MATERIALDATA where STAMM_BASE_ID = {0}";
+                // Deletes the element's rows that had no calculation link; rows already linked
+                // before this run are kept.
+                var deleteCmd = @"delete from STAMM_MATERIALDATA where STAMM_BASE_ID = {0} and STAMM_CALCULATIONDATA_ID is NULL";
                 context.Database.ExecuteSqlRaw(deleteCmd, internalElementId);
             }
 
