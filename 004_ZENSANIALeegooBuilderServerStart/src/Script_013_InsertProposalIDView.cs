@@ -68,6 +68,7 @@ public class Script_013_InsertProposalIDView : IStartupScript
                     POSI = 6817
                 });
 
+            context.SaveChanges();
             return new Ok();
         }
         catch (Exception e)
