@@ -250,10 +250,9 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
 
                     if (!string.IsNullOrEmpty(databaseDataType))
                     {
-                        // Database type names go through the same mapping as custom types. A name
-                        // such as "VARCHAR(50)" or "BIGINT" is not in the list, so it becomes
-                        // String.
-                        fieldDataType = MapCustomDataType(databaseDataType);
+                        // Database type names drop any parameter part, such as "(50)", and add
+                        // common database names before the custom type mapping is used.
+                        fieldDataType = MapDatabaseDataType(databaseDataType);
                     }
                 }
 
@@ -302,6 +301,23 @@ public class Script_016_FillCustomizePoDataType : IStartupScript
             "VARCHAR" or "STRING" or "TEXT" or "NVARCHAR" => FieldDataType.String,
             "GUID" or "UNIQUEIDENTIFIER" => FieldDataType.Guid,
             _ => FieldDataType.String,
+        };
+    }
+
+    private static FieldDataType MapDatabaseDataType(string databaseDataType)
+    {
+        var parenthesisIndex = databaseDataType.IndexOf('(');
+        var baseType = (parenthesisIndex >= 0 ? databaseDataType.Substring(0, parenthesisIndex) : databaseDataType)
+            .Trim()
+            .ToUpperInvariant();
+
+        return baseType switch
+        {
+            "BIGINT" => FieldDataType.Int64,
+            "SMALLINT" or "TINYINT" => FieldDataType.Int32,
+            "SMALLMONEY" => FieldDataType.Decimal,
+            "DATETIME2" or "SMALLDATETIME" or "DATETIMEOFFSET" or "TIME" => FieldDataType.DateTime,
+            _ => MapCustomDataType(baseType),
         };
     }
 
