@@ -17,10 +17,10 @@ public static class ClaimsIdentityExtensions
     /// <returns>The claim value if a claim was found; otherwise null.</returns>
     public static string? GetClaimValue(this ClaimsIdentity identity, string claimType)
     {
-        // SingleOrDefault returns null when no claim has the type and throws
-        // InvalidOperationException when two or more do. Type comparison is ordinal and
+        // FirstOrDefault returns null when no claim has the type and the first
+        // matching claim when two or more do. Type comparison is ordinal and
         // case-sensitive.
-        return identity.Claims.SingleOrDefault(c => c.Type == claimType)?.Value;
+        return identity.Claims.FirstOrDefault(c => c.Type == claimType)?.Value;
     }
 
     /// <summary>
