@@ -18,8 +18,8 @@ public static class ClaimsPrincipalExtensions
     public static string? GetClaimValue(this ClaimsPrincipal principal, string claimType)
     {
         // Principal.Claims spans every identity of the principal. A type held once in each of two
-        // identities therefore throws InvalidOperationException, and none returns null.
-        return principal.Claims.SingleOrDefault(c => c.Type == claimType)?.Value;
+        // identities therefore returns the value of the first match, and none returns null.
+        return principal.Claims.FirstOrDefault(c => c.Type == claimType)?.Value;
     }
 
     /// <summary>
