@@ -31,7 +31,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
 				// index instead of scattering across it. The key is read back after insert.
 				modelBuilder.Entity<SystemUserRoleGroup>().Property(x => x.SystemUserRoleGroupID).HasColumnName("SYS_USER_ROLEGRP_ID").HasColumnType("uniqueidentifier").IsRequired().HasDefaultValueSql("newsequentialid()").ValueGeneratedOnAdd() ;
 				modelBuilder.Entity<SystemUserRoleGroup>().Property(x => x.GroupID).HasColumnName("SYS_USERGROUP_ID").HasColumnType("uniqueidentifier").ValueGeneratedNever() ;
-				modelBuilder.Entity<SystemUserRoleGroup>().Property(x => x.SystemUserRoleID).HasColumnName("SYS_USER_ROLE_ID").HasColumnType("uniqueidentifier").HasDefaultValueSql("newsequentialid()").ValueGeneratedOnAdd() ;
+				modelBuilder.Entity<SystemUserRoleGroup>().Property(x => x.SystemUserRoleID).HasColumnName("SYS_USER_ROLE_ID").HasColumnType("uniqueidentifier").HasDefaultValueSql("newsequentialid()").ValueGeneratedNever() ;
 				// The column type and HasMaxLength both say 32 and must change together. Otherwise
 				// validation and the schema disagree about the limit.
 				modelBuilder.Entity<SystemUserRoleGroup>().Property(x => x.Checksum).HasColumnName("CHECKSUM").HasColumnType("nvarchar(32)").ValueGeneratedNever().HasMaxLength(32) ;
