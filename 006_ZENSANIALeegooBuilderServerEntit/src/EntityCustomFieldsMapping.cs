@@ -29,8 +29,8 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
             // Audit dates left at their CLR default on insert are filled by getutcdate(), so they
             // hold UTC. On update EF Core sends the property as it stands, so callers must set it
             // themselves.
-            modelBuilder.Entity<ElementCustomDefinitionItem>().Property(x => x.ModifyDate).HasColumnName(RecDateName).HasColumnType("datetime").ValueGeneratedOnAdd().HasDefaultValueSql("getutcdate()");
-            modelBuilder.Entity<ElementCustomDefinitionItem>().Property(x => x.CreateDate).HasColumnName(ChgDateName).HasColumnType("datetime").ValueGeneratedOnAdd().HasDefaultValueSql("getutcdate()");
+            modelBuilder.Entity<ElementCustomDefinitionItem>().Property(x => x.ModifyDate).HasColumnName(ChgDateName).HasColumnType("datetime").ValueGeneratedOnAdd().HasDefaultValueSql("getutcdate()");
+            modelBuilder.Entity<ElementCustomDefinitionItem>().Property(x => x.CreateDate).HasColumnName(RecDateName).HasColumnType("datetime").ValueGeneratedOnAdd().HasDefaultValueSql("getutcdate()");
             // The user columns have no database default, so the caller must set them or they stay
             // null.
             modelBuilder.Entity<ElementCustomDefinitionItem>().Property(x => x.CreatorID).HasColumnName(RecUserName).HasColumnType("uniqueidentifier").ValueGeneratedNever();

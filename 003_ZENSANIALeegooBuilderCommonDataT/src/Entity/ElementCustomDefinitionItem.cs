@@ -204,7 +204,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     	/// <summary>
     	/// Letztes Änderungsdatum
     	/// </summary>
-        [SqlColumn("REC_DATE")]
+        [SqlColumn("CHG_DATE")]
         [DataMember]
         [ProtoMember(508)]
         public virtual DateTime? ModifyDate
@@ -228,7 +228,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     	/// <summary>
     	/// Änderungsdatum
     	/// </summary>
-        [SqlColumn("CHG_DATE")]
+        [SqlColumn("REC_DATE")]
         [DataMember]
         [ProtoMember(509)]
         public virtual DateTime? CreateDate
