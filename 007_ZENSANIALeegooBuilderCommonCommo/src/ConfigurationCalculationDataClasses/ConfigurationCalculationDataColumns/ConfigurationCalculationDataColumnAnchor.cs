@@ -13,6 +13,7 @@ public sealed class ConfigurationCalculationDataColumnAnchor : IgnoreIsHideValue
     /// <summary>
     /// Gets or Sets the name of the Anchor.
     /// </summary>
+    [DataMember]
     public string PropertyName { get; set; }
 
     /// <summary>

@@ -10,6 +10,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
     [DataContract]
     public sealed class ConfigurationCalculationDataColumnIcon : IgnoreIsHideValueConfigurationCalculationDataColumnBase
     {
+        [DataMember]
         public string PropertyName { get; set; }
 
         public override string FieldName => PropertyName;

@@ -15,6 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
         /// <summary>
         /// Gets or sets the name of the configuration attribute used
         /// </summary>
+        [DataMember]
         public string PropertyName { get; set; }
 
         /// <summary>
