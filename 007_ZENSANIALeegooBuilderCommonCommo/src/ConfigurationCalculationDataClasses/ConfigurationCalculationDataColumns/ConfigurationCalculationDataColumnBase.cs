@@ -202,9 +202,9 @@ public class ConfigurationCalculationDataColumnBase : INotifyPropertyChanged
         set
         {
             _fullyQualifiedFieldName = value;
-            // The value must not be null, because Replace is called on it. Dots become underscores
+            // A null value gives a null UniqueFieldName. Dots become underscores
             // so that the name can be used as an indexer key in FieldBindingPath.
-            UniqueFieldName = FullyQualifiedFieldName.Replace('.', '_');
+            UniqueFieldName = FullyQualifiedFieldName?.Replace('.', '_');
         }
     }
 

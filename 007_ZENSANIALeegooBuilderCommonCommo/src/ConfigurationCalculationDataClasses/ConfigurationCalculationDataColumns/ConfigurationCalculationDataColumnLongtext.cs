@@ -31,12 +31,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
             set
             {
                 _fullyQualifiedFieldName = value;
-                // Reads the property back after assigning the field, so a null value throws here.
-                UniqueFieldName = FullyQualifiedFieldName.Replace('.', '_');
+                // Reads the property back after assigning the field; a null value gives a null UniqueFieldName.
+                UniqueFieldName = FullyQualifiedFieldName?.Replace('.', '_');
                 // "Item.Longtext(1, DE)" becomes "Item_Longtext_1_DE_": the dot, comma, brackets
                 // and space turn into underscores and one pass collapses doubled underscores;
                 // longer runs are only shortened once.
-                UniqueFieldName = UniqueFieldName.Replace(',', '_').Replace('(', '_').Replace(')', '_').Replace(' ', '_').Replace("__", "_");
+                UniqueFieldName = UniqueFieldName?.Replace(',', '_').Replace('(', '_').Replace(')', '_').Replace(' ', '_').Replace("__", "_");
             }
         }
 
