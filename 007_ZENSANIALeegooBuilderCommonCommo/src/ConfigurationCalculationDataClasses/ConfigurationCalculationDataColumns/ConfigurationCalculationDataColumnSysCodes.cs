@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationCalculationData
             // the extra entry too.
             SysCodes = sysCodes;
             // Add empty entry
-            SysCodes.Insert(0, new SysCodeItem() { Code = -1 });
+            SysCodes?.Insert(0, new SysCodeItem() { Code = -1 });
             ReferenceHintTermId = "CalculationDataColumnConfigurationItemPropertyHintTermId";
             ReferenceHintParameters.Add(PropertyName);
             DataType = ConfigurationCalculationDataType.UnKnown;
