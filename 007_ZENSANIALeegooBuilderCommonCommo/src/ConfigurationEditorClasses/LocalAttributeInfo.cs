@@ -115,8 +115,16 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfigurationEditorClasses
                     {
                         return true;
                     }
-                    // This throws when a non-numeric string is present.
-                    var value = System.Convert.ToDouble(DataValue);
+                    // A non-numeric string counts as invalid.
+                    double value;
+                    try
+                    {
+                        value = System.Convert.ToDouble(DataValue);
+                    }
+                    catch (FormatException)
+                    {
+                        return false;
+                    }
                     var rangeFrom = RangeFrom.HasValue ? System.Convert.ToDouble(RangeFrom) : double.MinValue;
                     var rangeTo = RangeTo.HasValue ? System.Convert.ToDouble(RangeTo) : double.MaxValue;
                     return value >= rangeFrom && value <= rangeTo;
