@@ -231,9 +231,6 @@ public class ProposalChangesCollector : IProposalChangesCollector
                 item.Value.FieldName, item.Value.Value);
         });
         
-        VkFieldsBackup.Clear();
-        VkTextFieldsBackup.Clear();
-        
         oldVkFieldBackup.Clear();
         oldVkTextFieldBackup.Clear();
         
@@ -1152,7 +1149,7 @@ public class ProposalChangesCollector : IProposalChangesCollector
                     configCalculationDataItem.ChangeTracker.ObjectStateChanged -= ConfigurationItemConfigCalculationDataChangedEvent;
 
                     //Add to changeset
-                    AddRemoveCalculationDataItemToProposalChangeSet(typeof(ComponentVarField), configCalculationDataItem);
+                    AddRemoveCalculationDataItemToProposalChangeSet(typeof(ConfigCalculationDataItem), configCalculationDataItem);
                 }
             }
         }
