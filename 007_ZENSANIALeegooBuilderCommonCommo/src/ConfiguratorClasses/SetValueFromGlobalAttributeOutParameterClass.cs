@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
 
 
                 //globaleAttributeOut.Value kann mehrere SelectedValue enthalten
-                string[] stringArraySelectedValueDesc = globalAttributeOutParameter.Value.Split('|');
+                string[] stringArraySelectedValueDesc = globalAttributeOutParameter.Value?.Split('|') ?? new string[0];
                 string resultValue = string.Empty;
 
                 // Ids that have no description in this language are dropped silently. If none
