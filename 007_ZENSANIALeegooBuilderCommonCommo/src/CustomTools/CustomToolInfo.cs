@@ -64,6 +64,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools
 
       object execRet = null;
 
+      try
+      {
       switch (CommandType)
       {
         case ToolCommandType.RunUserScript:
@@ -84,9 +86,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.CustomTools
             $"Error executing CustomToolInfo: Unknown CommandType {CommandType}");
       }
 
-      // Running is only cleared on a normal return. If a handler throws, Running stays true and
-      // every later Execute returns null.
-      Running = false;
+      }
+      finally
+      {
+        // Running is cleared on every exit, including when a handler throws.
+        Running = false;
+      }
 
       return execRet;
     }
