@@ -344,7 +344,7 @@ public class DocumentHelperClass
                 tx.Selection.Length = currentLength;
                 tx.Selection.ForeColor = firstRevisionColor;
                 tx.Selection.Length = 0;
-                tx.Selection.Start = currentPs + indexOfStart;
+                tx.Selection.Start = currentPs + indexOfStart + Targetfieldstart.Length;
                 tx.Selection.Length = indexOfFin - (indexOfStart + Targetfieldstart.Length);
                 tx.Selection.ForeColor = cellForeColor;
             }
@@ -620,8 +620,9 @@ public class DocumentHelperClass
                     }
                     DocumentShowMessages.DocGenMessageUserGenerate(client, $"Remove page {curPage.Number}");
                     tx.TextChars?.Remove(currentChar);
-                    // The enumerator does not move forward here, so the same page is checked again
-                    // after its character has been removed.
+                    // The enumerator moves forward here, so the same empty page does not remove
+                    // another character.
+                    enumerator.MoveNext();
                     continue;
                 }
                 DocumentShowMessages.DocGenMessageUserGenerate(client, $"Remove page {curPage.Number}");
@@ -772,7 +773,7 @@ public class DocumentHelperClass
     {
         previousAfterFirstFooter.GetTextFields(TextFieldType.All ^ TextFieldType.DropDown).Clear(false);
         previousAfterFirstFooter.ApplicationFields.Clear(false);
-        foreach (FrameBase image in previousAfterFirstFooter.Images)
+        foreach (FrameBase image in previousAfterFirstFooter.Images.ToList<Image>())
         {
             Image tmpImage = (Image)image;
             previousAfterFirstFooter.Images.Remove(tmpImage);
@@ -795,7 +796,7 @@ public class DocumentHelperClass
     {
         previousAfterFirstHeader.TextFields.Clear(false);
         previousAfterFirstHeader.ApplicationFields.Clear(false);
-        foreach (FrameBase image in previousAfterFirstHeader.Images)
+        foreach (FrameBase image in previousAfterFirstHeader.Images.ToList<Image>())
         {
             Image tmpImage = (Image)image;
             previousAfterFirstHeader.Images.Remove(tmpImage);
