@@ -123,9 +123,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
             start = tx.Find(Targetfieldstart, start, FindOptions.NoMessageBox);
             end = tx.Find(Targetfieldend, end, FindOptions.NoMessageBox);
             // Moves the end match forward until it lies after the start match.
-            while (start > end)
+            while (end != -1 && start > end)
             {
-                end = tx.Find(Targetfieldend, end,
+                end = tx.Find(Targetfieldend, end + 1,
                     FindOptions.NoMessageBox);
             }
 
@@ -186,7 +186,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
                 end = tx.Find(Targetfieldend, end, FindOptions.NoMessageBox);
                 if (end != -1)
                 {
-                    while (start > end)
+                    while (end != -1 && start > end)
                     {
                         end = tx.Find(Targetfieldend, end + 1,
                             FindOptions.NoMessageBox);
@@ -215,9 +215,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
             timerForTextControl.Start();
             start = tx.Find(Targetpagestart, start, FindOptions.NoMessageBox);
             end = tx.Find(Targetpageend, end, FindOptions.NoMessageBox);
-            while (start > end)
+            while (end != -1 && start > end)
             {
-                end = tx.Find(Targetpageend, end,
+                end = tx.Find(Targetpageend, end + 1,
                     FindOptions.NoMessageBox);
             }
 
@@ -282,7 +282,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
                 // deleted markers.
                 start = tx.Find(Targetpagestart, start - 2, FindOptions.NoMessageBox);
                 end = tx.Find(Targetpageend, end - 2, FindOptions.NoMessageBox);
-                while (start > end)
+                while (end != -1 && start > end)
                 {
                     end = tx.Find(Targetpageend, end + 1,
                         FindOptions.NoMessageBox);
