@@ -7,7 +7,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
     /// <summary>
     /// Node in a tree of conditions for conditional text, with a then branch and an else branch.
     /// </summary>
-    [DataContract()]
+    [DataContract(IsReference = true)]
     public class DocumentQueryConditionsClass
     {
         [DataMember()]
