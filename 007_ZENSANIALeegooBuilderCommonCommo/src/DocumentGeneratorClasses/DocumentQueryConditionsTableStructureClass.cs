@@ -8,7 +8,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
     /// Node in a tree that mirrors a table, row or cell structure. Table, TableRow and TableCell
     /// are typed as object.
     /// </summary>
-    [DataContract()]
+    [DataContract(IsReference = true)]
     public class DocumentQueryConditionsTableStructureClass
     {
         [DataMember()]
