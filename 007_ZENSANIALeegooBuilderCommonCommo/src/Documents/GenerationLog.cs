@@ -146,9 +146,9 @@ public class LogNode : TreeNode<LogEntry>
             // are dropped and Error and Warning entries are kept.
             if (Tree.LogLevel < severity) return Tree.RootLogger;
             var entry = new LogEntry { Severity = severity, Stage = Stage ?? Value?.Stage, Message = message };
-            // The lock belongs to this node while the list being changed is the root's, so calls
-            // through different nodes are not serialized against each other.
-            lock (_lock) Tree.RootLogger.Children.Add(new LogNode(Tree, Tree.RootLogger, entry) { Stage = Stage });
+            // The lock belongs to the root whose list is being changed, so calls
+            // through different nodes are serialized against each other.
+            lock (Tree.RootLogger._lock) Tree.RootLogger.Children.Add(new LogNode(Tree, Tree.RootLogger, entry) { Stage = Stage });
             return Tree.RootLogger;
         }
         else
