@@ -31,11 +31,19 @@ internal static class SchemaNotation
             positional++;
         }
 
+        var stringGap = false;
         for (var index = 0; index < positional; index++)
         {
             var slot = schema.Positionals[index];
             if (InstructionSchema.Omit(instruction, slot))
             {
+                stringGap = true;
+                continue;
+            }
+
+            if (stringGap)
+            {
+                WriteKeyword(writer, instruction, slot, false);
                 continue;
             }
 
