@@ -132,7 +132,7 @@ public static class AttributeValueConverter
 
     public static double? ConvertTextToNumberUSFormat(this string text)
     {
-        if (double.TryParse(text, NumberStyles.Number, CultureInfoUS, out double value))
+        if (double.TryParse(text, NumberStyles.Number | NumberStyles.AllowExponent, CultureInfoUS, out double value))
         {
             return value;
         }
