@@ -18,7 +18,7 @@ public class ClientDetails
     public string HostName { get; private set; }
 
     [DataMember(Order = 30)]
-    public bool IgnoreLockForSameUserOnDifferentHost { get; }
+    public bool IgnoreLockForSameUserOnDifferentHost { get; private set; }
 
     public ClientDetails(bool ignoreLockForSameUserOnDifferentHost)
     {

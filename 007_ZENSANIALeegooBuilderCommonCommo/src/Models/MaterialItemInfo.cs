@@ -96,11 +96,10 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         }
 
         /// <summary>
-        /// Get-only, so it is set only by the constructors; a serializer that needs a setter may
-        /// not restore it.
+        /// Set by the constructors; the private setter lets the serializer restore it.
         /// </summary>
         [DataMember]
-        public MaterialItemInfoSource MaterialItemInfoSource { get; }
+        public MaterialItemInfoSource MaterialItemInfoSource { get; private set; }
 
         [DataMember]
         public MaterialDataFieldValues MaterialDataFieldValues { get; set; }
