@@ -16,12 +16,12 @@ public static class ScriptSourceCodeAnalyzer
 
     private const string TypeDeclarationPattern = @"\b(?:(?:public|internal|private|protected|file|static|partial|sealed|abstract|unsafe|new|readonly|ref)\s+)*(?:record\s+)?(?:class|struct|interface|enum|record)\s+(?<name>[A-Za-z_][A-Za-z0-9_]*)";
 
-    private const string MethodDeclarationPattern = @"\b(?:(?:public|private|protected|internal|static|async|override|virtual|sealed|abstract|extern|unsafe|partial|new)\s+)*(?:void|bool|byte|sbyte|char|decimal|double|float|int|uint|nint|nuint|long|ulong|short|ushort|string|object|dynamic|Task(?:<[^>]+>)?|(?!return|if|for|foreach|while|switch|catch|using|lock|throw|sizeof|typeof|nameof|await|from|where|select)[A-Za-z_][\w.]*(?:<[^>]+>)?(?:\[\])?)\s+[A-Za-z_][A-Za-z0-9_]*(?:<[^>]+>)?\s*\(";
+    private const string MethodDeclarationPattern = @"(?:\b|(?=\())(?:(?:public|private|protected|internal|static|async|override|virtual|sealed|abstract|extern|unsafe|partial|new)\s+)*(?:void|bool|byte|sbyte|char|decimal|double|float|int|uint|nint|nuint|long|ulong|short|ushort|string|object|dynamic|Task(?:<(?>[^<>;{}]+|<(?<d>)|>(?<-d>))*(?(d)(?!))>)?|(?!return|if|for|foreach|while|switch|catch|using|lock|throw|sizeof|typeof|nameof|await|from|where|select)[A-Za-z_][\w.]*(?:<(?>[^<>;{}]+|<(?<d>)|>(?<-d>))*(?(d)(?!))>)?|\([^()]*,[^()]*\))\??(?:\[\])?\??\s+[A-Za-z_][A-Za-z0-9_]*(?:<[^>]+>)?\s*\(";
 
     private static readonly Regex ClassDeclarationRegex = new(ClassDeclarationPattern, RegexOptions.Compiled);
     private static readonly Regex TypeDeclarationRegex = new(TypeDeclarationPattern, RegexOptions.Compiled);
     private static readonly Regex MethodDeclarationRegex = new(MethodDeclarationPattern, RegexOptions.Compiled);
-    private static readonly Regex LeadingDirectivesRegex = new(@"^(?:\s*(?:(?:global\s+)?using\s+[^;]+;|extern\s+alias\s+\w+;|#[^\r\n]*))*", RegexOptions.Compiled | RegexOptions.Multiline);
+    private static readonly Regex LeadingDirectivesRegex = new(@"^(?:\s*(?:(?:global\s+)?using\s+[^;]+;|extern\s+alias\s+\w+;|//[^\r\n]*|/\*[\s\S]*?\*/|#[^\r\n]*))*", RegexOptions.Compiled | RegexOptions.Multiline);
 
     /// <summary>
     /// Returns the names of all classes declared in the source, in declaration order, without duplicates.
@@ -258,12 +258,13 @@ public static class ScriptSourceCodeAnalyzer
             }
 
             var searchFrom = typeMatch.Index + typeMatch.Length;
+            var start = IncludeLeadingAttributes(maskedSource, typeMatch.Index);
             var bodyStart = IndexOfNextSignificantChar(maskedSource, searchFrom, '{', ';');
 
             if (bodyStart < 0)
             {
                 // A declaration with neither '{' nor ';' after it covers only its own header text.
-                spans.Add((typeMatch.Index, typeMatch.Index + typeMatch.Length));
+                spans.Add((start, typeMatch.Index + typeMatch.Length));
                 continue;
             }
 
@@ -271,7 +272,7 @@ public static class ScriptSourceCodeAnalyzer
             // span ends at that semicolon.
             if (maskedSource[bodyStart] == ';')
             {
-                spans.Add((typeMatch.Index, bodyStart + 1));
+                spans.Add((start, bodyStart + 1));
                 continue;
             }
 
@@ -279,7 +280,7 @@ public static class ScriptSourceCodeAnalyzer
             // An unbalanced body runs to the end of the text, so everything after it counts as
             // part of the type.
             var end = closeIndex < 0 ? maskedSource.Length : closeIndex + 1;
-            spans.Add((typeMatch.Index, end));
+            spans.Add((start, end));
         }
 
         return spans;
@@ -288,6 +289,46 @@ public static class ScriptSourceCodeAnalyzer
     private static bool IsIndexInsideAnySpan(int index, List<(int Start, int End)> spans)
     {
         return spans.Any(span => index >= span.Start && index < span.End);
+    }
+
+    private static int IncludeLeadingAttributes(string maskedSource, int start)
+    {
+        var index = start - 1;
+
+        while (true)
+        {
+            while (index >= 0 && char.IsWhiteSpace(maskedSource[index]))
+            {
+                index--;
+            }
+
+            if (index < 0 || maskedSource[index] != ']')
+            {
+                return start;
+            }
+
+            var depth = 0;
+
+            for (; index >= 0; index--)
+            {
+                if (maskedSource[index] == ']')
+                {
+                    depth++;
+                }
+                else if (maskedSource[index] == '[' && --depth == 0)
+                {
+                    break;
+                }
+            }
+
+            if (index < 0)
+            {
+                return start;
+            }
+
+            start = index;
+            index--;
+        }
     }
 
     private static string ExtractSegments(string source, List<(int Start, int End)> typeSpans, bool takeTypeSpans)

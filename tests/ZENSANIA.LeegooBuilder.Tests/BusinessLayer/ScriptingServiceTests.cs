@@ -92,4 +92,23 @@ public class ScriptingServiceTests
 
         Assert.Equal("E-7", events.GenerateNewElementId(elementIdArgs));
     }
+
+    // A snippet with a header comment, a using, an attributed class and a loose method returning a nullable is
+    // converted to a script helper that compiles.
+    [Fact]
+    public void A_snippet_converted_to_a_script_helper_compiles()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var scripting = container.Resolve<IScriptingService>();
+        var snippet = Script("Price tools", "// Price tools\nusing System.Text;\n\n[Serializable]\npublic class Price { public int Value; }\n\npublic int? Twice(int x) { return new StringBuilder().Length + 2 * x; }\n");
+
+        var converted = scripting.ConvertToScriptHelper(snippet);
+
+        Assert.True(converted.Successful);
+        scripting.CompileScripts(new List<CustomScriptDto> { converted.Value }, out var results);
+        var compiled = Assert.Single(results);
+        Assert.True(compiled.Successful, string.Join("; ", compiled.CompilerMessages.Messages.Select(message => message.ToString())));
+    }
 }
