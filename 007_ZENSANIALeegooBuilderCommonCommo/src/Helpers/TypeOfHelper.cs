@@ -52,7 +52,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers
 
         private static Type _typeOfDateTime = typeof(DateTime);
         private static Type _typeOfNullableDateTime = typeof(DateTime?);
-        private static Type _typeOfDateOnly = typeof(DateOnly?);
+        private static Type _typeOfDateOnly = typeof(DateOnly);
         private static Type _typeOfNullableDateOnly = typeof(DateOnly?);
         private static Type _typeofDecimal = typeof(decimal);
         private static Type _typeofNullableDecimal = typeof(decimal?);
