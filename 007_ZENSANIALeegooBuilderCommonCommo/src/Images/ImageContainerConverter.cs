@@ -21,20 +21,27 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Images
 			}
 			if (imageContainer.ImageFileType == ImageFileType.Svg)
 			{
-				// SVG is drawn at the container's Width and Height, so both must be set to
-				// positive values.
-				var svgDocument = Svg.SvgDocument.Open<Svg.SvgDocument>(imageContainer.ImageData.ToMemoryStream());
-				var bitmap = svgDocument.Draw(imageContainer.Width, imageContainer.Height);
-				var converter = new System.Drawing.ImageConverter();
-				// Goes through a byte round trip so that the returned image does not share the Svg
-				// renderer's bitmap.
-				var bytes = (byte[])converter.ConvertTo(bitmap, typeof(byte[]));
-				if (bytes != null)
+				try
 				{
-					return System.Drawing.Bitmap.FromStream(new MemoryStream(bytes));
-				}
+					// SVG is drawn at the container's Width and Height, so both must be set to
+					// positive values.
+					var svgDocument = Svg.SvgDocument.Open<Svg.SvgDocument>(imageContainer.ImageData.ToMemoryStream());
+					var bitmap = svgDocument.Draw(imageContainer.Width, imageContainer.Height);
+					var converter = new System.Drawing.ImageConverter();
+					// Goes through a byte round trip so that the returned image does not share the Svg
+					// renderer's bitmap.
+					var bytes = (byte[])converter.ConvertTo(bitmap, typeof(byte[]));
+					if (bytes != null)
+					{
+						return System.Drawing.Bitmap.FromStream(new MemoryStream(bytes));
+					}
 
-				return null;
+					return null;
+				}
+				catch (Exception)
+				{
+					// Data stored as raster under the Svg type is read by the raster path below.
+				}
 			}
 
 			switch (imageContainer.ImageFileType)
@@ -48,18 +55,15 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Images
 					break;
 			}
 
-			using (MemoryStream stream = new MemoryStream(imageContainer.ImageData))
+			try
 			{
-				try
-				{
-					// GDI+ expects the stream to stay open for the image's lifetime, but it is
-					// disposed on return.
-					return System.Drawing.Image.FromStream(stream);
-				}
-				catch (Exception e)
-				{
+				// GDI+ expects the stream to stay open for the image's lifetime, so the image
+				// gets its own stream that is not disposed on return.
+				return System.Drawing.Image.FromStream(new MemoryStream(imageContainer.ImageData));
+			}
+			catch (Exception e)
+			{
 
-				}
 			}
 
 			return null;
