@@ -45,7 +45,12 @@ public class ConcurrentEngineeringEntryPointInfo : INotifyPropertyChanged
 	/// Get the content slot position
 	/// </summary>
 	[DataMember]
-	public int? Posi => ConfigurationItem?.Posi;
+	public int? Posi
+	{
+		get => ConfigurationItem?.Posi;
+		// The value is derived from ConfigurationItem; a setter is needed only by the serializer.
+		private set { }
+	}
 
 	public string? ElementID => ConfigurationItem?.ElementID;
 
