@@ -88,6 +88,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 
             Object returnValue = null;
 
+            try
+            {
             switch (CommandType)
             {
                 case ToolCommandType.RunUserScript:
@@ -102,15 +104,16 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
                     returnValue = ShellExecute();
                     break;
 
-                // An unknown CommandType throws before Running is reset, so the tool stays Running
-                // and later Execute calls return null.
+                // An unknown CommandType throws; Running is still reset afterwards.
                 default:
                     throw new InvalidOperationException(String.Format("Error executing CustomToolInfo: Unknown CommandType {0}", CommandType));
             }
-
-            // Running is only reset on normal return. If a delegate throws, Running stays true and
-            // the tool can no longer be executed on this instance.
-            Running = false;
+            }
+            finally
+            {
+                // Running is reset whether the delegate returns or throws, so the tool can run again.
+                Running = false;
+            }
             return returnValue;
         }
 
