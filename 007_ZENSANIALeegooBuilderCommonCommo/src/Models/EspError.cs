@@ -8,9 +8,13 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         /// <summary>
         /// None is 0, the default value, meaning no error.
         /// </summary>
+        [EnumMember]
         None, 
+        [EnumMember]
         EspNotOnline, 
+        [EnumMember]
         EspTransferError, 
+        [EnumMember]
         Unknown
     } 
 }

@@ -10,8 +10,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode
     [IsScriptRelevant]
     public enum DeleteReferentialAction
     {
+        [EnumMember]
         NoAction,
+        [EnumMember]
         Cascade,
+        [EnumMember]
         SetNull
     }
 }

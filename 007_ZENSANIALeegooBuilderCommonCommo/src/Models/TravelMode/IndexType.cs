@@ -10,8 +10,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.TravelMode
     [IsScriptRelevant]
     public enum IndexType
     {
+        [EnumMember]
         Basic,
+        [EnumMember]
         Clusted,
+        [EnumMember]
         Xml
     }
 }
