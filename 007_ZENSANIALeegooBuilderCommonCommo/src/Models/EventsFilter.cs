@@ -10,15 +10,15 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
     [IsScriptRelevant]
     public enum EventsFilter
     {
-        [DataMember]
+        [EnumMember]
         NoFilter,
-        [DataMember]
+        [EnumMember]
         ThisUser,
-        [DataMember]
+        [EnumMember]
         ThisPC,
-        [DataMember]
+        [EnumMember]
         LastEvent,
-        [DataMember]
+        [EnumMember]
         LastEventFromThisSession,
         // The names the server uses.
         OnlyCurrentUserEvents = ThisUser,
