@@ -66,12 +66,14 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         public bool IsViewOnly
         {
             get { return isViewOnly; }
+            private set { isViewOnly = value; }
         }
 
         [DataMember]
         public string ReasonForViewOnly
         {
             get { return reasonForViewOnly; }
+            private set { reasonForViewOnly = value; }
         }
 
         [DataMember]
