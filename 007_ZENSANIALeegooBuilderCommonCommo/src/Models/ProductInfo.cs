@@ -228,7 +228,6 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
         /// Lookup uses ComponentID here, not InternalElementID, so FindProductInfoByInternalID
         /// finds container products by component.
         /// </summary>
-        [DataMember]
         public override Guid? RelevantInternalID => ComponentID;
         #endregion
     }

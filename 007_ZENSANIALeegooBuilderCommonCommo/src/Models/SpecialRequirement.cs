@@ -20,7 +20,6 @@ public class SpecialRequirement
     /// <summary>
     /// Derived from AOSelect; any non-empty value counts as selected.
     /// </summary>
-    [DataMember]
     public bool IsAOSelect
     {
         get
