@@ -96,8 +96,8 @@ public class ServerAndDatabaseInfo
         {
             // Guarded against division by zero; an unknown total reports 0.
             if (this.TotalDiskSpaceForDataFiles == 0) return 0.0;
-            // Despite the name this gives the used share: total 200, free 50 yields 100 - 25 = 75.
-            return 100 - ((1.0 * this.FreeDiskSpaceForDataFiles / this.TotalDiskSpaceForDataFiles) * 100.0);
+            // Free share of the total: total 200, free 50 yields 25.
+            return ((1.0 * this.FreeDiskSpaceForDataFiles / this.TotalDiskSpaceForDataFiles) * 100.0);
         }
     }
     public double RelativeFreeDiskSpaceForLogFiles
@@ -105,7 +105,7 @@ public class ServerAndDatabaseInfo
         get
         {
             if (this.TotalDiskSpaceForLogFiles == 0) return 0.0;
-            return 100 - ((1.0 * this.FreeDiskSpaceForLogFiles / this.TotalDiskSpaceForLogFiles) * 100.0);
+            return ((1.0 * this.FreeDiskSpaceForLogFiles / this.TotalDiskSpaceForLogFiles) * 100.0);
         }
     }
     public long UsedDiskSpaceForDataFiles { get; set; }
@@ -114,18 +114,18 @@ public class ServerAndDatabaseInfo
     {
         get
         {
-            // Guarded against division by zero when no free space is reported.
-            if (this.FreeDiskSpaceForDataFiles == 0) return 0.0;
-            // Divides used by free, not by total: used 30, free 60 yields 50.
-            return ((1.0 * this.UsedDiskSpaceForDataFiles / this.FreeDiskSpaceForDataFiles) * 100.0);
+            // Guarded against division by zero when no total is reported.
+            if (this.TotalDiskSpaceForDataFiles == 0) return 0.0;
+            // Used share of the total.
+            return ((1.0 * this.UsedDiskSpaceForDataFiles / this.TotalDiskSpaceForDataFiles) * 100.0);
         }
     }
     public double RelativeUsedDiskSpaceForLogFiles
     {
         get
         {
-            if (this.FreeDiskSpaceForLogFiles == 0) return 0.0;
-            return ((1.0 * this.UsedDiskSpaceForLogFiles / this.FreeDiskSpaceForLogFiles) * 100.0);
+            if (this.TotalDiskSpaceForLogFiles == 0) return 0.0;
+            return ((1.0 * this.UsedDiskSpaceForLogFiles / this.TotalDiskSpaceForLogFiles) * 100.0);
         }
     }
 
