@@ -81,9 +81,18 @@ public class TravelModeProgressDetailItemInfo : InfoBaseClass
     #endregion
     #region CTors
 
-    readonly Lock _lockPosition = new();
-    readonly Lock _lockCountOfSteps = new();
-    readonly Lock _lockProgress = new();
+    Lock _lockPosition = new();
+    Lock _lockCountOfSteps = new();
+    Lock _lockProgress = new();
+
+    [OnDeserializing]
+    private void InitializeLocksOnDeserializing(StreamingContext context)
+    {
+        this._lockPosition = new Lock();
+        this._lockCountOfSteps = new Lock();
+        this._lockProgress = new Lock();
+    }
+
     public TravelModeProgressDetailItemInfo(TaskId taskId, string descriptionTerm, string subItemId = null)
     {
         this.TaskId = taskId;
