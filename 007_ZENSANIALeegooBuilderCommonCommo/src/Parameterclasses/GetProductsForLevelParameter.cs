@@ -27,11 +27,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses
         public bool IncludeDocumentIDs { get; set; }
 
         /// <summary>
-        /// IncludeParent has no setter, so only the constructor can set it; the parameterless
+        /// IncludeParent has a private setter, so besides the serializer only the constructor can set it; the parameterless
         /// constructor leaves it false, while the other constructor defaults it to true.
         /// </summary>
         [DataMember(Order = 50)]
-        public bool IncludeParent { get; }
+        public bool IncludeParent { get; private set; }
 
         [DataMember(Order = 60)]
         public bool OnlyFavorites { get; set; }
