@@ -66,7 +66,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
                 var customDefinitionDataType = filterPropertyInfoSplit.ElementAtOrDefault(2);
 
                 // A non-empty List<int> is treated as a multi-select. An empty list falls through
-                // to the normal branch, where ToString() gives the type name.
+                // to the normal branch, where it counts as an empty string.
                 if (kvpFilter.Value is List<int> filterParameterAsIntList && filterParameterAsIntList.Count() > 0)
                 {
                     // MultiSelect.
@@ -108,7 +108,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper
                 else
                 {
                     // Normal filter.
-                    var filterParameterAsString = kvpFilter.Value.ToString();
+                    var filterParameterAsString = kvpFilter.Value is List<int> ? string.Empty : kvpFilter.Value.ToString();
                     // Only the bool cases and the CustomDefinition case use break. Both break and
                     // continue end the handling of this key, because nothing follows the switch in
                     // the loop body.

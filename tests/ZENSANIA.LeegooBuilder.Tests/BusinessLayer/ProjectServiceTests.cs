@@ -4,7 +4,9 @@ using Autofac;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.Common;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
@@ -118,5 +120,22 @@ public class ProjectServiceTests
         var infos = projects.GetProjectInfoList(new List<Guid> { ids[0], ids[1] });
 
         Assert.Equal(new[] { "P-1", "P-3" }, infos.Select(info => info.ProjectID));
+    }
+
+    [Fact]
+    public void A_cleared_supplier_country_selection_does_not_restrict_the_project_grid()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll);
+        var projects = container.Resolve<IProjectService>();
+        var project = projects.CreateNewProject("P-1", out _);
+        Assert.Null(projects.SaveProject(project));
+        var settings = new ProjectGridLoadSettings { CustomDefinitionInfos = new(), DictionarySystemProjectViewColumnTemplates = new(), SysCodes = new(), LoginCultureInfoName = "en-GB" };
+        settings.BuildProjectFilter(new FilterControlItemValues { ["Project.Company1.Country"] = new List<int>() }, userId);
+
+        var rows = projects.LoadProjectGridPropertyAndValueList(settings);
+
+        Assert.Contains(rows, row => row.InternalProjectID == project.InternalProjectID);
     }
 }
