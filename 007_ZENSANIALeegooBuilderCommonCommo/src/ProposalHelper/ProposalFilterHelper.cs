@@ -366,9 +366,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper
                     continue;
                 }
 
-                // ToString on a non-string value such as an int list or Guid gives its text form;
-                // the string cases below test only for empty text.
-                var stringValue = filterValue.Value.ToString();
+                // ToString on a non-string value such as a Guid gives its text form; an empty int list
+                // counts as empty text. The string cases below test only for empty text.
+                var stringValue = intList != null ? string.Empty : filterValue.Value.ToString();
                 switch (propertyName)
                 {
                     case "IsFavorite":
