@@ -84,7 +84,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
 
             if (trimmed.Contains("/*"))
             {
-                inComment++;
+                if (trimmed.LastIndexOf("/*") > trimmed.LastIndexOf("*/"))
+                    inComment++;
                 return true;
             }
 
@@ -109,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ScriptBaseClasses
                 return false;
             }
 
-            if (trimmed.EndsWith("*/"))
+            if (inComment > 0 && trimmed.EndsWith("*/"))
             {
                 inComment--;
                 return false;
