@@ -249,10 +249,9 @@ public class LocateProposalInstancePropertyReflectionType
                         }
                         outputString = proposal.Owner1.FullName;
                     }
-                    // This is a separate if, not an else if, so after a FULLNAME match the else
-                    // branch below still runs and GetLBUserField overwrites the full name just
-                    // set.
-                    if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                    // This is an else if, so after a FULLNAME match the branches below do not
+                    // run and the full name just set is kept.
+                    else if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                     {
                         if (proposal.Owner1.Person == null)
                         {
@@ -280,7 +279,7 @@ public class LocateProposalInstancePropertyReflectionType
                         }
                         outputString = proposal.Owner2.FullName;
                     }
-                    if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                    else if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                     {
                         if (proposal.Owner2.Person == null)
                         {
@@ -308,7 +307,7 @@ public class LocateProposalInstancePropertyReflectionType
                         }
                         outputString = proposal.Owner3.FullName;
                     }
-                    if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                    else if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                     {
                         if (proposal.Owner3.Person == null)
                         {
@@ -416,9 +415,9 @@ public class LocateProposalInstancePropertyReflectionType
                                 }
                                 outputString = creator.FullName;
                             }
-                            // As for the owners, a FULLNAME match falls through to the else below,
-                            // where GetLBUserField replaces the value.
-                            if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                            // As for the owners, a FULLNAME match skips the branches below, so
+                            // the full name just set is kept.
+                            else if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                             {
                                 if (creator.Person == null)
                                 {
@@ -456,7 +455,7 @@ public class LocateProposalInstancePropertyReflectionType
                                 }
                                 outputString = modifier.FullName;
                             }
-                            if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                            else if (proposalProperties[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                             {
                                 if (modifier.Person == null)
                                 {
