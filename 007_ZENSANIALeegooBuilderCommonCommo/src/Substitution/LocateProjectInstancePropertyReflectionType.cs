@@ -133,10 +133,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                                             rv = project.Owner.FullName;
                                         }
 
-                                        // This is a new if and not an else if, so for FULLNAME the
-                                        // else branch below also runs and overwrites rv with the
-                                        // GetLBUserField result.
-                                        if (substituteField[2].Equals("FullNameExtended",StringComparison.OrdinalIgnoreCase))
+                                        // This is an else if, so for FULLNAME the else branch below
+                                        // does not run and rv keeps the full name.
+                                        else if (substituteField[2].Equals("FullNameExtended",StringComparison.OrdinalIgnoreCase))
                                         {
                                             if (project.Owner.Person == null)
                                             {
@@ -175,10 +174,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                                                 }
                                                 rv = creator.FullName;
                                             }
-                                            // Same fall-through as for the owner: for FULLNAME the
-                                            // GetLBUserField result in the else branch replaces
-                                            // the full name.
-                                            if (substituteField[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                                            // Same chain as for the owner: for FULLNAME the
+                                            // else branch does not replace the full name.
+                                            else if (substituteField[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 if (creator.Person == null)
                                                 {
@@ -219,8 +217,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                                                     }
                                                     rv = modifier.FullName;
                                                 }
-                                                // Same fall-through as for the owner and creator.
-                                                if (substituteField[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
+                                                // Same chain as for the owner and creator.
+                                                else if (substituteField[2].Equals("FullNameExtended", StringComparison.OrdinalIgnoreCase))
                                                 {
                                                     if (modifier.Person == null)
                                                     {
