@@ -118,9 +118,8 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                 {
                     returnString = Value.ToString();
                 }
-                // The checks nested in this branch can only run when substField is
-                // "PostOfficeBoxTown", so the PostOfficeBoxTownU, ZipCodeForPostOfficeBox and
-                // ZipCode cases inside it never match.
+                // PostOfficeBoxTown is resolved here; the remaining PO box and zip code fields are
+                // resolved in the else branch below.
                 if (substField == "PostOfficeBoxTown")
                 {
                     if(showUniCodeCustomer)
@@ -131,24 +130,18 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                     {
                         returnString = Value.ToString();
                     }
+                }
+                else
+                {
                     if (substField == "PostOfficeBoxTownU")
                     {
                         returnString = Value.ToString();
                     }
-                    if (GetCompanyField("ZipCodePostOfficeBox", company, sysCodes, proposal, showUniCode, SysCodesSubstituteModeEnums.SubstituteMode.ToLongText).ToString() != ""
-                        && substField == "ZipCodeForPostOfficeBox")
-                    {
-                        returnString = "";
-                    }
-                    if (substField == "ZipCode")
+                    if (substField == "ZipCodeForPostOfficeBox")
                     {
                         returnString = Value.ToString();
                     }
-                }
-                else
-                {
-                    // With the PO box shown, ZipCode still passes through, while other fields such
-                    // as PostOfficeBoxTownU and ZipCodeForPostOfficeBox come out empty.
+                    // With the PO box shown, ZipCode still passes through.
                     if (substField == "ZipCode")
                     {
                         returnString = Value.ToString();
@@ -269,9 +262,9 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             }
             else
             {
-                // Unlike the branch above, this path dereferences company without a null check, so
-                // a null company with an unknown field throws.
-                if(company.CompanyCustomDefinitionValues == null)
+                // A null company with an unknown field yields an empty value, as in the branch
+                // above.
+                if(company != null && company.CompanyCustomDefinitionValues == null)
                 {
                     // Custom values are loaded once and cached on the company; later calls reuse
                     // the list even if it is empty.
@@ -279,7 +272,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                 }
                 // Custom property names match case-insensitively; the first match wins when names
                 // repeat.
-                CompanyCustomDefinitionValueItem customProperty = company.CompanyCustomDefinitionValues?.FirstOrDefault(item => item.CustomPropertyName.Equals(substField, StringComparison.InvariantCultureIgnoreCase));
+                CompanyCustomDefinitionValueItem customProperty = company?.CompanyCustomDefinitionValues?.FirstOrDefault(item => item.CustomPropertyName.Equals(substField, StringComparison.InvariantCultureIgnoreCase));
                 if(customProperty != null && !string.IsNullOrEmpty(customProperty.StringValue))
                 {
                     value = SubstitutionFieldEvaluator.SubstituteFromSysCodesIfNecessary(customProperty.StringValue, customProperty.DataGroup, sysCodes, toShortText);
