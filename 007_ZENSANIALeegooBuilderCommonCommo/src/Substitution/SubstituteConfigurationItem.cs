@@ -166,7 +166,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             {
                 object strValStr = GetConfigurationItemField("Position", configurationItem, sysCodes, loadCustomDefinitionValues,out Type valueType,mode, startsFromRepetitionArea);
                 // An empty Position yields "" instead of trying to cut a substring.
-                if(string.IsNullOrEmpty(strValStr.ToString()))
+                if(string.IsNullOrEmpty(strValStr?.ToString()))
                 {
                     return string.Empty;
                 }
