@@ -35,7 +35,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             PropertyInfo prop = typeof(Project).GetProperty(substField);
             if (prop != null)
             {
-                if (prop.GetValue(project, null) != null)
+                if (project != null && prop.GetValue(project, null) != null)
                 {
                     value = prop.GetValue(project, null);
                 }
@@ -45,7 +45,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                 }
 
             }
-            else
+            else if (project != null)
             {
                 // Custom values are loaded only once per project and then reused from
                 // project.ProjectCustomDefinitionValues.
