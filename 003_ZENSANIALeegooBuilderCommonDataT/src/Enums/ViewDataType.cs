@@ -9,9 +9,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums
 	public enum ViewDataType
 	{
 		/// <summary>
-		/// The only member; Order 10 differs from its value of 0.
+		/// The only member.
 		/// </summary>
-		[DataMember(Order = 10)]
+		[EnumMember]
 		Unknown = 0,
 	}
 }

@@ -286,19 +286,19 @@ public enum ImportTemplateMode
     /// <summary>
     /// New
     /// </summary>
-    [DataMember(Order = 10)]
+    [EnumMember]
     New = 10,
 
     /// <summary>
     /// Override
     /// </summary>
-    [DataMember(Order = 20)]
+    [EnumMember]
     Override = 20,
 
     /// <summary>
     /// Content only
     /// </summary>
-    [DataMember(Order = 30)]
+    [EnumMember]
     ContentOnly = 30,
     Import = New,
     Overwrite = Override

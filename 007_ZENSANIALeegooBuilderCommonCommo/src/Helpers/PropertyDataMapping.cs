@@ -15,23 +15,23 @@ public enum PropertyDataMapping
     /// <summary>
     /// Code
     /// </summary>
-    [DataMember(Order = 10)]
+    [EnumMember]
     Code = 10,
 
     /// <summary>
     /// Short text
     /// </summary>
-    [DataMember(Order = 20)]
+    [EnumMember]
     ShortText = 20,
 
     /// <summary>
     /// Text
     /// </summary>
-    [DataMember(Order = 30)]
+    [EnumMember]
     Text = 30,
     Int = Code,
     Numeric = Code,
     String = ShortText,
-    [DataMember(Order = 40)]
+    [EnumMember]
     Custom = 40
 }

@@ -10,11 +10,11 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation;
 [Serializable,DataContract]
 public enum MissingTextsFilter
 {
-    [DataMember(Order = 10)]
+    [EnumMember]
     Ignore = 10,
-    [DataMember(Order = 20)]
+    [EnumMember]
     Include = 20,
-    [DataMember(Order = 30)]
+    [EnumMember]
     OnlyMissing = 30,
     // names TextTranslationService uses for the same filters; the default Ignore restricts nothing
     OnlyTranslated = Include,
