@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
@@ -104,30 +105,27 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation
                     OnPropertyChanged(nameof(TranslationState));
                 }
                 // This runs on every property change of this object, including the state change
-                // raised above. Each run adds another handler to both texts, and a replaced text
-                // keeps its old handlers, so a later Index change may raise the state change
-                // several times.
+                // raised above. Each run attaches the handler to both texts at most once, and a
+                // replaced text keeps its single handler.
                 if (SourceElementText is not null)
                 {
-                    SourceElementText.PropertyChanged += (s, e) =>
-                    {
-                        if (e.PropertyName == nameof(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementText.Index))
-                        {
-                            OnPropertyChanged(nameof(TranslationState));
-                        }
-                    };
+                    SourceElementText.PropertyChanged -= OnTextPropertyChanged;
+                    SourceElementText.PropertyChanged += OnTextPropertyChanged;
                 }
                 if (TargetElementText is not null)
                 {
-                    TargetElementText.PropertyChanged += (s, e) =>
-                    {
-                        if (e.PropertyName == nameof(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementText.Index))
-                        {
-                            OnPropertyChanged(nameof(TranslationState));
-                        }
-                    };
+                    TargetElementText.PropertyChanged -= OnTextPropertyChanged;
+                    TargetElementText.PropertyChanged += OnTextPropertyChanged;
                 }
             };
+        }
+
+        private void OnTextPropertyChanged(object? sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementText.Index))
+            {
+                OnPropertyChanged(nameof(TranslationState));
+            }
         }
     }
 
