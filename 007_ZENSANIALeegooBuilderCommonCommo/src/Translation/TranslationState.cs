@@ -9,14 +9,14 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation;
 [Serializable, DataContract]
 public enum TranslationState
 {
-	[DataMember(Order = 10)]
+	[EnumMember]
 	Unknown = -1,
-	[DataMember(Order = 20)]
+	[EnumMember]
 	New = 0,
-	[DataMember(Order = 30)]
+	[EnumMember]
 	Outdated = 1,
-	[DataMember(Order = 40)]
+	[EnumMember]
 	Ok = 2,
-	[DataMember(Order = 50)]
+	[EnumMember]
 	Exported = 3
 }
