@@ -19,7 +19,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities
             // Ohne diese Anweisung wird die Datei im *Explorer* gesperrt und bleibt solange gesperrt, bis die Anwendung
             // beendet wird (Freigabe-Instanz von File.ReadAllBytes() wird nicht gefreigt):
             Assembly assembly = Assembly.Load(File.ReadAllBytes(assemblyName));
-            return ReadAssemblyInfos(assembly);
+            return ApplyFileInfos(ReadAssemblyInfos(assembly), assemblyName);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities
                     // Ohne diese Anweisung wird die Datei im *Explorer* gesperrt und bleibt solange gesperrt, bis die Anwendung
                     // beendet wird (Freigabe-Instanz von File.ReadAllBytes() wird nicht gefreigt):
                     Assembly assembly = Assembly.Load(File.ReadAllBytes(assemblyFileName));
-                    return ReadAssemblyInfos(assembly);
+                    return ApplyFileInfos(ReadAssemblyInfos(assembly), assemblyFileName);
                 }
                 catch (BadImageFormatException)
                 {
@@ -83,6 +83,15 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities
             return modueInfo;
         }
 
+
+        private Models.ModuleInfo ApplyFileInfos(Models.ModuleInfo moduleInfo, string fileName)
+        {
+            var fileInfo = new FileInfo(fileName: fileName);
+            moduleInfo.ModuleName = Path.GetFileName(path: fileName);
+            moduleInfo.CreationTime = fileInfo.LastWriteTime;
+            moduleInfo.Size = fileInfo.Length.ToString();
+            return moduleInfo;
+        }
 
         private const string NotAvailable = "n/a";
 
