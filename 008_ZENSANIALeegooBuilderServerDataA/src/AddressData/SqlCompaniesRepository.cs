@@ -301,6 +301,8 @@ end
 ";
 
             var entities = new CompanyDictionary();
+            try
+            {
             using (DbCommand sqlCmd = sqlDb.GetSqlStringCommand(sql))
             {
                 sqlCmd.Connection = conn;
@@ -326,8 +328,12 @@ end
                     }
                 }
             }
-            conn.Close();
-            conn.Dispose();
+            }
+            finally
+            {
+                conn.Close();
+                conn.Dispose();
+            }
             return entities;
         }
 
