@@ -148,13 +148,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 
 		/// <summary>
 		/// Runs from both constructors. It reads _CoreStartupInfo, which the parameterless
-		/// constructor leaves null, so that path fails on LoginUserID.
+		/// constructor leaves null, so that path leaves the user ID unset.
 		/// </summary>
 		private void OnCreated()
 		{
 			CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
 			var bor = _CoreStartupInfo;
-			rec_chg_user = bor.LoginUserID;
+			if (bor != null)
+			{
+				rec_chg_user = bor.LoginUserID;
+			}
 			// A missing user ID becomes DBNull so it can be passed as a database parameter value.
 			rec_chg_user = rec_chg_user ?? DBNull.Value;
 		}
