@@ -361,7 +361,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 				{
 					database.AddInParameter(dbCommand, "@STAMM_KONTAKT_ID", DbType.Guid, primaryKeyValue);
 		
-					DbConnection conn = database.CreateConnection();
+					using (DbConnection conn = database.CreateConnection())
+					{
 					conn.Open();
 					DbTransaction tran = conn.BeginTransaction();
 					try
@@ -398,6 +399,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 					
 					conn.Close();
 					conn.Dispose();
+					}
 				}
 				DataHelper.DeleteRecodByPrimaryKey<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.AddressData.PersonItem>(primaryKeyValue);
     		}
