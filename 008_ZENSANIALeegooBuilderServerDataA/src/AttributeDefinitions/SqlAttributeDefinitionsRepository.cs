@@ -42,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Attribu
             // this method.
             CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
             var coreStartupInfo = _CoreStartupInfo;
-            rec_chg_user = coreStartupInfo.LoginUserID;
+            rec_chg_user = coreStartupInfo == null ? null : (object)coreStartupInfo.LoginUserID;
             // A null login user becomes DBNull so it can be bound directly as the @LOGUSER
             // parameter in Copy.
             rec_chg_user = rec_chg_user == null ? DBNull.Value : rec_chg_user;
