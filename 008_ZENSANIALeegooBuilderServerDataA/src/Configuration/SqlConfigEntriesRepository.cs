@@ -250,9 +250,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			{
 				string whereClause = (string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where));
 				// Wrapping the filtered select in a derived table keeps the caller's where clause
-				// identical to the one used by SelectConfigEntries, with the table aliased as
-				// _main.
-				string query = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
+				// identical to the one used by SelectConfigEntries, with the table left
+				// unaliased.
+				string query = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereClause);
 				using (DbCommand cmd = mgr.Database.GetSqlStringCommand(query))
 				{
 					cmd.CommandTimeout = provider.DefaultCommandTimeout;
