@@ -454,7 +454,9 @@ namespace Microsoft.Data.SqlClient
                     var type = string.Concat(t.Skip(open + 1).Take(comma - open - 1).Select(x => x.Text)).Trim();
                     var value = string.Concat(t.Skip(comma + 1).Take((comma2 < 0 ? close : comma2) - comma - 1).Select(x => x.Text));
                     Remove(t, i, close);
-                    t[i] = new Token(Kind.Word, "CAST(" + Rewrite(value) + " AS " + Rewrite(type) + ")");
+                    // A date is stored as its text, so a date type casts to TEXT (SQLite would read '9999-12-31' as the number 9999).
+                    var target = System.Text.RegularExpressions.Regex.IsMatch(type, @"^(DATE|DATETIME|DATETIME2|SMALLDATETIME|DATETIMEOFFSET|TIME)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase) ? "TEXT" : Rewrite(type);
+                    t[i] = new Token(Kind.Word, "CAST(" + Rewrite(value) + " AS " + target + ")");
                 }
             }
         }

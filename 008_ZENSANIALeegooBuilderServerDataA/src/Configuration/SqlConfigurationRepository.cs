@@ -130,7 +130,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                                         Where STAMM_BASE_ID in (SELECT STAMM_BASE_ID FROM dbo.KONFIG_BASE
                                         Where KONFIG_BELEG_ID=@KONFIG_BELEG_ID) 
                                         AND ISNUll(PASSIV, 0) = 0  
-                                        AND ISNULL(@REFDATE, GETDATE()) BETWEEN ISNULL(GUEVON, CONVERT(DATETIME,'9999-12-31' ,110)) AND ISNULL(GUEBIS, CONVERT(DATETIME,'9999-12-31' ,110 ))
+                                        AND ISNULL(@REFDATE, GETDATE()) BETWEEN ISNULL(GUEVON, ISNULL(@REFDATE, GETDATE())) AND ISNULL(GUEBIS, CONVERT(DATETIME,'9999-12-31' ,110 ))
 
                             -- Load Component Custom Definition
                             Select * From KONFIG_BASE_CUSTOMDEFINITION cd
@@ -563,8 +563,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			}
 
 			// Attach getConfigElementVarFields
-			confItem.Element.ElementVarfields = new ElementVarFields();
-			if (confItem.InternalElementID != null)
+			if (confItem.Element != null)
+				confItem.Element.ElementVarfields = new ElementVarFields();
+			if (confItem.Element != null && confItem.InternalElementID != null)
 			{
 				var elementVarfields = h_tableElementVarFields[confItem.InternalElementID] as ElementVarFields;
 				if (elementVarfields != null)
@@ -885,7 +886,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 											// Element ID and audit fields are filled only when the
 											// element has master calculation data valid at the
 											// proposal's reference date.
-											if ((confItem.Element != null) && ((stRepo.LoadByElementID(confItem.Element.InternalElementID, confItem.Proposal.ReferenceDate)).FirstOrDefault() != null))
+											if ((confItem.Element != null) && ((stRepo.LoadByElementID(confItem.Element.InternalElementID, confItem.Proposal?.ReferenceDate)).FirstOrDefault() != null))
 											{
 												ccd.ElementID = confItem.ElementID;
 												ccd.CreateDate = DateTime.UtcNow;

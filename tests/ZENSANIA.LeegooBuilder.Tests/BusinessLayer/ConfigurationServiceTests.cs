@@ -133,4 +133,26 @@ public class ConfigurationServiceTests
         Assert.Equal("W 120 mm", configurations.SubstituteDescription(loaded, "W <|WIDTH.de|> mm", "de", "de-DE"));
         Assert.Equal("120", container.Resolve<IConfigurationNavigatorService>().FindLocalAttributeByName(loaded, "WIDTH").DataValue);
     }
+
+    [Fact]
+    public void Master_calculation_data_without_a_valid_from_date_stays_on_the_element_of_a_loaded_configuration()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var elementId = ElementsServiceTests.SaveElement(container.Resolve<IElementsService>(), "E-1");
+        var row = new StammCalculationDataItem { ElementCalculationDataID = Guid.NewGuid(), InternalElementID = elementId, ElementID = "E-1", ValidTo = DateTime.Today.AddYears(1) };
+        Assert.Null(container.Resolve<ICalculationDataService>().InsertElementCalculationData(row)?.Message);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+        Assert.True(inserted != null, error);
+        var proposals = container.Resolve<IProposalService>();
+        Assert.Null(proposals.Save(proposal));
+
+        var loaded = Assert.Single(proposals.LoadConfiguration(proposal.InternalProposalID, out error)?.ToList() ?? []);
+
+        Assert.Equal(row.ElementCalculationDataID, Assert.Single(loaded.Element.StammCalculationDataItems ?? []).ElementCalculationDataID);
+    }
 }
