@@ -361,12 +361,12 @@ END
 BEGIN
 -- ConfiguratorAttributeDictionary
 Select * from dbo.FO_MERKMALDEFDICTIONARY
-                                    Where FO_MERKMALDEF_ID=@MERKMALID AND SPRACHE=@SPRACHE
+                                    Where FO_MERKMALDEF_ID=@MERKMALID{0}
 
 -- ConfiguratorAttributeValueDictionary
 Select * From FO_MERKMALVALDICTIONARY 
                                     Where FO_MERKMALVAL_ID in (Select FO_MERKMALVAL_ID from dbo.FO_MERKMALVAL
-                                    Where FO_MERKMALDEF_ID=@MERKMALID AND SPRACHE=@SPRACHE)
+                                    Where FO_MERKMALDEF_ID=@MERKMALID){0}
 
 -- ConfiguratorAttributeValues
 Select * from dbo.FO_MERKMALVAL Where FO_MERKMALDEF_ID=@MERKMALID
@@ -384,9 +384,9 @@ END
 				// Only the one found attribute is loaded, so the lookup tables hold at most a
 				// single attribute's children.
 				db.AddInParameter(dbCommand, "@MERKMALID", DbType.Guid, result.ConfiguratorAttributeID);
-				// The batch text always refers to @SPRACHE in its first two queries, so this
-				// parameter is always added.
-				db.AddInParameter(dbCommand, "@SPRACHE", DbType.String, language);
+				// The batch text refers to @SPRACHE in its first two queries only when a language
+				// is given, so this parameter is added only then.
+				if (!string.IsNullOrEmpty(language)) db.AddInParameter(dbCommand, "@SPRACHE", DbType.String, language);
 
 				// 08.09.2015 Bugfix: Der DictionaryEntries für ConfiguratorAttribute fehlten nach Laden.
 				this.h_tableConfAttrDictionary = new DictionarySmartWrapper<Guid, List<ConfiguratorAttributeDictionaryEntry>>(new global::System.Collections.Generic.Dictionary<Guid, List<ConfiguratorAttributeDictionaryEntry>>());
