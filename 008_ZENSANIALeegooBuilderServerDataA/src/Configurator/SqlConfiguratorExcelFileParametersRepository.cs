@@ -249,7 +249,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             using (TransactionManager tm = Data.DataRepository.Provider.CreateTransaction())
             {
                 string whereclause = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-                string sqlString = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereclause);
+                string sqlString = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereclause);
                 using (
                     DbCommand cmd =
                         tm.Database.GetSqlStringCommand(sqlString)
