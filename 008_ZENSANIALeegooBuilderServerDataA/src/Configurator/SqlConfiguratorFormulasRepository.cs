@@ -344,10 +344,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                 // Compose condition string
                 string conditionStatement = String.IsNullOrEmpty(@where) ? String.Empty : String.Format(" Where {0}", @where);
 
-                // The filter runs inside a subquery aliased _main, so a where clause written for
+                // The filter runs inside a subquery on the unaliased table, so a where clause written for
                 // the select overloads can be reused to count the same rows. COUNT returns an int,
                 // which is why the cast below holds.
-                string sqlCmdString = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName,
+                string sqlCmdString = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName,
                         conditionStatement);
 				
                 using (DbCommand sqlCmd = transactionManager.Database.GetSqlStringCommand(sqlCmdString))
