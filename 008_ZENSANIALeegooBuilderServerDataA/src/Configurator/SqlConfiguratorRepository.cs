@@ -132,7 +132,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             item.MarkAsDeleted();
             try
             {
-                Save(item);
+                CoreErrorInfo errorInfo = Save(item);
+                if (!(errorInfo is null))
+                {
+                    throw new InvalidOperationException("The configurator item could not be deleted: " + errorInfo.ToString());
+                }
             }
             catch (Exception)
             {
