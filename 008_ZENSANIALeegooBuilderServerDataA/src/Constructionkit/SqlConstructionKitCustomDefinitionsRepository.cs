@@ -298,9 +298,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 			{
 
 				string whereClause = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-				// Wrapping the filtered select in a subquery lets the where text refer to the
-				// table by its name or by the _main alias.
-				string sql = string.Format(@"select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
+				// The filtered select is wrapped in a subquery, and the where text can refer to the
+				// table by its name, as in the select methods.
+				string sql = string.Format(@"select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereClause);
 				using (DbCommand dbCommand = trm.Database.GetSqlStringCommand(sql))
 				{
 					dbCommand.CommandTimeout = provider.DefaultCommandTimeout;

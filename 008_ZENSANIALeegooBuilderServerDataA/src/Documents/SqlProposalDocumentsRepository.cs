@@ -365,10 +365,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
             using (ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.TransactionManager outerTransactionManager = provider.CreateTransaction())
             {
                 string strCondition = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-                // The filter is applied inside a subquery aliased _main, so a where clause may
-                // refer to the table either by its name or by _main. count(0) returns a SQL int,
+                // The filter is applied inside a subquery on the unaliased table, so a where clause
+                // may refer to the table by its name. count(0) returns a SQL int,
                 // which is why the scalar can be cast to int directly.
-                string strSelect = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, strCondition);
+                string strSelect = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, strCondition);
                 using (DbCommand dbCommand = outerTransactionManager.Database.GetSqlStringCommand(strSelect))
                 {
                     dbCommand.CommandTimeout = provider.DefaultCommandTimeout;
