@@ -183,13 +183,13 @@ select count(*) from fo_configuratorkp where STAMM_BAUKASTENKP_ID = @STAMM_BAUKA
 "))
                 {
                     db.AddInParameter(cmd, "@STAMM_BAUKASTENKP_ID", DbType.Guid, primaryKeyValue);
-                    var con = db.CreateConnection();
-                    con.Open();
-
                     // The count runs outside the explicit transaction. COUNT(*) yields an int,
                     // which is why the cast holds.
                     if ((int)db.ExecuteScalar(cmd) > 0)
                         throw CanNotDeleteBecauseExistsConfigurator.Create();
+
+                    var con = db.CreateConnection();
+                    con.Open();
 
                     // The same command and its @STAMM_BAUKASTENKP_ID parameter are reused for the
                     // delete batch. Elements are reset to TYPFLAG '0' before the header row goes.
@@ -937,7 +937,7 @@ values (@STAMM_BAUKASTEN_ID, @BGRNR, @POSI, @PAREN, @ALTERN, @MENGE, @STAMM_BASE
             // The timeout is read once at construction; later changes to the provider default are
             // not picked up by commands that use this field.
             this.CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
-            this.rec_chg_user = this._CoreStartupInfo.LoginUserID;
+            this.rec_chg_user = this._CoreStartupInfo?.LoginUserID;
             // With no logged-in user, DBNull is stored so the value can be passed straight into
             // REC_USER/CHG_USER parameters.
             this.rec_chg_user = this.rec_chg_user ?? DBNull.Value;
