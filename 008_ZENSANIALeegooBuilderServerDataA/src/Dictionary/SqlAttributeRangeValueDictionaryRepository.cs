@@ -279,9 +279,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
             using (TransactionManager transactionManager = provider.CreateTransaction())
             {
                 string whereClause = String.IsNullOrEmpty(where) ? String.Empty : String.Format(" Where {0}", where);
-                // The filter is wrapped in a subquery aliased _main, so a where clause written for
-                // this count must use _main or the table name as qualifier.
-                string query = String.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
+                // The filter is wrapped in a subquery over the unaliased table, so a where clause
+                // written for this count may use the table name as qualifier, as the load methods do.
+                string query = String.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereClause);
                 using (DbCommand dbCommand = transactionManager.Database.GetSqlStringCommand(query))
                 {
                     dbCommand.CommandTimeout = provider.DefaultCommandTimeout;
