@@ -24,8 +24,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 			ret.DataGroupID = dataGroupID;
 			#region control fields...
 			// Record control fields come from the startup info. An instance built with the
-			// parameterless constructor has _CoreStartupInfo null.
-			_CoreStartupInfo.AssignRecControlFields( ret );
+			// parameterless constructor has _CoreStartupInfo null and assigns none here.
+			if ( _CoreStartupInfo != null )
+				_CoreStartupInfo.AssignRecControlFields( ret );
 			#endregion
 			return ret;
 		}
