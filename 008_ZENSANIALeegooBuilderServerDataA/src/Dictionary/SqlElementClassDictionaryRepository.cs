@@ -469,8 +469,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Diction
 
                 // The filtered rows are counted from a derived table, so whereClause is applied
                 // exactly as it is written in the select, e.g. "select count(0) from (Select *
-                // from dbo.T as _main Where X=@p1) as _sq_".
-                string sqlCmd = string.Format(@"select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_",
+                // from dbo.T Where X=@p1) as _sq_".
+                string sqlCmd = string.Format(@"select count(0) from (Select * from dbo.{0}{1}) as _sq_",
                     dbTableName, whereClause);
 
                 using (DbCommand dbCommand = trans.Database.GetSqlStringCommand(sqlCmd))
