@@ -47,7 +47,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 
         public ElementDocuments LoadAll()
         {
-            return this.SelectElementDocuments(String.Format("not({0}=@p1)", dbFieldNameFileData), null, new OneParameterMapper(), new object[] { "NULL" }, null);
+            return this.SelectElementDocuments(String.Format("not({0} is null)", dbFieldNameFileData), null, null, null, null);
         }
 
         public ElementDocuments Load(Guid elementID, String language)
