@@ -49,7 +49,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
             ProposalDocuments ary = new ProposalDocuments();
             TransactionManager trm = DataRepository.Provider.CreateTransaction();
 
-            string strCondition = string.Format("[{2}].[{0}]=@p1", dbFieldNameInternalProposalID, dbFieldNameLanguage, dbTableName);
+            string strCondition = string.Format("[{2}].[{0}]=@p1 AND ([{2}].[{1}]=@p2 OR [{2}].[{1}]='*')", dbFieldNameInternalProposalID, dbFieldNameLanguage, dbTableName);
 
 			string strDeleteCondition = string.IsNullOrEmpty(strCondition) ? string.Empty : string.Format(" Where {0}", strCondition);
 

@@ -30,4 +30,19 @@ public class DocumentGeneratorServiceTests
         Assert.True(preview.Successful, preview.ShortMessage);
         Assert.Contains("Dear customer", new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText());
     }
+
+    [Fact]
+    public void The_documents_of_a_proposal_are_listed_in_the_asked_language_and_those_for_all_languages()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var proposal = Guid.NewGuid();
+        database.Execute("INSERT INTO KONFIG_TEXTBELEG (KONFIG_TEXTBELEG_ID, KONFIG_BELEG_ID, POSI, SPRACHE, VORLAGETYP) VALUES (@a, @p, 1, 'DE', 'A'), (@b, @p, 2, 'EN', 'A'), (@c, @p, 3, '*', 'A')",
+            ("@a", Guid.NewGuid()), ("@b", Guid.NewGuid()), ("@c", Guid.NewGuid()), ("@p", proposal));
+
+        var documents = container.Resolve<IDocumentGeneratorService>().GetProposalDocumentsInfo(proposal, "DE", true);
+
+        Assert.Equal(new[] { "*", "DE" }, documents.Select(d => d.Language).OrderBy(l => l));
+    }
 }
