@@ -63,9 +63,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Documen
 
 		public TemplateSetHeaders LoadWithoutLockedDocumentTemplate()
 		{
-			// A null LOCKING is not unequal to 1 in SQL, so rows with null LOCKING are left out
-			// here, unlike LoadRough and LoadSmooth, which treat null as 0 via isNULL.
-			var where = String.Format("LOCKING <> 1");
+			// A null LOCKING is treated as 0 via isNULL, as in LoadRough and LoadSmooth, so rows
+			// with null LOCKING are kept here.
+			var where = String.Format("isNULL(LOCKING,0) <> 1");
 			return SelectTemplateSetHeaders(where,"Name", null, null,null);
 		}
 		#endregion

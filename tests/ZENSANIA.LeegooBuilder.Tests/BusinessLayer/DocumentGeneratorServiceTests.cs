@@ -45,4 +45,18 @@ public class DocumentGeneratorServiceTests
 
         Assert.Equal(new[] { "*", "DE" }, documents.Select(d => d.Language).OrderBy(l => l));
     }
+
+    [Fact]
+    public void Template_sets_without_a_lock_flag_are_offered_with_the_unlocked_ones()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        database.Execute("INSERT INTO STAMM_DGTEMPLATEKP (STAMM_DGTEMPLATEKP_ID, SPRACHE, NAME, LOCKING) VALUES (@a, 'DE', 'Free', 0), (@b, 'DE', 'Locked', 1), (@c, 'DE', 'Open', NULL)",
+            ("@a", Guid.NewGuid()), ("@b", Guid.NewGuid()), ("@c", Guid.NewGuid()));
+
+        var headers = container.Resolve<IDocumentGeneratorService>().GetTemplateSetHeader();
+
+        Assert.Equal(new[] { "Free", "Open" }, headers.Select(h => h.Name));
+    }
 }
