@@ -135,7 +135,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
             // The timeout is taken from the provider once, when the repository is constructed.
             CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
             var csi = _CoreStartupInfo;
-            rec_chg_user = csi.LoginUserID;
+            if (csi != null)
+                rec_chg_user = csi.LoginUserID;
             // A null login user ID is stored as DBNull.Value so it can be passed to the database
             // as a parameter value.
             rec_chg_user = rec_chg_user ?? DBNull.Value;
