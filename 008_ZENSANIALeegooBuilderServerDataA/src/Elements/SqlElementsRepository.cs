@@ -256,6 +256,10 @@ Where cd.STAMM_BASE_CUSTOMDEFINITION_ID In (Select cv.STAMM_BASE_CUSTOMDEFINITIO
 					case ElementsFilterMode.CustomQueryWantedTable:
 						var sqlCustomQueriesRepository = new SqlCustomQueriesRepository(_CoreStartupInfo);
 						whereClause = ((FilterElement)filterElement).GetQueryFilterWhereClause(sqlCustomQueriesRepository);
+						if (whereClause == null && filterElement.AdvancedWhere != null)
+						{
+							whereClause = filterElement.AdvancedWhere;
+						}
 
 						break;
 				}
@@ -566,7 +570,7 @@ From STAMM_BASE_CUSTOMVALUE cv Where EXISTS (SELECT * FROM #ElementTempTable tmp
 			sql = $@"
                         INSERT INTO #ElementTempTable Select STAMM_BASE_ID from dbo.STAMM_BASE as _main 
                                   left outer join STAMM_BAUKASTENKP bk on bk.STAMM_BAUKASTENKP_ID=_main.STAMM_BAUKASTENKP_ID {where}
-                        ORDER BY _main.{orderby}
+                        ORDER BY _main.{(string.IsNullOrEmpty(orderby) ? dbFieldNamePrimaryKey : orderby)}
                         OFFSET ({pageNumber} - 1) * {rowsPerPage} ROWS
                         FETCH NEXT {rowsPerPage} ROWS ONLY";
 
@@ -2256,8 +2260,8 @@ end
 		private void OnCreated()
 		{
 			var coreStartupInfo = _CoreStartupInfo;
-			loginLanguage = coreStartupInfo.LoginLanguage;
-			rec_chg_user = coreStartupInfo.LoginUserID;
+			loginLanguage = coreStartupInfo?.LoginLanguage;
+			rec_chg_user = coreStartupInfo?.LoginUserID;
 			rec_chg_user = rec_chg_user ?? DBNull.Value;
 			CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
 		}
