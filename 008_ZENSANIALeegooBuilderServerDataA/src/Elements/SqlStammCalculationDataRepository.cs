@@ -29,11 +29,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Element
 
 		public List<StammCalculationDataItem> LoadByElementID(Guid internalElementID, DateTime? refDate)
         {
-			// A null refDate is replaced by the database's current time. A null GUEVON or GUEBIS
-			// is treated as 9999-12-31 in the range test.
+			// A null refDate is replaced by the database's current time. A null GUEVON is treated
+			// as 1753-01-01 and a null GUEBIS as 9999-12-31 in the range test.
 			return new List<StammCalculationDataItem>(
 				SelectStammCalculationData(
-				$"{dbFieldNameInternalElementID}=@p1 AND ISNULL(@p2, GETDATE()) BETWEEN ISNULL(GUEVON, CONVERT(DATETIME,'9999-12-31' ,110)) AND ISNULL(GUEBIS, CONVERT(DATETIME,'9999-12-31' ,110 ))"
+				$"{dbFieldNameInternalElementID}=@p1 AND ISNULL(@p2, GETDATE()) BETWEEN ISNULL(GUEVON, CONVERT(DATETIME,'1753-01-01' ,110)) AND ISNULL(GUEBIS, CONVERT(DATETIME,'9999-12-31' ,110 ))"
 				, "GUEVON desc, GUEBIS desc"
 				, new TwoParameterMapper()
 				, new object[] { internalElementID, refDate }
