@@ -99,8 +99,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
                         // that code.
                         if (sdg.BusiFieldMappingDataGroup != null)
                             sqlMappingDatagroupsRepository.Save(transactionManager, sdg.BusiFieldMappingDataGroup);
-
-                        sdg.AcceptChanges();
                     }
                     transactionManager.Commit();
                 }
@@ -111,6 +109,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
                 }
 
             }
+
+            foreach (var sdg in items)
+                sdg.AcceptChanges();
         }
 
         public SysCodeItemDataGroup NewSysCodeItemDataGroup(string dataGroupName, bool customDataGroup, int? code, int? sequentialNumber)
