@@ -164,7 +164,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
 	    {
 		    // The stored name is the upper-cased enum member name, which is also the key
 		    // GetEmailNotification reads.
-		    string parameterName = Enum.GetName(typeof(NotificationEvent), notification.NotificationEvent);
+		    string parameterName = Enum.GetName(typeof(CoreNotificationEvent), notification.NotificationEvent);
 		    if (parameterName == null)
 		    {
 				return new CoreErrorInfo(new Exception(string.Format("No Event type for notifcation '{0}'", notification)));
