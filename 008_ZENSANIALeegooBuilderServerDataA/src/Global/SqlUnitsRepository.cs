@@ -217,9 +217,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
             using (var trm = provider.CreateTransaction())
             {
                 string wherePart = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-                // The filter is applied inside a subquery aliased _main, so where clauses must use
-                // _main or the table name.
-                string query = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, wherePart);
+                // The filter is applied inside a subquery on the unaliased table, so where clauses
+                // qualify columns by the table name, as in the select queries.
+                string query = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, wherePart);
                 using (var cmd = trm.Database.GetSqlStringCommand(query))
                 {
                     cmd.CommandTimeout = provider.DefaultCommandTimeout;
