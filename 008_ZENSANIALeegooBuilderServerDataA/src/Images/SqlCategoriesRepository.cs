@@ -115,10 +115,10 @@ select * FROM classtree
         private void DoForAll(Category category, DataRow dataRow, Dictionary<Guid, CategoryDictionary> catDic)
         {
             CategoryHelper.FullMap(category, dataRow);
-            // The indexer throws KeyNotFoundException for a category with no dictionary rows.
             // GetCategoryDictionary only adds keys for categories that have at least one entry, so
-            // every loaded category needs an entry or the whole load fails.
-            category.Dictionary = catDic[category.CategoryID];
+            // a category without dictionary rows gets an empty dictionary.
+            CategoryDictionary dictionary;
+            category.Dictionary = catDic.TryGetValue(category.CategoryID, out dictionary) ? dictionary : new CategoryDictionary();
         }
 
         private Dictionary<Guid, CategoryDictionary> GetCategoryDictionary(IList<Guid> dicIDs)
