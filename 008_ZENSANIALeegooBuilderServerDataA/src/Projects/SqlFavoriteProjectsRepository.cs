@@ -373,11 +373,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 					? string.Empty
 					: string.Format(" Where {0}", @where);
 
-				// The filtered select is wrapped in a subquery aliased _main, so a where clause
-				// may refer to the table by its name or as _main. count(0) yields an int, which is
+				// The filtered select is wrapped in a subquery aliased _sq_, so a where clause
+				// may refer to the table by its name. count(0) yields an int, which is
 				// what the cast below expects.
 				string sqlCommand = string.Format(
-					"select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_",
+					"select count(0) from (Select * from dbo.{0}{1}) as _sq_",
 					dbTableName,
 					strWhereClause);
 
