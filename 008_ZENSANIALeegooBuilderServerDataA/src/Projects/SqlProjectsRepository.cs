@@ -137,6 +137,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
             }
         }
 
+        if (string.IsNullOrEmpty(filter) && !listProjectUserRightEnums.Any(x => x.ToString().Equals("AllProjects")))
+        {
+            filter = "(1 = 2)";
+        }
+
         if (filterQuery != null)
         {
             if (!string.IsNullOrEmpty(filter))

@@ -84,6 +84,22 @@ public class ProjectServiceTests
     }
 
     [Fact]
+    public void A_business_field_right_without_a_business_field_shows_no_project()
+    {
+        using var database = new TestDatabase();
+        using (var creator = BusinessLayerContainer.Build())
+        {
+            LogIn(creator, () => SecurityAction.Project.Create);
+            creator.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+        }
+
+        using var viewer = BusinessLayerContainer.Build();
+        LogIn(viewer, () => SecurityAction.Project.ViewOwnBusifield);
+
+        Assert.Empty(viewer.Resolve<IProjectService>().GetProjectInfos());
+    }
+
+    [Fact]
     public void A_role_assignment_is_stored_once_and_deleted_once()
     {
         using var database = new TestDatabase();
