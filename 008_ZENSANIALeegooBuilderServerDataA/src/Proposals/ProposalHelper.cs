@@ -406,6 +406,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
             entity._Compressed = reader.GetNullableInt32("COMPRESSED");
             entity._ExternalId = reader.GetNullableString("EXTERNALID");
             entity._ValueSources = reader.GetNullableString("VALUESOURCES");
+            entity._profileID = reader.GetNullableGuid("SYS_PROFILE_ID");
             // SWITCHES is the one column read with a non-nullable getter besides KONFIG_BELEG_ID,
             // so a row where either is NULL cannot be mapped by this method.
             entity._SwitchesInt = reader.GetInt32("SWITCHES");            
