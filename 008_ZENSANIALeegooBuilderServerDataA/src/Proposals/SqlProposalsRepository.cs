@@ -106,7 +106,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
             var companyTypeCounter = currentUser.Person?.Company?.CompanyType ?? 1;
             var businesField = currentUser.Person?.BusinessField;
 
-            string where = null;
+            string where = "(1 = 2)";
             if (listProposalUserRightEnums.Count == 0)
             {
                 where = "(1 = 2)";
@@ -547,7 +547,7 @@ Where cd.KONFIG_BELEG_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BELEG_CUSTOMDEFIN
             {
                 if (proposal.RepresentativePersonID != null)
                 {
-                    proposal.PersonSignature2 = DataRepository.Repository<IPersonsRepository>(_CoreStartupInfo).LoadByPrimaryKey(proposal.RepresentativePersonID.Value, true/*fullQuery*/, true/*withCompanyInfo*/);
+                    proposal.RepresentativePerson = DataRepository.Repository<IPersonsRepository>(_CoreStartupInfo).LoadByPrimaryKey(proposal.RepresentativePersonID.Value, true/*fullQuery*/, true/*withCompanyInfo*/);
                 }
             }
 

@@ -136,6 +136,23 @@ public class ProposalServiceTests
     }
 
     [Fact]
+    public void A_business_field_right_without_a_business_field_lists_no_proposal()
+    {
+        using var database = new TestDatabase();
+        using (var creator = BusinessLayerContainer.Build())
+        {
+            ElementsServiceTests.LogIn(creator);
+            ProjectAndConfigurationServiceTests.PrepareProposals(creator);
+            SaveProposal(creator, "A");
+        }
+
+        using var viewer = BusinessLayerContainer.Build();
+        ProjectServiceTests.LogIn(viewer, () => ZENSANIA.LeegooBuilder.Common.Security.SecurityActions.SecurityAction.Proposal.ManageOwnBusifield);
+
+        Assert.Empty(viewer.Resolve<IProposalService>().GetProposals(Guid.Empty));
+    }
+
+    [Fact]
     public void Local_attributes_are_read_back_per_requested_component()
     {
         using var database = new TestDatabase();
