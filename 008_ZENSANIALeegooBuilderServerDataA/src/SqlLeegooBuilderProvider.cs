@@ -259,10 +259,10 @@ public sealed class SqlLeegooBuilderProvider : LeegooBuilderProvider
                 // none, so "= 1" means the text begins with operand 1.
                 return string.Format(CultureInfo.InvariantCulture, "(CharIndex({1}, {0}) = 1)", operands[0], operands[1]);
             case FunctionOperatorType.EndsWith:
-                // Tests that the first match of the search text lies exactly where a suffix would
-                // start. For example, 'abcdef' ending with 'ef' gives CharIndex = 5 and Len 6 - 2
-                // + 1 = 5, so true. Only the first occurrence is checked.
-                return string.Format(CultureInfo.InvariantCulture, "(CharIndex({1}, {0}) = (Len({0}) - Len({1}) + 1))", operands[0], operands[1]);
+                // Reverses both strings and tests that the reversed search text starts the reversed
+                // value. For example, 'abcdef' ending with 'ef' gives CharIndex('fe', 'fedcba') = 1,
+                // so true. Earlier occurrences of the search text do not affect the result.
+                return string.Format(CultureInfo.InvariantCulture, "(CharIndex(Reverse({1}), Reverse({0})) = 1)", operands[0], operands[1]);
             case FunctionOperatorType.Contains:
                 // CharIndex returns 0 when there is no match, so any position of 1 or more means
                 // the text is contained.

@@ -50,6 +50,7 @@ namespace Microsoft.Data.SqlClient
             connection.CreateFunction("stuff", (string s, int start, int length, string insert) => s == null || start < 1 || start > s.Length || length < 0 ? null
                 : s[..(start - 1)] + insert + s[Math.Min(s.Length, start - 1 + length)..], isDeterministic: true);
             connection.CreateFunction("len", (string s) => s == null ? (int?)null : s.TrimEnd(' ').Length, isDeterministic: true);
+            connection.CreateFunction("reverse", (string s) => s == null ? null : new string(s.Reverse().ToArray()), isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s) => CharIndex(find, s, 1), isDeterministic: true);
             connection.CreateFunction("charindex", (string find, string s, int start) => CharIndex(find, s, start), isDeterministic: true);
             connection.CreateFunction("db_name", () => catalog);
