@@ -453,11 +453,11 @@ order by i.name, ic.key_ordinal";
 
 				// This renames the key constraint named when the table was created. The GUID
 				// default renames below follow the same numbering as in GetCreateTableSql.
-				alterTableSql.AppendLine($"EXEC sp_rename N'[{schemaLiteral}].[PK_{originalNameLiteral}]', N'PK_{newNameLiteral}', 'OBJECT'");
-				alterTableSql.AppendLine(SqlScriptDelimiter);
-
 				if (pKeyColumns.Length > 0)
 				{
+					alterTableSql.AppendLine($"EXEC sp_rename N'[{schemaLiteral}].[PK_{originalNameLiteral}]', N'PK_{newNameLiteral}', 'OBJECT'");
+					alterTableSql.AppendLine(SqlScriptDelimiter);
+
 					for (var i = 0; i < pKeyColumns.Length; i++)
 					{
 						if (pKeyColumns[i].DataType == typeof(Guid))
@@ -688,9 +688,15 @@ order by i.name, ic.key_ordinal";
 						}
 						break;
 					case "datetime":
-					case "datetime2":
 						{
 							column.ColumnLength = dataRow.Field<Int16>("NumericPrecision");
+						}
+						break;
+					case "datetime2":
+					case "time":
+					case "datetimeoffset":
+						{
+							column.ColumnLength = dataRow.Field<Int16>("NumericScale");
 						}
 						break;
                     default:
