@@ -80,6 +80,22 @@ public class CustomTablesServiceTests
     }
 
     [Fact]
+    public void A_query_that_inserts_and_then_selects_inserts_once()
+    {
+        using var database = new TestDatabase();
+        database.Execute("CREATE TABLE Z_REGIONS (ID uniqueidentifier NOT NULL PRIMARY KEY, NAME nvarchar(50))");
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, LeegooBuilderClaim.Create(() => SecurityAction.CustomTables.ExecuteNonRestrictedQuery));
+        var tables = container.Resolve<ICustomTablesService>();
+        var identity = container.Resolve<IIdentityService>();
+
+        Assert.Null(tables.ExecuteCustomSqlQuery(new SqlQuery("INSERT INTO Z_REGIONS (ID, NAME) VALUES ('" + Guid.NewGuid() + "', 'North'); SELECT NAME FROM Z_REGIONS"), out var rows, false, identity));
+        Assert.Single(rows.Rows);
+        Assert.Null(tables.ExecuteCustomSqlQuery(new SqlQuery("SELECT NAME FROM Z_REGIONS"), out rows, false, identity));
+        Assert.Single(rows.Rows);
+    }
+
+    [Fact]
     public void A_designed_table_is_created_with_its_key_and_index_and_its_rows_are_queried()
     {
         using var database = new TestDatabase();

@@ -288,10 +288,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                                             var column = pkColumns[i];
                                             var columnName = column.ColumnName;
                                             scriptHelper.AppendFormat(
-                                                "{0} = {1}{2}",
+                                                "{0} = {1}OriginalKey{2}",
                                                 string.Format(DataRepository.Provider.SqlFieldNameFormatString, columnName),
                                                 DataRepository.Provider.SqlParameterSymbol,
-                                                columnName);
+                                                i);
 
                                             if (i < pkColumns.Length - 1)
                                             {
@@ -311,7 +311,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                                             var column = pkColumns[i];
                                             object columnValue = row[column.ColumnName, DataRowVersion.Original];
 
-                                            tm.Database.AddInParameter(sqlCmd, DataRepository.Provider.SqlParameterSymbol + column.ColumnName, Utility.GetDbTypeByType(pkColumns[i].DataType), columnValue);
+                                            tm.Database.AddInParameter(sqlCmd, DataRepository.Provider.SqlParameterSymbol + "OriginalKey" + i, Utility.GetDbTypeByType(pkColumns[i].DataType), columnValue);
                                         }
 
                                         commands.Add(sqlCmd);
@@ -452,7 +452,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
 
                     resultDataSet.Locale = CultureInfo.InvariantCulture;
 
-                    db.LoadDataSet(command, resultDataSet, "Table", transaction);
+                    using (IDataReader reader = db.ExecuteReader(command, transaction))
+                    {
+                        if (reader.FieldCount > 0)
+                        {
+                            schemaTable = reader.GetSchemaTable();
+                            resultDataSet.Load(reader, LoadOption.OverwriteChanges, "Table");
+                        }
+                    }
 
                     if (resultDataSet.Tables.Count == 0)
                     {
@@ -461,11 +468,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                     else
                     {
                         customSqlQueryResponse.ObjectData = resultDataSet.Tables[0];
-
-                        using (IDataReader reader = db.ExecuteReader(command, transaction))
-                        {
-                            schemaTable = reader.GetSchemaTable();
-                        }
                     }
 
                     transaction.Commit();
@@ -500,7 +502,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
                 }
                 catch (Exception ex)
                 {
-                    transaction.Rollback();
+                    if (transaction.Connection != null)
+                    {
+                        transaction.Rollback();
+                    }
                     customSqlQueryResponse.ErrorInfo = new CoreErrorInfo(ex);
                 }
                 finally
