@@ -269,8 +269,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                         {
                             return "''";
                         }
-                        // A length of 0 means NVARCHAR(MAX).
-                        return "ISNULL(CONVERT(NVARCHAR(" + (column.ColumnLength == 0 ? "MAX" : column.ColumnLength.ToString()) + "), " + oldfield + "), '')";
+                        // A length of 0 or less means NVARCHAR(MAX).
+                        return "ISNULL(CONVERT(NVARCHAR(" + (column.ColumnLength <= 0 ? "MAX" : column.ColumnLength.ToString()) + "), " + oldfield + "), '')";
 
                     case CalculationDataColumnDataType.Char:
                         if (column.State() == ObjectState.Added)
@@ -314,7 +314,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                 case CalculationDataColumnDataType.Decimal:
                     return string.Format("CONVERT(NUMERIC({0},{1}), {2})", columnLength, columnScale, columnName);
                 case CalculationDataColumnDataType.String:
-                    return "CONVERT(NVARCHAR(" + (columnLength == 0 ? "MAX" : columnLength.ToString()) + "), " + columnName + ")";
+                    return "CONVERT(NVARCHAR(" + (columnLength <= 0 ? "MAX" : columnLength.ToString()) + "), " + columnName + ")";
                 case CalculationDataColumnDataType.Char:
                     return string.Format("CONVERT(NCHAR({0}), {1})", columnLength, columnName);
                 case CalculationDataColumnDataType.DateTime:
