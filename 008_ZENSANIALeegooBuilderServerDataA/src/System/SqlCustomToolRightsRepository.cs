@@ -379,10 +379,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 				string whereCondStatement = string.IsNullOrEmpty(where) ? string.Empty :
 													string.Format(" Where {0}", where);
 
-				// The filter is applied inside a subquery aliased _main, so a where clause written
-				// against the table name is read against the alias; for example "Col=@p1" becomes
-				// "select count(0) from (Select * from dbo.T as _main Where Col=@p1) as _sq_".
-				string sqlCountStatement = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_",
+				// The filter is applied inside a subquery on the unaliased table, so a where clause
+				// may qualify columns with the table name; for example "Col=@p1" becomes
+				// "select count(0) from (Select * from dbo.T Where Col=@p1) as _sq_".
+				string sqlCountStatement = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_",
 					   dbTableName, whereCondStatement);
 				using (var cmd = trm.Database.GetSqlStringCommand(sqlCountStatement))
 				{
