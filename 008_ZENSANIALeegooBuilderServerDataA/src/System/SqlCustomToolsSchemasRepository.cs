@@ -570,7 +570,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 		{
 			//-------------------------------------------------------------------
 			int count = -1;
-			// The table is counted through a subquery aliased _main, with the filter applied
+			// The table is counted through a subquery on the unaliased table, with the filter applied
 			// inside it. Any sort order is left out because it does not change the count. count(0)
 			// yields an int, which is why the scalar result can be cast to int.
 			LeegooBuilderProvider _Provider = DataRepository.Provider;
@@ -581,7 +581,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 				string _whereClause = string.IsNullOrEmpty(where) ? string.Empty :  String.Format(" Where {0}", where);
 
 				//---------------------------------------------------------------
-				string query = String.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_",
+				string query = String.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_",
 					dbTableName,
 					_whereClause);
 
