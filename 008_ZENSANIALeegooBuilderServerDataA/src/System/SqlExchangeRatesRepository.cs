@@ -401,14 +401,16 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System 
                             tm.Save(range.ExchangeRates, BeforeSaveExchangeRates, AfterSaveExchangeRates, null, _CoreStartupInfo);
                         }
 
-                        // Clearing the copy flag and accepting changes only after the range is
-                        // saved keeps a retried save from copying the same period twice; on
-                        // failure the whole transaction rolls back and the flags are left as they
-                        // were.
+                    }
+                    tm.Commit();
+                    // Clearing the copy flag and accepting changes only after the transaction is
+                    // committed keeps a retried save from copying the same period twice; on
+                    // failure the whole transaction rolls back and the flags are left as they
+                    // were.
+                    foreach (var range in ranges) {
                         range.ResetCopy();
                         range.AcceptChanges();
                     }
-                    tm.Commit();
                 } catch (Exception ex) {
                     tm.Rollback();
                     coreErrorInfo = new CoreErrorInfo(ex);
