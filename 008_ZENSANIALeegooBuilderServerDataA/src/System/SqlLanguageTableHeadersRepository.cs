@@ -455,9 +455,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                         }
                         catch
                         {
-                            // The error is not rethrown, so the caller gets no sign that the
-                            // import failed and the table stays as it was.
+                            // The error is rethrown after the rollback, so the caller learns that
+                            // the import failed and the table stays as it was.
                             tm.Rollback();
+                            throw;
                         }
                     }
                     break;
@@ -486,6 +487,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                         catch
                         {
                             tm.Rollback();
+                            throw;
                         }
                     }
                     break;
