@@ -48,7 +48,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
         #region "DeleteFromDatabase"
         /// <summary>
         /// The profile is first marked for deletion, and the save then does the delete. A failed
-        /// delete is reported through the CoreErrorInfo that Save returns, which this method drops.
+        /// delete is reported through the CoreErrorInfo that Save returns, which this method turns
+        /// into an exception.
         /// </summary>
         public void DeleteFromDatabase(RegionProfile profile)
         {
@@ -58,7 +59,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
             try
             {
                 // save object to db
-                Save(profile);
+                CoreErrorInfo errorInfo = Save(profile);
+                if (errorInfo != null)
+                {
+                    throw new InvalidOperationException("The region profile could not be deleted: " + errorInfo.Message);
+                }
             }
             catch (Exception)
             {
