@@ -300,10 +300,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
             using (var tm = provider.CreateTransaction())
             {
                 var whereClause = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-                // Counting over a subquery aliased _main keeps the caller's where clause in the
-                // same form as the select, so any qualification by alias resolves inside the
+                // Counting over a subquery keeps the caller's where clause in the same form as
+                // the select, so any qualification by table name resolves inside the
                 // derived table.
-                var sql = string.Format(@"select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
+                var sql = string.Format(@"select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereClause);
 
                 using (var cmd = (DbCommand)tm.Database.GetSqlStringCommand(sql))
                 {
