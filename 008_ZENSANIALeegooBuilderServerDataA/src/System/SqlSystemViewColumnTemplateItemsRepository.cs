@@ -722,7 +722,7 @@ end
 
 		
 		/// <summary>
-		/// This constructor leaves _CoreStartupInfo unset, and OnCreated reads members of it.
+		/// This constructor leaves _CoreStartupInfo unset, so OnCreated leaves user and language empty.
 		/// </summary>
 		public SqlSystemViewColumnTemplateItemsRepository()
 		{
@@ -735,11 +735,11 @@ end
 			// to the login are not seen by this instance.
 			CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
 			var ci = _CoreStartupInfo;
-			this.rec_chg_user = ci.LoginUserID;
+			this.rec_chg_user = ci != null ? (object)ci.LoginUserID : null;
 			// The fallback to DBNull lets the Guid parameter be bound directly, with no null check
 			// at each use.
 			this.rec_chg_user = this.rec_chg_user ?? DBNull.Value;
-			this.language = ci.LoginLanguage;
+			this.language = ci != null ? ci.LoginLanguage : null;
 
 		}
 
