@@ -80,13 +80,15 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 				using (var cmd = db.GetSqlStringCommand(sqlCheckString ))
 				{
 					db.AddInParameter(cmd, "@SYS_CUSTOMIZEKP_ID", DbType.Guid, primaryKeyValue);
-					var conn = db.CreateConnection();
+					using (var conn = db.CreateConnection())
+					{
 					conn.Open();
 					int cUsed = (Int32)db.ExecuteScalar(cmd);
 					if (cUsed > 0)
 						throw CanNotDeleteBecauseUsedByLBUser.Create();
 					conn.Close();
 					conn.Dispose();
+					}
 				}
 				DataHelper.DeleteRecodByPrimaryKey<SystemViewSchema>(new object[] { primaryKeyValue });
 			}
@@ -175,7 +177,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 
 		private void OnCreated()
 		{
-			rec_chg_user = _CoreStartupInfo.LoginUserID;
+			rec_chg_user = _CoreStartupInfo?.LoginUserID;
 			// A missing login user is stored as DBNull so the REC_USER and CHG_USER parameters
 			// send SQL NULL rather than failing on a null value.
 			rec_chg_user = rec_chg_user ?? DBNull.Value;
