@@ -23,14 +23,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.MappingProfiles
             CreateMap<CustomLocalisationInfo, SYS_LOCALISATION>()
                 .ForMember(x => x.SYS_LOCALISATION_ID, y => y.MapFrom(z => z.PrimaryKey))
                 .ForMember(x => x.SYS_LOCALISATIONKP_ID, y => y.MapFrom(z => z.HeaderId))
-                .ForMember(x => x.TERM, y => y.MapFrom(z => z.Term))
-                .ForAllMembers(y => y.Ignore());
+                .ForMember(x => x.TERM, y => y.MapFrom(z => z.Term));
 
             CreateMap<CustomLocalisationInfo, SYS_CUSTOMLOCALISATION>()
                 .ForMember(x => x.SYS_CUSTOMLOCALISATION_ID, y => y.MapFrom(z => z.PrimaryKey))
-                .ForMember(x => x.SYS_CUSTOMLOCALISATIONKP, y => y.MapFrom(z => z.HeaderId))
-                .ForMember(x => x.TERM, y => y.MapFrom(z => z.Term))
-                .ForAllMembers(y => y.Ignore());
+                .ForMember(x => x.SYS_CUSTOMLOCALISATIONKP_ID, y => y.MapFrom(z => z.HeaderId))
+                .ForMember(x => x.TERM, y => y.MapFrom(z => z.Term));
 
 
             // ReverseMap also creates the entity-to-DTO map, and AutoMapper reverses this ID
