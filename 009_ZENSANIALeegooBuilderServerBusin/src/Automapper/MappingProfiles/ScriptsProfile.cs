@@ -94,7 +94,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.MappingProfiles
                 .ForMember(x => x.SYS_SCRIPTS_IDREF, y => y.MapFrom(z => z.IdRef))
                 .ForMember(x => x.CATEGORY, y => y.MapFrom(z => z.Category))
                 .ForMember(x => x.LFDNR, y => y.Ignore())
-                .ForMember(x => x.SYS_SCRIPTS_IDREF, y => y.Ignore())
                 .ForMember(x => x.SYS_SCRIPTSVERSIONS, y => y.Ignore());
 
             // Relies purely on identical member names in both directions. Renaming a member on
@@ -112,8 +111,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper.MappingProfiles
             .ForMember(x => x.SYS_SCRIPTSKP_ID, y => y.MapFrom(z => z.LeegooScriptID))
             .ForMember(x => x.RELEASECOMMENT, y => y.MapFrom(z => z.ChangeComment))
             .ForMember(x => x.VERSION, y => y.MapFrom(z => z.Version))
-            .ForMember(x => x.SCRIPT, y => y.MapFrom(z => z.ScriptCode))
-            .ForAllMembers(y => y.Ignore());
+            .ForMember(x => x.SCRIPT, y => y.MapFrom(z => z.ScriptCode));
         }
     }
 
