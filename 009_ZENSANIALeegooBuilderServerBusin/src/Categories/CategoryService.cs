@@ -100,12 +100,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Categories
                     }
                     else
                     {
+                        foreach (var childId in GetSubCategories(categoryId))
+                        {
+                            RemoveCategory(childId, true);
+                        }
                         var category = db.Category.Include(x => x.Children).Include(x => x.Descriptions).FirstOrDefault(x => x.ID == categoryId);
                         if (category == null) return;
-                        foreach (var child in category.Children)
-                        {
-                            RemoveCategory(child.ID, true);
-                        }
                         db.Remove(category);
                         db.RemoveRange(category.Descriptions);
                         db.SaveChanges();
@@ -151,6 +151,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Categories
                         {
                             description.Text = newdescription.Text;
                         }
+                    }
+                    foreach (var newdescription in (category.Descriptions ?? new List<CategoryTranslation>()).Where(x => dbmodel.Descriptions.All(d => d.Language != x.Language)).ToList())
+                    {
+                        var added = new CategoryTranslation { CategoryID = dbmodel.ID, Language = newdescription.Language, Text = newdescription.Text };
+                        db.Add(added);
+                        dbmodel.Descriptions.Add(added);
                     }
                     db.SaveChanges();
                     return new Ok();

@@ -203,6 +203,21 @@ public class ElementsServiceTests
         Assert.Null(categories.GetCategoryById(leaf));
     }
 
+    [Fact]
+    public void Saving_a_category_stores_a_newly_added_language()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var categories = container.Resolve<ICategoryService>();
+        var id = categories.NewCategory(new Dictionary<CultureInfo, string> { [new CultureInfo("de-DE")] = "Pumpen" }, null, CategoryType.Image);
+        var category = categories.GetCategoryById(id);
+        category.Descriptions.Add(new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.CategoryTranslation { Language = "en-US", Text = "Pumps" });
+
+        Assert.True(categories.SaveCategory(category).Successful);
+
+        Assert.Equal("Pumps", Assert.Single(categories.GetCategoryById(id).Descriptions, x => x.Language == "en-US").Text);
+    }
+
     private static ElementClassItem SaveClass(IElementClassesService classes, string number, int position, Guid? parent = null)
     {
         var item = new ElementClassItem
