@@ -1436,7 +1436,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationCalculationDa
                     FieldDataType fieldDataType = FieldDataType.Unknown;
 
                     if (configurationItem.BaseCalculationDataItem != null && configurationItem.BaseCalculationDataItem.CalculationFields.Count > 0)
-                        fieldDataType = configurationItem.BaseCalculationDataItem.CalculationFields[regularFieldName].DataType;
+                        fieldDataType = configurationItem.BaseCalculationDataItem.CalculationFields[regularFieldName]?.DataType ?? ConfigurationCalculationDataTypeToFieldDataType(dataType);
                     else
                         fieldDataType = ConfigurationCalculationDataTypeToFieldDataType(dataType);
 
