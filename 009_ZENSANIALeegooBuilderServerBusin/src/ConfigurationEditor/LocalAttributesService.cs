@@ -228,9 +228,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
                         PropertyValueSource = PropertyValueSource.None
                     };
 
-                    // If the item has no LocalAttributes collection, the new entry is not kept on
-                    // the item and the value written below is lost.
-                    configurationItem.LocalAttributes?.Add( localAttribute );
+                    // If the item has no LocalAttributes collection yet, one is created so the new
+                    // entry is kept on the item.
+                    if ( configurationItem.LocalAttributes == null )
+                        configurationItem.LocalAttributes = new LocalAttributes();
+                    configurationItem.LocalAttributes.Add( localAttribute );
                 }
 
                 // When the caller did not say, the script origin is taken from the current call
