@@ -86,20 +86,29 @@ public partial class ConfigurationService : ServiceBase, IConfigurationService
                     // handles them as one batch. Any change added to the reorder must stay between
                     // these two calls.
                     configuration.BeginInit();
-                    // If none of the requested IDs was found, the list is empty and First throws.
-                    // The catch below turns that into an Error result.
-                    var firstItem = itemsToMove.First();
-                    // Only the first item is placed relative to the reference with the requested
-                    // insert mode. The others then follow that first item, so the group stays
-                    // together.
-                    ReorderNode(firstItem, referenceTreeNode, args.InsertMode);
-                    // The remaining items are handled from last to first, each placed relative to
-                    // the first moved item. This order matters: with items A, B, C, moving C and
-                    // then B next to A gives A, B, C rather than A, C, B.
-                    itemsToMove.Skip(1).Reverse().ForEach(itemToMove =>
+                    try
                     {
-                        ReorderNode(itemToMove, itemsToMove[0]);
-                    });
+                        // If none of the requested IDs was found, the list is empty and First throws.
+                        // The catch below turns that into an Error result.
+                        var firstItem = itemsToMove.First();
+                        // Only the first item is placed relative to the reference with the requested
+                        // insert mode. The others then follow that first item, so the group stays
+                        // together.
+                        ReorderNode(firstItem, referenceTreeNode, args.InsertMode);
+                        // The remaining items are handled from last to first, each placed relative to
+                        // the first moved item. This order matters: with items A, B, C, moving C and
+                        // then B next to A gives A, B, C rather than A, C, B.
+                        itemsToMove.Skip(1).Reverse().ForEach(itemToMove =>
+                        {
+                            ReorderNode(itemToMove, itemsToMove[0]);
+                        });
+                    }
+                    catch
+                    {
+                        configuration.EndInit();
+                        itemsToMove.ForEach(itemToMove => itemToMove.Value.SetSuspendingPropertyChanged(false));
+                        throw;
+                    }
                     configuration.EndInit();
 
                     // Notifications are turned back on only after EndInit. Each moved item is then
