@@ -124,7 +124,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                         }
                         else if (item.Element.IsPriced)
                         {
-                            zwischenSummen[key] = zwischenSummen[key] + item.VKField[vkFieldName] ?? default;
+                            zwischenSummen[key] = zwischenSummen[key] + (item.VKField[vkFieldName] ?? 0.0M);
                         }
                     });
                 });

@@ -58,6 +58,23 @@ public class ConfigurationServiceTests
     }
 
     [Fact]
+    public void A_priced_item_without_a_value_keeps_the_running_subtotal()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, null, priced: false);
+        Add(configuration, top, 10, priced: true);
+        Add(configuration, top, null, priced: true);
+        var subtotal = Add(configuration, top, null, priced: false);
+        subtotal.Value.Element.IsSumItem = 2;
+
+        container.Resolve<IConfigurationService>().CalculateSubTotals(configuration, "VK1");
+
+        Assert.Equal(10m, subtotal.Value.VKField["VK1"]);
+    }
+
+    [Fact]
     public void Components_with_documents_are_flagged_as_specialised_and_checked_only_when_all_are_saved()
     {
         using var database = new TestDatabase();
