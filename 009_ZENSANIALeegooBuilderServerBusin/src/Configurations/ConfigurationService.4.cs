@@ -81,7 +81,7 @@ public partial class ConfigurationService : Automapper.ServiceWithIdentityCheck.
 
             // Extra selected items are inserted next to the first one, under its parent, not
             // beneath it.
-            CreateDummyConfigurationItemsRek(configuration, explicitRootNode, rootInsertedNode.Parent);
+            CreateDummyConfigurationItemsRek(configuration, explicitRootNode, rootInsertedNode);
         }
 
         // Skip(1) leaves out the tree's root entry, so every cloned node, including the first
