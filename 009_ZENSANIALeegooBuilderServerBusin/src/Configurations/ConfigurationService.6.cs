@@ -255,12 +255,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             if (result.HasErrors)
                 coreErrorInfo = new CoreErrorInfo(new DeleteElementException(result.MessageAsString));
 
-            if (!(bool)result.ReadOutputParameter("canDelete"))
+            if (result.ReadOutputParameter("canDelete") is bool canDelete && !canDelete)
                 coreErrorInfo = new CoreErrorInfo(new DeleteElementException(result.ReadOutputParameter("errorMessageText") as string));
 
             if (coreErrorInfo != null)
             {
+                var deleteCheckCoreErrorInfo = coreErrorInfo;
                 ChangeEndOperation(out coreErrorInfo);
+                coreErrorInfo = deleteCheckCoreErrorInfo;
                 return null;
             }
 
@@ -273,6 +275,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             // reference is deleted below.
             var newItem = InsertConfigurationItem(proposal, insertConfigurationItemParameters,
                 out errorMessage2);
+
+            if (!string.IsNullOrEmpty(errorMessage2))
+            {
+                ChangeEndOperation(out coreErrorInfo);
+                coreErrorInfo = new CoreErrorInfo(new Exception(errorMessage2));
+                return null;
+            }
 
             // When requested, the reference item's children are recorded on the replace root as
             // relations, so the new item can take over the sub-components.
@@ -288,18 +297,24 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
             // The configuration holding the inserted item is saved before the reference item is
             // deleted.
-            Save(proposal.Configuration);
+            var saveCoreErrorInfo = Save(proposal.Configuration);
+            if (saveCoreErrorInfo != null)
+            {
+                ChangeEndOperation(out coreErrorInfo);
+                coreErrorInfo = saveCoreErrorInfo;
+                return null;
+            }
 
             // delete reference item including childs
 
             deleteCoreErrorInfo = DeleteConfigurationItem(proposal, referenceItem.Value.ComponentID);
 
+            ChangeEndOperation(out coreErrorInfo);
+
             if (deleteCoreErrorInfo != null)
             {
                 coreErrorInfo = deleteCoreErrorInfo;
             }
-
-            ChangeEndOperation(out coreErrorInfo);
 
             return newItem;
         }
