@@ -166,9 +166,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     var clonedSourcePricingItem = sourcePricingItem.Clone();
 
                     // ExtractSubStructure clones the item again before attaching it to the tree;
-                    // later steps here act on clonedSourcePricingItem, not on the instance stored
-                    // in the tree.
-                    ExtractSubStructure(pricingConfiguration, clonedSourcePricingItem);
+                    // later steps here act on the instance it returns, which is the one stored in
+                    // the tree.
+                    clonedSourcePricingItem = ExtractSubStructure(pricingConfiguration, clonedSourcePricingItem).Value;
 
                     // A clone that has no proposal reference gets the loaded proposal, which the
                     // description substitution below may need.
@@ -260,9 +260,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
 
                 if (args.ResetLockFlag)
                 {
-                    // A locked item always counts as changed, even when resetting to the element's
-                    // lock flag leaves it locked.
-                    if (configurationItem.Locked == true)
+                    // The item counts as changed only when resetting to the element's lock flag
+                    // actually changes it.
+                    if (configurationItem.Locked != configurationItem.Element.Flag11_Locked)
                     {
                         hasChanged = true; 
                     }
@@ -429,11 +429,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     // turns into an Error.
                     var currentTreeStructure = configuration.FindInBreadth(x => x.Value.ComponentID == configurationItemId);
 
-                    // The flat list contains the item and all of its sub-items, so each one gets
-                    // its own edit-state event.
+                    // The flat list contains the item and all of its sub-items; the item itself is
+                    // skipped here, so each sub-item gets its own edit-state event.
                     var configurationItemTreeProcessingInstances = currentTreeStructure.GetFlatList();
 
-                    foreach (var currentContext in configurationItemTreeProcessingInstances)
+                    foreach (var currentContext in configurationItemTreeProcessingInstances.Where(x => !ReferenceEquals(x, currentTreeStructure)))
                     {
                         // Sub-items get a derived state: Delete clears only a Delete state, Finish
                         // clears Delete or Finish, Fix always clears to None, and None or any
@@ -455,9 +455,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                         ExecuteEditStateChangePEs(currentContext, newEditState);
                     }
 
-                    // The requested item then receives the requested state itself; it is also part
-                    // of the flat list, so it gets events twice and its ID is added to changedIds
-                    // twice.
+                    // The requested item then receives the requested state itself, once.
                     ExecuteEditStateChangePEs(currentTreeStructure, args.NewEditState);
                 }
 
