@@ -107,7 +107,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     ? $" rnd {pricingField.Round}"
                     : string.Empty;
                 var transformedPricingField =
-                    new PricingField($"sub {configurationItem.VKField[inputVkField] + pricingField.Value}{roundExpression}");
+                    new PricingField(FormattableString.Invariant($"sub {configurationItem.VKField[inputVkField] + pricingField.Value}{roundExpression}"));
                 ProcessSub(configuration, configurationItem, inputVkField, outputVkField,
                     transformedPricingField, warnings);
             }
@@ -121,7 +121,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             var cost = configurationItem.VKField[inputVkField].Value * pricingField.Value;
             var extra = cost / percentBase;
             var roundExpression = pricingField.HasRoundExpression ? $" rnd {pricingField.Round}" : string.Empty;
-            var transformedPricingField = new PricingField($"add {extra}{roundExpression}");
+            var transformedPricingField = new PricingField(FormattableString.Invariant($"add {extra}{roundExpression}"));
             ProcessAdd(configuration, configurationItem, inputVkField, outputVkField, transformedPricingField, warnings);
         }
 
@@ -131,10 +131,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
         private void CollectRelevantSubComponents(Configuration configuration, ConfigurationItem configurationItem,
             List<ConfigurationItem> relevantSubComponents, List<ConfigurationItem> excludedSubComponents)
         {
-            // Only priced items in the branch of the first item found with the same ComponentID
-            // are considered.
+            // Only priced items in the branch of the statement's own item are considered.
             var pricedSubParts = configuration
-                .FindInBreadth(item => item.Value.ComponentID == configurationItem.ComponentID)
+                .FindInBreadth(item => item.Value == configurationItem)
                 .Branch()
                 .ToList()
                 .Where(item => item.IsPriced);
