@@ -181,8 +181,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                         // Value description for selection fields
                         globAttrOut.AttributeValueDescriptionsByLanguage = new Dictionary<string, Dictionary<string, string>>();
                         // Selection ("S") values are reordered to the configured sequence, and the
-                        // joined value is rebuilt from that order. The description string joined
-                        // above keeps the original order.
+                        // joined value and description are rebuilt from that order.
                         if (firstGlobalAttribute.VariableDataType == "S" &&
                             foundGlobalAttributes.Count() > 1)
                         {
@@ -198,6 +197,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                                     attr => attr.AttributeValue));
                             globAttrOut.Value =
                                 foundValue;
+                            globAttrOut.ValueDescription = string.Join(
+                                "|",
+                                foundGlobalAttributes.Select(
+                                    attr => attr.AttributeValueDescription));
                         }
 
                         // Per-language value descriptions are filled only for string attributes,
@@ -716,10 +719,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 }
             }
 
-            // No matching alias, or a failed lookup, yields the else value, which may be null. An
-            // empty result object is therefore returned rather than null once the item has rules.
+            // No matching alias, or a failed lookup, yields the else value. Without an else value,
+            // null is returned so the caller falls back to the default value.
             if (foundExpressionValueAssignment.Value == null)
             {
+                if (string.IsNullOrEmpty(elseValue))
+                    return null;
+
                 foundExpressionValueAssignment.Value = elseValue;
                 foundExpressionValueAssignment.IsElseValueUsed = true;
             }
