@@ -196,6 +196,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
                     if (IsLogicSuspended)
                     {
+                        this.AttributeNameForSingleLogicRun = null;
                         return new Ok();
                     }
                     try
@@ -1435,6 +1436,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 {
                     if (configurationItem.IsEditStateReleasedOrTechnicalOkInherited)
                     {
+                        SetValidityStatusOfConfigurators(configurationTreeItem.Children, changedAttributes);
                         continue;
                     }
 
@@ -1450,6 +1452,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                             configurationItem.GlobalAttributes.ToList().Where(item => item.ValueSource == (int)LogicAttributeValueSource.Inheritance).ToList();
                         if (!validityAttributes.Any())
                         {
+                            SetValidityStatusOfConfigurators(configurationTreeItem.Children, changedAttributes);
                             continue;
                         }
 
