@@ -830,14 +830,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 string fieldName = field.FieldName;
                 var proposalField = proposalConfigCalculationDataItem.CalculationFields[fieldName];
                 // Only fields whose value differs are replaced, so the change-control fields are
-                // stamped only when something really changed. field.Value must not be null here,
-                // or Equals throws.
+                // stamped only when something really changed. field.Value may be null here.
                 if (proposalField?.Value == null || !proposalField.Value.Equals(field.Value))
                 {
                     proposalField = new CalculationField(fieldName, field.DataType, null);
                     proposalConfigCalculationDataItem.CalculationFields[fieldName] = proposalField;
 
-                    proposalField.Value = field.Value.Equals("<NULL>") ? null : field.Value;
+                    proposalField.Value = "<NULL>".Equals(field.Value) ? null : field.Value;
                     SqlCoreStartupInfo.AssignChgControlFields(proposalConfigCalculationDataItem, DateTime.UtcNow, _identityService.LoginUserID);
                 }
             }
