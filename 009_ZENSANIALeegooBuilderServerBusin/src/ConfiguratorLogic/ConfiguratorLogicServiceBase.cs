@@ -601,7 +601,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
           return null;
         }
 
-        SaveAttributesForCurrentConfigurator();
+        coreErrorInfo = SaveAttributesForCurrentConfigurator();
+        if (coreErrorInfo != null)
+        {
+          errorMessage = coreErrorInfo.Message;
+          return null;
+        }
 
         if (ServerValidator.ValidatePrerequisitesRunStructureItemLogic(proposal, LogicConfiguratorItem,
           InvalidAttributeCount, configurationTreeItem.Value, CurrentLBUser.IsTraveling, out errorMessage))
@@ -2129,6 +2134,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         var configurator = LoadConfiguratorVersion(CurrentProposal, configurationItem, language,
           loadConfiguratorMode);
+        if (configurator == null)
+        {
+          return null;
+        }
         loadedConfiguratorVersion = new ConfiguratorVersionItem
         {
           ConfiguratorID = configurator.ConfiguratorID,
