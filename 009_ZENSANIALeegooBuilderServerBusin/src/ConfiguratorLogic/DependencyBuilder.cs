@@ -34,6 +34,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         private readonly IScriptingService _scriptingService;
 
+        private readonly HashSet<ConfiguratorFormula> _formulasInProgress = new HashSet<ConfiguratorFormula>();
+
 
         /// <summary>
         /// Separators used to cut assignment text into names: the substitution separators plus a
@@ -269,9 +271,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     ConfiguratorFormula tmpFormula = _logicExecuter.FindFormulaByName(splitted[i]);
                     if (tmpFormula != null)
                     {
-                        result = CheckTextForDependencies(tmpFormula.FormulaText);
-                        if (!result.Successful)
-                            return result;
+                        if (_formulasInProgress.Add(tmpFormula))
+                        {
+                            try
+                            {
+                                result = CheckTextForDependencies(tmpFormula.FormulaText);
+                            }
+                            finally
+                            {
+                                _formulasInProgress.Remove(tmpFormula);
+                            }
+                            if (!result.Successful)
+                                return result;
+                        }
                     }
                     else
                     {
@@ -551,13 +563,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                     string tmpLine = sr.ReadLine();
                     if(tmpLine != null) 
                     {
-                        string trimmedLine = tmpLine.TrimEnd();
+                        string trimmedLine = tmpLine.Trim();
                         if (trimmedLine.Trim().ToUpper().StartsWith("#INCLUDE"))
                         {
-                            // Cuts off the "#INCLUDE " prefix (9 characters). Each RemoveChars
+                            // Cuts off the "#INCLUDE" prefix (8 characters). Each RemoveChars
                             // below drops everything from its pattern onward, so trailing comments
                             // and semicolons leave the snippet name.
-                            string snippetName = trimmedLine.Substring(9);
+                            string snippetName = trimmedLine.Substring(8).Trim();
                             snippetName = RemoveChars(snippetName, ";");
                             snippetName = RemoveChars(snippetName, " ");
                             snippetName = RemoveChars(snippetName, "\u00A0");
