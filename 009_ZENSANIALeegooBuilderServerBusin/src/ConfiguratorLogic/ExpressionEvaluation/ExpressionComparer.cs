@@ -151,7 +151,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                 }
 
                 // Leading text with no operator, or a trailing operator with no value, is skipped;
-                // the extra i++ just advances past the end of the string.
+                // the loop then continues from the current position.
                 if (attribute != "" && op != "")
                 {
                     if (!returnDict.ContainsKey(attribute))
@@ -159,7 +159,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                         returnDict.Add(attribute, op.Trim());
                     }
                 }
-                else
+                else if (attribute == "" && op == "")
                 {
                     i++;
                 }
