@@ -1138,7 +1138,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             {
                 if (ProcessParameterizedLookupExpression(expression, out var substitutedText))
                 {
-                    substitutionTable.Add(expression, substitutedText);
+                    substitutionTable.TryAdd(expression, substitutedText);
                 }
             }
 
