@@ -404,6 +404,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                     //QtxAddition can have different fommats depending on the editor culture. Need format change conversion to covert for DB
                     var valueAsString = value.Trim('"');
                     var valueAsDoubleParsed = AttributeValueConverter.ConvertTextToNumberUSFormat(valueAsString);
+                    if (valueAsDoubleParsed == null)
+                    {
+                        return new Error<string>($"Value '{value}' cannot be converted to floating point number.");
+                    }
+
                     SetValueWithChangeTracker(configurationItemProperty, valueAsDoubleParsed);
                 }
                 else if (configurationItemProperty.PropertyType == typeof(int?) || configurationItemProperty.PropertyType == typeof(int))
