@@ -156,7 +156,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
                     var localAttributes = new System.Collections.Generic.Dictionary<string, (AttributeDefinitionItem, string)>();
                     if (configurationItem.LocalAttributes != null)
                     {
-                        foreach (var localAttribute in configurationItem.LocalAttributes)
+                        foreach (var localAttribute in configurationItem.LocalAttributes.Where(item => item.AttributeDefinitionItem != null))
                         {
                             localAttributes.Add(localAttribute.AttributeDefinitionItem.AttributeName, (localAttribute.AttributeDefinitionItem, localAttribute.AttributeValue));
                         }

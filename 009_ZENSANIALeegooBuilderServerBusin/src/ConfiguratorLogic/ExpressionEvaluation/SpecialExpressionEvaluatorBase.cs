@@ -50,7 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
       FillLocalAttributes(configurationItem);
       // Returns the first attribute whose definition name matches exactly and case-sensitively, or
       // null when none matches.
-      return configurationItem.LocalAttributes.FirstOrDefault(item => item.AttributeDefinitionItem.AttributeName == attributeName);
+      return configurationItem.LocalAttributes?.FirstOrDefault(item => item.AttributeDefinitionItem?.AttributeName == attributeName);
     }
 
     protected void FillLocalAttributes(DataAccess.Core.Configuration.ConfigurationItem? configurationItem)
