@@ -238,7 +238,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
      // selected, but add nothing to the sum.
      multipleRuleQuantity ??= 0;
 
-     if (newConfigurationItem != null && newConfigurationItem.Value?.Quantity != null && assignment.Quantity != null)
+     if (newConfigurationItem != null && newConfigurationItem.Value?.Quantity != null && string.IsNullOrEmpty(assignment.Quantity) == false)
       multipleRuleQuantity += newConfigurationItem.Value.Quantity.Value;
     }
 
