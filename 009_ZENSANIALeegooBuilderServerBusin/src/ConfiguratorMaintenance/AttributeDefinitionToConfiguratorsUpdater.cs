@@ -982,7 +982,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
 
                     // The start condition is expected to begin with
                     // "ConfiguratorName.AttributeName", compared without regard to case.
-                    var searchString = configuratorItem.Name + "." + valueAssignment.AttributeName;
+                    var searchString = configuratorItem.Name + "." + valueAssignment.AttributeName + "|";
                     if (repetition.WHBSTART_CONDITIONS.ToUpper().StartsWith(searchString.ToUpper()))
                     {
                         // Conditions are '|' separated. The third part holds the values, separated
