@@ -102,17 +102,23 @@ internal class AttributesCreator
                         return item.Value.Name == sourceAttribute.AttributeGroupName;
                     });
 
-                    // When the source has no group with that name, sourceGroupItem is null and
-                    // CopyAttributeGroup throws a NullReferenceException.
-                    targetGroupItem = CopyAttributeGroup(sourceGroupItem, true);
+                    // When the source has no group with that name, no group is copied and the
+                    // attribute keeps no group and no sequence number.
+                    if (sourceGroupItem != null)
+                    {
+                        targetGroupItem = CopyAttributeGroup(sourceGroupItem, true);
+                    }
                 }
 
                 // The number must be computed before AttributeGroupID is set. The attribute is
                 // already in _targetAttributes, so the helper must not count it as part of the
                 // group yet.
-                targetAttribute.SequentialNumber = ConfiguratorHelper.GetNextAttributeSequentialNumber(_targetAttributes, targetGroupItem.Value.AttributeGroupID);
-                targetAttribute.AttributeGroupID = targetGroupItem.Value.AttributeGroupID;
-                targetAttribute.ConfiguratorAttributeGroup = targetGroupItem.Value;
+                if (targetGroupItem != null)
+                {
+                    targetAttribute.SequentialNumber = ConfiguratorHelper.GetNextAttributeSequentialNumber(_targetAttributes, targetGroupItem.Value.AttributeGroupID);
+                    targetAttribute.AttributeGroupID = targetGroupItem.Value.AttributeGroupID;
+                    targetAttribute.ConfiguratorAttributeGroup = targetGroupItem.Value;
+                }
 
                 if (ConfiguratorHelper.IsBooleanAttribute(targetAttribute))
                 {
