@@ -225,7 +225,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance {
 
       // copy construction kit before the element rules, because element rules refer to masterStructureItems
       if (copyConfiguratorDefinitionSettings.MustCopyConstructionKit) {
-        coreErrorInfo = CopyConstructionKit(sourceConfiguratorItem, newConfiguratorItem, copyConfiguratorDefinitionSettings, identityService);
+        coreErrorInfo = coreErrorInfo ?? CopyConstructionKit(sourceConfiguratorItem, newConfiguratorItem, copyConfiguratorDefinitionSettings, identityService);
       }
       else {
         // Without a copied kit, the target uses the master structure chosen in the settings, and
