@@ -199,11 +199,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             {
                 (string currentValidFrom, string currentValidTo) = ResolveStoredValidityBounds(existingRuleHeader, ruleHeader);
 
-                // Every other header of the configurator, of either logic type, counts as a
-                // neighbour whose period the new range must not overlap. The header itself is left
-                // out by LogicID, so its own stored period never blocks it.
+                // Every other header of the same logic type and the same attribute or structure
+                // item counts as a neighbour whose period the new range must not overlap. The
+                // header itself is left out by LogicID, so its own stored period never blocks it.
                 var otherRules = ConfiguratorItem?.RuleHeaders?
-                    .Where(item => item.LogicID != ruleHeader.LogicID)
+                    .Where(item => item.LogicID != ruleHeader.LogicID
+                        && item.RuleHeaderLogicType == ruleHeader.RuleHeaderLogicType
+                        && (ruleHeader.RuleHeaderLogicType == RuleHeaderLogicType.AttributeRule
+                            ? item.ConfiguratorAttributeID == ruleHeader.ConfiguratorAttributeID
+                            : item.MasterStructureItemID == ruleHeader.MasterStructureItemID))
                     .Select(item => (item.ValidFrom, item.ValidTo));
 
                 (ruleHeader.ValidFrom, ruleHeader.ValidTo) = ConfiguratorHelper.EnsureConfiguratorValidityRangeWithoutOverlap(
