@@ -142,9 +142,9 @@ public partial class ConfiguratorMaintenanceService : ServiceBase, IConfigurator
         // A null ID list means every group is copied.
         var coreErrorInfo = creator.CopyAttributeGroupsFromAttributeDefinition(IdentityService, attributeDefinition, null);
         // Attributes are copied only after the groups copied without error. The attribute copy's
-        // result is not checked, so only a group copy error is returned.
+        // result is then returned, so either copy's error reaches the caller.
         if (coreErrorInfo is null)
-            creator.CopyConfiguratorAttributesFromAttributeDefinition(IdentityService, attributeDefinition, null, null);
+            coreErrorInfo = creator.CopyConfiguratorAttributesFromAttributeDefinition(IdentityService, attributeDefinition, null, null);
         return coreErrorInfo;
     }
 
