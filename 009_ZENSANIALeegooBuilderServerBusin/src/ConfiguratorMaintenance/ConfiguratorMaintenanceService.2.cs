@@ -262,6 +262,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
 						ReferenceObjectID = ruleAssignment.LogicAttributeAssignmentsID,
 						DescriptionTargetLanguage = string.Empty,
 						IsFromSourceAttribute = ruleAssignment.Value.StartsWith("GetAttr")
+							|| ConfiguratorItem.ConfiguratorAttributes?.FirstOrDefault(x => x.Name == ruleAssignment.Value.Trim())?.IsStringAttribute == true
 					};
 				}
 			}

@@ -389,6 +389,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                         translationInfo.RuleNumber = attributeRuleAssignment.RuleNumber;
                         // Rule texts show the rule header's validity range, not the attribute's.
                         translationInfo.ConfiguratorVersionNumber = $"{ruleHeader.ValidFrom} - {ruleHeader.ValidTo}";
+                        translationInfo.IsFromSourceAttribute = true;
                     }
                 }
                 return;
