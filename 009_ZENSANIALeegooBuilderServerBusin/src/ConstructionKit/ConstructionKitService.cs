@@ -576,7 +576,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
                                                     .Root.RootTreeItem
                                                     .GetFlatList()
                                                     ?.Skip(1)
-                                                     .Where(item => item.Value.Element.Flag2_WithGeneralLock || !item.Value.DateValidFrom.MatchToDateLimits(item.Value.DateValidTo, referenceDate))
+                                                     .Where(item => item.Value.Element?.Flag2_WithGeneralLock == true || !item.Value.DateValidFrom.MatchToDateLimits(item.Value.DateValidTo, referenceDate))
                                                      .ToList();
 
             if (!itemsToRemove.HasItems())
