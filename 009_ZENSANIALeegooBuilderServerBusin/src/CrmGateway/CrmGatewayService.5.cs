@@ -346,9 +346,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 			// current object in previousObj.
 			objectNameList.Skip(1).ForEach(objectName =>
 			{
-				typeInfo = typeInfo.GetProperty(objectName).PropertyType.GetTypeInfo();
 				previousObj = obj;
 				obj = typeInfo.GetProperty(objectName).GetValue(obj);
+				typeInfo = typeInfo.GetProperty(objectName).PropertyType.GetTypeInfo();
 				if (obj == null)
 				{
 					// Das umliegende OBJEKT ist nicht gesetzt, also soll ein neues erstellt werden.
@@ -437,7 +437,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 													int.TryParse(inputValue, NumberStyles.Any,
 																 CultureInfo.InvariantCulture, out var typedIntValue)
 														? typedIntValue
-														: Convert.ChangeType(inputValue, propInfo.PropertyType,
+														: Convert.ChangeType(inputValue, Nullable.GetUnderlyingType(propInfo.PropertyType) ?? propInfo.PropertyType,
 																			 CultureInfo.InvariantCulture);
 					}
 				}
