@@ -488,7 +488,7 @@ table.MsoNormalTable" + @"
                                         }
 
                                         using StreamReader reader = new StreamReader(fullFilename);
-                                        project.Documentation.HTMLDocumentationItem.DocumentationText = reader.ReadToEnd();
+                                        text = reader.ReadToEnd();
                                         reader.Close();
 
                                         break;
@@ -663,7 +663,7 @@ table.MsoNormalTable" + @"
                                             }
 
                                             using StreamReader reader = new StreamReader(fullFilename);
-                                            project.Documentation.HTMLDocumentationItem.DocumentationText = reader.ReadToEnd();
+                                            text = reader.ReadToEnd();
                                             reader.Close();
 
                                             break;
