@@ -125,9 +125,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
                     }
 
-                    // This returns CustomDefinitionValues when set. Only when that is null does it
+                    // This returns ProposalCustomDefinitionValues when set. Only when that is null does it
                     // create a fresh ProposalCustomDefinitionValues.
-                    return proposalParent.CustomDefinitionValues ?? (proposalParent.ProposalCustomDefinitionValues = new ProposalCustomDefinitionValues());
+                    return proposalParent.ProposalCustomDefinitionValues ?? (proposalParent.ProposalCustomDefinitionValues = new ProposalCustomDefinitionValues());
                 }
             }
             if (type == typeof(ProjectCustomDefinitionValues))
@@ -351,8 +351,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
             parts.ForEach(part =>
             {
-                // A segment like "->Name" asks to resolve the path before it. Slicing from index 3
-                // drops the two arrow characters and one more character.
+                // A segment like "-> Account" asks to resolve the path before it. Slicing from
+                // index 3 drops the two arrow characters and the space after them.
                 if (part.StartsWith("->"))
                 {
                     var pathSoFar = string.Empty;
