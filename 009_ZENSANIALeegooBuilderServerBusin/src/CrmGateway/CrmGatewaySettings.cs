@@ -114,8 +114,8 @@ public class CrmGatewaySettings
         }
 
         // The target system comes from the first credential set; without credentials, or with
-        // CrmSystem 0, nothing is written. An empty but non-null list makes First() throw.
-        CrmSystem = LoginCredentials?.First().CrmSystem ?? 0;
+        // CrmSystem 0, nothing is written. An empty list counts as no credentials.
+        CrmSystem = LoginCredentials?.FirstOrDefault()?.CrmSystem ?? 0;
 
         if (CrmSystem == 0)
         {
