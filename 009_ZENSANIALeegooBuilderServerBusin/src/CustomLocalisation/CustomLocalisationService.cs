@@ -233,11 +233,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                 IQueryable<SYS_LOCALISATION>? localizations = context.SYS_LOCALISATION
                     .Where(item => item.SPRACHE == language);
 
-                DbSet<SYS_CUSTOMLOCALISATION>? customLocalizations = context.SYS_CUSTOMLOCALISATION;
+                IQueryable<SYS_CUSTOMLOCALISATION>? customLocalizations = context.SYS_CUSTOMLOCALISATION
+                    .Where(item => item.SPRACHE == language);
 
 
-                // The standard texts are filtered by language, but the custom texts below are not.
-                // Every custom text is read and labelled with the requested language.
+                // The standard texts and the custom texts below are both filtered by language.
+                // Every text read is labelled with the requested language.
                 localizations.AsEnumerable().ForEach(item =>
                 {
                     CustomLocalisationInfo? info = SysLocalisationToCustomLocalisationInfo(item);
@@ -251,7 +252,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                 });
 
 
-                customLocalizations.ForEach(item =>
+                customLocalizations.AsEnumerable().ForEach(item =>
                 {
                     // Create localization
                     CustomLocalisationInfo? info = SysCustomLocalisationToCustomLocalisationInfo(item);
@@ -550,9 +551,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
 
 
                     // An overwrite prefix that is present wins over the prefix in the file. An
-                    // empty overwrite prefix is not null, so it still replaces the file's prefix
-                    // in this line.
-                    string? prefix = arg.OverwritePrefix ?? localizationExport.Prefix;
+                    // empty overwrite prefix counts as absent, so the file's prefix is kept.
+                    string? prefix = arg.OverwritePrefix.IsNullOrEmpty() ? localizationExport.Prefix : arg.OverwritePrefix;
 
                     // New ids are only assigned when the target prefix really differs from the
                     // file's prefix. The same file can then be imported under a second prefix

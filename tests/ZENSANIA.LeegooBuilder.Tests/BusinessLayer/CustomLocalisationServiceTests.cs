@@ -36,4 +36,19 @@ public class CustomLocalisationServiceTests
 
         Assert.Empty(Assert.Single(result).CustomLocalisationItems);
     }
+
+    [Fact]
+    public void All_localisations_of_a_language_carry_only_the_custom_texts_of_that_language()
+    {
+        using var database = new TestDatabase();
+        TranslatorServiceTests.StoreTerm(database, "Greeting.Hello", "de", "Hallo");
+        using var container = BusinessLayerContainer.Build();
+        var localisation = container.Resolve<CustomLocalisationService>();
+        var german = Assert.Single(Assert.Single(localisation.SetLocalisation(new CustomLocalisationInfo { TermId = "Greeting.Hello", Language = "de", Term = "Servus" })).CustomLocalisationItems);
+        localisation.SetLocalisation(new CustomLocalisationInfo { TermId = "Greeting.Hello", Language = "en", Term = "Hi", HeaderId = german.HeaderId });
+
+        var result = Assert.Single(localisation.GetAllLocalisations("de"));
+
+        Assert.Equal("Servus", Assert.Single(result.CustomLocalisationItems).Term);
+    }
 }
