@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTables
 {
@@ -6,7 +7,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTables
     {
         public static bool IsSelectOnlyQuery(string sql)
         {
-            return sql.TrimStart().StartsWith("SELECT", StringComparison.InvariantCultureIgnoreCase);
+            // Literals, quoted names and comments are blanked first, so only the statement's own words are checked.
+            string trimmed = Regex.Replace(sql, @"'(?:[^']|'')*'|\[[^\]]*\]|""[^""]*""|--[^\r\n]*|/\*.*?\*/", " ", RegexOptions.Singleline).Trim();
+            if (trimmed.EndsWith(";"))
+                trimmed = trimmed.Substring(0, trimmed.Length - 1);
+            if (trimmed.Contains(";"))
+                return false;
+            if (Regex.IsMatch(trimmed, @"\b(INSERT|UPDATE|DELETE|MERGE|DROP|ALTER|CREATE|TRUNCATE|EXEC|EXECUTE|GRANT|REVOKE|DENY|INTO)\b", RegexOptions.IgnoreCase))
+                return false;
+            return trimmed.StartsWith("SELECT", StringComparison.InvariantCultureIgnoreCase);
         }
     }
 }
