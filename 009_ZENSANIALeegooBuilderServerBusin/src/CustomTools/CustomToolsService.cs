@@ -100,8 +100,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTools
                 CustomToolRights = customToolRightsRepository.LoadRights();
             }
 
-            // Linking runs on every call, even when the rights are cached. Each call adds the
-            // matching rights to the tools again, so repeated calls can add the same right twice.
+            // Linking runs on every call, even when the rights are cached. A right that a tool
+            // already holds is not added again.
             LinkCustomToolRights(CustomToolRights);
 
             return CustomToolRights;
@@ -121,6 +121,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTools
                     {
                         throw new System.Security.SecurityException($"Invalid checksum of custom tool right item (Id: '{right.ToolRightID}').");
                     }
+
+                    if (customTool.Value.CustomToolRights.Any(existing => existing.ToolRightID == right.ToolRightID)) continue;
 
                     customTool.Value.CustomToolRights.Add(right);
                 }
@@ -543,8 +545,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomTools
 
             var newCustomToolInfo = ToCustomToolInfo(customTool);
 
-            TreeStructureItem<CustomToolInfo> parentItem =
-                this.FindCustomToolInfoByToolId((Guid)newCustomToolInfo.ParentId);
+            TreeStructureItem<CustomToolInfo> parentItem = newCustomToolInfo.ParentId == null
+                ? CustomToolInfos.Root.RootTreeItem
+                : this.FindCustomToolInfoByToolId((Guid)newCustomToolInfo.ParentId);
             if (parentItem == null)
             {
                 throw new InstanceNotFoundException("Error in CreateCustomToolInfo: parent not found");
