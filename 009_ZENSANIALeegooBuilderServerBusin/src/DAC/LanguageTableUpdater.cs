@@ -350,8 +350,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
          var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
          // for server
-         if (Directory.Exists(Path.Combine(baseDirectory, "\\LanguageTable")))
-            return Path.Combine(baseDirectory, "\\LanguageTable");
+         if (Directory.Exists(Path.Combine(baseDirectory, "LanguageTable")))
+            return Path.Combine(baseDirectory, "LanguageTable");
 
          // for backoffice
          if (Directory.Exists(Path.Combine(baseDirectory, "..\\LanguageTable")))
