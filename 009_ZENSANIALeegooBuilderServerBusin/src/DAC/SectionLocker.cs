@@ -140,7 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
             // With no Data2 given, or when force is set, the first record for the section is
             // taken. Otherwise only a record whose Data2 matches exactly, with case counted, is
             // deleted.
-            var lockingSystemEventLog = string.IsNullOrEmpty(_additionalData) ? lockedSectionEventLogs.FirstOrDefault() : !force ? lockedSectionEventLogs.FirstOrDefault(item => item.Data2.Equals(_additionalData)) : lockedSectionEventLogs.FirstOrDefault();
+            var lockingSystemEventLog = string.IsNullOrEmpty(_additionalData) ? lockedSectionEventLogs.FirstOrDefault() : !force ? lockedSectionEventLogs.FirstOrDefault(item => string.Equals(item.Data2, _additionalData)) : lockedSectionEventLogs.FirstOrDefault();
 
             return DeleteLockSectionEntry(lockingSystemEventLog);
         }
@@ -149,7 +149,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
         {
             var lockedSectionEventLogs = _identityService.Repository<ISystemEventLogsRepository>().LoadByEventName(LockSectionTypeAsString).Where(item => item.Data1 == _lockData);
 
-            var lockingSystemEventLog = string.IsNullOrEmpty(_additionalData) ? lockedSectionEventLogs.FirstOrDefault() : lockedSectionEventLogs.FirstOrDefault(item => item.Data2.Equals(_additionalData));
+            var lockingSystemEventLog = string.IsNullOrEmpty(_additionalData) ? lockedSectionEventLogs.FirstOrDefault() : lockedSectionEventLogs.FirstOrDefault(item => string.Equals(item.Data2, _additionalData));
 
             if (lockingSystemEventLog == null)
             {
@@ -236,7 +236,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DAC
 
                         // Locks made from another machine are kept, because their process cannot
                         // be checked from here.
-                        if (!hostName.Equals(Environment.MachineName, StringComparison.InvariantCultureIgnoreCase))
+                        if (!string.Equals(hostName, Environment.MachineName, StringComparison.InvariantCultureIgnoreCase))
                         {
                             continue;
                         }
