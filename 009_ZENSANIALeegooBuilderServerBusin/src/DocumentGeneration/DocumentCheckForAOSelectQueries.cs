@@ -21,8 +21,8 @@ static class DocumentCheckForAOSelectQueries
                 if (comparisonArgument.ToUpper() == "LEER" || comparisonArgument.ToUpper() == "EMPTY")
                 {
                     // If the item has any applicability, a query for LEER or EMPTY with "=" is
-                    // true.
-                    return true;
+                    // false.
+                    return false;
                 }
             }
             // If the item's own Aoselect is empty, no result is returned here and the checks below
