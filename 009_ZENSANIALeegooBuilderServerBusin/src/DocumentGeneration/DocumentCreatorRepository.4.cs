@@ -31,8 +31,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// <param name="bytes">The bytes.</param>
         internal async Task SaveBinaries(DocumentKind kind, Guid id, byte[] bytes)
         {
-            // Every failure, including a missing row for the id or an unknown kind, is only logged
-            // here, so callers never learn that nothing was saved.
+            // Every failure, including a missing row for the id or an unknown kind, is logged
+            // here and passed on to the caller.
             try
             {
                 // Each call opens its own context, so the load, the change and the save all run as
@@ -44,7 +44,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         case DocumentKind.ComponentText:
                             {
                                 // FirstAsync throws when no row matches the id; the outer catch
-                                // turns that into a log entry instead of an error for the caller.
+                                // logs it and passes the error on to the caller.
                                 ComponentText component = await context.ComponentText
                                     .FirstAsync(x => x.ComponentTextID == id);
                                 component.Data = new ComponentTextData(bytes);
@@ -130,7 +130,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             break;
                         default:
                             // A kind without a case throws here and lands in the catch below, so
-                            // it is logged but never rethrown.
+                            // it is logged and then rethrown.
                             throw new ArgumentOutOfRangeException(nameof(kind), kind, null);
                     }
 
@@ -153,6 +153,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             catch (Exception ex)
             {
                 _logger.Error(ex);
+                throw;
             }
         }
 

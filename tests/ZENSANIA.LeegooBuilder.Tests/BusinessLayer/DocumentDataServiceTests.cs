@@ -52,6 +52,7 @@ public class DocumentDataServiceTests
 
         Assert.Null(service.LoadBinaries(new LoadBinariesArgs(DocumentKind.ProjectDocument, Guid.NewGuid())).Value);
         Assert.Equal("NoDataProvided", service.LoadBinaries(new LoadBinariesArgs(DocumentKind.ProjectDocument, Guid.Empty)).ShortMessage);
+        Assert.False(service.SaveBinaries(new SaveBinariesArgs { Kind = DocumentKind.ProjectDocument, ID = Guid.NewGuid(), Bytes = WordDocument("Lost letter") }).Successful);
     }
 
     [Fact]
