@@ -84,7 +84,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         Attribute = merkmale.FirstOrDefault(x => x.MERKMALID == attribute.MERKMALID)?.DEF ?? attribute.DEF,
                         AttrType = string.Empty,
                         RefTable = string.Empty,
-                        TranslatableAttribute = merkmale.Any(x => ((TextType)x.TyTransText).HasFlag(TextType.Description))
+                        TranslatableAttribute = merkmale.Any(x => x.MERKMALID == attribute.MERKMALID && ((TextType)x.TyTransText).HasFlag(TextType.Description))
                     };
 
                     dictAi.Add(ai.AttributeId, ai);
