@@ -91,9 +91,9 @@ public partial class DocumentCreatorRepository
                             var keyLanguageTextTypeTuple = (keys.ComponentID, language.ShortText, textType.Code.Value);
 
 
-                            // The component text match ignores language, so every language gets
-                            // the same component text id for a given component and text type.
-                            var elementText = elementTextSub.FirstOrDefault(x => x.ComponentID == keys.ComponentID && x.TextType == textType.Code.Value);
+                            // The component text match uses the component, language and text type.
+                            var elementText = elementTextSub.FirstOrDefault(x => x.ComponentID == keys.ComponentID && x.Language == language.ShortText
+                                                                                 && x.TextType == textType.Code.Value);
 
 
                             var textvalue = textSub.FirstOrDefault(x => x.ElementID == keys.ElementID && x.Language == language.ShortText
