@@ -58,6 +58,23 @@ public class ConfigurationServiceTests
     }
 
     [Fact]
+    public void A_priced_item_without_a_value_keeps_the_running_subtotal()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var configuration = new Configuration();
+        var top = Add(configuration, configuration.Root.RootTreeItem, null, priced: false);
+        Add(configuration, top, 10, priced: true);
+        Add(configuration, top, null, priced: true);
+        var subtotal = Add(configuration, top, null, priced: false);
+        subtotal.Value.Element.IsSumItem = 2;
+
+        container.Resolve<IConfigurationService>().CalculateSubTotals(configuration, "VK1");
+
+        Assert.Equal(10m, subtotal.Value.VKField["VK1"]);
+    }
+
+    [Fact]
     public void Components_with_documents_are_flagged_as_specialised_and_checked_only_when_all_are_saved()
     {
         using var database = new TestDatabase();
@@ -132,5 +149,27 @@ public class ConfigurationServiceTests
         var loaded = Assert.Single(proposals.LoadConfiguration(proposal.InternalProposalID, out error)?.ToList() ?? []);
         Assert.Equal("W 120 mm", configurations.SubstituteDescription(loaded, "W <|WIDTH.de|> mm", "de", "de-DE"));
         Assert.Equal("120", container.Resolve<IConfigurationNavigatorService>().FindLocalAttributeByName(loaded, "WIDTH").DataValue);
+    }
+
+    [Fact]
+    public void Master_calculation_data_without_a_valid_from_date_stays_on_the_element_of_a_loaded_configuration()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var elementId = ElementsServiceTests.SaveElement(container.Resolve<IElementsService>(), "E-1");
+        var row = new StammCalculationDataItem { ElementCalculationDataID = Guid.NewGuid(), InternalElementID = elementId, ElementID = "E-1", ValidTo = DateTime.Today.AddYears(1) };
+        Assert.Null(container.Resolve<ICalculationDataService>().InsertElementCalculationData(row)?.Message);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var inserted = container.Resolve<IConfigurationService>().CreateConfigurationItemFromElement(proposal,
+            new CreateConfigurationItemParameters(elementId, Guid.Empty, TreeStructureItemInsertMode.Last), out var error);
+        Assert.True(inserted != null, error);
+        var proposals = container.Resolve<IProposalService>();
+        Assert.Null(proposals.Save(proposal));
+
+        var loaded = Assert.Single(proposals.LoadConfiguration(proposal.InternalProposalID, out error)?.ToList() ?? []);
+
+        Assert.Equal(row.ElementCalculationDataID, Assert.Single(loaded.Element.StammCalculationDataItems ?? []).ElementCalculationDataID);
     }
 }
