@@ -135,7 +135,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
                 CoreErrorInfo errorInfo = Save(item);
                 if (!(errorInfo is null))
                 {
-                    throw new InvalidOperationException("The configurator item could not be deleted: " + errorInfo.ToString());
+                    throw new InvalidOperationException("The configurator item could not be deleted: " + errorInfo.Message);
                 }
             }
             catch (Exception)

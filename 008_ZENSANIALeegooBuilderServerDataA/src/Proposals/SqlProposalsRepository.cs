@@ -107,10 +107,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Proposa
             var businesField = currentUser.Person?.BusinessField;
 
             string where = "(1 = 2)";
-            if (listProposalUserRightEnums.Count == 0)
-            {
-                where = "(1 = 2)";
-            }
 
             foreach (LoadProposalUserRightEnums listProposalUserRightEnum in listProposalUserRightEnums)
             {
