@@ -557,13 +557,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 				// Formataufruf kann auch ohne separator stehen, dann wird Formatlänge auf 0 gesetzt
 				if (divider < 0)
 				{
-					divider = 0;
+					divider = zelleText.IndexOf("]", index, StringComparison.Ordinal);
 				}
 				var formatEnd = zelleText.IndexOf("]", divider, StringComparison.Ordinal);
 
 				// The value starts 7 characters after the match, the length of "FORMAT[".
 				var toFormat = zelleText.Substring(index + 7, divider - (index + 7));
-				var opFormat = zelleText.Substring(divider + 1, formatEnd - divider - 1);
+				var opFormat = divider < formatEnd ? zelleText.Substring(divider + 1, formatEnd - divider - 1) : string.Empty;
 
 				if (double.TryParse(toFormat, out var nWert))
 				{
@@ -681,7 +681,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 				return wbList;
 			}
 
-			if (scopeOfSupplyStructureItem?.Value != null && textRepetitionAreaItem.Option9 != null && textRepetitionAreaItem.Option9[0] != '1')
+			if (scopeOfSupplyStructureItem?.Value != null && textRepetitionAreaItem.Option9 != null && (textRepetitionAreaItem.Option9 == string.Empty || textRepetitionAreaItem.Option9[0] != '1'))
 			{
 				DocumentShowMessages.DocGenMessageUserGenerate(_client, "CallSolveRepetitionAreaForRootComponent Begin: (Repetition area:" + erap.WhbName + ")");
 				var wbEntry = _documentResolveRepetitionArea.CallSolveRepetitionArea(_client, erap, null, textRepetitionAreaItem, listOfRepetitionAreaEntries, scopeOfSupplyStructureItem, ref textControlTimeSpan);
@@ -706,8 +706,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 		}
 
 		/// <summary>
-		/// Like the configuration variant, but an empty Option9 also prints the root. When a header
-		/// or footer is being built, only the root block is produced.
+		/// Like the configuration variant, an empty Option9 also prints the root. When a header or
+		/// footer is being built, only the root block is produced.
 		/// </summary>
 		private List<string> StartSolveRepetitionAreaTypeAttribute(ExcecuteRepetitionAreaParameterClass erap,
 	TreeStructureItem<ConfigurationItem> scopeOfSupplyStructureItem,
@@ -940,7 +940,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
 			if (textRepetitionAreaItem.EntryComponentAlways.HasValue)
 			{
-				if (textRepetitionAreaItem.EntryComponentAlways.GetValueOrDefault() == 1)
+				if (textRepetitionAreaItem.EntryComponentAlways.GetValueOrDefault() == 1 && scopeOfSupplyStructureItem != null)
 				{
 					DocumentShowMessages.DocGenMessageCallingMethods(_client, "SetRepresentationFlagForEntryComponentAlways Begin: (Repetition area:" + erap.WhbName + ")");
 					// Needs a found entry component, because the component's value is read
@@ -1096,7 +1096,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 				{
 					rest += rtfRow[i];
 					i++;
-				} while (rest.IndexOf("\\cell ", StringComparison.Ordinal) <= -1 && rest.IndexOf("\\row\\", StringComparison.Ordinal) <= -1 && i <= rtfRow.Length);
+				} while (rest.IndexOf("\\cell ", StringComparison.Ordinal) <= -1 && rest.IndexOf("\\row\\", StringComparison.Ordinal) <= -1 && i < rtfRow.Length);
 
 				i = rest.Length;
 				do
