@@ -128,7 +128,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         documentConfigurationDictionariesList,
                         customDefinitionsContainerClass,
                         ref documentElapsedTime);
-                    newTimeSpanList.Add(documentElapsedTime);
+                    lock (newTimeSpanList) { newTimeSpanList.Add(documentElapsedTime); }
                     document.Filedata = newDocument.FileData;
 
                     document.Language = firstLanguage;
@@ -164,7 +164,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         && (newDocument.FirstFooterByteArray != null || newDocument.HeaderByteArray != null
                         || newDocument.FirstHeaderByteArray != null || newDocument.FooterByteArray != null);
 
-                    proposal.ProposalDocuments.Add(document);
+                    lock (newTimeSpanList) { proposal.ProposalDocuments.Add(document); }
                 }
             }));
 
@@ -212,7 +212,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 documentConfigurationDictionariesList,
                                 customDefinitionsContainerClass,
                                 ref documentElapsedTime);
-                            newTimeSpanList.Add(documentElapsedTime);
+                            lock (newTimeSpanList) { newTimeSpanList.Add(documentElapsedTime); }
                             document.Filedata = newDocument.FileData;
 
                             document.Language = firstLanguage;
@@ -231,7 +231,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             document.IsMultipleHeaderAllowed = templateSetHeader.IsMultipleHeaderAllowed
                                 && (newDocument.FirstFooterByteArray != null || newDocument.HeaderByteArray != null
                                 || newDocument.FirstHeaderByteArray != null || newDocument.FooterByteArray != null);
-                            proposal.ProposalDocuments.Add(document);
+                            lock (newTimeSpanList) { proposal.ProposalDocuments.Add(document); }
                         }
 
                         }));
@@ -262,6 +262,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 while(!task.IsCompleted)
                 {
                 }
+                task.Wait();
             }
 
             double docmentTimeSpan = 0;
