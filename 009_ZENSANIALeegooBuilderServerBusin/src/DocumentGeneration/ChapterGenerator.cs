@@ -905,8 +905,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // Each header or footer is rebuilt and loaded back into the whole control. The final
             // headers and footers are then read again from the last section, because the earlier
             // references belong to content that has been replaced.
-            foreach (var headerFooter in headersAndFooters)
+            var headerFooterTypes = headersAndFooters.ConvertAll(headerFooter => headerFooter.Type);
+            for (var headerFooterIndex = 0; headerFooterIndex < headersAndFooters.Count; headerFooterIndex++)
             {
+                var headerFooter = headersAndFooters[headerFooterIndex];
                 DocumentShowMessages.DocGenMessageAll(_client, "SearchHeaderAndFooterRepetitionArea Begin: (Template:" + Thread.CurrentThread.Name + ")");
                 string decimalFormatString = "#.###.###,00";
                 string repetitionString = _docSubstituteRepetitionArea.SearchRepetitionArea(_client, tx, proposal, null, null, entryPointConfigItem, headerFooter, decimalFormatString, true, languages.First, languages.Second, _sysCodes, documentBuilder.RepetitionAreaList, languages.Profile, documentConfigurationDictionariesList, ref textControlTimeSpan, documentGeneratorTaskControlData);
@@ -937,6 +939,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 sw.Start();
                 tx.Load(bytes, BinaryStreamType.InternalUnicodeFormat, ls);
                 sw.Stop();
+                for (var remainingIndex = headerFooterIndex + 1; remainingIndex < headersAndFooters.Count; remainingIndex++)
+                {
+                    headersAndFooters[remainingIndex] = tx.Sections[tx.Sections.Count].HeadersAndFooters.GetItem(headerFooterTypes[remainingIndex]);
+                }
                 DocumentShowMessages.DocGenMessageAll(_client, "InsertHeaderAndFooterInformation End: (Template:" + Thread.CurrentThread.Name + ")");
             }
 

@@ -586,8 +586,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             Stopwatch watch = new Stopwatch();
 
             // Check all header and footer conditions
-            foreach (HeaderFooter headerFooterItem in headersAndFooters)
+            List<HeaderFooterType> headerFooterTypes = headersAndFooters.ConvertAll(headerFooter => headerFooter.Type);
+            for (int headerFooterIndex = 0; headerFooterIndex < headersAndFooters.Count; headerFooterIndex++)
             {
+                HeaderFooter headerFooterItem = headersAndFooters[headerFooterIndex];
                 // Get the information back
                 string typeOfHeaderFooter = "";
 
@@ -626,7 +628,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     3);
                 // This second field pass follows the long text step because a long text can hold
                 // fields or a repetition area that did not exist before.
-                DocumentSubstituteTemplateFields.SubstituteTemplateFields(Client, documentBuilder.DocSubstituteFields, proposal, null, textControlObject, null, this.FormatString, false, firstLanguage, secondLanguage, SysCodes, cultureProfile, ref textControlTimeSpan);
+                DocumentSubstituteTemplateFields.SubstituteTemplateFields(Client, documentBuilder.DocSubstituteFields, proposal, null, textControlObject, headerFooterItem, this.FormatString, false, firstLanguage, secondLanguage, SysCodes, cultureProfile, ref textControlTimeSpan);
                 DocumentShowMessages.CreateDocumentGeneratorMessages(Client, "SubstituteTemplateFields in " + typeOfHeaderFooter + " End:  (Template:" + Thread.CurrentThread.Name + ")", 3);
 
                 // *** After the longtext substitution the empty table rows are there unrecognized, must be substitute before the document will be generated & for shortening ***
@@ -650,6 +652,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 // Headers, footers and body all come from this result from here on.
                 textControlObject.Load(headerFooterDocument, BinaryStreamType.InternalUnicodeFormat, ls);
                 watch.Stop();
+                for (int remainingIndex = headerFooterIndex + 1; remainingIndex < headersAndFooters.Count; remainingIndex++)
+                {
+                    headersAndFooters[remainingIndex] = textControlObject.Sections[textControlObject.Sections.Count].HeadersAndFooters.GetItem(headerFooterTypes[remainingIndex]);
+                }
                 DocumentShowMessages.CreateDocumentGeneratorMessages(Client, "InsertHeaderAndFooterInformation End: (Template:" + Thread.CurrentThread.Name + ")", 3);
             }
 
