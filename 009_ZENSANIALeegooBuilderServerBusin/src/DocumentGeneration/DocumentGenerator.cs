@@ -132,6 +132,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
       DocumentShowMessages.DocGenMessageUserGenerate(_client,
          "Start document set " + templateSetHeader.Name);
       var newTimeSpanList = new List<TimeSpan>();
+      var resultLock = new object();
       PageMargins pageMargins=new PageMargins();
       MeasuringUnit pageUnit = new MeasuringUnit();
       var taskList = new List<Task>();
@@ -192,7 +193,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                   documentConfigurationDictionariesList, ref chapterTimeSpan, printFormat,
                   webIdentity: webIdentity, documentGeneratorTaskControlData: documentGeneratorTaskControlData);
 
-          newTimeSpanList.Add(chapterTimeSpan);
+          lock (resultLock)
+            newTimeSpanList.Add(chapterTimeSpan);
 
           proposalDocument.Filedata = proposalGeneratingResult.FileData;
           proposalDocument.Language = firstLanguage;
@@ -217,7 +219,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
           pageMargins = proposalGeneratingResult.PageMargin;
           pageUnit =proposalGeneratingResult.PageUnit;
           proposalDocument.IsMultipleHeaderAllowed = templateSetHeader.IsMultipleHeaderAllowed;
-          proposal.ProposalDocuments.Add(proposalDocument);
+          lock (resultLock)
+            proposal.ProposalDocuments.Add(proposalDocument);
 
           // progress - final state
           progressInfo.State = DocumentGeneratorProgressState.FinishedPhase;
@@ -293,7 +296,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 documentBinaryStreamType, documentConfigurationDictionariesList, ref pTimeSpan, printFormat,
                 webIdentity: webIdentity, documentGeneratorTaskControlData: documentGeneratorTaskControlData);
 
-              newTimeSpanList.Add(pTimeSpan);
+              lock (resultLock)
+                newTimeSpanList.Add(pTimeSpan);
 
               proposalDocument2.Filedata = proposalGeneratingResult.FileData;
               proposalDocument2.Language = firstLanguage;
@@ -310,7 +314,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
               proposalDocument2.HeaderByteArray = proposalGeneratingResult.HeaderByteArray;
               proposalDocument2.IsMultipleHeaderAllowed = templateSetHeader.IsMultipleHeaderAllowed;
 
-              proposal.ProposalDocuments.Add(proposalDocument2);
+              lock (resultLock)
+                proposal.ProposalDocuments.Add(proposalDocument2);
 
               // progress - final state
               progressInfo.State = DocumentGeneratorProgressState.FinishedPhase;
@@ -873,14 +878,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
       };
       
       // When the QueryConditionAction was removed than Text will be the same as before
-      if (ByteArrayCompare(documentSubstituteAttributeFields.DeleteQueryConditionActionFlag(client,
-            byteArrayHeaderFooterBeforeChange, false), byteArrayHeaderFooterBeforeChange))
+      var byteArrayHeaderFooterAfterChange = documentSubstituteAttributeFields.DeleteQueryConditionActionFlag(client,
+            byteArrayHeaderFooterBeforeChange, false);
+      if (ByteArrayCompare(byteArrayHeaderFooterAfterChange, byteArrayHeaderFooterBeforeChange))
         return;
       headerFooter.Selection.Start = 0;
       headerFooter.Selection.Length = headerFooter.Selection.Text.Length;
       headerFooter.Selection.Text = string.Empty;
-      if (byteArrayHeaderFooterBeforeChange != null)
-        headerFooter.Selection.Load(byteArrayHeaderFooterBeforeChange,
+      if (byteArrayHeaderFooterAfterChange != null)
+        headerFooter.Selection.Load(byteArrayHeaderFooterAfterChange,
           BinaryStreamType.InternalUnicodeFormat, loadSettings);
     }
 
