@@ -53,15 +53,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 {
                     tableDictionary.TryGetValue(key, out table);
                     int rowCounter = 0;
-                    // Rows are removed while this collection is being enumerated; the counter
-                    // check below stops the loop once it runs past the rows that are left.
-                    foreach (TXTextControl.TableRow tableRow in table.Rows)
+                    // Rows are walked from last to first, so removing a row never shifts a row
+                    // that has not been visited yet.
+                    for (int rowIndex = table.Rows.Count; rowIndex >= 1; rowIndex--)
                     {
+                        TXTextControl.TableRow tableRow = table.Rows.GetItem(rowIndex);
                         rowCounter = rowCounter + 1;
                         bool foundContent = false;
-                        // A removed row shrinks Rows.Count, so once the counter exceeds it, no
-                        // further rows are visited in this table.
-                        if (rowCounter > table.Rows.Count) { break; }
+                        // Stop if the index is past the rows that are left in this table.
+                        if (rowIndex > table.Rows.Count) { break; }
                         for (int column = 1; column <= table.Columns.Count; column++)
                         {
                             // Missing cells and cells with empty text both count as empty; a
