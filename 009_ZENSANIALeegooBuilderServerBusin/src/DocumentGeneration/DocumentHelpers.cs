@@ -96,12 +96,10 @@ public static class DocumentHelpers
         var doc = new Document(new MemoryStream(data));
         var options = filterCaseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase;
 
-        // searchText is used as a regex pattern, so characters such as '.', '(' or '*' act as
-        // metacharacters and an invalid pattern throws.
-        var regex = new Regex(searchText, options);
+        // searchText is escaped, so characters such as '.', '(' or '*' are matched literally.
+        var regex = new Regex(Regex.Escape(searchText), options);
 
-        // Replacing each match with searchText serves as a match count; when the pattern has
-        // metacharacters the replacement text differs from what was matched.
+        // Replacing each match with searchText serves as a match count.
         return doc.Range.Replace(regex, searchText) > 0;
     }
 }

@@ -412,4 +412,29 @@ public class ElementsServiceTests
         Assert.Equal("E-1", missing.ElementID);
         Assert.Equal(new Dictionary<string, bool> { ["de-DE"] = false, ["en-GB"] = true }, missing.WithoutDescription);
     }
+
+    [Fact]
+    public void A_text_search_finds_the_element_whose_text_holds_the_searched_characters_as_written()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        Assert.Null(container.Resolve<ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ISysSettingsService>().SaveParameterValue(SysSettingsParameter.DocumentGeneratorMode, "RTDDebug"));
+        var elements = container.Resolve<IElementsService>();
+        var compiler = SaveElement(elements, "E-1");
+        SaveElement(elements, "E-2");
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Write("Compiler for C++ sources");
+        using var text = new System.IO.MemoryStream();
+        builder.Document.Save(text, Aspose.Words.SaveFormat.Docx);
+        var saved = container.Resolve<ITextService>().SaveElementText(new ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents.SaveElementTextArgs
+        {
+            ElementText = new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementText { ElementID = compiler, Language = "de", TextType = 1 }, DocumentData = text.ToArray()
+        });
+        Assert.True(saved.Successful, saved.ShortMessage);
+
+        var found = elements.GetElementsWithFilter(new FilterElement { FilterMode = ElementsFilterMode.FilterQueryWithOuterJoin, TextSearch = "C++", Language = "de", TextElementType = 1 });
+
+        Assert.Equal("E-1", Assert.Single(found.ObjectData).ElementID);
+    }
 }
