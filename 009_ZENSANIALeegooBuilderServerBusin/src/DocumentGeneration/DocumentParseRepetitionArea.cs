@@ -58,10 +58,7 @@ internal class DocumentParseRepetitionArea
                 int opensquare = 0;
                 int opentFreeFun = 0;
                 // A colon followed by a space is ordinary text, not a placeholder.
-                if (parseRepArea[i + 1] == ' ')
-                    continue;
-
-                int bracket = 1;
+                int bracket = parseRepArea[i + 1] == ' ' ? 0 : 1;
                 while (bracket > 0 && i < parseRepArea.Length)
                 {
                     stringReplacementBuilder.Append(parseRepArea[i]);
