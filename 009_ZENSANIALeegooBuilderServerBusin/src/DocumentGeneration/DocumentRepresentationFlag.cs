@@ -837,6 +837,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // Children that are not in the mapping leave it unchanged, and with no children it
             // stays 0.
             int Level = 0;
+            int childIndex;
                                                    
 			var item = textRepetitionAreaItem.RepresentationFlags.Where(entry => entry.Key == configurationItem.Value.ComponentID).Select(entry => entry.Value);
             if (item != null)
@@ -857,8 +858,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 }
                 // children node auch deaktivieren
                 // auslesen ob schon in Mapingtabelle
-                if (documentConfigurationDictionariesList.ComponentIDAbsoluteIndexList.TryGetValue(configItem.Value.ComponentID, out Level))
+                if (documentConfigurationDictionariesList.ComponentIDAbsoluteIndexList.TryGetValue(configItem.Value.ComponentID, out childIndex))
                 {
+                    Level = childIndex;
                     // Children vorhanden
                     if (configItem.Children.Count > 0)
                     {
@@ -1129,12 +1131,18 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             {											// entspricht der Vergleich area.CalculationField = treeStructureItem.Value.Vk-Field[treeStructureItem.Value.TempPPPosition]
                                 if (item.PrintComponentFlag != null)
                                 {
-                                    // The condition result replaces the flag directly, so a
-                                    // component can go from true to false here even under OR
-                                    // linking. A null numeric value is compared as "0". Flags that
-                                    // are null (AND-excluded) are not evaluated.
-                                    item.PrintComponentFlag = (treeStructureItem.Value.VKField[areaItem.CalculationField]?.ToString() ?? "0").CheckConditions("CALCULATIONRESULTSFIELD[" + areaItem.CalculationField + "]", "CALCULATIONRESULTSFIELD[",
-                                        areaItem.OperandForCalculationFieldQuery, areaItem.CalculationFieldValue, "");
+                                    // A met condition sets the flag to true, and a failed one goes
+                                    // through the linking. A null numeric value is compared as
+                                    // "0". Flags that are null (AND-excluded) are not evaluated.
+                                    if ((treeStructureItem.Value.VKField[areaItem.CalculationField]?.ToString() ?? "0").CheckConditions("CALCULATIONRESULTSFIELD[" + areaItem.CalculationField + "]", "CALCULATIONRESULTSFIELD[",
+                                        areaItem.OperandForCalculationFieldQuery, areaItem.CalculationFieldValue, "") == true)
+                                    {
+                                        item.PrintComponentFlag = true;
+                                    }
+                                    else
+                                    {
+                                        SetPrintComponentFlagWithLinking(andLinking, item);
+                                    }
                                 }
                             }
                             else if ((treeStructureItem.Value.VKTextField?.Count > 0) && treeStructureItem.Value.VKTextField.ContainsKey(areaItem.CalculationField))
@@ -1144,8 +1152,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                     // Text results are compared as stored and get no "0" default.
                                     // The prefix "CALCULATIONRESULTSTXTFIELD[" keeps this apart
                                     // from the numeric field in CheckConditions.
-                                    item.PrintComponentFlag = treeStructureItem.Value.VKTextField[areaItem.CalculationField].CheckConditions("CALCULATIONRESULTSTXTFIELD[" + areaItem.CalculationField + "]", "CALCULATIONRESULTSTXTFIELD[",
-                                        areaItem.OperandForCalculationFieldQuery, areaItem.CalculationFieldValue, "");
+                                    if (treeStructureItem.Value.VKTextField[areaItem.CalculationField].CheckConditions("CALCULATIONRESULTSTXTFIELD[" + areaItem.CalculationField + "]", "CALCULATIONRESULTSTXTFIELD[",
+                                        areaItem.OperandForCalculationFieldQuery, areaItem.CalculationFieldValue, "") == true)
+                                    {
+                                        item.PrintComponentFlag = true;
+                                    }
+                                    else
+                                    {
+                                        SetPrintComponentFlagWithLinking(andLinking, item);
+                                    }
                                 }
                             }
                             else
