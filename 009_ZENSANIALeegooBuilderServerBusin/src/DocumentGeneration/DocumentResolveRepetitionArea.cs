@@ -82,8 +82,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // alle repetition Areas der Vorlage durchsuchen
             if (listOfRepetitionAreas.Count > 0)
             {
-                // The task list only grows for fields with text, so an empty field makes the task
-                // list index drift away from I.
                 for (var I = 0; I <= listOfRepetitionAreas.Count - 1; I++)
                 {
                     //Variablen
@@ -124,9 +122,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         runRepetitionArea.Start();
                         repetitionAreasTaskList.Add(runRepetitionArea);
                         // In single-threaded mode this polls until the task just started has
-                        // finished. The areas then run one after another. It indexes by I, which
-                        // only matches the task while no field before it was skipped.
-                        while (DocumentGeneratorProperties.MultiThreading == false && repetitionAreasTaskList[I].IsCompleted == false)
+                        // finished. The areas then run one after another.
+                        while (DocumentGeneratorProperties.MultiThreading == false && runRepetitionArea.IsCompleted == false)
                             Thread.Sleep(20);
                         if (DocumentGeneratorProperties.MultiThreading == false)
                             DocumentShowMessages.DocGenMessageUserGenerate(client, "Repetition area End: " + repititionAreaDescription);
@@ -294,8 +291,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         var newPageCounter = erap.newPageCounter;
                         var newPageCounterWithCallSign = erap.newPageCounterWithCallSign;
                         var newZeile = strZeile;
-                        // Substring(0, 2) assumes a non-blank line has at least two characters.
-                        if (strZeile.Trim() != string.Empty && strZeile.Substring(0, 2) == @"\{")
+                        // Lines starting with "\{" hold a query condition.
+                        if (strZeile.Trim() != string.Empty && strZeile.StartsWith(@"\{", StringComparison.Ordinal))
                         {
                             DocumentShowMessages.DocGenMessageRepetitionArea(client, "DocQueryCondition Begin: " + "(ElementID:" + configTreeItem.Value.ElementID + ") ");
                             string queryConditionRow;
