@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             if (string.IsNullOrEmpty(sq.Conditions) == false)
                             {
                                 sq.Startposition = startPosition;
-                                sq.Endposition = sq.Conditions.Length;
+                                sq.Endposition = startPosition + sq.Conditions.Length;
                             }
                             listOfQueryConditionsClass.Add(sq);
                         }
@@ -95,7 +95,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     {
                         if (masterDataQueryCondtionFlag == false && trenner != string.Empty)
                         {
-                            listOfContent.Add(trenner.Trim());
+                            listOfContent.Add(trenner);
                             trenner = string.Empty;
                         }
                         masterDataQueryCondtionFlag = true;
@@ -141,7 +141,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     errorMessage = "BracketCounterError";
                 }
 
-                // Trailing text is added untrimmed, while earlier separators are trimmed.
+                // Trailing text is added untrimmed, like earlier separators.
                 if (masterDataQueryCondtionFlag == false && trenner != string.Empty)
                 {
                     listOfContent.Add(trenner);

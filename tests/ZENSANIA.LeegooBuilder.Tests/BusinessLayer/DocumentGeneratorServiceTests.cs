@@ -59,4 +59,19 @@ public class DocumentGeneratorServiceTests
 
         Assert.Equal(new[] { "Free", "Open" }, headers.Select(h => h.Name));
     }
+
+    [Fact]
+    public void The_text_around_a_query_condition_keeps_its_place_in_the_cell_text()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        const string cell = "Price {A=1;yes;no} EUR";
+
+        var parts = container.Resolve<IDocumentGeneratorService>().SolveRepetitionAreaQueryConditions(cell, out var error);
+
+        Assert.Equal(string.Empty, error);
+        var after = parts.Last();
+        Assert.Equal((" EUR", cell.IndexOf(" EUR"), cell.Length), (after.Conditions, after.Startposition, after.Endposition));
+    }
 }
