@@ -261,6 +261,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             }
             else if (attribDataType == "T")
             {
+                if (!string.IsNullOrEmpty(valueFormat) && string.IsNullOrEmpty(attribValueFormat))
+                    attribValueFormat = valueFormat;
+
                 // Dates are expected as 8 digits in yyyyMMdd form. For example, "20240131" with
                 // format "dd.MM.yyyy" gives "31.01.2024". An invalid date falls back to the
                 // numeric text.
@@ -268,8 +271,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 {
                     if (double.TryParse(result, out var valDouble))
                     {
-                        // attribValueFormat is never assigned for type T in this method, so this
-                        // branch never formats a date.
+                        // attribValueFormat is taken from the attribute's format for type T.
                         if (!string.IsNullOrEmpty(attribValueFormat))
                         {
                             var culture = CultureInfo.GetCultures(CultureTypes.AllCultures).SingleOrDefault((item) => item.Name == cultureProfile);
@@ -1818,7 +1820,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// <summary>
         /// Removes each &lt;*?*&gt; marker. If it lies in a text field, the field is removed,
         /// otherwise the marker text is cleared. This handler is used for both CrunchAttribute and
-        /// AttribKeychar but searches only for AttribKeychar.
+        /// AttribKeychar and searches for the marker passed as action.
         /// </summary>
         static private void DeleteCrunchAttributeKeychar(IClientCommunicationService client, ServerTextControl tx, int actionPosition, string action)
         {
@@ -1826,19 +1828,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
             var strFindztemp = string.Empty;
 
-            while ((tx.Find(AttribKeychar) != -1 && tx.Find(AttribKeychar) != documentLength) || strFindztemp != tx.Text)
+            while ((tx.Find(action) != -1 && tx.Find(action) != documentLength) || strFindztemp != tx.Text)
             {
                 strFindztemp = tx.Text;
 
                 tx.Selection.Length = 0;
                 tx.Selection.Start = 0;
 
-                documentLength = tx.Find(AttribKeychar);
+                documentLength = tx.Find(action);
 
                 if (documentLength < 0)
                     break;
 
-                tx.Selection.Length = AttribKeychar.Length;
+                tx.Selection.Length = action.Length;
                 tx.Selection.Start = documentLength;
 
                 if (tx.TextFields.GetItem() is not null)
