@@ -642,7 +642,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                             {
                                 if (field.Trim().ToUpper().Contains("]]"))
                                 {
-                                    targetPageString = field.Substring(15, field.IndexOf(']') - 15);
+                                    targetPageString = field.Substring(15, field.IndexOf("]]", StringComparison.Ordinal) + 1 - 15);
                                 }
                                 else
                                 {
@@ -1401,7 +1401,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
                     // Element attribute definition values are used only when no local attribute
                     // matched.
-                    if (localAttribute == null && configurationItem.Element.AttributeDefinitionValues != null)
+                    if (localAttribute == null && configurationItem.Element != null)
                     {
                         if (configurationItem.Element?.AttributeDefinitionValues == null)
                         {
