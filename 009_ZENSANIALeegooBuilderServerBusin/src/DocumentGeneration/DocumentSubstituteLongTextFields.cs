@@ -739,8 +739,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         }
 
         /// <summary>
-        /// A form feed directly followed by another inside a table splits the table there; the
-        /// second form feed is removed and one is reinserted between the two parts.
+        /// A form feed inside a table splits the table there; the form feed is removed and one is
+        /// reinserted between the two parts.
         /// </summary>
         public void InsertTableSplitIfNewPageInLongtext(ServerTextControl tx)
         {
@@ -752,8 +752,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 tx.Selection.Length = 1;
                 tx.Selection.Start = pos;
                 from = pos + 1;
-                // Index pos + 1 addresses the character after the found one, as TextChars is
-                // 1-based.
+                // Index pos + 1 addresses the found form feed itself, as TextChars is 1-based.
                 TextChar tc = tx.TextChars[pos + 1];
                 if (tc.Char.ToString().Equals(Convert.ToString(newPage)))
                 {
@@ -936,9 +935,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                     {
                                         //Element ->Texte(RICH) als Tabelle einfügen
                                         isNewTable = true;
-                                        // Throws if the caret is not inside a table after the
-                                        // reference text source is matched.
-                                        setCell = tx.Tables.GetItem().Cells.GetItem();
                                         var stopwatchLoadReferenceLongtext = new Stopwatch();
                                         stopwatchLoadReferenceLongtext.Start();
                                         bresultReferenceLongtext = _docDataAccess.LoadReferenceLongtextForComponent(
@@ -950,6 +946,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                             nStartPos,
                                             ref textControlTimeSpan);
                                         stopwatchLoadReferenceLongtext.Stop();
+                                        // The cell is read after the reference table is inserted;
+                                        // it stays null if the caret is not inside a table.
+                                        setCell = tx.Tables.GetItem()?.Cells.GetItem();
 
                                         var x = stopwatchLoadReferenceLongtext.ElapsedMilliseconds;
                                         DocumentShowMessages.CreateDocumentGeneratorMessages(Client,
