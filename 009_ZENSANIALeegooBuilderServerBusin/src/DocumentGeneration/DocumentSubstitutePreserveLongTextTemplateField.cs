@@ -117,7 +117,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     DocumentGeneratorOfDetailMessagesEnums.OfDetails.Med);
                 if (textField != null)
                 {
-                    tx?.TextFields?.Remove(textField);
+                    textFieldCollection?.Remove(textField);
                 }
                 #endregion
             }
@@ -140,7 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     DocumentGeneratorOfDetailMessagesEnums.OfDetails.Med);
                 if (textField != null)
                 {
-                    tx?.TextFields?.Remove(textField);
+                    textFieldCollection?.Remove(textField);
                 }
                 #endregion
             }
@@ -246,10 +246,20 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         DocumentShowMessages.DocGenMessageError(Client, message);
                         if (textField != null)
                         {
-                            tx?.TextFields?.Remove(textField);
+                            textFieldCollection?.Remove(textField);
                         }
                         #endregion
                     }
+                }
+                else
+                {
+                    string message = $"WARNING in Methode InsertPreserveLongTextForTemplate (Element for CatalogID {catalogID} not exists at reference date in SubstitutionField {textField.Text})";
+
+                    DocumentShowMessages.CreateDocumentGeneratorMessages(
+                        Client,
+                        message,
+                        DocumentGeneratorOfDetailMessagesEnums.OfDetails.Med);
+                    textFieldCollection?.Remove(textField);
                 }
             }
             DocumentShowMessages.DocGenMessageRepetitionArea(Client, "InsertPreserveLongTextForTemplate  End: (" + System.Threading.Thread.CurrentThread?.Name + ")");
