@@ -77,7 +77,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 						// The selection is placed where the field began before the field is
 						// removed, so the new page number field is inserted at the same position.
 						headerFooter.Selection.Start = textField.Start;
-						tx.TextFields.Remove(textField);
+						headerFooter.TextFields.Remove(textField);
 						// Farbe anpassen
 						if (headerFooter != null && DocumentGeneratorProperties.ChangeFieldColor)
 						{
@@ -105,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 					if (textField.Text.ToUpper().Contains("TOTALPAGES") && headerFooter != null)
 					{
 						headerFooter.Selection.Start = textField.Start;
-						tx.TextFields.Remove(textField);
+						headerFooter.TextFields.Remove(textField);
 						// Farbe anpassen
 						if (headerFooter != null && DocumentGeneratorProperties.ChangeFieldColor)
 						{
@@ -514,7 +514,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 								documentSubstituteProposalLongTitleField.InsertProposalLongTitle(client, tx, textField, proposal, ref textFieldCollection, ref textControlTimeSpan);
 							}
 							//Project Längstitel
-							if (content.ToUpper() == "PROJECT.LONGTITLE")
+							else if (content.ToUpper() == "PROJECT.LONGTITLE")
 							{
 								// The project is loaded on demand when the proposal has only an
 								// internal project id. The loaded project is stored on the
