@@ -44,7 +44,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 cell = xtx.Tables.GetItem().Cells.GetItem();
                 var columns = xtx.Tables.GetItem().Columns.GetItem();
 
-                xtx.PageUnit = TXTextControl.MeasuringUnit.Inch;
+                xtx.PageUnit = TXTextControl.MeasuringUnit.Twips;
                 size = Convert.ToInt32(xtx.PageSize.Width - (xtx.PageMargins.Left + xtx.PageMargins.Right)) - cell.Width;
             }
 
