@@ -109,9 +109,9 @@ public partial class DocumentsDataAccess
 					header.TextModulItem.Remark = hlpHeaderDescription.Comment;
 				}
 			}
-			else
+			else if (header.TextModulItem != null)
 			{
-				// This assumes TextModulItem is set, which happens only when the header has a
+				// This runs only when TextModulItem is set, which happens only when the header has a
 				// non-empty TextModuleID that was resolved above.
 				header.TextModulItem.Remark = allTextModules.FirstOrDefault(x => x.TextModuleID == daHeader.TextModuleID)?.Remark;
 			}

@@ -74,4 +74,18 @@ public class DocumentGeneratorServiceTests
         var after = parts.Last();
         Assert.Equal((" EUR", cell.IndexOf(" EUR"), cell.Length), (after.Conditions, after.Startposition, after.Endposition));
     }
+
+    [Fact]
+    public void A_template_set_without_a_text_module_is_loaded()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var header = Guid.NewGuid();
+        database.Execute("INSERT INTO STAMM_DGTEMPLATEKP (STAMM_DGTEMPLATEKP_ID, SPRACHE, NAME, LOCKING) VALUES (@a, 'DE', 'Plain', 0)", ("@a", header));
+
+        var sets = container.Resolve<IDocumentGeneratorService>().LoadTemplateSetAsDocumentSetTreeListHelperClass(header);
+
+        Assert.Equal("Plain", Assert.Single(sets).Name);
+    }
 }
