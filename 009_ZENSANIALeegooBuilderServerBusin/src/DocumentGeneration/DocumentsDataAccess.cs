@@ -184,7 +184,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             {
                 if (elementDocumentItem != null)
                 {
-                    SetLongTextInfo(new LongtextInformationParameterClass(tx, cell, configItem.ComponentID.ToString(),
+                    SetLongTextInfo(new LongtextInformationParameterClass(tx, cell, configItem?.ComponentID.ToString(),
                         elementDocumentItem.DocumentType.ToString(), cultureProfile, elementDocumentItem.Language, 1));
                 }
                 else if (configItem != null)
