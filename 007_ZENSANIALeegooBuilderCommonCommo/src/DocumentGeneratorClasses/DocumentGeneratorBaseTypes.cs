@@ -83,9 +83,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
             // Skips a leading separator. When j is already at or past the end, it also advances so
             // the loop below does not run.
             if (bed.Length <= j || bed[j] == ';') j = j + 1;
-            // The bound uses the length with Environment.NewLine collapsed to one character. On
-            // input containing "\r\n", j can therefore stop short of the end of bed.
-            while (j < RealTextControlStringLength(bed) && (entklammern > 0 || bed[j] != ';'))
+            while (j < bed.Length && (entklammern > 0 || bed[j] != ';'))
             {
                 elseerg += bed[j];
                 if (bed[j] == '{') entklammern++;
@@ -107,7 +105,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses
                 j = j + 1;
             }
 
-            while (j < RealTextControlStringLength(bed) && (entklammern > 0 || bed[j] != ';'))
+            while (j < bed.Length && (entklammern > 0 || bed[j] != ';'))
             {
                 iferg += bed[j];
                 if (bed[j] == '{') entklammern++;

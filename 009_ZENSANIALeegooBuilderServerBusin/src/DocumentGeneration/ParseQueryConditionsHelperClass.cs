@@ -23,7 +23,7 @@ public static class ParseQueryConditionsHelperClass
             j = j + 1;
         }
 
-        while (j < RealTextControlStringLength(bed)
+        while (j < bed.Length
                && (curlyBracketCounter > 0 || bed[j] != ';'))
         {
             elseerg += bed[j];
@@ -53,7 +53,7 @@ public static class ParseQueryConditionsHelperClass
             j = j + 1;
         }
 
-        while (j < RealTextControlStringLength(bed)
+        while (j < bed.Length
                && (curlyBracketCounter > 0 || bed[j] != ';'))
         {
             iferg += bed[j];
