@@ -88,4 +88,31 @@ public class DocumentGeneratorServiceTests
 
         Assert.Equal("Plain", Assert.Single(sets).Name);
     }
+
+    [Fact]
+    public void A_page_break_placeholder_leaves_a_page_break_in_the_generated_document()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Writeln("Page one");
+        builder.InsertField($"HYPERLINK \"{InstructionSerializer.Encode(new DeleteInstruction { DeleteMode = DeleteMode.PageBreak })}\"", "break");
+        builder.Writeln();
+        builder.Write("Page two");
+        using var template = new MemoryStream();
+        builder.Document.Save(template, Aspose.Words.SaveFormat.Docx);
+
+        var preview = container.Resolve<IDocumentGeneratorService>().GeneratePreview(new GeneratePreviewArgs
+        {
+            ProposalID = proposal.InternalProposalID, Mode = GenerationMode.Template, TemplateData = template.ToArray(), LanguageOptions = new LanguageOptions("DE", "DE", "de-DE")
+        });
+
+        Assert.True(preview.Successful, preview.ShortMessage);
+        var text = new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText();
+        Assert.Contains(Aspose.Words.ControlChar.PageBreak, text);
+        Assert.DoesNotContain("break", text);
+    }
 }

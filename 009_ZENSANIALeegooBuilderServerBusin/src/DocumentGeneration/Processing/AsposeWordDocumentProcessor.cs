@@ -228,7 +228,7 @@ public class AsposeWordDocumentProcessor
             }
 
             // Remove Leegoo comments
-            foreach (var comment in document.GetChildNodes(NodeType.Comment, true))
+            foreach (var comment in document.GetChildNodes(NodeType.Comment, true).ToArray())
             {
                 if (comment is Comment { Author: "LEEGOO" })
                 {
@@ -447,8 +447,8 @@ public class AsposeWordDocumentProcessor
             }
 
             // The bookmark starts before the text run. It ends before the run's next sibling, or
-            // at the current position when the run is the last child, so the bookmark encloses
-            // just the replaced text.
+            // at the end of the run's paragraph when the run is the last child, so the bookmark
+            // encloses just the replaced text.
             if (markers.Bookmarks.TryGetValue(target, out var bm))
             {
                 builder.MoveTo(textRun);
@@ -458,6 +458,10 @@ public class AsposeWordDocumentProcessor
                 if (next != null)
                 {
                     builder.MoveTo(next);
+                }
+                else
+                {
+                    builder.MoveTo(textRun.ParentNode);
                 }
                 builder.EndBookmark(bm);
                 markers.Bookmarks.Remove(target);
@@ -1025,12 +1029,15 @@ public class AsposeWordDocumentProcessor
     }
 
     /// <summary>
-    /// The page break is inserted at the placeholder. The placeholder's enclosing paragraph is then
+    /// The page break is inserted in a new paragraph before the placeholder's paragraph. The placeholder's enclosing paragraph is then
     /// marked for deferred deletion, while the break itself was inserted immediately.
     /// </summary>
     private Error InsertPageBreak(LogNode log, FieldHyperlink target, Aspose.Words.DocumentBuilder builder, PostProcessMarkers markers)
     {
-        builder.MoveTo(target.Start);
+        var paragraph = target.Start.ParentNode;
+        var breakParagraph = new Paragraph(paragraph.Document);
+        paragraph.ParentNode.InsertBefore(breakParagraph, paragraph);
+        builder.MoveTo(breakParagraph);
         builder.InsertBreak(BreakType.PageBreak);
 
         return MarkParagraphForDeletion(log, target, markers);
