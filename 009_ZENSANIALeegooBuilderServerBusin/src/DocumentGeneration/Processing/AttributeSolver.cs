@@ -116,7 +116,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Process
 
             if (configItem != null)
             {
-                var helper = new AttributeInheritance(_identityService, scope.ConfigurationItem);
+                var helper = new AttributeInheritance(_identityService, configItem);
 
                 if (configItem.GlobalAttributes == null)
                 {
@@ -140,7 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Process
                 // Recursively search parent tree if inherited search fails
                 if (configItem.Parent != null)
                 {
-                    FindGlobalAttributeValues(env, scope, configItem.Parent, attribute, ins);
+                    return FindGlobalAttributeValues(env, scope, configItem.Parent, attribute, ins);
                 }
             }
 
