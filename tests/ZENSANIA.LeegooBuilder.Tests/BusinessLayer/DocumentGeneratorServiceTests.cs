@@ -32,6 +32,33 @@ public class DocumentGeneratorServiceTests
     }
 
     [Fact]
+    public void A_value_in_the_list_is_not_unequal_to_the_list_in_a_generated_document()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var query = new QueryInstruction
+        {
+            Predicate = new ConditionInstruction { Operand1 = new StaticInstruction("b"), Operator = Operator.NotEqual, Operand2 = new StaticInstruction("a|b|c") },
+            Then = new StaticInstruction("outside"), Else = new StaticInstruction("listed")
+        };
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.InsertField($"HYPERLINK \"{InstructionSerializer.Encode(query)}\"", "placeholder");
+        using var template = new MemoryStream();
+        builder.Document.Save(template, Aspose.Words.SaveFormat.Docx);
+
+        var preview = container.Resolve<IDocumentGeneratorService>().GeneratePreview(new GeneratePreviewArgs
+        {
+            ProposalID = proposal.InternalProposalID, Mode = GenerationMode.Template, TemplateData = template.ToArray(), LanguageOptions = new LanguageOptions("DE", "DE", "de-DE")
+        });
+
+        Assert.True(preview.Successful, preview.ShortMessage);
+        Assert.Contains("listed", new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText());
+    }
+
+    [Fact]
     public void The_documents_of_a_proposal_are_listed_in_the_asked_language_and_those_for_all_languages()
     {
         using var database = new TestDatabase();

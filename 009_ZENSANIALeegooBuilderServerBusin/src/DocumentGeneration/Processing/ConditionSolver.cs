@@ -150,14 +150,17 @@ public class ConditionSolver
                 var strings = textRes2.Text.Split(CollectionSeparator);
 
                 log.Info($"OP 2 is list ({strings.Length}). Matching...");
+                bool negated = ins.Operator is Operator.NotEqual or Operator.NotContained;
                 foreach (var item in strings)
                 {
                     var itemRes = Eval(format, ins.Operator, textRes1.Text, item);
                     log.Info($"'{item}' = '{itemRes}'");
 
-                    if (itemRes) return new EvaluationResult(true, $"{textRes1.Text} {ins.Operator} {textRes2.Text}");
+                    if (negated && !itemRes) return new EvaluationResult(false, $"{textRes1.Text} {ins.Operator} {textRes2.Text}");
+                    if (!negated && itemRes) return new EvaluationResult(true, $"{textRes1.Text} {ins.Operator} {textRes2.Text}");
                 }
 
+                if (negated) return new EvaluationResult(true, $"{textRes1.Text} {ins.Operator} {textRes2.Text}");
                 return new EvaluationResult(false, $"'{ins.Operator}' '{textRes1.Text}'. No matches.");
             }
 
