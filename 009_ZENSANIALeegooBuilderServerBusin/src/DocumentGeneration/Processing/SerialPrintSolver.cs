@@ -737,7 +737,7 @@ public class SerialPrintSolver
             return (-1, null);
 
         NodeCollection tables = ((Body)componentParts[0].GetChildNodes(NodeType.Body, true).FirstOrDefault()).As<Body>()?.GetChildNodes(NodeType.Table, false);
-        while (tables == null && docIndex < componentParts.Count) tables = componentParts[++docIndex].GetChildNodes(NodeType.Table, true);
+        while ((tables == null || tables.Count == 0) && docIndex < componentParts.Count - 1) tables = componentParts[++docIndex].GetChildNodes(NodeType.Table, true);
 
         if (tables == null || tables.Count == 0)
             return (-1, null);
@@ -820,7 +820,7 @@ public class SerialPrintSolver
             // Entry point set by custom script
             var entryPoint = env.Proposal.Configuration.FindInDepth(x => x.Value.ComponentID == serialPrint.CustomEntryPoint);
 
-            log.Info("Entry point for [" + serialPrint.Title + "] -> Script -> " + entryPoint.Value.LogDisplay());
+            log.Info("Entry point for [" + serialPrint.Title + "] -> Script -> " + entryPoint?.Value.LogDisplay());
 
             return entryPoint;
         }
@@ -829,7 +829,7 @@ public class SerialPrintSolver
             // Entry point set by variable
             var entryPoint = env.Proposal.Configuration.FindInDepth(x => x.Value.ComponentID == customEntryPointID);
 
-            log.Info("Entry point for [" + serialPrint.Title + "] -> Variable -> " + entryPoint.Value.LogDisplay());
+            log.Info("Entry point for [" + serialPrint.Title + "] -> Variable -> " + entryPoint?.Value.LogDisplay());
 
             return entryPoint;
         }
@@ -852,7 +852,7 @@ public class SerialPrintSolver
 
             var entryPoint = env.Proposal.Configuration.FindInDepth(x => x.Value.ScopeOfServiceIndex == env.GenerationOptions.ScopeOfService);
 
-            log.Info("Entry point for [" + serialPrint.Title + "] -> Scope of Service -> " + entryPoint.Value.LogDisplay());
+            log.Info("Entry point for [" + serialPrint.Title + "] -> Scope of Service -> " + entryPoint?.Value.LogDisplay());
 
             return entryPoint;
         }
