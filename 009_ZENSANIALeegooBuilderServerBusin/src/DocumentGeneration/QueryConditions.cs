@@ -220,6 +220,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         baseQuery0.ThenCase[baseQuery0.ThenCase.Count - 1].Startposition = thenCaseStart;
                     if (baseQuery0.ThenCase.Count > 0)
                         baseQuery0.ThenCase[baseQuery0.ThenCase.Count - 1].Endposition = thenCaseStart + ParseQueryConditionsHelperClass.RealTextControlStringLength(restThenCase);
+                    restThenCase = string.Empty;
                 }
             }
 
@@ -322,6 +323,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         baseQuery0.ElseCase[baseQuery0.ElseCase.Count - 1].Startposition = elseCaseStart;
                     if (baseQuery0.ElseCase.Count > 0)
                         baseQuery0.ElseCase[baseQuery0.ElseCase.Count - 1].Endposition = elseCaseStart + ParseQueryConditionsHelperClass.RealTextControlStringLength(restElseCase);
+                    restElseCase = string.Empty;
                 }
             }
 
@@ -629,7 +631,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
             if (textRepetitionAreaItem.Type == 1)
             {
-                returnValue = CheckQueryConditionsTableOfContent(docDataAccess, textRepetitionAreaItem, templateSetItem, argument1, op, argument2, firstLanguage, secondLanguage, sysCodes);
+                returnValue = CheckQueryConditionsAttribute(docDataAccess, textRepetitionAreaItem, templateSetItem, argument1, op, argument2, firstLanguage, secondLanguage, sysCodes);
             }
 
             // Picks the then-text when the condition held and the else-text otherwise; only the
@@ -842,7 +844,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 {
                                     // For "<>", the flag counts as not set when the string is
                                     // missing or too short to reach that position.
-                                    if (Convert.ToInt32(argument2) - 1 > 0)
+                                    if (Convert.ToInt32(argument2) - 1 >= 0)
                                     {
                                         if (treeItem.GroupCharacteristics == null || treeItem.GroupCharacteristics.Length <= Convert.ToInt32(argument2) - 1 || (treeItem.GroupCharacteristics.Length > Convert.ToInt32(argument2) - 1 && treeItem.GroupCharacteristics[Convert.ToInt32(argument2) - 1] != '1'))
                                         {
@@ -1054,7 +1056,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                         argument1, operand, argument2);
                                 }
                             }
-                            else
+                            else if (!(argument1.ToUpper().Contains("GROUPCHARACTERISTICS") && (operand == "=" || operand == "<>")))
                             {
                                 // This lookup uses the first-language SysCodes loaded at the top
                                 // of the method rather than the sysCodes argument.
@@ -1325,7 +1327,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 }
 
                 //nach vor konfigurierten AttributDefault-Werten suchen
-                if (localAttribute == null && treeItem.Value?.Element.AttributeDefinitionValues != null)
+                if (localAttribute == null && treeItem.Value?.Element != null)
                 {
                     if (treeItem.Value?.Element?.AttributeDefinitionValues == null)
                     {

@@ -142,4 +142,19 @@ public class DocumentGeneratorServiceTests
         Assert.Contains(Aspose.Words.ControlChar.PageBreak, text);
         Assert.DoesNotContain("break", text);
     }
+
+    [Fact]
+    public void Two_condition_blocks_in_a_row_are_two_branches_of_a_repetition_area_condition()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var service = container.Resolve<IDocumentGeneratorService>();
+
+        var then = Assert.Single(service.SolveRepetitionAreaQueryConditions("{A=1;{B=1;x;y}{C=1;z;w};e}", out _));
+        var otherwise = Assert.Single(service.SolveRepetitionAreaQueryConditions("{A=1;t;{B=1;x;y}{C=1;z;w}}", out _));
+
+        Assert.Equal(new[] { "B=1", "C=1" }, then.ThenCase.Select(c => c.Conditions));
+        Assert.Equal(new[] { "B=1", "C=1" }, otherwise.ElseCase.Select(c => c.Conditions));
+    }
 }
