@@ -629,6 +629,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 			switch (column.DataType.ToUpper())
 			{
 				case "INT": precision = 10.ToString() + ", " + 0; return true;
+				case "TINYINT":
 				case "BIT": precision = string.Empty; return false;
 				case "BIGINT": precision = 19.ToString() + ", " + 0; return true;
 				case "SMALLINT": precision = 6.ToString() + ", " + 0; return true;
@@ -665,6 +666,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 			{
 				case "INT": maxLength = 0; return false;
 				case "BIT":
+				case "TINYINT":
 				case "BIGINT": maxLength = 0; return false;
 				case "SMALLINT": maxLength = 0; return false;
 				case "DATETIME": maxLength = 0; return false;
@@ -699,6 +701,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 			{
 				case "INT": explicitLengthResult = string.Empty; return false;
 				case "BIT":
+				case "TINYINT":
 				case "BIGINT": explicitLengthResult = string.Empty; return false;
 				case "SMALLINT": explicitLengthResult = string.Empty; return false;
 				case "DATETIME": explicitLengthResult = string.Empty; return false;
@@ -741,7 +744,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 				string explicitLengthResult = string.Empty;
 				var mustHaveExplicitLength = MustHaveExplicitLength(column, out explicitLengthResult) ? explicitLengthResult : string.Empty;
 
-				var propertyDefinition = $"			modelBuilder.Entity<{table.Name}>().Property(x => x.{column.Name}).HasColumnName(@\"{column.Name}\").HasColumnType(@\"{column.DataType}{mustHaveExplicitLength}\"){isNullable}{hasDefaultOnAdd}{specificPrecision}{hasMaxLength};";
+				var propertyDefinition = $"			modelBuilder.Entity<{table.Name}>().Property(x => x.{(char.IsNumber(column.Name.First()) ? "Field_" : string.Empty)}{column.Name.Replace("-", "_").Replace(" ", "_")}).HasColumnName(@\"{column.Name}\").HasColumnType(@\"{column.DataType}{mustHaveExplicitLength}\"){isNullable}{hasDefaultOnAdd}{specificPrecision}{hasMaxLength};";
 				source.AppendLine(propertyDefinition);
 			});
 

@@ -30,4 +30,21 @@ public class DynamicEntitiesServiceTests
         Assert.Equal("North", region.GetType().GetProperty("NAME").GetValue(region));
         Assert.NotNull(region.GetType().GetProperty("Z_COUNTRIES"));
     }
+
+    [Fact]
+    public void A_custom_table_with_a_tinyint_column_becomes_a_dynamic_entity()
+    {
+        using var database = new TestDatabase();
+        database.Execute("CREATE TABLE Z_LEVELS (ID uniqueidentifier NOT NULL PRIMARY KEY, RANK tinyint NULL)");
+        database.Execute("INSERT INTO Z_LEVELS (ID, RANK) VALUES (@id, 3)", ("@id", Guid.NewGuid()));
+        using var container = BusinessLayerContainer.Build();
+        Assert.True(container.Resolve<ICustomTablesService>().CreateCustomTableInList("Z_LEVELS", setIsDynamicEntityRelevant: true).Successful);
+        var entities = container.Resolve<IDynamicEntitiesService>();
+
+        Assert.NotNull(entities.EnsureInstanceIsCreated(skipRecompile: false));
+
+        Assert.False(entities.ErrorCreatingDynamicEntities);
+        var level = Assert.Single(entities.GetDynamicEntityInstance("Z_LEVELS"));
+        Assert.Equal((byte)3, level.GetType().GetProperty("RANK").GetValue(level));
+    }
 }
