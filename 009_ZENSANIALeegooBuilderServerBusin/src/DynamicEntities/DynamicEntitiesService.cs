@@ -589,7 +589,21 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
                 AddLog(DynamicEntitiesLogEvent.CreateInstance, nameof(CreateDynamicEntityInstance) + "() -> " + "LoadingAssembly" + "()");
                 // Loaded from bytes rather than from the path, so the file is not held open and
                 // the cleanup after a rebuild can delete it.
-                DynamicEntityAssembly = Assembly.Load(FileHelper.ReadAllBytes(assemblyLocation), FileHelper.ReadAllBytes(pdbFileName));
+                try
+                {
+                    DynamicEntityAssembly = Assembly.Load(FileHelper.ReadAllBytes(assemblyLocation), FileHelper.ReadAllBytes(pdbFileName));
+                }
+                catch (Exception ex) when (
+                    ex is IOException ||
+                    ex is BadImageFormatException)
+                {
+                    AddLog(
+                        DynamicEntitiesLogEvent.CreateInstance,
+                        nameof(CreateDynamicEntityInstance) + "() -> assembly load failed",
+                        ex.Message);
+                    ClearDynamicEntityActivationState();
+                    return false;
+                }
                 AddLog(DynamicEntitiesLogEvent.CreateInstance, nameof(CreateDynamicEntityInstance) + "() -> " + "LoadingAssembly" + "() done", $"success: {DynamicEntityAssembly != null}");
                 _currentFileName = assemblyLocation;
                 // Every loaded dll is recorded so the cleanup after a later rebuild does not
