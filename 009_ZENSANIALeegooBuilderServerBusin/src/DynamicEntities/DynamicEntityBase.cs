@@ -224,17 +224,17 @@ public class DynamicEntityBase: DbContext
         // set rec date and user
         if (loginUserID != null)
         {
-            // Property names are matched case-insensitively, so "rec_date" also counts, but the
-            // value is then set through the exact constant name.
+            // Property names are matched case-insensitively, so "rec_date" also counts, and the
+            // value is then set on the matched property.
             ChangeTracker.Entries().Where(e => e.State == EntityState.Added).ToList().ForEach(entry =>
             {
                 if (entry.Properties.Any(item => item.Metadata.Name.Equals(RecDateName, StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    entry.Property(RecDateName).CurrentValue = now;
+                    entry.Properties.First(item => item.Metadata.Name.Equals(RecDateName, StringComparison.InvariantCultureIgnoreCase)).CurrentValue = now;
                 }
                 if (entry.Properties.Any(item => item.Metadata.Name.Equals(RecUserName, StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    entry.Property(RecUserName).CurrentValue = loginUserID;
+                    entry.Properties.First(item => item.Metadata.Name.Equals(RecUserName, StringComparison.InvariantCultureIgnoreCase)).CurrentValue = loginUserID;
                 }
             });
         }
@@ -248,11 +248,11 @@ public class DynamicEntityBase: DbContext
             {
                 if (entry.Properties.Any(item => item.Metadata.Name.Equals(ChgDateName, StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    entry.Property(ChgDateName).CurrentValue = now;
+                    entry.Properties.First(item => item.Metadata.Name.Equals(ChgDateName, StringComparison.InvariantCultureIgnoreCase)).CurrentValue = now;
                 }
                 if (entry.Properties.Any(item => item.Metadata.Name.Equals(ChgUserName, StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    entry.Property(ChgUserName).CurrentValue = loginUserID;
+                    entry.Properties.First(item => item.Metadata.Name.Equals(ChgUserName, StringComparison.InvariantCultureIgnoreCase)).CurrentValue = loginUserID;
                 }
             });
         }
