@@ -36,13 +36,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ElementClasses
         }
 
         /// <summary>
-        /// Returns the cached class set when present; extendedLoading only takes effect on a cache
-        /// miss, so a cached set loaded without it can be returned.
+        /// Returns the cached class set when present and extendedLoading is false; an extended
+        /// load always reads from the repository.
         /// </summary>
         public DataAccess.Core.ElementClasses.ElementClasses LoadElementClasses(bool extendedLoading = false)
         {
             var result = _cachingService.GlobalData.Get<DataAccess.Core.ElementClasses.ElementClasses>("ElementClasses");
-            if (result != null)
+            if (result != null && !extendedLoading)
             {
                 return result;
             }

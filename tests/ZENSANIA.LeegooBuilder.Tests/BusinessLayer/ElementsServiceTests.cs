@@ -136,6 +136,23 @@ public class ElementsServiceTests
     }
 
     [Fact]
+    public void Element_classes_loaded_with_their_attribute_definitions_have_them_although_the_list_was_cached_without()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var item = SaveClass(classes, "K1", 1);
+        var width = new AttributeDefinitionItem { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = item.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" };
+        Assert.Null(classes.Save(classes.LoadElementClasses(), new List<AttributeDefinitionItem> { width }));
+        classes.LoadElementClasses();
+
+        var loaded = classes.LoadElementClasses(extendedLoading: true).InDepth.Single(x => x.InternalClassificationID == item.InternalClassificationID);
+
+        Assert.Equal("WIDTH", Assert.Single(loaded.AttributeDefinitions).AttributeName);
+    }
+
+    [Fact]
     public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_allowed_by_its_default_event_script()
     {
         using var database = new TestDatabase();
