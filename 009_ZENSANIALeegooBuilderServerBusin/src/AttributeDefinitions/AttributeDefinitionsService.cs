@@ -100,7 +100,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.AttributeDefinitions
             {
                 // Removes every cache entry that holds any of the saved attributes, not only the
                 // single matching info, so the whole entry is rebuilt on next use.
-                cache.RemoveWhere(item => item.Value.Any(x => x.LocalAttributeId == attributeDefinitionItem.LocalAttributeID));
+                lock (cache)
+                {
+                    cache.RemoveWhere(item => item.Value.Any(x => x.LocalAttributeId == attributeDefinitionItem.LocalAttributeID));
+                }
             }
         }
 

@@ -645,7 +645,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             var cache = _cachingService.GlobalData.Get<Dictionary<Guid, BaseLocalAttributeInfos>>("BaseLocalAttributeInfos");
             if (cache?.ContainsKey(internalElementId) == true)
             {
-                cache.Remove(internalElementId);
+                lock (cache)
+                {
+                    cache.Remove(internalElementId);
+                }
             }
         }
 
@@ -1220,20 +1223,27 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
         {
             // TryAdd creates the per-element list only on first use; later adds append to the
             // existing list.
-            BaseLocalAttributeInfosCache.TryAdd(internalElementId, new BaseLocalAttributeInfos());
-            BaseLocalAttributeInfosCache[internalElementId].Add(localAttributeInfo);
+            var cache = BaseLocalAttributeInfosCache;
+            lock (cache)
+            {
+                cache.TryAdd(internalElementId, new BaseLocalAttributeInfos());
+                cache[internalElementId].Add(localAttributeInfo);
+            }
         }
 
         private void RemoveBaseLocalAttributeInfoFromCache(Guid internalElementId, string attributeName)
         {
-            if (!BaseLocalAttributeInfosCache.ContainsKey(internalElementId)) 
-                return;
-
-            var attributeInfos = BaseLocalAttributeInfosCache[internalElementId];
-            var existingAttributeInfo = attributeInfos.Find(item => item.AttributeName == attributeName);
-            if (existingAttributeInfo != null)
+            lock (BaseLocalAttributeInfosCache)
             {
-                attributeInfos.Remove(existingAttributeInfo);
+                if (!BaseLocalAttributeInfosCache.ContainsKey(internalElementId)) 
+                    return;
+
+                var attributeInfos = BaseLocalAttributeInfosCache[internalElementId];
+                var existingAttributeInfo = attributeInfos.Find(item => item.AttributeName == attributeName);
+                if (existingAttributeInfo != null)
+                {
+                    attributeInfos.Remove(existingAttributeInfo);
+                }
             }
         }
 
@@ -1329,9 +1339,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             // gets an empty entry. An element whose attribute query returned nothing therefore
             // counts as cached, and later calls take the fast path for it instead of querying
             // again.
-            foreach (var elementID in componentAndElements.Values.Where(elementID => !this.BaseLocalAttributeInfosCache.ContainsKey(elementID.Value)))
+            lock (BaseLocalAttributeInfosCache)
             {
-                this.BaseLocalAttributeInfosCache.Add(elementID.Value, new BaseLocalAttributeInfos());
+                foreach (var elementID in componentAndElements.Values.Where(elementID => !this.BaseLocalAttributeInfosCache.ContainsKey(elementID.Value)))
+                {
+                    this.BaseLocalAttributeInfosCache.Add(elementID.Value, new BaseLocalAttributeInfos());
+                }
             }
 
             return dictionary;
@@ -1377,9 +1390,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
 
             // Elements with no attribute values in the result get an empty cache entry, so the
             // next call for the same items is served fully from the cache.
-            foreach (var elementID in elementIDs.Where(elementID => !BaseLocalAttributeInfosCache.ContainsKey(elementID)))
+            lock (BaseLocalAttributeInfosCache)
             {
-                BaseLocalAttributeInfosCache.Add(elementID, new BaseLocalAttributeInfos());
+                foreach (var elementID in elementIDs.Where(elementID => !BaseLocalAttributeInfosCache.ContainsKey(elementID)))
+                {
+                    BaseLocalAttributeInfosCache.Add(elementID, new BaseLocalAttributeInfos());
+                }
             }
 
             return dictionary;
@@ -1429,7 +1445,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             {
                 // An element without attribute values still gets an (empty) cache entry, so later
                 // lookups hit the cache instead of going back to the repository.
-                BaseLocalAttributeInfosCache.TryAdd(internalElementId, baseLocalAttributeInfos);
+                lock (BaseLocalAttributeInfosCache)
+                {
+                    BaseLocalAttributeInfosCache.TryAdd(internalElementId, baseLocalAttributeInfos);
+                }
             }
 
             foreach (var item in elementAttributeValues)
