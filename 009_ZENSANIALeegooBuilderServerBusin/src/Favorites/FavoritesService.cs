@@ -235,8 +235,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Favorites
         }
 
         /// <summary>
-        /// Creates and stores an empty entry when the user has none yet. A later GetFavorites call
-        /// for that user then returns this entry instead of loading from the database.
+        /// Loads and stores the user's favorites from the database when the user has none cached yet.
         /// </summary>
         private FavoritesInfo GetUserCache(Guid userId)
         {
@@ -245,9 +244,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Favorites
                 return result;
             }
 
-            result = new FavoritesInfo();
-            FavoritesInfoCache[userId] = result;
-            return result;
+            return GetFavorites(userId);
         }
 
         #endregion Private

@@ -52,4 +52,23 @@ public class FavoritesServiceTests
         Assert.Empty(loaded.ProjectFavorites);
         Assert.Empty(loaded.ProposalFavorites);
     }
+
+    [Fact]
+    public void A_new_favorite_keeps_the_ones_marked_before()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll, () => SecurityAction.Proposal.ViewAll);
+        var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+        var proposalId = SaveProposal(database, project.InternalProjectID, "A-1");
+        var favorites = container.Resolve<IFavoritesService>();
+        favorites.AddFavoriteProposal(proposalId);
+        favorites.ClearFavoritesCache();
+
+        favorites.AddFavoriteProject(project.InternalProjectID);
+
+        var listed = favorites.GetFavorites(userId);
+        Assert.Equal(project.InternalProjectID, Assert.Single(listed.ProjectFavorites).Id);
+        Assert.Equal(proposalId, Assert.Single(listed.ProposalFavorites).Id);
+    }
 }
