@@ -1,4 +1,5 @@
 using Autofac;
+using ClosedXML.Excel;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
@@ -8,6 +9,8 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -79,5 +82,45 @@ public class ImportExportServiceTests
         {
             StaticData.AppSettings = settings;
         }
+    }
+
+    [Fact]
+    public void A_configurator_import_row_whose_attribute_has_no_values_gets_an_error_status_and_the_import_goes_on()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = ConfiguratorMaintenanceServiceTests.WithDefinition(container);
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Hall kit";
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
+        Assert.True(error == null, error?.Message);
+        maintenance.LoadConfigurator(configurator.ConfiguratorID, Guid.Empty);
+        var colour = maintenance.CreateConfiguratorAttribute(configurator.ConfiguratorID, "01.00", out _);
+        colour.Name = "Colour";
+        colour.AttributeType = "S";
+        Assert.Null(maintenance.SaveConfiguratorAttribute(colour, null)?.Message);
+        using var workbook = new XLWorkbook();
+        var sheet = workbook.AddWorksheet("Import");
+        foreach (var (text, column) in new[] { "Konfigurator", "Merkmalsname", "NeuerWert", "Status" }.Select((x, i) => (x, i + 1)))
+        {
+            sheet.Cell(1, column).Value = text;
+        }
+
+        foreach (var (text, column) in new[] { "Hall", "Colour", "Red" }.Select((x, i) => (x, i + 1)))
+        {
+            sheet.Cell(2, column).Value = text;
+        }
+
+        var file = new MemoryStream();
+        workbook.SaveAs(file);
+
+        var imported = container.Resolve<IImportExportService>().ImportConfiguratorMaintenanceDataFromFile(file.ToArray());
+
+        Assert.Null(imported.ErrorMessage);
+        using var returned = new XLWorkbook(new MemoryStream(imported.FileData));
+        Assert.StartsWith("ERROR", returned.Worksheets.First().Cell(2, 4).GetString());
     }
 }

@@ -480,6 +480,11 @@ internal class ConfiguratorMaintenanceDataImporter
       if (!string.IsNullOrEmpty(importRowData.ElementID))
       {
          element = GetElementByElementID(importRowData.ElementID);
+         if (element == null)
+         {
+            AddErrorToLog($"Element '{importRowData.ElementID}' does not exist.");
+            return null;
+         }
       }
       else
       {
@@ -617,7 +622,12 @@ internal class ConfiguratorMaintenanceDataImporter
 
    private ConstructionKitItem GetPredecessorConstructionKitItem(ConfiguratorItem configuratorItem, ConfiguratorAttribute configuratorAttribute)
    {
-      var lastAttributeValue = configuratorAttribute.ConfiguratorAttributeValues.OrderBy(item => item.SequentialNumber).Last();
+      var lastAttributeValue = configuratorAttribute.ConfiguratorAttributeValues.OrderBy(item => item.SequentialNumber).LastOrDefault();
+      if (lastAttributeValue == null)
+      {
+         AddErrorToLog($"Attribute {configuratorAttribute.Name} has no values");
+         return null;
+      }
 
       const string configuratorVersionTemplate = "01.00";
       var conditionAttributeName = configuratorAttribute.Name;
