@@ -201,7 +201,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper
             }
 
             importInfo.ProcessedItems = itemsUpdated;
-            importInfo.Log = "RowsSuccessfullyImported";
+            importInfo.Log = _log.Length > 0 ? _log.ToString() : "RowsSuccessfullyImported";
             return importInfo;
         }
         
