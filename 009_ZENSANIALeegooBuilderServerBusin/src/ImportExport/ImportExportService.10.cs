@@ -52,9 +52,8 @@ public partial class ImportExportService : ServiceBase, Business.Contracts.Servi
             .Select(x => new{ x.Name1 })
             .FirstOrDefaultAsync();
 
-         // Each user lookup projects to login and person names; the header strings below
-         // dereference all four results with the null-forgiving operator, so an unknown creator or
-         // modifier ID throws instead of yielding an empty name.
+         // Each user lookup projects to login and person names; an unknown creator or modifier ID
+         // yields an empty name in the header strings below.
          var creator = await context.LBUser.Include(x => x.PersonItem).AsNoTracking()
             .Where(x => x.UserID == proposalInfo.CreatorID)
             .Select(x => new{ x.LoginName, x.PersonItem.Name, x.PersonItem.FirstName})
@@ -82,18 +81,18 @@ public partial class ImportExportService : ServiceBase, Business.Contracts.Servi
             ExistingProposalHeaderData = new ProposalHeaderInformation
             {
                Customer = existingcreator?.Name1,
-               Creator = $"{existingcreator1!.Name}, {existingcreator1.FirstName}",
+               Creator = $"{existingcreator1?.Name}, {existingcreator1?.FirstName}",
                CreationDate = proposal.CreationDate,
-               Modifier = $"{existingmodifier!.Name}, {existingmodifier.FirstName}",
+               Modifier = $"{existingmodifier?.Name}, {existingmodifier?.FirstName}",
                ModifyDate = proposal.ModifyDate,
                Title = proposal.Title
             },
             ImportingProposalHeaderData = new ProposalHeaderInformation
             {
                Customer = company?.Name1,
-               Creator = $"{creator!.Name}, {creator.FirstName}",
+               Creator = $"{creator?.Name}, {creator?.FirstName}",
                CreationDate = proposalInfo.Created,
-               Modifier = $"{modifier!.Name}, {modifier.FirstName}",
+               Modifier = $"{modifier?.Name}, {modifier?.FirstName}",
                ModifyDate = proposalInfo.Modified,
                Title = proposalInfo.Title
             }

@@ -3,6 +3,7 @@ using ClosedXML.Excel;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
@@ -122,5 +123,20 @@ public class ImportExportServiceTests
         Assert.Null(imported.ErrorMessage);
         using var returned = new XLWorkbook(new MemoryStream(imported.FileData));
         Assert.StartsWith("ERROR", returned.Worksheets.First().Cell(2, 4).GetString());
+    }
+
+    [Fact]
+    public void A_stored_proposal_is_reported_as_duplicate_when_its_creator_is_unknown_on_either_side()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var proposal = Guid.NewGuid();
+        database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID) VALUES (@id, 'A-0')", ("@id", proposal));
+        var exported = new ExportedProposalInfo { InternalProposalID = proposal, ProposalID = "A-0", CreatorID = Guid.NewGuid() };
+
+        var duplicates = container.Resolve<IImportExportService>().CheckIfProposalsExistAsync(new CheckIfProposalsExistParameters { ExportedProposalInfos = [exported] }).Result;
+
+        Assert.True(duplicates.Successful, duplicates.ShortMessage);
+        Assert.Equal("A-0", Assert.Single(duplicates.Value.CheckProposalResults).ProposalID);
     }
 }
