@@ -47,7 +47,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
         {
             ProjectID = project.ProjectID,
             InternalProjectID = project.InternalProjectID,
-            FolderName = $"Projects/{depth}{projectID}",
+            FolderName = $"Projects/{projectID}/",
             Created = project.CreateDate,
             CreatorID = project.CreatorID,
             Modified = project.ModifyDate,
