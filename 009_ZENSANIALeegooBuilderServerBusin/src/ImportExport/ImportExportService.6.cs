@@ -124,9 +124,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                             .Where(x => importScriptsParameter.SelectedScripts.Contains(x.SYS_SCRIPTSKP_ID))
                             .ToList();
 
-                        importScriptsParameter.AllScriptsDto.LeegooScriptDefinitions
-                            .Where(x => importScriptsParameter.SelectedScripts.Contains(x.SYS_SCRIPTSKP_ID))
-                            .ForEach(x => { x.SYS_SCRIPTSKP_ID = Guid.NewGuid(); });
+                        scriptsToAdd.AddRange(importScriptsParameter.AllScriptsDto.LeegooScriptDefinitions
+                            .Where(x => importScriptsParameter.SelectedScripts.Contains(x.SYS_SCRIPTSKP_ID)));
+                        scriptsToAdd.ForEach(x => { x.SYS_SCRIPTSKP_ID = Guid.NewGuid(); });
                     }
                     if (importScriptsParameter.ImportScriptsType == ImportScriptsType.UpdateSelectedScriptsVersion)
                     {
@@ -157,6 +157,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                     versionsToAdd.ForEach(y => { y.SYS_SCRIPTSVERSIONS_ID = Guid.NewGuid(); });
 
                     var scriptEntities = Map.LbMapper.Map<List<SYS_SCRIPTSKP>>(scriptsToAdd);
+
+                    var versionEntities = Map.LbMapper.Map<List<SYS_SCRIPTSVERSIONS>>(versionsToAdd);
+                    entity.SYS_SCRIPTSVERSIONS.AddRange(versionEntities);
 
                     if (scriptsToAdd?.Any() == true)
                     {

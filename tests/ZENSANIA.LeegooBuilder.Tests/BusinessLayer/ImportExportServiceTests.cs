@@ -8,10 +8,13 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Settings;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
+using ZENSANIA.DataTransfer.DTO.Scripts;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -138,5 +141,25 @@ public class ImportExportServiceTests
 
         Assert.True(duplicates.Successful, duplicates.ShortMessage);
         Assert.Equal("A-0", Assert.Single(duplicates.Value.CheckProposalResults).ProposalID);
+    }
+
+    [Fact]
+    public void Importing_a_newer_version_of_a_stored_script_adds_that_version()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var user = new LBUser { UserID = Guid.NewGuid(), LoginName = "anna", IsPassive = 0 };
+        Assert.Null(container.Resolve<ILBUsersService>().SaveLBUser(user));
+        var scripting = container.Resolve<IScriptingService>();
+        var script = new CustomScriptDto { ScriptVersionId = Guid.NewGuid(), Name = "Answer", Type = CustomScriptType.UserScript, Status = CustomScriptStatus.Release, SourceCode = "public int Answer() { return 42; }", CreatorId = user.UserID };
+        scripting.SaveScript(script);
+        var stored = Assert.Single(scripting.LoadScriptVersions(script.ScriptsKpId));
+        var definition = new LeegooScriptDefinition { SYS_SCRIPTSKP_ID = script.ScriptsKpId, NAME = "Answer" };
+        definition.SYS_SCRIPTSVERSIONS.Add(new LeegooScriptVersions { SYS_SCRIPTSVERSIONS_ID = Guid.NewGuid(), SYS_SCRIPTSKP_ID = script.ScriptsKpId, VERSION = stored.Version + 1, SCRIPT = "public int Answer() { return 43; }" });
+
+        var result = container.Resolve<IImportExportService>().ImportScripts(new ImportScriptsParameter { ImportScriptsType = ImportScriptsType.UpdateScriptsVersion, AllScriptsDto = new LeegooScriptDto { LeegooScriptDefinitions = [definition] } }, out _);
+
+        Assert.True(result.Successful, result.Message);
+        Assert.Equal(new[] { stored.Version, stored.Version + 1 }, scripting.LoadScriptVersions(script.ScriptsKpId).Select(x => x.Version));
     }
 }
