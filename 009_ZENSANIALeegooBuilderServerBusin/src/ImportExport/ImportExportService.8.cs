@@ -502,13 +502,13 @@ public partial class ImportExportService : ServiceBase, IImportExportService
 
         var evaluationResult = Scripts_EvaluateImportData(data);
 
-        var totalSize = long.MaxValue;
+        var totalSize = 0L;
         foreach (var fileStorageSite in evaluationResult.FileStorageSites)
             try
             {
                 LoggerInterface.Debug("Fetching total data size from file storage site \"" + fileStorageSite.Key + "\".");
-                totalSize = Math.Min(totalSize,
-                    ExecuteInFileStorageSite(fileStorageSite.Key, x => fileStorageSite.Value.ToArray().Sum(y => x.GetItemSize(y))));
+                totalSize +=
+                    ExecuteInFileStorageSite(fileStorageSite.Key, x => fileStorageSite.Value.ToArray().Sum(y => x.GetItemSize(y)));
                 LoggerInterface.Debug("Total data size fetched: " + totalSize + " bytes.");
             }
             catch (InvalidOperationException ex)
@@ -538,7 +538,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
             {
                 x.GridCell?.ForEach(y =>
                 {
-                    y.InternalElementID = x.InternalElementID;
+                    y.InternalElementID = id;
                     y.SCENARIOVERSION = scenarioVersion;
                 });
                 x.ElementID = id;
@@ -609,6 +609,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
             },
             Result = aoOperationResult
         };
+        aoOperationResult.Successful = true;
 
         if (proposalEntries.AsCaresProposals.Count > 0)
         {
@@ -654,6 +655,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
             },
             Result = operationResult
         };
+        operationResult.Successful = true;
 
         return projectExportResult;
     }
@@ -673,6 +675,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
     {
         var elements = Context.Elements
             .Include(x => x.InverseHIERARCHYPARENTELEMENT)
+            .Include(x => x.SYS_SCRIPTSKP_SCRIPTID)
             .AsNoTracking()
             .Where(y => elementScriptskpIds.Contains(y.SYS_SCRIPTSKP_SCRIPTID!.SYS_SCRIPTSKP_ID))
             .AsSplitQuery()
@@ -686,6 +689,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
         if (parentElementIds != null)
         {
             var allParentElements = Context.Elements
+                .Include(x => x.SYS_SCRIPTSKP_SCRIPTID)
                 .Where(x => parentElementIds!.Contains(x.InternalElementID))
                 .AsNoTracking()
                 .AsSplitQuery()
@@ -785,7 +789,8 @@ public partial class ImportExportService : ServiceBase, IImportExportService
     private LeegooScriptDefinition Script_EvaluateImportDataSubOperation(Guid importFileId, ScriptDocumentationExportFile file, Dictionary<Guid, SYS_SCRIPTSKP> allScripts)
     {
         var importScriptId = file.ScriptFile.Id;
-        if (importFileId != Guid.Empty && importFileId != importScriptId || !allScripts.TryGetValue(importScriptId, out var dbScript) || dbScript == null) return CreateDefinition(dbScript, file, importScriptId);
+        allScripts.TryGetValue(importScriptId, out var dbScript);
+        if (importFileId != Guid.Empty && importFileId != importScriptId || dbScript == null) return CreateDefinition(dbScript, file, importScriptId);
 
         LoggerInterface.Verbose("Script id " + dbScript.SYS_SCRIPTSKP_ID + " found in database. Fetching total script list.");
         var dbScripts = LeegooBuilderService
@@ -989,7 +994,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
             .ToList();
 
         var stammbaseSysScriptskps = elements
-            .ToDictionary(x => x.InternalElementID, x => x.SYS_SCRIPTSKP_SCRIPTID!.SYS_SCRIPTSKP_ID);
+            .ToDictionary(x => x.InternalElementID, x => x.SYS_SCRIPTSKP_SCRIPTID?.SYS_SCRIPTSKP_ID ?? Guid.Empty);
 
         elements.ForEach(x =>
         {
