@@ -31,6 +31,7 @@ public partial class ImportExportService
     {
         var proposalExportResult = new ProposalExportResult();
         var entity = _dbFactory.Create();
+        var isLocked = false;
         try
         {
             var proposal = await entity.Proposal.AsNoTracking().FirstOrDefaultAsync(x => x.InternalProposalID == internalProposalId);
@@ -56,10 +57,13 @@ public partial class ImportExportService
                 return new Error<ProposalExportResult>(checkResult){Value = proposalExportResult};
 
             // The lock is set here after the checks and cleared near the end. An early return from
-            // the complement-table or OnExport step skips the unlock, and the proposal stays
-            // locked. An exception anywhere after this point also leaves it locked.
+            // the complement-table or OnExport step, or an exception after this point, clears it
+            // in the finally block.
             if (!parameters.ExceptionExport)
+            {
                 await SetProposalLock(internalProposalId, entity, proposalExportResult);
+                isLocked = true;
+            }
 
             // The lock user is cleared on the untracked copy, so the exported proposal row carries
             // no lock holder. The database row is not changed by this assignment.
@@ -89,10 +93,13 @@ public partial class ImportExportService
             if (!onExportResult.Successful)
                 return new Error<ProposalExportResult>(onExportResult){Value = proposalExportResult};
             
-            // The proposal is unlocked only when every step before this has succeeded. Exception
+            // The proposal is unlocked here when every step before this has succeeded. Exception
             // exports never lock, so they never unlock either.
             if (!parameters.ExceptionExport) 
+            {
                 await SetProposalLock(internalProposalId, entity, proposalExportResult, false);
+                isLocked = false;
+            }
             
             return new Ok<ProposalExportResult>(value: proposalExportResult);
             
@@ -101,6 +108,8 @@ public partial class ImportExportService
         {
             // The context is disposed on every path, whether the method succeeds, returns an error
             // or throws.
+            if (isLocked)
+                await SetProposalLock(internalProposalId, entity, proposalExportResult, false);
             if (entity != null) await entity.DisposeAsync();
         }
     }

@@ -3,6 +3,7 @@ using ClosedXML.Excel;
 using Xunit;
 using ZENSANIA.DataTransfer.DTO.LB;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models.ImportExport;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
@@ -161,5 +162,33 @@ public class ImportExportServiceTests
 
         Assert.True(result.Successful, result.Message);
         Assert.Equal(new[] { stored.Version, stored.Version + 1 }, scripting.LoadScriptVersions(script.ScriptsKpId).Select(x => x.Version));
+    }
+
+    [Fact]
+    public void A_proposal_whose_export_the_export_script_stops_is_unlocked_again()
+    {
+        var settings = StaticData.AppSettings;
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
+        try
+        {
+            using var database = new TestDatabase();
+            using var container = BusinessLayerContainer.Build();
+            ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+            var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+            var proposal = Guid.NewGuid();
+            database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID) VALUES (@id, 'A-0', @project)", ("@id", proposal), ("@project", project.InternalProjectID));
+            database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, POSI) VALUES (@id, @proposal, 0)", ("@id", Guid.NewGuid()), ("@proposal", proposal));
+            TestScripts.SaveEventScript(container, ProgramEventTypes.ExportProposal,
+                "public override void ExportProposal(ExportProposalArgs inputParameters, out ExportProposalResultArgs exportProposalResultArgs) { throw new InvalidOperationException(\"No export\"); }");
+
+            var exported = container.Resolve<IImportExportService>().ExportProposalAsync(new ExportProposalParameters { ProposalIds = [proposal], Stream = new MemoryStream() }).Result;
+
+            Assert.False(Assert.Single(exported.Value.ProposalExportResults).Result.Successful);
+            Assert.Null(container.Resolve<IProposalService>().GetProposal(new GetProposalArgs(proposal)).Value.StatusLK);
+        }
+        finally
+        {
+            StaticData.AppSettings = settings;
+        }
     }
 }
