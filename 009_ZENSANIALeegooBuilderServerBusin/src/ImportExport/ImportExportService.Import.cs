@@ -321,9 +321,11 @@ public partial class ImportExportService
             // Commit only when no Error or Fatal entry has been logged, including entries written
             // by the helpers through LogEntries.Add. If LogEntries is null the comparison is not
             // true, so the transaction is rolled back.
+            var committed = false;
             if (importResult.LogEntries?.All(x => x.Type is not (LogType.Error or LogType.Fatal)) == true)
             {
                 await transaction.CommitAsync();
+                committed = true;
                 importResult.Log($"Transaction committed", LogType.Information);
             }
             else
@@ -352,7 +354,10 @@ public partial class ImportExportService
                 exportedProposalInfo.InternalProposalID = appendixInfo.NewProposalID;
             }
 
-            returnParameter.ImportedProposals.Add(exportedProposalInfo);
+            if (committed)
+            {
+                returnParameter.ImportedProposals.Add(exportedProposalInfo);
+            }
 
             return importResult;
         }

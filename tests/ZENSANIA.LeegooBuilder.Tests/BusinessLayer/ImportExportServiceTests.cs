@@ -191,4 +191,34 @@ public class ImportExportServiceTests
             StaticData.AppSettings = settings;
         }
     }
+
+    [Fact]
+    public void A_proposal_imported_into_a_database_that_still_holds_it_is_not_listed_as_imported()
+    {
+        var settings = StaticData.AppSettings;
+        StaticData.AppSettings = new LeegooAppSettings { CustomerId = Guid.NewGuid().ToString(), ExportIvKey = Convert.ToBase64String(new byte[16]) };
+        try
+        {
+            using var database = new TestDatabase();
+            using var container = BusinessLayerContainer.Build();
+            ProjectServiceTests.LogIn(container, () => SecurityAction.Project.Create);
+            var project = container.Resolve<IProjectService>().CreateNewProject("P-1", out _);
+            var proposal = Guid.NewGuid();
+            database.Execute("INSERT INTO KONFIG_BELEG (KONFIG_BELEG_ID, BELEGID, KONFIG_PROJEKT_ID) VALUES (@id, 'A-0', @project)", ("@id", proposal), ("@project", project.InternalProjectID));
+            database.Execute("INSERT INTO KONFIG_BASE (KONFIG_BASE_ID, KONFIG_BELEG_ID, POSI) VALUES (@id, @proposal, 0)", ("@id", Guid.NewGuid()), ("@proposal", proposal));
+            var importExport = container.Resolve<IImportExportService>();
+            var file = new MemoryStream();
+            Assert.True(importExport.ExportProposalAsync(new ExportProposalParameters { ProposalIds = [proposal], Stream = file }).Result.Successful);
+
+            // The proposal is still stored, so importing the file into the same database fails and is rolled back.
+            var imported = importExport.ImportProposalsAsync(new ImportProposalParameters { Stream = new MemoryStream(file.ToArray()) }).Result;
+
+            Assert.True(imported.Successful, imported.ShortMessage);
+            Assert.Empty(imported.Value.ImportedProposals);
+        }
+        finally
+        {
+            StaticData.AppSettings = settings;
+        }
+    }
 }
