@@ -186,6 +186,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
 
             using (var dbContext = _dbFactory.Create())
             {
+                using var transaction = dbContext.Database.BeginTransaction();
                 dbContext.SYS_CUSTOMLOCALISATION.RemoveRange(dbContext.SYS_CUSTOMLOCALISATION);
                 dbContext.SYS_CUSTOMLOCALISATIONKP.RemoveRange(dbContext.SYS_CUSTOMLOCALISATIONKP);
                 dbContext.SaveChanges();
@@ -193,6 +194,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
                 dbContext.SYS_CUSTOMLOCALISATION.AddRange(entities.SYS_CUSTOMLOCALISATION);
                 dbContext.SYS_CUSTOMLOCALISATIONKP.AddRange(entities.SYS_CUSTOMLOCALISATIONKP);
                 dbContext.SaveChanges();
+                transaction.Commit();
             }
 
             return new ImportCustomisationReturnParameter
