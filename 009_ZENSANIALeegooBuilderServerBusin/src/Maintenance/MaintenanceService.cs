@@ -310,10 +310,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Maintenance
                                                                        x.TableName == item.TableName &&
                                                                        x.SchemaName == item.SchemaName &&
                                                                        x.IndexName == item.IndexName);
-                        // This dereferences the new result directly. If the second measurement
-                        // failed, the out value is null and this throws an exception that the
-                        // SqlException handler does not catch.
-                        var newItem = newIndexFramentation.IndexFragmentaton.FirstOrDefault(x =>
+                        // If the second measurement failed, the out value is null, no new entry
+                        // is found and the index is left out of the report.
+                        var newItem = newIndexFramentation?.IndexFragmentaton.FirstOrDefault(x =>
                                                                        x.TableName == item.TableName &&
                                                                        x.SchemaName == item.SchemaName &&
                                                                        x.IndexName == item.IndexName);
@@ -406,10 +405,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Maintenance
             var startTime = DateTime.Now;
             results = new OptimizeAllResults();
             GetIndexFragmentationParameters getIndexFragmentationParameters = new GetIndexFragmentationParameters { ConnectionString = parameters.ConnectionString };
-            // When analysis fails, defragmentation is skipped, yet success is still returned.
+            // When analysis fails, defragmentation is skipped and the analysis failure is returned.
             // Every named index is rebuilt regardless of how fragmented it is, and the defrag
-            // result itself is not checked.
-            if (GetIndexFragmentation(getIndexFragmentationParameters, out var indexAnalysisResult).Successful)
+            // result is returned.
+            var operationResult = GetIndexFragmentation(getIndexFragmentationParameters, out var indexAnalysisResult);
+            if (operationResult.Successful)
             {
                 results.GetIndexFragmentationResults = indexAnalysisResult;
                 var defragIndexesParameters = new DefragIndexesParameters
@@ -418,12 +418,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Maintenance
                     IndexFragmentationItems = indexAnalysisResult.IndexFragmentaton,
                     DefragMode = DefragMode.Rebuild
                 };
-                DefragIndexes(defragIndexesParameters, out var indexDefragmentationResult);
+                operationResult = DefragIndexes(defragIndexesParameters, out var indexDefragmentationResult);
                 results.DefragIndexesResults = indexDefragmentationResult;
             }
             var processingTime = (DateTime.Now - startTime).TotalMilliseconds;
             results.ProcessingTime = processingTime;
-            return new OperationResult();
+            return operationResult;
         }
 
         /// <summary>
