@@ -888,7 +888,13 @@ public class PriceListService : ServiceBase, IPriceListService
     {
         var changes = new List<PriceListItemInfo>();
         var updatedTreeStructureItem = InsertPricelistItem(priceListItem);
-        // A null result from InsertPricelistItem is not handled here, so placement must succeed.
+        // A null result from InsertPricelistItem means placement failed, so nothing is inserted.
+        if (updatedTreeStructureItem == null)
+        {
+            changedPriceListItems = changes;
+            return null;
+        }
+
         priceListItemInfo.ComponentID = updatedTreeStructureItem.Value.ComponentID;
 
         var quantity = updatedTreeStructureItem.Value.Quantity ?? priceListItemInfo.Quantity;
@@ -1027,8 +1033,8 @@ public class PriceListService : ServiceBase, IPriceListService
                 // If configuration item is not selected
                 if (searchResult == null)
                 {
-                    // Check if price list item is not valid or MRS overwrite
-                    if ((dependentPriceListItemInfo?.IsValid == false || constraint.Value.GetValueOrDefault().IsOverwritePseudoLogicEnum()))
+                    // Check if price list item is valid or MRS overwrite
+                    if ((dependentPriceListItemInfo?.IsValid == true || constraint.Value.GetValueOrDefault().IsOverwritePseudoLogicEnum()))
                     {
                         // -> Select the dependent price list item
                         var selectedItems = dependentPriceListItemInfo != null ? GetGroupMembers(dependentPriceListItemInfo) : null;
@@ -1424,7 +1430,10 @@ public class PriceListService : ServiceBase, IPriceListService
             if (currentPriceListItem.IsSelected && relatedConfigurationItem is null)
             {
                 var insertedItem = InsertPricelistItem(relatedConstructionKitItem);
-                insertedItem.Value.Quantity = currentPriceListItem.Quantity;
+                if (insertedItem != null)
+                {
+                    insertedItem.Value.Quantity = currentPriceListItem.Quantity;
+                }
             }
         }
     }
