@@ -213,12 +213,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             }
           }
           // Sizes are counted in 8 KB pages. For example, 1280 pages * 8192 = 10,485,760 bytes.
-          // The product is int arithmetic.
-          info.SizeOfDatabaseFiles = databaseFilesSize * 8192;
+          // The product is long arithmetic.
+          info.SizeOfDatabaseFiles = databaseFilesSize * 8192L;
           // Integer division truncates the percentage. For example, 999 used of 1000 pages gives
           // 99, and 951 of 1000 gives 95, which does not exceed the 95 threshold.
           info.PercentageUsedInDatabaseFiles = 100 * databaseFilesSpaceUsed / databaseFilesSize;
-          info.SizeOfTransactionLogFiles = transactionFilesSize * 8192;
+          info.SizeOfTransactionLogFiles = transactionFilesSize * 8192L;
           info.PercentageUsedInTransactionLogFiles = 100 * transactionFilesSpaceUsed / transactionFilesSize;
 
           if (currentCatalogCompatibilityLevel < compatibilityRequired)
@@ -291,7 +291,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             {
               Name = reader.GetString(5),
               PhysicalName = reader.GetString(6),
-              Size = reader.GetInt32(9) * 8 * 1024,
+              Size = reader.GetInt32(9) * 8L * 1024,
               MaxSize = reader.GetInt32(10),
               Growth = reader.GetInt32(11),
               IsPercentGrowth = reader.GetBoolean(15),
