@@ -484,7 +484,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
                     // The second is still in the list and is handled on its own pass.
                     prefix = configurationItem.SubstitutedDescription.Substring(0, configurationItem.SubstitutedDescription.IndexOf("<|" + item));
                     int startSubstituteField = configurationItem.SubstitutedDescription.IndexOf("<|" + item);
-                    int endSubstituteField = configurationItem.SubstitutedDescription.IndexOf(item + "|>");
+                    int endSubstituteField = configurationItem.SubstitutedDescription.IndexOf(item + "|>", startSubstituteField + 2, StringComparison.Ordinal);
                     if (endSubstituteField != -1)
                     {
                         // This moves the end from the start of the field name to the "|>" itself.
