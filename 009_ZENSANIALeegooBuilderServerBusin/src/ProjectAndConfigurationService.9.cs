@@ -626,12 +626,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // InvalidOperationException.
             var internalProposalId = configurationItems.First().InternalProposalID.Value;
 
-            // Items without an internal element id are left out of the lookup. Two items with the
-            // same ComponentID make ToDictionary throw ArgumentException, so each component may
-            // appear only once among the items that have an element id.
+            // Items without an internal element id are left out of the lookup. When several items
+            // share a ComponentID, the first item with an element id is used for that component.
             var elementCompIds = configurationItems
                 .Where(item => item.InternalElementID.HasValue)
-                .ToDictionary(item => item.ComponentID, item => item.InternalElementID.Value);
+                .GroupBy(item => item.ComponentID)
+                .ToDictionary(group => group.Key, group => group.First().InternalElementID.Value);
 
             // The name list is passed on unchanged; an empty list means all attributes, as stated
             // for the branch variant.
