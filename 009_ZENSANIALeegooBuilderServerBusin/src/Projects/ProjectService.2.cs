@@ -349,11 +349,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     projects = IdentityService.Repository<IProjectsRepository>().LoadHeaders(CurrentLBUser,
                         ListProjectUserRightEnums);
                 });
-                Task task2 = Task.Factory.StartNew(() =>
+                Task task2 = task1.ContinueWith(t =>
                 {
                     hashtableCustomers = LoadCompaniesForProjects(CompanyTypes.Customer, projects);
                 });
-                Task task3 = Task.Factory.StartNew(() =>
+                Task task3 = task1.ContinueWith(t =>
                 {
                     hashtableSuppliers = LoadCompaniesForProjects(CompanyTypes.Supplier, projects);
                 });
