@@ -325,7 +325,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
             // ProjectDate is UTC here, while BuildInitializedProject uses local time.
             project.ProjectDate = DateTime.UtcNow;
 
-            ExecuteSaveProject(project);
+            var saveErrorInfo = ExecuteSaveProject(project);
+            if (saveErrorInfo != null)
+            {
+                errorMessageInfo = new MessageInfo { MessageText = saveErrorInfo.Message };
+                return null;
+            }
 
             var result = ProgramEventService.InitializeNewProject(project);
 
@@ -338,7 +343,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 }
             }
 
-            ExecuteSaveProject(project);
+            saveErrorInfo = ExecuteSaveProject(project);
+            if (saveErrorInfo != null)
+            {
+                errorMessageInfo = new MessageInfo { MessageText = saveErrorInfo.Message };
+                return null;
+            }
 
             return project;
         }
