@@ -451,6 +451,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                                     ++index;
                                 }
 
+                                if (index >= splatItems.Count)
+                                {
+                                    break;
+                                }
+
                                 // The item is captured before the sibling load so it can be added
                                 // to the result afterwards if the loaded siblings did not already
                                 // contain it.
