@@ -514,11 +514,11 @@ public partial class ProjectService : ServiceBase, IProjectService
                     var statusListIds = (Guid[])((Array)filterControl.Value).Clone();
                     var statusList = context.ProjectStatus.Where(x => statusListIds.Contains(x.InternalProjectStatusID))
                         .AsEnumerable().ToList();
-                    // Status names become regex objects, but only their ToString text is used, so
-                    // a project matches when its Status text contains a selected status name.
-                    var statusRegexList = statusList.Select(x => new Regex($"{x.Name}")).ToList();
+                    // Status names are used as plain text, so a project matches when its Status
+                    // text contains a selected status name.
+                    var statusRegexList = statusList.Select(x => $"{x.Name}").ToList();
 
-                    preparedQueryable = preparedQueryable.Where(p => statusRegexList.Any(x => p.Status.Contains(x.ToString())));
+                    preparedQueryable = preparedQueryable.Where(p => statusRegexList.Any(x => p.Status.Contains(x)));
                     break;
                 default:
                     {
