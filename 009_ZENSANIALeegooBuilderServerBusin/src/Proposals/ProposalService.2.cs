@@ -78,14 +78,15 @@ public partial class ProposalService : ServiceBase, IProposalService
         // list.
         if (querySettings == null) querySettings = new QuerySettings();
         querySettings.Where ??= [];
-        // Every other criterion becomes a LIKE clause, including Component.* keys, which
-        // ApplyComponentFilter then handles separately.
+        // Every other criterion becomes a LIKE clause; Component.* keys are skipped here because
+        // ApplyComponentFilter handles them separately.
         filterCriteria.ForEach(keyValuePair =>
             {
                 var fieldName = keyValuePair.Key;
                 // A true OnlyFavorites entry is not turned into a LIKE clause; favourites are
                 // applied separately through parameter.OnlyFavorites.
-                if (fieldName == "Proposal.OnlyFavorites" && keyValuePair.Value != null && (bool)keyValuePair.Value == true)
+                if ((fieldName == "Proposal.OnlyFavorites" && keyValuePair.Value != null && (bool)keyValuePair.Value == true)
+                    || fieldName.StartsWith("Component.", StringComparison.Ordinal))
                 {
                 }
                 else
