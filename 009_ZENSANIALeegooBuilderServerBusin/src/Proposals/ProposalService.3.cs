@@ -91,9 +91,8 @@ public partial class ProposalService : ServiceBase, IProposalService
     /// <value>The current proposal.</value>
     public ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal CurrentProposal
     {
-        // Reads the same session key "CurrentProposal" that CurrentProposalEntity uses, so both
-        // properties share one slot and a value stored through one is read back through the other
-        // as a different type.
+        // Reads the session key "CurrentProposal"; CurrentProposalEntity uses its own key, so the
+        // two properties do not share a slot.
         get => _cachingService.SessionData.Get<ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal>("CurrentProposal");
         set
         {
@@ -117,8 +116,8 @@ public partial class ProposalService : ServiceBase, IProposalService
 
     public ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal? CurrentProposalEntity
     {
-        get => _cachingService.SessionData.Get<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal>("CurrentProposal");
-        set => _cachingService.SessionData.Store("CurrentProposal", value);
+        get => _cachingService.SessionData.Get<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.Proposal>("CurrentProposalEntity");
+        set => _cachingService.SessionData.Store("CurrentProposalEntity", value);
     }
 
     /// <summary>
