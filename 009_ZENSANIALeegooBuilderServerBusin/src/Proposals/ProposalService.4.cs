@@ -297,6 +297,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 List<ProposalComputedField> computedValues = null;
                 foreach (SystemView item in proposalListSystemViewColumnTemplates)
 				{
+					if (string.IsNullOrEmpty(item.FieldName))
+					{
+						continue;
+					}
+
 					string formattedAndCheckPropertyName = item.FieldName.Contains("Proposal.") ? item.FieldName : FormatAndCheckPropertyName.CheckPropertyName(item.FieldName, dictionarySystemProposalViewColumnTemplates);
 					SystemViewColumnTemplateItem systemViewColumnTemplate = formattedAndCheckPropertyName != null && dictionarySystemProposalViewColumnTemplates.TryGetValue(formattedAndCheckPropertyName, out SystemViewColumnTemplateItem systemViewColumnTemplateItem) ? systemViewColumnTemplateItem : null;
 
