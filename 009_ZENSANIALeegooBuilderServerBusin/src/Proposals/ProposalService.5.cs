@@ -258,7 +258,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
             // The dynamic structure section is locked under the new proposal's key before anything
             // is written. Every path out of the try block unlocks it again, including the early
-            // returns inside it, whose unlock runs in the catch only if an exception is thrown.
+            // returns inside it.
             DACService.LockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, userId.ToString(), IdentityService.LoginUserID ?? Guid.Empty, true);
 
             try
@@ -300,15 +300,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                     createNewProposalIdArgs.SourceProposal.StatusGK != 1)
                 {
                     // The source proposal is marked with StatusGK 1, saved and locked again on a
-                    // background task that nobody awaits, so this can still be running after the
-                    // new proposal is returned.
+                    // background task, and the creation waits for it to finish before going on.
                     Task.Factory.StartNew(delegate
                     {
                         createNewProposalIdArgs.SourceProposal.StatusGK = 1;
                         Save(createNewProposalIdArgs.SourceProposal);
 
                         SetLockOnProposal(_lbUsersService, createNewProposalIdArgs.SourceProposal.InternalProposalID, LockingMode.Short, currentClientDetails, out Guid? userIdAlreadyHasLock);
-                    });
+                    }).Wait();
                 }
 
                 // A newly created proposal always gets StatusGK 2, whatever value the clone
@@ -353,6 +352,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         errorMessageInfo.TermId = "CreateNewProposalException";
                         errorMessageInfo.SubsitutionFields = new object[] { errorInfo.Message };
                     }
+                    DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                     return null;
                 }
 
@@ -370,6 +370,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                             TermId = copyProposalData.ErrorTermID,
                             SubsitutionFields = Array.Empty<object>()
                         };
+                        ForceDeleteProposal(newProposal);
+                        DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                         return null;
                     }
                     copiedInternalConfigurationItemIDs = copyResult.Value;
@@ -450,6 +452,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         TermId = "CreateNewProposalException",
                         SubsitutionFields = new object[] { scriptExecuteResult.Exception.Message }
                     };
+                    DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                     return null;
                 }
                 if (createNewProposalIdArgs.CreationMode != NewProposalCreationMode.New)
@@ -479,10 +482,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
             DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
 
-            // A failed second save returns null without an error term, and the proposal is neither
-            // registered as current nor announced to scripts.
+            // A failed second save deletes the proposal and returns null with the save error, and
+            // the proposal is neither registered as current nor announced to scripts.
             if (errorInfo != null)
             {
+                ForceDeleteProposal(newProposal);
+                errorMessageInfo = new MessageInfo()
+                {
+                    TermId = "CreateNewProposalException",
+                    SubsitutionFields = new object[] { errorInfo.Message }
+                };
                 return null;
             }
 
