@@ -81,7 +81,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
         public DataAccess.Core.Proposals.Proposals GetProposals(List<Guid> proposalIds, LBUser currentUser, List<LoadProposalUserRightEnums> listProposalUserRightEnums)
         {
-            var result = IdentityService.Repository<IProposalsRepository>().GetProposals(proposalIds, currentUser, ListProposalUserRightEnums);
+            var result = IdentityService.Repository<IProposalsRepository>().GetProposals(proposalIds, currentUser, listProposalUserRightEnums);
             ProcessOnLoadProposalsProgramEvent(ref result);
 
             InitializeLoadedProposals(result);
@@ -297,7 +297,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 Proposal proposal = FindProposal(proposalID);
                 // The proposal is loaded without becoming the current proposal, so the full
                 // configuration is always used here.
-                LoadConfiguration(proposal, true);
+                if (proposal != null)
+                    LoadConfiguration(proposal, true);
 
                 errorMessage = string.Empty;
                 // A missing proposal ends here too: the error message is set and null is returned.
