@@ -48,6 +48,7 @@ namespace ZENSANIA.LeegooBuilder.Server.Entities
         public Guid? ForeignCompanyEndUserIdentificationNumber { get; set; }
         public string ForeignCompanyEndUserPostalCode { get; set; }
         public string ForeignCompanyEndUserDescription { get; set; }
+        public string ForeignCompanyEndUserContractPartner { get; set; }
         public string ProposalNameSuggestion { get; set; }
         public string ProposalName { get; set; }
         public string CompanyID { get; set; }

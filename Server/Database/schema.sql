@@ -2512,6 +2512,7 @@ CREATE TABLE [dbo].[ProposalListView] (
     [ForeignCompanyEndUserIdentificationNumber] uniqueidentifier,
     [ForeignCompanyEndUserPostalCode] nvarchar(255),
     [ForeignCompanyEndUserDescription] nvarchar(255),
+    [ForeignCompanyEndUserContractPartner] nvarchar(255),
     [ProposalNameSuggestion] nvarchar(255),
     [ProposalName] nvarchar(255),
     [CompanyID] nvarchar(255),

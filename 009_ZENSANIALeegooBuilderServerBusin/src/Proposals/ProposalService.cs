@@ -407,7 +407,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                 newProposal.ForeignCompanyEndUserIdentificationNumber = contextProject?.ForeignCompanyEndUser;
                 newProposal.ForeignCompanyEndUserPostalCode = db.ForeignCompanyOnlyPostalData.AsNoTracking().Where(x => x.InternalForeignCompanyID == contextProject.ForeignCompanyEndUser).Select(x => x.PostalCode).FirstOrDefault();
                 newProposal.ForeignCompanyEndUserDescription = contextProject?.ForeignCompanyEndUserDescription;
-                newProposal.ConsultantContractPartner = contextProject?.ForeignCompanyEndUserContact;
+                newProposal.ForeignCompanyEndUserContractPartner = contextProject?.ForeignCompanyEndUserContact;
 
 
                 newProposal.ProposalNameSuggestion = contextProject.ProjectNameSuggestion;

@@ -118,6 +118,25 @@ public class ProposalServiceTests
     }
 
     [Fact]
+    public void A_proposal_of_the_other_form_keeps_the_consultants_contract_partner_beside_the_end_users()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var projectId = Guid.NewGuid();
+        database.Execute("INSERT INTO TBL_SYSADMIN_PROJECT (InternalProjectID, ProjectNumber, ProjectVersion, Currency, ConsultantContact, ForeignCompanyEndUserContact) VALUES (@id, 'P-1', 1, 'EUR', 'Bob', 'Eve')", ("@id", projectId));
+
+        var created = container.Resolve<IProjectAndConfigurationService>().CreateNewProposal(new CreateNewProposalArgs
+        {
+            ProjectID = projectId, ProposalName = "Offer", ProposalVersion = 1, ProposalValidUntil = DateTime.Today.AddDays(30), CreationDate = DateTime.Today
+        });
+
+        Assert.True(created.Successful, created.ShortMessage);
+        var proposal = (ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value;
+        Assert.Equal(("Bob", "Eve"), (proposal.ConsultantContractPartner, proposal.ForeignCompanyEndUserContractPartner));
+    }
+
+    [Fact]
     public void The_proposals_of_a_project_are_listed_with_their_customer()
     {
         using var database = new TestDatabase();
