@@ -37,12 +37,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 if (_programTables == null)
                 {
                     _programTables = new List<string>();
-                    IDataReader reader = ExecuteReader("select sobjects.name from sysobjects sobjects where sobjects.xtype = 'U' and category='0' order by name");
-                    while (reader.Read())
+                    using (IDataReader reader = ExecuteReader("select sobjects.name from sysobjects sobjects where sobjects.xtype = 'U' and category='0' order by name"))
                     {
-                        string tablename = reader.GetString(0);
-                        if (!tablename.ToUpper().StartsWith("Z"))
-                            _programTables.Add(tablename.ToUpper());
+                        while (reader.Read())
+                        {
+                            string tablename = reader.GetString(0);
+                            if (!tablename.ToUpper().StartsWith("Z"))
+                                _programTables.Add(tablename.ToUpper());
+                        }
                     }
                 }
                 return _programTables;
