@@ -250,7 +250,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 return null;
             }
 
-            if (executeResult.ReturnValues[1] != null)
+            if (executeResult.ReturnValues.Count > 1 && executeResult.ReturnValues[1] != null)
             {
                 isProjectIdValid = (bool)executeResult.ReturnValues[1];
             }
@@ -529,6 +529,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 ProgramEventTypes.LoadProposals, out disposeScriptContext, loadProposalsArgs);
 
             if ((executeResult?.HasErrors == false)
+                && (executeResult.ReturnValues?.Count > 0)
                 && (executeResult.ReturnValues[0] != null))
             {
                 proposalsReturnArgs =
