@@ -118,9 +118,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 						var argumentType = arguments[i].ParameterType.UnderlyingSystemType.Name;
 
 						// Reflection names generic types with a backtick and the arity, for
-						// example "Dictionary`2". The number after the backtick picks one type
-						// argument by position, so only that single argument is written into the
-						// signature.
+						// example "Dictionary`2". All type arguments are written into the
+						// signature in order, separated by commas.
 						if (argumentType.Contains('`'))
 						{
 							var temp = argumentType.Split('`');
@@ -128,15 +127,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
 							var containsAmpersand = temp[1].Contains('&');
 
-							// A by-ref parameter type name ends in '&', which would make
-							// Convert.ToInt32 fail. It is stripped before parsing and put back
-							// afterwards, so the out handling below can remove it again.
+							// A by-ref parameter type name ends in '&'. It is stripped here and
+							// put back afterwards, so the out handling below can remove it again.
 							if (containsAmpersand)
 							{
 								temp[1] = temp[1].Remove(temp[1].Length - 1);
 							}
 
-							argumentType = temp[0] + "<" + genericTypeArguments[Convert.ToInt32(temp[1]) - 1].Name + ">";
+							argumentType = temp[0] + "<" + string.Join(", ", genericTypeArguments.Select(t => t.Name)) + ">";
 
 							if (containsAmpersand)
 							{
