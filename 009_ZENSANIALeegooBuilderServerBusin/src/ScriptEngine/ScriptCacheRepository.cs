@@ -132,7 +132,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 {
                     // An older entry with the same id is removed before the new one is added, so a
                     // reload does not create a duplicate.
-                    var oldScript = this.customScriptsWithStatusAtWork.FirstOrDefault(item => item.ScriptVersionId == scriptId);
+                    var oldScript = this.customScriptsWithStatusAtWork.FirstOrDefault(item => item.ScriptVersionId == script.SYS_SCRIPTSVERSIONS_ID);
                     if (oldScript != null)
                         this.customScriptsWithStatusAtWork.Remove(oldScript);
 
@@ -140,7 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 }
                 else
                 {
-                    var oldScript = this.customScripts.FirstOrDefault(item => item.ScriptVersionId == scriptId);
+                    var oldScript = this.customScripts.FirstOrDefault(item => item.ScriptVersionId == script.SYS_SCRIPTSVERSIONS_ID);
                     if (oldScript != null)
                         this.customScripts.Remove(oldScript);
 
