@@ -52,20 +52,23 @@ public class ScriptLogger
             var scriptName = string.Empty;
             if (script != null)
             {
-                if (logEvent == ScriptLogEvent.ExecuteStart)
+                lock (_lockLog)
                 {
-                    // Each ExecuteStart bumps the per-script counter (first run 1, second run 2);
-                    // other events reuse the current count without changing it.
-                    IterationRepository[script.ScriptsKpId] =
-                        (IterationRepository.ContainsKey(script.ScriptsKpId)
-                            ? IterationRepository[script.ScriptsKpId]
-                            : 0) + 1;
-                }
+                    if (logEvent == ScriptLogEvent.ExecuteStart)
+                    {
+                        // Each ExecuteStart bumps the per-script counter (first run 1, second run 2);
+                        // other events reuse the current count without changing it.
+                        IterationRepository[script.ScriptsKpId] =
+                            (IterationRepository.ContainsKey(script.ScriptsKpId)
+                                ? IterationRepository[script.ScriptsKpId]
+                                : 0) + 1;
+                    }
 
-                // A script never started reports iteration 0.
-                iteration = IterationRepository.ContainsKey(script.ScriptsKpId)
-                    ? IterationRepository[script.ScriptsKpId]
-                    : 0;
+                    // A script never started reports iteration 0.
+                    iteration = IterationRepository.ContainsKey(script.ScriptsKpId)
+                        ? IterationRepository[script.ScriptsKpId]
+                        : 0;
+                }
                 scriptName = script.Name;
             }
 
