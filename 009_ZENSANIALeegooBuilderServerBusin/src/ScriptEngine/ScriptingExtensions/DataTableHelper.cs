@@ -122,10 +122,17 @@ public class DataTableHelper(ScriptContext context, CustomScriptArgs args = defa
             // The table is named "select" because the result set has no source table name.
             dataTable = new DataTable("select");
 
-            // SqlDataAdapter.Fill opens and closes the connection itself when it finds it closed.
-            using (var sqlDataAdapter = new SqlDataAdapter(sqlSelect, connectionString))
+            // The command runs inside a transaction that is always rolled back, so statements
+            // that follow the select in the same batch leave no changes behind.
+            using (var sqlConnection = new SqlConnection(connectionString))
             {
-                sqlDataAdapter.Fill(dataTable);
+                sqlConnection.Open();
+                using (var sqlTransaction = sqlConnection.BeginTransaction())
+                using (var sqlDataAdapter = new SqlDataAdapter(new SqlCommand(sqlSelect, sqlConnection, sqlTransaction)))
+                {
+                    sqlDataAdapter.Fill(dataTable);
+                    sqlTransaction.Rollback();
+                }
             }
 
             return new OperationResult();
