@@ -18,9 +18,9 @@ public static class ExcelExtensions
     /// <returns></returns>
     public static IWorkbook Open(this IWorkbooks workbooks, string filename)
     {
-        // OpenOrCreate creates a missing file as empty instead of failing, and Open then gets a
-        // zero-length stream.
-        using (var stream = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+        // The file is opened read-only and must already exist; a missing file fails instead of
+        // being created empty.
+        using (var stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
             // The stream is disposed as soon as Open returns, so the workbook must not need it
             // after loading.
