@@ -111,4 +111,46 @@ public class ScriptingServiceTests
         var compiled = Assert.Single(results);
         Assert.True(compiled.Successful, string.Join("; ", compiled.CompilerMessages.Messages.Select(message => message.ToString())));
     }
+
+    // A row whose element id is the unpadded form of a saved element's id updates that element instead of adding a second one.
+    [Fact]
+    public void An_excel_import_updates_the_saved_element_its_row_names()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        ElementsServiceTests.SaveElement(elements, "00000042");
+        var workbookFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+        using (var workbook = new ClosedXML.Excel.XLWorkbook())
+        {
+            var sheet = workbook.AddWorksheet("Elements");
+            sheet.Cell(1, 2).Value = "Element";
+            sheet.Cell(1, 3).Value = "Material";
+            sheet.Cell(2, 2).Value = "42";
+            sheet.Cell(2, 3).Value = "M-1";
+            workbook.SaveAs(workbookFile);
+        }
+
+        var script = Script("Import", "public override object Main(CustomScriptArgs args) { "
+            + "var import = new ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExtensions.ImportElementHelper(ScriptContext, args); "
+            + "import.LoadWorkbook(args.CustomParameter); import.LoadFirstWorksheet(); import.AddColumnDefinition(\"Element|MaterialNumber\", 3); "
+            + "var result = import.ImportElementsFromExcel(); return result.Successful ? \"ok\" : result.ShortMessage; }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        try
+        {
+            var run = container.Resolve<IProjectAndConfigurationService>().ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = workbookFile });
+
+            Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+            Assert.Equal("ok", Assert.Single(run.ScriptExecuteResult.ReturnValues));
+        }
+        finally
+        {
+            File.Delete(workbookFile);
+        }
+
+        var element = Assert.Single(elements.GetElements());
+        Assert.Equal("00000042", element.ElementID);
+        Assert.Equal("M-1", elements.LoadByElementID("00000042").MaterialNumber);
+    }
 }

@@ -110,7 +110,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
             using (Entity entity = new Entity())
             {
                 // Select IDs from database that are also in the workbook.
-                existingElementIds = entity.ConfigurationItem.Select(x => x.ElementID).ToList().Intersect(elementIds).ToList();
+                existingElementIds = entity.Element.Select(x => x.ElementID).ToList().Intersect(elementIds.Concat(elementIds.Select(PadElementId))).ToList();
 
                 // 2. Iterate through rows.
                 foreach (IXLRow row in rows!)
@@ -119,10 +119,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
 
                     // Is element in database?
                     string elementId = ClosedXmlExtensions.GetCellStringValue(row, Settings.ElementIdColumn);
-                    // The comparison uses the raw cell text, while CreateElement pads a numeric ID
-                    // to Settings.ElementIdLength digits. For example, with length 6, a cell "42"
-                    // that already exists as "000042" is not matched here. A new element is then
-                    // created with that padded ID.
+                    // The raw cell text is tried first, then the form CreateElement stores, which
+                    // pads a numeric ID to Settings.ElementIdLength digits. For example, with
+                    // length 6, a cell "42" matches an existing "000042".
+                    if (!existingElementIds.Contains(elementId))
+                        elementId = PadElementId(elementId);
                     if (existingElementIds.Contains(elementId))
                     {
                         // Update existing element.
@@ -653,7 +654,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
             using (Entity entity = new Entity())
             {
                 // This is the only lookup that compares the text without regard to case.
-                var sysCodeForDeValue = entity.SYS_CODES.FirstOrDefault(item => item.DATAGRP == dataGroup && item.SPRACHE == language && string.Equals(item.DEVAL, deVal, StringComparison.CurrentCultureIgnoreCase));
+                var sysCodeForDeValue = entity.SYS_CODES.FirstOrDefault(item => item.DATAGRP == dataGroup && item.SPRACHE == language && item.DEVAL.ToUpper() == deVal.ToUpper());
                 if (sysCodeForDeValue != null)
                     return sysCodeForDeValue.LFD;
 
@@ -753,8 +754,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     if (element != null)
                     {
                         // An empty ID sorts as the highest value under descending string order.
-                        // This element is given an all-zero ID, but the number is still taken from
-                        // the empty ID, so TryParse fails and the result is 1.
+                        // This element is given an all-zero ID.
                         if (element.ElementID == string.Empty)
                         {
                             // In case there is an element with an empty ID, we have delete or change it because the import goes blind as the element should not exist.
@@ -766,11 +766,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                             }
                         }
 
-                        // If the highest ID is not numeric, counting starts again at 1.
-                        if (int.TryParse(element.ElementID, out newElementId))
-                        {
-                            newElementId++;
-                        }
+                        // Non-numeric IDs are skipped; the next number follows the highest numeric ID.
+                        newElementId = dbEntity.Element.Select(x => x.ElementID).AsEnumerable()
+                            .Select(id => int.TryParse(id, out int number) ? number : 0).Max() + 1;
                     }
                 }
                 // The result is zero-padded to Settings.ElementIdLength, for example 43 with
@@ -924,9 +922,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                         // Set the group characteristic.
                         if (ClosedXmlExtensions.GetCellStringValue(row, columnDefinition.ColumnNumber) != string.Empty)
                         {
-                            // The flag is set at charIndex + 1 but read and cleared at charIndex.
-                            // The two positions differ by one.
-                            element.SetGroupCharacteristic(charIndex + 1, true);
+                            // The flag is set, read and cleared at charIndex.
+                            element.SetGroupCharacteristic(charIndex, true);
                         }
                         else // Clear the characteristic if the value was previously set and is now cleared.
                         {
@@ -994,6 +991,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
             }
 
             return new OperationResult();
+        }
+
+        private string PadElementId(string elementId)
+        {
+            return int.TryParse(elementId, out int number) ? number.ToString($"D{Settings.ElementIdLength}") : elementId;
         }
 
         private void WriteLog(string message)
