@@ -453,7 +453,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
 			// Runs on every call, rebuild or not, so new external builds are picked up. Its result
 			// does not affect the return value.
-			var externalDebugAssemblyUpdated = TryLoadLatestExternalDebugAssembly(throwOnFailure: false);
+			var externalDebugAssemblyUpdated = StaticData.AppSettings.ExternalDebug?.IsEnabled == true && TryLoadLatestExternalDebugAssembly(throwOnFailure: false);
 
 			return new Result(true, string.Empty);
 		}
@@ -491,10 +491,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 		{
 			using (var dbContext = _dbFactory.Create())
 			{
-				// Takes the first matching row without ordering, so with several versions of one
-				// script the row returned is not defined by this query.
+				// Takes the most recently created version of the script, matching the cache build.
 				var script = (from item in dbContext.SYS_SCRIPTSVERSIONS.Include(x => x.SYS_SCRIPTSKP).AsNoTracking()
 							  where item.SYS_SCRIPTSKP_ID == scriptKpId
+							  orderby item.REC_DATE descending
 							  select item).FirstOrDefault();
 
 				if (script == null)
@@ -575,7 +575,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				// The cache is cleared and rebuilt in place, so readers may briefly see it empty.
 				scriptCache.Clear();
 
-				return InitializeScriptCache();
+				return InitializeScriptCache(true);
 			}
 			catch (Exception exception)
 			{

@@ -112,6 +112,24 @@ public class ScriptingServiceTests
         Assert.True(compiled.Successful, string.Join("; ", compiled.CompilerMessages.Messages.Select(message => message.ToString())));
     }
 
+    // Invalidating a script clears the script cache and builds it again, so the script is still found.
+    [Fact]
+    public void A_saved_script_is_still_found_after_it_is_invalidated()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var scripting = container.Resolve<IScriptingService>();
+        // A new script has no header yet, so saving it writes one.
+        var script = Script("Answer", "public int Answer() { return 42; }");
+        script.ScriptsKpId = Guid.Empty;
+        scripting.SaveScript(script);
+
+        Assert.True(scripting.Invalidate(scripting.LoadScriptByTypeAndName(CustomScriptType.UserScript, "Answer")).Successful);
+
+        Assert.Equal(script.SourceCode, scripting.LoadScriptByTypeAndName(CustomScriptType.UserScript, "Answer")?.SourceCode);
+    }
+
     // A row whose element id is the unpadded form of a saved element's id updates that element instead of adding a second one.
     [Fact]
     public void An_excel_import_updates_the_saved_element_its_row_names()
