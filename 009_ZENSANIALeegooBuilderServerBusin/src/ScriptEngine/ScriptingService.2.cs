@@ -238,13 +238,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             }
             set
             {
-                // The setter writes to session data, while the getter reads global data. A value
-                // set here is therefore not seen by the getter of another instance, which reads
-                // global data.
+                // The setter writes to global data, the same store the getter reads on first use,
+                // so the getter of another instance sees a value set here.
                 _isDebugModeActive = value;
                 if (_isDebugModeActive.HasValue)
                 {
-                    _cachingService.SessionData.Store(nameof(IsDebugModeActive), _isDebugModeActive);
+                    _cachingService.GlobalData.Store(nameof(IsDebugModeActive), _isDebugModeActive);
                 }
             }
         }
