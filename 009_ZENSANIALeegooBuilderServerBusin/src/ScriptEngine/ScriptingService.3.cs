@@ -207,7 +207,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			{
 				// Only scripts found in no cache are compiled. compileReturnParametersList stays
 				// null when every script came from a cache.
-				var compileReturnParameters = InternalCompileScripts(missingCustomScriptVersions, null, CompilerLanguage.BestMatching);
+				var compileReturnParameters = InternalCompileScripts(missingCustomScriptVersions, startCompilingDelegate, language);
 				compileReturnParametersList = compileReturnParameters;
 
 				compileReturnParameters?.ForEach(compileReturnParameter =>
