@@ -318,6 +318,7 @@ public partial class ScriptingService
 
                             OnScriptExceptionRaised?.Invoke(customScript, ex);
 
+                            exception = ex;
                             // In invocation mode the exception is passed to the caller instead of
                             // being reported through the handler.
                             if (_invokationMode ?? false)
@@ -499,6 +500,13 @@ public partial class ScriptingService
         }
         catch (Exception exp)
         {
+            using (var l = _lockRunningScripts.EnterScope())
+            {
+                // The running entry is removed here as well, so that a failure on the
+                // custom-script path does not leave the script marked as running.
+                RunningScripts.RemoveWhere(item => item != null && (item.CustomScriptDto?.UniqueIdString?.Equals(customScript.UniqueIdString) ?? false));
+            }
+
             // ScriptException is rethrown unchanged with its original stack trace. Every other
             // exception is unwrapped to its inner exception first.
             if (exp is ScriptException scriptException)
@@ -515,13 +523,6 @@ public partial class ScriptingService
             // Only failures that reach this catch are stored for GetLatestScriptExecuteResult.
             // Successful runs leave it null, because it is reset at the start.
             _latestScriptExecuteResult = result;
-
-            using (var l = _lockRunningScripts.EnterScope())
-            {
-                // The running entry is removed here as well, so that a failure on the
-                // custom-script path does not leave the script marked as running.
-                RunningScripts.RemoveWhere(item => item != null && (item.CustomScriptDto?.UniqueIdString?.Equals(customScript.UniqueIdString) ?? false));
-            }
 
             // ExceptionDispatchInfo keeps the original stack trace of the inner exception when
             // rethrowing. The return below is never reached.

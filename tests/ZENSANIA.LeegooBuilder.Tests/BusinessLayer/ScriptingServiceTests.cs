@@ -130,6 +130,24 @@ public class ScriptingServiceTests
         Assert.Equal(script.SourceCode, scripting.LoadScriptByTypeAndName(CustomScriptType.UserScript, "Answer")?.SourceCode);
     }
 
+    // A custom script that failed is no longer marked as running, so it runs again.
+    [Fact]
+    public void A_custom_script_that_failed_runs_again()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var script = Script("Halver", "public override object Main(CustomScriptArgs args) { return 84 / int.Parse(args.CustomParameter); }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        var projects = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.ThrowsAny<Exception>(() => projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "0" }));
+        var run = projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "2" });
+
+        Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+        Assert.Equal(42, Assert.Single(run.ScriptExecuteResult.ReturnValues));
+    }
+
     // A row whose element id is the unpadded form of a saved element's id updates that element instead of adding a second one.
     [Fact]
     public void An_excel_import_updates_the_saved_element_its_row_names()
