@@ -384,12 +384,19 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                     // and "  #INCLUDE" all match.
                     if (lineTextTrimmed.Trim().ToUpper().StartsWith("#INCLUDE"))
                     {
-                        // Everything after the first 9 characters of the line is taken as the
-                        // name. For "#include Foo" that is "Foo". Unlike CollectSnippets, no ';',
-                        // tabs or comment marks are stripped here.
-                        var includeName = lineTextTrimmed.Length > 9 ? lineTextTrimmed.Substring(9) : string.Empty;
+                        // Everything after the first 9 characters of the trimmed line is taken as the
+                        // name. For "#include Foo" that is "Foo". As in CollectSnippets, ';',
+                        // whitespace and comment marks are stripped here.
+                        var includeName = lineTextTrimmed.Trim().Length > 9 ? lineTextTrimmed.Trim().Substring(9) : string.Empty;
                         if (string.IsNullOrEmpty(includeName) == false)
                         {
+                            includeName = RemoveChars(includeName, ";");
+                            includeName = RemoveChars(includeName, " ");
+                            includeName = RemoveChars(includeName, " ");
+                            includeName = RemoveChars(includeName, "\t");
+                            includeName = RemoveChars(includeName, "//");
+                            includeName = RemoveChars(includeName, "/*");
+
                             //Load snippet
                             var includeScript = LoadScriptByName(includeName);
                             // A snippet that cannot be loaded adds nothing to the hash, so it
@@ -568,7 +575,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                 if (lineTextTrimmed.Trim().ToUpper().StartsWith("#INCLUDE"))
                 {
                     //lines starting with #include are replaced with the code of the named script
-                    var includeName = lineTextTrimmed.Length > 9 ? lineTextTrimmed.Substring(9) : string.Empty;
+                    var includeName = lineTextTrimmed.Trim().Length > 9 ? lineTextTrimmed.Trim().Substring(9) : string.Empty;
                     if (string.IsNullOrEmpty(includeName) == false)
                     {
                         // Separators, whitespace and comment starts are removed anywhere in the
