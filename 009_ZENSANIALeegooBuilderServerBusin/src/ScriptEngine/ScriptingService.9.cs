@@ -300,19 +300,25 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                     // The logic service is kept here so it can be restored after execution. It is
                     // removed first for events outside the allowed list.
                     var configuratorLogicService = scriptContextBase.ConfiguratorLogicService;
-                    RemoveConfiguratorLogicServiceIfNesseccary(scriptContextBase, programEventType);
-
-                    var executeResult = ExecuteScript(scriptContextBase, true, currentProposal, script, arguments);
-                    scriptContextBase.ConfiguratorLogicService = configuratorLogicService;
-
-                    // Fields are unlocked only when they were locked above, so every BeginUpdate
-                    // is paired with exactly one unlock.
-                    if (vkFieldsLocked)
+                    try
                     {
-                        UnLockVkFields(currentProposal.Configuration);
-                    }
+                        RemoveConfiguratorLogicServiceIfNesseccary(scriptContextBase, programEventType);
 
-                    return executeResult;
+                        var executeResult = ExecuteScript(scriptContextBase, true, currentProposal, script, arguments);
+
+                        return executeResult;
+                    }
+                    finally
+                    {
+                        scriptContextBase.ConfiguratorLogicService = configuratorLogicService;
+
+                        // Fields are unlocked only when they were locked above, so every BeginUpdate
+                        // is paired with exactly one unlock.
+                        if (vkFieldsLocked)
+                        {
+                            UnLockVkFields(currentProposal.Configuration);
+                        }
+                    }
                 }
 
                 compileResult.HasErrors = true;
