@@ -163,10 +163,11 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                     _outdatedRepositoryEntries = [];
                     string currentVersion = Path.GetFileName(CurrentAssemblyVersion);
 
-                    // This lists subfolders of the work folder joined with the current version
-                    // string. The cache folder itself is excluded, so only folders of other
+                    // This lists this database's folder in every version folder next to the
+                    // current one. The cache folder itself is excluded, so only folders of other
                     // versions are read as backups.
-                    foreach (string versionFolder in Directory.GetDirectories(Path.Join(WorkFolder, currentVersion)).Where(folder =>
+                    foreach (string versionFolder in Directory.GetDirectories(FileNameHelper.CreateFolderIfNeccessary(SpecialFolderHelper.LocalAssemblyCacheFolder!))
+                                 .Select(folder => Path.Join(folder, FileNameHelper.DatabaseName)).Where(folder =>
                                  !folder.Equals(SpecialFolderHelper.LocalAssemblyCacheBaseFolder, StringComparison.InvariantCultureIgnoreCase)))
                     {
                         string filePath = Path.Join(versionFolder, LocalAssemblyCacheRepositoryFileName);
@@ -501,8 +502,8 @@ public partial class ScriptingService : ServiceBase, IScriptingService
     /// <param name="details">The LAC entry with the freshly computed hash (will be registered in the current cache).</param>
     /// <returns><c>true</c> if a matching precompiled entry was found in an outdated cache.</returns>
     /// <remarks>
-    /// The LAC entry is always pointed to the assembly location in the outdated cache,
-    /// whether the files were copied or not.
+    /// The LAC entry is pointed to the assembly location in the current cache,
+    /// whether the files were copied or were already in place.
     /// </remarks>
     public bool TryToCopyValidPrecompiledScriptFromOutdatedLocalAssemblyCache(CustomScriptDto script, LocalAssemblyRepositoryEntry details)
     {
@@ -545,11 +546,13 @@ public partial class ScriptingService : ServiceBase, IScriptingService
 
                     // Always point the LAC entry to the valid assembly location,
                     // whether we copied it or found it already in place.
-                    details.AssemblyLocation = oldAssemblyLocation;
-                    AddToLac(script, details);
-                    // This reports success even when nothing was copied, as long as a matching
-                    // outdated entry with a location was found.
-                    result = true;
+                    // Success is reported only when the assembly exists in the current cache.
+                    result = File.Exists(newAssemblyLocation);
+                    if (result)
+                    {
+                        details.AssemblyLocation = newAssemblyLocation;
+                        AddToLac(script, details);
+                    }
                 }
             }
         }
