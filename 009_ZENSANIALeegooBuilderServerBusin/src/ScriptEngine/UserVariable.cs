@@ -75,8 +75,8 @@ public sealed class UserVariable<TValue> : UserVariable
     {
         Name = name;
         Scope = scope;
-        // UserId is still empty here, so a database load uses the empty user id.
-        Value = scope == UserVariablesScope.StoreInDatabase ? LoadFromDatabase(UserId) : default(TValue);
+        // UserId is still empty here, so the stored value is loaded when UserId is assigned.
+        _value = default(TValue);
     }
 
     public override string Name { get; set; }
@@ -108,11 +108,20 @@ public sealed class UserVariable<TValue> : UserVariable
         get => _userId;
         set
         {
+            var previousUserId = _userId;
             _userId = value;
-            // Changing the user also persists the current value under the new user key.
+            // Changing the user also persists the current value under the new user key; the first
+            // assignment after construction loads the stored value instead.
             if (Scope == UserVariablesScope.StoreInDatabase)
             {
-                SaveToDatabase(UserId);
+                if (previousUserId == Guid.Empty)
+                {
+                    _value = LoadFromDatabase(UserId);
+                }
+                else
+                {
+                    SaveToDatabase(UserId);
+                }
             }
         }
     }

@@ -148,6 +148,27 @@ public class ScriptingServiceTests
         Assert.Equal(42, Assert.Single(run.ScriptExecuteResult.ReturnValues));
     }
 
+    // A user variable stored in the database keeps its value when a later run creates it again.
+    [Fact]
+    public void A_user_variable_stored_in_the_database_keeps_its_value_in_the_next_run()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = LogInNewUser(container);
+        var script = Script("Counter", "public override object Main(CustomScriptArgs args) { "
+            + "var counter = new ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.UserVariable<int>(\"Counter\", ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.UserVariablesScope.StoreInDatabase) { UserId = new System.Guid(\"" + userId + "\") }; "
+            + "if (args.CustomParameter != \"\") counter.Value = int.Parse(args.CustomParameter); "
+            + "return counter.Value; }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        var projects = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.Equal(5, Assert.Single(projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "5" }).ScriptExecuteResult.ReturnValues));
+        var run = projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "" });
+
+        Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+        Assert.Equal(5, Assert.Single(run.ScriptExecuteResult.ReturnValues));
+    }
+
     // A row whose element id is the unpadded form of a saved element's id updates that element instead of adding a second one.
     [Fact]
     public void An_excel_import_updates_the_saved_element_its_row_names()
