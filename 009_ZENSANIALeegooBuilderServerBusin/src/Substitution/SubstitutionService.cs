@@ -2103,7 +2103,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Substitution
                         x => x.AttributeDefinitionItem.AttributeName == expression.Attribute );
                 }
 
-                if ( attribute == null && configItem.Element.AttributeDefinitionValues != null )
+                if ( attribute == null && configItem.Element != null )
                 {
                     if ( configItem.Element?.AttributeDefinitionValues == null )
                     {
