@@ -42,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SysProfile
                 QueryInfo? qinfo = null;
                 // qinfo is filled by the helper through ref and returned to the caller alongside
                 // the names, for example to drive paging.
-                DynamicQueryHelper.ApplyQuerySettings(query, parameter.QuerySettings, ref qinfo);
+                query = DynamicQueryHelper.ApplyQuerySettings(query, parameter.QuerySettings, ref qinfo);
                 // The database query runs here, inside the try, so database errors reach the catch
                 // below.
                 var result = await query.Materialize(parameter.PropertySelection);

@@ -1,6 +1,8 @@
 using System;
 using Autofac;
 using Xunit;
+using ZENSANIA.DataTransfer.DTO.DynamicQuery;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
@@ -32,5 +34,19 @@ public class SysProfileServiceTests
         Assert.Null(DataRepository.Repository<IRegionProfilesRepository>().Save(new RegionProfile { ProfileID = Guid.NewGuid(), Code = 1, Name = "Deutschland" }));
 
         Assert.Null(profiles.LoadRegionProfileByPrimaryKey(Guid.NewGuid()));
+    }
+
+    [Fact]
+    public void Profile_names_are_paged_by_the_query_settings()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var profiles = container.Resolve<ISysProfileService>();
+        Assert.Null(DataRepository.Repository<IRegionProfilesRepository>().Save(new[] { "Deutschland", "Schweiz", "Italien" }.Select((name, i) => new RegionProfile { ProfileID = Guid.NewGuid(), Code = i + 1, Name = name }).ToArray()));
+
+        var page = profiles.GetSysProfiles(new GetSysProfilesParameter { QuerySettings = new QuerySettings { Take = 2 } });
+
+        Assert.True(page.Successful, page.ShortMessage);
+        Assert.Equal(2, page.Value.Value.Count);
     }
 }
