@@ -68,7 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemCodes {
                 // Paging and sorting are applied before materializing, so only the selected page
                 // and properties are loaded. queryInfo receives the paging details for the
                 // response.
-                query.ApplyQuerySettings(parameter.QuerySettings, ref queryInfo);
+                query = query.ApplyQuerySettings(parameter.QuerySettings, ref queryInfo);
                 var items = await query.Materialize(parameter.PropertySelection);
 
                 return new ApplyQueryResult<List<SYS_CODES>>() {
@@ -259,7 +259,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemCodes {
             if (parts.Length == 0) {
                 return (null, null);
             }
-            parts.Reverse();
+            Array.Reverse(parts);
             var category = parts.FirstOrDefault(x => ParseCategory(x) != null);
             if (category == null) {
                 return (null, null);

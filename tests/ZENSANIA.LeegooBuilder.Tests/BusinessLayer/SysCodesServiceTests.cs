@@ -69,4 +69,18 @@ public class SysCodesServiceTests
 
         Assert.Equal(1000d, Assert.Single(sysCodes.GetUnitsConversion()).Factor);
     }
+
+    [Fact]
+    public void A_coded_property_path_names_its_data_group()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container);
+        var sysCodes = container.Resolve<ISysCodesService>();
+
+        var info = sysCodes.RepresentsSysCode("Proposal.StatusGK");
+
+        Assert.True(info.Successful, info.ShortMessage);
+        Assert.Equal("STATUSGK", info.Value?.DataGroup);
+    }
 }
