@@ -298,11 +298,11 @@ public partial class SystemViewsService : ServiceBase, ISystemViewsService
     /// to : <br></br> <c>Test-0001</c></returns>
     private string SubstituteHeaderText(string text, Enum sysCodesSubstituteMode)
     {
-        // Without a current proposal, every header text comes back empty, including texts that
-        // hold no substitution field at all.
+        // Without a current proposal, substitution fields are removed from the header text and
+        // the rest of the text is kept.
         if (_proposalService.CurrentProposal is null)
         {
-            return string.Empty;
+            return Regex.Replace(text ?? string.Empty, @"<\|(.*?)\|>", string.Empty).Replace('|', '\n');
         }
 
         var result = text;

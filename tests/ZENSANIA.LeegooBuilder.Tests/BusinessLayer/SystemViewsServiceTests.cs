@@ -41,4 +41,17 @@ public class SystemViewsServiceTests
         Assert.Empty(initial.GroupBy(x => (x.ModuleName, x.ReferenceName)).Where(x => x.Count() > 1).Select(x => x.Key));
         Assert.Contains(initial, x => x.ModuleName == "ElementData");
     }
+
+    [Fact]
+    public void Without_a_current_proposal_the_default_columns_keep_their_header_texts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        TestUsers.LogIn(container);
+        var views = container.Resolve<ISystemViewsService>();
+
+        var columns = views.GetDynamicColumns(ModuleName.ProjectList, SystemViewName.Undefined);
+
+        Assert.Equal("ProjectID", columns.Single(x => x.FieldName == "Project.ProjectID").HeaderText);
+    }
 }
