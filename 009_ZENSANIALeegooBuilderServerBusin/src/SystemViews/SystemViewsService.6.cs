@@ -202,7 +202,7 @@ public partial class SystemViewsService : Automapper.ServiceWithIdentityCheck.Se
                         }
 
                         foreach (var subordinateEntityBrowserID in allViewItems.Where(q => viewItemIdsToBeConsidered.Contains(q.SystemViewItemID))
-                            .Where(s => s.EntityName != r.TABLE && s.EntityField != r.FIELD)
+                            .Where(s => s.EntityName != r.TABLE || s.EntityField != r.FIELD)
                             .Where(q => q.EntityBrowserReferenceColumn.ExtensionProperties
                                 .Where(p => p.DoesReferenceBusinessEntity)
                                 .Any(t => t.FromEntityFieldCode == r.TABLE && t.ToEntityFieldCode == r.FIELD))
