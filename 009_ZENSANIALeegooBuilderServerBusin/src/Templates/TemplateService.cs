@@ -1394,11 +1394,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
             var stammTemplatesRepository = IdentityService.Repository<IStammTemplatesRepository>();
             var stammTemplate = stammTemplatesRepository.LoadByPrimaryKey(templateId);
             stammTemplate.Description = newDescription;
-            stammTemplatesRepository.Save(stammTemplate);
             var saveResult = stammTemplatesRepository.Save(stammTemplate);
             if (saveResult != null)
             {
                 errorMessage = saveResult.Message;
+                return false;
             }
             else
             {
@@ -1469,6 +1469,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
             {
                 foreach (var templateSetEntry in IdentityService.Repository<ITemplateSetEntriesRepository>().LoadByTemplateHeaderID(templateSetHeaderId.Value))
                 {
+                    if (templateSetEntry.TextModuleID == null)
+                    {
+                        continue;
+                    }
+
                     var textModule = IdentityService.Repository<ITextModuleRepository>().LoadByPrimaryKey(templateSetEntry.TextModuleID.Value);
                     var info = conversionClass.TextModulItemToInfoMapping(textModule);
                     allTemplates.Add(info);
