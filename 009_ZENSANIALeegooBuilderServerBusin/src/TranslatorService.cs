@@ -142,8 +142,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
                 {
                     return LoadDictionaryAsync(language);
                 }, TermsRegion);
-                // The flag is set by LoadDictionaryAsync, which only runs on a cache miss, and is
-                // cleared here after the cache lookup returns.
+                // The flag is set by LoadDictionaryAsync, which only runs on a cache miss, clears it
+                // when it finishes, and is cleared here again after the cache lookup returns.
                 _isLoading = false;
                 if (res == null)
                 {
@@ -163,24 +163,31 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         private async Task<Dictionary<string, string>> LoadDictionaryAsync(string language)
         {
             _isLoading = true;
-            await using Entity context = _dbFactory.Create();
-            Dictionary<string, string>? result;
-            // Both halves project the same anonymous shape so Union can merge them; grouping by
-            // TermId and ordering IsCustom descending keeps the custom wording whenever a term
-            // exists in both tables, so the dictionary gets one entry per term.
-            result = await (from kp in context.SYS_LOCALISATIONKP
-                            join pos in context.SYS_LOCALISATION on kp.SYS_LOCALISATIONKP_ID equals pos.SYS_LOCALISATIONKP_ID
-                            where pos.SPRACHE == language
-                            select new { TermId = kp.TERM_ID, Term = pos.TERM, IsCustom = false })
-                            .Union(from kp in context.SYS_CUSTOMLOCALISATIONKP
-                                   join pos in context.SYS_CUSTOMLOCALISATION on kp.SYS_CUSTOMLOCALISATIONKP_ID equals pos.SYS_CUSTOMLOCALISATIONKP_ID
-                                   where pos.SPRACHE == language
-                                   select new { TermId = kp.TERM_ID, Term = pos.TERM, IsCustom = true })
-                .GroupBy(x => x.TermId)
-                .Select(g => g.OrderByDescending(x => x.IsCustom).First())
-                .ToDictionaryAsync(x => x.TermId!, x => x.Term!);
+            try
+            {
+                await using Entity context = _dbFactory.Create();
+                Dictionary<string, string>? result;
+                // Both halves project the same anonymous shape so Union can merge them; grouping by
+                // TermId and ordering IsCustom descending keeps the custom wording whenever a term
+                // exists in both tables, so the dictionary gets one entry per term.
+                result = await (from kp in context.SYS_LOCALISATIONKP
+                                join pos in context.SYS_LOCALISATION on kp.SYS_LOCALISATIONKP_ID equals pos.SYS_LOCALISATIONKP_ID
+                                where pos.SPRACHE == language
+                                select new { TermId = kp.TERM_ID, Term = pos.TERM, IsCustom = false })
+                                .Union(from kp in context.SYS_CUSTOMLOCALISATIONKP
+                                       join pos in context.SYS_CUSTOMLOCALISATION on kp.SYS_CUSTOMLOCALISATIONKP_ID equals pos.SYS_CUSTOMLOCALISATIONKP_ID
+                                       where pos.SPRACHE == language
+                                       select new { TermId = kp.TERM_ID, Term = pos.TERM, IsCustom = true })
+                    .GroupBy(x => x.TermId)
+                    .Select(g => g.OrderByDescending(x => x.IsCustom).First())
+                    .ToDictionaryAsync(x => x.TermId!, x => x.Term!);
 
-            return result;
+                return result;
+            }
+            finally
+            {
+                _isLoading = false;
+            }
         }
 
         private async Task<Result<string>> TranslateWithResultAsync(string term, string? language = null, bool? termsOnlyMode = false, bool loggingActive = true)
