@@ -232,7 +232,7 @@ public class SqlChangeTrackingHandler
         {
             tableData = insertedRowsIds.TableData;
             tableData.Position = 0L;
-            SqlConnection destinationConnection = new SqlConnection(ProviderToTripDb.CurrentDatabase.ConnectionString);
+            using SqlConnection destinationConnection = new SqlConnection(ProviderToTripDb.CurrentDatabase.ConnectionString);
             destinationConnection.Open();
             // The row count before the copy is compared with the count after it to get the number
             // of rows actually inserted.
@@ -329,7 +329,7 @@ public class SqlChangeTrackingHandler
         {
             tableData = updatedRowsIds.TableData;
             tableData.Position = 0L;
-            SqlConnection destinationConnection = new SqlConnection(ProviderToTripDb.CurrentDatabase.ConnectionString);
+            using SqlConnection destinationConnection = new SqlConnection(ProviderToTripDb.CurrentDatabase.ConnectionString);
             destinationConnection.Open();
             DataSet result = DeserializeToDataSet(tableData);
             SqlDataStructureWriter schemaWriter = new SqlDataStructureWriter(ProviderToTripDb);
@@ -383,8 +383,8 @@ public class SqlChangeTrackingHandler
 
     public static short GetDatabaseId(SqlLeegooBuilderProvider provider)
     {
-        // DB_ID returns smallint, which is unboxed as short.
-        return (short)(provider.ExecuteScalar(CommandType.Text, "select DB_ID()") ?? (short)0);
+        // DB_ID returns int, which is converted to short.
+        return Convert.ToInt16(provider.ExecuteScalar(CommandType.Text, "select DB_ID()") ?? (short)0);
     }
     public static void SaveMasterDatabaseId(SqlLeegooBuilderProvider provider, short masterDatabaseId)
     {
