@@ -170,7 +170,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
             // sp_fkeys lists the foreign keys that reference the given table. The names are
             // collected into parallel lists before any are dropped, so the reader is closed before
             // the ALTER statements run.
-            string query = "EXEC sp_fkeys 'dbo." + EscapeLiteral(tableName) + "'";
+            string query = "EXEC sp_fkeys '" + EscapeLiteral(tableName) + "'";
             using (IDataReader reader = provider.ExecuteReader(CommandType.Text, query))
             {
                 while (reader.Read())
