@@ -33,7 +33,7 @@ public class SqlMassDataWriter
         // one after writing.
         this.TravelModeService.SetCountOfSteps(ProgressDetailItemInfo, 2 + 3 * tablesCount);
         this.TravelModeService.SetProgress(ProgressDetailItemInfo, "TravelModeProcessStepConnecting");
-        SqlConnection connection = new SqlConnection(Provider.CurrentDatabase.ConnectionString);
+        using SqlConnection connection = new SqlConnection(Provider.CurrentDatabase.ConnectionString);
         connection.Open();
         this.TravelModeService.SetProgress(ProgressDetailItemInfo, "TravelModeProcessStepWritingTables");
         var queue = new TravelModeThreadManager(60);
@@ -41,7 +41,7 @@ public class SqlMassDataWriter
         {
             queue.AddToQueue(() =>
             {
-                var tableProgressDetailItemInfo = ProgressDetailItemInfo.FindInBreadth(item => item.Value.SubItemId.Equals(table.TableName, StringComparison.InvariantCultureIgnoreCase));
+                var tableProgressDetailItemInfo = ProgressDetailItemInfo?.FindInBreadth(item => item.Value.SubItemId.Equals(table.TableName, StringComparison.InvariantCultureIgnoreCase));
                 this.TravelModeService.SetCountOfSteps(tableProgressDetailItemInfo, 4);
                 this.TravelModeService.SetProgress(tableProgressDetailItemInfo, "TravelModeProcessStepWritingRows");
                 Stream tableData = null;
