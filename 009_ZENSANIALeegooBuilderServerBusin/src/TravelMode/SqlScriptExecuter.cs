@@ -16,7 +16,7 @@ public class SqlScriptExecuter
         foreach (var line in lines)
         {
             // Any line that begins with GO, in any case, ends a batch. Text after the last GO is
-            // never run if at least one GO was found.
+            // run as the final batch.
             if (line.StartsWith("GO", StringComparison.InvariantCultureIgnoreCase))
             {
                 statements.Add(currentStatement);
@@ -28,7 +28,7 @@ public class SqlScriptExecuter
             }
         }
         // A script with no GO runs as a single batch.
-        if (statements.Count == 0)
+        if (statements.Count == 0 || !string.IsNullOrWhiteSpace(currentStatement))
         {
             statements.Add(currentStatement);
         }
