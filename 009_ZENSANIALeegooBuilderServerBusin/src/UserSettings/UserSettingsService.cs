@@ -88,7 +88,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.UserSettings
 
 						var keyValuePairsSaved = userSettingValue // here every single value pair is saved in a KeyValue object 
 							.Split(",")
-							.Select(s => s.Split("="))
+							.Select(s => s.Split("=", 2))
 							.Select(keyValue => new KeyValuePair<string, string>(keyValue[0], keyValue[1]));
 
 						result.AddRange(keyValuePairsSaved.Where(valuePair => propertyName == null || propertyName == valuePair.Key));
@@ -115,6 +115,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.UserSettings
 			try
 			{
 				await using var entity = _dbFactory.Create();
+
+				// keys must not contain ',' or '=' and values must not contain ',' as these separate the stored pairs
+				if (settings.Key?.Contains(',') == true || settings.Key?.Contains('=') == true || settings.Value?.Contains(',') == true)
+				{
+					return new Error($"The key-value setting with the key '{settings.Key}' contains a character which is not allowed.");
+				}
 
 				// As this setting mgmt save key-Value pairs, they are only valid for one single context. Different contecxts with the same name would store
 				// these values in different db entries. This should never happen for key-Value pair user settings. 
@@ -147,7 +153,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.UserSettings
 
 						var keyValuePairsSaved = userSettingValue
 							.Split(",")
-							.Select(s => s.Split("="))
+							.Select(s => s.Split("=", 2))
 							.Select(keyValue => new KeyValuePair<string, string>(keyValue[0], keyValue[1]));
 
 						keyValuePairs.AddRange(keyValuePairsSaved);
