@@ -343,7 +343,17 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
         
         
 
-        public LBUsers AllLBUsers => new LBUsers(UserMap.Values);
+        public LBUsers AllLBUsers
+        {
+            get
+            {
+                var userMap = UserMap;
+                lock (userMap)
+                {
+                    return new LBUsers(userMap.Values);
+                }
+            }
+        }
         
         private Dictionary<Guid, List<Guid>> MembersOfOwnUsergroups 
         { 
@@ -424,13 +434,17 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
         {
             // Removing the entry makes the lookup below fall through to the repository, so the
             // cached copy is replaced by a fresh load.
-            if (forceReload)
+            var userMap = UserMap;
+            lock (userMap)
             {
-                UserMap.RemoveIfContainsKey(currentUserID);
-            }
-            if (UserMap.ContainsKey(currentUserID))
-            {
-                return UserMap[currentUserID];
+                if (forceReload)
+                {
+                    userMap.RemoveIfContainsKey(currentUserID);
+                }
+                if (userMap.TryGetValue(currentUserID, out LBUser? cachedUser))
+                {
+                    return cachedUser;
+                }
             }
             LBUser? user = IdentityService.Repository<ILBUsersRepository>().LoadByPrimaryKey(currentUserID);
             if (user != null)
@@ -438,7 +452,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
                 // The add goes through Try because another caller may have added the same key
                 // since the check above. A duplicate key is tolerated instead of failing the
                 // request.
-                UserMap.Try(x => x.Add(currentUserID, user));
+                lock (userMap)
+                {
+                    userMap.Try(x => x.Add(currentUserID, user));
+                }
             }
             return user;
         }
@@ -462,9 +479,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
         /// </summary>
         public List<Guid> GetMembersOfOwnUsergroups(Guid currentUserID)
         {
-            if (MembersOfOwnUsergroups.ContainsKey(currentUserID))
+            var membersCache = MembersOfOwnUsergroups;
+            lock (membersCache)
             {
-                return MembersOfOwnUsergroups[currentUserID];
+                if (membersCache.TryGetValue(currentUserID, out List<Guid>? cachedMembers))
+                {
+                    return cachedMembers;
+                }
             }
             LBUsergroups userGroups = IdentityService.Repository<ILBUsergroupsRepository>().LoadByUserID(currentUserID);
             var membersOfOwnUsergroups = new List<Guid>();
@@ -480,8 +501,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
                     }
                 }
             }
-            MembersOfOwnUsergroups.Add(currentUserID, membersOfOwnUsergroups);
-            return membersOfOwnUsergroups;
+            lock (membersCache)
+            {
+                membersCache.TryAdd(currentUserID, membersOfOwnUsergroups);
+                return membersCache[currentUserID];
+            }
         }
 
         public PersonItem GetPersonOfCurrentLBUser()
