@@ -125,6 +125,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
             // With the tracker cleared, the copy builds a fresh one on first access. It then
             // starts without original values or state taken from the source.
             item._changeTracker = null;
+            // The copy builds its own ValueInfo around itself on first access.
+            item._ValueInfo = null;
             return item;
         }
 
