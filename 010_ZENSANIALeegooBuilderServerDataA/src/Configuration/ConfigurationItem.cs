@@ -905,7 +905,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
             get => Convert.ToInt32(GetVarField(VarFieldType.PriceFamily, null));
             set
             {
-                SetVarField(VarFieldType.PriceFamily, value.ToString());
+                if (value.HasValue)
+                {
+                    SetVarField(VarFieldType.PriceFamily, value.ToString());
+                }
+                else
+                {
+                    RemoveVarField(VarFieldType.PriceFamily);
+                }
                 SendPropertyChanged(nameof(PriceFamily));
             }
         }
@@ -2369,6 +2376,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
             clone.WasClonedFrom = this;
             clone._vkField = null;
             clone._vkTextField = null;
+            clone._calculationDataField = null;
             clone.ComponentVarfields = new ComponentVarFields(ComponentVarfields);
             if (LocalAttributes != null)
             {
