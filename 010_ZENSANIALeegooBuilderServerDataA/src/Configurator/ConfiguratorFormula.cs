@@ -501,9 +501,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 		[OnDeserialized]
 		public void OnDeserializedMethod(StreamingContext context)
 		{
-			// Assumes the tracker was restored from the stream; the owner link is set again
-			// because it is not part of the serialized data.
-			_changeTracker.Owner = this;
+			// The tracker is created here if the stream did not carry one; the owner link is set
+			// again because it is not part of the serialized data.
+			ChangeTracker.Owner = this;
 			IsDeserializing = false;
 			// Tracking is always switched on after deserialization, whatever state it had when
 			// serialized.
