@@ -43,10 +43,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
             if (e.Change == ETreeItemEvent.ChildAdded)
             {
                 var gUIDefinition = tsi.Children[e.Index].Value;
-                // Children of the root keep whatever parent id they already hold; only nested
-                // children get their parent id here.
+                // Children of the root store a null parent; nested children get their parent's
+                // id here.
                 if (!tsi.IsRoot)
                     gUIDefinition.ParentGUIDefinitionID = tsi.Value.ConfiguratorGUIDefinitionID;
+                else
+                    gUIDefinition.ParentGUIDefinitionID = null;
 
                 ReorderSequentialNumber();
                 return;
