@@ -102,7 +102,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
         /// null, 0 or 2 all give false.
         /// </summary>
         [DataMember]
-        public Boolean IsSubSequent { get { return CanDoSubsequentialGenerationOfDocuments == 1; } }
+        public Boolean IsSubSequent { get { return CanDoSubsequentialGenerationOfDocuments == 1; } private set { } }
 
         [field: NonSerialized()]
         public event PropertyChangedEventHandler PropertyChanged;
