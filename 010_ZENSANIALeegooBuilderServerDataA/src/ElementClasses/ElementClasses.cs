@@ -55,9 +55,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.ElementClasses
 			if (e.Change == ETreeItemEvent.ChildAdded)
 			{
 				var childElement = treeItem.Children[e.Index].Value;
-				// Root children keep their parent ID; only children of real nodes receive it.
+				// Root children get a null parent ID; children of real nodes receive the parent's ID.
 				if (!treeItem.IsRoot)
 					childElement.ParentInternalClassificationID = treeItem.Value.InternalClassificationID;
+				else
+					childElement.ParentInternalClassificationID = null;
 
 				ReorderSequentialNumber();
 			}

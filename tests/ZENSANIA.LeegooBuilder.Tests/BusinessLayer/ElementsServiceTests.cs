@@ -296,6 +296,23 @@ public class ElementsServiceTests
         Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
 
+    [Fact]
+    public void A_sub_class_moved_to_the_top_of_the_class_tree_is_stored_without_a_parent()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var parent = SaveClass(classes, "K1", 1);
+        var child = SaveClass(classes, "K1.1", 2, parent.InternalClassificationID);
+        var tree = classes.LoadElementClasses();
+
+        tree.Root.RootTreeItem.Children.Add(tree.FindInDepth((TreeStructureItem<ElementClassItem> item) => item.Value?.InternalClassificationID == child.InternalClassificationID));
+        Assert.Null(classes.Save(tree, new List<AttributeDefinitionItem>()));
+
+        Assert.Null(Assert.Single(classes.LoadElementClasses().InDepth, x => x.InternalClassificationID == child.InternalClassificationID).ParentInternalClassificationID);
+    }
+
     internal static Guid SaveElement(IElementsService elements, string number, Guid? classId = null)
     {
         var element = elements.NewElement();
