@@ -15,7 +15,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
         /// without a loaded definition are skipped, and so are those whose CustomPropertyName is
         /// null; otherwise Equals would throw.
         /// </summary>
-        public new ElementCustomDefinitionValueItem this[string propertyName] => this.FirstOrDefault(item => item.ElementCustomDefinitionItem != null && item.ElementCustomDefinitionItem.CustomPropertyName.Equals(propertyName, StringComparison.CurrentCultureIgnoreCase));
+        public new ElementCustomDefinitionValueItem this[string propertyName] => this.FirstOrDefault(item => item.ElementCustomDefinitionItem != null && item.ElementCustomDefinitionItem.CustomPropertyName != null && item.ElementCustomDefinitionItem.CustomPropertyName.Equals(propertyName, StringComparison.CurrentCultureIgnoreCase));
 
         public ElementCustomDefinitionValues() : base()
         {
