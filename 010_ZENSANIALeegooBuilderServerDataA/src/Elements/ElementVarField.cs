@@ -436,10 +436,9 @@ ChangeTracker.State != ObjectState.Added)
 		[OnDeserialized]
 		public void OnDeserializedMethod(StreamingContext context)
 		{
-			// This assumes the tracker was deserialized with the object; when none was sent,
-			// _changeTracker is null here. Tracking is turned on only after IsDeserializing is
-			// cleared.
-			_changeTracker.Owner = this;
+			// When no tracker was sent with the object, the property creates one here. Tracking
+			// is turned on only after IsDeserializing is cleared.
+			ChangeTracker.Owner = this;
 			IsDeserializing = false;
 			ChangeTracker.ChangeTrackingEnabled = true;
 		}
