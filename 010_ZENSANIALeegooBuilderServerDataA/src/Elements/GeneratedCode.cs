@@ -438,8 +438,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
     }
     
     /// <summary>
-    /// Differs from the sibling filters in leaving out the kit-root exclusion and the isNULL
-    /// wrapping of GEPREIST.
+    /// Differs from the sibling filters in leaving out the kit-root exclusion and, in the priced
+    /// case, the isNULL wrapping of GEPREIST.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute()]
     public class FilterElementInfoWhereNotPricedAndNotLocked : FilterElementInfoBaseAwareUserRights {
@@ -471,15 +471,15 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements
             if (this.IsPricedItem.HasValue) {
                 if (this.IsPricedItem.Value) {
                     res = new CustomWhereClause();
-                    // Without isNULL, rows with a null GEPREIST match neither the true nor the
-                    // negated false condition.
+                    // Without isNULL, rows with a null GEPREIST do not match; the negated false
+                    // condition wraps GEPREIST in isNULL so they count as unpriced.
                     res.WhereClause = string.Format("GEPREIST = {0}GEPREIST", DataProvider.SqlParameterSymbol);
                     res.ParamsName = new string[] { "GEPREIST" };
                     res.ParamsValue = new object[] { this.IsPricedItem };
                 }
                 else {
                     res = new CustomWhereClause();
-                    res.WhereClause = FilterBaseFormatter.UnaryOperatorToSql(UnaryOperatorType.Not, string.Format("GEPREIST = {0}GEPREIST", DataProvider.SqlParameterSymbol));
+                    res.WhereClause = FilterBaseFormatter.UnaryOperatorToSql(UnaryOperatorType.Not, string.Format("isNULL(GEPREIST,0) = {0}GEPREIST", DataProvider.SqlParameterSymbol));
                     res.ParamsName = new string[] { "GEPREIST" };
                     res.ParamsValue = new object[] { true};
                 }
