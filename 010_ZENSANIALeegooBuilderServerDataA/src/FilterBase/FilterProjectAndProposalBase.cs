@@ -273,8 +273,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.FilterBase
                 if (!string.IsNullOrEmpty(fieldName))
                 {
                     string fieldWhereClause = string.Empty;
-                    // An item with an empty Values list gives "()", which is appended as invalid
-                    // SQL; a null list throws.
+                    // An item with an empty Values list adds no clause; a null list throws.
                     foreach (int value in item.Values)
                     {
                         // The running index makes each parameter name unique across all items, for
@@ -334,6 +333,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.FilterBase
                         index++;
                     }
 
+                    if (string.IsNullOrEmpty(fieldWhereClause))
+                    {
+                        continue;
+                    }
                     string fieldSqlStatement = "(" + fieldWhereClause + ")";
                     // Append field query to where clause
                     if (string.IsNullOrEmpty(whereClause.WhereClause))
