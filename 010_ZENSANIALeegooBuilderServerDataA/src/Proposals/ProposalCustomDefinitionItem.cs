@@ -724,7 +724,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         [OnDeserialized]
         public void OnDeserializedMethod(StreamingContext context)
         {
-            _changeTracker.Owner = this;
+            ChangeTracker.Owner = this;
             this.IsDeserializing = false;
             ChangeTracker.ChangeTrackingEnabled = true;
         }
