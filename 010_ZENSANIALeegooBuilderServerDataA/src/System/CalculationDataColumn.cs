@@ -358,11 +358,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         /// <summary>
         /// Appends one column definition, e.g. [Price] [numeric](18, 2) NOT NULL; only NChar and
         /// NVarChar get a length, only Numeric gets length and scale, and the name is put between
-        /// brackets as it stands.
+        /// brackets with any closing bracket in it doubled.
         /// </summary>
         public void WriteSql(StringBuilder builder)
         {
-            builder.AppendFormat("[{0}]", ColumnName);
+            builder.AppendFormat("[{0}]", ColumnName == null ? null : ColumnName.Replace("]", "]]"));
             var asString = "[" + ColumnDataTypeString + "]";
             if (ColumnDataType == CalculationDataColumnDataType.NChar || ColumnDataType == CalculationDataColumnDataType.NVarChar)
             {
