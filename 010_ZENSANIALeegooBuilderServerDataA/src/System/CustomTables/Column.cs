@@ -385,8 +385,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables
 
         /// <summary>
         /// Writes one column definition such as "[Price] [numeric](18, 2) NOT NULL". A "]" is
-        /// doubled inside the brackets. Only NChar, NVarChar and Numeric get a size, so the other
-        /// sized types fall back to the server default.
+        /// doubled inside the brackets. Only the character and binary types and Numeric get a size,
+        /// so the other sized types fall back to the server default.
         /// </summary>
         public void WriteSql(global::System.Text.StringBuilder builder)
         {
@@ -394,9 +394,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables
 
             string datatype = string.Format("[{0}]", ColumnDataTypeString?.Replace("]", "]]"));
             if (ColumnDataType == CustomTableColumnDataType.NChar
-                || ColumnDataType == CustomTableColumnDataType.NVarChar)
+                || ColumnDataType == CustomTableColumnDataType.NVarChar
+                || ColumnDataType == CustomTableColumnDataType.Char
+                || ColumnDataType == CustomTableColumnDataType.VarChar
+                || ColumnDataType == CustomTableColumnDataType.Binary
+                || ColumnDataType == CustomTableColumnDataType.VarBinary)
             {
-                datatype += string.Format("({0})", ColumnLength);
+                datatype += string.Format("({0})", (ColumnLength == -1 ? "MAX" : ColumnLength.ToString()));
             }
             else if (ColumnDataType == CustomTableColumnDataType.Numeric)
             {
