@@ -276,7 +276,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables
         #endregion
 
         /// <summary>
-        /// The clone gets name and uniqueness only. Fields are set directly so nothing is tracked,
+        /// The clone gets name, uniqueness, clustering, primary-key flag and columns. Fields are set directly so nothing is tracked,
         /// and AcceptChanges leaves it unchanged.
         /// </summary>
         public object Clone()
@@ -284,6 +284,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomTables
             Index clone = new Index();
             clone._Name = Name;
             clone._IsUnique = IsUnique;
+            clone._IsClustered = IsClustered;
+            clone._IsPrimaryKey = IsPrimaryKey;
+            foreach (IndexColumn column in Columns)
+            {
+                object item = column;
+                ICloneable cloneable = item as ICloneable;
+                clone._columns.Add(cloneable != null ? (IndexColumn)cloneable.Clone() : column);
+            }
             clone.AcceptChanges();
             return clone;
         }
