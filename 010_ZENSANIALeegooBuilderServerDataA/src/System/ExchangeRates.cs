@@ -25,11 +25,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         public ExchangeRateItem CopyRange(params int[] args)
         {
             ExchangeRateItem result = null;
+            ExchangeRateItem last = null;
             foreach (var i in args)
             {
-                // Recomputed on each pass, so after the first copy the latest entry is the copy
-                // just added. Throws if any entry has no DateTo.
-                var last = this.OrderByDescending(x => x.DateTo.Value.Date).FirstOrDefault();
+                // Computed on the first pass only, so the copies added here are never taken as the
+                // latest entry. Throws if any entry has no DateTo.
+                if (result == null) last = this.OrderByDescending(x => x.DateTo.Value.Date).FirstOrDefault();
                 var curItem = this[i];
                 var item = this[i].Clone() as ExchangeRateItem;
                 result = item;
