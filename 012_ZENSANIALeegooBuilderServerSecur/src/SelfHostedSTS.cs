@@ -122,8 +122,18 @@ namespace ZENSANIA.LeegooBuilder.Server.Security.TokenService
             {
                 return;
             }
-            // Only marks the instance; it never closes ServiceHost, so Close must be called on its
-            // own.
+            // Closes ServiceHost when disposing so that its listeners are released.
+            if (disposing && ServiceHost != null)
+            {
+                if (ServiceHost.State == CommunicationState.Faulted)
+                {
+                    ServiceHost.Abort();
+                }
+                else
+                {
+                    ServiceHost.Close();
+                }
+            }
             _disposed = true;
         }
 
