@@ -32,6 +32,33 @@ public class DocumentGeneratorServiceTests
     }
 
     [Fact]
+    public void A_value_in_the_list_is_not_unequal_to_the_list_in_a_generated_document()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var query = new QueryInstruction
+        {
+            Predicate = new ConditionInstruction { Operand1 = new StaticInstruction("b"), Operator = Operator.NotEqual, Operand2 = new StaticInstruction("a|b|c") },
+            Then = new StaticInstruction("outside"), Else = new StaticInstruction("listed")
+        };
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.InsertField($"HYPERLINK \"{InstructionSerializer.Encode(query)}\"", "placeholder");
+        using var template = new MemoryStream();
+        builder.Document.Save(template, Aspose.Words.SaveFormat.Docx);
+
+        var preview = container.Resolve<IDocumentGeneratorService>().GeneratePreview(new GeneratePreviewArgs
+        {
+            ProposalID = proposal.InternalProposalID, Mode = GenerationMode.Template, TemplateData = template.ToArray(), LanguageOptions = new LanguageOptions("DE", "DE", "de-DE")
+        });
+
+        Assert.True(preview.Successful, preview.ShortMessage);
+        Assert.Contains("listed", new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText());
+    }
+
+    [Fact]
     public void The_documents_of_a_proposal_are_listed_in_the_asked_language_and_those_for_all_languages()
     {
         using var database = new TestDatabase();
@@ -58,5 +85,76 @@ public class DocumentGeneratorServiceTests
         var headers = container.Resolve<IDocumentGeneratorService>().GetTemplateSetHeader();
 
         Assert.Equal(new[] { "Free", "Open" }, headers.Select(h => h.Name));
+    }
+
+    [Fact]
+    public void The_text_around_a_query_condition_keeps_its_place_in_the_cell_text()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        const string cell = "Price {A=1;yes;no} EUR";
+
+        var parts = container.Resolve<IDocumentGeneratorService>().SolveRepetitionAreaQueryConditions(cell, out var error);
+
+        Assert.Equal(string.Empty, error);
+        var after = parts.Last();
+        Assert.Equal((" EUR", cell.IndexOf(" EUR"), cell.Length), (after.Conditions, after.Startposition, after.Endposition));
+    }
+
+    [Fact]
+    public void A_template_set_without_a_text_module_is_loaded()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var header = Guid.NewGuid();
+        database.Execute("INSERT INTO STAMM_DGTEMPLATEKP (STAMM_DGTEMPLATEKP_ID, SPRACHE, NAME, LOCKING) VALUES (@a, 'DE', 'Plain', 0)", ("@a", header));
+
+        var sets = container.Resolve<IDocumentGeneratorService>().LoadTemplateSetAsDocumentSetTreeListHelperClass(header);
+
+        Assert.Equal("Plain", Assert.Single(sets).Name);
+    }
+
+    [Fact]
+    public void A_page_break_placeholder_leaves_a_page_break_in_the_generated_document()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var proposal = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Writeln("Page one");
+        builder.InsertField($"HYPERLINK \"{InstructionSerializer.Encode(new DeleteInstruction { DeleteMode = DeleteMode.PageBreak })}\"", "break");
+        builder.Writeln();
+        builder.Write("Page two");
+        using var template = new MemoryStream();
+        builder.Document.Save(template, Aspose.Words.SaveFormat.Docx);
+
+        var preview = container.Resolve<IDocumentGeneratorService>().GeneratePreview(new GeneratePreviewArgs
+        {
+            ProposalID = proposal.InternalProposalID, Mode = GenerationMode.Template, TemplateData = template.ToArray(), LanguageOptions = new LanguageOptions("DE", "DE", "de-DE")
+        });
+
+        Assert.True(preview.Successful, preview.ShortMessage);
+        var text = new Aspose.Words.Document(new MemoryStream(preview.Value.DocumentData)).GetText();
+        Assert.Contains(Aspose.Words.ControlChar.PageBreak, text);
+        Assert.DoesNotContain("break", text);
+    }
+
+    [Fact]
+    public void Two_condition_blocks_in_a_row_are_two_branches_of_a_repetition_area_condition()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var service = container.Resolve<IDocumentGeneratorService>();
+
+        var then = Assert.Single(service.SolveRepetitionAreaQueryConditions("{A=1;{B=1;x;y}{C=1;z;w};e}", out _));
+        var otherwise = Assert.Single(service.SolveRepetitionAreaQueryConditions("{A=1;t;{B=1;x;y}{C=1;z;w}}", out _));
+
+        Assert.Equal(new[] { "B=1", "C=1" }, then.ThenCase.Select(c => c.Conditions));
+        Assert.Equal(new[] { "B=1", "C=1" }, otherwise.ElseCase.Select(c => c.Conditions));
     }
 }

@@ -136,6 +136,23 @@ public class ElementsServiceTests
     }
 
     [Fact]
+    public void Element_classes_loaded_with_their_attribute_definitions_have_them_although_the_list_was_cached_without()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var item = SaveClass(classes, "K1", 1);
+        var width = new AttributeDefinitionItem { LocalAttributeID = Guid.NewGuid(), InternalClassificationID = item.InternalClassificationID, SequentialNumber = 1, AttributeName = "WIDTH", AttributeType = "N" };
+        Assert.Null(classes.Save(classes.LoadElementClasses(), new List<AttributeDefinitionItem> { width }));
+        classes.LoadElementClasses();
+
+        var loaded = classes.LoadElementClasses(extendedLoading: true).InDepth.Single(x => x.InternalClassificationID == item.InternalClassificationID);
+
+        Assert.Equal("WIDTH", Assert.Single(loaded.AttributeDefinitions).AttributeName);
+    }
+
+    [Fact]
     public void Product_groups_given_taken_numbers_are_renumbered_on_save_and_a_new_one_is_allowed_by_its_default_event_script()
     {
         using var database = new TestDatabase();
@@ -279,6 +296,23 @@ public class ElementsServiceTests
         Assert.NotEqual(width.LocalAttributeID, copied.LocalAttributeID);
     }
 
+    [Fact]
+    public void A_sub_class_moved_to_the_top_of_the_class_tree_is_stored_without_a_parent()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        var classes = container.Resolve<IElementClassesService>();
+        var parent = SaveClass(classes, "K1", 1);
+        var child = SaveClass(classes, "K1.1", 2, parent.InternalClassificationID);
+        var tree = classes.LoadElementClasses();
+
+        tree.Root.RootTreeItem.Children.Add(tree.FindInDepth((TreeStructureItem<ElementClassItem> item) => item.Value?.InternalClassificationID == child.InternalClassificationID));
+        Assert.Null(classes.Save(tree, new List<AttributeDefinitionItem>()));
+
+        Assert.Null(Assert.Single(classes.LoadElementClasses().InDepth, x => x.InternalClassificationID == child.InternalClassificationID).ParentInternalClassificationID);
+    }
+
     internal static Guid SaveElement(IElementsService elements, string number, Guid? classId = null)
     {
         var element = elements.NewElement();
@@ -411,5 +445,30 @@ public class ElementsServiceTests
         var missing = Assert.Single(elements.GetWithoutDescriptionInfoAll("de-DE", new List<string> { "de-DE", "en-GB" }));
         Assert.Equal("E-1", missing.ElementID);
         Assert.Equal(new Dictionary<string, bool> { ["de-DE"] = false, ["en-GB"] = true }, missing.WithoutDescription);
+    }
+
+    [Fact]
+    public void A_text_search_finds_the_element_whose_text_holds_the_searched_characters_as_written()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container);
+        Assert.Null(container.Resolve<ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces.ISysSettingsService>().SaveParameterValue(SysSettingsParameter.DocumentGeneratorMode, "RTDDebug"));
+        var elements = container.Resolve<IElementsService>();
+        var compiler = SaveElement(elements, "E-1");
+        SaveElement(elements, "E-2");
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Write("Compiler for C++ sources");
+        using var text = new System.IO.MemoryStream();
+        builder.Document.Save(text, Aspose.Words.SaveFormat.Docx);
+        var saved = container.Resolve<ITextService>().SaveElementText(new ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents.SaveElementTextArgs
+        {
+            ElementText = new ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity.ElementText { ElementID = compiler, Language = "de", TextType = 1 }, DocumentData = text.ToArray()
+        });
+        Assert.True(saved.Successful, saved.ShortMessage);
+
+        var found = elements.GetElementsWithFilter(new FilterElement { FilterMode = ElementsFilterMode.FilterQueryWithOuterJoin, TextSearch = "C++", Language = "de", TextElementType = 1 });
+
+        Assert.Equal("E-1", Assert.Single(found.ObjectData).ElementID);
     }
 }

@@ -111,4 +111,103 @@ public class ScriptingServiceTests
         var compiled = Assert.Single(results);
         Assert.True(compiled.Successful, string.Join("; ", compiled.CompilerMessages.Messages.Select(message => message.ToString())));
     }
+
+    // Invalidating a script clears the script cache and builds it again, so the script is still found.
+    [Fact]
+    public void A_saved_script_is_still_found_after_it_is_invalidated()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var scripting = container.Resolve<IScriptingService>();
+        // A new script has no header yet, so saving it writes one.
+        var script = Script("Answer", "public int Answer() { return 42; }");
+        script.ScriptsKpId = Guid.Empty;
+        scripting.SaveScript(script);
+
+        Assert.True(scripting.Invalidate(scripting.LoadScriptByTypeAndName(CustomScriptType.UserScript, "Answer")).Successful);
+
+        Assert.Equal(script.SourceCode, scripting.LoadScriptByTypeAndName(CustomScriptType.UserScript, "Answer")?.SourceCode);
+    }
+
+    // A custom script that failed is no longer marked as running, so it runs again.
+    [Fact]
+    public void A_custom_script_that_failed_runs_again()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var script = Script("Halver", "public override object Main(CustomScriptArgs args) { return 84 / int.Parse(args.CustomParameter); }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        var projects = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.ThrowsAny<Exception>(() => projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "0" }));
+        var run = projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "2" });
+
+        Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+        Assert.Equal(42, Assert.Single(run.ScriptExecuteResult.ReturnValues));
+    }
+
+    // A user variable stored in the database keeps its value when a later run creates it again.
+    [Fact]
+    public void A_user_variable_stored_in_the_database_keeps_its_value_in_the_next_run()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = LogInNewUser(container);
+        var script = Script("Counter", "public override object Main(CustomScriptArgs args) { "
+            + "var counter = new ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.UserVariable<int>(\"Counter\", ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.UserVariablesScope.StoreInDatabase) { UserId = new System.Guid(\"" + userId + "\") }; "
+            + "if (args.CustomParameter != \"\") counter.Value = int.Parse(args.CustomParameter); "
+            + "return counter.Value; }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        var projects = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.Equal(5, Assert.Single(projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "5" }).ScriptExecuteResult.ReturnValues));
+        var run = projects.ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = "" });
+
+        Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+        Assert.Equal(5, Assert.Single(run.ScriptExecuteResult.ReturnValues));
+    }
+
+    // A row whose element id is the unpadded form of a saved element's id updates that element instead of adding a second one.
+    [Fact]
+    public void An_excel_import_updates_the_saved_element_its_row_names()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        ElementsServiceTests.SaveElement(elements, "00000042");
+        var workbookFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+        using (var workbook = new ClosedXML.Excel.XLWorkbook())
+        {
+            var sheet = workbook.AddWorksheet("Elements");
+            sheet.Cell(1, 2).Value = "Element";
+            sheet.Cell(1, 3).Value = "Material";
+            sheet.Cell(2, 2).Value = "42";
+            sheet.Cell(2, 3).Value = "M-1";
+            workbook.SaveAs(workbookFile);
+        }
+
+        var script = Script("Import", "public override object Main(CustomScriptArgs args) { "
+            + "var import = new ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExtensions.ImportElementHelper(ScriptContext, args); "
+            + "import.LoadWorkbook(args.CustomParameter); import.LoadFirstWorksheet(); import.AddColumnDefinition(\"Element|MaterialNumber\", 3); "
+            + "var result = import.ImportElementsFromExcel(); return result.Successful ? \"ok\" : result.ShortMessage; }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+        try
+        {
+            var run = container.Resolve<IProjectAndConfigurationService>().ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = workbookFile });
+
+            Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
+            Assert.Equal("ok", Assert.Single(run.ScriptExecuteResult.ReturnValues));
+        }
+        finally
+        {
+            File.Delete(workbookFile);
+        }
+
+        var element = Assert.Single(elements.GetElements());
+        Assert.Equal("00000042", element.ElementID);
+        Assert.Equal("M-1", elements.LoadByElementID("00000042").MaterialNumber);
+    }
 }
