@@ -352,7 +352,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         errorMessageInfo.TermId = "CreateNewProposalException";
                         errorMessageInfo.SubsitutionFields = new object[] { errorInfo.Message };
                     }
-                    DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                     return null;
                 }
 
@@ -371,7 +370,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                             SubsitutionFields = Array.Empty<object>()
                         };
                         ForceDeleteProposal(newProposal);
-                        DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                         return null;
                     }
                     copiedInternalConfigurationItemIDs = copyResult.Value;
@@ -452,7 +450,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         TermId = "CreateNewProposalException",
                         SubsitutionFields = new object[] { scriptExecuteResult.Exception.Message }
                     };
-                    DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                     return null;
                 }
                 if (createNewProposalIdArgs.CreationMode != NewProposalCreationMode.New)
@@ -472,15 +469,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
             }
             catch (Exception)
             {
-                // Any exception after this point removes the partly created proposal and releases
-                // the section lock, then rethrows. The proposal may already have been saved once,
-                // so the delete has to run before the exception leaves.
+                // Any exception after this point removes the partly created proposal, then rethrows;
+                // the finally block releases the section lock. The proposal may already have been
+                // saved once, so the delete has to run before the exception leaves.
                 ForceDeleteProposal(newProposal!);
-                DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
                 throw;
             }
-
-            DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
+            finally
+            {
+                DACService.UnlockSection(IdentityService, LockSectionType.DynamicStructureCreation, newProposalGuid, IdentityService.LoginUserID ?? Guid.Empty, userId.ToString());
+            }
 
             // A failed second save deletes the proposal and returns null with the save error, and
             // the proposal is neither registered as current nor announced to scripts.
