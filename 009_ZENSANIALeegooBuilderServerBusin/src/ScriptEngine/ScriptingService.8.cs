@@ -390,12 +390,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                         var includeName = lineTextTrimmed.Trim().Length > 9 ? lineTextTrimmed.Trim().Substring(9) : string.Empty;
                         if (string.IsNullOrEmpty(includeName) == false)
                         {
-                            includeName = RemoveChars(includeName, ";");
-                            includeName = RemoveChars(includeName, " ");
-                            includeName = RemoveChars(includeName, " ");
-                            includeName = RemoveChars(includeName, "\t");
-                            includeName = RemoveChars(includeName, "//");
-                            includeName = RemoveChars(includeName, "/*");
+                            includeName = CleanIncludeName(includeName);
 
                             //Load snippet
                             var includeScript = LoadScriptByName(includeName);
@@ -578,14 +573,7 @@ public partial class ScriptingService : ServiceBase, IScriptingService
                     var includeName = lineTextTrimmed.Trim().Length > 9 ? lineTextTrimmed.Trim().Substring(9) : string.Empty;
                     if (string.IsNullOrEmpty(includeName) == false)
                     {
-                        // Separators, whitespace and comment starts are removed anywhere in the
-                        // name, so "Foo; // x" becomes "Foox".
-                        includeName = RemoveChars(includeName, ";"); // remove all ';'
-                        includeName = RemoveChars(includeName, " "); // remove all space characters
-                        includeName = RemoveChars(includeName, " ");
-                        includeName = RemoveChars(includeName, "\t"); //remove all  "tab characters"
-                        includeName = RemoveChars(includeName, "//"); //remove all comment characters "//" (start comment characters in C# and VB.NET)
-                        includeName = RemoveChars(includeName, "/*"); //remove all comment characters "/* */" (start comment characters in C#(VB.NET))
+                        includeName = CleanIncludeName(includeName);
 
                         //Load snippet
                         var includeScript = LoadScriptByName(includeName);

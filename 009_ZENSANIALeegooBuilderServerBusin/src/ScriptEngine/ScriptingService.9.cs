@@ -469,6 +469,21 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             return index > -1 ? snippetName.Remove(index, snippetName.Length - index).Trim() : snippetName;
         }
 
+        /// <summary>
+        /// Cuts the name of an #include line at the first separator, whitespace or comment start,
+        /// so "Foo; // x" becomes "Foo".
+        /// </summary>
+        private string CleanIncludeName(string includeName)
+        {
+            includeName = RemoveChars(includeName, ";"); // remove all ';'
+            includeName = RemoveChars(includeName, " "); // remove all space characters
+            includeName = RemoveChars(includeName, " ");
+            includeName = RemoveChars(includeName, "\t"); //remove all  "tab characters"
+            includeName = RemoveChars(includeName, "//"); //remove all comment characters "//" (start comment characters in C# and VB.NET)
+            includeName = RemoveChars(includeName, "/*"); //remove all comment characters "/* */" (start comment characters in C#(VB.NET))
+            return includeName;
+        }
+
         private void RemoveConfiguratorLogicServiceIfNesseccary(ScriptContextBase scriptContextBase, ProgramEventTypes programEventType)
         {
             // Only the listed configuration and BOM events keep the configurator logic service.
