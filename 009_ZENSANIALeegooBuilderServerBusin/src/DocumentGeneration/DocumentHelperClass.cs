@@ -52,13 +52,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 for (int key = tableDictionary.Count; key >= 1; key--)
                 {
                     tableDictionary.TryGetValue(key, out table);
-                    int rowCounter = 0;
                     // Rows are walked from last to first, so removing a row never shifts a row
                     // that has not been visited yet.
                     for (int rowIndex = table.Rows.Count; rowIndex >= 1; rowIndex--)
                     {
                         TXTextControl.TableRow tableRow = table.Rows.GetItem(rowIndex);
-                        rowCounter = rowCounter + 1;
                         bool foundContent = false;
                         // Stop if the index is past the rows that are left in this table.
                         if (rowIndex > table.Rows.Count) { break; }
