@@ -7,8 +7,8 @@ namespace ZENSANIA.LicensingHelper { internal static class NamespaceMarker { } }
 namespace ZENSANIA.LicenseManagement { internal static class NamespaceMarker { } }
 namespace ZENSANIA.MailSender.Enums { internal static class NamespaceMarker { } }
 namespace ZENSANIA.MailSender.Models { internal static class NamespaceMarker { } }
-// Kept out of ZENSANIA.Common: a namespace ZENSANIA.DataAccess seen from 007 would hide its alias
-// "DataAccess" (SubstitutionFieldEvaluator.cs), so only 008 and 009 may reference this project.
+// Kept out of ZENSANIA.Common: a namespace ZENSANIA.DataAccess seen from Common.CommonTypes would hide its alias
+// "DataAccess" (SubstitutionFieldEvaluator.cs), so only DataAccess.Persistence.SqlClient and BusinessLayer may reference this project.
 namespace ZENSANIA.DataAccess.SqlServer { internal static class NamespaceMarker { } }
 namespace ZENSANIA.DataContainers { internal static class NamespaceMarker { } }
 namespace ZENSANIA.DataProviders.Security { internal static class NamespaceMarker { } }

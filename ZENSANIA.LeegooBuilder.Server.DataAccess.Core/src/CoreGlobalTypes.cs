@@ -536,7 +536,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 		Script,
 		// a value set through the API, neither typed in by the user nor by a script (stored: appended)
 		User = 12,
-		// name 007 ConfiguratorAttributeInfo uses: a value copied from another attribute (appended, nothing sets it yet)
+		// name Common.CommonTypes' ConfiguratorAttributeInfo uses: a value copied from another attribute (appended, nothing sets it yet)
 		ATTRIBUTE_COPY = 13
 	}
 
