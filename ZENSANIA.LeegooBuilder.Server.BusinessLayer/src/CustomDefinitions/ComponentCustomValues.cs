@@ -234,7 +234,7 @@ public class ComponentCustomValues : IComponentCustomValues
             customDefinitionValue.MarkAsAdded();
     }
 
-    /// <summary>this was refactored for issue 19681
+    /// <summary>
     /// <para>if propertyName is null then it will copy to elementCustomDefinitionValueItem.StringValue all elements component custom definition values from element Element custom definition values with the same propertyName
     /// </para>
     /// <para>    only if element custom value has not empty string

@@ -6,7 +6,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Attribute definitions of element classes, local attributes of elements and global attributes of configurations (job 11).
+// Attribute definitions of element classes, local attributes of elements and global attributes of configurations.
 public class AttributeDefinitionsServiceTests
 {
     [Fact]

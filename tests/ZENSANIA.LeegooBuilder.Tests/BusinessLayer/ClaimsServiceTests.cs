@@ -13,7 +13,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Claims and permissions (job 2): group rights, the Claims.Manage and LBUser.Manage checks, passwords, custom claims.
+// Claims and permissions: group rights, the Claims.Manage and LBUser.Manage checks, passwords, custom claims.
 public class ClaimsServiceTests
 {
     private static LBUsergroup AddGroup(IContainer container)

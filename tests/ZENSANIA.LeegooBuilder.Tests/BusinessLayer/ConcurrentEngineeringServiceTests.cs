@@ -7,7 +7,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Concurrent engineering (job 5): checking out and in components of one proposal's configuration tree. The proposal and
+// Concurrent engineering: checking out and in components of one proposal's configuration tree. The proposal and
 // its configuration items are rows inserted by SQL (creating a proposal needs the customer's scripts).
 public class ConcurrentEngineeringServiceTests
 {

@@ -8,7 +8,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Construction kits (job 10). A new header is allowed by the default CreateNewProductConstructionKit script of a fresh
+// Construction kits. A new header is allowed by the default CreateNewProductConstructionKit script of a fresh
 // database, then saved through the service.
 public class ConstructionKitServiceTests
 {

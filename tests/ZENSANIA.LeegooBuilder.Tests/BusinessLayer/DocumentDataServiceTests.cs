@@ -9,7 +9,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 15: document binaries stored and read back through IDocumentDataService.
+// Document binaries stored and read back through IDocumentDataService.
 public class DocumentDataServiceTests
 {
     private static byte[] WordDocument(string text)

@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 15: stored project/proposal documents and the template inventory.
+// Stored project/proposal documents and the template inventory.
 public class DocumentServiceTests
 {
     private static byte[] WordDocument(string text)

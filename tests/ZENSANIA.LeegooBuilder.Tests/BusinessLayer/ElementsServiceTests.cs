@@ -22,7 +22,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Elements, element classes, product groups and categories (job 10).
+// Elements, element classes, product groups and categories.
 public class ElementsServiceTests
 {
     // Logs a user in holding every claim SecurityAction defines, except those named in `without` ("Resource.Action").

@@ -7,7 +7,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Favorites (job 10): projects and proposals marked by one user are listed from the database for that user only.
+// Favorites: projects and proposals marked by one user are listed from the database for that user only.
 public class FavoritesServiceTests
 {
     private static Guid SaveProposal(TestDatabase database, Guid projectId, string proposalId)

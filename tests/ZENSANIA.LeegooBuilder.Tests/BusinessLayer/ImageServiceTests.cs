@@ -9,7 +9,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 16: images and stored files.
+// Images and stored files.
 public class ImageServiceTests
 {
     [Fact]

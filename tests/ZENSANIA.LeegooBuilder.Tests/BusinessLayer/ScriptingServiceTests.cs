@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 17: scripts are stored and compiled through Roslyn; program events run the stored scripts.
+// Scripts are stored and compiled through Roslyn; program events run the stored scripts.
 public class ScriptingServiceTests
 {
     private static Guid LogInNewUser(IContainer container)

@@ -10,7 +10,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 15: fields of a proposal and its project substituted into text.
+// Fields of a proposal and its project substituted into text.
 public class SubstitutionServiceTests
 {
     [Fact]

@@ -8,7 +8,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 15: the template inventory.
+// The template inventory.
 public class TemplateInventoryServiceTests
 {
     private static byte[] WordDocument(string text)

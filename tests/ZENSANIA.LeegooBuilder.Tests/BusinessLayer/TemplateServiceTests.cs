@@ -11,7 +11,7 @@ using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
-// Job 15: document templates saved, listed, cloned and deleted through ITemplateService.
+// Document templates saved, listed, cloned and deleted through ITemplateService.
 public class TemplateServiceTests
 {
     private static byte[] WordDocument(string text)
