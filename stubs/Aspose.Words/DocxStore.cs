@@ -343,15 +343,15 @@ namespace Aspose.Words
                 var ps = section.PageSetup;
                 sectPr.Append(new W.PageSize
                 {
-                    Width = (UInt32Value)(uint)(ps.PageWidth * 20), Height = (UInt32Value)(uint)(ps.PageHeight * 20),
+                    Width = (uint)(ps.PageWidth * 20), Height = (uint)(ps.PageHeight * 20),
                     Orient = ps.Orientation == Orientation.Landscape ? W.PageOrientationValues.Landscape : W.PageOrientationValues.Portrait,
                 });
                 sectPr.Append(new W.PageMargin
                 {
-                    Left = (UInt32Value)(uint)(ps.LeftMargin * 20), Right = (UInt32Value)(uint)(ps.RightMargin * 20),
+                    Left = (uint)(ps.LeftMargin * 20), Right = (uint)(ps.RightMargin * 20),
                     Top = (int)(ps.TopMargin * 20), Bottom = (int)(ps.BottomMargin * 20),
-                    Header = (UInt32Value)(uint)(ps.HeaderDistance * 20), Footer = (UInt32Value)(uint)(ps.FooterDistance * 20),
-                    Gutter = (UInt32Value)(uint)(ps.Gutter * 20),
+                    Header = (uint)(ps.HeaderDistance * 20), Footer = (uint)(ps.FooterDistance * 20),
+                    Gutter = (uint)(ps.Gutter * 20),
                 });
                 if (ps.DifferentFirstPageHeaderFooter || section.HeadersFooters.Any(h => h.HeaderFooterType is HeaderFooterType.HeaderFirst or HeaderFooterType.FooterFirst))
                     sectPr.Append(new W.TitlePage());

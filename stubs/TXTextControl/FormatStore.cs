@@ -113,16 +113,16 @@ namespace TXTextControl
             var f = section.Format;
             sectPr.Append(new W.PageSize
             {
-                Width = (UInt32Value)(uint)Math.Max(0, f.PageSize.Width * 20 / 1.44),
-                Height = (UInt32Value)(uint)Math.Max(0, f.PageSize.Height * 20 / 1.44),
+                Width = (uint)Math.Max(0, f.PageSize.Width * 20 / 1.44),
+                Height = (uint)Math.Max(0, f.PageSize.Height * 20 / 1.44),
                 Orient = f.Landscape ? W.PageOrientationValues.Landscape : W.PageOrientationValues.Portrait,
             });
             sectPr.Append(new W.PageMargin
             {
-                Left = (UInt32Value)(uint)Math.Max(0, f.PageMargins.Left), Right = (UInt32Value)(uint)Math.Max(0, f.PageMargins.Right),
+                Left = (uint)Math.Max(0, f.PageMargins.Left), Right = (uint)Math.Max(0, f.PageMargins.Right),
                 Top = (int)f.PageMargins.Top, Bottom = (int)f.PageMargins.Bottom,
-                Header = (UInt32Value)(uint)Math.Max(0, section.HeadersAndFooters.GetItem(HeaderFooterType.Header)?.Distance ?? 0),
-                Footer = (UInt32Value)(uint)Math.Max(0, section.HeadersAndFooters.GetItem(HeaderFooterType.Footer)?.Distance ?? 0),
+                Header = (uint)Math.Max(0, section.HeadersAndFooters.GetItem(HeaderFooterType.Header)?.Distance ?? 0),
+                Footer = (uint)Math.Max(0, section.HeadersAndFooters.GetItem(HeaderFooterType.Footer)?.Distance ?? 0),
             });
             if (section.HeadersAndFooters.Any(h => h.Type == HeaderFooterType.FirstHeader || h.Type == HeaderFooterType.FirstFooter))
                 sectPr.Append(new W.TitlePage());

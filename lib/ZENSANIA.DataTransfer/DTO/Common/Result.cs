@@ -98,7 +98,7 @@ namespace ZENSANIA.DataTransfer.DTO.Common
         /// <summary>The same outcome as a result of another value type; the value is kept when it fits.</summary>
         public Result<TOther> Map<TOther>()
         {
-            var mapped = new Result<TOther>((OperationResult)this);
+            var mapped = new Result<TOther>(this);
             if (Value is TOther value)
                 mapped.Value = value;
             return mapped;
