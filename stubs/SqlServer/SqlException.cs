@@ -13,7 +13,7 @@ namespace Microsoft.Data.SqlClient
         {
             Number = ToNumber(inner);
             Server = connection == null ? string.Empty : new SqlConnectionStringBuilder(connection.SqlServerConnectionString).DataSource;
-            Errors = new SqlErrorCollection(new SqlError(Number, 16, 1, Server, inner.Message, string.Empty, 0));
+            Errors = new SqlErrorCollection(new SqlError(Number, Class, 1, Server, inner.Message, string.Empty, 0));
         }
 
         public int Number { get; }
