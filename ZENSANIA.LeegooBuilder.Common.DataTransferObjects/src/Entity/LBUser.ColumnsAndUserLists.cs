@@ -52,9 +52,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._IsPassive;
           }
           set {
-            System.Nullable<bool> isPassive = this._IsPassive;
-            System.Nullable<bool> valueOrDefault = value;
-            if (!(isPassive.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & isPassive.HasValue == valueOrDefault.HasValue))
+            if (this._IsPassive != value)
             {
               this.SendPropertyChanging(nameof (IsPassive));
               this._IsPassive = value;
@@ -74,9 +72,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._PersonID;
           }
           set {
-            System.Nullable<Guid> personId = this._PersonID;
-            System.Nullable<Guid> nullable = value;
-            if ((personId.HasValue == nullable.HasValue ? (personId.HasValue ? (personId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._PersonID != value)
             {
               this.SendPropertyChanging(nameof (PersonID));
               this._PersonID = value;
@@ -117,9 +113,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._IsAutoLoginAllowed;
           }
           set {
-            System.Nullable<bool> isAutoLoginAllowed = this._IsAutoLoginAllowed;
-            System.Nullable<bool> valueOrDefault = value;
-            if (!(isAutoLoginAllowed.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & isAutoLoginAllowed.HasValue == valueOrDefault.HasValue))
+            if (this._IsAutoLoginAllowed != value)
             {
               this.SendPropertyChanging(nameof (IsAutoLoginAllowed));
               this._IsAutoLoginAllowed = value;
@@ -203,9 +197,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._MasterStructureID;
           }
           set {
-            System.Nullable<Guid> masterStructureId = this._MasterStructureID;
-            System.Nullable<Guid> nullable = value;
-            if ((masterStructureId.HasValue == nullable.HasValue ? (masterStructureId.HasValue ? (masterStructureId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._MasterStructureID != value)
             {
               this.SendPropertyChanging(nameof (MasterStructureID));
               this._MasterStructureID = value;
@@ -225,9 +217,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._InternalProposalID;
           }
           set {
-            System.Nullable<Guid> internalProposalId = this._InternalProposalID;
-            System.Nullable<Guid> nullable = value;
-            if ((internalProposalId.HasValue == nullable.HasValue ? (internalProposalId.HasValue ? (internalProposalId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._InternalProposalID != value)
             {
               this.SendPropertyChanging(nameof (InternalProposalID));
               this._InternalProposalID = value;
@@ -247,9 +237,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._SystemViewHeaderID;
           }
           set {
-            System.Nullable<Guid> systemViewHeaderId = this._SystemViewHeaderID;
-            System.Nullable<Guid> nullable = value;
-            if ((systemViewHeaderId.HasValue == nullable.HasValue ? (systemViewHeaderId.HasValue ? (systemViewHeaderId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._SystemViewHeaderID != value)
             {
               this.SendPropertyChanging(nameof (SystemViewHeaderID));
               this._SystemViewHeaderID = value;
@@ -269,9 +257,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._IsTranslator;
           }
           set {
-            System.Nullable<bool> isTranslator = this._IsTranslator;
-            System.Nullable<bool> valueOrDefault = value;
-            if (!(isTranslator.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & isTranslator.HasValue == valueOrDefault.HasValue))
+            if (this._IsTranslator != value)
             {
               this.SendPropertyChanging(nameof (IsTranslator));
               this._IsTranslator = value;
@@ -291,9 +277,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._SelectedProfileID;
           }
           set {
-            System.Nullable<Guid> selectedProfileId = this._SelectedProfileID;
-            System.Nullable<Guid> nullable = value;
-            if ((selectedProfileId.HasValue == nullable.HasValue ? (selectedProfileId.HasValue ? (selectedProfileId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._SelectedProfileID != value)
             {
               this.SendPropertyChanging(nameof (SelectedProfileID));
               this._SelectedProfileID = value;
@@ -313,9 +297,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._IsDefaultUser;
           }
           set {
-            System.Nullable<bool> isDefaultUser = this._IsDefaultUser;
-            System.Nullable<bool> valueOrDefault = value;
-            if (!(isDefaultUser.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & isDefaultUser.HasValue == valueOrDefault.HasValue))
+            if (this._IsDefaultUser != value)
             {
               this.SendPropertyChanging(nameof (IsDefaultUser));
               this._IsDefaultUser = value;
@@ -335,9 +317,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._Department;
           }
           set {
-            System.Nullable<int> department = this._Department;
-            System.Nullable<int> valueOrDefault = value;
-            if (!(department.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & department.HasValue == valueOrDefault.HasValue))
+            if (this._Department != value)
             {
               this.SendPropertyChanging(nameof (Department));
               this._Department = value;
@@ -398,9 +378,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._CreateDate;
           }
           set {
-            System.Nullable<DateTime> createDate = this._CreateDate;
-            System.Nullable<DateTime> nullable = value;
-            if ((createDate.HasValue == nullable.HasValue ? (createDate.HasValue ? (createDate.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._CreateDate != value)
             {
               this.SendPropertyChanging(nameof (CreateDate));
               this._CreateDate = value;
@@ -420,9 +398,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._ModifyDate;
           }
           set {
-            System.Nullable<DateTime> modifyDate = this._ModifyDate;
-            System.Nullable<DateTime> nullable = value;
-            if ((modifyDate.HasValue == nullable.HasValue ? (modifyDate.HasValue ? (modifyDate.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._ModifyDate != value)
             {
               this.SendPropertyChanging(nameof (ModifyDate));
               this._ModifyDate = value;
@@ -442,9 +418,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._CreatorID;
           }
           set {
-            System.Nullable<Guid> creatorId = this._CreatorID;
-            System.Nullable<Guid> nullable = value;
-            if ((creatorId.HasValue == nullable.HasValue ? (creatorId.HasValue ? (creatorId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._CreatorID != value)
             {
               this.SendPropertyChanging(nameof (CreatorID));
               this._CreatorID = value;
@@ -464,9 +438,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._ModifierID;
           }
           set {
-            System.Nullable<Guid> modifierId = this._ModifierID;
-            System.Nullable<Guid> nullable = value;
-            if ((modifierId.HasValue == nullable.HasValue ? (modifierId.HasValue ? (modifierId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._ModifierID != value)
             {
               this.SendPropertyChanging(nameof (ModifierID));
               this._ModifierID = value;
@@ -527,9 +499,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._LastLogin;
           }
           set {
-            System.Nullable<DateTime> lastLogin = this._LastLogin;
-            System.Nullable<DateTime> nullable = value;
-            if ((lastLogin.HasValue == nullable.HasValue ? (lastLogin.HasValue ? (lastLogin.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._LastLogin != value)
             {
               this.SendPropertyChanging(nameof (LastLogin));
               this._LastLogin = value;
@@ -570,9 +540,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._SystemViewWebHeaderID;
           }
           set {
-            System.Nullable<Guid> systemViewWebHeaderId = this._SystemViewWebHeaderID;
-            System.Nullable<Guid> nullable = value;
-            if ((systemViewWebHeaderId.HasValue == nullable.HasValue ? (systemViewWebHeaderId.HasValue ? (systemViewWebHeaderId.GetValueOrDefault() != nullable.GetValueOrDefault() ? 1 : 0) : 0) : 1) != 0)
+            if (this._SystemViewWebHeaderID != value)
             {
               this.SendPropertyChanging(nameof (SystemViewWebHeaderID));
               this._SystemViewWebHeaderID = value;
@@ -633,9 +601,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._Role;
           }
           set {
-            System.Nullable<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.UserRole> role = this._Role;
-            System.Nullable<ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums.UserRole> valueOrDefault = value;
-            if (!(role.GetValueOrDefault() == valueOrDefault.GetValueOrDefault() & role.HasValue == valueOrDefault.HasValue))
+            if (this._Role != value)
             {
               this.SendPropertyChanging(nameof (Role));
               this._Role = value;

@@ -189,9 +189,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _ParentID; }
             set
             {
-                Guid? value2 = _ParentID;
-                Guid? value3 = value;
-                if (value2.HasValue != value3.HasValue || (value2.HasValue && value2.GetValueOrDefault() != value3.GetValueOrDefault()))
+                if (_ParentID != value)
                 {
                     SendPropertyChanging(nameof(ParentID));
                     _ParentID = value;
@@ -209,9 +207,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _DocumentType; }
             set
             {
-                int? value2 = _DocumentType;
-                int? value3 = value;
-                if (value2.GetValueOrDefault() != value3.GetValueOrDefault() || value2.HasValue != value3.HasValue)
+                if (_DocumentType != value)
                 {
                     SendPropertyChanging("DocumentType");
                     _DocumentType = value;
@@ -248,9 +244,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _CreateDate; }
             set
             {
-                DateTime? value2 = _CreateDate;
-                DateTime? value3 = value;
-                if (value2.HasValue != value3.HasValue || (value2.HasValue && value2.GetValueOrDefault() != value3.GetValueOrDefault()))
+                if (_CreateDate != value)
                 {
                     SendPropertyChanging(nameof(CreateDate));
                     _CreateDate = value;
@@ -268,9 +262,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _ModifyDate; }
             set
             {
-                DateTime? value2 = _ModifyDate;
-                DateTime? value3 = value;
-                if (value2.HasValue != value3.HasValue || (value2.HasValue && value2.GetValueOrDefault() != value3.GetValueOrDefault()))
+                if (_ModifyDate != value)
                 {
                     SendPropertyChanging(nameof(ModifyDate));
                     _ModifyDate = value;
@@ -288,9 +280,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _CreatorID; }
             set
             {
-                Guid? value2 = _CreatorID;
-                Guid? value3 = value;
-                if (value2.HasValue != value3.HasValue || (value2.HasValue && value2.GetValueOrDefault() != value3.GetValueOrDefault()))
+                if (_CreatorID != value)
                 {
                     SendPropertyChanging(nameof(CreatorID));
                     _CreatorID = value;
@@ -308,9 +298,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             get { return _ModifierID; }
             set
             {
-                Guid? value2 = _ModifierID;
-                Guid? value3 = value;
-                if (value2.HasValue != value3.HasValue || (value2.HasValue && value2.GetValueOrDefault() != value3.GetValueOrDefault()))
+                if (_ModifierID != value)
                 {
                     SendPropertyChanging(nameof(ModifierID));
                     _ModifierID = value;
