@@ -422,7 +422,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_Creator != (object)value)
+            	if (_Creator != value)
            		{
                     SendPropertyChanging("Creator");
                     _Creator = value;
@@ -445,7 +445,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_Modifier != (object)value)
+            	if (_Modifier != value)
            		{
                     SendPropertyChanging("Modifier");
                     _Modifier = value;

@@ -231,7 +231,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_Element != (object)value)
+            	if (_Element != value)
            		{
                     SendPropertyChanging("Element");
                     _Element = value;
@@ -254,7 +254,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_ElementCustomDefinitionItem != (object)value)
+            	if (_ElementCustomDefinitionItem != value)
            		{
                     SendPropertyChanging("ElementCustomDefinitionItem");
                     _ElementCustomDefinitionItem = value;
@@ -277,7 +277,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_Creator != (object)value)
+            	if (_Creator != value)
            		{
                     SendPropertyChanging("Creator");
                     _Creator = value;
@@ -300,7 +300,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-            	if ((object)_Modifier != (object)value)
+            	if (_Modifier != value)
            		{
                     SendPropertyChanging("Modifier");
                     _Modifier = value;

@@ -773,7 +773,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._PersonItem;
           }
           set {
-            if (object.ReferenceEquals((object) this._PersonItem, (object) value))
+            if (object.ReferenceEquals(this._PersonItem, value))
               return;
             this.SendPropertyChanging(nameof (PersonItem));
             this._PersonItem = value;
@@ -791,7 +791,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID;
           }
           set {
-            if (object.ReferenceEquals((object) this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID, (object) value))
+            if (object.ReferenceEquals(this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID, value))
               return;
             this.SendPropertyChanging(nameof (SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID));
             this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_ID = value;
@@ -809,7 +809,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._RegionProfile;
           }
           set {
-            if (object.ReferenceEquals((object) this._RegionProfile, (object) value))
+            if (object.ReferenceEquals(this._RegionProfile, value))
               return;
             this.SendPropertyChanging(nameof (RegionProfile));
             this._RegionProfile = value;
@@ -827,7 +827,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             return this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID;
           }
           set {
-            if (object.ReferenceEquals((object) this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID, (object) value))
+            if (object.ReferenceEquals(this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID, value))
               return;
             this.SendPropertyChanging(nameof (SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID));
             this._SYS_CUSTOMIZEKP_SYS_CUSTOMIZEKP_WEB_ID = value;

@@ -194,7 +194,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 
         public Project()
         {
-            _Compressed = (bool?)false;
+            _Compressed = false;
             this._Proposal = new List<Proposal>();
             this._FavoriteProject = new List<FavoriteProject>();
             this._Parents = new List<Project>();

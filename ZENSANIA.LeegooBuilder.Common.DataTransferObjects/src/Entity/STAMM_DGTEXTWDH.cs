@@ -1338,7 +1338,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-                if ((object)_Creator != (object)value)
+                if (_Creator != value)
                 {
                     CreatorChanging(value);
                     SendPropertyChanging("Creator");
@@ -1364,7 +1364,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
             }
             set
             {
-                if ((object)_Modifier != (object)value)
+                if (_Modifier != value)
                 {
                     ModifierChanging(value);
                     SendPropertyChanging("Modifier");
