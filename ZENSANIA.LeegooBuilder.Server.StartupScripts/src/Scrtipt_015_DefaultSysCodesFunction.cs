@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZENSANIA.DataTransfer.DTO.Common;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Enums;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using ZENSANIA.LeegooBuilder.Server.StartupScripts.Interface;
 
@@ -27,7 +28,7 @@ namespace ZENSANIA.LeegooBuilder.Server.StartupScripts.Scripts
         // rerun changes nothing.
         context.SystemViewItem
           .Where(x => fullNames.Contains(x.FieldName) && x.ModuleName == "ProjectList" &&
-                      x.SysCodeFunctionType == null).ToList().ForEach(x => x.SysCodeFunctionType = 1);
+                      x.SysCodeFunctionType == null).ToList().ForEach(x => x.SysCodeFunctionType = (int)SysCodeFunctionsType.Default);
 
         context.BulkSaveChanges();
 
@@ -41,7 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.StartupScripts.Scripts
 
         context.SystemViewItem
           .Where(x => fullNames.Contains(x.FieldName) && x.ModuleName == "ProposalList" &&
-                      x.SysCodeFunctionType == null).ToList().ForEach(x => x.SysCodeFunctionType = 1);
+                      x.SysCodeFunctionType == null).ToList().ForEach(x => x.SysCodeFunctionType = (int)SysCodeFunctionsType.Default);
         
         context.BulkSaveChanges();
 
