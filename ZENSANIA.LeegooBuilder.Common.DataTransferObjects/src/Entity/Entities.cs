@@ -114,12 +114,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _STAMM_BASE_ID; }
 			set
 			{
-			    Nullable<System.Guid> c = _STAMM_BASE_ID;
-			    Nullable<System.Guid> i = value;
 			    // A change is either a switch between null and a value, or two different values.
 			    // For example, null to null raises nothing, null to a Guid raises both events, and
 			    // a Guid to the same Guid raises nothing.
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_STAMM_BASE_ID != value)
 			    {
 			        SendPropertyChanging("STAMM_BASE_ID");	
 					_STAMM_BASE_ID = value;	
@@ -142,9 +140,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _STAMM_ATTRDEF_ID; }
 			set
 			{
-			    Nullable<System.Guid> c = _STAMM_ATTRDEF_ID;
-			    Nullable<System.Guid> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_STAMM_ATTRDEF_ID != value)
 			    {
 			        SendPropertyChanging("STAMM_ATTRDEF_ID");	
 					_STAMM_ATTRDEF_ID = value;	
@@ -193,12 +189,10 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _VIEWONLY; }
 			set
 			{
-			    Nullable<int> c = _VIEWONLY;
-			    Nullable<int> i = value;
 			    // Equal only when both the unwrapped values and the HasValue flags match, so null
 			    // and 0 count as different. Setting null over 0 therefore raises both events even
 			    // though GetValueOrDefault gives 0 for each.
-			    if (!(c.GetValueOrDefault() == i.GetValueOrDefault() && c.HasValue == i.HasValue))
+			    if (_VIEWONLY != value)
 			    {
 			        SendPropertyChanging("VIEWONLY");	
 					_VIEWONLY = value;	
@@ -221,11 +215,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _AUSGLEV; }
 			set
 			{
-			    Nullable<int> c = _AUSGLEV;
-			    Nullable<int> i = value;
 			    // Same rule as VIEWONLY: null and 0 differ here, so clearing a stored 0 still
 			    // notifies listeners.
-			    if (!(c.GetValueOrDefault() == i.GetValueOrDefault() && c.HasValue == i.HasValue))
+			    if (_AUSGLEV != value)
 			    {
 			        SendPropertyChanging("AUSGLEV");	
 					_AUSGLEV = value;	
@@ -272,9 +264,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _REC_DATE; }
 			set
 			{
-			    Nullable<System.DateTime> c = _REC_DATE;
-			    Nullable<System.DateTime> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_REC_DATE != value)
 			    {
 			        SendPropertyChanging("REC_DATE");	
 					_REC_DATE = value;	
@@ -297,9 +287,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _CHG_DATE; }
 			set
 			{
-			    Nullable<System.DateTime> c = _CHG_DATE;
-			    Nullable<System.DateTime> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_CHG_DATE != value)
 			    {
 			        SendPropertyChanging("CHG_DATE");	
 					_CHG_DATE = value;	
@@ -322,9 +310,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _REC_USER; }
 			set
 			{
-			    Nullable<System.Guid> c = _REC_USER;
-			    Nullable<System.Guid> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_REC_USER != value)
 			    {
 			        SendPropertyChanging("REC_USER");	
 					_REC_USER = value;	
@@ -347,9 +333,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _CHG_USER; }
 			set
 			{
-			    Nullable<System.Guid> c = _CHG_USER;
-			    Nullable<System.Guid> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_CHG_USER != value)
 			    {
 			        SendPropertyChanging("CHG_USER");	
 					_CHG_USER = value;	
@@ -598,11 +582,9 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _STAMM_ATTRVAL_ID; }
 			set
 			{
-			    Nullable<System.Guid> c = _STAMM_ATTRVAL_ID;
-			    Nullable<System.Guid> i = value;
 			    // A null to value switch or two different Guids count as a change. Null to null
 			    // does not.
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_STAMM_ATTRVAL_ID != value)
 			    {
 			        SendPropertyChanging("STAMM_ATTRVAL_ID");	
 					_STAMM_ATTRVAL_ID = value;	
@@ -677,9 +659,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _REC_DATE; }
 			set
 			{
-			    Nullable<System.DateTime> c = _REC_DATE;
-			    Nullable<System.DateTime> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_REC_DATE != value)
 			    {
 			        SendPropertyChanging("REC_DATE");	
 					_REC_DATE = value;	
@@ -702,9 +682,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _CHG_DATE; }
 			set
 			{
-			    Nullable<System.DateTime> c = _CHG_DATE;
-			    Nullable<System.DateTime> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_CHG_DATE != value)
 			    {
 			        SendPropertyChanging("CHG_DATE");	
 					_CHG_DATE = value;	
@@ -727,9 +705,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _REC_USER; }
 			set
 			{
-			    Nullable<System.Guid> c = _REC_USER;
-			    Nullable<System.Guid> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_REC_USER != value)
 			    {
 			        SendPropertyChanging("REC_USER");	
 					_REC_USER = value;	
@@ -752,9 +728,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			get { return _CHG_USER; }
 			set
 			{
-			    Nullable<System.Guid> c = _CHG_USER;
-			    Nullable<System.Guid> i = value;
-			    if (c.HasValue != i.HasValue || c.HasValue && c.GetValueOrDefault() != i.GetValueOrDefault())
+			    if (_CHG_USER != value)
 			    {
 			        SendPropertyChanging("CHG_USER");	
 					_CHG_USER = value;	
