@@ -98,7 +98,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			set
 			{
 				SendPropertyChanging("NeedsScopeOfServiceIndex");
-				Switches = (Enums.TemplateSetSwitch)(value ? (int)Switches | 1 << 0 : (int)Switches & ~(1 << 0));
+				Switches = (Enums.TemplateSetSwitch)(value ? (int)Switches | (int)Enums.TemplateSetSwitch.NeedsScopeOfServiceIndex : (int)Switches & ~(int)Enums.TemplateSetSwitch.NeedsScopeOfServiceIndex);
 				SendPropertyChanged("NeedsScopeOfServiceIndex");
 			}
 		}
