@@ -24,7 +24,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
     
         public ConfigurationItem()
         {
-            this._Switches = (ConfigurationItemSwitch)Enum.Parse(typeof(ConfigurationItemSwitch), "0");
+            this._Switches = ConfigurationItemSwitch.None;
             this._Children = new List<ConfigurationItem>();
             this._KONFIG_BASE_AWMENGE_LFDID1 = new List<ConfigurationItem>();
             this._ComponentCustomDefinitionValues = new List<ComponentCustomDefinitionValueItem>();

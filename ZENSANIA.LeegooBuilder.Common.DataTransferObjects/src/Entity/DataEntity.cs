@@ -147,7 +147,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 
         public FO_MERKMALVAL()
         {
-            _Flags = ((ConfiguratorAttributeValueFlag)Enum.Parse(typeof(ConfiguratorAttributeValueFlag), "0"));
+            _Flags = ConfiguratorAttributeValueFlag.None;
     
             this._FO_MERKMALVALDICTIONARY = new List<FO_MERKMALVALDICTIONARY>();
             this._KONFIG_DATAGLOBAL = new List<GlobalAttribute>();

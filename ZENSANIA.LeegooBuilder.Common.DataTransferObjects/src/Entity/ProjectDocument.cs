@@ -57,7 +57,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 
 		public ProjectDocument()
 		{
-			_Switches = (DocumentSwitch)Enum.Parse(typeof(DocumentSwitch), "0");
+			_Switches = DocumentSwitch.None;
 			_Children = new List<ProjectDocument>();
 		}
 

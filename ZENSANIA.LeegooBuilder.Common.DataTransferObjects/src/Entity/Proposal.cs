@@ -270,7 +270,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
         public Proposal()
         {
             _Compressed = false;
-            _Switches = (ProposalSwitch) Enum.Parse(typeof(ProposalSwitch), "0");
+            _Switches = ProposalSwitch.None;
             _Configuration = new List<ConfigurationItem>();
             _CustomDefinitions = new List<ProposalCustomValues>();
             _GlobalAttributes = new List<GlobalAttribute>();

@@ -596,7 +596,7 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 			// Sets Switches to the flag value 0 (no flags set), the same value a default enum
 			// field would hold. The field is written directly, so no change events fire while the
 			// object is constructed.
-			this._Switches = (DocumentSwitch)Enum.Parse(typeof(DocumentSwitch), "0");
+			this._Switches = DocumentSwitch.None;
 			// Children starts as an empty list, never null, so a new document can take child
 			// documents straight away. The setter accepts null, though, so deserialized or
 			// assigned values may still be null.

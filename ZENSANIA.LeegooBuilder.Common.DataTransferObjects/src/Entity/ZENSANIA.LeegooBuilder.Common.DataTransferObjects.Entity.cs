@@ -468,8 +468,8 @@ namespace ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity
 
         public SerialPrint()
         {
-            this._Kind = (SerialPrintKind)Enum.Parse(typeof(SerialPrintKind), "1");
-            this._EntryPoint = 1; this._Switches = (SerialPrintSwitch)Enum.Parse(typeof(SerialPrintSwitch), "0");
+            this._Kind = SerialPrintKind.Table;
+            this._EntryPoint = 1; this._Switches = SerialPrintSwitch.None;
             this._DefaultTextType = 1;
         }
     
