@@ -539,7 +539,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
                     {
                         if (ConfiguratorItem != null)
                         {
-                            ConfiguratorID = (Guid)_ConfiguratorItem.ConfiguratorID;
+                            ConfiguratorID = _ConfiguratorItem.ConfiguratorID;
                         }
                         else
                         {

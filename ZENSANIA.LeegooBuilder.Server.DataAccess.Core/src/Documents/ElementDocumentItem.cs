@@ -130,7 +130,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 				if (_Language != value)
 				{
 					SendPropertyChanging(nameof(Language));
-					ChangeTracker.RecordOriginalValue(nameof(Language), (string)_Language);
+					ChangeTracker.RecordOriginalValue(nameof(Language), _Language);
 					_Language = value;
 					SendPropertyChanged(nameof(Language));
 				}
@@ -172,7 +172,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 				if (_Description != value)
 				{
 					SendPropertyChanging(nameof(Description));
-					ChangeTracker.RecordOriginalValue(nameof(Description), (string)_Description);
+					ChangeTracker.RecordOriginalValue(nameof(Description), _Description);
 					_Description = value;
 					SendPropertyChanged(nameof(Description));
 				}
@@ -234,7 +234,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents
 				if (_TextIndex != value)
 				{
 					SendPropertyChanging(nameof(TextIndex));
-					ChangeTracker.RecordOriginalValue(nameof(TextIndex), (string)_TextIndex);
+					ChangeTracker.RecordOriginalValue(nameof(TextIndex), _TextIndex);
 					_TextIndex = value;
 					SendPropertyChanged(nameof(TextIndex));
 				}

@@ -271,7 +271,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects
                     if (!IsDeserializing)
                     {
                         if (this.Project != null)
-                            InternalProjectID = (Guid)_Project.InternalProjectID;
+                            InternalProjectID = _Project.InternalProjectID;
                         else
                             InternalProjectID = default(Guid?);
                         if (ChangeTracker.ChangeTrackingEnabled)
