@@ -338,7 +338,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core
 
         #endregion
         /// <summary>
-        /// When useChangeTracker == true execute BasicHelpers net45 EntityExtensions(bug scm 23084 upgrade leegoo builder to 3.0.1.0).
+        /// When useChangeTracker == true execute BasicHelpers net45 EntityExtensions (upgrade leegoo builder to 3.0.1.0).
         /// When EntityObject usage not on DbContext User this method SendPropertyChanged(reference DbUtils BasicEFDataController)
         /// </summary>
         /// <typeparam name="T"></typeparam>

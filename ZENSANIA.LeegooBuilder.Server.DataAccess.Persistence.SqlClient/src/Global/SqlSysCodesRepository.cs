@@ -368,7 +368,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
                     Utility.ExecuteNonQuery(tm, dbCommand);
                 }
 
-                // bugfix#674729-686482 delete when data group code deleted
+                // delete when data group code deleted
                 if (sysCodeItem.DataGroup == "MENGENEINHEIT" || sysCodeItem.DataGroup == "MENGENEINHEIT2")
                 {
                     using (var dbCommand = tm.Connection.CreateCommand())
@@ -384,7 +384,6 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Global
                     }
                 }
 
-                // Bugfix#674770-683156/683207
                 if (sysCodeItem.DataGroup == "WAEHRUNG")
                 {
                     using (var dbCommand = tm.Connection.CreateCommand())
