@@ -222,16 +222,16 @@ Where cd.KONFIG_BASE_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BASE_CUSTOMDEFINIT
 				}
 			}
 
-			foreach (var item1 in conf.Root.RootTreeItem.DepthFirstEnumerator.Skip(1))
+			foreach (var configurationItem in conf.Root.RootTreeItem.DepthFirstEnumerator.Skip(1))
 			{
-				if (item1.Element != null)
+				if (configurationItem.Element != null)
 				{
-					List<ElementDocumentItem> items = h_tableKonfElementDoc[item1.Element.InternalElementID] as List<ElementDocumentItem>;
+					List<ElementDocumentItem> items = h_tableKonfElementDoc[configurationItem.Element.InternalElementID] as List<ElementDocumentItem>;
 					if (items != null)
 					{
 						// Elements without matching texts keep whatever ElementDocuments they
 						// already had, rather than getting an empty list.
-						item1.Element.ElementDocuments = new ElementDocuments(items);
+						configurationItem.Element.ElementDocuments = new ElementDocuments(items);
 					}
 				}
 			}
@@ -298,13 +298,13 @@ Where cd.KONFIG_BASE_CUSTOMDEFINITION_ID In (Select cv.KONFIG_BASE_CUSTOMDEFINIT
 				}
 			}
 
-			foreach (var item1 in conf.Root.RootTreeItem.DepthFirstEnumerator.Skip(1))
+			foreach (var configurationItem in conf.Root.RootTreeItem.DepthFirstEnumerator.Skip(1))
 			{
-				List<ComponentDocument> items = h_tableKonfComponentDoc[item1.ComponentID] as List<ComponentDocument>;
+				List<ComponentDocument> items = h_tableKonfComponentDoc[configurationItem.ComponentID] as List<ComponentDocument>;
 				if (items != null)
 				{
 					// Components without matching texts keep their existing ComponentDocuments.
-					item1.ComponentDocuments = new ComponentDocuments(items);
+					configurationItem.ComponentDocuments = new ComponentDocuments(items);
 				}
 			}
 

@@ -534,11 +534,11 @@ END
                 DoForAll(kitItem, dataRow);
             });
             
-            foreach (var item1 in ck.InDepth)
+            foreach (var constructionKitItem in ck.InDepth)
             {
                 // The current translation is chosen only after the whole tree is built, between
                 // BeginInit and EndInit, using the requested or login language.
-                item1.Element?.SetCurrentDictionaryEntry(language);
+                constructionKitItem.Element?.SetCurrentDictionaryEntry(language);
             }
 
             ck.EndInit();

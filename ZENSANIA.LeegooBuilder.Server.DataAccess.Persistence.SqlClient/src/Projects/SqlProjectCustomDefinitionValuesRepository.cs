@@ -70,9 +70,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 				sp.Parameters.Add(param);
 
 
-				using (global::System.Data.IDataReader __reader = database.ExecuteReader(sp))
+				using (global::System.Data.IDataReader dataReader = database.ExecuteReader(sp))
 				{
-					using (ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader reader = new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader(__reader))
+					using (ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader reader = new ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.NullableReader.NullableDataReader(dataReader))
 						{
 						while (reader.Read())
 						{
@@ -282,11 +282,11 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 					var orderByClause = string.IsNullOrEmpty(orderby) ? string.Empty : string.Format(" Order By {0}", orderby);
 					// Both CHG_USER and REC_USER use left joins, so a row whose user is missing
 					// still comes back, with null names.
-					var __sqlStructure__ = isQueryControlFields ?string.Format(@"Select {0} {1}.*, b.USERNAME As ModifierName, c.USERNAME As CreatorName from dbo.{1} Left Outer Join SYS_BENUTZER b On b.SYS_BENUTZER_ID={1}.CHG_USER
+					var sql = isQueryControlFields ?string.Format(@"Select {0} {1}.*, b.USERNAME As ModifierName, c.USERNAME As CreatorName from dbo.{1} Left Outer Join SYS_BENUTZER b On b.SYS_BENUTZER_ID={1}.CHG_USER
     		   		Left Outer Join SYS_BENUTZER c on c.SYS_BENUTZER_ID={1}.REC_USER {2}{3}", (MaxRowNumber == -1) ? string.Empty : "Top " + MaxRowNumber ,dbTableName, whereClause, orderByClause) : 
 					string.Format("Select {0} * from dbo.{1}{2}{3}", (MaxRowNumber == -1) ? string.Empty : "Top " + MaxRowNumber , dbTableName, whereClause, orderByClause);
 					
-					using (var dbcmd = tm.Database.GetSqlStringCommand(__sqlStructure__))
+					using (var dbcmd = tm.Database.GetSqlStringCommand(sql))
 					{
 						dbcmd.CommandTimeout = dataProvider.DefaultCommandTimeout; 				
 						if (parameterMapper != null)
@@ -393,8 +393,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 				// The table is aliased _main, so where clauses for the count must refer to _main
 				// or use bare column names, not dbTableName. count(0) counts rows, and the cast to
 				// int assumes the count fits an int.
-				var __sqlStructure__ =  string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
-					using (var dbcmd = tm.Database.GetSqlStringCommand(__sqlStructure__))
+				var sql =  string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereClause);
+					using (var dbcmd = tm.Database.GetSqlStringCommand(sql))
 					{
 						dbcmd.CommandTimeout = dataProvider.DefaultCommandTimeout; 
 						 // Here the check is on parameterValues, not on the mapper: values without

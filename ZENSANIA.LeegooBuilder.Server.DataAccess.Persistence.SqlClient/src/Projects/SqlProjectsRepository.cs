@@ -283,7 +283,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
 
         Hashtable htCustomValue = new Hashtable();
 
-        ProjectCustomDefinitionValues item2 = new ProjectCustomDefinitionValues();
+        ProjectCustomDefinitionValues customDefinitionValues = new ProjectCustomDefinitionValues();
 
         using (DbCommand selectCommand = database.GetSqlStringCommand(
         "Select * From KONFIG_PROJEKT_CUSTOMVALUE cv Where cv.KONFIG_PROJEKT_ID = @KONFIG_PROJEKT_ID"))
@@ -298,7 +298,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
                         ProjectCustomDefinitionValueItem item = new ProjectCustomDefinitionValueItem();
                         ProjectCustomDefinitionValueItemHelper.FullMap(item, nullableReader);
                         item.ProjectCustomDefinitionItem = htCustomDefinition[item.ProjectCustomDefinitionID] as ProjectCustomDefinitionItem;
-                        item.ProjectCustomDefinitionItem.ProjectCustomDefinitionValues = item2;
+                        item.ProjectCustomDefinitionItem.ProjectCustomDefinitionValues = customDefinitionValues;
 
                         htCustomValue[item.ProjectCustomDefinitionID] = item.ProjectCustomDefinitionItem;
 
@@ -310,7 +310,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
                         // AcceptChanges comes after the callback, so setting Project in the
                         // callback is not tracked as a change.
                         item.AcceptChanges();
-                        item2.Add(item);
+                        customDefinitionValues.Add(item);
                     }
                 }
             }
@@ -332,13 +332,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Project
                 item.ProjectCustomDefinitionItem = entry.Value as ProjectCustomDefinitionItem;
                 _CoreStartupInfo.AssignRecControlFields(item);
 
-                item2.Add(item);
+                customDefinitionValues.Add(item);
             }
         }
 
         htCustomDefinition = null;
 
-        return item2;
+        return customDefinitionValues;
     }
     #region Project FilterQueryBuilder
 
@@ -426,10 +426,10 @@ end
                 {
                     while (nullableReader.Read())
                     {
-                        ProjectCustomDefinitionItem item2 = new ProjectCustomDefinitionItem();
-                        ProjectCustomDefinitionItemHelper.FullMap(item2, nullableReader);
-                        item2.AcceptChanges();
-                        htCustomDefinition[nullableReader["KONFIG_PROJEKT_CUSTOMDEFINITION_ID"]] = item2;
+                        ProjectCustomDefinitionItem projectCustomDefinitionItem = new ProjectCustomDefinitionItem();
+                        ProjectCustomDefinitionItemHelper.FullMap(projectCustomDefinitionItem, nullableReader);
+                        projectCustomDefinitionItem.AcceptChanges();
+                        htCustomDefinition[nullableReader["KONFIG_PROJEKT_CUSTOMDEFINITION_ID"]] = projectCustomDefinitionItem;
                     }
 
                     // The second result set holds the values of the requested projects only. The

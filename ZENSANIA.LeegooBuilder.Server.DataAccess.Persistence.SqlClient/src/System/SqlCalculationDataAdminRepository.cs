@@ -368,36 +368,36 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
                 Dictionary<CalculationDataTableType, List<CalculationDataColumn>> tableColumns = new Dictionary<CalculationDataTableType, List<CalculationDataColumn>>();
 
                 List<CalculationDataColumn>
-                    nativeColumns1 = new List<CalculationDataColumn>();
-                nativeColumns.ForEach(x => nativeColumns1.Add(x.Clone() as CalculationDataColumn));
+                    clonedColumns = new List<CalculationDataColumn>();
+                nativeColumns.ForEach(x => clonedColumns.Add(x.Clone() as CalculationDataColumn));
                 // Both calculation tables share one list of clones, and both material tables share
                 // another, so each pair is always given the same column changes.
-                tableColumns[CalculationDataTableType.ConfigForCalculation] = nativeColumns1;
-                tableColumns[CalculationDataTableType.StammForCalculation] = nativeColumns1;
+                tableColumns[CalculationDataTableType.ConfigForCalculation] = clonedColumns;
+                tableColumns[CalculationDataTableType.StammForCalculation] = clonedColumns;
 
-                CalculationDataColumns list3 = GetCalculationDataColumns(CalculationDataTableType.ConfigMaterial);
-                nativeColumns1 = new List<CalculationDataColumn>();
+                CalculationDataColumns storedMaterialColumns = GetCalculationDataColumns(CalculationDataTableType.ConfigMaterial);
+                clonedColumns = new List<CalculationDataColumn>();
 
                 // The material tables get their own clones. AllowNulls' original value is replaced
                 // with the nullability actually stored in the ConfigMaterial table, so a
                 // difference from the calculation tables is still treated as a change.
-                foreach (CalculationDataColumn col3 in nativeColumns)
+                foreach (CalculationDataColumn nativeColumn in nativeColumns)
                 {
-                    CalculationDataColumn clone = col3.Clone() as CalculationDataColumn;
+                    CalculationDataColumn clone = nativeColumn.Clone() as CalculationDataColumn;
 
-                    CalculationDataColumn col2 = list3.SingleOrDefault(x => string.Compare(x.ColumnName, clone.ColumnName, true) == 0);
+                    CalculationDataColumn storedColumn = storedMaterialColumns.SingleOrDefault(x => string.Compare(x.ColumnName, clone.ColumnName, true) == 0);
 
                     object originalVal;
-                    if (col2 != null && clone.ChangeTracker.OriginalValues.TryGetValue("AllowNulls", out originalVal))
+                    if (storedColumn != null && clone.ChangeTracker.OriginalValues.TryGetValue("AllowNulls", out originalVal))
                     {
-                        clone.ChangeTracker.OriginalValues["AllowNulls"] = col2.AllowNulls;
+                        clone.ChangeTracker.OriginalValues["AllowNulls"] = storedColumn.AllowNulls;
                     }
 
-                    nativeColumns1.Add(clone);
+                    clonedColumns.Add(clone);
                 }
 
-                tableColumns[CalculationDataTableType.ConfigMaterial] = nativeColumns1;
-                tableColumns[CalculationDataTableType.StammMaterial] = nativeColumns1;
+                tableColumns[CalculationDataTableType.ConfigMaterial] = clonedColumns;
+                tableColumns[CalculationDataTableType.StammMaterial] = clonedColumns;
 
                 var sb = new StringBuilder();
                 Dictionary<CalculationDataTableType, List<CalculationDataColumn>> addedFields = new Dictionary<CalculationDataTableType, List<CalculationDataColumn>>

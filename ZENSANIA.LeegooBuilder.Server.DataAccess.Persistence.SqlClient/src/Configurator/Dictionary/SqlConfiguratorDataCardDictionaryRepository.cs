@@ -102,8 +102,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			{
 				// Where and order by are inserted as raw SQL text; only values passed through the
 				// parameter mapper are sent as parameters.
-				string text = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
-				string text2 = string.IsNullOrEmpty(orderby) ? string.Empty : string.Format(" Order By {0}", orderby);
+				string whereClause = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
+				string orderByClause = string.IsNullOrEmpty(orderby) ? string.Empty : string.Format(" Order By {0}", orderby);
 				// With control fields the query joins the user table twice to add ModifierName
 				// (from CHG_USER) and CreatorName (from REC_USER); the left outer joins keep
 				// entries whose user IDs match no user row. Column names in the where and order by
@@ -113,14 +113,14 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 				{
 					(MaxRowNumber == -1L) ? string.Empty : ("Top " + MaxRowNumber.ToString()),
 					SqlConfiguratorDataCardDictionaryRepository.dbTableName,
-					text,
-					text2
+					whereClause,
+					orderByClause
 				}) : string.Format("Select {0} * from dbo.{1}{2}{3}", new object[]
 				{
 					(MaxRowNumber == -1L) ? string.Empty : ("Top " + MaxRowNumber.ToString()),
 					SqlConfiguratorDataCardDictionaryRepository.dbTableName,
-					text,
-					text2
+					whereClause,
+					orderByClause
 				});
 				using (DbCommand sqlStringCommand = transactionManager.Database.GetSqlStringCommand(command))
 				{
@@ -219,10 +219,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
 			LeegooBuilderProvider provider = DataRepository.Provider;
 			using (TransactionManager transactionManager = provider.CreateTransaction())
 			{
-				string text = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
+				string whereClause = string.IsNullOrEmpty(where) ? string.Empty : string.Format(" Where {0}", where);
 				// The filter is applied inside a subquery aliased _main, so a where clause may
 				// refer to the table as _main; count(0) counts rows, the same as count(*).
-				string command = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", SqlConfiguratorDataCardDictionaryRepository.dbTableName, text);
+				string command = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", SqlConfiguratorDataCardDictionaryRepository.dbTableName, whereClause);
 				using (DbCommand sqlStringCommand = transactionManager.Database.GetSqlStringCommand(command))
 				{
 					sqlStringCommand.CommandTimeout = provider.DefaultCommandTimeout;
