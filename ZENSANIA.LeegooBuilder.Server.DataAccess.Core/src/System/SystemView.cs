@@ -102,7 +102,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         public bool IsReadOnly { 
             get 
             {
-                if (Status == "11110")
+                if (Status == SystemViewHelper.FullReadOnly)
                     return true;
                  return false; 
             } 
