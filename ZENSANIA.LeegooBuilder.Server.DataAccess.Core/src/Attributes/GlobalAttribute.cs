@@ -995,7 +995,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Attributes
 		/// <param name="e">The <see cref="ObjectStateChangingEventArgs"/> containing the event data.</param>
 		private void HandleObjectStateChanging(object? sender, ObjectStateChangingEventArgs e)
 		{
-			var __ = e.NewState;
+			var newState = e.NewState;
 		}
 
 		[OnSerializing]

@@ -476,7 +476,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration {
 
 		private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
 		{
-			var value = e.NewState;
+			var newState = e.NewState;
 		}
 		#endregion
 		

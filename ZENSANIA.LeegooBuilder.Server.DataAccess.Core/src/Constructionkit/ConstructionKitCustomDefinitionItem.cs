@@ -552,7 +552,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
         }
         private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
         {
-            var z = e.NewState;
+            var newState = e.NewState;
         }
 
         /// <summary>

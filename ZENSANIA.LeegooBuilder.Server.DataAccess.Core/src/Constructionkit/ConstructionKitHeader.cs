@@ -23,7 +23,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
     [DatabaseTableMapping("STAMM_BAUKASTENKP")]
     public class ConstructionKitHeader : IConstructionKitHeader, ICreatorModifier, IObjectWithChangeTracker, INotifyPropertyChanging, INotifyPropertyChanged, IControlFields, IBaseControlFields
     {
-        private static readonly object obj = new object();
+        private static readonly object itPlaceholder = new object();
         private object _It;
         [DataMember]
         public string ConfiguratorName { get; set; }
@@ -37,7 +37,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit
             {
                 // Never returns null. When nothing has been set, a shared static placeholder
                 // object is returned.
-                return this._It ?? obj;
+                return this._It ?? itPlaceholder;
             }
             set
             {

@@ -456,7 +456,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
         private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
         {
-            var temp = e.NewState;
+            var newState = e.NewState;
         }
 
         #endregion

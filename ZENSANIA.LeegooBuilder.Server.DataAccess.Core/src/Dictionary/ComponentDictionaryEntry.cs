@@ -479,7 +479,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 
 		private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
 		{
-			var test = e.NewState;
+			var newState = e.NewState;
 		}
 
 		[global::System.Runtime.Serialization.OnSerializingAttribute()]

@@ -382,7 +382,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary
 		/// <param name="e"></param>
 		void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
 		{
-            var x = e.NewState;
+            var newState = e.NewState;
 		}
 		/// <summary>
 		/// Tracked objects recorded as original values, such as a previous Category, are removed so

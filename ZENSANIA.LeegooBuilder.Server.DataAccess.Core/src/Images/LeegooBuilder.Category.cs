@@ -374,7 +374,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Images
 		/// <param name="e"></param>
 		void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
 		{
-            var x = e.NewState;
+            var newState = e.NewState;
 		}
 		/// <summary>
 		/// Original values that are tracked objects are dropped before serializing, which keeps

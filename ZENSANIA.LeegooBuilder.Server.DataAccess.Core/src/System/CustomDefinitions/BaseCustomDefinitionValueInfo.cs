@@ -239,8 +239,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System.CustomDefinitions
                             // which keeps them readable by the integer parse in the getter. The
                             // null branch cannot be taken here because a null value is handled
                             // above.
-                            int? str = (value != null) ? ((bool)value ? 1 : 0) : (int?)null;
-                            this.Item.StringValue = FieldDataTypeHelper.ConvertFieldValue(typeof(string), str, CultureInfo.InvariantCulture) as string;
+                            int? intValue = (value != null) ? ((bool)value ? 1 : 0) : (int?)null;
+                            this.Item.StringValue = FieldDataTypeHelper.ConvertFieldValue(typeof(string), intValue, CultureInfo.InvariantCulture) as string;
                         }
                         else
                             this.Item.StringValue = FieldDataTypeHelper.ConvertFieldValue(typeof(string), value, CultureInfo.InvariantCulture) as string;
