@@ -68,12 +68,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 					{
 						while (reader.Read())
 						{
-							var obj = new LBUser();							
-							LBUserHelper.FullMap(obj, reader);
+							var user = new LBUser();							
+							LBUserHelper.FullMap(user, reader);
 							// AcceptChanges marks the freshly read object as unchanged, so a later
 							// Save does not treat it as added or modified.
-							obj.AcceptChanges();
-							result.Add(obj);
+							user.AcceptChanges();
+							result.Add(user);
 						}
 					}
 				}
@@ -363,12 +363,12 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 					{
 						while (rdr.Read())
 						{
-							var obj = map.MapRow(rdr);
+							var user = map.MapRow(rdr);
 							// doForAll runs before AcceptChanges, so anything it sets on the
 							// object counts as loaded state, not as a pending change.
-							if (doForAll != null) doForAll(obj);
-							obj.AcceptChanges();
-							result.Add(obj);
+							if (doForAll != null) doForAll(user);
+							user.AcceptChanges();
+							result.Add(user);
 						}
 					}
 				}

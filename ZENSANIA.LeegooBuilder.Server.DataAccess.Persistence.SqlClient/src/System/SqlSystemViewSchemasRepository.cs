@@ -52,10 +52,10 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
         #region New
 		public SystemViewSchema NewSystemViewSchema()
 		{
-		    var obj = new SystemViewSchema();
-            obj.SystemViewHeaderID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-            _CoreStartupInfo.AssignRecControlFields(obj);
-			return obj;
+		    var systemViewSchema = new SystemViewSchema();
+            systemViewSchema.SystemViewHeaderID = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
+            _CoreStartupInfo.AssignRecControlFields(systemViewSchema);
+			return systemViewSchema;
 
 		}
 		#endregion
