@@ -1089,8 +1089,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configuration
             if (pricingField != null)
             {
                 var rnd = pricingField.HasRoundExpression ? $" rnd {pricingField.Round}" : string.Empty;
-                var result = new PricingField(FormattableString.Invariant($@"{pricingField.Statement} {value}{rnd}"));
-                return result;
+                return new PricingField(FormattableString.Invariant($@"{pricingField.Statement} {value}{rnd}"));
             }
             return null;
         }

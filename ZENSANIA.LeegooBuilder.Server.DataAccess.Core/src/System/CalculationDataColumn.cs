@@ -103,8 +103,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
                 // The stream must be rewound before reading, or ReadObject starts at the end and
                 // finds nothing.
                 stream.Position = 0;
-                object clone = serializer.ReadObject(stream);
-                return clone;
+                return serializer.ReadObject(stream);
             }
         }
 

@@ -159,8 +159,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System
         /// </summary>
         public string GetTermID(string term = null)
         {
-            String value = term ?? FieldName ?? "";
-            return value;
+            return term ?? FieldName ?? "";
         }
 
         public string Description

@@ -244,11 +244,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System
 
         public CoreErrorInfo Save(RegionProfile regionProfile)
         {
-            CoreErrorInfo errorInfo = null;
             List<RegionProfile> regionProfiles = new List<RegionProfile>();
             regionProfiles.Add(regionProfile);
-            errorInfo = Save(regionProfiles);
-            return errorInfo;
+            return Save(regionProfiles);
         }
 
         public CoreErrorInfo Save(IList<RegionProfile> regionProfiles)

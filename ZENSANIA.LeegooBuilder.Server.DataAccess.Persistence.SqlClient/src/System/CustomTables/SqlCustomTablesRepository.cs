@@ -42,8 +42,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.System.
             // https://stackoverflow.com/questions/12452328/how-to-get-every-table-names-and-their-primary-key-that-use-this-primary-key-as
             // https://stackoverflow.com/questions/518623/get-primary-keys-for-all-tables-in-database
             // https://stackoverflow.com/questions/87747/in-sql-server-how-do-you-find-all-tables-that-have-an-identity-column
-            var tables = CustomTablesHelper.GetTables(filter, "dbo");
-            return tables;
+            return CustomTablesHelper.GetTables(filter, "dbo");
         }
         #endregion
 
