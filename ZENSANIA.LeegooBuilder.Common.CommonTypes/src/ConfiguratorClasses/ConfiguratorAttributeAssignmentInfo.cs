@@ -68,8 +68,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses
                 // Reading a value also creates and adds an empty assignment for a missing rule
                 // number, because the lookup creates one; the null-conditional only protects
                 // against a null assignment being returned.
-                var value = GetAttributeRuleAssignmentByRuleNumber(ruleNumber, RuleHeaderInfo)?[PropertyName];
-                return value;
+                return GetAttributeRuleAssignmentByRuleNumber(ruleNumber, RuleHeaderInfo)?[PropertyName];
             }
             set
             {

@@ -558,8 +558,7 @@ public class DocumentHelperClass
             }
         }
 
-        var systemCharSetTemp = wstrTmp1;
-        return systemCharSetTemp;
+        return wstrTmp1;
     }
 
     /// <summary>

@@ -32,8 +32,7 @@ public static class PropertyListHelper
 
         int valueLength = valueEndIndex - valueStartIndex;
 
-        string value = propertyList.Substring(valueStartIndex, valueLength);
-        return value;
+        return propertyList.Substring(valueStartIndex, valueLength);
     }
 
     public static void AddValue(ref string propertyList, string key, object? value)

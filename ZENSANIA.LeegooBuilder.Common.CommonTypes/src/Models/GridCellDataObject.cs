@@ -232,7 +232,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Models
 
                     // HasValue is derived by runtime type. Zero and empty strings count as no
                     // value, any bool counts as a value, and a type not listed throws.
-                    var valueAsObject = (object)GetValue();
+                    var valueAsObject = GetValue();
                     if (valueAsObject == null)
                         HasValue = false;
                     else

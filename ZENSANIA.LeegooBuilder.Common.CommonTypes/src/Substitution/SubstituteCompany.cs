@@ -82,7 +82,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
             // The PO box address is used only when the company has a non-empty PostOfficeBox and
             // the proposal's ShowPoBox field is "1"; otherwise street fields are shown and PO box
             // fields come out empty.
-            if(GetCompanyField("PostOfficeBox", company, sysCodes, proposal, showUniCode, SysCodesSubstituteModeEnums.SubstituteMode.ToLongText) != null && GetCompanyField("PostOfficeBox", company, sysCodes, proposal, showUniCode, SysCodesSubstituteModeEnums.SubstituteMode.ToLongText).ToString() != "" && SubstituteProposal.GetProposalField("ShowPoBox", proposal, sysCodes, (Enum)sysCodesSubstituteMode).ToString() == "1")
+            if(GetCompanyField("PostOfficeBox", company, sysCodes, proposal, showUniCode, SysCodesSubstituteModeEnums.SubstituteMode.ToLongText) != null && GetCompanyField("PostOfficeBox", company, sysCodes, proposal, showUniCode, SysCodesSubstituteModeEnums.SubstituteMode.ToLongText).ToString() != "" && SubstituteProposal.GetProposalField("ShowPoBox", proposal, sysCodes, sysCodesSubstituteMode).ToString() == "1")
             {
                 if (substField == "Town")
                 {
