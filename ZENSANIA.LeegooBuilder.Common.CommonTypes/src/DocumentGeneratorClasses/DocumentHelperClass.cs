@@ -189,10 +189,10 @@ public class DocumentHelperClass
                 var cellContainsBranches = false;
                 for (var i = 0; i <= images.Count - 1; i++)
                 {
-                    var test = images[i];
+                    var imagePosition = images[i];
                     // Images without a text position give an empty string here and are skipped
                     // before the cast to int.
-                    if (string.IsNullOrEmpty(test.ToString())) continue;
+                    if (string.IsNullOrEmpty(imagePosition.ToString())) continue;
 
                     var x = (int)images[i];
 
@@ -209,9 +209,9 @@ public class DocumentHelperClass
                 {
                     for (var currentCell = 1; currentCell <= table.Columns.Count; currentCell++)
                     {
-                        var test1 = table.Cells?.GetItem(row.Row, currentCell);
+                        var cell = table.Cells?.GetItem(row.Row, currentCell);
 
-                        if (table.Cells == null || test1 == null) continue;
+                        if (table.Cells == null || cell == null) continue;
                         var tableCell = table.Cells.GetItem(row.Row, currentCell);
                         var cellText = string.Empty;
                         if (tableCell == null || tableCell.Length < 0) continue;
@@ -634,10 +634,10 @@ public class DocumentHelperClass
             // deleted together with it.
             var curStartPosition = curPage.Start - 2;
             Section currentSection = null;
-            byte[] headerFirstPage = null;
-            byte[] headerPages = null;
-            byte[] footerFirstPage = null;
-            byte[] footersPages = null;
+            byte[] savedFirstPageHeader = null;
+            byte[] savedFooter = null;
+            byte[] savedHeader = null;
+            byte[] savedFirstPageFooter = null;
             if (curPage.Section >= 1)
             {
                 if (curPage.Section > 1)
@@ -653,13 +653,12 @@ public class DocumentHelperClass
 
                 if (currentSection != null)
                 {
-                    // The saved buffers are named crosswise, for example the Header goes into
-                    // footerFirstPage. The restore below reads the same pairs back, so the data
-                    // still returns to the part it came from.
-                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header)?.Selection.Save(out footerFirstPage, BinaryStreamType.InternalUnicodeFormat);
-                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageHeader)?.Selection.Save(out headerFirstPage, BinaryStreamType.InternalUnicodeFormat);
-                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Footer)?.Selection.Save(out headerPages, BinaryStreamType.InternalUnicodeFormat);
-                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageFooter)?.Selection.Save(out footersPages, BinaryStreamType.InternalUnicodeFormat);
+                    // Each part's content is saved into the buffer named after it; the restore
+                    // below loads it back into the same part.
+                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header)?.Selection.Save(out savedHeader, BinaryStreamType.InternalUnicodeFormat);
+                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageHeader)?.Selection.Save(out savedFirstPageHeader, BinaryStreamType.InternalUnicodeFormat);
+                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Footer)?.Selection.Save(out savedFooter, BinaryStreamType.InternalUnicodeFormat);
+                    currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageFooter)?.Selection.Save(out savedFirstPageFooter, BinaryStreamType.InternalUnicodeFormat);
                 }
             }
 
@@ -701,62 +700,62 @@ public class DocumentHelperClass
 
                 if (currentSection != null)
                 {
-                    var tmpHeaderFirstPage = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header);
-                    if (tmpHeaderFirstPage != null && footerFirstPage != null)
+                    var header = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header);
+                    if (header != null && savedHeader != null)
                     {
                         // The font size is set before the header is removed and added again. The
                         // saved content is then loaded into the new empty header.
-                        tmpHeaderFirstPage.Selection.FontSize = 240;
+                        header.Selection.FontSize = 240;
                         currentSection.HeadersAndFooters.Remove(HeaderFooterType.Header);
                         currentSection.HeadersAndFooters.Add(HeaderFooterType.Header);
-                        tmpHeaderFirstPage = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header);
-                        tmpHeaderFirstPage.Selection.Load(footerFirstPage,
+                        header = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Header);
+                        header.Selection.Load(savedHeader,
                             BinaryStreamType.InternalUnicodeFormat);
                     }
 
                     if (currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageHeader) != null &&
-                        headerFirstPage != null)
+                        savedFirstPageHeader != null)
                     {
                         currentSection.HeadersAndFooters.Remove(HeaderFooterType.FirstPageHeader);
                         currentSection.HeadersAndFooters.Add(HeaderFooterType.FirstPageHeader);
                         currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageHeader).Selection.Load(
-                            headerFirstPage, BinaryStreamType.InternalUnicodeFormat);
+                            savedFirstPageHeader, BinaryStreamType.InternalUnicodeFormat);
                     }
 
-                    var dkj = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Footer);
-                    if (dkj != null && headerPages != null)
+                    var footer = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.Footer);
+                    if (footer != null && savedFooter != null)
                     {
-                        dkj.Activate();
-                        ClearPreviousAfterFirstHeader(dkj);
-                        var ls = dkj.TextChars.ToList<TextChar>();
+                        footer.Activate();
+                        ClearPreviousAfterFirstHeader(footer);
+                        var ls = footer.TextChars.ToList<TextChar>();
                         for (var r = ls.Count - 1; r >= 0; r--)
                         {
-                            var c1 = ls[r];
-                            if (c1 != null)
-                                dkj.TextChars.Remove(c1);
+                            var textChar = ls[r];
+                            if (textChar != null)
+                                footer.TextChars.Remove(textChar);
                         }
 
-                        dkj.Selection.Start = 0;
-                        dkj.Deactivate();
-                        dkj.Selection.Load(headerPages, BinaryStreamType.InternalUnicodeFormat);
+                        footer.Selection.Start = 0;
+                        footer.Deactivate();
+                        footer.Selection.Load(savedFooter, BinaryStreamType.InternalUnicodeFormat);
                     }
 
-                    var kjt = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageFooter);
-                    if (kjt != null && footersPages != null)
+                    var firstPageFooter = currentSection.HeadersAndFooters.GetItem(HeaderFooterType.FirstPageFooter);
+                    if (firstPageFooter != null && savedFirstPageFooter != null)
                     {
-                        kjt.Activate();
-                        ClearPreviousAfterFirstFooter(kjt);
-                        var ls = kjt.TextChars.ToList<TextChar>();
+                        firstPageFooter.Activate();
+                        ClearPreviousAfterFirstFooter(firstPageFooter);
+                        var ls = firstPageFooter.TextChars.ToList<TextChar>();
                         for (var r = ls.Count - 1; r >= 0; r--)
                         {
-                            var c1 = ls[r];
-                            if (c1 != null)
-                                kjt.TextChars.Remove(c1);
+                            var textChar = ls[r];
+                            if (textChar != null)
+                                firstPageFooter.TextChars.Remove(textChar);
                         }
 
-                        kjt.Selection.Start = 0;
-                        kjt.Deactivate();
-                        kjt.Selection.Load(footersPages, BinaryStreamType.InternalUnicodeFormat);
+                        firstPageFooter.Selection.Start = 0;
+                        firstPageFooter.Deactivate();
+                        firstPageFooter.Selection.Load(savedFirstPageFooter, BinaryStreamType.InternalUnicodeFormat);
                     }
                 }
             }
