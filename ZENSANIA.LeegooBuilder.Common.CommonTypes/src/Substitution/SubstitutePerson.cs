@@ -65,34 +65,34 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                 substField = "Gender";
             }
             var prop = typeof(PersonItem).GetProperty(substField);
-            var obj = "" as object;
+            var value = "" as object;
 
             // With no person, or no matching property, the result stays an empty string.
             if ((person != null) && (typeof(PersonItem).GetProperty(substField) != null))
             {
                 if (typeof(PersonItem).GetProperty(substField).GetValue(person, null) != null)
                 {
-                    obj = typeof(PersonItem).GetProperty(substField).GetValue(person, null);
+                    value = typeof(PersonItem).GetProperty(substField).GetValue(person, null);
                 }
             }
 
-            // prop is dereferenced here, but this only runs when obj is non-empty, which needs a
+            // prop is dereferenced here, but this only runs when value is non-empty, which needs a
             // matching property.
-            if (obj != null && obj.ToString() != "" && (prop.PropertyType.FullName.Contains("System.DateTime")))
+            if (value != null && value.ToString() != "" && (prop.PropertyType.FullName.Contains("System.DateTime")))
             {
-                obj = ((DateTime)obj).ToString("d", System.Globalization.CultureInfo.CurrentCulture);
+                value = ((DateTime)value).ToString("d", System.Globalization.CultureInfo.CurrentCulture);
             }
 
-            if ((bShortSalutation | bSalutation) && (obj != null))
+            if ((bShortSalutation | bSalutation) && (value != null))
             {
                 string sGender = string.Empty;
 
-                if (!string.IsNullOrEmpty(obj.ToString()))
+                if (!string.IsNullOrEmpty(value.ToString()))
                 {
                     // The gender code is turned into its short text, and that text plus "K"
                     // (short) or "L" (long) is the ANREDE key. For example, if the code maps to
                     // "M", the keys are "MK" and "ML".
-                    sGender = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)obj, sysCodes, "GESCHLECHT", true);
+                    sGender = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)value, sysCodes, "GESCHLECHT", true);
                 }
 
                 if (!string.IsNullOrEmpty(sGender))
@@ -100,14 +100,14 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
                     string sShortSalutation = sGender + "K";
                     string sSalutation = sGender + "L";
 
-                    if (bShortSalutation && (obj.ToString() != ""))
+                    if (bShortSalutation && (value.ToString() != ""))
                     {
-                        obj = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sShortSalutation, sysCodes, "ANREDE");
+                        value = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sShortSalutation, sysCodes, "ANREDE");
                     }
 
-                    if (bSalutation && (obj.ToString() != ""))
+                    if (bSalutation && (value.ToString() != ""))
                     {
-                        obj = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sSalutation, sysCodes, "ANREDE");
+                        value = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sSalutation, sysCodes, "ANREDE");
                     }
                 }
                 else
@@ -119,19 +119,19 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
 
                     if (bShortSalutation)
                     {
-                        obj = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sShortSalutation, sysCodes, "ANREDE");
-                        if ((string)obj == sShortSalutation)
+                        value = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sShortSalutation, sysCodes, "ANREDE");
+                        if ((string)value == sShortSalutation)
                         {
-                            obj = string.Empty;
+                            value = string.Empty;
                         }
                     }
 
                     if (bSalutation)
                     {
-                        obj = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sSalutation, sysCodes, "ANREDE");
-                        if ((string)obj == sSalutation)
+                        value = SubstituteFromSysCodes.SubstituteDevsToDevalFromSysCodes(sSalutation, sysCodes, "ANREDE");
+                        if ((string)value == sSalutation)
                         {
-                            obj = string.Empty;
+                            value = string.Empty;
                         }
                     }
                 }
@@ -139,25 +139,25 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
 
             if (substField == "BusinessField")
             {
-                if (obj.ToString() != "")
-                    obj = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)obj, sysCodes, "BUSIFIELD", sysCodesSubstEntryMode);
+                if (value.ToString() != "")
+                    value = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)value, sysCodes, "BUSIFIELD", sysCodesSubstEntryMode);
             }
 
             // Gender is only translated as itself when no salutation was asked for; a salutation
-            // has already replaced obj with text.
+            // has already replaced value with text.
             if ((substField == "Gender") && !(bShortSalutation | bSalutation))
             {
-                if (obj.ToString() != "")
-                    obj = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)obj, sysCodes, "GESCHLECHT", sysCodesSubstEntryMode);
+                if (value.ToString() != "")
+                    value = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)value, sysCodes, "GESCHLECHT", sysCodesSubstEntryMode);
             }
 
             // With Unicode on, the field is PositionU here, so this code-table step is skipped.
             if (substField == "Position")
             {
-                if (obj.ToString() != "")
-                    obj = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)obj, sysCodes, "PERSFUNC", sysCodesSubstEntryMode);
+                if (value.ToString() != "")
+                    value = SubstituteFromSysCodes.SubstituteCodeFromSysCodes((int)value, sysCodes, "PERSFUNC", sysCodesSubstEntryMode);
             }
-            return obj ?? string.Empty;
+            return value ?? string.Empty;
         }
 
         /// <summary>
