@@ -538,27 +538,27 @@ public class DocumentHelperClass
 
     public static string UniCodeToPlain(string wstrTmp, bool bFromLT = false)
     {
-        var wstrTmp1 = string.Empty;
+        var plainText = string.Empty;
         for (var i = 0; i < wstrTmp.Length; i++)
         {
             if (!bFromLT && wstrTmp[i].ToInt32() > 255)
             {
-                wstrTmp1 = wstrTmp1 + "{\\uc2\\u" + (int)wstrTmp[i] + "\\'c6\\'bd}";
+                plainText = plainText + "{\\uc2\\u" + (int)wstrTmp[i] + "\\'c6\\'bd}";
             }
             else if (wstrTmp[i] == 169 || wstrTmp[i] == 174)
             {
                 // The byte cast is exact here, because only 169 and 174 reach this branch. They
                 // are written as hex A9 and AE.
-                wstrTmp1 = wstrTmp1 + "\\up4\\loch\\hich\\'" + ((byte)wstrTmp[i]).ToString("X") + "\\up0 ";
+                plainText = plainText + "\\up4\\loch\\hich\\'" + ((byte)wstrTmp[i]).ToString("X") + "\\up0 ";
 
             }
             else
             {
-                wstrTmp1 = wstrTmp1 + wstrTmp[i];
+                plainText = plainText + wstrTmp[i];
             }
         }
 
-        return wstrTmp1;
+        return plainText;
     }
 
     /// <summary>
