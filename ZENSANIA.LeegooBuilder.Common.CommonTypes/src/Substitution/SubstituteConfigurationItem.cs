@@ -164,21 +164,21 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Substitution
         {
             if (substField.StartsWith("POSITION(", StringComparison.InvariantCultureIgnoreCase))
             {
-                object strValStr = GetConfigurationItemField("Position", configurationItem, sysCodes, loadCustomDefinitionValues,out Type valueType,mode, startsFromRepetitionArea);
+                object positionValue = GetConfigurationItemField("Position", configurationItem, sysCodes, loadCustomDefinitionValues,out Type valueType,mode, startsFromRepetitionArea);
                 // An empty Position yields "" instead of trying to cut a substring.
-                if(string.IsNullOrEmpty(strValStr?.ToString()))
+                if(string.IsNullOrEmpty(positionValue?.ToString()))
                 {
                     return string.Empty;
                 }
                 int start,length;
                 DocumentSubstituteHelperClass.SetGetCrunchPosi(substField, out start, out length);
-                string returnString1 = DocumentSubstituteHelperClass.SetCopyPosi((string)strValStr, start, length);
+                string positionPart = DocumentSubstituteHelperClass.SetCopyPosi((string)positionValue, start, length);
                 // If the cut part is empty, falls through and evaluates the full field name below,
                 // which normally finds no property.
-                if (!String.IsNullOrEmpty(returnString1))
+                if (!String.IsNullOrEmpty(positionPart))
                 {
-                    returnString1 = DocumentSubstituteHelperClass.SetPositionOffSet(substField, returnString1);
-                    return returnString1;
+                    positionPart = DocumentSubstituteHelperClass.SetPositionOffSet(substField, positionPart);
+                    return positionPart;
                 }
             }
             return GetConfigurationItemField(substField, configurationItem, sysCodes, loadCustomDefinitionValues, out Type _, mode, startsFromRepetitionArea) ?? string.Empty;
