@@ -112,8 +112,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // the target mode has no logic service.
             if (targetLogicServiceModeForRefreshingAttributes != null)
             {
-                var service2 = this.GetCurrentConfiguratorLogicService((ConfiguratorLogicServiceMode)targetLogicServiceModeForRefreshingAttributes);
-                service2?.RefreshFromGlobalAttributes(service.StartConfigurationItemID);
+                var targetService = this.GetCurrentConfiguratorLogicService((ConfiguratorLogicServiceMode)targetLogicServiceModeForRefreshingAttributes);
+                targetService?.RefreshFromGlobalAttributes(service.StartConfigurationItemID);
             }
 
             return null;

@@ -73,12 +73,12 @@ public partial class SecurityService(ChecksumValidator checksumValidator,
     var account = IdentityService!.Repository<ILBUsersRepository>()!.LoadByLoginName(username);
     var sid = IdentityService.ClaimsPrincipal.GetClaimValue(ClaimTypes.WindowsAccountName);
     //check if winaccount is already bound to another username
-    var tmp = IdentityService!.Repository<ILBUsersRepository>()!.LoadByWindowsLogin(sid);
-    if (tmp != null)
+    var userWithSameWindowsLogin = IdentityService!.Repository<ILBUsersRepository>()!.LoadByWindowsLogin(sid);
+    if (userWithSameWindowsLogin != null)
     {
-      tmp.WindowsLogin = null;
-      _checksumValidator.UpdateChecksum(tmp);
-      IdentityService!.Repository<ILBUsersRepository>()!.Save(tmp);
+      userWithSameWindowsLogin.WindowsLogin = null;
+      _checksumValidator.UpdateChecksum(userWithSameWindowsLogin);
+      IdentityService!.Repository<ILBUsersRepository>()!.Save(userWithSameWindowsLogin);
     }
 
     // On other platforms the account keeps its previous Windows login values but is still saved

@@ -162,17 +162,17 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
         public string SubstituteDescription(ConfigurationItem configurationItem, string description, string language, string culture)
         {
             string attribute = String.Empty;
-            string text1 = String.Empty;
-            string text2 = String.Empty;
+            string textBeforePlaceholder = String.Empty;
+            string textAfterPlaceholder = String.Empty;
             if (!String.IsNullOrEmpty(description) && description.Contains("<|") && description.Contains("|>"))
             {
-                text1 = description.Substring(0, description.IndexOf("<|"));
+                textBeforePlaceholder = description.Substring(0, description.IndexOf("<|"));
                 var startIndex = description.IndexOf("<|");
                 var endIndex = description.IndexOf("|>");
                 attribute = description.Substring(startIndex + 2, endIndex - (startIndex + 2));
                 string pdmNumber = string.Empty;
                 string attributeName = string.Empty;
-                string language1 = string.Empty;
+                string placeholderLanguage = string.Empty;
 
                 // Two parts are read as name.language. Three or four parts are read as
                 // pdm.name.language, and a fourth part is ignored. Any other count leaves
@@ -184,17 +184,17 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     if (attributeList.Count() == 2)
                     {
                         attributeName = attributeList[0];
-                        language1 = attributeList[1];
+                        placeholderLanguage = attributeList[1];
                     }
                     else
                     {
                         pdmNumber = attributeList[0];
                         attributeName = attributeList[1];
-                        language1 = attributeList[2];
+                        placeholderLanguage = attributeList[2];
                     }
                 }
 
-                text2 = description.Substring(endIndex + 2);
+                textAfterPlaceholder = description.Substring(endIndex + 2);
                 // GetCultureInfo throws for an unknown culture name, so the culture must be a
                 // valid one.
                 CultureInfo c = CultureInfo.GetCultureInfo(culture);
@@ -232,7 +232,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                         }
                     }
 
-                    description = text1 + sValue + text2;
+                    description = textBeforePlaceholder + sValue + textAfterPlaceholder;
                 }
                 else
                 {
@@ -285,11 +285,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
                     // raw text in the description.
                     if (!String.IsNullOrEmpty(value))
                     {
-                        description = text1 + value + text2;
+                        description = textBeforePlaceholder + value + textAfterPlaceholder;
                     }
                     else
                     {
-                        description = text1 + text2;
+                        description = textBeforePlaceholder + textAfterPlaceholder;
                     }
                 }
 

@@ -711,10 +711,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
                     // The special requirement is looked up separately, even when the value lookup
                     // failed.
-                    if (FindInheritedValue($"{value}.{PropertyNameSpecialRequirement}", out string foundValue2, true, language,
+                    if (FindInheritedValue($"{value}.{PropertyNameSpecialRequirement}", out string foundSpecialRequirement, true, language,
                                            out GlobalAttributeOutParameter globalAttributeOutParameter2))
                     {
-                        foundExpressionValueAssignment.SpecialRequirement = foundValue2;
+                        foundExpressionValueAssignment.SpecialRequirement = foundSpecialRequirement;
                     }
                 }
             }

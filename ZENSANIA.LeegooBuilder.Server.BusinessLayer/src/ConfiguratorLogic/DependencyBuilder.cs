@@ -486,28 +486,28 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             // Finding all bidirectional relations and corresponding removing of dependent or influencing in both attributes in the complete list.
             foreach (var item in masterDatalogicAttributes.Values)
             {
-                foreach (var item2 in masterDatalogicAttributes.Values)
+                foreach (var otherItem in masterDatalogicAttributes.Values)
                 {
-                    if (item != item2)
+                    if (item != otherItem)
                     {
-                        if (item2.IsBidirectionalBuild)
+                        if (otherItem.IsBidirectionalBuild)
                             continue;
 
-                        if (FindBidirectionalDependency(item, item2))
+                        if (FindBidirectionalDependency(item, otherItem))
                         {
                             //Adding new bidirectionalattributes to both attributes
-                            if (!item.BidirectionalAttributes.ContainsKey(item2.Name))
+                            if (!item.BidirectionalAttributes.ContainsKey(otherItem.Name))
                             {
-                                item.BidirectionalAttributes.Add(item2);
-                                item.DependentAttributes.Remove(item2.Name);
-                                item.InfluencingAttributes.Remove(item2.Name);
+                                item.BidirectionalAttributes.Add(otherItem);
+                                item.DependentAttributes.Remove(otherItem.Name);
+                                item.InfluencingAttributes.Remove(otherItem.Name);
                             }
 
-                            if (!item2.BidirectionalAttributes.ContainsKey(item.Name))
+                            if (!otherItem.BidirectionalAttributes.ContainsKey(item.Name))
                             {
-                                item2.BidirectionalAttributes.Add(item);
-                                item2.DependentAttributes.Remove(item.Name);
-                                item2.InfluencingAttributes.Remove(item.Name);
+                                otherItem.BidirectionalAttributes.Add(item);
+                                otherItem.DependentAttributes.Remove(item.Name);
+                                otherItem.InfluencingAttributes.Remove(item.Name);
                             }
                         }
                     }

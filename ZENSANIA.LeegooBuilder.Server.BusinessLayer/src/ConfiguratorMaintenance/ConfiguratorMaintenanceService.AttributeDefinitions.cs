@@ -423,9 +423,9 @@ public partial class ConfiguratorMaintenanceService : ServiceBase, IConfigurator
 
             int count = 1;
 
-            foreach (string newAttributeValue2 in attributeValues)
+            foreach (string rawAttributeValue in attributeValues)
             {
-                string newAttributeValue = newAttributeValue2?.Trim();
+                string newAttributeValue = rawAttributeValue?.Trim();
                 // Blank lines and values already added to this attribute are skipped, so
                 // duplicates in the input yield one value.
                 if (!string.IsNullOrEmpty(newAttributeValue) && configuratorAttribute.ConfiguratorAttributeValues.Any(item => item.AttributeValue == newAttributeValue) is false)

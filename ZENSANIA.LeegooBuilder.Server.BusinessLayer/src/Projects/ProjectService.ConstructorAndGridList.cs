@@ -328,11 +328,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 // turned into filter values.
                 if (userSetting != null)
                 {
-                    var filterControlItemValues2 =
+                    var savedFilterValues =
                     ProjectFilterHelper.GetProjectFilterValuesFromUserSettings(userSetting.UserSettingValue);
-                    if (filterControlItemValues2 != null)
+                    if (savedFilterValues != null)
                     {
-                        projectGridLoadSettings.BuildProjectFilter(filterControlItemValues2, LoginUserID);
+                        projectGridLoadSettings.BuildProjectFilter(savedFilterValues, LoginUserID);
                     }
                 }
             }

@@ -48,16 +48,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
 
             // Dots are removed from the key, so "Company2.Name1" is stored as "Company2Name1".
             // Names that differ only by dots collide.
-            var propertyName2 = propertyName.Replace(".", "");
+            var propertyKey = propertyName.Replace(".", "");
 
             // First entry wins: a name already in either dictionary is skipped, and its type and
             // value are not overwritten.
-            if (propertyFieldTypeList.ContainsKey(propertyName2) || propertyAndValueList.ContainsKey(propertyName2))
+            if (propertyFieldTypeList.ContainsKey(propertyKey) || propertyAndValueList.ContainsKey(propertyKey))
             {
                 return;
             }
 
-            propertyFieldTypeList.Add(propertyName2, fieldDataType);
+            propertyFieldTypeList.Add(propertyKey, fieldDataType);
 
             // Only values longer than 10 characters are treated as date and time text; shorter
             // values are kept as they are. Times of exactly midnight use the short date pattern
@@ -79,7 +79,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 }
             }
 
-            propertyAndValueList.Add(propertyName2, stringValue);
+            propertyAndValueList.Add(propertyKey, stringValue);
 
         }
 

@@ -320,12 +320,12 @@ public partial class ProjectService : ServiceBase, IProjectService
             projectListSystemViewColumnTemplates.Count > 0 && propertyNameList.Count > 0 &&
             !loadDefaultProperty)
         {
-            foreach (var systemViewColumnTemplate2 in projectListSystemViewColumnTemplates)
+            foreach (var listColumnTemplate in projectListSystemViewColumnTemplates)
             {
                 // A field name that already contains "Project." is used as the key as it stands;
                 // other names are first mapped through the template dictionary, which may yield
                 // null.
-                var firstPropertyName = systemViewColumnTemplate2.FieldName.Contains("Project.") ? systemViewColumnTemplate2.FieldName : FormatAndCheckPropertyName.CheckPropertyName(systemViewColumnTemplate2.FieldName, dictionarySystemProjectViewColumnTemplates);
+                var firstPropertyName = listColumnTemplate.FieldName.Contains("Project.") ? listColumnTemplate.FieldName : FormatAndCheckPropertyName.CheckPropertyName(listColumnTemplate.FieldName, dictionarySystemProjectViewColumnTemplates);
                 SystemViewColumnTemplateItem systemViewColumnTemplate = firstPropertyName != null &&
                                                                           dictionarySystemProjectViewColumnTemplates
                                                                               .
@@ -438,7 +438,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                                     propertyName,
                                     fieldTypeString, valueAsString,
                                     baseCustomDefinitionInfo,
-                                    systemViewColumnTemplate2.Digits, loginCultureInfo);
+                                    listColumnTemplate.Digits, loginCultureInfo);
                         }
                         else
                         {
@@ -451,7 +451,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                                     propertyName,
                                     fieldTypeString, valueAsString,
                                     baseCustomDefinitionInfo,
-                                    systemViewColumnTemplate2.Digits, loginCultureInfo);
+                                    listColumnTemplate.Digits, loginCultureInfo);
                         }
                     }
                     else
@@ -462,7 +462,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                         // substitute mode. For example, a path "Project.X" with function "F"
                         // becomes "Project.X.F". Other modes, and columns that are not sys code
                         // columns, use the template path unchanged.
-                        if (systemViewColumnTemplate2.IsSysCodeColumn)
+                        if (listColumnTemplate.IsSysCodeColumn)
                         {
                             // Long is the default; the helper may change it from the segments of
                             // the property path.
@@ -473,7 +473,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                                     ref substituteMode);
                             if ((SysCodesSubstituteModeEnums.SubstituteMode)substituteMode == SysCodesSubstituteModeEnums.SubstituteMode.Long)
                             {
-                                var functionName= SystemViewHelper.ToFunctionName(systemViewColumnTemplate2.SysCodeFunction, Common.DataTransferObjects.Enums.SysCodeFunctionsType.Undefined);
+                                var functionName= SystemViewHelper.ToFunctionName(listColumnTemplate.SysCodeFunction, Common.DataTransferObjects.Enums.SysCodeFunctionsType.Undefined);
 
                                 propertyPath = systemViewColumnTemplate.PropertyPath +
                                                (string.IsNullOrEmpty(functionName)
@@ -509,7 +509,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                             propertyFieldTypeList,
                             systemViewColumnTemplate.FormattedAndCheckedPropertyName,
                             fieldTypeString,
-                            valueAsString, null, systemViewColumnTemplate2.Digits, loginCultureInfo);
+                            valueAsString, null, listColumnTemplate.Digits, loginCultureInfo);
                     }
                 }
                 else
@@ -517,7 +517,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                     const string fieldTypeString = "Float";
                     const string valueAsString = "";
                     var frontendPropertyName =
-                        FormatAndCheckPropertyName.GetProperty(systemViewColumnTemplate2.FieldName, 1,
+                        FormatAndCheckPropertyName.GetProperty(listColumnTemplate.FieldName, 1,
                             dictionarySystemProjectViewColumnTemplates);
                     InsertPropertiesToPropertyAndValueList(sysCodes,
                         propertyAndValueList,
@@ -525,7 +525,7 @@ public partial class ProjectService : ServiceBase, IProjectService
                         frontendPropertyName,
                         fieldTypeString,
                         valueAsString,
-                        null, systemViewColumnTemplate2.Digits, loginCultureInfo);
+                        null, listColumnTemplate.Digits, loginCultureInfo);
                 }
             }
         }

@@ -89,9 +89,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                         // Copies the current level into a fresh local so each lambda captures this
                         // level's query. Capturing levelIds itself would make later levels refer
                         // to the reassigned variable.
-                        var levelIds1 = levelIds;
+                        var currentLevelIds = levelIds;
                         var subQuery = context.Project
-                            .Where(p => p.ParentID != null && levelIds1.Contains(p.ParentID.Value))
+                            .Where(p => p.ParentID != null && currentLevelIds.Contains(p.ParentID.Value))
                             .Select(p => p.InternalProjectID);
 
                         // check BEFORE execution

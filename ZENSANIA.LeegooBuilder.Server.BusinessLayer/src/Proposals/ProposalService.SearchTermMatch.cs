@@ -39,7 +39,7 @@ public partial class ProposalService : ServiceBase, IProposalService
                         context.Element.FirstOrDefault(y => y.InternalElementID == x.InternalElementID).IsFreeItem == 1);
 
                 // Fetch minimal data
-                var components2 = components
+                var componentKeys = components
                     .Select(x => new
                     {
                         ComponentID = x.ComponentID,
@@ -73,7 +73,7 @@ public partial class ProposalService : ServiceBase, IProposalService
                     if (ftsAvailable)
                     {
                         // FTS-based search on ComponentText + ElementText
-                        var componentIds = components2.Select(x => x.ComponentID).ToList();
+                        var componentIds = componentKeys.Select(x => x.ComponentID).ToList();
                         var (compError, ftsComponentIds) = _fullTextSearchManager.SearchComponentTexts(
                             filter.TextSearchTerm, filter.TextSearchLanguage, filter.TextSearchType, componentIds);
 
@@ -83,7 +83,7 @@ public partial class ProposalService : ServiceBase, IProposalService
                             return true;
 
                         // Also search ElementTexts for matching elements
-                        var elementIds = components2
+                        var elementIds = componentKeys
                             .Where(x => x.InternalElementID != null)
                             .Select(x => x.InternalElementID!.Value)
                             .Distinct()
@@ -113,7 +113,7 @@ public partial class ProposalService : ServiceBase, IProposalService
 
                     // FTS unavailable or failed - search the proposal's ComponentTexts in memory
                     var allTexts = context.ComponentText.AsNoTracking()
-                        .Where(x => components2.Any(y => y.ComponentID == x.ComponentID)
+                        .Where(x => componentKeys.Any(y => y.ComponentID == x.ComponentID)
                                     && x.Language == filter.TextSearchLanguage && x.TextType == filter.TextSearchType);
 
                     // Materialise the texts first so their document data can be loaded in one
@@ -131,7 +131,7 @@ public partial class ProposalService : ServiceBase, IProposalService
 
                     // Also search the ElementTexts of the proposal's elements
                     var allElementTexts = context.ElementText.AsNoTracking()
-                        .Where(x => components2.Any(y => y.InternalElementID == x.ElementID)
+                        .Where(x => componentKeys.Any(y => y.InternalElementID == x.ElementID)
                                     && x.Language == filter.TextSearchLanguage && x.TextType == filter.TextSearchType);
 
                     var allMatchingElementTexts = allElementTexts.ToList();
@@ -150,7 +150,7 @@ public partial class ProposalService : ServiceBase, IProposalService
                 }
 
                 // Scan the component documents, falling back to the element's base text
-                foreach (var item in components2)
+                foreach (var item in componentKeys)
                 {
                     // Components without an element have no base text to fall back on, so they are
                     // skipped even if they have their own document.

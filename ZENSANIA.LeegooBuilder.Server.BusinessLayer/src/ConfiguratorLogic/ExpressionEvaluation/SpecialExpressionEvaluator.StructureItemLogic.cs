@@ -220,13 +220,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
         {
             // The split is limited to two parts, so a value may itself contain '='; for example
             // "A=B=C" gives name "A" and value "B=C".
-            var array = setParameter.Split(new char[] { '=' }, 2);
-            if (array.Length != 2)
+            var nameAndValue = setParameter.Split(new char[] { '=' }, 2);
+            if (nameAndValue.Length != 2)
             {
                 return new Error<string[]>("Syntax error for parameter '" + setParameter + "'.");
             }
 
-            return new Ok<string[]>(array);
+            return new Ok<string[]>(nameAndValue);
         }
 
         internal void EvaluateSetField()
