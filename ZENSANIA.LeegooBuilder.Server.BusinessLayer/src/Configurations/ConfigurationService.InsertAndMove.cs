@@ -374,7 +374,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
             else
             {
-                // BSS-2927
                 destItem.Value.Dictionary = null;
 
                 // Without specialized descriptions, the dictionary is dropped and the description

@@ -342,7 +342,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
             // Wenn User z.B. "foo1435." schreibt, darf nicht übersetzt werden, da sonst das Zahlenformat kaputt gemacht wird.
             if(AttributeValueConverter.IsNumberUSFormat(assignmentValue) || ExpressionSubstituter.IsSystemVariable(assignmentValue))
                 return;
-            // Siehe #18184: - ist Absicht, daher keine Übersetzung hinzufügen
+            // - ist Absicht, daher keine Übersetzung hinzufügen
             if (assignmentValue == "-")
                 return;
             // Note: Matches Formula

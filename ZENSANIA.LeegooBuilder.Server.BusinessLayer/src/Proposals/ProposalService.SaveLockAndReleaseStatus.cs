@@ -155,7 +155,6 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
 			var modifiedProperties = proposal.ChangeTracker.OriginalValues.Keys.ToArray();
 
-			//LEEGOO-2948
 			var coreErrorInfo = SaveProposalCustomer(proposal);
 
 			//Get customer as objects from cache/db

@@ -603,7 +603,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             }
 
 
-            // bug described in story #0027983
+            // Works around a bug: the field is first set to the opposite value, then to the wanted one.
             _configurationItem.GroupCharacteristicsField[result[0]] = !boolValue;
             _configurationItem.GroupCharacteristicsField[result[0]] = boolValue;
 
