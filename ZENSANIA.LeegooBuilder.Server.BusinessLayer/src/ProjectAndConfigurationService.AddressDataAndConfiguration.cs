@@ -318,8 +318,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         public ComponentDictionary LoadTransactionDataDictionary(Guid componentId)
         {
             // This loads the specialized texts for a single component.
-            var result = ConfigurationService.LoadDictionary(componentId);
-            return result;
+            return ConfigurationService.LoadDictionary(componentId);
         }
 
         public void LoadElementDictionaryToProposal()

@@ -406,8 +406,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         {
             // Both flags are passed as true, so this loads the full set of product information on
             // every call.
-            var result = this.ConstructionKitService.LoadProductInfos(true, true);
-            return result;
+            return this.ConstructionKitService.LoadProductInfos(true, true);
         }
 
         public CoreErrorInfo CopyElementRules(ConstructionKitCopyElementRulesSettings constructionKitCopyElementRulesSettings)

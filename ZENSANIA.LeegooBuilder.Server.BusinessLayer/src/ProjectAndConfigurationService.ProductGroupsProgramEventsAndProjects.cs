@@ -236,9 +236,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 
             // The handler's return arguments are discarded. The caller gets only the script
             // execution result.
-            var result = ProgramEventService.ProposalEntered(proposalEnteredArgs, out _);
-
-            return result;
+            return ProgramEventService.ProposalEntered(proposalEnteredArgs, out _);
         }
 
         /// <summary>
@@ -256,9 +254,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // handler returns nothing.
             if (outputs != null && outputs.AbortEntering)
             {
-                var result = new Error(outputs.AbortMessage);
-
-                return result;
+                return new Error(outputs.AbortMessage);
             }
 
             return new Ok();
@@ -269,8 +265,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             var programmereignismethodenArgs = new ProposalExitArgs(proposal, exitReason);
 
             // As with ProposalEntered, the exit event's return arguments are discarded.
-            var result = ProgramEventService.ProposalExit(programmereignismethodenArgs, out _);
-            return result;
+            return ProgramEventService.ProposalExit(programmereignismethodenArgs, out _);
         }
 
         /// <summary>

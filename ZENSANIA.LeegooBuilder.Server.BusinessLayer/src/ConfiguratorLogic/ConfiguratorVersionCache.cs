@@ -91,8 +91,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
             var configuratorVersionCacheItem = new ConfiguratorVersionCacheItem(logicConfiguratorItem, logicAttributes, dictionaryLogicStructureItems);
             // Returns false if another thread added the same key between the Remove and this call.
-            var preLoadableTable = _versionMemoryCache.Add(logicConfiguratorItem.CacheKey, configuratorVersionCacheItem, DateTimeOffsetForExpiration, null);
-            return preLoadableTable;
+            return _versionMemoryCache.Add(logicConfiguratorItem.CacheKey, configuratorVersionCacheItem, DateTimeOffsetForExpiration, null);
         }
 
         public ConfiguratorVersionCacheItem FindInCache(Guid? configuratorVersionID, LoadConfiguratorMode loadConfiguratorMode)

@@ -537,8 +537,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             if (expression.StartsWith("SetManual", StringComparison.OrdinalIgnoreCase))
             {
                 ExpressionSubstituter.ExtractFunctionAndArgumentFromExpression(expression, out _, out string targetAssignment);
-                Result result = CheckTextForDependencies(targetAssignment);
-                return result;
+                return CheckTextForDependencies(targetAssignment);
             }
             
             // Execute runs a business form script. Its declared InputAttributeNames, and those of

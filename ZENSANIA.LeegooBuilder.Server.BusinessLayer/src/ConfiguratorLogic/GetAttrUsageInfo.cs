@@ -50,9 +50,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 // are inclusive in ordinal text order, not numeric order.
                 var configVersions = tmpEntity.FO_CONFIGURATOR.AsNoTracking().Where(x => String.Compare(ruleHeader.GUEVON, x.VERSION) <= 0 && String.Compare(ruleHeader.GUEBIS, x.VERSION) >= 0 && x.FO_CONFIGURATORKP_ID == ruleHeader.FO_CONFIGURATORKP_ID).ToList();
                 
-                var configVersionIds = configVersions.Select(item => item.FO_CONFIGURATOR_ID).ToList();
-                
-                return configVersionIds;
+                return configVersions.Select(item => item.FO_CONFIGURATOR_ID).ToList();
             }
         }
     }

@@ -535,8 +535,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
             try
             {
                 var depBuilder = new DependencyBuilder(LogicAttributes, this, ScriptingService);
-                var result = depBuilder.BuildDependencies();
-                return result;
+                return depBuilder.BuildDependencies();
             }
             catch (Exception ex)
             {
@@ -575,8 +574,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 // TreeLogicTrace must be set first; after ClearLogicTrace this line throws.
                 if (parentTraceInfo == null)
                 {
-                    var resultItem = TreeLogicTrace.Root.RootTreeItem.Children.Add(logicTraceInfo);
-                    return resultItem;
+                    return TreeLogicTrace.Root.RootTreeItem.Children.Add(logicTraceInfo);
                 }
 
                 return parentTraceInfo.Children.Add(logicTraceInfo);

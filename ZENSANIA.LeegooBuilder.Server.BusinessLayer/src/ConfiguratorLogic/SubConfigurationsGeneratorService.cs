@@ -28,8 +28,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 // With no logged-in user the lookup uses Guid.Empty; CurrentLBUser is then
                 // dereferenced without a null check by the callers.
                 Guid loginUserId = _identityService.LoginUserID ?? Guid.Empty;
-                LBUser currentLbUser = _lbUsersService.GetLBUserForUserID(loginUserId, false);
-                return currentLbUser;
+                return _lbUsersService.GetLBUserForUserID(loginUserId, false);
             }
         }
 
@@ -133,8 +132,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
 
         public IEnumerable<StatusReportItemInfo> GetStatusReportItemInfos()
         {
-            IEnumerable<StatusReportItemInfo> result = ConfiguratorLogicServiceForSubConfigurations.GetStatusReportItemInfos();
-            return result;
+            return ConfiguratorLogicServiceForSubConfigurations.GetStatusReportItemInfos();
         }
 
         /// <summary>

@@ -128,8 +128,7 @@ internal class AttributesCreator
             }
         }
 
-        CoreErrorInfo result = Save(identityService);
-        return result;
+        return Save(identityService);
     }
     #endregion
 
@@ -181,8 +180,7 @@ internal class AttributesCreator
 
     private CoreErrorInfo Save(IIdentityService identityService)
     {
-        CoreErrorInfo result = SaveGroupsAndAttributes(identityService, _targetAttributeGroups, _targetGroupDictionaryEntries, _targetAttributes, _targetAttributeDictionaryEntries, _targetAttributeValues, _targetAttributeValueDictionaryEntries);
-        return result;
+        return SaveGroupsAndAttributes(identityService, _targetAttributeGroups, _targetGroupDictionaryEntries, _targetAttributes, _targetAttributeDictionaryEntries, _targetAttributeValues, _targetAttributeValueDictionaryEntries);
     }
 
     private ConfiguratorAttribute CopyAttribute(ConfiguratorAttribute sourceAttribute, bool isSourceOfTypeConfigurator)
@@ -424,8 +422,7 @@ internal class AttributesCreator
 
     internal static Guid GetNewGuid()
     {
-        Guid result = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-        return result;
+        return DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
     }
 
     /// <summary>

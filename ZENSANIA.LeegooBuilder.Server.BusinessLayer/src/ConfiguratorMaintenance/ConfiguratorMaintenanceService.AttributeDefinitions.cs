@@ -79,8 +79,7 @@ public partial class ConfiguratorMaintenanceService : ServiceBase, IConfigurator
         // Groups are copied into the currently loaded ConfiguratorItem; no backup resource ID is
         // passed.
         AttributesCreator creator = new(ConfiguratorItem, null);
-        var coreErrorInfo = creator.CopyAttributeGroupsFromAttributeDefinition(IdentityService, attributeDefinition, configuratorAttributeGroupIDsToCopy);
-        return coreErrorInfo;
+        return creator.CopyAttributeGroupsFromAttributeDefinition(IdentityService, attributeDefinition, configuratorAttributeGroupIDsToCopy);
     }
 
     #endregion Save Changes

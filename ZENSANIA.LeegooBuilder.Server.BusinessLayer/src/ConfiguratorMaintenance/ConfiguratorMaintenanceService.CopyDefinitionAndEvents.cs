@@ -125,9 +125,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
 
             // ObjectData is filled even when errorInfo is set. On failures before creation it
             // stays null, so callers must check ErrorInfo first.
-            var result = new CoreResponse<ConfiguratorItem>() { ErrorInfo = errorInfo, ObjectData = newEngineMap };
-
-            return result;
+            return new CoreResponse<ConfiguratorItem>() { ErrorInfo = errorInfo, ObjectData = newEngineMap };
         }
 
         #region private-Methoden

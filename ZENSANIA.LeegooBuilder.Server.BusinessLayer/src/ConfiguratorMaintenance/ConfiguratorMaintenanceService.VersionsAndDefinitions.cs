@@ -178,15 +178,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
     public IEnumerable<Guid> LoadProposalIDsContainingConfigurator(Guid configuratorID)
     {
       IConfiguratorMaintenanceRepository configuratorMaintenanceRepository = IdentityService.Repository<IConfiguratorMaintenanceRepository>();
-      IEnumerable<Guid> proposalIDsContainingConfigurator = configuratorMaintenanceRepository.LoadProposalIDsContainingConfigurator(configuratorID);
-      return proposalIDsContainingConfigurator;
+      return configuratorMaintenanceRepository.LoadProposalIDsContainingConfigurator(configuratorID);
     }
 
     public IEnumerable<Guid> LoadProposalIDsContainingConfiguratorVersion(Guid configuratorVersionID)
     {
       IConfiguratorMaintenanceRepository configuratorMaintenanceRepository = IdentityService.Repository<IConfiguratorMaintenanceRepository>();
-      IEnumerable<Guid> proposalIDsContainingConfigurator = configuratorMaintenanceRepository.LoadProposalIDsContainingConfiguratorVersion(configuratorVersionID);
-      return proposalIDsContainingConfigurator;
+      return configuratorMaintenanceRepository.LoadProposalIDsContainingConfiguratorVersion(configuratorVersionID);
     }
 
     private ConfiguratorItem LoadAttributeDefinition(Guid configuratorID)

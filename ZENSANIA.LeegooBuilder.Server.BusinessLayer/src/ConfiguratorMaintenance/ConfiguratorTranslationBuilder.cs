@@ -454,8 +454,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                 return null;
             }
 
-            var values = LoadSourceAttributeValuesByGetAttr(targetCfgName);
-            return values;
+            return LoadSourceAttributeValuesByGetAttr(targetCfgName);
         }
 
         /// <summary>

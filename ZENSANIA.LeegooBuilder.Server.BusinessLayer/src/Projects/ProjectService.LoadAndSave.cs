@@ -432,8 +432,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
         {
             // When the project is not found, GetProject returns null and the ProjectInfo is built
             // from null.
-            ProjectInfo projectInfo = new ProjectInfo(GetProject(projectId));
-            return projectInfo;
+            return new ProjectInfo(GetProject(projectId));
         }
 
         public ProjectInfos GetProjectInfoList(List<Guid> internalProjectIds)

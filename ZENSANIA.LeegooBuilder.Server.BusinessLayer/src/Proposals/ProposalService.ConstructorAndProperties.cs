@@ -421,8 +421,7 @@ public partial class ProposalService : ServiceBase, IProposalService
         // A proposal matches when any of its in-scope items matches either by component text or by
         // element text. For example, items (P1, C1, E1) and (P2, C2, null) with matching
         // components {C2} give {P2}.
-        var matchingProposalIds = cisInScope.Where(m => matchingCompIds.Contains(m.ComponentID) || (m.InternalElementID.HasValue && matchingElemIds.Contains(m.InternalElementID.Value))).Select(m => m.InternalProposalID).ToHashSet();
-        return matchingProposalIds;
+        return cisInScope.Where(m => matchingCompIds.Contains(m.ComponentID) || (m.InternalElementID.HasValue && matchingElemIds.Contains(m.InternalElementID.Value))).Select(m => m.InternalProposalID).ToHashSet();
     }
 
     /// <summary>

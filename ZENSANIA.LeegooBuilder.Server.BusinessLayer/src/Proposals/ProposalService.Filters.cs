@@ -62,8 +62,7 @@ public partial class ProposalService : ServiceBase, IProposalService
 
     private List<string> PrepareColumnsToSelect(List<string> columnNames)
     {
-        List<string> column = new();
-        return column;
+        return new();
     }
 
     /// <summary>

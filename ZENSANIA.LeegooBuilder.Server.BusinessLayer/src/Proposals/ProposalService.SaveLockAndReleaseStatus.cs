@@ -379,9 +379,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 			// error.
 			UpdateProposalInCache(proposal);
 
-			var coreErrorInfo = Save(proposal);
-
-			return coreErrorInfo;
+			return Save(proposal);
 		}
 
 		/// <summary>
