@@ -483,7 +483,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                     // Closes the previous version one hundredth before the new one starts:
                     // ValidFrom "3.00" sets the last header's ValidTo to "02.99", formatted with
                     // US culture so the separator stays a dot.
-                    var newValidTo = (double)previousVersionValidFrom.Value - 0.01;
+                    var newValidTo = previousVersionValidFrom.Value - 0.01;
 
                     lastRuleHeader.ValidTo = newValidTo.ToString("00.00", AttributeValueConverter.CultureInfoUS);
                 }
