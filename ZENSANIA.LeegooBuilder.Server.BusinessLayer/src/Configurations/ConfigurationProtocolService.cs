@@ -758,7 +758,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Configurations
             }
 
             // Bei den Edit-States die Ausnahme bzgl. RT und TB - wurde freigegeben
-            if (componentVarField.VarFieldType == 47)
+            if (componentVarField.VarFieldType == (int)VarFieldType.EditState)
             {
                 const string fullPropertyNameEditState = "ConfigurationItem.EditState";
                 var protocolDefinition = ProtocolDefinitions.FirstOrDefault(item => item.PropertyName.Equals(fullPropertyNameEditState));

@@ -2276,7 +2276,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
         if (resetValueSource)
         {
           // A value source of zero clears the previous source before the new value is assigned.
-          configuratorAttributeInfo.ValueSource = 0;
+          configuratorAttributeInfo.ValueSource = LogicAttributeValueSource.None;
         }
 
         configuratorAttributeInfo.AttributeValueAsObject = attributeValue;

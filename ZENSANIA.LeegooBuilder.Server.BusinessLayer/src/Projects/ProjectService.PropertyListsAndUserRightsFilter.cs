@@ -227,7 +227,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                             if (userGroups.HasItems())
                             {
                                 // user in the same groups
-                                var usersInSameGroups = context.LBUsergroupAssignment.Where(m => context.LBUsergroup.Any(g => g.GroupID == m.GroupID && g.GroupType == 1 && userGroups.Contains(g.GroupID)))
+                                var usersInSameGroups = context.LBUsergroupAssignment.Where(m => context.LBUsergroup.Any(g => g.GroupID == m.GroupID && g.GroupType == (int)LBUserGroupType.UserGroups && userGroups.Contains(g.GroupID)))
                                     .Select(m => m.UserID).Distinct().ToList();
 
                                 if (usersInSameGroups.HasItems())
@@ -238,7 +238,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                             if (userGroups.HasItems())
                             {
                                 // user in the same groups
-                                var usersInSameGroupsForOwner = context.LBUsergroupAssignment.Where(m => context.LBUsergroup.Any(g => g.GroupID == m.GroupID && g.GroupType == 1 && userGroups.Contains(g.GroupID)))
+                                var usersInSameGroupsForOwner = context.LBUsergroupAssignment.Where(m => context.LBUsergroup.Any(g => g.GroupID == m.GroupID && g.GroupType == (int)LBUserGroupType.UserGroups && userGroups.Contains(g.GroupID)))
                                     .Select(m => m.UserID).Distinct().ToList();
 
                                 if (usersInSameGroupsForOwner.HasItems())

@@ -312,7 +312,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 
                 // A newly created proposal always gets StatusGK 2, whatever value the clone
                 // carried over.
-                newProposal.StatusGK = 2;
+                newProposal.StatusGK = (int)StatusGKValues.InProgress;
 
                 TravelModeService.IsTravelModeInUse(provider, out Boolean isTravelModeInUse);
                 if (isTravelModeInUse)

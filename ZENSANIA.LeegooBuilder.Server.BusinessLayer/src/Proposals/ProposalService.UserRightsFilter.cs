@@ -116,7 +116,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
 					// Only groups of GroupType 1 that the user belongs to count. The ID list is
 					// pulled into memory so the next query can use it in a Contains.
 					var userGroupIds = context.LBUsergroup
-						.Where(ug => ug.GroupType == 1 &&
+						.Where(ug => ug.GroupType == (int)LBUserGroupType.UserGroups &&
 									 ug.UserGroupAssignments.Any(m => m.UserID == loginUserId))
 						.Select(ug => ug.GroupID)
 						.ToList();
