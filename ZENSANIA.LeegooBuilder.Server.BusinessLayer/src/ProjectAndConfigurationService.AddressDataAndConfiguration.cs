@@ -522,7 +522,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
 
                     // Attribute names must be unique. SingleOrDefault throws if two attributes
                     // share the name being looked up.
-                    var confAttribute = allAttributes.SingleOrDefault(item1 => item1.Name == substituteField);
+                    var confAttribute = allAttributes.SingleOrDefault(candidateAttribute => candidateAttribute.Name == substituteField);
 
                     if (confAttribute != null)
                     {

@@ -407,10 +407,10 @@ public partial class ProposalService : ServiceBase, IProposalService
 
         // Items without an element ID are skipped, since only element IDs can be matched against
         // element texts.
-        var (error2, elemIds) = _fullTextSearchManager.SearchElementTexts(filter.TextSearchTerm, filter.TextSearchLanguage, filter.TextSearchType, cisInScope.Where(x => x.InternalElementID.HasValue).Select(x => x.InternalElementID!.Value).Distinct().ToList());
-        if (error2 is not null)
+        var (elementSearchError, elemIds) = _fullTextSearchManager.SearchElementTexts(filter.TextSearchTerm, filter.TextSearchLanguage, filter.TextSearchType, cisInScope.Where(x => x.InternalElementID.HasValue).Select(x => x.InternalElementID!.Value).Distinct().ToList());
+        if (elementSearchError is not null)
         {
-            _logger.Error(error2);
+            _logger.Error(elementSearchError);
             return null;
         }
         // A null result list from the search manager is treated as no matches rather than as a
