@@ -46,7 +46,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic
                 try
                 {
                     var scriptContextBase = _scriptContextBaseFactory.GenerateScriptContextBase();
-                    scriptContextBase.ConfiguratorLogicService = (IConfiguratorLogicService)logicExecuter.OwnerLogicService;
+                    scriptContextBase.ConfiguratorLogicService = logicExecuter.OwnerLogicService;
 
                     var customScriptArgs = new CustomScriptArgs(proposal, logicExecuter.ProjectOfCurrentProposal);
                     if (currentComponentId.HasValue)
