@@ -48,14 +48,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// </summary>
         public DebugAttributesInfo GetDebugAttributesInfo()
         {
-            var result = new DebugAttributesInfo()
+            return new DebugAttributesInfo()
             {
                 ConfiguratorAttributeInfos = this.ConfiguratorLogicService.GetActiveConfiguratorAttributes(),
                 CurrentConfigurationItemID = this.ConfiguratorLogicService.StartConfigurationItemID,
                 CurrentConfiguratorID = ((ConfiguratorInfo)this.ConfiguratorLogicService.LogicConfiguratorItem)?.ConfiguratorID
             };
-
-            return result;
         }
 
         [Obsolete("Use Method with parameter class and returning type ConfiguratorInfo instead.")]

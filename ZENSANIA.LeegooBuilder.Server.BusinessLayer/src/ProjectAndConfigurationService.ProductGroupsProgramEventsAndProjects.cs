@@ -157,12 +157,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
             // whose single output parameter "abort" holds true.
             if (abort)
             {
-                var scriptResults = new ScriptExecuteResult
+                return new ScriptExecuteResult
                 {
                     OutputParameterNames = new List<string> { "abort" },
                     ReturnValues = new List<object> { true }
                 };
-                return scriptResults;
             }
 
             var calculateResult = ProgramEventService.Calculate(CurrentProposal);

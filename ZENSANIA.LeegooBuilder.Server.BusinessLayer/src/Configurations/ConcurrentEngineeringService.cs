@@ -434,7 +434,7 @@ public class ConcurrentEngineeringService : ServiceBase, IConcurrentEngineeringS
             }
         }
 
-        var checkoutInfo = new ConcurrentEngineeringCheckoutInfo
+        return new ConcurrentEngineeringCheckoutInfo
         {
             CheckoutDate = configEntry.CheckoutDate,
             IsCheckedout = configEntry.Status == 1,
@@ -448,8 +448,6 @@ public class ConcurrentEngineeringService : ServiceBase, IConcurrentEngineeringS
                                        ? true
                                        : false
         };
-
-        return checkoutInfo;
     }
 
     private CoreResponse<ConcurrentEngineeringCheckoutInfo> CheckoutComponent(Guid internalProposalID, Guid componentID, String description)

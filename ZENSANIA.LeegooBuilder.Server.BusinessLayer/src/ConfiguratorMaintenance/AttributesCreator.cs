@@ -618,14 +618,12 @@ internal class AttributesCreator
 
     internal static ConfiguratorAttributeGroupDictionaryEntry CreateConfiguratorAttributeGroupDictionaryEntry(ConfiguratorAttributeGroup attributeGroup, string language)
     {
-        ConfiguratorAttributeGroupDictionaryEntry dictionaryEntry = new ConfiguratorAttributeGroupDictionaryEntry
+        return new ConfiguratorAttributeGroupDictionaryEntry
         {
             AttributeGroupDictionaryID = GetNewGuid(),
             AttributeGroupID = attributeGroup.AttributeGroupID,
             Language = language
         };
-
-        return dictionaryEntry;
     }
 
     internal static ConfiguratorAttribute CreateConfiguratorAttribute(Guid configuratorID, string startVersion, string language)
@@ -652,14 +650,12 @@ internal class AttributesCreator
 
     internal static ConfiguratorAttributeDictionaryEntry CreateConfiguratorAttributeDictionaryEntry(ConfiguratorAttribute attribute, string language)
     {
-        ConfiguratorAttributeDictionaryEntry dictionaryEntry = new ConfiguratorAttributeDictionaryEntry
+        return new ConfiguratorAttributeDictionaryEntry
         {
             AttributeDefinitionDictionaryID = GetNewGuid(),
             ConfiguratorAttributeID = attribute.ConfiguratorAttributeID,
             Language = language,
         };
-
-        return dictionaryEntry;
     }
 
     internal static ConfiguratorAttributeValue CreateConfiguratorAttributeValue(Guid configuratorAttributeID, string startVersion, string language)

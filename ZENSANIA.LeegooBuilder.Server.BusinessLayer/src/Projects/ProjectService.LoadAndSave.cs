@@ -457,9 +457,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
         public ProjectCustomDefinitionValues GetProjectCustomDefinitionValues(Guid projectID)
         {
             string language = IdentityService.LoginLanguage;
-            var projectCustoms = IdentityService.Repository<IProjectCustomDefinitionValuesRepository>().
+            return IdentityService.Repository<IProjectCustomDefinitionValuesRepository>().
                                                 LoadByProjectID(projectID, language);
-            return projectCustoms;
         }
 
         public TrackableCollection<Project> GetProjectsWithFilter(FilterQuery filter)

@@ -102,11 +102,10 @@ public partial class ProposalService : ServiceBase, IProposalService
         preparedQueryable = ApplyComponentFilter(preparedQueryable, filterCriteria, context);
 
         querySettingsOut = querySettings;
-        var result = new AddFilterCriteriaResult<Proposal>()
+        return new AddFilterCriteriaResult<Proposal>()
         {
             PreparedQueryable = preparedQueryable
         };
-        return result;
     }
 
     private Result<IQueryable<Proposal>> ApplyFilter(LeegooBuilder.Server.Entities.Entity context, IQueryable<Proposal> queryable, GetProposalListArgs parameter)
