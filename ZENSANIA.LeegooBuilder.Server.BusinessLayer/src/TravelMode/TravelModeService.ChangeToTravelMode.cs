@@ -22,7 +22,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode;
 
 public partial class TravelModeService : ServiceBase, ITravelModeService
 {
-    // State of one switch into travel mode, shared with the copy and export steps (TravelModeService.11.cs).
+    // State of one switch into travel mode, shared with the copy and export steps (TravelModeService.CopyRowsAndProposals.cs).
     private TravelModeService travelModeProcessor => this;
     private TravelModeProposalCandidates proposalCandidates;
     private List<TravelModeCopyRowsDetails> copyRowSummary;
