@@ -156,7 +156,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         public IScriptContextBaseFactory ScriptContextBaseFactory { get; set; }
 
         /// <inheritdoc cref="IScriptingService.ScriptLogger" />
-        public ScriptLogger ScriptLogger => this._scriptLogger ?? (this._scriptLogger = (ScriptLogger)this._cachingService.GlobalData.Get<ScriptLogger>(nameof (ScriptLogger), null)) ?? 
+        public ScriptLogger ScriptLogger => this._scriptLogger ?? (this._scriptLogger = this._cachingService.GlobalData.Get<ScriptLogger>(nameof (ScriptLogger), null)) ?? 
                                              this.InitScriptLogger();
 
         private ScriptLogger InitScriptLogger()
@@ -187,7 +187,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// A shared list is kept in the global cache so that all service instances use the same
         /// object. It is created and stored on first access when the cache has none.
         /// </summary>
-        private List<ClientConfiguratorLogicRefreshMode> ClientConfiguratorLogicRefreshModes => this._clientConfiguratorLogicRefreshModes ?? (this._clientConfiguratorLogicRefreshModes = (List<ClientConfiguratorLogicRefreshMode>)this._cachingService.GlobalData.Get<List<ClientConfiguratorLogicRefreshMode>>(nameof (ClientConfiguratorLogicRefreshModes))) ?? this.InitClientConfiguratorLogicRefreshModes();
+        private List<ClientConfiguratorLogicRefreshMode> ClientConfiguratorLogicRefreshModes => this._clientConfiguratorLogicRefreshModes ?? (this._clientConfiguratorLogicRefreshModes = this._cachingService.GlobalData.Get<List<ClientConfiguratorLogicRefreshMode>>(nameof (ClientConfiguratorLogicRefreshModes))) ?? this.InitClientConfiguratorLogicRefreshModes();
 
         private List<ClientConfiguratorLogicRefreshMode> InitClientConfiguratorLogicRefreshModes()
         {
@@ -230,7 +230,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             {
                 // The value is read from the global cache on first use. When nothing is cached,
                 // false is stored globally and returned.
-                var value = _isDebugModeActive ?? (_isDebugModeActive = (bool?)_cachingService.GlobalData.Get<bool?>(nameof(IsDebugModeActive)));
+                var value = _isDebugModeActive ?? (_isDebugModeActive = _cachingService.GlobalData.Get<bool?>(nameof(IsDebugModeActive)));
                 if (value.HasValue) return value;
                 value = false;
                 _cachingService.GlobalData.Store(nameof(IsDebugModeActive), false);
@@ -247,7 +247,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 }
             }
         }
-        private ILogger Logger => _logger ?? (_logger = (ILogger)this._cachingService.GlobalData.Get<ILogger>(nameof (Logger))) ?? this.InitLogger();
+        private ILogger Logger => _logger ?? (_logger = this._cachingService.GlobalData.Get<ILogger>(nameof (Logger))) ?? this.InitLogger();
 
         private ILogger InitLogger()
         {
@@ -265,7 +265,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// RunningScripts is shared across instances through the global cache. Callers use
         /// _lockRunningScripts when they change it.
         /// </summary>
-        private List<RunningScript> RunningScripts => this._runningScripts ?? (this._runningScripts = ((List<RunningScript>)this._cachingService.GlobalData.Get<List<RunningScript>>(nameof (RunningScripts))) ?? this.InitRunningScripts());
+        private List<RunningScript> RunningScripts => this._runningScripts ?? (this._runningScripts = this._cachingService.GlobalData.Get<List<RunningScript>>(nameof (RunningScripts)) ?? this.InitRunningScripts());
 
         private List<RunningScript> InitRunningScripts()
         {
@@ -274,7 +274,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             return runningScriptList;
         }
 
-        private ScriptInitializer ScriptInitializer => this._scriptInitializer ?? (this._scriptInitializer = (ScriptInitializer)this._cachingService.GlobalData.Get<ScriptInitializer>(nameof (ScriptInitializer)) ?? this.InitScriptInitializer());
+        private ScriptInitializer ScriptInitializer => this._scriptInitializer ?? (this._scriptInitializer = this._cachingService.GlobalData.Get<ScriptInitializer>(nameof (ScriptInitializer)) ?? this.InitScriptInitializer());
 
         private ScriptInitializer InitScriptInitializer()
         {
@@ -283,7 +283,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             return scriptInitializer;
         }
 
-        private List<string> SnippedImports => this._snippedImports ?? (this._snippedImports = (List<string>)this._cachingService.GlobalData.Get<List<string>>(nameof (SnippedImports)) ?? this.InitSnippedImports());
+        private List<string> SnippedImports => this._snippedImports ?? (this._snippedImports = this._cachingService.GlobalData.Get<List<string>>(nameof (SnippedImports)) ?? this.InitSnippedImports());
 
         private List<string> InitSnippedImports()
         {
@@ -296,7 +296,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         /// UserVariables live in session data and are keyed by the logged-in user. An anonymous
         /// session uses Guid.Empty.
         /// </summary>
-        private UserVariables UserVariables => this._userVariables ?? (this._userVariables = (UserVariables)this._cachingService.SessionData.Get<UserVariables>("UserVariables") ?? this.InitUserVariables());
+        private UserVariables UserVariables => this._userVariables ?? (this._userVariables = this._cachingService.SessionData.Get<UserVariables>("UserVariables") ?? this.InitUserVariables());
 
         private UserVariables InitUserVariables()
         {

@@ -23,16 +23,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper
             // branches below.
             if (exception.GetType() == typeof(DbUpdateException))
             {
-                var dbException = ((DbUpdateException)((object)exception));
+                var dbException = (DbUpdateException)exception;
                 var exceptionEntries = dbException.Entries;
                 // With a nested DbUpdateException, the innermost SqlException gives the server
                 // error number and name.
                 if (exception.InnerException?.GetType() == typeof(DbUpdateException))
                 {
-                    var dbInnerException = ((DbUpdateException)((object)exception.InnerException));
+                    var dbInnerException = (DbUpdateException)exception.InnerException;
                     if (dbInnerException.InnerException?.GetType() == typeof(SqlException))
                     {
-                        ProcessSqlException((SqlException)((object)dbInnerException.InnerException));
+                        ProcessSqlException((SqlException)dbInnerException.InnerException);
                     }
                     else
                     {
