@@ -250,8 +250,7 @@ public partial class ImportExportService : ServiceBase, IImportExportService
         }
         catch (Exception exception)
         {
-            var error = new Error(exception);
-            return error;
+            return new Error(exception);
         }
     }
 

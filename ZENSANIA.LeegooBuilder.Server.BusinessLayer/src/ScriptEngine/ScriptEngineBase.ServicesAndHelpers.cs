@@ -456,8 +456,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             // GUIDs come from the data repository instead of Guid.NewGuid, so they follow whatever
             // scheme that repository uses.
             var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Repository<ICoreUtilsRepository>();
-            var guid = coreUtilsRepository.GetNewGuid();
-            return guid;
+            return coreUtilsRepository.GetNewGuid();
         }
 
         /// <summary>
@@ -466,8 +465,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
         public IList<Guid> GetNewGuids(int number)
         {
             var coreUtilsRepository = ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data.DataRepository.Repository<ICoreUtilsRepository>();
-            var guid = coreUtilsRepository.GetNewGuids(number);
-            return guid;
+            return coreUtilsRepository.GetNewGuids(number);
         }
     }
 }

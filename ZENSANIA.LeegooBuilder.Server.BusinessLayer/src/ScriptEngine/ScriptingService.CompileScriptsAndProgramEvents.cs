@@ -331,8 +331,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 			}
 
 			// Execute it
-			var result = ExecuteScript(ScriptContextBaseFactory.GenerateScriptContextBase(), currentProposal, customScript, arguments);
-			return result;
+			return ExecuteScript(ScriptContextBaseFactory.GenerateScriptContextBase(), currentProposal, customScript, arguments);
 		}
 
 		public Boolean DeleteScript(Guid id, out string errorMessage, out string usedByList)

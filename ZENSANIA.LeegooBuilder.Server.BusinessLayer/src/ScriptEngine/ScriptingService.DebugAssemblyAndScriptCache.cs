@@ -404,8 +404,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 		public CustomScriptDto GetScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
 			var scriptCache = GetScriptCache();
-			var cachedScript = scriptCache.GetByName(scriptType, scriptName, IsScriptInTestMode);
-			return cachedScript;
+			return scriptCache.GetByName(scriptType, scriptName, IsScriptInTestMode);
 		}
 
 		/// <summary>
@@ -470,21 +469,18 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
 		public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.UserScript)
 		{
-			var result = GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
-			return result;
+			return GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
 		}
 
 		[Obsolete("Use LoadScript() instead. (double implementation)")]
 		public CustomScriptDto LoadScriptByScriptKpId(Guid scriptKpId)
 		{
-			var result = GetScriptCache().GetForKpId(scriptKpId, IsScriptInTestMode);
-			return result;
+			return GetScriptCache().GetForKpId(scriptKpId, IsScriptInTestMode);
 		}
 
 		public CustomScriptDto LoadScriptByTypeAndName(CustomScriptType scriptType, string scriptName)
 		{
-			var result = GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
-			return result;
+			return GetScriptCache().GetByName(scriptType, scriptName, IsScriptInTestMode);
 		}
 
 		public CustomScriptDto LoadScriptFromDatabase(Guid scriptKpId)

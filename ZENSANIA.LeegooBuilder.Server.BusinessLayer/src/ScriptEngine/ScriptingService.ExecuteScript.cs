@@ -84,7 +84,7 @@ public partial class ScriptingService
         // The running-scripts check is done under the lock but released before execution. Two
         // calls for the same script can both pass it before either one registers in
         // RunningScripts.
-        using (var l = _lockRunningScripts.EnterScope())
+        using (_lockRunningScripts.EnterScope())
         {
             alreadyRunning = RunningScripts.Any(item => item.CustomScriptDto?.UniqueIdString.Equals(customScript.UniqueIdString) ?? false);
         }
@@ -286,7 +286,7 @@ public partial class ScriptingService
                     // through Main. Renaming a script can therefore change which path it takes.
                     if (Enum.TryParse(customScript.Name, true, out ProgramEventTypes scriptEvent) == false)
                     {
-                        using (var l = _lockRunningScripts.EnterScope())
+                        using (_lockRunningScripts.EnterScope())
                         {
                             // The script is registered only on the custom-script path. Program
                             // events are not tracked here, so the same event can run more than
@@ -334,7 +334,7 @@ public partial class ScriptingService
                             scriptResult.Add(mainResult);
                         }
 
-                        using (var l = _lockRunningScripts.EnterScope())
+                        using (_lockRunningScripts.EnterScope())
                         {
                             RunningScripts.RemoveWhere(item => item != null && (item.CustomScriptDto?.UniqueIdString.Equals(customScript.UniqueIdString) ?? false));
                         }
@@ -500,7 +500,7 @@ public partial class ScriptingService
         }
         catch (Exception exp)
         {
-            using (var l = _lockRunningScripts.EnterScope())
+            using (_lockRunningScripts.EnterScope())
             {
                 // The running entry is removed here as well, so that a failure on the
                 // custom-script path does not leave the script marked as running.

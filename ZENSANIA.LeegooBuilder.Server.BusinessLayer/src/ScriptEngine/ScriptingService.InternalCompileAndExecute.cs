@@ -304,9 +304,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                     {
                         RemoveConfiguratorLogicServiceIfNesseccary(scriptContextBase, programEventType);
 
-                        var executeResult = ExecuteScript(scriptContextBase, true, currentProposal, script, arguments);
-
-                        return executeResult;
+                        return ExecuteScript(scriptContextBase, true, currentProposal, script, arguments);
                     }
                     finally
                     {

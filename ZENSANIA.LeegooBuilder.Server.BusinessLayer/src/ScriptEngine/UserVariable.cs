@@ -15,8 +15,7 @@ public class UserVariables(Guid userId) : List<IUserVariable>, IUserVariables
         get
         {
             // Name match is exact and case-sensitive; an unknown name yields null.
-            var result = this.FirstOrDefault(item => item.Name.Equals(name))?.Value;
-            return result;
+            return this.FirstOrDefault(item => item.Name.Equals(name))?.Value;
         }
         set
         {

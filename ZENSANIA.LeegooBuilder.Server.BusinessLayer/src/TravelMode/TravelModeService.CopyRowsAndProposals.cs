@@ -121,8 +121,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
 		/// <param name="exportParameters">The export parameters.</param>
 		private async Task<Result<ExportResult>> ExportProposalAsync(ExportProposalParameters exportParameters)
 		{
-			var exportProposalsResult = await travelModeProcessor._importExportService.ExportProposalAsync(exportParameters);
-			return exportProposalsResult;
+			return await travelModeProcessor._importExportService.ExportProposalAsync(exportParameters);
 		}
 
 		/// <summary>
