@@ -315,7 +315,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 				return TimeSpan.FromSeconds(seconds.Value);
 			}
 
-			return TimeSpan.FromSeconds(300);
+			return TimeSpan.FromSeconds(DefaultDebuggerAttachTimeoutSeconds);
 		}
 
 		public string LocalDotNetVersion
