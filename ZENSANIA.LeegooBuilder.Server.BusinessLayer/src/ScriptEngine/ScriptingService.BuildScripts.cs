@@ -55,14 +55,14 @@ public partial class ScriptingService : ServiceBase, IScriptingService
             {
                 // Rows with no creator or modifier look up Guid.Empty, which is never in the id
                 // list, so their name fields stay unset.
-                if (creatorModifiers.TryGetValue(item.REC_USER ?? Guid.Empty, out string? value))
+                if (creatorModifiers.TryGetValue(item.REC_USER ?? Guid.Empty, out string? creatorName))
                 {
-                    item.CreatorUsername = value;
+                    item.CreatorUsername = creatorName;
                 }
 
-                if (creatorModifiers.TryGetValue(item.CHG_USER ?? Guid.Empty, out string? value2))
+                if (creatorModifiers.TryGetValue(item.CHG_USER ?? Guid.Empty, out string? modifierName))
                 {
-                    item.ModifierUsername = value2;
+                    item.ModifierUsername = modifierName;
                 }
             });
 

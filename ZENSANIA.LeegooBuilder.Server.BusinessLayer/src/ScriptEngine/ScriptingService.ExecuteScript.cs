@@ -52,7 +52,7 @@ public partial class ScriptingService
     {
         _dynamicEntitiesService.IsAssemblyIsReadyToUse();
 
-        DateTime t1;
+        DateTime startTime;
 
         TimeSpan runtime = TimeSpan.Zero;
 
@@ -303,12 +303,12 @@ public partial class ScriptingService
 
                         try
                         {
-                            t1 = DateTime.UtcNow;
+                            startTime = DateTime.UtcNow;
 
                             Logger.Debug($"Invoking Custom Script '{customScriptVersion.Name}'");
                             mainResult = scriptEngineBase?.Main(args);
 
-                            runtime = DateTime.UtcNow - t1;
+                            runtime = DateTime.UtcNow - startTime;
 
                             waitForUserElapsed = ScriptEngineBase.ShowMessageBoxElapsed;
                         }
@@ -390,7 +390,7 @@ public partial class ScriptingService
 
                             try
                             {
-                                t1 = DateTime.UtcNow;
+                                startTime = DateTime.UtcNow;
 
                                 Logger.Trace($"Invoking Program Event '{customScriptVersion.Name}'");
                                 // MethodInfo.Invoke wraps exceptions thrown by the script in a
@@ -398,7 +398,7 @@ public partial class ScriptingService
                                 // InnerException to the exception handler.
                                 mInfo.Invoke(scriptEngineBase, BindingFlags.InvokeMethod, null, _args, null);
 
-                                runtime = DateTime.UtcNow - t1;
+                                runtime = DateTime.UtcNow - startTime;
 
                                 waitForUserElapsed = ScriptEngineBase.ShowMessageBoxElapsed;
                             }

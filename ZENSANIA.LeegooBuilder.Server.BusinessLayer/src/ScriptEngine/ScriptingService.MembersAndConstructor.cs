@@ -287,9 +287,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
         private List<string> InitSnippedImports()
         {
-            List<string> objList = new List<string>();
-            this._cachingService.GlobalData.Store<List<string>>(nameof (SnippedImports), objList);
-            return objList;
+            List<string> snippedImportList = new List<string>();
+            this._cachingService.GlobalData.Store<List<string>>(nameof (SnippedImports), snippedImportList);
+            return snippedImportList;
         }
 
         /// <summary>
