@@ -87,21 +87,21 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
                     {
                         var reader = new SqlDataStructureReader(this, ProviderToTripDb, progressItem);
 
-                        var t = $"{j}/{tableSplitCount}";
+                        var part = $"{j}/{tableSplitCount}";
                         // The first id of the block is the starting key for the partial fetch;
                         // with sorted ids the block then covers a contiguous range.
                         var firstIdInBlock = block.First();
                         j++;
 
                         SetProgress(progressItem, "TravelModeProcessStepFetchingNewRows");
-                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, "GetPartialRows(" + tableName + "), Part " + t);
+                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, "GetPartialRows(" + tableName + "), Part " + part);
                         insertedRows = sqlChangeTrackingHandler.GetPartialRows(tableName, block.Count(), firstIdInBlock);
-                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, $"GetPartialRows({tableName}), Part {t} -> insertedRows: {insertedRows}");
+                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, $"GetPartialRows({tableName}), Part {part} -> insertedRows: {insertedRows}");
 
                         SetProgress(progressItem, "TravelModeProcessStepInsertingNewRows");
-                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, "InsertPartialRows(" + tableName + ",...), Part " + t);
+                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, "InsertPartialRows(" + tableName + ",...), Part " + part);
                         long insertedRowsCount = sqlChangeTrackingHandler.InsertRows(tableName, insertedRows);
-                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, $"InsertPartialRows({tableName},...) , Part {t} -> insertedRowsCount: {insertedRowsCount}");
+                        TravelModeLogger.SingletonInstance.Write(TravelModeLogEvent.Information, TaskId.TravelModeProcess, $"InsertPartialRows({tableName},...) , Part {part} -> insertedRowsCount: {insertedRowsCount}");
 
                         // Each block's rows are dropped before the next one is fetched, so at most
                         // one block's worth of data is held in memory at a time.
@@ -205,10 +205,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
         /// </summary>
         private string ExtractTableNameFromEntry(ZipArchiveEntry entry)
         {
-            var s = entry.FullName;
-            var pos = s.IndexOf('/');
-            var t = s.Substring(pos+1);
-            return t.Remove(t.Length-4);
+            var entryName = entry.FullName;
+            var pos = entryName.IndexOf('/');
+            var fileName = entryName.Substring(pos+1);
+            return fileName.Remove(fileName.Length-4);
         }
 
         /// <summary>
@@ -252,13 +252,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.TravelMode
                 // SQL Server instance, whether it is running or not.
                 using (var mc = new ManagementClass("Win32_Service"))
                 {
-                    foreach (var o in mc.GetInstances())
+                    foreach (var service in mc.GetInstances())
                     {
-                        var pathName = o.GetPropertyValue("PathName")?.ToString();
+                        var pathName = service.GetPropertyValue("PathName")?.ToString();
                         if (!string.IsNullOrEmpty(pathName) &&
                             pathName.Contains(@"\sqlservr.exe", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            var serviceName = o["Name"].ToString();
+                            var serviceName = service["Name"].ToString();
                             // Named instances run as services called "MSSQL$Name"; the
                             // six-character prefix is cut off so that ".\Name" is added. The
                             // default instance keeps its service name as is.
