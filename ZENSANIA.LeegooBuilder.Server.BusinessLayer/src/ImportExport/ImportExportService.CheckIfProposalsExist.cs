@@ -47,7 +47,7 @@ public partial class ImportExportService : ServiceBase, Business.Contracts.Servi
             .Select(x => new{ x.Name1 })
             .FirstOrDefaultAsync();
 
-         var existingcreator = await context.CompanyItem.AsNoTracking()
+         var existingcustomer = await context.CompanyItem.AsNoTracking()
             .Where(x => x.InternalCompanyID == proposal.Company1ID)
             .Select(x => new{ x.Name1 })
             .FirstOrDefaultAsync();
@@ -64,7 +64,7 @@ public partial class ImportExportService : ServiceBase, Business.Contracts.Servi
             .Select(x => new{ x.LoginName, x.PersonItem.Name, x.PersonItem.FirstName })
             .FirstOrDefaultAsync();
 
-         var existingcreator1 = await context.LBUser.Include(x => x.PersonItem).AsNoTracking()
+         var existingcreator = await context.LBUser.Include(x => x.PersonItem).AsNoTracking()
             .Where(x => x.UserID == proposal.CreatorID)
             .Select(x => new{ x.LoginName, x.PersonItem.Name, x.PersonItem.FirstName })
             .FirstOrDefaultAsync();
@@ -80,8 +80,8 @@ public partial class ImportExportService : ServiceBase, Business.Contracts.Servi
             ProposalsToImport = i,
             ExistingProposalHeaderData = new ProposalHeaderInformation
             {
-               Customer = existingcreator?.Name1,
-               Creator = $"{existingcreator1?.Name}, {existingcreator1?.FirstName}",
+               Customer = existingcustomer?.Name1,
+               Creator = $"{existingcreator?.Name}, {existingcreator?.FirstName}",
                CreationDate = proposal.CreationDate,
                Modifier = $"{existingmodifier?.Name}, {existingmodifier?.FirstName}",
                ModifyDate = proposal.ModifyDate,

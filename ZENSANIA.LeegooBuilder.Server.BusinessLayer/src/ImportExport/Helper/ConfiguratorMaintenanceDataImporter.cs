@@ -85,9 +85,9 @@ internal class ConfiguratorMaintenanceDataImporter
 
       if (_workbook != null)
       {
-         var stream1 = new MemoryStream();
-         _workbook.SaveAs(stream1);
-         ConfiguratorMaintenanceImportInfo.FileData = stream1.ToArray();
+         var workbookStream = new MemoryStream();
+         _workbook.SaveAs(workbookStream);
+         ConfiguratorMaintenanceImportInfo.FileData = workbookStream.ToArray();
       }
    }
 

@@ -151,9 +151,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport.Helper
                                 }
                             }
                             // NullableBool to bool
-                            if (info.PropertyType == typeof(bool?) && value is int num)
+                            if (info.PropertyType == typeof(bool?) && value is int intValue)
                             {
-                                info.SetValue(item, num == 1, null);
+                                info.SetValue(item, intValue == 1, null);
                             }
                             else
                             {
