@@ -286,24 +286,24 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 			// For "Root.Proposal.Name" this yields ["Proposal", "Name"]. Only one level below
 			// Proposal or Project is read, at index 1.
 			var objectNameList = path?.Skip(1).Take(path.Length - 1) ?? new List<string>();
-			var objectNameList2 = new List<string>(objectNameList);
+			var objectNames = new List<string>(objectNameList);
 			TypeInfo typeInfo = null;
-			object obj = null;
-			if (objectNameList2.First().Equals("Proposal", StringComparison.InvariantCultureIgnoreCase))
+			object targetObject = null;
+			if (objectNames.First().Equals("Proposal", StringComparison.InvariantCultureIgnoreCase))
 			{
 				typeInfo = typeof(Proposal).GetTypeInfo();
-				obj = proposal;
+				targetObject = proposal;
 			}
-			else if (objectNameList2.First().Equals("Project", StringComparison.InvariantCultureIgnoreCase))
+			else if (objectNames.First().Equals("Project", StringComparison.InvariantCultureIgnoreCase))
 			{
 				typeInfo = typeof(Project).GetTypeInfo();
-				obj = project;
+				targetObject = project;
 			}
-			var propertyName = objectNameList2[1];
+			var propertyName = objectNames[1];
 
 			// Returns null when the first segment is neither Proposal nor Project, or when the
 			// property does not exist on that type.
-			var value = typeInfo?.GetProperty(propertyName)?.GetValue(obj);
+			var value = typeInfo?.GetProperty(propertyName)?.GetValue(targetObject);
 			return value?.ToString();
 		}
 
@@ -322,34 +322,34 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 			var propertyName = path.Last();
 
 			TypeInfo typeInfo;
-			object obj;
+			object targetObject;
 			if (objectNameList.First().Equals("Proposal", StringComparison.InvariantCultureIgnoreCase))
 			{
 				typeInfo = typeof(Proposal).GetTypeInfo();
-				obj = proposal;
+				targetObject = proposal;
 			}
 			else if (objectNameList.First().Equals("Project", StringComparison.InvariantCultureIgnoreCase))
 			{
 				typeInfo = typeof(Project).GetTypeInfo();
-				obj = project;
+				targetObject = project;
 			}
 			else
 			{
 				throw new NotSupportedException($"Object '{objectNameList.First()}' is not supported");
 			}
 
-			var parentObj = obj;
-			var previousObj = obj;
+			var parentObj = targetObject;
+			var previousObj = targetObject;
 			string relatedInstance = null;
 			
 			// Walks one path segment per name below the root object, keeping the owner of the
 			// current object in previousObj.
 			objectNameList.Skip(1).ForEach(objectName =>
 			{
-				previousObj = obj;
-				obj = typeInfo.GetProperty(objectName).GetValue(obj);
+				previousObj = targetObject;
+				targetObject = typeInfo.GetProperty(objectName).GetValue(targetObject);
 				typeInfo = typeInfo.GetProperty(objectName).PropertyType.GetTypeInfo();
-				if (obj == null)
+				if (targetObject == null)
 				{
 					// Das umliegende OBJEKT ist nicht gesetzt, also soll ein neues erstellt werden.
 					if (typeInfo.Name == "Proposal")
@@ -378,13 +378,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 						// new proposal becomes the target object.
 						_projectService.SetProjects(projects);
 
-						obj = newProposal;
+						targetObject = newProposal;
 					}
 				}
 			});
 
 			var propInfo = typeInfo.GetProperty(propertyName);
-			var val = propInfo?.GetValue(obj);
+			var val = propInfo?.GetValue(targetObject);
 
 			// When the name is not a reflected property, it is treated as a custom definition key
 			// on the root Project or Proposal (parentObj), not on the object reached by the walk.
@@ -392,11 +392,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 			{
 				switch (parentObj)
 				{
-					case Proposal proposal1 :
-						val = proposal1.CustomDefinitionValues[propertyName].StringValue;
+					case Proposal parentProposal :
+						val = parentProposal.CustomDefinitionValues[propertyName].StringValue;
 						break;
-					case Project project1 :
-						val = project1.CustomDefinitionValues[propertyName].StringValue;
+					case Project parentProject :
+						val = parentProject.CustomDefinitionValues[propertyName].StringValue;
 						break;
 				}
 			}
@@ -450,19 +450,19 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
 				if (propInfo != null)
 				{
-					propInfo.SetValue(obj, value);
+					propInfo.SetValue(targetObject, value);
 				}
 				else
 				{
 					switch (parentObj)
 					{
-						case Proposal proposal1:
+						case Proposal parentProposal:
 							// Custom definition values are always stored as strings, so a
 							// converted value is turned back into text here.
-							proposal1.CustomDefinitionValues[propertyName].StringValue	= value == null ? null : value.ToString();
+							parentProposal.CustomDefinitionValues[propertyName].StringValue	= value == null ? null : value.ToString();
 							break;
-						case Project project1 :
-							project1.CustomDefinitionValues[propertyName].StringValue	= value == null ? null : value.ToString();
+						case Project parentProject :
+							parentProject.CustomDefinitionValues[propertyName].StringValue	= value == null ? null : value.ToString();
 							break;
 					}
 
@@ -479,7 +479,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
 			// Returns the object that holds the property that was set. This may be a proposal
 			// created during the walk.
-			return obj;
+			return targetObject;
 		}
 	}
 }

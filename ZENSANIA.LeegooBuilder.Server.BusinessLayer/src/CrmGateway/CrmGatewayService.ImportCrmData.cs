@@ -986,14 +986,14 @@ table.MsoNormalTable" + @"
                 return null;
             }
 
-            GetDataModelResult obj = CurrentClient?.GetDataModel(className, id);
+            GetDataModelResult dataModelResult = CurrentClient?.GetDataModel(className, id);
 
-            if (obj?.HasErrors == true)
+            if (dataModelResult?.HasErrors == true)
             {
                 return new GetDataModelResult(
                     false,
-                    DateTime.Now.AddMilliseconds(obj.ProcessingTime),
-                    obj.ErrorMessage);
+                    DateTime.Now.AddMilliseconds(dataModelResult.ProcessingTime),
+                    dataModelResult.ErrorMessage);
             }
             // This step turns the parent into a resolved reference. DataValue becomes "->
             // ClassName", and each child's path is the parent path, then that value, then the
@@ -1003,10 +1003,10 @@ table.MsoNormalTable" + @"
             {
                 parent.Value.DataValue = $"-> {className}";
                 parent.Value.ClassName = className;
-                if (obj != null)
+                if (dataModelResult != null)
                 {
                     // Children are added in property name order.
-                    obj.InsertedItems.OrderBy(item => item.PropertyName)
+                    dataModelResult.InsertedItems.OrderBy(item => item.PropertyName)
                         .ForEach(item =>
                         {
                             parent.Children.Add(item);
@@ -1021,7 +1021,7 @@ table.MsoNormalTable" + @"
                 parent.Value.FullyQualifiedPropertyName = string.Empty;
             }
 
-            return obj;
+            return dataModelResult;
         }
 
         /// <summary>
