@@ -8,6 +8,7 @@ using AutoMapper;
 using Microsoft.EntityFrameworkCore;
 using Z.EntityFramework.Extensions;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
@@ -207,7 +208,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ImportExport
                         // Tools with COMMANDTYPE 0 have their COMMANDPARAMETERS cleared in replace
                         // mode. Their old values are not carried over to the imported scripts.
                         entity.SYS_TOOLS
-                            .Where(x => x.COMMANDTYPE == 0 && x.COMMANDPARAMETERS != null)
+                            .Where(x => x.COMMANDTYPE == (int)ToolCommandType.RunUserScript && x.COMMANDPARAMETERS != null)
                             .ToList()
                             .ForEach(x => { x.COMMANDPARAMETERS = null; });
 
