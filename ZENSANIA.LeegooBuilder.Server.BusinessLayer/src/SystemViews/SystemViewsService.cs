@@ -49,7 +49,7 @@ using ConfigurationItem = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configur
 using Project = ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Projects.Project;
 namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
 {
-    // [IsScriptRelevant] (SystemViewsService.3.cs carries it)
+    // [IsScriptRelevant] (SystemViewsService.DefaultColumnsPriceListToShoppingCart.cs carries it)
     public partial class SystemViewsService : ServiceBase, ISystemViewsService
     {
         private readonly IProposalService _proposalService;
