@@ -41,12 +41,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
 
             // "<list-styles>" is 13 characters long, so the JSON starts right after the opening
             // tag.
-            string text2 = text.Substring(text.IndexOf("<list-styles>", StringComparison.OrdinalIgnoreCase) + 13);
+            string json = text.Substring(text.IndexOf("<list-styles>", StringComparison.OrdinalIgnoreCase) + "<list-styles>".Length);
             // The closing tag is searched for in the remainder, so its index is also the length of
             // the JSON payload.
-            text2 = text2.Substring(0, text2.IndexOf("</list-styles>", StringComparison.OrdinalIgnoreCase));
-            text2 = text2.Trim();
-            return JsonSerializer.Deserialize<ListStyleSettings>(text2);
+            json = json.Substring(0, json.IndexOf("</list-styles>", StringComparison.OrdinalIgnoreCase));
+            json = json.Trim();
+            return JsonSerializer.Deserialize<ListStyleSettings>(json);
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
             // The JSON is wrapped in <list-styles> tags, which is the format GetListStyleSettings
             // reads back.
             string text = JsonSerializer.Serialize(styleSettings);
-            for (int num = 0; num < doc.CustomXmlParts.Count; num++)
+            for (int i = 0; i < doc.CustomXmlParts.Count; i++)
             {
-                if (doc.CustomXmlParts[num].Id == "{00000000-0000-0000-0000-000000000002}")
+                if (doc.CustomXmlParts[i].Id == "{00000000-0000-0000-0000-000000000002}")
                 {
-                    doc.CustomXmlParts.RemoveAt(num);
+                    doc.CustomXmlParts.RemoveAt(i);
                 }
             }
 
@@ -103,35 +103,32 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
                 return null;
             }
 
-            int num = text.IndexOf("<merge-options>", StringComparison.OrdinalIgnoreCase);
-            if (num < 0)
+            int payloadStart = text.IndexOf("<merge-options>", StringComparison.OrdinalIgnoreCase);
+            if (payloadStart < 0)
             {
                 return null;
             }
 
-            // Moves past the opening tag ("<merge-options>" is 15 characters) so that num points
-            // at the first character of the payload.
-            num += "<merge-options>".Length;
-            int num2 = text.IndexOf("</merge-options>", StringComparison.OrdinalIgnoreCase);
+            // Moves past the opening tag ("<merge-options>" is 15 characters) so that payloadStart
+            // points at the first character of the payload.
+            payloadStart += "<merge-options>".Length;
+            int closingTagIndex = text.IndexOf("</merge-options>", StringComparison.OrdinalIgnoreCase);
             // This rejects a closing tag that comes before the payload start. For example,
-            // "</merge-options><merge-options>" gives num2 = 0 and num = 31.
-            if (num2 < 0 || num2 <= num)
+            // "</merge-options><merge-options>" gives closingTagIndex = 0 and payloadStart = 31.
+            if (closingTagIndex < 0 || closingTagIndex <= payloadStart)
             {
                 return null;
             }
 
-            string str = text;
-            string text2;
-            int startIndex = num;
-            // The length is num2 minus the payload start. For "<merge-options>{}</merge-options>",
-            // num = 15 and num2 = 17, giving "{}".
-            text2 = str.Substring(startIndex, num2 - startIndex).Trim();
-            if (string.IsNullOrEmpty(text2))
+            // The length is closingTagIndex minus the payload start. For
+            // "<merge-options>{}</merge-options>", payloadStart = 15 and closingTagIndex = 17, giving "{}".
+            string json = text.Substring(payloadStart, closingTagIndex - payloadStart).Trim();
+            if (string.IsNullOrEmpty(json))
             {
                 return null;
             }
 
-            return JsonSerializer.Deserialize<DocumentMergingOptions>(text2);
+            return JsonSerializer.Deserialize<DocumentMergingOptions>(json);
         }
 
         /// <summary>
@@ -140,11 +137,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
         /// </summary>
         public static void SetDocumentMergingOptions(this Document document, DocumentMergingOptions options)
         {
-            for (int num = 0; num < document.CustomXmlParts.Count; num++)
+            for (int i = 0; i < document.CustomXmlParts.Count; i++)
             {
-                if (document.CustomXmlParts[num].Id == "{00000000-0000-0000-0000-000000000006}")
+                if (document.CustomXmlParts[i].Id == "{00000000-0000-0000-0000-000000000006}")
                 {
-                    document.CustomXmlParts.RemoveAt(num);
+                    document.CustomXmlParts.RemoveAt(i);
                 }
             }
 
@@ -168,21 +165,21 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
             {
                 // The first template section with the same orientation is used. If there is no
                 // such section, this section is left unchanged.
-                PageSetup pageSetupFor = GetPageSetupFor(template, item.PageSetup.Orientation);
-                if ((object)pageSetupFor != null)
+                PageSetup templatePageSetup = GetPageSetupFor(template, item.PageSetup.Orientation);
+                if (templatePageSetup != null)
                 {
                     // A preset margin value is copied as the enum. For Custom, the four individual
                     // margins are copied instead.
-                    if (pageSetupFor.Margins != Margins.Custom)
+                    if (templatePageSetup.Margins != Margins.Custom)
                     {
-                        item.PageSetup.Margins = pageSetupFor.Margins;
+                        item.PageSetup.Margins = templatePageSetup.Margins;
                         continue;
                     }
 
-                    item.PageSetup.LeftMargin = pageSetupFor.LeftMargin;
-                    item.PageSetup.RightMargin = pageSetupFor.RightMargin;
-                    item.PageSetup.TopMargin = pageSetupFor.TopMargin;
-                    item.PageSetup.BottomMargin = pageSetupFor.BottomMargin;
+                    item.PageSetup.LeftMargin = templatePageSetup.LeftMargin;
+                    item.PageSetup.RightMargin = templatePageSetup.RightMargin;
+                    item.PageSetup.TopMargin = templatePageSetup.TopMargin;
+                    item.PageSetup.BottomMargin = templatePageSetup.BottomMargin;
                 }
             }
         }
@@ -195,12 +192,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
         {
             foreach (Section item in doc.Sections)
             {
-                PageSetup pageSetupFor = GetPageSetupFor(template, item.PageSetup.Orientation);
+                PageSetup templatePageSetup = GetPageSetupFor(template, item.PageSetup.Orientation);
                 // Only sections whose width or height differ from the template section of the same
                 // orientation are touched.
-                if ((object)pageSetupFor != null
-                    && (!item.PageSetup.PageWidth.Equals(pageSetupFor.PageWidth) 
-                        || !item.PageSetup.PageHeight.Equals(pageSetupFor.PageHeight)))
+                if (templatePageSetup != null
+                    && (!item.PageSetup.PageWidth.Equals(templatePageSetup.PageWidth) 
+                        || !item.PageSetup.PageHeight.Equals(templatePageSetup.PageHeight)))
                 {
                     // The width comes from the template's first portrait section for every
                     // orientation. The current width is kept if the template has no portrait
@@ -249,7 +246,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
         {
             foreach (Section item in doc.Sections)
             {
-                (item as Section).HeadersFooters.Clear();
+                item.HeadersFooters.Clear();
             }
         }
 
@@ -330,11 +327,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
                     || section.Body.IsEmptyNode() == false 
                     || section.HasNonEmptyHeadersOrFooters())
                 {
-                    Section section2 = (Section)nodeImporter.ImportNode(section, true);
+                    Section importedSection = (Section)nodeImporter.ImportNode(section, true);
                     // Unlinking keeps the imported section's own headers and footers instead of
                     // inheriting those of the preceding section in this document.
-                    section2.HeadersFooters.LinkToPrevious(false);
-                    doc.Sections.Add(section2);
+                    importedSection.HeadersFooters.LinkToPrevious(false);
+                    doc.Sections.Add(importedSection);
                 }
             }
         }
@@ -467,7 +464,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
         public static string GetTextContent(this Document doc)
         {
             // Comments are removed from a clone so the caller's document keeps them.
-            Document document = (Document)doc.Clone();
+            Document document = doc.Clone();
             document.GetChildNodes(NodeType.Comment, isDeep: true).Clear();
             document.GetChildNodes(NodeType.CommentRangeStart, isDeep: true).Clear();
             document.GetChildNodes(NodeType.CommentRangeEnd, isDeep: true).Clear();
@@ -509,10 +506,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
         {
             // The null-conditional covers documents without sections. Both helpers return early on
             // a null body.
-            Body body = doc.FirstSection?.Body;
-            RemoveEmptyParagraphs(body);
-            Body body2 = doc.LastSection?.Body;
-            RemoveTrailingEmptyParagraphs(body2);
+            RemoveEmptyParagraphs(doc.FirstSection?.Body);
+            RemoveTrailingEmptyParagraphs(doc.LastSection?.Body);
         }
 
         private static bool IsEmptyParagraph(Paragraph para)
@@ -709,7 +704,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Util
             // The first matching section wins. Returns null when no section has this orientation,
             // including when there are no sections at all.
             Aspose.Words.Node node = doc.Sections.FirstOrDefault((Aspose.Words.Node x) => x.As<Section>().PageSetup.Orientation == orientation);
-            if ((object)node == null)
+            if (node == null)
             {
                 return null;
             }
