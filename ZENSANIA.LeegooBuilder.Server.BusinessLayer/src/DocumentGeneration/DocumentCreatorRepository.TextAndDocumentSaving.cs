@@ -184,7 +184,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 // A null data array keeps the stored bytes and only updates the properties.
                 if (data != null)
                 {
-                    // #391 and #395 Test if there is a data entity!
+                    // Test if there is a data entity!
                     bool hasData = await context.ComponentTextData.AnyAsync(x => x.ComponentTextID == entity.ComponentTextID);
 
                     var compData = new ComponentTextData { Bytes = data };

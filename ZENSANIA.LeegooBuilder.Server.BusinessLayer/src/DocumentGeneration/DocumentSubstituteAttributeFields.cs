@@ -1499,8 +1499,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 var returnValue = 1;
                 tx.Selection.Start--;
                 
-                //case 1: QC-51270 - Something like: "<*DP*> $3-Description <*DP*>Newline $3-Quantity Newline" should output "$3-Descritption <new-line> $3-Quantity"
-                //case 2: Last Row in Table with Keychain QUERTRUE QC-50205
+                //case 1: Something like: "<*DP*> $3-Description <*DP*>Newline $3-Quantity Newline" should output "$3-Descritption <new-line> $3-Quantity"
+                //case 2: Last Row in Table with Keychain QUERTRUE
                 if (tableCell?.Start == tx.Tables?.GetItem()?.Cells?.GetItem()?.Start)
                 {
                     tx.Clear();

@@ -285,7 +285,6 @@ public class AsposeWordDocumentProcessor
 	{
 		try
 		{
-			// see #43914
 			var customXmlPart = doc.CustomXmlParts.GetById( "{00000000-0000-0000-0000-000000000001}" );
 			if ( customXmlPart?.Data == null )
 			{
