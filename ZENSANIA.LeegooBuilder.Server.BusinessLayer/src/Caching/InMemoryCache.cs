@@ -116,7 +116,7 @@ public class InMemoryCache : ICache
 		};
 		// Storing null removes any existing entry for the key, since MemoryCache cannot hold null
 		// values.
-		if ((object)data == null)
+		if (data == null)
 		{
 			Clear(key, region);
 			return;

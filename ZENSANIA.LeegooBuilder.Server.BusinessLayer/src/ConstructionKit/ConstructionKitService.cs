@@ -228,8 +228,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
 
                 var projection = await query.Materialize(includeOptions);
 
-                var items = ((IMapper)Map.LbMapper).Map<List<ProductInfo>>(projection);
-                var hierarchyParent = ((IMapper)Map.LbMapper).Map<ProductInfo>(currentParent);
+                var items = Map.LbMapper.Map<List<ProductInfo>>(projection);
+                var hierarchyParent = Map.LbMapper.Map<ProductInfo>(currentParent);
 
                 return new Ok<GetProductsForLevelResult>(new GetProductsForLevelResult(new ApplyQueryResult<List<ProductInfo>>(items, queryInfo), hierarchyParent));
             }

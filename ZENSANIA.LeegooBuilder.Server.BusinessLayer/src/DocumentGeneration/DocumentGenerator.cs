@@ -795,7 +795,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         // Set according to system settings
         proposalDocument.CopyRelevant = _identityService.Repository<ISysSettingsRepository>().
           GetParameterValue(SysSettingsParameter.SetCopyRelevant) == "1" ?
-          (int?)1 : (int?)0;
+          1 : 0;
 
         var regionProfile = _documentsDataAccess.LoadRegionProfiles().FirstOrDefault(x => x.Name == cultureSetProfile);
         proposalDocument.SecondLanguage = secondLanguage;

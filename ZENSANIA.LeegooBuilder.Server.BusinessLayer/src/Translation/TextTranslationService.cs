@@ -379,7 +379,7 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
          LBUser? programEventUser = _usersService.GetCurrentLBUser();
 
          ScriptExecuteResult scriptResult = programEventService.ExportTranslationManager(
-            new ExportTranslationManagerArgs((ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal)null!, programEventUser),
+            new ExportTranslationManagerArgs(null!, programEventUser),
             out ExportTranslationManagerReturnArgs? scriptReturnArgs);
 
          if (scriptResult.HasErrors) {
@@ -635,7 +635,7 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
          LBUser? programEventUser = _usersService.GetCurrentLBUser();
 
          ScriptExecuteResult scriptResult = _programEventService.ImportTranslationManager(
-            new ImportTranslationManagerArgs((ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals.Proposal)null!, programEventUser),
+            new ImportTranslationManagerArgs(null!, programEventUser),
             out ImportTranslationManagerReturnArgs? scriptReturnArgs);
 
          if (scriptResult.HasErrors) {

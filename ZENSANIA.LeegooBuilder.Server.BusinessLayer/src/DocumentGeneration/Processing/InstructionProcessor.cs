@@ -680,7 +680,7 @@ public class InstructionProcessor
         var content = hasLongtext == true ? "Component has longtext" : "Component has no longtext";
 
         // hasLongtext may be null; only an explicit true counts as having a long text.
-        return new EvaluationResult((bool) (hasLongtext == true), content);
+        return new EvaluationResult(hasLongtext == true, content);
     }
 
     private ProcessingResult SolveHasParentInstruction(LogNode log, Model.Environment env, Scope scope,

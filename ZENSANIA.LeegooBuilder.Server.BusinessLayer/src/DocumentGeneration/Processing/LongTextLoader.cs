@@ -254,7 +254,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Process
 
             if (textType is not null)
             {
-                query = query.Where(x => x.TextType == (int)textType.Value);
+                query = query.Where(x => x.TextType == textType.Value);
             }
 
             if (language is not null)
@@ -292,7 +292,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration.Process
 
             if (textType is not null)
             {
-                query = query.Where(x => x.TextType == (int)textType.Value);
+                query = query.Where(x => x.TextType == textType.Value);
             }
 
             if (language is not null)
