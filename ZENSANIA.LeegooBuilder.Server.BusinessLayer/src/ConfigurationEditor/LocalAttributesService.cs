@@ -83,9 +83,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfigurationEditor
                 language = IdentityService.LoginLanguage;
 
             IDictionary<Guid, BaseLocalAttributeInfos> baseLocalAttributeInfos = _elementsService.GetElementBaseLocalAttributeInfosByProposal(internalProposalId, language, includeUserAttributes);
-            Dictionary<Guid, IList<LocalAttributeInfo>> result = BuildAttributeDictionary(proposalService, internalProposalId, localAttributeNames, baseLocalAttributeInfos);
-
-            return result;
+            return BuildAttributeDictionary(proposalService, internalProposalId, localAttributeNames, baseLocalAttributeInfos);
         }
 
         public Dictionary<Guid, IList<LocalAttributeInfo>> GetLocalAttributesForConfigurationItemBranch(IProposalService proposalService, ConfigurationItem configurationItem, List<string> localAttributeNames)

@@ -533,9 +533,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
         {
             var repository = IdentityService.Repository<IConstructionKitHeadersRepository>();
 
-            var result = repository.DeleteByPrimaryKey(masterStructureID);
-
-            return result;
+            return repository.DeleteByPrimaryKey(masterStructureID);
         }
 
         /// <summary>
@@ -966,9 +964,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
         /// </returns>
         public CoreErrorInfo Save(ConstructionKitHeader kitHeader, SaveConstructionKitHeaderSettings options)
         {
-            var result = IdentityService.Repository<IConstructionKitHeadersRepository>().Save(kitHeader, options);
-
-            return result;
+            return IdentityService.Repository<IConstructionKitHeadersRepository>().Save(kitHeader, options);
         }
 
         /// <summary>

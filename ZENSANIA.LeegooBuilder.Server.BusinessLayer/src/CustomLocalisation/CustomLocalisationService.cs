@@ -579,8 +579,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                             return result;
                     }
 
-                    Result? saveResponse = await SaveExportedCustomLocalizations(localizationExport, prefix).ConfigureAwait(false);
-                    return saveResponse;
+                    return await SaveExportedCustomLocalizations(localizationExport, prefix).ConfigureAwait(false);
                 }
             }
             catch (Exception exception)

@@ -145,8 +145,7 @@ static class DocumentAOSelectQueryConditions
         }
 
         if (configTreeItem.Parent == null) return false;
-        var aoSelectInherited = PartOwnerAOSelect(configTreeItem.Parent, startfromParent, comparisonArgument);
-        return aoSelectInherited;
+        return PartOwnerAOSelect(configTreeItem.Parent, startfromParent, comparisonArgument);
     }
 
     public static bool AoselectInherited(TreeStructureItem<ConfigurationItem> configTreeItem, string comparisonArgument)

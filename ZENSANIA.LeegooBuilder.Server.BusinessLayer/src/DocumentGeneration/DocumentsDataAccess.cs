@@ -481,8 +481,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 IEnumerable<ProposalDocument> pd2 = documents;
                 pd = pd2;
             }
-            var returnValue = new ProposalDocumentsTree(pd.OrderBy(item => item.SequentialNumber).ToList());
-            return returnValue;
+            return new ProposalDocumentsTree(pd.OrderBy(item => item.SequentialNumber).ToList());
         }
         public ProposalDocumentsTree GetProposalDocumentsFolderInfoTree(Guid internalProposalID, string language)
         {
@@ -490,8 +489,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             if (!(documents?.Count > 0))
                 return new ProposalDocumentsTree();
 
-            var returnValue = new ProposalDocumentsTree(documents.Where(item => item.TemplateType == "F").ToList());
-            return returnValue;
+            return new ProposalDocumentsTree(documents.Where(item => item.TemplateType == "F").ToList());
         }
 
     }

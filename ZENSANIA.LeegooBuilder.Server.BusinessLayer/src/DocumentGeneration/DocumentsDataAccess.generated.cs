@@ -132,17 +132,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 if (internalProjectID == Guid.Empty)
                     return null;
 
-                var projectDocuments = _identityService.Repository<IProjectDocumentsRepository>().Load(internalProjectID, language);
-
-                return projectDocuments;
+                return _identityService.Repository<IProjectDocumentsRepository>().Load(internalProjectID, language);
             }
         }
 
         public ProposalDocument GetProposalDocument(Guid proposalTextID)
         {
-            var projectDocuments = _identityService.Repository<IProposalDocumentsRepository>().LoadByPrimaryKey(proposalTextID);
-
-            return projectDocuments;
+            return _identityService.Repository<IProposalDocumentsRepository>().LoadByPrimaryKey(proposalTextID);
         }
 
 
@@ -156,9 +152,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             // As above, a fresh lock object gives no mutual exclusion.
             lock (new object())
             {
-                var projectDocuments = _identityService.Repository<IProjectDocumentsRepository>().LoadByPrimaryKey(projectTextID);
-
-                return projectDocuments;
+                return _identityService.Repository<IProjectDocumentsRepository>().LoadByPrimaryKey(projectTextID);
             }
         }
 
@@ -170,9 +164,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         {
             var templateSetHeaders = _identityService.Repository<ITemplateSetHeadersRepository>().LoadRough(language, true);
 
-            var templateSetData = LoadTemplateSetData(templateSetHeaders, language);
-
-            return templateSetData;
+            return LoadTemplateSetData(templateSetHeaders, language);
         }
 
         /// <summary>
@@ -183,9 +175,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             var templateSetHeaders = _identityService.Repository<ITemplateSetHeadersRepository>().LoadWithoutLockedDocumentTemplate();
 
             // "*" is passed as the language so that template data for all languages is loaded.
-            var templateSetData = LoadTemplateSetData(templateSetHeaders, "*");
-
-            return templateSetData;
+            return LoadTemplateSetData(templateSetHeaders, "*");
         }
 
         /// <summary>
@@ -196,11 +186,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         {
             var templateSetHeaders = _identityService.Repository<ITemplateSetHeadersRepository>().LoadSmooth(language, companyId, businessField);
 
-            var templateSetData = LoadTemplateSetData(templateSetHeaders, language);
-
-
-
-            return templateSetData;
+            return LoadTemplateSetData(templateSetHeaders, language);
         }
 
         /// <summary>
@@ -214,9 +200,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             templateSetHeaders.Add(templateSetHeaderItem);
             // The language comes from the loaded header, so this throws if no header exists for
             // the given ID.
-            var templateSetData = LoadTemplateSetData(templateSetHeaders, templateSetHeaderItem.Language);
-
-            return templateSetData;
+            return LoadTemplateSetData(templateSetHeaders, templateSetHeaderItem.Language);
         }
 
 
@@ -382,9 +366,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             if (proposal == null)
                 throw new ArgumentNullException(nameof(proposal));
 
-            var existingStammLongtext = _identityService.Repository<IElementDocumentsRepository>().GetExistingStammLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
-
-            return existingStammLongtext;
+            return _identityService.Repository<IElementDocumentsRepository>().GetExistingStammLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
         }
 
         /// <summary>
@@ -399,9 +381,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             if (proposal == null)
                 throw new ArgumentNullException(nameof(proposal));
 
-            var existingKonfigLongtext = _identityService.Repository<IComponentDocumentsRepository>().GetExistingKonfigLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
-
-            return existingKonfigLongtext;
+            return _identityService.Repository<IComponentDocumentsRepository>().GetExistingKonfigLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
 
         }
 
@@ -417,9 +397,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             if (proposal == null)
                 throw new ArgumentNullException(nameof(proposal));
 
-            var existingReferenzLongtext = _identityService.Repository<IElementDocumentsRepository>().GetExistingReferenceLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
-
-            return existingReferenzLongtext;
+            return _identityService.Repository<IElementDocumentsRepository>().GetExistingReferenceLongtext(proposal.InternalProposalID, firstLanguage, secondLanguage);
         }
 
 

@@ -321,9 +321,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Documents
                     fileName: fileName,
                     binaryData: document.Data.Bytes);
 
-                var crmDocument = new CrmDocument(objectName, objectId, properties);
-                
-                return crmDocument;
+                return new CrmDocument(objectName, objectId, properties);
             }
             catch (Exception ex)
             {

@@ -821,9 +821,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Elements
             if (documents == null)
                 return null;
 
-            var imageContainer = GetImageFromExternalDocument(documents);
-
-            return imageContainer;
+            return GetImageFromExternalDocument(documents);
         }
 
         private static ImageContainer GetImageFromExternalDocument(ElementExternalDocument externalDocument)

@@ -132,8 +132,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Files
           return new Error("File not found.");
         }
 
-        var data = DecompressIfNeeded(entity.Data.Bytes, entity.IsCompressed);
-        return data;
+        return DecompressIfNeeded(entity.Data.Bytes, entity.IsCompressed);
       }
       catch (Exception x)
       {

@@ -510,8 +510,7 @@ public class PriceListService : ServiceBase, IPriceListService
             RunLogic(out _, ConfigurationItemWithPriceList);
         }
 
-        var priceListItems = CurrentPriceListItems;
-        return priceListItems;
+        return CurrentPriceListItems;
     }
 
     public bool RunPriceListItemLogic(bool selected, Guid priceListItemId, Guid configurationItemId, out List<PriceListItemInfo> processedPriceList)

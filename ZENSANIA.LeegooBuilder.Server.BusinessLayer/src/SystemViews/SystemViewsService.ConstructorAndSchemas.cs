@@ -329,8 +329,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.SystemViews
         {
             var repo = IdentityService.Repository<ISystemViewsRepository>();
             {
-                var err = repo.LoadByHeaderID(headerID);
-                return err;
+                return repo.LoadByHeaderID(headerID);
             }
         }
 

@@ -1754,8 +1754,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Templates
                 .LoadByTemplateHeaderID(setId)
                 .Select(template =>
                 {
-                    var info = new TemplateInfo();
-                    return info;
+                    return new TemplateInfo();
                 })
                 .ToList();
         }

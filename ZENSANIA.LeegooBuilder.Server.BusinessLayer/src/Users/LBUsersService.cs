@@ -522,8 +522,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Users
         public List<Guid> GetUserAssignedGroups(Guid currentUserID)
         {
             LBUsergroups userGroups = IdentityService.Repository<ILBUsergroupsRepository>().LoadByUserID(currentUserID);            
-            var userAssignedGroups = userGroups.Select(userGroup => userGroup.GroupID).ToList();
-            return userAssignedGroups;
+            return userGroups.Select(userGroup => userGroup.GroupID).ToList();
         }
         
         public LBUsergroups GetUserGroups()

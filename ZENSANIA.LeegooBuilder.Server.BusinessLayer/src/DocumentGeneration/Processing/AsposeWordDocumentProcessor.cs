@@ -311,8 +311,7 @@ public class AsposeWordDocumentProcessor
 			}
 			
 			var json = str [ start..end ];
-			var meta = JsonSerializer.Deserialize<DocumentMetaInfo>( json );
-			return meta;
+			return JsonSerializer.Deserialize<DocumentMetaInfo>( json );
 		}
 		catch ( Exception e )
 		{
