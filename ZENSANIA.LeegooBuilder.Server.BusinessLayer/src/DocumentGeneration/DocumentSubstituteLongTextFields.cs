@@ -55,8 +55,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         /// </summary>
         private void InitLongtextDictionary(IClientCommunicationService client, Proposal proposal, LangSetting languages)
         {
-            IClientCommunicationService myClient1 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient1,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingStammLongtext Proposal: " + proposal.ProposalID + " / FirstLanguage: " + languages.First + " / Second Language: " + languages.Second + " (" + System.Threading.Thread.CurrentThread.Name + ")");
             // An empty database result leaves the dictionary empty, so it is queried again on the
             // next call.
@@ -66,11 +65,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     _docDataAccess.GetExistingStammLongtext(proposal, languages.First, languages.Second);
             }
 
-            IClientCommunicationService myClient2 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient2,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingStammLongtext End: " + _existingStammLongtext.Count + " Datasets (" + System.Threading.Thread.CurrentThread.Name + ")");
-            IClientCommunicationService myClient3 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient3,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingKonfigLongtext Proposal: " + proposal.ProposalID + " / FirstLanguage: " + languages.First + " / Second Language: " + languages.Second + " (" + System.Threading.Thread.CurrentThread.Name + ")");
 
             if (_existingKonfigLongtext.Count == 0)
@@ -79,12 +76,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     _docDataAccess.GetExistingKonfigLongtext(proposal, languages.First, languages.Second);
             }
 
-            IClientCommunicationService myClient4 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient4,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingKonfigLongtext End: " + _existingKonfigLongtext.Count + " Datasets (" + System.Threading.Thread.CurrentThread.Name + ")");
 
-            IClientCommunicationService myClient5 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient5,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingReferenceLongtext Proposal: " + proposal.ProposalID + " / FirstLanguage: " + languages.First + " / Second Language: " + languages.Second + " (" + System.Threading.Thread.CurrentThread.Name + ")");
 
             if (_existingReferenceLongtext.Count == 0)
@@ -93,8 +88,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     _docDataAccess.GetExistingReferenceLongtext(proposal, languages.First, languages.Second);
             }
 
-            IClientCommunicationService myClient6 = client;
-            DocumentShowMessages.DocGenMessageAll(myClient6,
+            DocumentShowMessages.DocGenMessageAll(client,
                 "InitLongtextDictionary existingReferenceLongtext End: " + _existingReferenceLongtext.Count + " Datasets (" + System.Threading.Thread.CurrentThread.Name + ")");
         }
 
@@ -400,9 +394,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 }
 
                 stopwatchGetLongtext.Stop();
-                IClientCommunicationService myClient1 = client;
                 DocumentShowMessages
-                    .DocGenMessageAll(myClient1, "SubstituteLongText.GetLongtext End: " + System.Threading.Thread.CurrentThread.Name + "/" + stopwatchGetLongtext.ElapsedMilliseconds);
+                    .DocGenMessageAll(client, "SubstituteLongText.GetLongtext End: " + System.Threading.Thread.CurrentThread.Name + "/" + stopwatchGetLongtext.ElapsedMilliseconds);
 
                 // When no text was found in any language, "<*D*>" is left at the marker position.
                 if (!found && !usedFallbackProfile)
@@ -453,9 +446,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 }
 
                 stopwatchSubstituteLongTextFields1.Stop();
-                IClientCommunicationService myClient2 = client;
                 DocumentShowMessages
-                    .DocGenMessageAll(myClient2, "SubstituteLongText.SubstituteLongTextFields1 End: " + System.Threading.Thread.CurrentThread.Name + "/" +
+                    .DocGenMessageAll(client, "SubstituteLongText.SubstituteLongTextFields1 End: " + System.Threading.Thread.CurrentThread.Name + "/" +
                                                  stopwatchSubstituteLongTextFields1.ElapsedMilliseconds);
 
                 // The search restarts at stStartPos because the marker there was deleted and
