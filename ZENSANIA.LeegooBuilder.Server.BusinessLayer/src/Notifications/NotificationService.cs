@@ -296,14 +296,14 @@ public class NotificationService : INotificationService
 
             // Send failures come back as a status rather than an exception; anything but Ok is
             // logged and turned into a MailSendFailed error.
-            MailActionResult result2 = mailSender.DirectSendMail();
-            if (result2.Status == MailActionStatus.Ok)
+            MailActionResult sendResult = mailSender.DirectSendMail();
+            if (sendResult.Status == MailActionStatus.Ok)
             {
                 return new SendEmailResult();
             }
 
-            _logger.Error(result2.Exception);
-            return new Error("MailSendFailed", result2.Exception.Message);
+            _logger.Error(sendResult.Exception);
+            return new Error("MailSendFailed", sendResult.Exception.Message);
         }
         catch (Exception e)
         {

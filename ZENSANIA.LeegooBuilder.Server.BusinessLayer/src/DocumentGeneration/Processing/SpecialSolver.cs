@@ -58,15 +58,15 @@ public class SpecialSolver
         var firstCulture = new CultureInfo(scope.LanguageOptions.First);
         // Number order and separators follow the Culture setting, while day and month names follow
         // the First language. The clone keeps the shared culture format untouched.
-        var format4 = (DateTimeFormatInfo)currentCulture.DateTimeFormat.Clone();
-        format4.DayNames = firstCulture.DateTimeFormat.DayNames;
-        format4.MonthNames = firstCulture.DateTimeFormat.MonthNames;
-        format4.MonthGenitiveNames = firstCulture.DateTimeFormat.MonthGenitiveNames;
-        format4.AbbreviatedDayNames = firstCulture.DateTimeFormat.AbbreviatedDayNames;
-        format4.AbbreviatedMonthNames = firstCulture.DateTimeFormat.AbbreviatedMonthNames;
+        var dateTimeFormat = (DateTimeFormatInfo)currentCulture.DateTimeFormat.Clone();
+        dateTimeFormat.DayNames = firstCulture.DateTimeFormat.DayNames;
+        dateTimeFormat.MonthNames = firstCulture.DateTimeFormat.MonthNames;
+        dateTimeFormat.MonthGenitiveNames = firstCulture.DateTimeFormat.MonthGenitiveNames;
+        dateTimeFormat.AbbreviatedDayNames = firstCulture.DateTimeFormat.AbbreviatedDayNames;
+        dateTimeFormat.AbbreviatedMonthNames = firstCulture.DateTimeFormat.AbbreviatedMonthNames;
         // Only the date part of the local time is formatted, so time specifiers in the format
         // always print midnight.
-        var text = DateTime.Now.Date.ToString(format, format4);
+        var text = DateTime.Now.Date.ToString(format, dateTimeFormat);
 
         log.Update($"Current Date -> '{text}'");
         return new TextResult(text);
