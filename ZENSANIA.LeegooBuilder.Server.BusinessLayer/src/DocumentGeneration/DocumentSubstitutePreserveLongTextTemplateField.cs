@@ -377,23 +377,23 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
             {
                 return catalougeId;
             }
-            string[] array = catalougeId.Substring(catalougeId.IndexOf(':')).Substring(1).Split('.');
-            ArrayExtensions.TryGetElement(array, 0, out var propertyKeyString);
+            string[] keyParts = catalougeId.Substring(catalougeId.IndexOf(':')).Substring(1).Split('.');
+            ArrayExtensions.TryGetElement(keyParts, 0, out var propertyKeyString);
             string result = "";
             // An unknown key after ':' yields an empty result, so the ':' part is simply removed.
             switch (propertyKeyString.ToUpper())
             {
                 case "PROPOSAL":
-                    ArrayExtensions.TryGetElement(array, 1, out var fieldname);
+                    ArrayExtensions.TryGetElement(keyParts, 1, out var fieldname);
                     
-                    if (array.Length == 2)
+                    if (keyParts.Length == 2)
                     {
                         result = SubstituteProposal.GetProposalField(fieldname, proposal, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText).ToString();
                     }
-                    else if (array.Length >= 3)
+                    else if (keyParts.Length >= 3)
                     {
-                        ArrayExtensions.TryGetElement(array, 2, out var fieldname2);
-                        result = SubstituteProposal.GetProposalSubField(fieldname, fieldname2, proposal, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText, DocumentGeneratorRepresentUniCodeAdress.IsUniCodeSupplierModeCommandEnabled, DocumentGeneratorRepresentUniCodeAdress.IsUniCodeCustomerModeCommandEnabled).ToString();
+                        ArrayExtensions.TryGetElement(keyParts, 2, out var subFieldName);
+                        result = SubstituteProposal.GetProposalSubField(fieldname, subFieldName, proposal, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText, DocumentGeneratorRepresentUniCodeAdress.IsUniCodeSupplierModeCommandEnabled, DocumentGeneratorRepresentUniCodeAdress.IsUniCodeCustomerModeCommandEnabled).ToString();
                     }
                     break;
                 case "PROJECT":
@@ -407,15 +407,15 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         }
                     }
 
-                    if (array.Length == 2)
+                    if (keyParts.Length == 2)
                     {
-                        result = SubstituteProject.GetProjectField(identityService, array[1], proposal.Project, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText).ToString();
+                        result = SubstituteProject.GetProjectField(identityService, keyParts[1], proposal.Project, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText).ToString();
                     }
-                    else if (array.Length >= 3)
+                    else if (keyParts.Length >= 3)
                     {
                         // The full split array is passed so the sub-field resolver can read all
                         // remaining path parts.
-                        result = SubstituteProject.GetProjectSubField(identityService, array, proposal, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText);
+                        result = SubstituteProject.GetProjectSubField(identityService, keyParts, proposal, sysCodes, Common.CommonTypes.Substitution.SysCodesSubstituteModeEnums.SubstituteMode.ByShortText);
                     }
                     break;
             }

@@ -99,16 +99,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         public IDictionary<string, AttributeInfo> GetLocalAttributList(string language)
         {
             var localAttributList = new Dictionary<string, AttributeInfo>();
-            using (var reader2 = new NullableDataReader(DataRepository.Provider.ExecuteDataSet(System.Data.CommandType.Text,
+            using (var reader = new NullableDataReader(DataRepository.Provider.ExecuteDataSet(System.Data.CommandType.Text,
                 "select DISTINCT(NAME), DATTYP, OBJTEXT, dbo.STAMM_ATTRDEFDICTIONARY.SPRACHE as SPRACHE from dbo.STAMM_ATTRDEF, dbo.STAMM_ATTRDEFDICTIONARY WHERE (dbo.STAMM_ATTRDEFDICTIONARY.STAMM_ATTRDEF_ID=dbo.STAMM_ATTRDEF.STAMM_ATTRDEF_ID)")
                 .CreateDataReader()))
             {
-                while (reader2.Read())
+                while (reader.Read())
                 {
-                    var name = reader2.GetNullableString("NAME");
-                    var attDatType = reader2.GetNullableString("DATTYP");
-                    var attLanguage = (string)reader2["SPRACHE"];
-                    var obj = reader2["objtext"];
+                    var name = reader.GetNullableString("NAME");
+                    var attDatType = reader.GetNullableString("DATTYP");
+                    var attLanguage = (string)reader["SPRACHE"];
+                    var obj = reader["objtext"];
 
                     var objtext = string.Empty;
                     if (obj != DBNull.Value)
