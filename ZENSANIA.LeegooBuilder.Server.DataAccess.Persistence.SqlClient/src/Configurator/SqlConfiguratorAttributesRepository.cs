@@ -89,7 +89,7 @@ Select * From FO_MERKMALVALDICTIONARY
 -- ConfiguratorAttributeValues
 Select * from dbo.FO_MERKMALVAL
                                     Where FO_MERKMALDEF_ID in (SELECT FO_MERKMALDEF_ID FROM dbo.FO_MERKMALDEF
-                                    Where FO_CONFIGURATORKP_ID=@FO_CONFIGURATORKP_ID){1} Order By LFDW  -- JD 29.10.2015 Sortierung nach LFDW hinzugefügt
+                                    Where FO_CONFIGURATORKP_ID=@FO_CONFIGURATORKP_ID){1} Order By LFDW  -- JD 29.10.2015 Sortierung nach LFDW hinzugefügt (#251)
 
 -- ConfiguratorTextAttributeDictionaryEntry
 Select * from dbo.FO_TEXTMERKMALDICTIONARY
