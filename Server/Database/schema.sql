@@ -2479,7 +2479,7 @@ ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDC] uniquei
 ALTER TABLE [dbo].[KONFIG_BELEG] ADD [KONFIG_BELEG_CUSTOMDEFINITION_IDD] uniqueidentifier;
 ALTER TABLE [dbo].[KONFIG_BELEG_CUSTOMDEFINITION] ADD [ADDTLCOLUMN] int;
 GO
--- prop-main: proposal list view, the sysadmin project table and the company postal code view (ProposalService)
+-- The proposal list view, the sysadmin project table and the company postal code view (ProposalService)
 CREATE TABLE [dbo].[ProposalListView] (
     [InternalProposalID] uniqueidentifier NOT NULL,
     [InternalProjectID] uniqueidentifier,
