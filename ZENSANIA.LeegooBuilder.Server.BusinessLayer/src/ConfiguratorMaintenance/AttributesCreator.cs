@@ -128,8 +128,7 @@ internal class AttributesCreator
             }
         }
 
-        CoreErrorInfo result = Save(identityService);
-        return result;
+        return Save(identityService);
     }
     #endregion
 
@@ -181,8 +180,7 @@ internal class AttributesCreator
 
     private CoreErrorInfo Save(IIdentityService identityService)
     {
-        CoreErrorInfo result = SaveGroupsAndAttributes(identityService, _targetAttributeGroups, _targetGroupDictionaryEntries, _targetAttributes, _targetAttributeDictionaryEntries, _targetAttributeValues, _targetAttributeValueDictionaryEntries);
-        return result;
+        return SaveGroupsAndAttributes(identityService, _targetAttributeGroups, _targetGroupDictionaryEntries, _targetAttributes, _targetAttributeDictionaryEntries, _targetAttributeValues, _targetAttributeValueDictionaryEntries);
     }
 
     private ConfiguratorAttribute CopyAttribute(ConfiguratorAttribute sourceAttribute, bool isSourceOfTypeConfigurator)
@@ -424,8 +422,7 @@ internal class AttributesCreator
 
     internal static Guid GetNewGuid()
     {
-        Guid result = DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
-        return result;
+        return DataRepository.Repository<ICoreUtilsRepository>().GetNewGuid();
     }
 
     /// <summary>
@@ -621,14 +618,12 @@ internal class AttributesCreator
 
     internal static ConfiguratorAttributeGroupDictionaryEntry CreateConfiguratorAttributeGroupDictionaryEntry(ConfiguratorAttributeGroup attributeGroup, string language)
     {
-        ConfiguratorAttributeGroupDictionaryEntry dictionaryEntry = new ConfiguratorAttributeGroupDictionaryEntry
+        return new ConfiguratorAttributeGroupDictionaryEntry
         {
             AttributeGroupDictionaryID = GetNewGuid(),
             AttributeGroupID = attributeGroup.AttributeGroupID,
             Language = language
         };
-
-        return dictionaryEntry;
     }
 
     internal static ConfiguratorAttribute CreateConfiguratorAttribute(Guid configuratorID, string startVersion, string language)
@@ -655,14 +650,12 @@ internal class AttributesCreator
 
     internal static ConfiguratorAttributeDictionaryEntry CreateConfiguratorAttributeDictionaryEntry(ConfiguratorAttribute attribute, string language)
     {
-        ConfiguratorAttributeDictionaryEntry dictionaryEntry = new ConfiguratorAttributeDictionaryEntry
+        return new ConfiguratorAttributeDictionaryEntry
         {
             AttributeDefinitionDictionaryID = GetNewGuid(),
             ConfiguratorAttributeID = attribute.ConfiguratorAttributeID,
             Language = language,
         };
-
-        return dictionaryEntry;
     }
 
     internal static ConfiguratorAttributeValue CreateConfiguratorAttributeValue(Guid configuratorAttributeID, string startVersion, string language)

@@ -228,8 +228,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
 
                 var projection = await query.Materialize(includeOptions);
 
-                var items = ((IMapper)Map.LbMapper).Map<List<ProductInfo>>(projection);
-                var hierarchyParent = ((IMapper)Map.LbMapper).Map<ProductInfo>(currentParent);
+                var items = Map.LbMapper.Map<List<ProductInfo>>(projection);
+                var hierarchyParent = Map.LbMapper.Map<ProductInfo>(currentParent);
 
                 return new Ok<GetProductsForLevelResult>(new GetProductsForLevelResult(new ApplyQueryResult<List<ProductInfo>>(items, queryInfo), hierarchyParent));
             }
@@ -533,9 +533,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
         {
             var repository = IdentityService.Repository<IConstructionKitHeadersRepository>();
 
-            var result = repository.DeleteByPrimaryKey(masterStructureID);
-
-            return result;
+            return repository.DeleteByPrimaryKey(masterStructureID);
         }
 
         /// <summary>
@@ -966,9 +964,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConstructionKit
         /// </returns>
         public CoreErrorInfo Save(ConstructionKitHeader kitHeader, SaveConstructionKitHeaderSettings options)
         {
-            var result = IdentityService.Repository<IConstructionKitHeadersRepository>().Save(kitHeader, options);
-
-            return result;
+            return IdentityService.Repository<IConstructionKitHeadersRepository>().Save(kitHeader, options);
         }
 
         /// <summary>
