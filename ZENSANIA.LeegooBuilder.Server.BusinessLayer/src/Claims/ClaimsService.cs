@@ -464,11 +464,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Claims
                     // SetPassword has already updated the checksum and saved; the user is
                     // checksummed and saved again after the UserChanged event, so any changes made
                     // by event handlers to the user are covered as well.
-                    _checksumValidator.UpdateChecksum(user);
-
                     var args = new UserChangedArgs(user);
                     _programEventService.UserChanged(args, out _);
 
+                    _checksumValidator.UpdateChecksum(user);
                     IdentityService.Repository<ILBUsersRepository>().Save(user);
                     return true;
                 }

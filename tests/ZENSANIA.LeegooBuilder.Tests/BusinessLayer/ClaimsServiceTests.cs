@@ -4,6 +4,7 @@ using System.Text;
 using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Constants;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Exceptions.BusinessLayer.Common;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
@@ -105,6 +106,25 @@ public class ClaimsServiceTests
         Assert.Equal("InvalidCredentials", security.IssuePasswordToken("bert", "old-secret").ShortMessage);
         Assert.Equal("NoLicenseFound", security.IssuePasswordToken("bert", "new-secret").ShortMessage);
         Assert.Throws<RightsManagementException>(() => claims.ChangeAnotherUsersPassword(user, "third-secret"));
+    }
+
+    [Fact]
+    public void A_password_reset_by_the_admin_stores_a_checksum_that_covers_the_user_changed_event_scripts_changes()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        TestScripts.SaveEventScript(container, ProgramEventTypes.UserChanged,
+            "public override void UserChanged(UserChangedArgs inputParameters, out UserChangedReturnArgs userChangedReturnArgs)\n{\n    inputParameters.User.Department = 7;\n    userChangedReturnArgs = new UserChangedReturnArgs();\n}");
+        var users = container.Resolve<ILBUsersService>();
+        var user = new LBUser { UserID = Guid.NewGuid(), LoginName = "bert" };
+        Assert.Null(users.SaveLBUser(user));
+
+        Assert.True(container.Resolve<ClaimsService>().ChangeAnotherUsersPassword(user, "new-secret"));
+
+        var stored = users.GetLBUserForUserID(user.UserID, forceReload: true);
+        Assert.Equal(7, stored.Department);
+        Assert.True(container.Resolve<ChecksumValidator>().IsChecksumValid(stored));
     }
 
     [Fact]
