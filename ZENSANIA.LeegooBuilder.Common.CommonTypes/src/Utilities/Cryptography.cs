@@ -40,7 +40,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Utilities
 
         public string Encrypt(Dictionary<string,string> data, byte[] keyBytes)
         {
-            var dataAsText = string.Join("-", data.Select( d => d.Key + "+" + d.Value));
+            var dataAsText = string.Join("|", data.Select( d => d.Key + "+" + d.Value));
             return Encrypt(data: dataAsText, keyBytes);
         }
 
