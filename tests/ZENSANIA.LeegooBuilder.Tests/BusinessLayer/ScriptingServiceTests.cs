@@ -210,4 +210,23 @@ public class ScriptingServiceTests
         Assert.Equal("00000042", element.ElementID);
         Assert.Equal("M-1", elements.LoadByElementID("00000042").MaterialNumber);
     }
+
+    // The generated launch configuration loads symbols only for modules named like the assembly the checkout project builds.
+    [Fact]
+    public void The_external_debug_launch_configuration_includes_the_assembly_the_checkout_project_builds()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogInNewUser(container);
+        var scripting = container.Resolve<IScriptingService>();
+        scripting.SaveScript(Script("Answer", "public int Answer() { return 42; }"));
+        Assert.NotNull(container.Resolve<IDynamicEntitiesService>().EnsureInstanceIsCreated(skipRecompile: false));
+
+        var files = scripting.GenerateExternalDebugFiles("x64");
+
+        Assert.True(files.Successful, files.ShortMessage);
+        string Content(string path) => System.Text.Encoding.UTF8.GetString(files.Value.Files.Single(file => file.RelativePath == path).Content);
+        var assemblyName = System.Text.RegularExpressions.Regex.Match(Content("src/ScriptExternalDebug.csproj"), "<AssemblyName>(.*)_\\$").Groups[1].Value;
+        Assert.Contains($"\"{assemblyName}_*.dll\"", Content(".vscode/launch.json"));
+    }
 }
