@@ -158,13 +158,13 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
             // Apply missing texts filter
             switch (filter.MissingTexts) {
                case MissingTextsFilter.OnlyWithoutTranslation:
-                  if (!hasTarget) {
+                  if (hasTarget) {
                      continue;
                   }
 
                   break;
                case MissingTextsFilter.OnlyTranslated:
-                  if (hasTarget) {
+                  if (!hasTarget) {
                      continue;
                   }
 

@@ -38,4 +38,25 @@ public class TextTranslationServiceTests
         Assert.Equal(("E-1", "Pump", "en-US"), (entry.ElementID, entry.Description, entry.TargetElementText.Language));
         Assert.NotEqual(Guid.Empty, entry.TargetElementText.ElementTextID);
     }
+
+    [Fact]
+    public void The_filter_for_texts_without_translation_lists_only_the_untranslated_text()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var texts = container.Resolve<ITextService>();
+        var translated = ElementsServiceTests.SaveElement(elements, "E-1");
+        var untranslated = ElementsServiceTests.SaveElement(elements, "E-2");
+        foreach (var (elementId, language) in new[] { (translated, "de-DE"), (translated, "en-US"), (untranslated, "de-DE") })
+        {
+            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = language, TextType = 1 } }).Successful);
+        }
+
+        var found = container.Resolve<TextTranslationService>().FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US", TextElementType = 1, MissingTexts = MissingTextsFilter.OnlyWithoutTranslation } });
+
+        Assert.True(found.Successful, found.ShortMessage);
+        Assert.Equal(untranslated, Assert.Single(found.Value).InternalElementID);
+    }
 }
