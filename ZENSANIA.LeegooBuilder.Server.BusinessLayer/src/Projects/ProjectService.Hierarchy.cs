@@ -70,6 +70,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     (error, queryable) = AddRoleBasedProjects(queryable, Context, parameter);
                     if (error != null)
                         return (Result<ApplyQueryResult<List<Project>>>)error;
+                    // The projects the user may see; favourites shown always are taken from these.
+                    IQueryable<Project> permittedProjects = queryable;
 
                     // boss, sope functionality
                     (error, queryable) = ApplyProjectFilter(Context, queryable, parameter);
@@ -139,10 +141,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                             .Where(p => p.UserID == IdentityService.LoginUserID)
                             .Select(p => p.InternalProjectID);
 
-                        // Favourites are added after filtering and paging, so they appear even
-                        // when the filter would exclude them; queryInfo still describes the query
-                        // before this union.
-                        queryable = queryable.Union(Context.Project.Where(p =>
+                        // Favourites the user may see are added after filtering and paging, so
+                        // they appear even when the filter would exclude them; queryInfo still
+                        // describes the query before this union.
+                        queryable = queryable.Union(permittedProjects.Where(p =>
                             listOfFavoriteProjectIds.Contains((Guid?)p.InternalProjectID)));
                     }
 

@@ -7,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Projects;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
@@ -153,5 +154,26 @@ public class ProjectServiceTests
         var rows = projects.LoadProjectGridPropertyAndValueList(settings);
 
         Assert.Contains(rows, row => row.InternalProjectID == project.InternalProjectID);
+    }
+
+    [Fact]
+    public async Task Always_shown_favourites_leave_out_a_project_the_user_may_not_see()
+    {
+        using var database = new TestDatabase();
+        Guid projectId;
+        using (var creator = BusinessLayerContainer.Build())
+        {
+            LogIn(creator, () => SecurityAction.Project.Create);
+            projectId = creator.Resolve<IProjectService>().CreateNewProject("P-1", out _).InternalProjectID;
+        }
+
+        using var stranger = BusinessLayerContainer.Build();
+        var strangerId = LogIn(stranger, () => SecurityAction.Project.Create);
+        database.Execute("INSERT INTO KONFIG_FAVORITEPROJEKT (SYS_BENUTZER_ID, KONFIG_PROJEKT_ID) VALUES (@user, @project)", ("@user", strangerId), ("@project", projectId));
+
+        var listed = await stranger.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs { IgnoreAllFilters = true, FilterCriteria = new FilterControlItemValues { ["ShowFavoritesAlways"] = true } });
+
+        Assert.True(listed.Successful);
+        Assert.DoesNotContain(listed.Value.Value, project => project.InternalProjectID == projectId);
     }
 }
