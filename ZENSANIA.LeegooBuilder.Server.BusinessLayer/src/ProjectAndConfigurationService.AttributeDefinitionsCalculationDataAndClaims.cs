@@ -203,16 +203,19 @@ begin
  close busi
  deallocate busi
 
+ if len(@nonempty_cols)>0
+ begin
  set @nonempty_cols =left(@nonempty_cols, len(@nonempty_cols)-1);
  set @sum_cols= replace (@nonempty_cols, ',','+');
  set @tsql='update #busi set [SumOfKPIs]='+@sum_cols+';'
  exec sp_executesql @tsql;
+ end
 
 --(1) select all columns
 select * from #busi order by 1,3;
 
 --(2) select @nonempty_cols
-if Charindex(',',@nonempty_cols,1)>0
+if len(@nonempty_cols)>0
 	set @tsql='select LfdKPIs, kpi, kpi2,'+@nonempty_cols+',[SumOfKPIs] from #busi order by 1,3';
 else
 	set @tsql='select LfdKPIs, kpi, kpi2,[SumOfKPIs] from #busi order by 1,3';

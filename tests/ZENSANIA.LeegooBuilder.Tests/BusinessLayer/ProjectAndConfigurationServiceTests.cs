@@ -117,7 +117,7 @@ public class ProjectAndConfigurationServiceTests
 
         var counted = tables[0].Rows.Cast<DataRow>().Single(row => (string)row["kpi"] == "CountElements");
         Assert.Equal((1, 0, 1), ((int)counted["BF1: Halls"], (int)counted["NoBFassigned"], (int)counted["SumOfKPIs"]));
-        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
+        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "BF1: Halls", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
     }
 
     [Fact]
@@ -165,5 +165,15 @@ public class ProjectAndConfigurationServiceTests
         var entry = Assert.Single(found).Value;
         Assert.Equal(("E-1", "Pumpe", "Pump"), (entry.SourceElementId, entry.SourceDescription, entry.TargetDescription));
         Assert.NotEqual(entry.SourceElementDocumentId, entry.TargetElementDocumentId);
+    }
+
+    [Fact]
+    public void The_KPI_figures_of_an_empty_catalogue_are_listed_without_business_field_columns()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var tables = container.Resolve<IProjectAndConfigurationService>().GetKpiInfo();
+        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
     }
 }
