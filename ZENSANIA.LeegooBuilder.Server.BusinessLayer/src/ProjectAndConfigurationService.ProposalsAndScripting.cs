@@ -482,8 +482,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
         /// </summary>
         public CustomScriptDto LoadScriptByName(string scriptName, CustomScriptType scriptType = CustomScriptType.Unknown)
         {
-            // The scriptType argument is ignored; the lookup always uses CustomScriptType.Unknown.
-            return ScriptingService.LoadScriptByName(scriptName, CustomScriptType.Unknown);
+            return ScriptingService.LoadScriptByName(scriptName, scriptType);
         }
 
         public OperationResult EnsureSecondImplementationExists(CustomScriptDto customScript, out bool sourceCodeChanged, 

@@ -11,6 +11,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
@@ -165,6 +166,20 @@ public class ProjectAndConfigurationServiceTests
         var entry = Assert.Single(found).Value;
         Assert.Equal(("E-1", "Pumpe", "Pump"), (entry.SourceElementId, entry.SourceDescription, entry.TargetDescription));
         Assert.NotEqual(entry.SourceElementDocumentId, entry.TargetElementDocumentId);
+    }
+
+    [Fact]
+    public void A_script_name_is_looked_up_under_the_script_type_asked_for()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        container.Resolve<IScriptingService>().SaveScript(new CustomScriptDto { ScriptsKpId = Guid.NewGuid(), ScriptVersionId = Guid.NewGuid(), Name = nameof(ProgramEventTypes.DeleteProposal),
+            Type = CustomScriptType.UserScript, Status = CustomScriptStatus.Release, SourceCode = "public int Answer() { return 42; }" });
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.Equal(CustomScriptType.UserScript, hosted.LoadScriptByName(nameof(ProgramEventTypes.DeleteProposal), CustomScriptType.UserScript).Type);
+        Assert.Equal(CustomScriptType.ProgramEvent, hosted.LoadScriptByName(nameof(ProgramEventTypes.DeleteProposal), CustomScriptType.ProgramEvent).Type);
     }
 
     [Fact]
