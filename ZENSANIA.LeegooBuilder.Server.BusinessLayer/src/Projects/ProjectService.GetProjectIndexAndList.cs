@@ -187,7 +187,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     }
                     // On this path there is no paging count from the database; TotalCount is
                     // simply the number of loaded rows.
-                    var list = await project.ToListAsync();
+                    var list = await project.Materialize(null, null, postQueryPostProcessors);
                     res = new ApplyQueryResult<List<Project>>()
                     {
                         TotalCount = list.Count,
