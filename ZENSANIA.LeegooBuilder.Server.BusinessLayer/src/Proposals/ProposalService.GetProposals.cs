@@ -114,10 +114,10 @@ public partial class ProposalService : ServiceBase, IProposalService
                     .Where(p => p.UserID == IdentityService.LoginUserID)
                     .Select(p => p.InternalProposalID);
 
-                // Union adds all of the user's favourite proposals after filtering and paging.
-                // Duplicates are removed, so a favourite already on the page shows once. The page
-                // can end up with more rows than Take.
-                proposals3ThenApplyQuerySettings = proposals3ThenApplyQuerySettings.Union(dbContext.Proposal
+                // Union adds the user's favourite proposals that the user may see after filtering
+                // and paging. Duplicates are removed, so a favourite already on the page shows once.
+                // The page can end up with more rows than Take.
+                proposals3ThenApplyQuerySettings = proposals3ThenApplyQuerySettings.Union(proposals2
                     .Where(p => listOfFavoriteProposalIds.Contains(p.InternalProposalID)));
             }
             
