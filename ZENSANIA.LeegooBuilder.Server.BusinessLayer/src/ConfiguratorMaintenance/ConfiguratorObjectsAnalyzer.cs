@@ -511,7 +511,7 @@ internal class ConfiguratorObjectsAnalyzer
             else if (ruleHeader.RuleHeaderLogicType == RuleHeaderLogicType.CkMaster)
             {
                 ConstructionKitItem? logicObject = _configuratorItem.ConstructionKitHeader.ConstructionKit.FindInDepth(item => item.MasterStructureItemID == ruleHeader.MasterStructureItemID);
-                logicName = $"{logicObject.TreeItem.PathAsString} {logicObject}";
+                logicName = $"{logicObject?.TreeItem.PathAsString} {logicObject}";
             }
 
             foreach (ConfiguratorConditionRow conditionRow in conditionRows)
@@ -579,7 +579,7 @@ internal class ConfiguratorObjectsAnalyzer
                     if (!IsValidFormulaExpression(expression))
                     {
                         ConstructionKitItem? constructionKitItem = _configuratorItem.ConstructionKitHeader.ConstructionKit.FindInDepth(item => item.MasterStructureItemID == ruleHeader.MasterStructureItemID);
-                        AddUsageInfo(ruleHeader, $"{constructionKitItem.TreeItem.PathAsString} {constructionKitItem}", expression, ConfiguratorObjectErrorType.InvalidFormulaExpression);
+                        AddUsageInfo(ruleHeader, $"{constructionKitItem?.TreeItem.PathAsString} {constructionKitItem}", expression, ConfiguratorObjectErrorType.InvalidFormulaExpression);
                     }
                 }
             }

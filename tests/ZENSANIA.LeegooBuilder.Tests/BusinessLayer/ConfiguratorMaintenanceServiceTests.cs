@@ -101,4 +101,26 @@ public class ConfiguratorMaintenanceServiceTests
         var second = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall 2", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out _, out _);
         Assert.Equal("MSG_ConstructionKitAlreadyUsed", second.Message);
     }
+
+    [Fact]
+    public void A_kit_rule_whose_structure_item_is_no_longer_in_the_kit_does_not_stop_the_analysis()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Hall kit";
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
+        Assert.True(error == null, error?.Message);
+        database.Execute("INSERT INTO FO_MERKMALLOGKP (FO_MERKMALLOGKP_ID, FO_CONFIGURATORKP_ID, STAMM_BAUKASTEN_ID, TKZ, GUEVON, GUEBIS) VALUES (@r, @c, @s, 'A', '00.00', '99.99')",
+            ("@r", Guid.NewGuid()), ("@c", configurator.ConfiguratorID), ("@s", Guid.NewGuid()));
+        var version = new ConfiguratorVersionItem { ConfiguratorID = configurator.ConfiguratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(configurator.ConfiguratorID, version.ConfiguratorVersionID);
+
+        Assert.NotNull(maintenance.CheckObjectsOfCurrentConfigurator());
+    }
 }
