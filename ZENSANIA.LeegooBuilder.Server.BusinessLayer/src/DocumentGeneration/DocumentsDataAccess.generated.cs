@@ -85,8 +85,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                 }
                 else
                 {
-                    // Unlike the proposal tree, the Parent of a top-level project document is left
-                    // as it was loaded and is not reset to null.
+                    // As in the proposal tree, a document moved to the top level loses its old
+                    // parent link before the save.
+                    treeStructureItem.Value.Parent = null;
                     treeStructureItem.Value.SequentialNumber = treeStructureItem.AbsoluteIndex;
                 }
             });

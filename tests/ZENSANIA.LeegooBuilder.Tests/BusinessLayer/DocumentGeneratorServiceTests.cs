@@ -157,4 +157,24 @@ public class DocumentGeneratorServiceTests
         Assert.Equal(new[] { "B=1", "C=1" }, then.ThenCase.Select(c => c.Conditions));
         Assert.Equal(new[] { "B=1", "C=1" }, otherwise.ElseCase.Select(c => c.Conditions));
     }
+
+    [Fact]
+    public void A_project_document_moved_to_the_top_level_is_stored_without_its_old_parent()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (project, folder, letter) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        database.Execute("INSERT INTO KONFIG_TEXTPROJEKT (KONFIG_TEXTPROJEKT_ID, KONFIG_PROJEKT_ID, POSI, SPRACHE, BENENNUNG, PARENT) VALUES (@f, @p, 1, 'DE', 'Letters', NULL), (@l, @p, 1, 'DE', 'Letter', @f)",
+            ("@f", folder), ("@l", letter), ("@p", project));
+        var service = container.Resolve<IDocumentGeneratorService>();
+        var tree = service.GetProjectDocumentsInfoTree(project, "DE");
+        tree.BeginInit();
+        tree.Move(tree.FindInBreadth(node => node.Value.ProjectTextID == letter), tree.Root.RootTreeItem);
+        tree.EndInit();
+
+        service.SaveProjectDocumentsInfoTree(tree);
+
+        Assert.Null(service.GetProjectDocumentsInfoTree(project, "DE").FindInBreadth(document => document.ProjectTextID == letter).Parent);
+    }
 }
