@@ -113,7 +113,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
                 if (field.ToUpper() == ":CONFIGURATIONITEM.GLOBALATTRIBUTE.CONFIGURATORATTRIBUTEGROUP.NAME") output = globalAttribute.ConfiguratorAttribute.AttributeGroupName;
 
-                if (field.ToUpper() == ":CONFIGURATIONITEM.GLOBALATTRIBUTE.CONFIGURATORATTRIBUTEGROUP.DESCRIPTION") output = globalAttribute.ConfiguratorAttribute.Description;
+                if (field.ToUpper() == ":CONFIGURATIONITEM.GLOBALATTRIBUTE.CONFIGURATORATTRIBUTEGROUP.DESCRIPTION") output = globalAttribute.ConfiguratorAttribute.ConfiguratorAttributeGroup?.Description;
 
                 if (field.ToUpper() == ":CONFIGURATIONITEM.GLOBALATTRIBUTE.SPECIALREQUIREMENT") output = globalAttribute.SpecialRequirement;
 
