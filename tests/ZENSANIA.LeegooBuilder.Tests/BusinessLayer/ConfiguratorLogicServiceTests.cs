@@ -48,4 +48,17 @@ public class ConfiguratorLogicServiceTests
         Assert.Equal("Unexpected end of '2*(3+'", error?.Message);
         Assert.Equal(0, result);
     }
+
+    // The maintenance dialog's lookup check refuses a statement that deletes rows, also when it leaves out FROM.
+    [Fact]
+    public void A_lookup_that_deletes_rows_is_refused()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var (logic, maintenance) = InMaintenance(container);
+
+        var error = logic.ExecuteLookupInDebugMode(new DebugQuerySettings { ConfiguratorLookup = new ConfiguratorLookup { Name = "L", Statement = "DELETE KONFIG_BELEG" } }, maintenance, out _);
+
+        Assert.Equal("SQL statements which modify data are not allowed in configurator queries", error?.Message);
+    }
 }

@@ -1300,7 +1300,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorLogic.Expressi
             _queryCache = null;
         }
 
-        [GeneratedRegex("(?<!--.*)(?<!/\\*[\\s\\S]*?)(\\b(INSERT INTO|UPDATE|DELETE FROM|DROP TABLE|TRUNCATE TABLE|DROP DATABASE|ALTER TABLE)\\b[\\s\\S]+?)(?=;|$)(?![\\s\\S]*?\\*/)",
+        [GeneratedRegex("(?<!--.*)(?<!/\\*[\\s\\S]*?)(\\b(INSERT|UPDATE|DELETE|MERGE|EXEC|EXECUTE|DROP TABLE|TRUNCATE TABLE|DROP DATABASE|ALTER TABLE)\\b[\\s\\S]+?)(?=;|$)(?![\\s\\S]*?\\*/)",
             RegexOptions.IgnoreCase, "de-DE")]
         private static partial Regex FindNotAllowedSqlSyntaxRegex();
     }
