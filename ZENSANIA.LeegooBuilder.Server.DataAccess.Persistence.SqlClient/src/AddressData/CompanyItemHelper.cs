@@ -276,10 +276,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Address
 			// The map context maps this column as _ParentCompanyID, and the two must stay in step
 			// so that both loading paths fill the same fields.
 			entity._ParentCompanyID = reader.GetNullableGuid("PAREN");
-			// FullMap stops here and never reads SYS_PROFILE_ID. GetMapContext, however, maps that
-			// column to _profileID, so the map-builder path and this reader path do not fill the
-			// same set of fields.
 			entity._ExternalId = reader.GetNullableString("EXTERNALID");
+			entity._profileID = reader.GetNullableGuid("SYS_PROFILE_ID");
 		}
     }
 }

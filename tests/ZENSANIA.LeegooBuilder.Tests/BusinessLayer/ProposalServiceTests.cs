@@ -340,4 +340,23 @@ public class ProposalServiceTests
         Assert.Equal((container.Resolve<ISysSettingsService>().GetParameterValue(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global.SysSettingsParameter.DefaultCurrency), 1), (offer.BasicCurrency, offer.ProposalType));
         AssertCopiedConfiguration(proposals, source, created, elementId);
     }
+
+    [Fact]
+    public void The_customer_of_a_listed_proposal_carries_its_profile()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var company = container.Resolve<ICompaniesAndPersonsService>()
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        var proposal = SaveProposal(container, "A");
+        var profileId = Guid.NewGuid();
+        database.Execute("UPDATE STAMM_FIRMA SET SYS_PROFILE_ID = @profile", ("@profile", profileId));
+        database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
+
+        var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
+
+        Assert.Equal(profileId, Assert.Single(proposals).Company1.ProfileID);
+    }
 }
