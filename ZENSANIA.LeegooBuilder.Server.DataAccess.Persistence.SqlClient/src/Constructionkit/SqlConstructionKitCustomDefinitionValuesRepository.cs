@@ -171,9 +171,8 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Constru
 		private void OnCreated()
         {
             CommandTimeout = DataRepository.Provider.DefaultCommandTimeout;
-			// OnCreated dereferences _CoreStartupInfo, which the parameterless constructor never
-			// assigns.
-			var loginUserid = _CoreStartupInfo.LoginUserID;
+			// The parameterless constructor never assigns _CoreStartupInfo, so it may be null here.
+			var loginUserid = _CoreStartupInfo?.LoginUserID;
 			this.rec_chg_user = loginUserid;
 			// A missing login user is stored as DBNull so it can be passed straight to a database
 			// parameter.

@@ -4,6 +4,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.Data;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -122,5 +123,15 @@ public class ConstructionKitServiceTests
         // A taken name, in any case, is refused by the batch; the service then reads the missing copy, so the refusal is read from its repository.
         var headers = container.Resolve<IIdentityService>().Repository<IConstructionKitHeadersRepository>();
         Assert.NotNull(headers.Copy(header.MasterStructureID, "COPY", (int)MasterStructureType.ProductPriceList, SaveElement(container, "E-ROOT3")).ErrorInfo);
+    }
+
+    // A repository asked for without startup info is made with its parameterless constructor.
+    [Fact]
+    public void The_kit_custom_values_repository_is_made_without_startup_info()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+
+        Assert.NotNull(DataRepository.Repository<IConstructionKitCustomDefinitionValuesRepository>());
     }
 }
