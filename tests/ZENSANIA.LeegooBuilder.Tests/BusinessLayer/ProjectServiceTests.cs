@@ -171,9 +171,23 @@ public class ProjectServiceTests
         var strangerId = LogIn(stranger, () => SecurityAction.Project.Create);
         database.Execute("INSERT INTO KONFIG_FAVORITEPROJEKT (SYS_BENUTZER_ID, KONFIG_PROJEKT_ID) VALUES (@user, @project)", ("@user", strangerId), ("@project", projectId));
 
-        var listed = await stranger.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs { IgnoreAllFilters = true, FilterCriteria = new FilterControlItemValues { ["ShowFavoritesAlways"] = true } });
+        var listed = await stranger.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs { FilterCriteria = new FilterControlItemValues { ["ShowFavoritesAlways"] = true } });
 
         Assert.True(listed.Successful);
         Assert.DoesNotContain(listed.Value.Value, project => project.InternalProjectID == projectId);
+    }
+
+    [Fact]
+    public async Task The_project_list_runs_the_default_load_projects_event()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll);
+        var projectId = container.Resolve<IProjectService>().CreateNewProject("P-1", out _).InternalProjectID;
+
+        var listed = await container.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs());
+
+        Assert.True(listed.Successful, listed.ShortMessage);
+        Assert.Contains(listed.Value.Value, project => project.InternalProjectID == projectId);
     }
 }
