@@ -143,15 +143,16 @@ public class ProposalServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var profileId = Guid.NewGuid();
         var company = container.Resolve<ICompaniesAndPersonsService>()
-            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme", ProfileID = profileId }, SaveDataMode.InsertNew)).Value;
         var proposal = SaveProposal(container, "A");
         database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
 
         var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
 
         Assert.Equal("A-A", Assert.Single(proposals).ProposalID);
-        Assert.Equal("Acme", proposals[0].Company1.Name1);
+        Assert.Equal(("Acme", profileId), (proposals[0].Company1.Name1, proposals[0].Company1.ProfileID));
     }
 
     [Fact]
@@ -339,24 +340,5 @@ public class ProposalServiceTests
         Assert.Equal((userId, customer.InternalCompanyID, "USD", "EN"), (offer.Owner1ID, offer.Company2ID, offer.TargetCurrency, offer.Language1));
         Assert.Equal((container.Resolve<ISysSettingsService>().GetParameterValue(ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Global.SysSettingsParameter.DefaultCurrency), 1), (offer.BasicCurrency, offer.ProposalType));
         AssertCopiedConfiguration(proposals, source, created, elementId);
-    }
-
-    [Fact]
-    public void The_customer_of_a_listed_proposal_carries_its_profile()
-    {
-        using var database = new TestDatabase();
-        using var container = BusinessLayerContainer.Build();
-        ElementsServiceTests.LogIn(container);
-        ProjectAndConfigurationServiceTests.PrepareProposals(container);
-        var company = container.Resolve<ICompaniesAndPersonsService>()
-            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
-        var proposal = SaveProposal(container, "A");
-        var profileId = Guid.NewGuid();
-        database.Execute("UPDATE STAMM_FIRMA SET SYS_PROFILE_ID = @profile", ("@profile", profileId));
-        database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
-
-        var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
-
-        Assert.Equal(profileId, Assert.Single(proposals).Company1.ProfileID);
     }
 }
