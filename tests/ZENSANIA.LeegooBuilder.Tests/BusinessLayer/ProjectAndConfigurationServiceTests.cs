@@ -11,6 +11,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Models;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.TranslationManager;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomScripts;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Dictionary;
@@ -117,7 +118,7 @@ public class ProjectAndConfigurationServiceTests
 
         var counted = tables[0].Rows.Cast<DataRow>().Single(row => (string)row["kpi"] == "CountElements");
         Assert.Equal((1, 0, 1), ((int)counted["BF1: Halls"], (int)counted["NoBFassigned"], (int)counted["SumOfKPIs"]));
-        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
+        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "BF1: Halls", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
     }
 
     [Fact]
@@ -165,5 +166,29 @@ public class ProjectAndConfigurationServiceTests
         var entry = Assert.Single(found).Value;
         Assert.Equal(("E-1", "Pumpe", "Pump"), (entry.SourceElementId, entry.SourceDescription, entry.TargetDescription));
         Assert.NotEqual(entry.SourceElementDocumentId, entry.TargetElementDocumentId);
+    }
+
+    [Fact]
+    public void A_script_name_is_looked_up_under_the_script_type_asked_for()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        container.Resolve<IScriptingService>().SaveScript(new CustomScriptDto { ScriptsKpId = Guid.NewGuid(), ScriptVersionId = Guid.NewGuid(), Name = nameof(ProgramEventTypes.DeleteProposal),
+            Type = CustomScriptType.UserScript, Status = CustomScriptStatus.Release, SourceCode = "public int Answer() { return 42; }" });
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+
+        Assert.Equal(CustomScriptType.UserScript, hosted.LoadScriptByName(nameof(ProgramEventTypes.DeleteProposal), CustomScriptType.UserScript).Type);
+        Assert.Equal(CustomScriptType.ProgramEvent, hosted.LoadScriptByName(nameof(ProgramEventTypes.DeleteProposal), CustomScriptType.ProgramEvent).Type);
+    }
+
+    [Fact]
+    public void The_KPI_figures_of_an_empty_catalogue_are_listed_without_business_field_columns()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var tables = container.Resolve<IProjectAndConfigurationService>().GetKpiInfo();
+        Assert.Equal(new[] { "LfdKPIs", "kpi", "kpi2", "SumOfKPIs" }, tables[1].Columns.Cast<DataColumn>().Select(column => column.ColumnName));
     }
 }

@@ -7,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProjectHelper;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Projects;
 using ZENSANIA.LeegooBuilder.Common.Security.Definitions;
 using ZENSANIA.LeegooBuilder.Common.Security.SecurityActions;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.System;
@@ -153,5 +154,40 @@ public class ProjectServiceTests
         var rows = projects.LoadProjectGridPropertyAndValueList(settings);
 
         Assert.Contains(rows, row => row.InternalProjectID == project.InternalProjectID);
+    }
+
+    [Fact]
+    public async Task Always_shown_favourites_leave_out_a_project_the_user_may_not_see()
+    {
+        using var database = new TestDatabase();
+        Guid projectId;
+        using (var creator = BusinessLayerContainer.Build())
+        {
+            LogIn(creator, () => SecurityAction.Project.Create);
+            projectId = creator.Resolve<IProjectService>().CreateNewProject("P-1", out _).InternalProjectID;
+        }
+
+        using var stranger = BusinessLayerContainer.Build();
+        var strangerId = LogIn(stranger, () => SecurityAction.Project.Create);
+        database.Execute("INSERT INTO KONFIG_FAVORITEPROJEKT (SYS_BENUTZER_ID, KONFIG_PROJEKT_ID) VALUES (@user, @project)", ("@user", strangerId), ("@project", projectId));
+
+        var listed = await stranger.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs { FilterCriteria = new FilterControlItemValues { ["ShowFavoritesAlways"] = true } });
+
+        Assert.True(listed.Successful);
+        Assert.DoesNotContain(listed.Value.Value, project => project.InternalProjectID == projectId);
+    }
+
+    [Fact]
+    public async Task The_project_list_runs_the_default_load_projects_event()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll);
+        var projectId = container.Resolve<IProjectService>().CreateNewProject("P-1", out _).InternalProjectID;
+
+        var listed = await container.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs());
+
+        Assert.True(listed.Successful, listed.ShortMessage);
+        Assert.Contains(listed.Value.Value, project => project.InternalProjectID == projectId);
     }
 }

@@ -143,15 +143,16 @@ public class ProposalServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var profileId = Guid.NewGuid();
         var company = container.Resolve<ICompaniesAndPersonsService>()
-            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+            .SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme", ProfileID = profileId }, SaveDataMode.InsertNew)).Value;
         var proposal = SaveProposal(container, "A");
         database.Execute("UPDATE KONFIG_BELEG SET STAMM_FIRMA_ID1 = @company", ("@company", company.InternalCompanyID));
 
         var proposals = container.Resolve<IProposalService>().GetProposals(proposal.ProjectId);
 
         Assert.Equal("A-A", Assert.Single(proposals).ProposalID);
-        Assert.Equal("Acme", proposals[0].Company1.Name1);
+        Assert.Equal(("Acme", profileId), (proposals[0].Company1.Name1, proposals[0].Company1.ProfileID));
     }
 
     [Fact]
