@@ -294,10 +294,9 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Persistence.SqlClient.Configu
             using (var trm = dp.CreateTransaction())
             {
                 string whereSql = (string.IsNullOrEmpty(where)) ? string.Empty : string.Format(" Where {0}", where);
-                // The filtered select is wrapped as a subquery without an alias, so a where clause
-                // written for the list query, which may qualify columns by the table name, can be
-                // counted unchanged.
-                string selectSql = string.Format("select count(0) from (Select * from dbo.{0}{1}) as _sq_", dbTableName, whereSql);
+                // The filtered select is wrapped as the subquery _main, so a where clause written
+                // for the list query can be counted unchanged. It may refer to the table as _main.
+                string selectSql = string.Format("select count(0) from (Select * from dbo.{0} as _main{1}) as _sq_", dbTableName, whereSql);
                 using (var cmd = trm.Database.GetSqlStringCommand(selectSql))
                 {
                     cmd.CommandTimeout = dp.DefaultCommandTimeout;
