@@ -41,7 +41,7 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator
 			}
 		}
 
-		public string AttributeGroupName => ConfiguratorAttributeGroup?.Description;
+		public string AttributeGroupName => ConfiguratorAttributeGroup?.Name;
 
 		/// <summary>The description in the basic language, used when the current language has none (as on the group).</summary>
 		public string FallbackDescription { get; set; }
