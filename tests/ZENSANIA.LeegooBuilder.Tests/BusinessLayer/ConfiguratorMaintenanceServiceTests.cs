@@ -103,6 +103,37 @@ public class ConfiguratorMaintenanceServiceTests
     }
 
     [Fact]
+    public void An_attribute_copied_from_its_definition_into_a_configurator_keeps_its_group_whose_name_differs_from_its_description()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var infos = maintenance.LoadAttributeDefinitionInfos(definition.ConfiguratorID);
+        var group = maintenance.CreateConfiguratorAttributeGroup(definition.ConfiguratorID, null, out var groupText);
+        (group.Name, groupText.Description) = ("LEAVES", "Door leaves");
+        infos.ConfiguratorAttributeGroups.Root.RootTreeItem.Children.Add(group);
+        infos.AllConfiguratorAttributeGroupsDictionaries.Add(group.AttributeGroupID, groupText);
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        (attribute.Name, attribute.AttributeGroupID) = ("Width", group.AttributeGroupID);
+        infos.ConfiguratorAttributes.Add(attribute);
+        Assert.Null(maintenance.SaveConfiguratorAttributeDefinitionInfos(infos)?.Message);
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Hall kit";
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
+        Assert.True(error == null, error?.Message);
+
+        maintenance.LoadConfigurator(configurator.ConfiguratorID, Guid.Empty);
+        maintenance.LoadAttributeDefinitionInfos(definition.ConfiguratorID);
+        Assert.Null(maintenance.CopyConfiguratorAttributesFromAttributeDefinition(configurator.ConfiguratorID, definition.ConfiguratorID, new[] { attribute.ConfiguratorAttributeID }, null)?.Message);
+
+        var copied = maintenance.LoadConfigurator(configurator.ConfiguratorID, Guid.Empty).ConfiguratorAttributes.Single(item => item.Name == "Width");
+        Assert.Equal("LEAVES", copied.ConfiguratorAttributeGroup?.Name);
+    }
+
+    [Fact]
     public void A_kit_rule_whose_structure_item_is_no_longer_in_the_kit_does_not_stop_the_analysis()
     {
         using var database = new TestDatabase();
