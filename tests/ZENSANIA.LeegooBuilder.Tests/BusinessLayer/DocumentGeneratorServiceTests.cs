@@ -3,6 +3,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -165,9 +166,9 @@ public class DocumentGeneratorServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (project, folder, letter) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
-        database.Execute("INSERT INTO KONFIG_TEXTPROJEKT (KONFIG_TEXTPROJEKT_ID, KONFIG_PROJEKT_ID, POSI, SPRACHE, BENENNUNG, PARENT) VALUES (@f, @p, 1, 'DE', 'Letters', NULL), (@l, @p, 1, 'DE', 'Letter', @f)",
-            ("@f", folder), ("@l", letter), ("@p", project));
         var service = container.Resolve<IDocumentGeneratorService>();
+        service.SaveProjectDocument(new ProjectDocument { ProjectTextID = folder, InternalProjectID = project, SequentialNumber = 1, Language = "DE", Description = "Letters" });
+        service.SaveProjectDocument(new ProjectDocument { ProjectTextID = letter, InternalProjectID = project, SequentialNumber = 1, Language = "DE", Description = "Letter", Parent = folder });
         var tree = service.GetProjectDocumentsInfoTree(project, "DE");
         tree.BeginInit();
         tree.Move(tree.FindInBreadth(node => node.Value.ProjectTextID == letter), tree.Root.RootTreeItem);
