@@ -168,8 +168,8 @@ public class ProjectServiceTests
         }
 
         using var stranger = BusinessLayerContainer.Build();
-        var strangerId = LogIn(stranger, () => SecurityAction.Project.Create);
-        database.Execute("INSERT INTO KONFIG_FAVORITEPROJEKT (SYS_BENUTZER_ID, KONFIG_PROJEKT_ID) VALUES (@user, @project)", ("@user", strangerId), ("@project", projectId));
+        LogIn(stranger, () => SecurityAction.Project.Create);
+        Assert.NotNull(stranger.Resolve<IFavoritesService>().AddFavoriteProject(projectId));
 
         var listed = await stranger.Resolve<IProjectService>().GetProjectListAsync(new GetProjectListArgs { FilterCriteria = new FilterControlItemValues { ["ShowFavoritesAlways"] = true } });
 
