@@ -21,6 +21,18 @@ public class ConfiguratorMaintenanceServiceTests
         return (maintenance, definition);
     }
 
+    // A configurator on a kit of its own, created as the maintenance dialog does; its default event script allows it.
+    private static ConfiguratorItem ConfiguratorOnNewKit(IContainer container, IConfiguratorMaintenanceService maintenance, ConfiguratorItem definition)
+    {
+        var kits = container.Resolve<IConstructionKitService>();
+        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
+        kit.Name = "Hall kit";
+        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
+        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
+        Assert.True(error == null, error?.Message);
+        return configurator;
+    }
+
     private static ConfiguratorAttribute SaveAttribute(IConfiguratorMaintenanceService maintenance, ConfiguratorAttribute attribute, string validFrom, string validTo)
     {
         attribute.ValidFrom = validFrom;
@@ -89,16 +101,10 @@ public class ConfiguratorMaintenanceServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (maintenance, definition) = WithDefinition(container);
-        var kits = container.Resolve<IConstructionKitService>();
-        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
-        kit.Name = "Hall kit";
-        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
-
-        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
-        Assert.True(error == null, error?.Message);
+        var configurator = ConfiguratorOnNewKit(container, maintenance, definition);
         Assert.Equal("Hall", configurator.Name);
 
-        var second = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall 2", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out _, out _);
+        var second = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall 2", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = configurator.MasterStructureID }, out _, out _);
         Assert.Equal("MSG_ConstructionKitAlreadyUsed", second.Message);
     }
 
@@ -118,12 +124,7 @@ public class ConfiguratorMaintenanceServiceTests
         (attribute.Name, attribute.AttributeGroupID) = ("Width", group.AttributeGroupID);
         infos.ConfiguratorAttributes.Add(attribute);
         Assert.Null(maintenance.SaveConfiguratorAttributeDefinitionInfos(infos)?.Message);
-        var kits = container.Resolve<IConstructionKitService>();
-        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
-        kit.Name = "Hall kit";
-        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
-        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
-        Assert.True(error == null, error?.Message);
+        var configurator = ConfiguratorOnNewKit(container, maintenance, definition);
 
         maintenance.LoadConfigurator(configurator.ConfiguratorID, Guid.Empty);
         maintenance.LoadAttributeDefinitionInfos(definition.ConfiguratorID);
@@ -140,12 +141,7 @@ public class ConfiguratorMaintenanceServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (maintenance, definition) = WithDefinition(container);
-        var kits = container.Resolve<IConstructionKitService>();
-        Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);
-        kit.Name = "Hall kit";
-        Assert.Null(kits.Save(kit, new SaveConstructionKitHeaderSettings()));
-        var error = maintenance.CreateConfiguratorDefinition(new ConfiguratorItem { Name = "Hall", AttributeDefinitionID = definition.ConfiguratorID, MasterStructureID = kit.MasterStructureID }, out var configurator, out _);
-        Assert.True(error == null, error?.Message);
+        var configurator = ConfiguratorOnNewKit(container, maintenance, definition);
         database.Execute("INSERT INTO FO_MERKMALLOGKP (FO_MERKMALLOGKP_ID, FO_CONFIGURATORKP_ID, STAMM_BAUKASTEN_ID, TKZ, GUEVON, GUEBIS) VALUES (@r, @c, @s, 'A', '00.00', '99.99')",
             ("@r", Guid.NewGuid()), ("@c", configurator.ConfiguratorID), ("@s", Guid.NewGuid()));
         var version = new ConfiguratorVersionItem { ConfiguratorID = configurator.ConfiguratorID, Version = "01.00" };
