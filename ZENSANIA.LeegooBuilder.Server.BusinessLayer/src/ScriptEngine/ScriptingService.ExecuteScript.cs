@@ -345,8 +345,9 @@ public partial class ScriptingService
                         ScriptVariant _variant = _runtimeInformationService.GetScriptVariant(); var _isInDebugMode = _variant == ScriptVariant.DebugInvoke || _variant == ScriptVariant.DebugInvokeBln; ;
                         // Outside debug mode, an event with a second hook for the new entity classes (LoadProjects,
                         // LoadProposals) takes that hook when the caller's first argument is of its type, else the older one.
-                        var useNewEntityClasses = arguments.Length > 0 && ProgramEvents.GetProgramEventMethodInfo(scriptEvent, true)?.GetParameters().FirstOrDefault()?.ParameterType.IsInstanceOfType(arguments[0]) == true;
-                        MethodInfo mInfo = ProgramEvents.GetProgramEventMethodInfo(scriptEvent, _isInDebugMode || useNewEntityClasses);
+                        MethodInfo newEntityClassesInfo = ProgramEvents.GetProgramEventMethodInfo(scriptEvent, true);
+                        var useNewEntityClasses = _isInDebugMode || (arguments.Length > 0 && newEntityClassesInfo?.GetParameters().FirstOrDefault()?.ParameterType.IsInstanceOfType(arguments[0]) == true);
+                        MethodInfo mInfo = useNewEntityClasses ? newEntityClassesInfo : ProgramEvents.GetProgramEventMethodInfo(scriptEvent, false);
                         // In debug mode, when the event method is missing, a second implementation
                         // is ensured first and the lookup is retried.
                         if (mInfo == null && _isInDebugMode)
