@@ -220,9 +220,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ConfiguratorMaintenance
                     if (clientRuleConditionValue.State() == ObjectState.Added && clientRuleConditionValue.LogicConditionValueID == Guid.Empty)
                     {
                         clientRuleConditionValue.LogicConditionValueID = GetNewGuid();
-                        clientRuleConditionValue.LogicID = _ruleHeader?.LogicID;
                     }
 
+                    clientRuleConditionValue.LogicID = _ruleHeader?.LogicID;
                     _ruleHeader?.RuleConditionValues.Add(clientRuleConditionValue);
                 }
 

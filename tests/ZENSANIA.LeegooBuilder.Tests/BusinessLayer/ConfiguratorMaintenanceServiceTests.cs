@@ -4,6 +4,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -149,5 +150,30 @@ public class ConfiguratorMaintenanceServiceTests
         maintenance.LoadConfigurator(configurator.ConfiguratorID, version.ConfiguratorVersionID);
 
         Assert.NotNull(maintenance.CheckObjectsOfCurrentConfigurator());
+    }
+
+    [Fact]
+    public void A_condition_value_the_client_sends_with_its_own_id_is_saved_under_its_rule()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        attribute.Name = "Width";
+        SaveAttribute(maintenance, attribute, "01.00", null);
+        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
+        var info = maintenance.GetRuleHeaderInfo(headerID);
+        var row = info.ConfiguratorConditionRows.Single();
+        row.AttributeName = "Width";
+        row.OperatorAndValueInfos[2] = new RuleConditionValue { LogicConditionValueID = Guid.NewGuid(), ConditionNumber = 1, RuleNumber = 2, Operator = "=", Value = "5" };
+
+        Assert.Null(maintenance.SaveRuleHeader(headers.Single(item => item.LogicID == headerID), info)?.Message);
+
+        var reloaded = maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID).RuleHeaders.Single(item => item.LogicID == headerID);
+        Assert.Contains(reloaded.RuleConditionValues, item => item.RuleNumber == 2 && item.Value == "5");
     }
 }
