@@ -610,13 +610,13 @@ internal class ConfiguratorObjectsAnalyzer
     private void CheckNumericAttributesWithStringValues()
     {
         // Only attributes holding at least one value that is not deleted are considered, sorted by
-        // name. All non-blank, non-deleted values are joined with '|' into a single report per
-        // attribute.
+        // name. The non-blank, non-deleted values that do not validate are joined with '|' into a
+        // single report per attribute.
         var numericAttributesList = _configuratorItem.ConfiguratorAttributes.Where(item => item.IsNumericAttribute && item.ConfiguratorAttributeValues?.Any(value => value.IsNotDeleted) == true).OrderBy(item => item.Name).ToList();
         foreach (ConfiguratorAttribute numericAttribute in numericAttributesList)
         {
             var attributeValues = numericAttribute.ConfiguratorAttributeValues.Where(item => item.IsNotDeleted).Select(item => item.AttributeValue)
-                .Where(item => !string.IsNullOrWhiteSpace(item)).ToList();
+                .Where(item => !string.IsNullOrWhiteSpace(item) && !IsValidAttributeValueExpression(item, numericAttribute)).ToList();
             if (attributeValues.Count > 0)
             {
                 AddUsageInfo(numericAttribute, string.Join("|", attributeValues), ConfiguratorObjectErrorType.NumericAttributeHasStringValues).UsageType = ConfiguratorObjectUsageType.AttributeValue;

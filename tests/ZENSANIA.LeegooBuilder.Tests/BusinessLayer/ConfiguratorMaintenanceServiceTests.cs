@@ -176,4 +176,31 @@ public class ConfiguratorMaintenanceServiceTests
         var reloaded = maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID).RuleHeaders.Single(item => item.LogicID == headerID);
         Assert.Contains(reloaded.RuleConditionValues, item => item.RuleNumber == 2 && item.Value == "5");
     }
+
+    [Fact]
+    public void A_numeric_attribute_is_reported_only_for_its_values_that_are_not_numbers()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        (attribute.Name, attribute.AttributeType) = ("Width", "R");
+        var values = new ConfiguratorAttributeValues();
+        foreach (var text in new[] { "10", "12.5", "wide" })
+        {
+            var value = maintenance.CreateConfiguratorAttributeValue(attribute.ConfiguratorAttributeID, "01.00", out _);
+            value.AttributeValue = text;
+            values.Add(value);
+        }
+        Assert.Null(maintenance.SaveConfiguratorAttribute(attribute, values)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+
+        var reports = maintenance.CheckObjectsOfCurrentConfigurator().Where(item => item.ErrorType == ConfiguratorObjectErrorType.NumericAttributeHasStringValues);
+
+        Assert.Equal("wide", Assert.Single(reports).Description);
+    }
 }
