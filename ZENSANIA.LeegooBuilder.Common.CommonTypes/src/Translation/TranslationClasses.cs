@@ -209,10 +209,7 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.Translation
             set => SetProperty(ref _lowerTextIndexOnly, value);
         }
 
-        /// <summary>
-        /// This has no DataMember attribute, so a data contract serializer leaves it out. After
-        /// deserialization the list can be null, because field initializers do not run then.
-        /// </summary>
+        [DataMember(Order = 110)]
         public List<Guid> ElementIDs
         {
             get => _elementIDs;

@@ -59,4 +59,26 @@ public class TextTranslationServiceTests
         Assert.True(found.Successful, found.ShortMessage);
         Assert.Equal(untranslated, Assert.Single(found.Value).InternalElementID);
     }
+
+    [Fact]
+    public void The_element_restriction_of_a_filter_sent_to_the_service_lists_only_that_elements_texts()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var texts = container.Resolve<ITextService>();
+        var wanted = ElementsServiceTests.SaveElement(elements, "E-1");
+        var other = ElementsServiceTests.SaveElement(elements, "E-2");
+        foreach (var elementId in new[] { wanted, other })
+        {
+            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = 1 } }).Successful);
+        }
+        var sent = ProtoBuf.Serializer.DeepClone(new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US", TextElementType = 1, ElementIDs = { wanted } });
+
+        var found = container.Resolve<TextTranslationService>().FilterElementTexts(new FilterElementTextsArgs { Filter = sent });
+
+        Assert.True(found.Successful, found.ShortMessage);
+        Assert.Equal(wanted, Assert.Single(found.Value).InternalElementID);
+    }
 }
