@@ -541,7 +541,7 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
                                                                           return entryFolder == folder &&
                                                                                  Path.GetFileName(e.FullName)
                                                                                     .StartsWith(
-                                                                                     "source_",
+                                                                                     $"source_{metadata.SourceElementText.TextType}_",
                                                                                      StringComparison.OrdinalIgnoreCase) &&
                                                                                  e.FullName.EndsWith(
                                                                                   ".docx",

@@ -13,6 +13,15 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class TextTranslationServiceTests
 {
+    private static byte[] WordDocument(string text)
+    {
+        var builder = new Aspose.Words.DocumentBuilder();
+        builder.Write(text);
+        using var stream = new MemoryStream();
+        builder.Document.Save(stream, Aspose.Words.SaveFormat.Docx);
+        return stream.ToArray();
+    }
+
     [Fact]
     public void The_texts_saved_through_the_text_service_are_listed_for_translation_with_the_elements_description()
     {
@@ -80,5 +89,34 @@ public class TextTranslationServiceTests
 
         Assert.True(found.Successful, found.ShortMessage);
         Assert.Equal(wanted, Assert.Single(found.Value).InternalElementID);
+    }
+
+    [Fact]
+    public void Each_target_of_an_archive_is_paired_with_the_source_document_of_its_own_text_type()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var texts = container.Resolve<ITextService>();
+        var elementId = ElementsServiceTests.SaveElement(elements, "E-1");
+        foreach (var textType in new[] { 1, 2 })
+        {
+            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = textType }, DocumentData = WordDocument($"Text of type {textType}") }).Successful);
+        }
+        var service = container.Resolve<TextTranslationService>();
+        var found = service.FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US" } });
+        Assert.Equal(2, found.Value.Count);
+        var exported = service.ExportElementTexts(new ExportElementTextsArgs { TextsToExport = found.Value, TargetDocumentMode = TargetDocumentMode.UseSourceTextOrEmpty, TargetLanguage = "en-US" });
+        Assert.True(exported.Successful, exported.ShortMessage);
+
+        var parsed = service.ParseImportArchive(new ParseImportArchiveArgs { ArchiveData = exported.Value.ExportedData });
+
+        Assert.True(parsed.Successful, parsed.ShortMessage);
+        Assert.Equal(2, parsed.Value.Items.Count);
+        foreach (var item in parsed.Value.Items)
+        {
+            Assert.Contains($"Text of type {item.Translation!.TargetElementText.TextType}", new Aspose.Words.Document(new MemoryStream(item.SourceDocumentData!)).GetText());
+        }
     }
 }
