@@ -674,7 +674,16 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
             // The metadata is only used for transport identification during export/import.
             documentBytes = StripEmbeddedMetadata(documentBytes);
 
-            if (targetEt.ElementTextID == Guid.Empty) {
+            // A target exported without an element text is looked up by element, type and language,
+            // so that importing the same archive again updates the text the first import created.
+            Guid targetTextId = targetEt.ElementTextID != Guid.Empty
+                                   ? targetEt.ElementTextID
+                                   : await context.ElementText
+                                                  .Where(et => et.ElementID == targetEt.ElementID && et.TextType == targetEt.TextType && et.Language == targetEt.Language)
+                                                  .Select(et => et.ElementTextID)
+                                                  .FirstOrDefaultAsync();
+
+            if (targetTextId == Guid.Empty) {
                // === INSERT new ElementText ===
                Guid newId = Guid.NewGuid();
 
@@ -706,10 +715,10 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
                importResult.CreatedCount++;
                importResult.ImportedCount++;
             } else {
-               ElementText? existing = await context.ElementText.FirstOrDefaultAsync(et => et.ElementTextID == targetEt.ElementTextID);
+               ElementText? existing = await context.ElementText.FirstOrDefaultAsync(et => et.ElementTextID == targetTextId);
 
                if (existing == null) {
-                  importResult.Messages.Add($"Element text {targetEt.ElementTextID} not found for {textInfo.ElementID} - skipped.");
+                  importResult.Messages.Add($"Element text {targetTextId} not found for {textInfo.ElementID} - skipped.");
 
                   continue;
                }
@@ -732,13 +741,13 @@ public class TextTranslationService : ServiceBase, ITextTranslationService {
                existing.TranslatorID = null;
                existing.TranslateDate = null;
 
-               ElementTextData? existingData = await context.ElementTextData.FirstOrDefaultAsync(d => d.ElementTextID == targetEt.ElementTextID);
+               ElementTextData? existingData = await context.ElementTextData.FirstOrDefaultAsync(d => d.ElementTextID == targetTextId);
 
                if (existingData != null) {
                   existingData.Bytes = documentBytes;
                } else {
                   context.ElementTextData.Add(new ElementTextData {
-                                                                     ElementTextID = targetEt.ElementTextID,
+                                                                     ElementTextID = targetTextId,
                                                                      Bytes = documentBytes
                                                                   });
                }

@@ -119,4 +119,29 @@ public class TextTranslationServiceTests
             Assert.Contains($"Text of type {item.Translation!.TargetElementText.TextType}", new Aspose.Words.Document(new MemoryStream(item.SourceDocumentData!)).GetText());
         }
     }
+
+    [Fact]
+    public void Importing_the_same_archive_twice_keeps_one_target_text()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var texts = container.Resolve<ITextService>();
+        var elementId = ElementsServiceTests.SaveElement(elements, "E-1");
+        Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = 1 }, DocumentData = WordDocument("Pumpe") }).Successful);
+        var service = container.Resolve<TextTranslationService>();
+        var found = service.FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US", TextElementType = 1 } });
+        var exported = service.ExportElementTexts(new ExportElementTextsArgs { TextsToExport = found.Value, TargetDocumentMode = TargetDocumentMode.UseSourceTextOrEmpty, TargetLanguage = "en-US" });
+        var item = Assert.Single(service.ParseImportArchive(new ParseImportArchiveArgs { ArchiveData = exported.Value.ExportedData }).Value.Items);
+
+        foreach (var run in new[] { 1, 2 })
+        {
+            var imported = service.ImportElementTexts(new ImportElementTextsArgs { TextsToImport = { item.Translation! }, DocumentsByKey = { [item.Key] = item.TargetDocumentData! } });
+            Assert.True(imported.Successful, imported.ShortMessage);
+        }
+
+        var targets = service.FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "en-US", TextElementType = 1 } });
+        Assert.Equal(elementId, Assert.Single(targets.Value).InternalElementID);
+    }
 }
