@@ -9,6 +9,7 @@ using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Automapper;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.Helper;
 using ZENSANIA.LeegooBuilder.Server.Entities;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage;
 using NLog;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -570,16 +571,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                             "The localization file does not contain a translation prefix");
                     }
 
-                    // A clean import deletes the target group in a separate save before the new
-                    // rows are added. If the later save fails, the group stays deleted.
-                    if (arg.CleanImport)
-                    {
-                        Result? result = await this.DeletePluginLocalisations(new DeletePluginLocalisationArgs() { Prefix = prefix }).ConfigureAwait(false);
-                        if (result.Successful == false)
-                            return result;
-                    }
-
-                    return await SaveExportedCustomLocalizations(localizationExport, prefix).ConfigureAwait(false);
+                    // A clean import deletes the target group in the same transaction as the new
+                    // rows are added. If the save fails, the group stays as it was.
+                    return await SaveExportedCustomLocalizations(localizationExport, prefix, arg.CleanImport).ConfigureAwait(false);
                 }
             }
             catch (Exception exception)
@@ -668,7 +662,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
             }
         }
 
-        private static async Task<Result> SaveExportedCustomLocalizations(LocalizationExport export, string prefix)
+        private static async Task<Result> SaveExportedCustomLocalizations(LocalizationExport export, string prefix, bool cleanImport)
         {
             try
             {
@@ -677,6 +671,24 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                 Entity? context = new Entity();
                 try
                 {
+                    await using IDbContextTransaction transaction = await context.Database.BeginTransactionAsync().ConfigureAwait(false);
+                    if (cleanImport)
+                    {
+                        // Only headers whose PROPERTY exactly equals the prefix are removed, as in
+                        // DeletePluginLocalisations.
+                        foreach (SYS_CUSTOMLOCALISATIONKP? localisationKp in context.SYS_CUSTOMLOCALISATIONKP
+                                     .Include(x => x.SYS_CUSTOMLOCALISATION)
+                                     .Where(x => x.PROPERTY == prefix)
+                                     .ToList())
+                        {
+                            context.RemoveRange(localisationKp.SYS_CUSTOMLOCALISATION);
+                            context.Remove(localisationKp);
+                        }
+
+                        await context.SaveChangesAsync().ConfigureAwait(false);
+                        context.ChangeTracker.Clear();
+                    }
+
                     // Definition ids are reused as header ids, and term ids get the prefix added
                     // back. The export removed it, so a term "Save" under prefix "Plg" is stored
                     // as "Plg.Save".
@@ -734,8 +746,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                     }
 
                     // Headers and texts are saved together in one call. If the save fails, none of
-                    // the imported rows are written.
+                    // the imported rows are written and a clean import's deletion is rolled back.
                     await context.SaveChangesAsync().ConfigureAwait(false);
+                    await transaction.CommitAsync().ConfigureAwait(false);
                     return new Ok();
                 }
                 finally

@@ -1,5 +1,7 @@
 using Autofac;
 using Xunit;
+using ZENSANIA.DataTransfer.DTO.LB;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation;
 using ZENSANIA.LeegooBuilder.Tests.Support;
@@ -50,5 +52,23 @@ public class CustomLocalisationServiceTests
         var result = Assert.Single(localisation.GetAllLocalisations("de"));
 
         Assert.Equal("Servus", Assert.Single(result.CustomLocalisationItems).Term);
+    }
+
+    [Fact]
+    public void A_clean_import_whose_save_fails_keeps_the_group_it_was_to_replace()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var localisation = container.Resolve<CustomLocalisationService>();
+        localisation.SetPluginLocalisation(new CustomLocalisationInfo { TermId = "Plg.Save", Prefix = "Plg", Language = "de", Term = "Speichern" });
+        var other = new CustomLocalisationInfo { TermId = "Oth.Open", Prefix = "Oth", Language = "de", Term = "Öffnen" };
+        localisation.SetPluginLocalisation(other);
+        var definition = new SYS_LOCALISATIONKP { SYS_LOCALISATIONKP_ID = Guid.NewGuid(), TERM_ID = "Open" };
+        var file = new LocalizationExport { Prefix = "Plg", Definitions = { definition }, Texts = { new SYS_LOCALISATION { SYS_LOCALISATION_ID = other.PrimaryKey, SYS_LOCALISATIONKP_ID = definition.SYS_LOCALISATIONKP_ID, SPRACHE = "de", TERM = "Öffnen" } } };
+
+        var result = localisation.ImportPluginLocalisations(new ImportPluginLocaltisationsArgs { JsonData = System.Text.Json.JsonSerializer.Serialize(file), CleanImport = true }).GetAwaiter().GetResult();
+
+        Assert.False(result.Successful);
+        Assert.Contains(localisation.GetPluginLocalisations("de"), item => item.TermId == "Plg.Save" && item.Term == "Speichern");
     }
 }
