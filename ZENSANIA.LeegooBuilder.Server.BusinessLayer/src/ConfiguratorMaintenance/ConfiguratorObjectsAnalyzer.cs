@@ -650,7 +650,7 @@ internal class ConfiguratorObjectsAnalyzer
                 ConfiguratorAttribute? conditionRowAttribute = _configuratorItem.ConfiguratorAttributes.FirstOrDefault(item => item.Name == conditionRow.AttributeName);
                 // Conditions on attributes that are not numeric, or that cannot be found by name,
                 // are skipped.
-                if (!conditionRowAttribute.IsNumericAttribute)
+                if (conditionRowAttribute?.IsNumericAttribute != true)
                 {
                     continue;
                 }

@@ -203,4 +203,27 @@ public class ConfiguratorMaintenanceServiceTests
 
         Assert.Equal("wide", Assert.Single(reports).Description);
     }
+
+    [Fact]
+    public void A_rule_condition_on_a_system_variable_does_not_stop_the_analysis()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        attribute.Name = "Width";
+        SaveAttribute(maintenance, attribute, "01.00", null);
+        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
+        var info = maintenance.GetRuleHeaderInfo(headerID);
+        var row = info.ConfiguratorConditionRows.Single();
+        row.AttributeName = "LoginLanguage";
+        (row.OperatorAndValueInfos[1].Operator, row.OperatorAndValueInfos[1].Value) = ("=", "DE");
+        Assert.Null(maintenance.SaveRuleHeader(headers.Single(item => item.LogicID == headerID), info)?.Message);
+
+        Assert.Empty(maintenance.CheckObjectsOfCurrentConfigurator());
+    }
 }
