@@ -137,7 +137,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
                         var companyItem = await dataTransferContext.CompanyItem.FirstOrDefaultAsync(x =>
                                               x.InternalCompanyID == parameter.Company.InternalCompanyID) ??
                                           await dataTransferContext.CompanyItem.FirstOrDefaultAsync(x =>
-                                              x.CompanyID == parameter.Company.CompanyID) ??
+                                              parameter.Company.CompanyID != null && x.CompanyID == parameter.Company.CompanyID) ??
                                           await dataTransferContext.CompanyItem.FirstOrDefaultAsync(x =>
                                               parameter.Company.ExternalID != null && x.ExternalID == parameter.Company.ExternalID);
                         if (companyItem == null) return new Error("Company not found");
@@ -464,9 +464,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
                         var personItem = await dataTransferContext.PersonItem.FirstOrDefaultAsync(x =>
                                              x.InternalPersonID == parameter.Person.InternalPersonID) ??
                                          await dataTransferContext.PersonItem.FirstOrDefaultAsync(x =>
-                                             x.PersonID == parameter.Person.PersonID) ??
+                                             parameter.Person.PersonID != null && x.PersonID == parameter.Person.PersonID) ??
                                          await dataTransferContext.PersonItem.FirstOrDefaultAsync(x =>
-                                             x.ExternalID == parameter.Person.ExternalID);
+                                             parameter.Person.ExternalID != null && x.ExternalID == parameter.Person.ExternalID);
                         if (personItem == null) return new Error("Person not found");
                         dataTransferContext.PersonItem.Remove(personItem);
                         await dataTransferContext.SaveChangesAsync();

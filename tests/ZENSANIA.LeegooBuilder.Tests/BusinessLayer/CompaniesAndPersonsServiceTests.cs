@@ -131,4 +131,19 @@ public class CompaniesAndPersonsServiceTests
         Assert.Equal("Company not found", service.LoadCompany(new LoadCompanyParameter { CompanyID = "C-1" }).ShortMessage);
         Assert.Empty(service.LoadPersons(new LoadPersonsParameter { CompanyID = company.InternalCompanyID }).Value.Value);
     }
+
+    [Fact]
+    public void A_delete_by_an_unknown_internal_id_alone_removes_no_person()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var service = LogIn(container, out _);
+        var company = service.SaveCompany(new SaveCompanyParameter(new CompanyItem { CompanyID = "C-1", Name1 = "Acme" }, SaveDataMode.InsertNew)).Value;
+        service.SavePerson(new SavePersonParameter(new PersonItem { PersonID = "P-1", Name = "Meyer", InternalCompanyID = company.InternalCompanyID }, SaveDataMode.InsertNew));
+
+        var deleted = service.DeletePerson(new DeletePersonParameter(new PersonItem { InternalPersonID = Guid.NewGuid() }));
+
+        Assert.Equal("Person not found", deleted.ShortMessage);
+        Assert.Equal("Meyer", Assert.Single(service.LoadPersons(new LoadPersonsParameter { CompanyID = company.InternalCompanyID }).Value.Value).Name);
+    }
 }
