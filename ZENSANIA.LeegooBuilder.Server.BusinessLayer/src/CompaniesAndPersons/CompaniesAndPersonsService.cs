@@ -30,6 +30,7 @@ using EntityFrameworkCore.SqlDataStructureHelper;
 using Microsoft.EntityFrameworkCore;
 using NLog;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
@@ -70,9 +71,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
         /// The person cache lives in the global cache under the key "Persons". Every instance of
         /// this service reads and writes the same dictionary.
         /// </summary>
-        private static Dictionary<Guid, CorePersonItem> PersonsForPersonID
+        private static ConcurrentDictionary<Guid, CorePersonItem> PersonsForPersonID
         {
-            get => _cachingService.GlobalData.Get<Dictionary<Guid, CorePersonItem>>("Persons");
+            get => _cachingService.GlobalData.Get<ConcurrentDictionary<Guid, CorePersonItem>>("Persons");
             set => _cachingService.GlobalData.Store("Persons", value);
         }
 
@@ -100,7 +101,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
             // Every construction replaces the shared "Persons" entry with an empty dictionary.
             // Cached persons therefore last only until the next instance of this service is
             // created.
-            PersonsForPersonID = new Dictionary<Guid, CorePersonItem>();
+            PersonsForPersonID = new ConcurrentDictionary<Guid, CorePersonItem>();
         }
 
         #endregion
@@ -799,10 +800,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CompaniesAndPersons
         /// </summary>
         public CorePersonItem GetPersonForPersonID(Guid personID)
         {
-            if (PersonsForPersonID.ContainsKey(personID)) return PersonsForPersonID[personID];
+            var persons = PersonsForPersonID;
+            if (persons.TryGetValue(personID, out var cachedPerson)) return cachedPerson;
 
             var person = GetPersonByPrimaryKey(personID);
-            if (person != null) PersonsForPersonID.Add(personID, person);
+            if (person != null) persons.TryAdd(personID, person);
             return person;
         }
 
