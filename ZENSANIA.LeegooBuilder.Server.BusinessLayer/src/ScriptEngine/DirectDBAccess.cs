@@ -53,7 +53,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
 
         private bool CheckLeegooTables(string sql)
         {
-            string[] sqlParts = sql.Split(' ');
+            string[] sqlParts = sql.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             if (sqlParts.Count() >= 2)
             {
                 string command = string.Empty;
@@ -61,6 +61,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
                 if (sqlParts[0].ToLower().Equals("update")) { command = "update"; tableName = sqlParts[1]; }
                 if (sqlParts[0].ToLower().Equals("insert") && sqlParts[1].ToLower().Equals("into")) { command = "insert"; tableName = sqlParts[2]; }
                 if (sqlParts[0].ToLower().Equals("delete") && sqlParts[1].ToLower().Equals("from")) { command = "delete"; tableName = sqlParts[2]; }
+                tableName = tableName.Split('.').Last().Trim('[', ']');
                 if (ProgramTables.Contains(tableName.ToUpper()))
                     throw new NotSupportedException($"Write access to table {tableName} is not allowed ({command} command)");
             }
