@@ -111,7 +111,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine
             var userId = DataRepository.Repository<DataAccess.Core.ICoreStartupInfo>().LoginUserID;
             using (Entity context = new Entity(true))
             {
+                // Takes the most recently created version of the script.
                 var script = context.SYS_SCRIPTSVERSIONS.Include(x => x.SYS_SCRIPTSKP)
+                    .OrderByDescending(item => item.REC_DATE)
                     .FirstOrDefault(item => item.SYS_SCRIPTSKP_ID == scriptId);
 
                 // An unknown id leaves the cache untouched.
