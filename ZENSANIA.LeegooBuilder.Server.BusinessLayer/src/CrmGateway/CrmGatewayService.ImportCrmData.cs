@@ -94,14 +94,16 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
             var importingProject = project;
 
             //Projekt und Angebot erstellen, falls erforderlich
-            proposal = outputArgs?.TargetProposal;
+            // Without return args the found proposal stays, as the project does; return args for a
+            // project-only target set TargetProposal to null on purpose.
+            proposal = outputArgs != null ? outputArgs.TargetProposal : proposal;
             project = outputArgs?.TargetProject ?? project;
             // Every later step needs a project, including the custom value handling, documentation
             // and the final save, so a missing target stops the import here.
             if (project is null) { throw new ArgumentException("Target project not set. Check program event script OnCrmDataImporting()."); }
 
-            // Additional data is reloaded only for objects the script swapped in. Objects found
-            // before the script already had it loaded above.
+            // Additional data is reloaded for objects the script swapped in, and for the objects
+            // found above when the script returns no targets.
             if (importingProposal != outputArgs?.TargetProposal && proposal != null) { LoadAdditionalData(proposal); }
             if (importingProject != outputArgs?.TargetProject) { LoadAdditionalData(project); }
 
