@@ -506,9 +506,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
 
             foreach (var repetitionAreaObject in _identityService.Repository<ITextRepetitionAreasRepository>().Load())
             {
-                // Empty descriptions and duplicates are skipped; the description serves as both
-                // key and value.
-                if (repetitionAreaObject.Description != string.Empty && !substituteList.TryGetValue(repetitionAreaObject.Description, out var temp))
+                // Null or empty descriptions and duplicates are skipped; the description serves as
+                // both key and value.
+                if (!string.IsNullOrEmpty(repetitionAreaObject.Description) && !substituteList.TryGetValue(repetitionAreaObject.Description, out var temp))
                 {
                     substituteList.Add(repetitionAreaObject.Description, repetitionAreaObject.Description ?? "");
                 }

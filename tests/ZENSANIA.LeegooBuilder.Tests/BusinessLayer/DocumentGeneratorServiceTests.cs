@@ -3,6 +3,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -177,5 +178,20 @@ public class DocumentGeneratorServiceTests
         service.SaveProjectDocumentsInfoTree(tree);
 
         Assert.Null(service.GetProjectDocumentsInfoTree(project, "DE").FindInBreadth(document => document.ProjectTextID == letter).Parent);
+    }
+
+    [Fact]
+    public void A_repetition_area_without_a_description_is_left_out_of_the_repetition_area_fields()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var service = container.Resolve<IDocumentGeneratorService>();
+        Assert.True(service.SaveRepetitionAreaDocument(new TextRepetitionAreaItem { TextRepetitionTypeID = Guid.NewGuid(), Description = "Positions" }.MarkAsAdded(), out var error), error);
+        Assert.True(service.SaveRepetitionAreaDocument(new TextRepetitionAreaItem { TextRepetitionTypeID = Guid.NewGuid() }.MarkAsAdded(), out error), error);
+
+        var fields = service.GetRepetitionAreaFields();
+
+        Assert.Equal(new[] { "Positions" }, fields.Keys);
     }
 }
