@@ -230,6 +230,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
         catch (Exception e)
         {
           _logger.Error(e);
+          throw;
         }
       }, documentGeneratorTaskControlData?.CancellationToken ?? CancellationToken.None));
 

@@ -1,6 +1,7 @@
 using System.IO;
 using Autofac;
 using Xunit;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
@@ -193,5 +194,20 @@ public class DocumentGeneratorServiceTests
         var fields = service.GetRepetitionAreaFields();
 
         Assert.Equal(new[] { "Positions" }, fields.Keys);
+    }
+
+    [Fact]
+    public void A_failing_set_header_fails_the_generation_of_the_set()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var created = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        // Loaded afresh, the proposal comes without its configuration, which the set header needs.
+        var proposal = container.Resolve<ZENSANIA.LeegooBuilder.Business.Contracts.Services.IProposalService>().GetProposal(created.InternalProposalID, doNotUseCache: true);
+        var header = new DocumentSetTreeListHelperClass { Name = "Offer", TextModulItem = new TextModulItem { TextModuleID = Guid.NewGuid(), Description = "Cover" } };
+
+        Assert.Throws<AggregateException>(() => container.Resolve<IDocumentGeneratorService>().GenerateServerSetDocument(proposal, header, "DE", "DE", 0, "de-DE", out _, 0, string.Empty));
     }
 }
