@@ -348,10 +348,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                         }
                         catch (Exception ex)
                         {
-                            // Only NotSupportedException stops the document. It is reported to the
-                            // client at the important level and rethrown with the element ID. Any
-                            // other exception is swallowed, and that component's flag stays as it
-                            // was.
+                            // A NotSupportedException is reported to the client at the important
+                            // level and rethrown with the element ID. Any other exception is
+                            // rethrown as it is, so the document is not printed from a rule that
+                            // was never evaluated.
                             if (ex is NotSupportedException)
                             {
                                 string sElementID = treeStructureItem?.Value?.ElementID; 
@@ -359,6 +359,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                                 DocumentShowMessages.CreateDocumentGeneratorMessages(client, sMessage, DocumentGeneratorOfDetailMessagesEnums.OfDetails.LevelImportant);
                                 throw new DocumentGeneratingException(sMessage);
                             }
+                            throw;
                         }
                     }
                 }
