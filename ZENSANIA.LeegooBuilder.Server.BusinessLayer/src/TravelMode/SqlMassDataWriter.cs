@@ -37,9 +37,10 @@ public class SqlMassDataWriter
         connection.Open();
         this.TravelModeService.SetProgress(ProgressDetailItemInfo, "TravelModeProcessStepWritingTables");
         var queue = new TravelModeThreadManager(60);
+        var tasks = new List<Task>();
         foreach (var table in massData.Tables)
         {
-            queue.AddToQueue(() =>
+            tasks.Add(queue.AddToQueue(() =>
             {
                 var tableProgressDetailItemInfo = ProgressDetailItemInfo?.FindInBreadth(item => item.Value.SubItemId.Equals(table.TableName, StringComparison.InvariantCultureIgnoreCase));
                 this.TravelModeService.SetCountOfSteps(tableProgressDetailItemInfo, 4);
@@ -76,13 +77,14 @@ public class SqlMassDataWriter
                     bulkCopy.DestinationTableName = "dbo." + table.TableName;
                     try
                     {
-                        // A failed table is only written to the console; the remaining tables are
-                        // still loaded.
+                        // A failed table is written to the console and fails the load; the
+                        // remaining tables are still loaded.
                         bulkCopy.WriteToServer(dataSet.Tables[0]);
                     }
                     catch (Exception e)
                     {
                         Console.WriteLine(e.Message);
+                        throw;
                     }
                 }
                 if (tableData != null)
@@ -93,8 +95,10 @@ public class SqlMassDataWriter
                 GC.Collect();
                 this.TravelModeService.SetProgress(tableProgressDetailItemInfo, "TravelModeProcessStepWritingRowsDone");
                 this.TravelModeService.SetProgress(ProgressDetailItemInfo, null);
-            });
+            }));
         }
         queue.StartProcessing();
+        // The thread manager does not observe failed jobs, so a failed table is raised here.
+        Task.WaitAll(tasks.ToArray());
     }
 }
