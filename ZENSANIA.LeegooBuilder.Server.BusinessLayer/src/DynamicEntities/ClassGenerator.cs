@@ -649,7 +649,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DynamicEntities
 				case "SMALLDATETIME": precision = string.Empty; return false;
 				case "FLOAT": precision = 53.ToString(); return true;
 				case "DECIMAL":
-				case "NUMERIC": precision = column.NumericPrecision.ToString(); return true;
+				case "NUMERIC": precision = column.NumericPrecision.ToString() + ", " + column.NumericScale; return true;
 				default: throw new NotSupportedException("Datatype '" + column.DataType + "' is not supported, yet.");
 			}
 		}

@@ -47,4 +47,20 @@ public class DynamicEntitiesServiceTests
         var level = Assert.Single(entities.GetDynamicEntityInstance("Z_LEVELS"));
         Assert.Equal((byte)3, level.GetType().GetProperty("RANK").GetValue(level));
     }
+
+    [Fact]
+    public void A_decimal_column_of_a_dynamic_entity_keeps_its_scale()
+    {
+        using var database = new TestDatabase();
+        database.Execute("CREATE TABLE Z_PRICES (ID uniqueidentifier NOT NULL PRIMARY KEY, PRICE decimal(10, 2) NULL)");
+        using var container = BusinessLayerContainer.Build();
+        Assert.True(container.Resolve<ICustomTablesService>().CreateCustomTableInList("Z_PRICES", setIsDynamicEntityRelevant: true).Successful);
+        var entities = container.Resolve<IDynamicEntitiesService>();
+
+        var context = Assert.IsAssignableFrom<Microsoft.EntityFrameworkCore.DbContext>(entities.EnsureInstanceIsCreated(skipRecompile: false));
+
+        Assert.False(entities.ErrorCreatingDynamicEntities);
+        var price = context.Model.FindEntityType(entities.GetType("Z_PRICES")).FindProperty("PRICE");
+        Assert.Equal((10, 2), (price.GetPrecision(), price.GetScale()));
+    }
 }
