@@ -723,6 +723,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Proposals
                     return new Error<Proposal>($"Orders or ManuFileData has been changed in the meantime");
                 }
 
+                // The project, the type and the change stamp come from the change set.
+                dbProposal.InternalProjectID = onlyChanged.Proposal.InternalProjectID;
+                dbProposal.ProposalType = onlyChanged.Proposal.ProposalType;
+                dbProposal.LastChange = onlyChanged.LastChange;
+                dbProposal.ChangedById = onlyChanged.ChangedById;
                 // The master link and the two totals come from the caller's proposal, not from the
                 // filtered change set, so they are applied even when no change was recorded for
                 // them.

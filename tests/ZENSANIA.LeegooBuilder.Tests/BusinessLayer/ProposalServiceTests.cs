@@ -136,6 +136,33 @@ public class ProposalServiceTests
         Assert.Equal(("Bob", "Eve"), (proposal.ConsultantContractPartner, proposal.ForeignCompanyEndUserContractPartner));
     }
 
+    // The client moves a proposal of the other form to another project; the row keeps the move and who made it.
+    [Fact]
+    public void A_moved_proposal_of_the_other_form_is_stored_in_its_new_project_with_its_change_stamp()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var projectId = Guid.NewGuid();
+        database.Execute("INSERT INTO TBL_SYSADMIN_PROJECT (InternalProjectID, ProjectNumber, ProjectVersion, Currency) VALUES (@id, 'P-1', 1, 'EUR')", ("@id", projectId));
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        var created = hosted.CreateNewProposal(new CreateNewProposalArgs
+        {
+            ProjectID = projectId, ProposalName = "Offer", ProposalVersion = 1, ProposalValidUntil = DateTime.Today.AddDays(30), CreationDate = DateTime.Today
+        });
+        Assert.True(created.Successful, created.ShortMessage);
+        var proposal = (ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value;
+        var targetId = hosted.CreateNewProject("P-2", out _).InternalProjectID;
+
+        var moved = hosted.MoveProposalsToProject(new List<Proposal> { proposal }, new Project { InternalProjectID = targetId }, out _);
+
+        Assert.Equal(proposal.InternalProposalID, Assert.Single(moved));
+        using var db = container.Resolve<ZENSANIA.LeegooBuilder.Server.Entities.LeegooContextFactory>().Create();
+        var row = db.ProposalListView.Single(p => p.InternalProposalID == proposal.InternalProposalID);
+        Assert.Equal(((Guid?)targetId, (Guid?)userId), (row.InternalProjectID, row.ChangedById));
+    }
+
     [Fact]
     public void The_proposals_of_a_project_are_listed_with_their_customer()
     {
