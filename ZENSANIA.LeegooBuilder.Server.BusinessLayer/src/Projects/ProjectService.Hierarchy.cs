@@ -417,9 +417,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                         materialized.AddRange(allSubProjects);
 
                         List<Project> allParentSubProjects = new();
-                        // After that, one project per distinct parent is expanded again, so
-                        // subtrees already loaded above can be added to materialized a second
-                        // time.
+                        // After that, one project per distinct parent is expanded again; its
+                        // sub-projects already in materialized are not added a second time.
                         loadResults = await Task.WhenAll(materialized
                             .Where(p => p.ParentID != null)
                             .GroupBy(p => p.ParentID)
@@ -431,7 +430,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                             allParentSubProjects.AddRange(lo);
                         }
 
-                        materialized.AddRange(allParentSubProjects);
+                        materialized.AddRange(allParentSubProjects.Where(p => materialized.All(m => m.InternalProjectID != p.InternalProjectID)).ToList());
                     }
 
                     // Load the complete structre downwards
@@ -470,8 +469,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                     if (isUnvirtualizedMode)
                     {
                         // The reorder step needs unique ids; Dictionary.Add throws on a duplicate
-                        // InternalProjectID, for example from the repeated subtree loads above,
-                        // and the outer catch reports it as an Error.
+                        // InternalProjectID, and the outer catch reports it as an Error.
                         PostProcessorReorderTreeHierarchy postProcessorReorderTreeHierarchy =
                             new PostProcessorReorderTreeHierarchy();
                         postProcessorReorderTreeHierarchy.materializedByIdForReorder =

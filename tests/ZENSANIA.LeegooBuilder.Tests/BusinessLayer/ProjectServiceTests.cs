@@ -190,4 +190,31 @@ public class ProjectServiceTests
         Assert.True(listed.Successful, listed.ShortMessage);
         Assert.Contains(listed.Value.Value, project => project.InternalProjectID == projectId);
     }
+
+    // Saves a new project under the given parent, as the client files a sub-project.
+    private static Guid SaveProject(IProjectService projects, string number, Guid? parentId)
+    {
+        var project = projects.CreateNewProject(number, out _);
+        project.ParentID = parentId;
+        Assert.Null(projects.SaveProject(project));
+        return project.InternalProjectID;
+    }
+
+    [Fact]
+    public async Task A_sub_project_opened_with_its_siblings_lists_each_sub_project_of_the_siblings_once()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll);
+        var projects = container.Resolve<IProjectService>();
+        var parentId = SaveProject(projects, "P-1", null);
+        var firstId = SaveProject(projects, "P-1.1", parentId);
+        SaveProject(projects, "P-1.2", parentId);
+        var childId = SaveProject(projects, "P-1.1.1", firstId);
+
+        var listed = await projects.GetProjectListAsync(new GetProjectListArgs { ExplicitIds = [firstId], LoadSiblingProjects = true });
+
+        Assert.True(listed.Successful, listed.ShortMessage);
+        Assert.Single(listed.Value.Value, project => project.InternalProjectID == childId);
+    }
 }
