@@ -190,10 +190,10 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                 int index = -1;
                 List<Project> splatItems = null;
 
-                // The flat branch is taken when Hierarchical is not true, and also whenever
-                // explicit ids are given, even for a hierarchical list; only a hierarchical
-                // request without explicit ids falls through to the error result at the end.
-                if (args.QuerySettings?.Hierarchical != true || args.ExplicitIds?.Any() == true)
+                // Every request is handled below: the flat branch when Hierarchical is false,
+                // the hierarchical branch otherwise, with or without explicit ids; only a
+                // missing request falls through to the error result at the end.
+                if (args != null)
                 {
                     /* SPLATTED */
 

@@ -217,4 +217,20 @@ public class ProjectServiceTests
         Assert.True(listed.Successful, listed.ShortMessage);
         Assert.Single(listed.Value.Value, project => project.InternalProjectID == childId);
     }
+
+    [Fact]
+    public async Task A_hierarchical_index_request_without_ids_finds_the_first_root_project()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        LogIn(container, () => SecurityAction.Project.Create, () => SecurityAction.Project.ViewAll);
+        var projects = container.Resolve<IProjectService>();
+        var rootId = SaveProject(projects, "P-1", null);
+        SaveProject(projects, "P-1.1", rootId);
+
+        var index = await projects.GetProjectIndexAsync(new GetProjectIndexArgs { QuerySettings = new ZENSANIA.DataTransfer.DTO.DynamicQuery.QuerySettings { Hierarchical = true } });
+
+        Assert.True(index.Successful, index.ShortMessage);
+        Assert.Equal((0, (Guid?)rootId), (index.Value.Index, index.Value.SearchProject?.InternalProjectID));
+    }
 }
