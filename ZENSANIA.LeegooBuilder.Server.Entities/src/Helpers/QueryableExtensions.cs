@@ -43,9 +43,10 @@ public static class QueryableExtensions
 	}
 
 	/// <summary>
-	/// The key is a whole new T object built from the named fields, in the same way as Select.
+	/// The key is a whole new T object built from the named fields, in the same way as Select;
+	/// the result is the source query sorted, with its own element type.
 	/// </summary>
-	public static IQueryable<T> OrderBy<T>(this IQueryable queryable, IEnumerable<string> fields)
+	public static IQueryable OrderBy<T>(this IQueryable queryable, IEnumerable<string> fields)
 		where T : class
 	{
 		var entityType = queryable.ElementType;
@@ -54,7 +55,7 @@ public static class QueryableExtensions
 		var parameterExpr = Expression.Parameter(entityType, "e");
 		var selector = Expression.Lambda(
 			GetNewMember(dtoType, parameterExpr, fields.Select(f => f.Split('.'))), parameterExpr);
-		return queryable.Provider.CreateQuery<T>(
+		return queryable.Provider.CreateQuery(
 			Expression.Call(typeof(System.Linq.Queryable), "OrderBy", [entityType, dtoType],
 				queryable.Expression, Expression.Quote(selector)));
 	}
