@@ -393,6 +393,12 @@ namespace ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper
                             filter.IsTechnicalReleased = (int)IsTechnicalReleased.Yes;
                         }
                         break;
+                    case "HasConcurrentEngineering":
+                        if (IsTrue(filterValue.Value))
+                        {
+                            filter.HasConcurrentEngineering = 1;
+                        }
+                        break;
                     case "ProposalID":
                         if (string.IsNullOrEmpty(stringValue))
                         {

@@ -160,6 +160,13 @@ namespace ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Proposals
         public int? IsTechnicalReleased { get; set; }
 
         /// <summary>
+        /// Nach dem Concurrent-Engineering-Kennzeichen HasConcurrentEngineering des Belegs.
+        /// </summary>
+        [DataMember]
+        [FilterQueryClause(DbField = "CONCURRENT", DbTable = "", EqualityOperator = EqualityOperatorType.Equal, LogicalOperator = LogicalOperatorType.And)]
+        public int? HasConcurrentEngineering { get; set; }
+
+        /// <summary>
         /// ReleaseDateFrom + ReleaseDateUntil ergeben den Zeitbereich, an dem das Belegdatum im DB-Beleg liegen soll.
         /// </summary>
         [DataMember]

@@ -7,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
@@ -161,6 +162,29 @@ public class ProposalServiceTests
         using var db = container.Resolve<ZENSANIA.LeegooBuilder.Server.Entities.LeegooContextFactory>().Create();
         var row = db.ProposalListView.Single(p => p.InternalProposalID == proposal.InternalProposalID);
         Assert.Equal(((Guid?)targetId, (Guid?)userId), (row.InternalProjectID, row.ChangedById));
+    }
+
+    // The client sets the concurrent engineering filter of the proposal list.
+    [Fact]
+    public void The_concurrent_engineering_filter_lists_only_proposals_with_concurrent_engineering()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var concurrentId = SaveProposal(container, "A").ProposalId;
+        SaveProposal(container, "B");
+        var proposals = container.Resolve<IProposalService>();
+        var proposal = proposals.GetProposal(concurrentId, doNotUseCache: true);
+        proposal.HasConcurrentEngineering = 1;
+        Assert.Null(container.Resolve<IProjectAndConfigurationService>().SaveProposal2(proposal));
+        var settings = new ProposalFilterLoadSettings();
+        settings.BuildProposalFilter(new FilterControlItemValues { ["Proposal.HasConcurrentEngineering"] = true }, userId, null);
+
+        var listed = proposals.GetProposalsByFilter(settings);
+
+        Assert.Null(listed.ErrorInfo);
+        Assert.Equal(concurrentId, Assert.Single(listed.ObjectData).InternalProposalID);
     }
 
     [Fact]
