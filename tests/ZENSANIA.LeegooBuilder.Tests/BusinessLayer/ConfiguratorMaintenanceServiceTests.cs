@@ -46,6 +46,25 @@ public class ConfiguratorMaintenanceServiceTests
     private static ConfiguratorAttribute Reloaded(IConfiguratorMaintenanceService maintenance, ConfiguratorAttribute attribute, Guid version) =>
         maintenance.LoadConfigurator(attribute.ConfiguratorID.Value, version).ConfiguratorAttributes.Single(item => item.ConfiguratorAttributeID == attribute.ConfiguratorAttributeID);
 
+    // Version 01.00 of the configurator, saved and loaded for maintenance.
+    private static ConfiguratorVersionItem LoadedVersion(IConfiguratorMaintenanceService maintenance, Guid configuratorID)
+    {
+        var version = new ConfiguratorVersionItem { ConfiguratorID = configuratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(configuratorID, version.ConfiguratorVersionID);
+        return version;
+    }
+
+    // A new rule header on a new attribute "Width", with the header's condition rows for the test to fill in.
+    private static (RuleHeader Header, ConfiguratorRuleHeaderInfo Info) WidthRuleHeader(IConfiguratorMaintenanceService maintenance, ConfiguratorItem definition)
+    {
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        attribute.Name = "Width";
+        SaveAttribute(maintenance, attribute, "01.00", null);
+        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
+        return (headers.Single(item => item.LogicID == headerID), maintenance.GetRuleHeaderInfo(headerID));
+    }
+
     [Fact]
     public void A_saved_attribute_gets_an_open_range_for_empty_bounds_and_a_widened_end_for_a_start_after_its_end()
     {
@@ -145,9 +164,7 @@ public class ConfiguratorMaintenanceServiceTests
         var configurator = ConfiguratorOnNewKit(container, maintenance, definition);
         database.Execute("INSERT INTO FO_MERKMALLOGKP (FO_MERKMALLOGKP_ID, FO_CONFIGURATORKP_ID, STAMM_BAUKASTEN_ID, TKZ, GUEVON, GUEBIS) VALUES (@r, @c, @s, 'A', '00.00', '99.99')",
             ("@r", Guid.NewGuid()), ("@c", configurator.ConfiguratorID), ("@s", Guid.NewGuid()));
-        var version = new ConfiguratorVersionItem { ConfiguratorID = configurator.ConfiguratorID, Version = "01.00" };
-        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
-        maintenance.LoadConfigurator(configurator.ConfiguratorID, version.ConfiguratorVersionID);
+        LoadedVersion(maintenance, configurator.ConfiguratorID);
 
         Assert.NotNull(maintenance.CheckObjectsOfCurrentConfigurator());
     }
@@ -159,21 +176,15 @@ public class ConfiguratorMaintenanceServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (maintenance, definition) = WithDefinition(container);
-        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
-        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
-        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
-        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
-        attribute.Name = "Width";
-        SaveAttribute(maintenance, attribute, "01.00", null);
-        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
-        var info = maintenance.GetRuleHeaderInfo(headerID);
+        var version = LoadedVersion(maintenance, definition.ConfiguratorID);
+        var (header, info) = WidthRuleHeader(maintenance, definition);
         var row = info.ConfiguratorConditionRows.Single();
         row.AttributeName = "Width";
         row.OperatorAndValueInfos[2] = new RuleConditionValue { LogicConditionValueID = Guid.NewGuid(), ConditionNumber = 1, RuleNumber = 2, Operator = "=", Value = "5" };
 
-        Assert.Null(maintenance.SaveRuleHeader(headers.Single(item => item.LogicID == headerID), info)?.Message);
+        Assert.Null(maintenance.SaveRuleHeader(header, info)?.Message);
 
-        var reloaded = maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID).RuleHeaders.Single(item => item.LogicID == headerID);
+        var reloaded = maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID).RuleHeaders.Single(item => item.LogicID == header.LogicID);
         Assert.Contains(reloaded.RuleConditionValues, item => item.RuleNumber == 2 && item.Value == "5");
     }
 
@@ -184,9 +195,7 @@ public class ConfiguratorMaintenanceServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (maintenance, definition) = WithDefinition(container);
-        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
-        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
-        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+        var version = LoadedVersion(maintenance, definition.ConfiguratorID);
         var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
         (attribute.Name, attribute.AttributeType) = ("Width", "R");
         var values = new ConfiguratorAttributeValues();
@@ -211,18 +220,12 @@ public class ConfiguratorMaintenanceServiceTests
         using var container = BusinessLayerContainer.Build();
         ElementsServiceTests.LogIn(container);
         var (maintenance, definition) = WithDefinition(container);
-        var version = new ConfiguratorVersionItem { ConfiguratorID = definition.ConfiguratorID, Version = "01.00" };
-        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
-        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
-        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
-        attribute.Name = "Width";
-        SaveAttribute(maintenance, attribute, "01.00", null);
-        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
-        var info = maintenance.GetRuleHeaderInfo(headerID);
+        LoadedVersion(maintenance, definition.ConfiguratorID);
+        var (header, info) = WidthRuleHeader(maintenance, definition);
         var row = info.ConfiguratorConditionRows.Single();
         row.AttributeName = "LoginLanguage";
         (row.OperatorAndValueInfos[1].Operator, row.OperatorAndValueInfos[1].Value) = ("=", "DE");
-        Assert.Null(maintenance.SaveRuleHeader(headers.Single(item => item.LogicID == headerID), info)?.Message);
+        Assert.Null(maintenance.SaveRuleHeader(header, info)?.Message);
 
         Assert.Empty(maintenance.CheckObjectsOfCurrentConfigurator());
     }
