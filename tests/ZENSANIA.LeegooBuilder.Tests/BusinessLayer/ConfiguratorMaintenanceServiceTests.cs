@@ -4,6 +4,7 @@ using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator.Logic;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Constructionkit;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -44,6 +45,25 @@ public class ConfiguratorMaintenanceServiceTests
 
     private static ConfiguratorAttribute Reloaded(IConfiguratorMaintenanceService maintenance, ConfiguratorAttribute attribute, Guid version) =>
         maintenance.LoadConfigurator(attribute.ConfiguratorID.Value, version).ConfiguratorAttributes.Single(item => item.ConfiguratorAttributeID == attribute.ConfiguratorAttributeID);
+
+    // Version 01.00 of the configurator, saved and loaded for maintenance.
+    private static ConfiguratorVersionItem LoadedVersion(IConfiguratorMaintenanceService maintenance, Guid configuratorID)
+    {
+        var version = new ConfiguratorVersionItem { ConfiguratorID = configuratorID, Version = "01.00" };
+        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
+        maintenance.LoadConfigurator(configuratorID, version.ConfiguratorVersionID);
+        return version;
+    }
+
+    // A new rule header on a new attribute "Width", with the header's condition rows for the test to fill in.
+    private static (RuleHeader Header, ConfiguratorRuleHeaderInfo Info) WidthRuleHeader(IConfiguratorMaintenanceService maintenance, ConfiguratorItem definition)
+    {
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        attribute.Name = "Width";
+        SaveAttribute(maintenance, attribute, "01.00", null);
+        Assert.Null(maintenance.CreateAttributeRuleHeader(attribute.ConfiguratorAttributeID, out var headers, out var headerID)?.Message);
+        return (headers.Single(item => item.LogicID == headerID), maintenance.GetRuleHeaderInfo(headerID));
+    }
 
     [Fact]
     public void A_saved_attribute_gets_an_open_range_for_empty_bounds_and_a_widened_end_for_a_start_after_its_end()
@@ -144,10 +164,69 @@ public class ConfiguratorMaintenanceServiceTests
         var configurator = ConfiguratorOnNewKit(container, maintenance, definition);
         database.Execute("INSERT INTO FO_MERKMALLOGKP (FO_MERKMALLOGKP_ID, FO_CONFIGURATORKP_ID, STAMM_BAUKASTEN_ID, TKZ, GUEVON, GUEBIS) VALUES (@r, @c, @s, 'A', '00.00', '99.99')",
             ("@r", Guid.NewGuid()), ("@c", configurator.ConfiguratorID), ("@s", Guid.NewGuid()));
-        var version = new ConfiguratorVersionItem { ConfiguratorID = configurator.ConfiguratorID, Version = "01.00" };
-        Assert.Null(maintenance.SaveConfiguratorVersion(version)?.Message);
-        maintenance.LoadConfigurator(configurator.ConfiguratorID, version.ConfiguratorVersionID);
+        LoadedVersion(maintenance, configurator.ConfiguratorID);
 
         Assert.NotNull(maintenance.CheckObjectsOfCurrentConfigurator());
+    }
+
+    [Fact]
+    public void A_condition_value_the_client_sends_with_its_own_id_is_saved_under_its_rule()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var version = LoadedVersion(maintenance, definition.ConfiguratorID);
+        var (header, info) = WidthRuleHeader(maintenance, definition);
+        var row = info.ConfiguratorConditionRows.Single();
+        row.AttributeName = "Width";
+        row.OperatorAndValueInfos[2] = new RuleConditionValue { LogicConditionValueID = Guid.NewGuid(), ConditionNumber = 1, RuleNumber = 2, Operator = "=", Value = "5" };
+
+        Assert.Null(maintenance.SaveRuleHeader(header, info)?.Message);
+
+        var reloaded = maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID).RuleHeaders.Single(item => item.LogicID == header.LogicID);
+        Assert.Contains(reloaded.RuleConditionValues, item => item.RuleNumber == 2 && item.Value == "5");
+    }
+
+    [Fact]
+    public void A_numeric_attribute_is_reported_only_for_its_values_that_are_not_numbers()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        var version = LoadedVersion(maintenance, definition.ConfiguratorID);
+        var attribute = maintenance.CreateConfiguratorAttribute(definition.ConfiguratorID, "01.00", out _);
+        (attribute.Name, attribute.AttributeType) = ("Width", "R");
+        var values = new ConfiguratorAttributeValues();
+        foreach (var text in new[] { "10", "12.5", "wide" })
+        {
+            var value = maintenance.CreateConfiguratorAttributeValue(attribute.ConfiguratorAttributeID, "01.00", out _);
+            value.AttributeValue = text;
+            values.Add(value);
+        }
+        Assert.Null(maintenance.SaveConfiguratorAttribute(attribute, values)?.Message);
+        maintenance.LoadConfigurator(definition.ConfiguratorID, version.ConfiguratorVersionID);
+
+        var reports = maintenance.CheckObjectsOfCurrentConfigurator().Where(item => item.ErrorType == ConfiguratorObjectErrorType.NumericAttributeHasStringValues);
+
+        Assert.Equal("wide", Assert.Single(reports).Description);
+    }
+
+    [Fact]
+    public void A_rule_condition_on_a_system_variable_does_not_stop_the_analysis()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        LoadedVersion(maintenance, definition.ConfiguratorID);
+        var (header, info) = WidthRuleHeader(maintenance, definition);
+        var row = info.ConfiguratorConditionRows.Single();
+        row.AttributeName = "LoginLanguage";
+        (row.OperatorAndValueInfos[1].Operator, row.OperatorAndValueInfos[1].Value) = ("=", "DE");
+        Assert.Null(maintenance.SaveRuleHeader(header, info)?.Message);
+
+        Assert.Empty(maintenance.CheckObjectsOfCurrentConfigurator());
     }
 }

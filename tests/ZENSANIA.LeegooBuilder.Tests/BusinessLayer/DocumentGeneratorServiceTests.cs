@@ -1,8 +1,10 @@
 using System.IO;
 using Autofac;
 using Xunit;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -177,5 +179,35 @@ public class DocumentGeneratorServiceTests
         service.SaveProjectDocumentsInfoTree(tree);
 
         Assert.Null(service.GetProjectDocumentsInfoTree(project, "DE").FindInBreadth(document => document.ProjectTextID == letter).Parent);
+    }
+
+    [Fact]
+    public void A_repetition_area_without_a_description_is_left_out_of_the_repetition_area_fields()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var service = container.Resolve<IDocumentGeneratorService>();
+        Assert.True(service.SaveRepetitionAreaDocument(new TextRepetitionAreaItem { TextRepetitionTypeID = Guid.NewGuid(), Description = "Positions" }.MarkAsAdded(), out var error), error);
+        Assert.True(service.SaveRepetitionAreaDocument(new TextRepetitionAreaItem { TextRepetitionTypeID = Guid.NewGuid() }.MarkAsAdded(), out error), error);
+
+        var fields = service.GetRepetitionAreaFields();
+
+        Assert.Equal(new[] { "Positions" }, fields.Keys);
+    }
+
+    [Fact]
+    public void A_failing_set_header_fails_the_generation_of_the_set()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var created = ProjectAndConfigurationServiceTests.CreateProposal(container, "P-1");
+        // Loaded afresh, the proposal comes without its configuration, which the set header needs.
+        var proposal = container.Resolve<ZENSANIA.LeegooBuilder.Business.Contracts.Services.IProposalService>().GetProposal(created.InternalProposalID, doNotUseCache: true);
+        var header = new DocumentSetTreeListHelperClass { Name = "Offer", TextModulItem = new TextModulItem { TextModuleID = Guid.NewGuid(), Description = "Cover" } };
+
+        Assert.Throws<AggregateException>(() => container.Resolve<IDocumentGeneratorService>().GenerateServerSetDocument(proposal, header, "DE", "DE", 0, "de-DE", out _, 0, string.Empty));
     }
 }

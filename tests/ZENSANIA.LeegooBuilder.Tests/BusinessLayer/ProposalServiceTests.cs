@@ -7,6 +7,7 @@ using ZENSANIA.LeegooBuilder.Common.CommonTypes.EventTypes.Programmereignismetho
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Helpers;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Parameterclasses;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.ProposalHelper;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Proposals;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.Entity;
@@ -134,6 +135,56 @@ public class ProposalServiceTests
         Assert.True(created.Successful, created.ShortMessage);
         var proposal = (ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value;
         Assert.Equal(("Bob", "Eve"), (proposal.ConsultantContractPartner, proposal.ForeignCompanyEndUserContractPartner));
+    }
+
+    // The client moves a proposal of the other form to another project; the row keeps the move and who made it.
+    [Fact]
+    public void A_moved_proposal_of_the_other_form_is_stored_in_its_new_project_with_its_change_stamp()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var projectId = Guid.NewGuid();
+        database.Execute("INSERT INTO TBL_SYSADMIN_PROJECT (InternalProjectID, ProjectNumber, ProjectVersion, Currency) VALUES (@id, 'P-1', 1, 'EUR')", ("@id", projectId));
+        var hosted = container.Resolve<IProjectAndConfigurationService>();
+        var created = hosted.CreateNewProposal(new CreateNewProposalArgs
+        {
+            ProjectID = projectId, ProposalName = "Offer", ProposalVersion = 1, ProposalValidUntil = DateTime.Today.AddDays(30), CreationDate = DateTime.Today
+        });
+        Assert.True(created.Successful, created.ShortMessage);
+        var proposal = (ZENSANIA.LeegooBuilder.Server.Entities.ProposalListView)created.Value;
+        var targetId = hosted.CreateNewProject("P-2", out _).InternalProjectID;
+
+        var moved = hosted.MoveProposalsToProject(new List<Proposal> { proposal }, new Project { InternalProjectID = targetId }, out _);
+
+        Assert.Equal(proposal.InternalProposalID, Assert.Single(moved));
+        using var db = container.Resolve<ZENSANIA.LeegooBuilder.Server.Entities.LeegooContextFactory>().Create();
+        var row = db.ProposalListView.Single(p => p.InternalProposalID == proposal.InternalProposalID);
+        Assert.Equal(((Guid?)targetId, (Guid?)userId), (row.InternalProjectID, row.ChangedById));
+    }
+
+    // The client sets the concurrent engineering filter of the proposal list.
+    [Fact]
+    public void The_concurrent_engineering_filter_lists_only_proposals_with_concurrent_engineering()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = ElementsServiceTests.LogIn(container);
+        ProjectAndConfigurationServiceTests.PrepareProposals(container);
+        var concurrentId = SaveProposal(container, "A").ProposalId;
+        SaveProposal(container, "B");
+        var proposals = container.Resolve<IProposalService>();
+        var proposal = proposals.GetProposal(concurrentId, doNotUseCache: true);
+        proposal.HasConcurrentEngineering = 1;
+        Assert.Null(container.Resolve<IProjectAndConfigurationService>().SaveProposal2(proposal));
+        var settings = new ProposalFilterLoadSettings();
+        settings.BuildProposalFilter(new FilterControlItemValues { ["Proposal.HasConcurrentEngineering"] = true }, userId, null);
+
+        var listed = proposals.GetProposalsByFilter(settings);
+
+        Assert.Null(listed.ErrorInfo);
+        Assert.Equal(concurrentId, Assert.Single(listed.ObjectData).InternalProposalID);
     }
 
     [Fact]
