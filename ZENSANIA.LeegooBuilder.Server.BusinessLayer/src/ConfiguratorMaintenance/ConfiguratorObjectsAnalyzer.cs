@@ -522,9 +522,9 @@ internal class ConfiguratorObjectsAnalyzer
 
                 if (conditionRowAttribute == null)
                 {
-                    // A name that is neither an attribute, a valid field reference nor a system
-                    // variable is reported as unknown.
-                    if (!IsValidFieldSyntax(conditionRow.AttributeName) && !ExpressionSubstituter.IsSystemVariable(conditionRow.AttributeName))
+                    // A missing name, or one that is neither an attribute, a valid field reference
+                    // nor a system variable, is reported as unknown.
+                    if (!IsValidFieldSyntax(conditionRow.AttributeName) && !ExpressionSubstituter.IsSystemVariable(conditionRow.AttributeName ?? string.Empty))
                     {
                         AddUsageInfo(ruleHeader, logicName, conditionRow.AttributeName, ConfiguratorObjectErrorType.InvalidExpressionForConditionAttribute);
                     }

@@ -229,4 +229,19 @@ public class ConfiguratorMaintenanceServiceTests
 
         Assert.Empty(maintenance.CheckObjectsOfCurrentConfigurator());
     }
+
+    [Fact]
+    public void A_rule_header_whose_condition_names_no_attribute_yet_is_reported_instead_of_stopping_the_analysis()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = WithDefinition(container);
+        LoadedVersion(maintenance, definition.ConfiguratorID);
+        WidthRuleHeader(maintenance, definition);
+
+        var report = Assert.Single(maintenance.CheckObjectsOfCurrentConfigurator());
+
+        Assert.Equal(ConfiguratorObjectErrorType.InvalidExpressionForConditionAttribute, report.ErrorType);
+    }
 }
