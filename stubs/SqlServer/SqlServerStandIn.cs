@@ -163,7 +163,7 @@ namespace Microsoft.Data.SqlClient
 
         // The SQL Server catalog views the code reads, as temporary views named sys_x / information_schema_x
         // (TSqlRewriter turns sys.x and INFORMATION_SCHEMA.X into these names); standin_index_keys serves INDEX_COL / INDEXKEY_PROPERTY,
-        // standin_bits gives bit columns their declared type.
+        // standin_bits gives bit columns their declared type; sysobjects is the older compatibility view of the database's own objects.
         private const string CatalogViews = @"
 CREATE TEMP VIEW IF NOT EXISTS sys_objects AS
   SELECT rowid AS object_id, name COLLATE NOCASE AS name, 1 AS schema_id,
@@ -177,6 +177,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_objects AS
   FROM main.sqlite_schema s JOIN pragma_foreign_key_list(s.name) f WHERE s.type = 'table' AND f.seq = 0
   UNION ALL
   SELECT 1000000 + rowid, name COLLATE NOCASE, 1, 'U', 'USER_TABLE', NULL, 0 FROM temp.sqlite_schema WHERE type = 'table' AND name NOT LIKE 'standin%';
+CREATE TEMP VIEW IF NOT EXISTS sysobjects AS
+  SELECT object_id AS id, name, type AS xtype, CAST(0 AS int) AS category FROM sys_objects WHERE object_id < 1000000;
 CREATE TEMP TABLE IF NOT EXISTS standin_bits (value bit PRIMARY KEY);
 INSERT OR IGNORE INTO standin_bits VALUES (0), (1);
 CREATE TEMP VIEW IF NOT EXISTS sys_foreign_keys AS

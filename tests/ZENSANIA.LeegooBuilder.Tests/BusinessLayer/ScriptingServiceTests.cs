@@ -150,6 +150,20 @@ public class ScriptingServiceTests
 
     // A user variable stored in the database keeps its value when a later run creates it again.
     [Fact]
+    public void A_script_write_to_a_program_table_named_with_its_schema_in_brackets_is_refused()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        var userId = LogInNewUser(container);
+        var script = Script("Renamer", "public override object Main(CustomScriptArgs args) { return Database.ExecuteNonQuery(\"update  [dbo].[SYS_BENUTZER] set USERNAME = 'bob'\"); }");
+        container.Resolve<IScriptingService>().SaveScript(script);
+
+        Assert.ThrowsAny<Exception>(() => container.Resolve<IProjectAndConfigurationService>().ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null)));
+
+        Assert.Equal("anna", container.Resolve<ILBUsersService>().GetLBUserForUserID(userId, forceReload: true).LoginName);
+    }
+
+    [Fact]
     public void A_user_variable_stored_in_the_database_keeps_its_value_in_the_next_run()
     {
         using var database = new TestDatabase();
