@@ -12,7 +12,7 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 // Document binaries stored and read back through IDocumentDataService.
 public class DocumentDataServiceTests
 {
-    private static byte[] WordDocument(string text)
+    internal static byte[] WordDocument(string text)
     {
         var builder = new Aspose.Words.DocumentBuilder();
         builder.Write(text);

@@ -13,15 +13,6 @@ namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
 
 public class TextTranslationServiceTests
 {
-    private static byte[] WordDocument(string text)
-    {
-        var builder = new Aspose.Words.DocumentBuilder();
-        builder.Write(text);
-        using var stream = new MemoryStream();
-        builder.Document.Save(stream, Aspose.Words.SaveFormat.Docx);
-        return stream.ToArray();
-    }
-
     [Fact]
     public void The_texts_saved_through_the_text_service_are_listed_for_translation_with_the_elements_description()
     {
@@ -102,7 +93,7 @@ public class TextTranslationServiceTests
         var elementId = ElementsServiceTests.SaveElement(elements, "E-1");
         foreach (var textType in new[] { 1, 2 })
         {
-            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = textType }, DocumentData = WordDocument($"Text of type {textType}") }).Successful);
+            Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = textType }, DocumentData = DocumentDataServiceTests.WordDocument($"Text of type {textType}") }).Successful);
         }
         var service = container.Resolve<TextTranslationService>();
         var found = service.FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US" } });
@@ -129,7 +120,7 @@ public class TextTranslationServiceTests
         var elements = container.Resolve<IElementsService>();
         var texts = container.Resolve<ITextService>();
         var elementId = ElementsServiceTests.SaveElement(elements, "E-1");
-        Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = 1 }, DocumentData = WordDocument("Pumpe") }).Successful);
+        Assert.True(texts.SaveElementText(new SaveElementTextArgs { ElementText = new ElementText { ElementID = elementId, Language = "de-DE", TextType = 1 }, DocumentData = DocumentDataServiceTests.WordDocument("Pumpe") }).Successful);
         var service = container.Resolve<TextTranslationService>();
         var found = service.FilterElementTexts(new FilterElementTextsArgs { Filter = new TextTranslationFilter { LanguageSource = "de-DE", LanguageTarget = "en-US", TextElementType = 1 } });
         var exported = service.ExportElementTexts(new ExportElementTextsArgs { TextsToExport = found.Value, TargetDocumentMode = TargetDocumentMode.UseSourceTextOrEmpty, TargetLanguage = "en-US" });
