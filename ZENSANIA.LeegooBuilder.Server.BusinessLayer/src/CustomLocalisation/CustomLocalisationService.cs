@@ -97,19 +97,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
 
                         this._logger.Debug($"Deleting plugin localisation group {args.Prefix}");
 
-                        // Only headers whose PROPERTY exactly equals the prefix are removed.
-                        // Headers without a prefix are never touched here.
-                        List<SYS_CUSTOMLOCALISATIONKP>? exportedLocalisationItems = context.SYS_CUSTOMLOCALISATIONKP
-                            .Include(x => x.SYS_CUSTOMLOCALISATION)
-                            .Where(x => x.PROPERTY == args.Prefix)
-                            .ToList();
-
-
-                        foreach (SYS_CUSTOMLOCALISATIONKP? localisationKp in exportedLocalisationItems)
-                        {
-                            context.RemoveRange(localisationKp.SYS_CUSTOMLOCALISATION);
-                            context.Remove(localisationKp);
-                        }
+                        RemovePluginLocalisationGroup(context, args.Prefix);
 
                         await context.SaveChangesAsync().ConfigureAwait(false);
                         return new Ok();
@@ -125,6 +113,24 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
             {
                 this._logger.Error(exception);
                 return new Error(exception);
+            }
+        }
+
+        /// <summary>
+        /// Marks the headers whose PROPERTY exactly equals the prefix, with their texts, as removed.
+        /// Headers without a prefix are never touched here.
+        /// </summary>
+        private static void RemovePluginLocalisationGroup(Entity context, string prefix)
+        {
+            List<SYS_CUSTOMLOCALISATIONKP>? exportedLocalisationItems = context.SYS_CUSTOMLOCALISATIONKP
+                .Include(x => x.SYS_CUSTOMLOCALISATION)
+                .Where(x => x.PROPERTY == prefix)
+                .ToList();
+
+            foreach (SYS_CUSTOMLOCALISATIONKP? localisationKp in exportedLocalisationItems)
+            {
+                context.RemoveRange(localisationKp.SYS_CUSTOMLOCALISATION);
+                context.Remove(localisationKp);
             }
         }
 
@@ -674,17 +680,7 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CustomLocalisation
                     await using IDbContextTransaction transaction = await context.Database.BeginTransactionAsync().ConfigureAwait(false);
                     if (cleanImport)
                     {
-                        // Only headers whose PROPERTY exactly equals the prefix are removed, as in
-                        // DeletePluginLocalisations.
-                        foreach (SYS_CUSTOMLOCALISATIONKP? localisationKp in context.SYS_CUSTOMLOCALISATIONKP
-                                     .Include(x => x.SYS_CUSTOMLOCALISATION)
-                                     .Where(x => x.PROPERTY == prefix)
-                                     .ToList())
-                        {
-                            context.RemoveRange(localisationKp.SYS_CUSTOMLOCALISATION);
-                            context.Remove(localisationKp);
-                        }
-
+                        RemovePluginLocalisationGroup(context, prefix);
                         await context.SaveChangesAsync().ConfigureAwait(false);
                         context.ChangeTracker.Clear();
                     }
