@@ -417,8 +417,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                         materialized.AddRange(allSubProjects);
 
                         List<Project> allParentSubProjects = new();
-                        // After that, one project per distinct parent is expanded again; its
-                        // sub-projects already in materialized are not added a second time.
+                        // After that, one project per distinct parent is expanded again; each
+                        // sub-project is added once, whether loaded before or by two expansions.
                         loadResults = await Task.WhenAll(materialized
                             .Where(p => p.ParentID != null)
                             .GroupBy(p => p.ParentID)
@@ -430,7 +430,8 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.Projects
                             allParentSubProjects.AddRange(lo);
                         }
 
-                        materialized.AddRange(allParentSubProjects.Where(p => materialized.All(m => m.InternalProjectID != p.InternalProjectID)).ToList());
+                        var loadedIds = materialized.Select(p => p.InternalProjectID).ToHashSet();
+                        materialized.AddRange(allParentSubProjects.Where(p => loadedIds.Add(p.InternalProjectID)));
                     }
 
                     // Load the complete structre downwards
