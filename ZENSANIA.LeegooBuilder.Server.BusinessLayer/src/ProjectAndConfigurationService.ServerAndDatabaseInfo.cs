@@ -245,11 +245,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer
           int timeticks = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@TIMETICKS");
           info.MaxConnections = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@MAX_CONNECTIONS");
           // The busy and idle counters are in ticks, and multiplying by @@TIMETICKS (microseconds
-          // per tick) converts them to microseconds. The int product is taken before
-          // Convert.ToInt32.
-          info.CPUMicroSeconds = Convert.ToInt32((int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@CPU_BUSY") * timeticks);
-          info.CPUIdleMicroSeconds = Convert.ToInt32((int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "SELECT @@IDLE") * timeticks);
-          info.IOBusyMicroSeconds = Convert.ToInt32((int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "SELECT @@IO_BUSY") * timeticks);
+          // per tick) converts them to microseconds. The product is taken as long, since it passes
+          // the int range after about 35 minutes of busy time.
+          info.CPUMicroSeconds = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@CPU_BUSY") * (long)timeticks;
+          info.CPUIdleMicroSeconds = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "SELECT @@IDLE") * (long)timeticks;
+          info.IOBusyMicroSeconds = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "SELECT @@IO_BUSY") * (long)timeticks;
           info.LanguageId = (short)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@LANGID");
           info.Language = (string)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@LANGUAGE");
           info.OutputPackets = (int)DataRepository.Provider.ExecuteScalar(CommandType.Text, "select @@PACK_SENT");

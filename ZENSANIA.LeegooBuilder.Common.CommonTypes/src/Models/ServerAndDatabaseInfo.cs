@@ -44,9 +44,9 @@ public class ServerAndDatabaseInfo
     public string DatabaseName { get; set; }
     public short SPID { get; set; }
     public int MaxConnections { get; set; }
-    public int CPUMicroSeconds { get; set; }
-    public int CPUIdleMicroSeconds { get; set; }
-    public int IOBusyMicroSeconds { get; set; }
+    public long CPUMicroSeconds { get; set; }
+    public long CPUIdleMicroSeconds { get; set; }
+    public long IOBusyMicroSeconds { get; set; }
     public short LanguageId { get; set; }
     public string Language { get; set; }
     public int OutputPackets { get; set; }
