@@ -996,6 +996,13 @@ public partial class ImportExportService : ServiceBase, IImportExportService
         var stammbaseSysScriptskps = elements
             .ToDictionary(x => x.InternalElementID, x => x.SYS_SCRIPTSKP_SCRIPTID?.SYS_SCRIPTSKP_ID ?? Guid.Empty);
 
+        // The imported scripts are the ones the elements carry, read before the links are cleared.
+        scripts.AddRange(elements
+            .Select(x => x.SYS_SCRIPTSKP_SCRIPTID)
+            .Where(x => x?.SYS_SCRIPTSVERSIONS?.Any() == true)
+            .DistinctBy(x => x!.SYS_SCRIPTSKP_ID)
+            .Select(x => Map.LbMapper.Map<LeegooScriptDefinition>(x)));
+
         elements.ForEach(x =>
         {
             x.SYS_SCRIPTSKP_SCRIPTID = null;
