@@ -434,8 +434,14 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.CrmGateway
 
                 var scriptContext = new ScriptContext(null, scriptContextBase)
                 {
-                    ScriptingService = scriptingService
+                    ScriptingService = scriptingService,
+                    User = _lbUsersService.GetLBUserForUserID(IdentityService.LoginUserID ?? Guid.Empty, false),
+                    Database = new DirectDBAccess(600),
+                    CustomCryptor = scriptingService.GetCustomCryptor(),
+                    MailSender = scriptingService.GetMailSender()
                 };
+
+                scriptContext.SysCodes = new ScriptEngine.ScriptingExtensions.SysCodesHelper(scriptContext);
 
                 // The instance is created once and stored on the converter, so later calls reuse
                 // it along with any state the script keeps in fields.

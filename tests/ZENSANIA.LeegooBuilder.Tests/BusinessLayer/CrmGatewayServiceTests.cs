@@ -2,6 +2,7 @@ using Autofac;
 using Xunit;
 using ZENSANIA.LeegooBuilder.Business.Contracts.Services;
 using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway;
+using ZENSANIA.LeegooBuilder.Common.DataTransferObjects.CrmGateway.ValueConverter;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
 namespace ZENSANIA.LeegooBuilder.Tests.BusinessLayer;
@@ -50,5 +51,21 @@ public class CrmGatewayServiceTests
         Assert.False(initialize.Successful);
         Assert.Equal("CrmGatewayClient feature is not licenced!", initialize.ShortMessage);
         Assert.Null(gateway.GetSupportedObjects());
+    }
+
+    [Fact]
+    public void A_script_value_converter_can_read_the_logged_in_user()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ProjectServiceTests.LogIn(container);
+        var converter = new CustomScriptOneToOneValueConverter("By user")
+        {
+            SourceCode = "public CustomScriptOneToOneValueConverterConvertReturnArgs Convert(CustomScriptOneToOneValueConverterConvertArgs args) { return new CustomScriptOneToOneValueConverterConvertReturnArgs(args.InputValue + User.LoginName); }"
+        };
+
+        var result = container.Resolve<ICrmGatewayService>().ConvertCrmDataGatewayValue(converter, "by ", false);
+
+        Assert.Equal("by anna", result.ResultValue);
     }
 }

@@ -15,14 +15,13 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.FuzzyScript;
 public class FuzzyScriptBase
 {
     /// <summary>
-    /// These are set only privately, and no assignment appears here, so they stay null unless set
-    /// elsewhere in this class.
+    /// These read the script globals that the caller puts into ScriptContext, like the services below.
     /// </summary>
-    protected LBUser             User     { get; private set; }
-    protected DirectDBAccess     Database { get; private set; }
-    protected SysCodesHelper     SysCodes { get; private set; }
-    protected CustomCryptor.CustomCryptor CustomCryptor { get; private set; }
-    protected MailSender.MailSender       MailSender    { get; private set; }
+    protected LBUser             User     => this.ScriptContext.User;
+    protected DirectDBAccess     Database => (DirectDBAccess)this.ScriptContext.Database;
+    protected SysCodesHelper     SysCodes => (SysCodesHelper)this.ScriptContext.SysCodes;
+    protected CustomCryptor.CustomCryptor CustomCryptor => this.ScriptContext.CustomCryptor;
+    protected MailSender.MailSender       MailSender    => this.ScriptContext.MailSender;
 
     /// <summary>
     /// Every service property reads ScriptContext on each access, so it throws
