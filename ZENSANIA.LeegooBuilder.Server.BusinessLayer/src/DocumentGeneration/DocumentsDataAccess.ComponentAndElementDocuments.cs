@@ -596,12 +596,12 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.DocumentGeneration
                     }
                     else
                     {
-                        // For a key already present, the description is overwritten by the current
-                        // row; rows in other languages set it to empty, so the result depends on
-                        // row order.
-                        if (attributDic.TryGetValue(key, out var attributInfo))
+                        // For a key already present, only a row in the requested language sets the
+                        // description and its language; rows in other languages leave them as they are.
+                        if (textLanguage == language && attributDic.TryGetValue(key, out var attributInfo))
                         {
-                            attributInfo.Description = textLanguage != language ? string.Empty : description;
+                            attributInfo.Description = description;
+                            attributInfo.DescriptionLanguage = textLanguage;
                         }
                     }
                 }

@@ -23,7 +23,7 @@ public class ConfiguratorMaintenanceServiceTests
     }
 
     // A configurator on a kit of its own, created as the maintenance dialog does; its default event script allows it.
-    private static ConfiguratorItem ConfiguratorOnNewKit(IContainer container, IConfiguratorMaintenanceService maintenance, ConfiguratorItem definition)
+    internal static ConfiguratorItem ConfiguratorOnNewKit(IContainer container, IConfiguratorMaintenanceService maintenance, ConfiguratorItem definition)
     {
         var kits = container.Resolve<IConstructionKitService>();
         Assert.True(kits.NewConstructionKitHeader(out var kit).Successful);

@@ -1,10 +1,12 @@
 using System.IO;
 using Autofac;
 using Xunit;
+using ZENSANIA.LeegooBuilder.Common.CommonTypes.ConfiguratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.DocumentGeneratorClasses;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Documents;
 using ZENSANIA.LeegooBuilder.Common.CommonTypes.Interfaces;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core;
+using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Configurator;
 using ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Documents;
 using ZENSANIA.LeegooBuilder.Tests.Support;
 
@@ -209,5 +211,24 @@ public class DocumentGeneratorServiceTests
         var header = new DocumentSetTreeListHelperClass { Name = "Offer", TextModulItem = new TextModulItem { TextModuleID = Guid.NewGuid(), Description = "Cover" } };
 
         Assert.Throws<AggregateException>(() => container.Resolve<IDocumentGeneratorService>().GenerateServerSetDocument(proposal, header, "DE", "DE", 0, "de-DE", out _, 0, string.Empty));
+    }
+
+    [Fact]
+    public void A_global_attribute_keeps_its_description_in_each_language_asked_for()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var (maintenance, definition) = ConfiguratorMaintenanceServiceTests.WithDefinition(container);
+        var configurator = ConfiguratorMaintenanceServiceTests.ConfiguratorOnNewKit(container, maintenance, definition);
+        maintenance.LoadConfigurator(configurator.ConfiguratorID, Guid.Empty);
+        var attribute = maintenance.CreateConfiguratorAttribute(configurator.ConfiguratorID, "01.00", out _);
+        attribute.Name = "Width";
+        Assert.Null(maintenance.SaveConfiguratorAttribute(attribute, null)?.Message);
+        foreach (var (language, description) in new[] { ("de-DE", "Breite"), ("en-GB", "Width") })
+            Assert.Null(maintenance.SaveTranslationInfos(new[] { new ConfiguratorTranslationInfo { TranslationType = ConfiguratorTranslationType.Attribute, ReferenceObjectID = attribute.ConfiguratorAttributeID, DescriptionTargetLanguage = description } }, language)?.Message);
+        var service = container.Resolve<IDocumentGeneratorService>();
+
+        Assert.Equal(("Breite", "Width"), (service.GetGlobalAttributList("de-DE")["Hall|Width"].Description, service.GetGlobalAttributList("en-GB")["Hall|Width"].Description));
     }
 }
