@@ -192,20 +192,52 @@ public class ScriptingServiceTests
         ElementsServiceTests.LogIn(container);
         var elements = container.Resolve<IElementsService>();
         ElementsServiceTests.SaveElement(elements, "00000042");
+
+        Assert.Equal("ok", ImportRow(container, "Element|MaterialNumber", "M-1"));
+
+        var element = Assert.Single(elements.GetElements());
+        Assert.Equal("00000042", element.ElementID);
+        Assert.Equal("M-1", elements.LoadByElementID("00000042").MaterialNumber);
+    }
+
+    // A sheet giving only the end date of a priced element's new period cannot apply that period, and the import says so instead of reporting success.
+    [Fact]
+    public void An_excel_import_whose_price_period_cannot_be_applied_reports_the_failure()
+    {
+        using var database = new TestDatabase();
+        using var container = BusinessLayerContainer.Build();
+        ElementsServiceTests.LogIn(container);
+        var elements = container.Resolve<IElementsService>();
+        var element = elements.NewElement();
+        element.ElementID = "00000042";
+        element.IsPricedItem = 1;
+        Assert.Null(elements.Save(element).ErrorInfo);
+        Assert.Null(container.Resolve<ICalculationDataService>().InsertElementCalculationData(new ZENSANIA.LeegooBuilder.Server.DataAccess.Core.Elements.StammCalculationDataItem
+        {
+            ElementCalculationDataID = Guid.NewGuid(), InternalElementID = element.InternalElementID, ElementID = element.ElementID,
+            ValidFrom = DateTime.Today.AddYears(-1), ValidTo = DateTime.Today.AddYears(5)
+        })?.Message);
+
+        Assert.NotEqual("ok", ImportRow(container, "CalculationData|GUEBIS", DateTime.Today.AddYears(2)));
+    }
+
+    // Runs the element import of a saved script on a sheet whose one row names element 42 and holds the value in the column mapped to the property.
+    private static object ImportRow(IContainer container, string property, ClosedXML.Excel.XLCellValue value)
+    {
         var workbookFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
         using (var workbook = new ClosedXML.Excel.XLWorkbook())
         {
             var sheet = workbook.AddWorksheet("Elements");
             sheet.Cell(1, 2).Value = "Element";
-            sheet.Cell(1, 3).Value = "Material";
+            sheet.Cell(1, 3).Value = "Value";
             sheet.Cell(2, 2).Value = "42";
-            sheet.Cell(2, 3).Value = "M-1";
+            sheet.Cell(2, 3).Value = value;
             workbook.SaveAs(workbookFile);
         }
 
         var script = Script("Import", "public override object Main(CustomScriptArgs args) { "
             + "var import = new ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExtensions.ImportElementHelper(ScriptContext, args); "
-            + "import.LoadWorkbook(args.CustomParameter); import.LoadFirstWorksheet(); import.AddColumnDefinition(\"Element|MaterialNumber\", 3); "
+            + $"import.LoadWorkbook(args.CustomParameter); import.LoadFirstWorksheet(); import.AddColumnDefinition(\"{property}\", 3); "
             + "var result = import.ImportElementsFromExcel(); return result.Successful ? \"ok\" : result.ShortMessage; }");
         container.Resolve<IScriptingService>().SaveScript(script);
         try
@@ -213,16 +245,12 @@ public class ScriptingServiceTests
             var run = container.Resolve<IProjectAndConfigurationService>().ExecuteCustomScript(script.ScriptsKpId, new CustomScriptArgs(null) { CustomParameter = workbookFile });
 
             Assert.False(run.ScriptExecuteResult.HasErrors, run.ScriptExecuteResult.ErrorMessage);
-            Assert.Equal("ok", Assert.Single(run.ScriptExecuteResult.ReturnValues));
+            return Assert.Single(run.ScriptExecuteResult.ReturnValues);
         }
         finally
         {
             File.Delete(workbookFile);
         }
-
-        var element = Assert.Single(elements.GetElements());
-        Assert.Equal("00000042", element.ElementID);
-        Assert.Equal("M-1", elements.LoadByElementID("00000042").MaterialNumber);
     }
 
     // The generated launch configuration loads symbols only for modules named like the assembly the checkout project builds.

@@ -948,7 +948,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                                 // A period is created only when the end date is already known, so
                                 // the column order matters.
                                 if (validTo.HasValue)
-                                    ApplyCalculationData(element, validFrom, validTo.Value);
+                                {
+                                    var calculationDataResult = ApplyCalculationData(element, validFrom, validTo.Value);
+                                    if (calculationDataResult.Successful == false)
+                                        return calculationDataResult;
+                                }
                                 break;
                             case "GUEBIS":
                                 if (fieldValue == string.Empty)
@@ -963,7 +967,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
 
                                 if (!validTo.HasValue)
                                     continue;
-                                ApplyCalculationData(element, validFrom, validTo.Value);
+                                var periodResult = ApplyCalculationData(element, validFrom, validTo.Value);
+                                if (periodResult.Successful == false)
+                                    return periodResult;
                                 break;
                             case "LP":
                             case "EK":
