@@ -410,7 +410,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     if (element.StammCalculationdata == null)
                         element.StammCalculationdata = new StammCalculationData();
                     element.StammCalculationdata.Add(newCalculationData);
-                    Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    var saveError = Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    if (saveError != null)
+                        return new OperationResult(saveError.Message);
                 }
                 else if (elementCalculationDataFromDatabase.Count > 0
                     && elementCalculationDataFromDatabase.FirstOrDefault(x => x.ValidFrom.HasValue && x.ValidFrom.Value.ToShortDateString("en-GB") == validFrom.ToShortDateString("en-GB")) == null)
@@ -443,7 +445,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     if (element.StammCalculationdata == null)
                         element.StammCalculationdata = new StammCalculationData();
                     element.StammCalculationdata.Add(newCalculationData);
-                    Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    var saveError = Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    if (saveError != null)
+                        return new OperationResult(saveError.Message);
                 }
 
                 // The element is saved even when no new period was added.
