@@ -410,7 +410,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     if (element.StammCalculationdata == null)
                         element.StammCalculationdata = new StammCalculationData();
                     element.StammCalculationdata.Add(newCalculationData);
-                    Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    var saveError = Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    if (saveError != null)
+                        return new OperationResult(saveError.Message);
                 }
                 else if (elementCalculationDataFromDatabase.Count > 0
                     && elementCalculationDataFromDatabase.FirstOrDefault(x => x.ValidFrom.HasValue && x.ValidFrom.Value.ToShortDateString("en-GB") == validFrom.ToShortDateString("en-GB")) == null)
@@ -443,7 +445,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                     if (element.StammCalculationdata == null)
                         element.StammCalculationdata = new StammCalculationData();
                     element.StammCalculationdata.Add(newCalculationData);
-                    Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    var saveError = Context.CalculationDataService.SaveElementCalculationData(element.StammCalculationdata);
+                    if (saveError != null)
+                        return new OperationResult(saveError.Message);
                 }
 
                 // The element is saved even when no new period was added.
@@ -948,7 +952,11 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
                                 // A period is created only when the end date is already known, so
                                 // the column order matters.
                                 if (validTo.HasValue)
-                                    ApplyCalculationData(element, validFrom, validTo.Value);
+                                {
+                                    var calculationDataResult = ApplyCalculationData(element, validFrom, validTo.Value);
+                                    if (calculationDataResult.Successful == false)
+                                        return calculationDataResult;
+                                }
                                 break;
                             case "GUEBIS":
                                 if (fieldValue == string.Empty)
@@ -963,7 +971,9 @@ namespace ZENSANIA.LeegooBuilder.Server.BusinessLayer.ScriptEngine.ScriptingExte
 
                                 if (!validTo.HasValue)
                                     continue;
-                                ApplyCalculationData(element, validFrom, validTo.Value);
+                                var periodResult = ApplyCalculationData(element, validFrom, validTo.Value);
+                                if (periodResult.Successful == false)
+                                    return periodResult;
                                 break;
                             case "LP":
                             case "EK":
