@@ -148,7 +148,7 @@ public class ScriptingServiceTests
         Assert.Equal(42, Assert.Single(run.ScriptExecuteResult.ReturnValues));
     }
 
-    // A user variable stored in the database keeps its value when a later run creates it again.
+    // A script's write to a program table is refused also when the table is named with its schema in brackets.
     [Fact]
     public void A_script_write_to_a_program_table_named_with_its_schema_in_brackets_is_refused()
     {
@@ -163,6 +163,7 @@ public class ScriptingServiceTests
         Assert.Equal("anna", container.Resolve<ILBUsersService>().GetLBUserForUserID(userId, forceReload: true).LoginName);
     }
 
+    // A user variable stored in the database keeps its value when a later run creates it again.
     [Fact]
     public void A_user_variable_stored_in_the_database_keeps_its_value_in_the_next_run()
     {
